@@ -1,0 +1,77 @@
+namespace NorteVex.SCSITestSequence
+{
+    using NorteVex.SCSICommands;
+    using SelviNor;
+
+    public class SCSIRandomWriteReadCompare : SCSIReadWriteTest
+    {
+        /// <summary>
+        /// The step number is written as two hex digits into the error code option, e.g. 26 becomes
+        /// "1A".
+        /// </summary>
+        public SCSIRandomWriteReadCompare(AspiIO aiTest, NorteVex.Common.PortInfo piSCSI, NorteVex.Common.HDDInfoStruct Hddinfo)
+        {
+            this.m_aiTest = aiTest;
+            this.m_piSCSI = piSCSI;
+            this.m_Hddinfo = Hddinfo;
+            this.InitParam();
+            this.m_StepResult.StepNumber = 26;
+            this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
+        }
+
+        public override double GetProgress()
+        {
+            double iProg = 0;
+            if (this.maxCycle > 0)
+            {
+                // Fraction from 0 to 1, e.g. cycle 3 of 12 gives 0.25; stays 0 when no cycle count
+                // is set.
+                iProg = (double)this.currentCycle / (double)this.maxCycle;
+            }
+            lock (this)
+            {
+                return iProg;
+            }
+        }
+
+        public override int RunThread()
+        {
+            this.CompCmd = new ReadSectors(this.m_aiTest, this.m_piSCSI);
+            this.cmd = new WriteSectors(this.m_aiTest, this.m_piSCSI);
+            // Sectors are written with cmd and read back through CompCmd for comparison.
+            int num = this.ExecuteReadWriteCompTest(1, 0);
+            return num;
+        }
+
+        public override void SetParameters(NorteVex.Common.TestConditionStruct TestCondition)
+        {
+            // A sector count of 0 or above 0x80 (128) falls back to 128 sectors per block.
+            if ((TestCondition.SectorCount == 0) || (TestCondition.SectorCount > 0x80))
+            {
+                base.SetBlock(0x80);
+            }
+            else
+            {
+                base.SetBlock(TestCondition.SectorCount);
+            }
+            base.SetStartLBA(TestCondition.Start_LBA);
+            // An end LBA of 0 means the whole drive, up to its MaxLBA.
+            if (TestCondition.End_LBA == 0)
+            {
+                TestCondition.End_LBA = this.m_Hddinfo.MaxLBA;
+            }
+            base.SetEndLBA(TestCondition.End_LBA);
+            // An error limit of 0 becomes 1, so the first error reaches the limit.
+            if (TestCondition.ErrorLimit == 0)
+            {
+                TestCondition.ErrorLimit = 1;
+            }
+            base.SetMaxErrorNumber((ulong)TestCondition.ErrorLimit);
+            // TestCondition is a struct copy, so the defaults filled in above never reach the
+            // caller's plan.
+            this.MaxCycle = TestCondition.TestCycle;
+            this.m_IsEnableLog = true;
+            this.m_iEndTimeSec = 0;
+        }
+    }
+}
