@@ -95,7 +95,7 @@ namespace SelviNor
         {
             *((byte*)pSRB + 3) = (byte)((dwCmd >> 16) & 0xff);
             *(uint*)((byte*)pSRB + 12) = dwBuff;
-            *(byte**)((byte*)pSRB + 16) = lpBuff;
+            *(uint*)((byte*)pSRB + 16) = (uint)lpBuff;
             *((byte*)pSRB + 21) = 6;
 
             *((byte*)pSRB + 48) = (byte)(((dwCmd & 0xffff) >> 8) & 0xff);
@@ -118,7 +118,7 @@ namespace SelviNor
         {
             *((byte*)pSRB + 3) = (byte)((dwCmd >> 16) & 0xff);
             *(uint*)((byte*)pSRB + 12) = dwBuff;
-            *(byte**)((byte*)pSRB + 16) = lpBuff;
+            *(uint*)((byte*)pSRB + 16) = (uint)lpBuff;
             *((byte*)pSRB + 21) = 10;
 
             *((byte*)pSRB + 48) = (byte)(((dwCmd & 0xffff) >> 8) & 0xff);

@@ -589,7 +589,7 @@ internal partial class Module
     {
         ATL.m* p;
         *(int*)h = (int)((byte*)h + 4);
-        ConvertWideToAnsi(h, psz, jc());
+        ConvertWideToAnsi(h, psz, GetConversionCodePage());
         p = h;
         return p;
     }
