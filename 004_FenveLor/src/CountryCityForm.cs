@@ -208,8 +208,8 @@ namespace FenveLor
             // The array is passed by ref, so the helper can replace the static list. Whatever it
             // leaves there is what the add and delete buttons and later instances of this form
             // see.
-            this.cmbt.load_cmbdata((Control) this.cmbC3, ref CountryCityForm.sC3country, HiUtilityMainForm1.sutyfolder + "Country.dat");
-            this.cmbt.load_cmbdata((Control) this.cmbC4, ref CountryCityForm.sC4city, HiUtilityMainForm1.sutyfolder + "City.dat");
+            this.cmbt.load_cmbdata(this.cmbC3, ref CountryCityForm.sC3country, HiUtilityMainForm1.sutyfolder + "Country.dat");
+            this.cmbt.load_cmbdata(this.cmbC4, ref CountryCityForm.sC4city, HiUtilityMainForm1.sutyfolder + "City.dat");
             this.cmbC3.Text = HiUtilityMainForm1.scmbC3;
             this.cmbC4.Text = HiUtilityMainForm1.scmbC4;
             this.settooltip();
@@ -302,28 +302,28 @@ namespace FenveLor
         private void butAddCountry_Click(object sender, EventArgs e)
         {
             this.butAddCountry.Enabled = false;
-            this.cmbt.save_add_cmbdata((Control) this.cmbC3, ref CountryCityForm.sC3country, HiUtilityMainForm1.sutyfolder + "Country.dat");
+            this.cmbt.save_add_cmbdata(this.cmbC3, ref CountryCityForm.sC3country, HiUtilityMainForm1.sutyfolder + "Country.dat");
             this.butAddCountry.Enabled = true;
         }
 
         private void butDelCountry_Click(object sender, EventArgs e)
         {
             this.butDelCountry.Enabled = false;
-            this.cmbt.save_del_cmbdata((Control) this.cmbC3, ref CountryCityForm.sC3country, HiUtilityMainForm1.sutyfolder + "Country.dat");
+            this.cmbt.save_del_cmbdata(this.cmbC3, ref CountryCityForm.sC3country, HiUtilityMainForm1.sutyfolder + "Country.dat");
             this.butDelCountry.Enabled = true;
         }
 
         private void butAddCity_Click(object sender, EventArgs e)
         {
             this.butAddCity.Enabled = false;
-            this.cmbt.save_add_cmbdata((Control) this.cmbC4, ref CountryCityForm.sC4city, HiUtilityMainForm1.sutyfolder + "City.dat");
+            this.cmbt.save_add_cmbdata(this.cmbC4, ref CountryCityForm.sC4city, HiUtilityMainForm1.sutyfolder + "City.dat");
             this.butAddCity.Enabled = true;
         }
 
         private void butDelCity_Click(object sender, EventArgs e)
         {
             this.butDelCity.Enabled = false;
-            this.cmbt.save_del_cmbdata((Control) this.cmbC4, ref CountryCityForm.sC4city, HiUtilityMainForm1.sutyfolder + "City.dat");
+            this.cmbt.save_del_cmbdata(this.cmbC4, ref CountryCityForm.sC4city, HiUtilityMainForm1.sutyfolder + "City.dat");
             this.butDelCity.Enabled = true;
         }
     }

@@ -1558,7 +1558,7 @@ namespace FenveLor
                     s1 = "";
                     s2 = "";
                     s3 = "";
-                    if (bc.MS2D(si, out s1, out s2, out s3))
+                    if (bc.MS2D(si, ref s1, ref s2, ref s3))
                     {
                         si = s1;
                     }
@@ -1566,7 +1566,7 @@ namespace FenveLor
                 //リニア
                 if (si.Length == 14 || si.Length == 20)
                 {
-                    if (bc.GET_SN_8(si, out sSn))
+                    if (bc.GET_SN_8(si, ref sSn))
                     {
                         sslamp = si;
                         si = sSn;
@@ -1584,19 +1584,19 @@ namespace FenveLor
                 }
 
                 //DPNは無条件
-                bc.JUDGE_CORRECT_PN(si, out sDPN);
+                bc.JUDGE_CORRECT_PN(si, ref sDPN);
                 lblDPN.Text = sDPN;
 
                 //MFGIDは無条件
                 string sModelidw = "";
-                if (bc.CASE_MFGID(si, out sModelidw, mfg2p))
+                if (bc.CASE_MFGID(si, ref sModelidw, mfg2p))
                 {
                     sModelid = sModelidw;
                     sLsn = sModelid + sSn;
                     lblDModelid.Text = sModelid;
                 }
                 if (cmbSSN.Items.Contains(si) && cmbSSN.SelectedItem.ToString() == si
-                    && bc.GET_MFGDATE(sslamp, out sMFGdateTemp))
+                    && bc.GET_MFGDATE(sslamp, ref sMFGdateTemp))
                 {
                     sslamp = sMFGdateTemp.Substring(0, 2);
                     if (cmbMonthMfg.Items.Contains(sslamp))
@@ -1621,7 +1621,7 @@ namespace FenveLor
                 int ilengthw = si.Length;
                 bool bsfind = false;
 
-                if(bc.MS2D(si) && bc.MS2D(si, out sSn, out sLogsn, out sDPN, out sCPN, out sCsn, out sMFGdate))
+                if(bc.MS2D(si) && bc.MS2D(si, ref sSn, ref sLogsn, ref sDPN, ref sCPN, ref sCsn, ref sMFGdate))
                 {
                     si = sSn;
                     ilengthw = sSn.Length;
@@ -1629,20 +1629,20 @@ namespace FenveLor
 
                 if (ilengthw == 8)
                 {
-                    if (bc.GET_SN_8(si, out sSn, out sLogsn, s2p) ||
-    bc.GET_SN_MicroDrive(si, out sSn, out sLogsn, s2p) ||
-    bc.GET_SN_8GS(si, out sSn, out sLogsn, out sPN, s2p) ||
-    bc.GET_SN_10PY(si, out sSn, out sLogsn, out sPN) )
+                    if (bc.GET_SN_8(si, ref sSn, ref sLogsn, s2p) ||
+    bc.GET_SN_MicroDrive(si, ref sSn, ref sLogsn, s2p) ||
+    bc.GET_SN_8GS(si, ref sSn, ref sLogsn, ref sPN, s2p) ||
+    bc.GET_SN_10PY(si, ref sSn, ref sLogsn, ref sPN) )
                     {
-                        s2p.getPN(sSn, out sPN);
+                        s2p.getPN(sSn, ref sPN);
                         sLsn = sSn;
                         bsfind = true;
                     }
                 }
                 else if (ilengthw == 10)
                 {
-                    if (bc.GET_SN_10PY(si, out sSn, out sLogsn, out sPN) || 
-						bc.GET_SN_10(si, out sSn, out sLogsn))
+                    if (bc.GET_SN_10PY(si, ref sSn, ref sLogsn, ref sPN) || 
+						bc.GET_SN_10(si, ref sSn, ref sLogsn))
                     {
                         sLsn = sSn;
                         bsfind = true;
@@ -1650,7 +1650,7 @@ namespace FenveLor
 				}
 				else if (ilengthw == 12)
 				{
-					if (bc.GET_SN_12(si, out sSn, out sLogsn))
+					if (bc.GET_SN_12(si, ref sSn, ref sLogsn))
 					{
 						sLsn = sSn;
                         bsfind = true;
@@ -1658,22 +1658,22 @@ namespace FenveLor
 				}
 				else if (ilengthw == 14)
 				{
-                    if (bc.GET_SN_8(si, out sSn, out sLogsn, s2p))
+                    if (bc.GET_SN_8(si, ref sSn, ref sLogsn, s2p))
                     {
                         string sslamp = sSn.Substring(0, 6);
-                        bc.JUDGE_CORRECT_PN(sslamp, out sPN);
+                        bc.JUDGE_CORRECT_PN(sslamp, ref sPN);
                         sLsn = sSn;
                         bsfind = true;
                     }
                 }
                 else if (ilengthw == 20)
                 {
-                    if (bc.GET_SN_8(si, out sSn, out sLogsn, s2p))
+                    if (bc.GET_SN_8(si, ref sSn, ref sLogsn, s2p))
                     {
-                        s2p.getPN(sSn, out sPN);
+                        s2p.getPN(sSn, ref sPN);
                         sLsn = si;
 
-                        if (bc.GET_MFGDATE(si, out sMFGdateTemp))
+                        if (bc.GET_MFGDATE(si, ref sMFGdateTemp))
                         {
                             string sMFGw = "";
                             sMFGw = sMFGdateTemp.Substring(0, 2);

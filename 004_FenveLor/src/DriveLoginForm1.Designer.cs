@@ -69,7 +69,7 @@ namespace FenveLor
 			}
 
 			if (i_bclen == 10)
-				if (bc.CASE_MODEL_HITACHI_SCSI(stemp, ref sModel, ref sModelid))
+				if (bc.CASE_MODEL_DRAVIRIA_SCSI(stemp, ref sModel, ref sModelid))
 				{
 					pn.getPN(sModel, ref sPN);
 					if (sModelid == "")
@@ -141,7 +141,7 @@ namespace FenveLor
 				}
 
 			if (i_bclen == 11)
-				if (bc.CASE_MODEL_HITACHI_FCAL(stemp, ref sModel, ref sModelid))
+				if (bc.CASE_MODEL_DRAVIRIA_FCAL(stemp, ref sModel, ref sModelid))
 				{
 					pn.getPN(sModel, ref sPN);
 					if (sModelid == "")
@@ -370,9 +370,9 @@ namespace FenveLor
 		{
 			int i_bclen = stemp.Length;
 			if (i_bclen == 22)
-				if (bc.CASE_IBM_LENOVO(stemp) || bc.CASE_GENERIC_22(stemp))
+				if (bc.CASE_IBM_EVRITRA(stemp) || bc.CASE_GENERIC_22(stemp))
 				{
-					if (!bc.CASE_IBM_LENOVO(stemp, ref sCPN, ref sDPN, ref sModel))
+					if (!bc.CASE_IBM_EVRITRA(stemp, ref sCPN, ref sDPN, ref sModel))
 						bc.CASE_GENERIC_22(stemp, ref sCPN, ref sDPN, ref sModel);
 					if (sModel == "")
 						ud.getDpnModel(sCPN, ref sDPN, ref sModel);
@@ -551,9 +551,9 @@ namespace FenveLor
 					lblDmodel.Text = sModel;
 					lblDPN.Text = sDPN;
 				}
-				if (bc.CASE_FUJITSU(stemp))
+				if (bc.CASE_PELVITIA(stemp))
 				{
-					bc.CASE_FUJITSU(stemp, ref sCPN, ref sDPN, ref sModel);
+					bc.CASE_PELVITIA(stemp, ref sCPN, ref sDPN, ref sModel);
 					if (sModel == "")
 						ud.getDpnModel(sCPN, ref sDPN, ref sModel);
 					if (sModel == "")
@@ -589,9 +589,9 @@ namespace FenveLor
 			}
 			if (i_bclen == 12)
 			{
-				if (bc.CASE_TOSHIBA(stemp))
+				if (bc.CASE_SOLVIMEX(stemp))
 				{
-					bc.CASE_TOSHIBA(stemp, ref sCPN, ref sDPN, ref sModel);
+					bc.CASE_SOLVIMEX(stemp, ref sCPN, ref sDPN, ref sModel);
 					if (sModel == "")
 						ud.getDpnModel(sCPN, ref sDPN, ref sModel);
 					if (sModel == "")
@@ -627,9 +627,9 @@ namespace FenveLor
 			}
 			if (i_bclen == 11)
 			{
-				if (bc.CASE_HITACHI_RSD(stemp))
+				if (bc.CASE_DRAVIRIA_RSD(stemp))
 				{
-					bc.CASE_HITACHI_RSD(stemp, ref sCPN, ref sDPN, ref sModel);
+					bc.CASE_DRAVIRIA_RSD(stemp, ref sCPN, ref sDPN, ref sModel);
 					if (sModel == "")
 						ud.getDpnModel(sCPN, ref sDPN, ref sModel);
 					if (sModel == "")

@@ -68,7 +68,7 @@ namespace NorteVex.Common
 							classification = rslt.ErrCodeL10_Std + " " + rslt.ErrCodeL10_Std_Msg.TrimStart();
 						else
 							classification = rslt.Classification.TrimStart();
-					string UiVer = userInfo.VelviBex_Ver + userInfo.VelviBex_Edition + "+" + userInfo.FenveLor_Ver;
+					string UiVer = userInfo.VelviBex_Ver + userInfo.VelviBex_Edition + "+" + userInfo.HiUtil_Ver;
 					// The version text is padded and cut to exactly 11 characters to keep the
 					// fixed-width columns aligned with the header.
 					UiVer = UiVer.PadRight(11).Substring(0,11);
