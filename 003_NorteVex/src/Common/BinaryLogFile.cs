@@ -15,6 +15,10 @@ namespace NorteVex.Common
 	/// </summary>
 	public class BinaryLogFile : LogFile
 	{
+		/// <summary>The header SaveLogHeader writes (four UInt32) and a step name field.</summary>
+		public const int STANDARD_HEADER_LEN = 16;
+		public const int STEP_NAME_LEN = 30;
+
 		/// <summary>
 		/// Stream position at open time; SaveLogHeaderUpDate seeks back here to rewrite the 16-byte
 		/// header, so it must be set by the Open that created the stream in use.

@@ -662,6 +662,19 @@ namespace NorteVex.Common
     [Serializable()]
     public struct StepResultStruct
     {
+        /// <summary>TestStopFlag: 0 goes on, 0x01 ends the test, 0x11 ends it as a step error.</summary>
+        public enum TestStopFlagBit : byte { NonAffStop = 0x01, AffStop = 0x11 }
+        public enum SpecCode { Test_with_no_limit = 0x00, RW_Test_read_error = 0x11 }
+        public enum StatusCode : uint { normal = 0, fail, busy, process_error, timeout, can_not_execute, compare_error }
+        public enum ResultCodeOption : byte
+        {
+            TimeOver = 1, ST_Assertion, CanNotIssueCmd, BusyAdaptByNWRC, NoTransferRead, BusyAdaptByWS,
+            WriteError, BusyAdaptByRS, BusyAdaptByWV, ReadVerifyError, CompareError,
+        }
+        public enum ST_ErrCodeOpt : ushort { Normal = 0x0000 }
+        public enum ErrorStepCodeDef : uint { ReadWriteTest = 0xF0A2 }
+        public enum ReretKind { NG = 1 }
+
         public int NumberOfError;
         public DateTime TestStartTime;
         public DateTime TestEndTime;

@@ -669,7 +669,10 @@ namespace NorteVex.Common
         NODISK,
         OTHER,
         NOTSUP,
-        THRESHOLD_OVER
+        THRESHOLD_OVER,
+        HDD_READY,
+        HDD_NOT_HDD_DEVICE,
+        HDD_FUJITSU_CMD_ACCEPTED
     }
 
     /// <summary>
@@ -1135,6 +1138,13 @@ namespace NorteVex.Common
     /// </summary>
     public struct PortStatusStruct
     {
+        /// <summary>Step result codes (HDDTests.GetResultCode), and the pSts of an empty port.</summary>
+        public const int STS_RUN = 0;
+        public const int STS_OK = 1;
+        public const int STS_NOTSUPPORT = 4;
+        public const int STS_ABORT = 255;
+        public const int STS_NODRIVE = 2;
+
         public string Status;
         public int pSts;
         public int CurrentTestNo; // テスト番号

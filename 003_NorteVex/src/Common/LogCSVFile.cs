@@ -19,6 +19,12 @@ namespace NorteVex.Common
     //***************************************************
     public class LogCSVFile : LogFile
     {
+        /// <summary>The list kinds AddStepResult(ArrayList, byte) takes.</summary>
+        public class STEP
+        {
+            public enum ID : byte { EVENT_LOG = 0, DEFECT_LIST = 1, SUMUP_RDM = 2 }
+        }
+
         /// <summary>Hard Drive Infomation </summary>
         private HDDInfoStruct m_hddinfo;
         /// <summary>ヘッドアンプデータ</summary>

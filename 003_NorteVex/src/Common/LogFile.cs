@@ -13,6 +13,32 @@ namespace NorteVex.Common
 	/// </summary>
 	public class LogFile
 	{
+		/// <summary>Field sizes of the binary log: a 16-byte header and a 30-byte step name.</summary>
+		public enum eLOG_HEADER_SIZE : uint { HEADER_SIZE_16 = 16 }
+		public enum eLOG_STEPNAME_SIZE { HEADER_SIZE_30 = 30 }
+
+		/// <summary>
+		/// Product types (HDDProductType) and ModelType numbers (as ProductInfoTable gives them)
+		/// that name a drive in the log header.
+		/// </summary>
+		public static class Constants
+		{
+			public const int HT_PRODUCT_TYPE_IDE_IS_S_LFF = (int)HDDProductType.PRODUCT_ODAWARA;
+			public const int HT_PRODUCT_TYPE_IDE_IS_IS_LFF = (int)HDDProductType.PRODUCT_TORBETIX;
+			public const int HT_PRODUCT_TYPE_HYBRID_DRIVE = (int)HDDProductType.PRODUCT_QUALENIX_SCSI;
+			public const int HT_PRODUCT_TYPE_SED = (int)HDDProductType.PRODUCT_SJ_SCSI;
+			public const int NORRATIX_PRODUCT_JURA_E = 0x69;
+			public const int NORRATIX_PRODUCT_PYTHON_A = 0x6a;
+			public const int NORRATIX_PRODUCT_VIPER_A = 0x12d;
+			public const int NORRATIX_PRODUCT_VIPER_B = 0x12e;
+			public const int NORRATIX_PRODUCT_COBRA_B = 0x12f;
+			public const int NORRATIX_PRODUCT_COBRA_C = 0x130;
+			public const int NORRATIX_PRODUCT_KINGCOBRA = 0x131;
+			public const int NORRATIX_PRODUCT_VIPER_C = 0x132;
+			public const int NORRATIX_PRODUCT_COBRA_D = 0x133;
+			public const int SECURITY_LEVEL_5 = 5;
+		}
+
 		public LogFile()
 		{
             logDir = GUI.Form1.FileFolderNames.TextLogFolder;

@@ -71,6 +71,37 @@ namespace NorteVex.Common
   /// </summary>
   public struct HDDInfoStruct
   {
+		// ProductType values (HDDProductType) and Category values (DriveCategory).
+		public const int HDDTYPE_QUALENIX = (int)HDDProductType.PRODUCT_ODAWARA;
+		public const int HDDTYPE_BRILANIX = (int)HDDProductType.PRODUCT_TORBETIX;
+		public const int DT_QUALENIX_SCSI = (int)HDDProductType.PRODUCT_QUALENIX_SCSI;
+		public const int DT_OTHER_SCSI = (int)HDDProductType.PRODUCT_BRILANIX_SCSI;
+		public const int DT_NORRATIX_SCSI = (int)HDDProductType.PRODUCT_SJ_SCSI;
+		public const int SAS_OD_H627 = DT_QUALENIX_SCSI;
+		public const int SCSI_CAVIAR = DT_OTHER_SCSI;
+		public const int SATA_JASPER = DT_NORRATIX_SCSI;
+		public const int HDDCATEGORY_BRILANIX_AVALLOO = (int)DriveCategory.BrilanixMobile;
+		public const int HDDCATEGORY_BRILANIX_STAVALLOO = (int)DriveCategory.BrilanixDeskTop;
+
+		/// <summary>Categories of the bit-flip products (values above the DriveCategory bits).</summary>
+		public enum ECategory
+		{
+			CAT_FLEX = 0x100, CAT_M1, CAT_M2W, CAT_M2B, CAT_Z1, CAT_G1, CAT_K1,
+		}
+
+		/// <summary>ModelType of the bit-flip products (above ProductInfoTable's numbers).</summary>
+		public enum EModelType
+		{
+			FLEX_M1 = 0x400, FLEX_M1A1, FLEX_M1B, FLEX_M1G1, FLEX_M1G1P, FLEX_M1AP, FLEX_M1MB,
+			FLEX_M1_EALYRTA, FLEX_M1_HAMBPRO4R5_S4, FLEX_M1_SHARKTHP, FLEX_M1_COLUMBIA_ZSMC,
+			FLEX_M2, FLEX_M2G, FLEX_M2K, FLEX_M2P, FLEX_M2PS, FLEX_M2PS_EXTERNAL, FLEX_M2Q,
+			FLEX_M2R, FLEX_M2S, FLEX_M2SS, FLEX_M2SS_CYMCAP, FLEX_M2SS_DAPETO,
+			FLEX_M2SS_EXTERNALS, FLEX_M2T, FLEX_M2TSCA, FLEX_M2T_HAMBPRO4R5_S8, FLEX_M2U,
+			FLEX_M2V, FLEX_M2W, FLEX_M2X, FLEX_M2X_MANYANYPRI, FLEX_M2Y, FLEX_M2YSA, FLEX_M2FK,
+			FLEX_S1, FLEX_S1_S, FLEX_S2, FLEX_ZSCA6, FLEX_ZSCA20, FLEX_ZSCA30, FLEX_ZSCA40,
+			FLEX_ZSCA50, FLEX_JET_C3Series1_ET1, FLEX_JET_C3Series2_ET1, FLEX_JET_C3Series_K2,
+		}
+
 		public string ModelName;			//	モデル名
 		public string SerialNo;				//	シリアルNo.
 		public string FWRev;				//	ファームウェアリビジョン

@@ -16,6 +16,7 @@ namespace NorteVex.Common
         BrilanixDeskTop = 0x20, // 32
         Server = 0x40, // 64
         QualenixTypeFJ = 0x80,  //128
+        ESFF = 0x100,
         Other = 0xffff,
         /// <summary>
         /// Group masks combine members, e.g. GroupTorbetix = 0x20|0x10|0x08 = 0x38.
