@@ -23,6 +23,13 @@ namespace NorteVex.GUI
     /// </summary>
     public class SCSIUtility : HDDUtility
     {
+        /// <summary>The Qualenix product types (HDDInfoStruct.ProductType); QUALENIX2 is the SJ project.</summary>
+        public static class DRATATIA_PRODUCT
+        {
+            public const int QUALENIX1 = 3;
+            public const int QUALENIX2 = 5;
+        }
+
         #region 変
         private HDDInfoStruct		m_Hddinfo;
         private AspiIO			m_aiTest;

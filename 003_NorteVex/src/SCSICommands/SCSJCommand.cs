@@ -48,7 +48,7 @@ namespace NorteVex.SCSICommands
             uint		ui_Status = 0;
 
             m_SC_Exec = new SRB32_MC_ExecSCSICmd();
-            fixed (byte* CDB = m_SC_Exec.CDBByte)
+            byte* CDB = m_SC_Exec.CDBByte;
             {
                 CDB[0] = 0xC0;
                 CDB[1] = 0x81;
@@ -104,7 +104,7 @@ namespace NorteVex.SCSICommands
 
             m_SC_Exec = new SRB32_MC_ExecSCSICmd();
 
-            fixed (byte* CDB = m_SC_Exec.CDBByte)
+            byte* CDB = m_SC_Exec.CDBByte;
             {
                 CDB[0] = 0x60;
                 CDB[1] = 0x81;
@@ -161,7 +161,7 @@ namespace NorteVex.SCSICommands
 
 			m_SC_Exec = new SRB32_MC_ExecSCSICmd();
 
-			fixed (byte* CDB = m_SC_Exec.CDBByte)
+			byte* CDB = m_SC_Exec.CDBByte;
 			{
 				CDB[0] = 0x9E;
 				CDB[1] = 0x81;

@@ -5,7 +5,6 @@ using NorteVex.Common;
 using NorteVex.SCSICommands;
 using NorteVex.HDDTestSequence;
 using SelviNor;
-using NorteVex.UIControl;
 
 namespace NorteVex.SCSITestSequence
 {

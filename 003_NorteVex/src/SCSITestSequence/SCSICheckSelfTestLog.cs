@@ -13,6 +13,32 @@ namespace NorteVex.SCSITestSequence
 {
 	public class SCSICheckSelfTestLog : SCSITests
 	{
+		/// <summary>ErrCode of the self-test log step.</summary>
+		public enum SCSISelfTestLog10ErrDef
+		{
+			SELF_TEST_LOG_EXCUTE_RESULT_PASS = 0,
+			SELF_TEST_LOG_EXCUTE_RESULT_FAILURE = 3,
+			SELF_TEST_LOG_EXCUTE_RESULT_FAIL_05 = 5,
+		}
+
+		/// <summary>Self-test result value (low nibble of byte 4 of an entry).</summary>
+		public enum SelfTestLogResult
+		{
+			DST_STATUS_COMPLETED_NO_ERROR = 0,
+		}
+
+		/// <summary>Log page code of the self-test results page.</summary>
+		public enum LogSenseDef
+		{
+			SELFTESTRES_PC = 0x10,
+		}
+
+		/// <summary>LOG SENSE page control (PC field).</summary>
+		public enum LogPageVPGCtrlDef
+		{
+			LPVPG_CUMULATIVE_VALUES = 1,
+		}
+
 		public byte[] m_bBuffer;
 		
 		public int m_iTotalNG = 0;

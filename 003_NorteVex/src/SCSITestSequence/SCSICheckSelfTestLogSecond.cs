@@ -11,6 +11,19 @@ namespace NorteVex.SCSITestSequence
 {
 	public class SCSICheckSelfTestLogSecond : SCSICheckSelfTestLog
 	{
+		const int STEP_SCSI_CHECK_LAST_SELF_TEST_LOG_SECOND = 166;
+
+		/// <summary>ErrCodeOption code of a failed run: the low byte of its record type 0xF230.</summary>
+		public enum TestFlagDef
+		{
+			TEST_STEP_LOG_OPTION_NORRATIX = 0x30,
+		}
+
+		public enum StopFlagDef
+		{
+			TEST_STOP_FLAG_RETRY_NOT_COUNUP_FLAG = 0x11,
+		}
+
 		public SCSICheckSelfTestLogSecond(SelviNor.AspiIO aiTest, PortInfo piSCSI, HDDInfoStruct Hdd_info)
 		{
 			m_aiTest = aiTest;

@@ -14,6 +14,12 @@ namespace NorteVex.SCSITestSequence
     /// </summary>
     public class SCSIDefectData : SCSITests
     {
+        /// <summary>ErrorStepCode and record type of the defect data step.</summary>
+        public enum TestStepCode : uint
+        {
+            H010X_DEFECT = 0xF260,
+        }
+
         public ArrayList m_DefectList;
         public ArrayList m_GList;
         public ArrayList m_PList;

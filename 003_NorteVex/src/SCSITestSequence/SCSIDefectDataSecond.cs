@@ -11,6 +11,13 @@ namespace NorteVex.SCSITestSequence
     /// </summary>
     public class SCSIDefectDataSecond : SCSIDefectData
     {
+        /// <summary>Step number of the second run, and its ErrCodeOption code (low byte of 0xF260).</summary>
+        public enum TestCodeStep
+        {
+            H010X_DEFECT = 0x60,
+            H010_DEFECT_2Times = 164,
+        }
+
 
         public SCSIDefectDataSecond(AspiIO aiTest, PortInfo piSCSI, HDDInfoStruct Hdd_info)
         {

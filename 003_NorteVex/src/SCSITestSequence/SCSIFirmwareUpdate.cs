@@ -5,13 +5,24 @@ using System.IO;
 using SelviNor;
 
 using NorteVex.Common;
-using NorteVex.SCSI;
 using NorteVex.SCSICommands;
 
 namespace NorteVex.SCSITestSequence
 {
 	public class SCSIFirmwareUpdate : SCSITests
 	{
+		/// <summary>Results of the firmware update step.</summary>
+		public enum SCSI_FIRMWARE_UPDATE : uint
+		{
+			END_OK = 0,
+			SCSI_CMD_ERROR = 10,
+			BUSY = 11,
+			NOT_FIND_FILE = 20,
+			FIRMWARE_BROKEN = 21,
+			INTERFACE_ERROR = 22,
+			NOT_SPT_VER = 23,
+		}
+
 		uint uiUpdateStatus;
 		AxMSFlexGridLib.AxMSFlexGrid m_flxPort;
 		
@@ -236,7 +247,7 @@ namespace NorteVex.SCSITestSequence
 			uint uiCode = m_piSCSI.bPortNum;
 			
 			
-			FileStream fs = BinLog.Open(m_Hddinfo,(int)uiCode, true);
+			FileStream fs = (FileStream)BinLog.Open(m_Hddinfo,(int)uiCode, true);
 
 			// Header size 70 must match the payload: 30 name chars, result, error code, stop flag,
 			// two times and a 4-byte status.
@@ -382,7 +393,7 @@ namespace NorteVex.SCSITestSequence
 			BinaryLogFile			BinLog =  new BinaryLogFile();
 			uint uiCode = m_piSCSI.bPortNum;
 			
-			FileStream fs = BinLog.Open(m_Hddinfo,(int)uiCode, true);
+			FileStream fs = (FileStream)BinLog.Open(m_Hddinfo,(int)uiCode, true);
 			
 			// This header uses the same step code 0xF2B0 as the firmware update step, not the
 			// 0xF2C0 set as ErrorStepCode.
@@ -431,6 +442,29 @@ namespace NorteVex.SCSITestSequence
 
 	public class SCSIFormatUnit: SCSITests
 	{
+		/// <summary>Results of the format unit step.</summary>
+		public enum SCSI_FORMAT_UNIT : uint
+		{
+			END_OK = 0,
+			MODE_SENSE_FAIL = 1,
+			MODE_SENSE_BUSY = 2,
+			MODE_SELECT_FAIL = 3,
+			MODE_SELECT_BUSY = 4,
+			FORMAT_UNIT_FAIL = 5,
+			TIME_OUT_FAIL = 6,
+			UNKNOWN_FAIL = 7,
+			USER_ABORTED = 8,
+			NOT_SPT_CMD_TYPE = 9,
+			NOT_SPT_DRIVE = 0x8000,
+		}
+
+		/// <summary>format_mode of the format unit step.</summary>
+		public enum SCSI_FORMATUNIT_TYPE : uint
+		{
+			NORMAL_FORMAT = 0,
+			QUICK_FORMAT = 1,
+		}
+
 		public uint uiResultStatus;
 		public uint bps;
 		public uint format_mode;
@@ -839,7 +873,7 @@ namespace NorteVex.SCSITestSequence
 		{
 			BinaryLogFile			BinLog =  new BinaryLogFile();
 			uint uiCode = m_piSCSI.bPortNum;
-			FileStream fs = BinLog.Open(m_Hddinfo,(int)uiCode, true);
+			FileStream fs = (FileStream)BinLog.Open(m_Hddinfo,(int)uiCode, true);
 
 			long	lOriPos = fs.Position;
 			long	lSizeAll=0;

@@ -2,18 +2,27 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.IO;
-using NORRATIX_DraviriaGlobalStorageTechnologies;
-using NORRATIX_DraviriaGlobalStorageTechnologies.SHOW;
 using NorteVex.Common;
-using NORRATIX_DraviriaGlobalStorageTechnologies.SCSIAP.SCSIToolBox;
 using NorteVex.ATATestSequence;
-using NORRATIX_DraviriaGlobalStorageTechnologies.SHOW.SHOW_SCSIToolBox;
 using SelviNor;
 
 namespace NorteVex.SCSITestSequence
 {
     public class SCSIHeadAmp : SCSITests
     {
+        /// <summary>
+        /// Results of the head amp measurement: 0 done, the ASPI statuses 2 (aborted: busy time out) and
+        /// 4 (error), 5 not supported, 6 a model the measurement does not handle.
+        /// </summary>
+        public static class SCSIAttribute
+        {
+            public const int RETURN_SUCCESS = 0;
+            public const int DRIVE_BUSY_TIMEOUT = 2;
+            public const int RETURN_FAILURE = 4;
+            public const int RETURN_NOT_SUPPORT = 5;
+            public const int RETURN_FORCEEND = 6;
+        }
+
         /// <summary>
         /// Per-head results, one entry per physical head. GetHeadAmp reallocates m_dHdAmpPer after
         /// measurement, so its length follows the factory-value array rather than the head count.

@@ -1,18 +1,19 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using NORRATIX_DraviriaGlobalStorageTechnologies;
-using NORRATIX_DraviriaGlobalStorageTechnologies.SHOW;
 using NorteVex.Common;
-using NORRATIX_DraviriaGlobalStorageTechnologies.SCSIAP.SCSIToolBox;
 using NorteVex.ATATestSequence;
-using NORRATIX_DraviriaGlobalStorageTechnologies.SHOW.SHOW_SCSIToolBox;
 using SelviNor;
 
 namespace NorteVex.SCSITestSequence
 {
     public class SCSIHeadAmpSecondTest : SCSIHeadAmp
     {
+        public static class ErrorSet
+        {
+            public const int RETURN_NORMAL = 0;
+        }
+
 
         public SCSIHeadAmpSecondTest(AspiIO aiTest, PortInfo piSCSI, HDDInfoStruct Hdd_info){
 

@@ -8,6 +8,16 @@ namespace NorteVex.SCSITestSequence
 {
     public sealed class SCSIPrepareTestSequence: SCSITests
     {
+        public static class GenericPlatform
+        {
+            public const int NORRATIX_PTR_OK = 0;
+        }
+
+        public enum rsltCodeEnum
+        {
+            ScsiPrepareTest_FINISHED = 1,
+        }
+
         //Variable
         [NonSerialized]
         public NorteVex.Common.UserInfoStruct m_userInfo;

@@ -14,6 +14,13 @@ namespace NorteVex.SCSITestSequence
     /// </summary>
     public class SCSIQualenixServoCheck : SCSITests
     {
+        /// <summary>One PES sample of the PES log: position error and servo status.</summary>
+        public struct ServoDataStruct
+        {
+            public uint uiPES;
+            public uint uiSrvSts;
+        }
+
         PESLogHeader m_LogHeder;                            // PESログヘッダ
         ArrayList m_PESLogEntrys;                           // PESログエントリ
         public ArrayList m_bPESDataList;

@@ -346,6 +346,25 @@ namespace NorteVex.SCSITestSequence
     /// </summary>
     public class SCSIQualenixSSBLogTest : SCSIQualenixTests
     {
+        /// <summary>One decoded SSB log entry (93 bytes in the binary log).</summary>
+        public class SSBRecord
+        {
+            public byte btFlg;
+            public byte btHd;
+            public byte[] byCDBField = new byte[12];
+            public byte bySenCode;
+            public byte bySenKey;
+            public byte bySenQual;
+            public byte[] bySenseArea = new byte[32];
+            public uint uiID;
+            public uint uiPSN;
+            public uint uiSct;
+            public ulong ulABA;
+            public ulong ulCyl;
+            public ulong ulLBA;
+            public ulong ulTime;
+        }
+
         #region private variables
         private System.Collections.ArrayList m_SSBAddress = new System.Collections.ArrayList();
         #endregion

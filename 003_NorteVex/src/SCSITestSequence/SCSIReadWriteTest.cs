@@ -23,6 +23,39 @@ namespace NorteVex.SCSITestSequence
         protected SCSICommand cmd;
         protected SCSICommand CompCmd;
 
+        /// <summary>IssueCommand results: the ASPI status of the command (0 done, 4 error, E5h busy).</summary>
+        public enum CmdStatus
+        {
+            Good = 0,
+            Error = 0x04,
+            Busy = 0xE5,
+        }
+
+        /// <summary>Why a read/write loop stopped; 0 (none of these) means it ran to its end.</summary>
+        public enum CmdRWResult : uint
+        {
+            CompareError = 1,
+            CommandError,
+            Busy,
+            Others,
+            Timeout,
+            Unable2Command,
+        }
+
+        /// <summary>Step result codes (rslt).</summary>
+        public enum EStatus
+        {
+            OK = 1,
+            NG = 3,
+            Unable2Command = 4,
+        }
+
+        /// <summary>GetCommandHistory format: every entry of the history.</summary>
+        public enum MsgFormat
+        {
+            MsgAll = 0,
+        }
+
         public SCSIReadWriteTest()
         {
             this.InitParam();

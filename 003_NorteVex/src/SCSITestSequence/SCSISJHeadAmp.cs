@@ -9,6 +9,11 @@ namespace NorteVex.SCSITestSequence
     /// </summary>
     public class SCSISJHeadAmp : SCSITests
     {
+        public static class Constants
+        {
+            public const int eGlobal_No_Error = 0;
+        }
+
         public int[] m_iHdAmp;
         public int[] m_iHdAmpIni;
         public float[] m_dHdAmpPer;

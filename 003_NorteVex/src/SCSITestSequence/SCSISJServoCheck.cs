@@ -11,6 +11,11 @@ namespace NorteVex.SCSITestSequence
     /// </summary>
     public class SCSISJServoCheck : SCSITests
     {
+        public static class Constants
+        {
+            public const int eGlobal_No_Error = 0;
+        }
+
         UInt32 m_uiRpm;
 
         Byte m_NumOfHead;

@@ -6,7 +6,6 @@ using System.Collections;
 using SelviNor;
 using NorteVex.Common;
 using NorteVex.SCSICommands;
-using NorteVex.UIControl;
 
 namespace NorteVex.SCSITestSequence
 {
@@ -38,6 +37,38 @@ namespace NorteVex.SCSITestSequence
     /// </summary>
     public class SCSISMARTData : SCSITests
     {
+        /// <summary>Indexes of alCSVData, in the order the constructor fills it.</summary>
+        public enum CSVData
+        {
+            PowerOnHour = 0,
+            HeadLoadHour,
+            SpinUpHour,
+            PowerCycle,
+            StartStop,
+            LoadUnload,
+            LoadRetruct,
+            PowerOnRetry,
+            Emergency,
+            TorqueAmp,
+            PushOuter,
+            CRCError,
+            GSense,
+            TempHighest,
+            TempLowest,
+            C_ERP,
+            ReadSectorCnt,
+            WriteSectorCnt,
+            ReadCommandCnt,
+            WriteCommandCnt,
+            TempDistribution,
+            RecoverableRDCnt,
+            UnRecoverableRDCnt,
+            RecoverableWTCnt,
+            UnRecoverableWTCnt,
+            WriteByte,
+            ReadByte,
+        }
+
         public byte[] m_bBuffer;
  
         private string m_ResultText;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using SelviNor;
 using System.Windows.Forms;
-using NORRATIX.Library.Utilities;
 using NorteVex.Common;
 using NorteVex.SCSICommands;
 

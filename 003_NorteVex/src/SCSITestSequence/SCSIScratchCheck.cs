@@ -13,6 +13,13 @@ namespace NorteVex.SCSITestSequence
 	// Scratch을 체크하는 부분 
 	public class SCSIScratchCheck : SCSITests
 	{
+		/// <summary>ErrCode of a scratch found with fewer or more than 10 defect records.</summary>
+		public enum SCSIScratchChk10ErrDef
+		{
+			SSB_SCRATCH_FAIL_EVENT10LESS = 1,
+			SSB_SCRATCH_FAIL_EVENT10MORE = 2,
+		}
+
 
 		public UInt32 m_uiScratchCnt;
 		public UInt32 m_uiCylRange;

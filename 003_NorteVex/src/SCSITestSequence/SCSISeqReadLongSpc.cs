@@ -7,7 +7,6 @@ using NorteVex.Common;
 using NorteVex.DumpForms;
 using NorteVex.SCSISJEventTypes;
 using NorteVex.SCSICommands;
-using NorteVex.HDDFUtil;
 
 namespace NorteVex.SCSITestSequence
 {
@@ -321,7 +320,7 @@ namespace NorteVex.SCSITestSequence
 
             BinaryLogFile blog = new BinaryLogFile();
             PortInfo ld_port = m_piSCSI;
-            System.IO.FileStream fs = blog.Open(m_Hddinfo, ld_port.bPortNum, true);
+            System.IO.FileStream fs = (System.IO.FileStream)blog.Open(m_Hddinfo, ld_port.bPortNum, true);
 
             fheadsz = 70;
             // The 12 bytes cover the three UInt32 fields after the size field (LBA, count, size);

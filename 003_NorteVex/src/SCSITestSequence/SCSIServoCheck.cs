@@ -10,6 +10,42 @@ namespace NorteVex.SCSITestSequence
 {
     public class SCSIServoCheck : SCSITests
     {
+        /// <summary>Results of a servo measurement; GOOD (0) is what GetServoData returns on success.</summary>
+        public enum TestStatus
+        {
+            GOOD = 0,
+            BUSY,
+            UNSUPPORTED,
+            ABORTED,
+            NOTI,
+        }
+
+        /// <summary>The product types (HDDInfoStruct.ProductType) whose servo can be measured.</summary>
+        public enum ProductFamilyType
+        {
+            HikaruM2A = 3,
+            Saitama = 5,
+        }
+
+        /// <summary>ErrorStepCode and record type of the servo step, and its out-of-limit L10 code.</summary>
+        public enum ErrCodeL10
+        {
+            SERVO_RRO_NG = 1058,
+            SERVO_CHECK = 0xF270,
+        }
+
+        /// <summary>ErrCode of a failed servo measurement.</summary>
+        public enum ErrCode
+        {
+            COMMAND_FAIL = 3,
+        }
+
+        protected const byte FLAG_TEST_NOT_STOP = 0;
+        protected const byte FLAG_TEST_STOP = 1;
+        protected const int RTN_NO_ERROR = 1;
+        protected const int RTN_HAVE_MESSAGE = 2;
+        protected const int RTN_SEAGATE_DEFECT = 3;
+
         private const int STS_BUSY_TIME_OUT = 2;
         private const int STS_COMPLETED = 4;
 
@@ -818,7 +854,7 @@ namespace NorteVex.SCSITestSequence
             // Setting Product Type...
             if (uiProductType == 0)
             {
-                uiProductType = m_Hddinfo.ProductType;
+                uiProductType = (uint)m_Hddinfo.ProductType;
             }
 
             if (sts == (int)TestStatus.UNSUPPORTED)

@@ -4,9 +4,7 @@ using System.Collections;
 using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
-using NORRATIX.Library.Utilities;
 using NorteVex.Common;
-using NorteVex.CommandInterface;
 using NorteVex.SCSICommands;
 using SelviNor;
 
@@ -46,6 +44,30 @@ namespace NorteVex.SCSITestSequence
     /// </remarks>
     public class SCSIFunctionTest : SCSITests
     {
+        /// <summary>
+        /// Where the parameter files go in the system area (CHS addressing): cylinder and head, and the
+        /// first sector of each 20-sector file and of the result areas read back.
+        /// </summary>
+        public enum Enum_SCSICommands_0x3B : uint
+        {
+            BUFFER_ID_SMART_TIMEOUT_CB = 68,
+            BUFFER_OFFSET_SMART_TIMEOUT_CB = 0,
+            BUFFER_OFFSET_SMART_FAILLBA = 60,
+            BUFFER_OFFSET_SMART_SCSIINFO = 80,
+            BUFFER_OFFSET_SMART_SELFTEST = 90,
+        }
+
+        public enum Enum_SCSICommandDataModifier
+        {
+            _BUFFERID = 0,
+        }
+
+        /// <summary>Seconds to wait for the drive after the self test is started.</summary>
+        public enum Enum_TimeOut
+        {
+            WaitReady_SMART = 600,
+        }
+
         #region members of the class.
         public byte[] m_bBuffer;
         #endregion
@@ -332,6 +354,31 @@ namespace NorteVex.SCSITestSequence
     /// </remarks>
     public class SCSILogSenseTest : SCSITests
     {
+        /// <summary>LOG SENSE fields: page control 01b (current cumulative values), parameter pointer 0.</summary>
+        public enum Enum_SCSICommands_0x4D : uint
+        {
+            Par_IDT_DisableSaveParm = 0,
+            Mod_RetrieveCurrentValue = 1,
+        }
+
+        /// <summary>The SJ product type (HDDInfoStruct.ProductType).</summary>
+        public enum Enum_ProductType
+        {
+            SJ500 = 5,
+        }
+
+        /// <summary>SJ model types (ProductType 5) as DriveInquiry.GetProductType sets them.</summary>
+        public enum Enum_ModelType
+        {
+            Viper = 301,
+            Jaguar,
+            JaguarKS,
+            Panther,
+            ClippedCatKS,
+            CroissantKS,
+            PulsarCTKS,
+        }
+
         #region members of the class.
         public byte[] m_bBuffer;
         public string m_ResultText;
@@ -548,9 +595,9 @@ namespace NorteVex.SCSITestSequence
 
             //Head information
             uiSizeTail = 27;
-            uiSizeRecord = this.m_smtLogData.GetRowDataSize();
+            uiSizeRecord = (uint)this.m_smtLogData.GetRowDataSize();
 
-            fs = BinLog.Open(this.m_Hddinfo, this.m_piSCSI.bPortNum, true);
+            fs = (FileStream)BinLog.Open(this.m_Hddinfo, this.m_piSCSI.bPortNum, true);
             BinLog.SaveLogHeader(uiSizeTail + uiSizeRecord, //Test items LogSense images length
                                  62016,//Test item Code
                                  0,//FileType
@@ -561,7 +608,7 @@ namespace NorteVex.SCSITestSequence
             //Real image data                
             BinLog.WriteUInt16((ushort)this.m_StepResult.ErrCode, fs);
 
-            uiSizeRecord = this.m_smtLogData.GetRowDataSize();
+            uiSizeRecord = (uint)this.m_smtLogData.GetRowDataSize();
 
             BinLog.WriteDateTime(this.m_StepResult.TestStartTime, fs);
             BinLog.WriteDateTime(this.m_StepResult.TestEndTime, fs);
