@@ -47,7 +47,7 @@ namespace NorteVex.SCSITestSequence
         {
             OK = 1,
             NG = 3,
-            Unable2Command = 4,
+            Unable2Command = 5,
         }
 
         /// <summary>GetCommandHistory format: every entry of the history.</summary>

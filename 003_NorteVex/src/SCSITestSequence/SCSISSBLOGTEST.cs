@@ -14,17 +14,6 @@ namespace NorteVex.SCSITestSequence
 	/// </summary>
 	public class SCSISSBLogTest : SCSITests
 	{
-        /// <summary>
-        /// SSB log read results besides an ASPI status: the drive holds format data, rejected the
-        /// command, or is a product whose log this step does not read.
-        /// </summary>
-        public enum SSBLogErrCode
-        {
-            FMT_FORMAT_DATA = 0x100,
-            FMT_INVALID_COMMAND = 0x101,
-            COMPAREFINISHED = 5,
-        }
-
         public byte[]                      m_bBuffer;
         public CHSRecord                  m_lastestRHELog;
 		public ArrayList                  m_SSBEntrys        = new ArrayList();

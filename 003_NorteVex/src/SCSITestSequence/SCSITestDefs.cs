@@ -31,7 +31,7 @@ namespace NorteVex.SCSITestSequence
 
     /// <summary>
     /// Step statuses (STS_*: 0 normal, 5 not supported, odd failed) and step result codes
-    /// (RSLT_*: 1 pass, 2 skipped, 3 fail) of the SCSI log steps.
+    /// (RSLT_*: 1 pass, 3 fail, 4 not supported) of the SCSI log steps.
     /// </summary>
     public enum CommonConstant
     {
@@ -39,8 +39,8 @@ namespace NorteVex.SCSITestSequence
         STS_TESTFAIL = 1,
         STS_SMARTNOUSE = 5,
         RSLT_PASS = 1,
-        RSLT_NSUPT = 2,
         RSLT_FAIL = 3,
+        RSLT_NSUPT = 4,
         BUFFERSIZE_512 = 512,
     }
 
@@ -181,6 +181,17 @@ namespace NorteVex.SCSITestSequence
         AbortCheck_Skip = 0xF0,
         SSBLOG = 0xF252,
         WriteAbort = 0xF290,
+    }
+
+    /// <summary>
+    /// SSB log read results besides an ASPI status: the drive holds format data, rejected the
+    /// command, or is a product whose log this step does not read.
+    /// </summary>
+    public enum SSBLogErrCode
+    {
+        FMT_FORMAT_DATA = 0x100,
+        FMT_INVALID_COMMAND = 0x101,
+        COMPAREFINISHED = 5,
     }
 
     /// <summary>Step results shared by the SSB log and write abort steps.</summary>
