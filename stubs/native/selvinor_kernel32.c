@@ -15,25 +15,27 @@
 #include <unistd.h>
 
 #define LOW_LIMIT 0x80000000u
-#define ARENA_SIZE (512u << 20)
+#define ARENA_BASE 0x10000000u
 
 static uint8_t *arena, *arena_top;
+static uint32_t arena_size;
 static uint8_t *free_list[32];           /* free blocks by size class (power of two) */
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
+/* Reserves the arena from 256 MB up: 1.75 GB, up to 2 GB, or the largest half of it that is free. */
 static int arena_init(void)
 {
-    uintptr_t hint;
-    for (hint = 0x10000000u; hint + ARENA_SIZE <= LOW_LIMIT; hint += 0x10000000u) {
-        void *p = mmap((void *)hint, ARENA_SIZE, PROT_READ | PROT_WRITE,
+    for (uint32_t size = LOW_LIMIT - ARENA_BASE; size >= (16u << 20); size /= 2) {
+        void *p = mmap((void *)(uintptr_t)ARENA_BASE, size, PROT_READ | PROT_WRITE,
                        MAP_PRIVATE | MAP_ANONYMOUS | MAP_NORESERVE, -1, 0);
         if (p == MAP_FAILED)
             continue;
-        if ((uintptr_t)p + ARENA_SIZE <= LOW_LIMIT) {
+        if ((uintptr_t)p + size <= LOW_LIMIT) {
             arena = arena_top = p;
+            arena_size = size;
             return 1;
         }
-        munmap(p, ARENA_SIZE);
+        munmap(p, size);
     }
     return 0;
 }
@@ -50,7 +52,7 @@ void *LocalAlloc(uint32_t bytes)
     if (free_list[c]) {
         p = free_list[c];
         free_list[c] = *(uint8_t **)(p + 8);
-    } else if ((arena || arena_init()) && (uint64_t)(arena_top - arena) + (1u << c) <= ARENA_SIZE) {
+    } else if ((arena || arena_init()) && (uint64_t)(arena_top - arena) + (1u << c) <= arena_size) {
         p = arena_top;
         arena_top += 1u << c;
     }
