@@ -155,7 +155,9 @@ namespace FenveLor
 			cmb.BackColor =System.Drawing.Color.White ;
 			cmb.SelectAll();
 			int iPos=cmb.SelectionLength;
-			cmb.SelectedItem=cmb.Text.ToUpper();
+			// Text that no item holds leaves the selection as it is (as on .NET; Mono would clear it
+			// and raise SelectedIndexChanged with no item). The other TextChanged handlers do the same.
+			if (cmb.Items.Contains(cmb.Text.ToUpper())) cmb.SelectedItem=cmb.Text.ToUpper();
 			cmb.SelectionStart=iPos;
 		}
 

@@ -1018,7 +1018,7 @@ namespace FenveLor
 		private void cmbVIDNR_TxtChgd(ComboBox cmb)
 		{
 			string scmb = cmb.Text.ToUpper();
-			cmb.SelectedItem = scmb;
+			if (cmb.Items.Contains(scmb)) cmb.SelectedItem = scmb;
 		}
 
 		private void cmbDayMfg_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -1040,7 +1040,7 @@ namespace FenveLor
 			sDayMfg = "";
 			sMFGdate = "";
 			cmbDayMfg.BackColor = Color.White;
-			cmbDayMfg.SelectedItem = cmbDayMfg.Text;
+			if (cmbDayMfg.Items.Contains(cmbDayMfg.Text)) cmbDayMfg.SelectedItem = cmbDayMfg.Text;
 		}
 		
 
@@ -1064,7 +1064,7 @@ namespace FenveLor
 			sMonthMfg = "";
 			sMFGdate = "";
 			cmbMonthMfg.BackColor = Color.White;
-			cmbMonthMfg.SelectedItem = cmbMonthMfg.Text;
+			if (cmbMonthMfg.Items.Contains(cmbMonthMfg.Text)) cmbMonthMfg.SelectedItem = cmbMonthMfg.Text;
 		}
 
 		private void cmbYearMfg_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -1084,7 +1084,7 @@ namespace FenveLor
 			sYearMfg = "";
 			sMFGdate = "";
 			cmbYearMfg.BackColor = Color.White;
-			cmbYearMfg.SelectedItem = cmbYearMfg.Text;
+			if (cmbYearMfg.Items.Contains(cmbYearMfg.Text)) cmbYearMfg.SelectedItem = cmbYearMfg.Text;
 		}
 		private void makeYMD(string year, string month, string day, out string sdate)
 		{
@@ -1166,7 +1166,7 @@ namespace FenveLor
                     sMonthMfg = "";
                     sMFGdate = "";
                     cmbMonthMfg.BackColor = Color.White;
-                    cmbMonthMfg.SelectedItem = "";
+                    if (cmbMonthMfg.Items.Contains("")) cmbMonthMfg.SelectedItem = "";
                     bret = false;
                 }
             }
@@ -1539,10 +1539,10 @@ namespace FenveLor
                 //バーコードスティックを読み込んだあとなので1文字戻す
                 si = si.Substring(0, si.Length - 1);
             }
-            else if (si.IndexOf("\r\n", 0, txbBC.Text.Length) != -1)
+            else if (si.IndexOf("\n", 0, txbBC.Text.Length) != -1)
             {
-                //バーコードスティックを読み込んだあとなので2文字戻す
-                si = si.Substring(0, si.Length - 2);
+                // Enter ends the entry: CR LF on Windows, LF under Mono.
+                si = si.TrimEnd('\r', '\n');
             }
             else
             {

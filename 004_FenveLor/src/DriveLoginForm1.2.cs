@@ -729,14 +729,14 @@ namespace FenveLor
             // Only text that holds a scanner or Enter terminator is processed; anything else
             // returns here. So clearing a box at 680-682 re-enters through TextChanged with empty
             // text and stops at once. The terminator is assumed to be at the end: a tab strips one
-            // character, CRLF strips two.
+            // character, an Enter (CR LF, or LF under Mono) is stripped.
             if (sd.IndexOf("\t", 0, sd.Length) != -1)
             {
                 sd = sd.Substring(0, sd.Length - 1);
             }
-            else if (sd.IndexOf("\r\n", 0, sd.Length) != -1)
+            else if (sd.IndexOf("\n", 0, sd.Length) != -1)
             {
-                sd = sd.Substring(0, sd.Length - 2);
+                sd = sd.TrimEnd('\r', '\n');
             }
             else return;
 

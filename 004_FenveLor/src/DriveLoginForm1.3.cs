@@ -20,7 +20,7 @@ namespace FenveLor{
 			sYear = "";
 			sFaildate = "";
 			cmbYear.BackColor = System.Drawing.Color.White;
-			cmbYear.SelectedItem = cmbYear.Text;
+			if (cmbYear.Items.Contains(cmbYear.Text)) cmbYear.SelectedItem = cmbYear.Text;
 		}
 
 		//------------------------------------------------------------------------
@@ -43,7 +43,7 @@ namespace FenveLor{
 			sDayMfg = "";
 			sMFGdate = "";
 			cmbDayMfg.BackColor = System.Drawing.Color.White;
-			cmbDayMfg.SelectedItem = cmbDayMfg.Text;
+			if (cmbDayMfg.Items.Contains(cmbDayMfg.Text)) cmbDayMfg.SelectedItem = cmbDayMfg.Text;
 		}
 
 		private void cmbMonthMfg_SelectedIndexChanged(object sender, System.EventArgs e) {
@@ -63,7 +63,7 @@ namespace FenveLor{
 			sMonthMfg = "";
 			sMFGdate = "";
 			cmbMonthMfg.BackColor = System.Drawing.Color.White;
-			cmbMonthMfg.SelectedItem = cmbMonthMfg.Text;
+			if (cmbMonthMfg.Items.Contains(cmbMonthMfg.Text)) cmbMonthMfg.SelectedItem = cmbMonthMfg.Text;
 		}
 
 		private void cmbYearMfg_SelectedIndexChanged(object sender, System.EventArgs e) {
@@ -82,7 +82,7 @@ namespace FenveLor{
 			sYearMfg = "";
 			sMFGdate = "";
 			cmbYearMfg.BackColor = System.Drawing.Color.White;
-			cmbYearMfg.SelectedItem = cmbYearMfg.Text;
+			if (cmbYearMfg.Items.Contains(cmbYearMfg.Text)) cmbYearMfg.SelectedItem = cmbYearMfg.Text;
 		}
 
 		/// <summary>
@@ -150,7 +150,7 @@ namespace FenveLor{
 			// Processing waits until the text holds a line break, so the comment is normalised and
 			// upper-cased only when the operator presses Enter. Writing tbComment.Text again
 			// raises this handler once more.
-			iRcount = sNohyp.IndexOf("\r\n", 0, sNohyp.Length);
+			iRcount = sNohyp.IndexOf("\n", 0, sNohyp.Length);
 			if(iRcount != -1) {
 				sNohyp = removechar(sNohyp).ToUpper();
 				sComment = sNohyp;
@@ -724,7 +724,7 @@ namespace FenveLor{
 
 		private void cmbVIDNR_TxtChgd(ComboBox cmb) {
 			string sup = cmb.Text.ToUpper();
-			cmb.SelectedItem = sup;
+			if (cmb.Items.Contains(sup)) cmb.SelectedItem = sup;
 		}
 
 		private void cmbItemsAddNum(ComboBox cmb, string[] sdim) {

@@ -166,11 +166,11 @@ namespace FenveLor
             {
                 strText = strText.Substring(0, strText.Length - 1);
             }
-            else if (strText.IndexOf("\r\n", 0, txbBC.Text.Length) != -1)
+            else if (strText.IndexOf("\n", 0, txbBC.Text.Length) != -1)
             {
-                // Likewise, the CR LF is assumed to be at the end and two characters are cut:
-                // "ABC\r\n" becomes "ABC".
-                strText = strText.Substring(0, strText.Length - 2);
+                // Likewise, the Enter (CR LF on Windows, LF under Mono) is assumed to be at the
+                // end and is cut: "ABC\r\n" becomes "ABC".
+                strText = strText.TrimEnd('\r', '\n');
             }
             else { return; }
             lblCaution.Text = "";
@@ -415,7 +415,7 @@ namespace FenveLor
 		}
 
         /// <summary>
-        /// The value is stored only when the text holds a CR LF or a Tab. It is then cleaned,
+        /// The value is stored only when the text holds a line break or a Tab. It is then cleaned,
         /// upper-cased and written back. Writing it back raises this handler again, but by then the
         /// markers are gone, so it does not repeat.
         /// </summary>
@@ -425,7 +425,7 @@ namespace FenveLor
 
             txbCD.BackColor = System.Drawing.Color.White;
             strText = txbCD.Text;
-            if (strText.IndexOf("\r\n", 0, strText.Length) != -1 || strText.IndexOf("\t", 0, strText.Length) != -1)
+            if (strText.IndexOf("\n", 0, strText.Length) != -1 || strText.IndexOf("\t", 0, strText.Length) != -1)
             {
                 strText = removechar(strText).ToUpper();
                 sCDdat = strText;
@@ -484,7 +484,7 @@ namespace FenveLor
             {
                 txbCCchg.BackColor = System.Drawing.Color.White;
                 strText = txbCCchg.Text;
-                if (strText.IndexOf("\r\n", 0, strText.Length) != -1)
+                if (strText.IndexOf("\n", 0, strText.Length) != -1)
                 {
                     strText = removechar(strText).ToUpper();
                     sCCdat = strText;
@@ -627,7 +627,7 @@ namespace FenveLor
             string strText;
             txbCG.BackColor = System.Drawing.Color.White;
             strText = txbCG.Text;
-            if (strText.IndexOf("\r\n", 0, strText.Length) != -1 || strText.IndexOf("\t", 0, strText.Length) != -1)
+            if (strText.IndexOf("\n", 0, strText.Length) != -1 || strText.IndexOf("\t", 0, strText.Length) != -1)
             {
                 // When the IME is controlled, the text is passed through ASCII encoding and any
                 // character that becomes "?" is removed. A real "?" in the input is removed as
@@ -669,7 +669,7 @@ namespace FenveLor
             string strText;
             txbCI.BackColor = System.Drawing.Color.White;
             strText = txbCI.Text;
-            if (strText.IndexOf("\r\n", 0, strText.Length) != -1 || strText.IndexOf("\t", 0, strText.Length) != -1)
+            if (strText.IndexOf("\n", 0, strText.Length) != -1 || strText.IndexOf("\t", 0, strText.Length) != -1)
             {
                 if (txbCI.ImeMode != ImeMode.NoControl)
                 {

@@ -875,7 +875,7 @@ namespace FenveLor
 		{
 			sWeek = "";
 			cmbWeek.BackColor = System.Drawing.Color.White;
-			cmbWeek.SelectedItem = cmbWeek.Text;
+			if (cmbWeek.Items.Contains(cmbWeek.Text)) cmbWeek.SelectedItem = cmbWeek.Text;
 		}
 
 		private void cmbDay_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -897,7 +897,7 @@ namespace FenveLor
 			sDay = "";
 			sFaildate = "";
 			cmbDay.BackColor = System.Drawing.Color.White;
-			cmbDay.SelectedItem = cmbDay.Text;
+			if (cmbDay.Items.Contains(cmbDay.Text)) cmbDay.SelectedItem = cmbDay.Text;
 		}
 
 		private void cmbMonth_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -921,7 +921,7 @@ namespace FenveLor
 			sMonth = "";
 			sFaildate = "";
 			cmbMonth.BackColor = System.Drawing.Color.White;
-			cmbMonth.SelectedItem = cmbMonth.Text;
+			if (cmbMonth.Items.Contains(cmbMonth.Text)) cmbMonth.SelectedItem = cmbMonth.Text;
 		}
 
 		private void cmbYear_SelectedIndexChanged(object sender, System.EventArgs e)

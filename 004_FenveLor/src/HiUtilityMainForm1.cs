@@ -65,8 +65,10 @@ namespace FenveLor
         //------ drive record
         public static string sModelid = "", sModel = "", sSn = "", sCsn = "", sCPN = "", sLsn = "", sPN = "", sDPN = "";
         public static string sCAdat = "", sCBdat = "", sCCdat = "", sCDdat = "", sCEdat = "", sCFdat = "", sCGdat = "", sCIdat = "";
+        // The fail date starts at today (Drive Login selects this month's entry by value).
         public static string sYearNow = DateTime.Now.ToString("yyyy");
-        public static string sWeek = "", sDay = "", sMonth = "", sYear = "", sFaildate = "";
+        public static string sYear = sYearNow, sMonth = DateTime.Now.ToString("MM"), sDay = DateTime.Now.ToString("dd");
+        public static string sWeek = "", sFaildate = "";
         public static string sDayMfg = "", sMonthMfg = "", sYearMfg = "", sMFGdate = "";
         public static string sVIerr = "", sErrFAL1 = "", sErrFAL1N = "", sErrOAT = "", sDatetime = "", sComment = "";
         public static uint uiVIerr = 0;
@@ -74,8 +76,7 @@ namespace FenveLor
         public static string[] sSN = new string[0];
         public static string[,] drive_data = new string[0, 35];
         //------ window sizes (WinSize.dat)
-        public static int iwMain = 336, ihMain = 352;
-        public static int iwDrvLogin, ihDrvLogin, iwDNRLogin, ihDNRLogin, iwCtrCty, ihCtrCty;
+        public static int iwMain, ihMain, iwDrvLogin, ihDrvLogin, iwDNRLogin, ihDNRLogin, iwCtrCty, ihCtrCty;
         public static int iwAbout, ihAbout, iwDrvPrtNmbr, ihDrvPrtNmbr, iwSNReg, ihSNReg, iwMfgidReg, ihMfgidReg;
 
         private System.Windows.Forms.Button butDrvLogin;
@@ -145,6 +146,7 @@ namespace FenveLor
             // VelviBex reads the login version for its logs from uty\Login.ini.
             new Csvtool().OverWriteText("[LoginMain]\r\nLoginVer=" + sPrev + "\r\n", sutyfolder + "Login.ini");
             WinSize ws = new WinSize();
+            ws.getWinSize(this, ref iwMain, ref ihMain);
             ws.loadWinSize();
             ws.setWinSize(this, ref iwMain, ref ihMain);
         }

@@ -375,7 +375,7 @@ namespace FenveLor
 		// counts only once Enter or Tab ends it. Only the text before the first tab is used, or
 		// else before the first line break.
 		if ((ichk = stemp.IndexOf("\t",0,stemp.Length)) != -1) stemp = stemp.Substring(0,ichk);
-		else  if ((ichk = stemp.IndexOf("\r\n",0,stemp.Length)) != -1) stemp = stemp.Substring(0,ichk);
+		else  if ((ichk = stemp.IndexOf("\n",0,stemp.Length)) != -1) stemp = stemp.Substring(0,ichk).TrimEnd('\r');
 		else{	txbCsn.BackColor = Color.White;	return;}
 
 		stemp = stemp.ToUpper();
@@ -438,7 +438,7 @@ namespace FenveLor
 	private void cmbCustm_TextChanged(object sender, System.EventArgs e)
 	{
 		cmbCustm.BackColor = Color.White;
-		cmbCustm.SelectedItem = cmbCustm.Text.ToUpper();
+		if (cmbCustm.Items.Contains(cmbCustm.Text.ToUpper())) cmbCustm.SelectedItem = cmbCustm.Text.ToUpper();
 	}
 	private void cmbModel_SelectedIndexChanged(object sender, System.EventArgs e)
 	{
@@ -456,7 +456,7 @@ namespace FenveLor
 		sModel = "";
 		// sModel is set only by SelectedIndexChanged. Typed text counts only when, upper-cased, it
 		// matches a listed item.
-		cmbModel.SelectedItem = cmbModel.Text.ToUpper();
+		if (cmbModel.Items.Contains(cmbModel.Text.ToUpper())) cmbModel.SelectedItem = cmbModel.Text.ToUpper();
 	}
 	private void butClose_Click(object sender, System.EventArgs e)
 	{

@@ -427,7 +427,7 @@ namespace FenveLor
         {
             string stemp = txbCsn.Text;
             int ipnt;
-            // Input counts as entered only once a tab or CRLF reaches the multiline box, and only
+            // Input counts as entered only once a tab or line break reaches the multiline box, and only
             // the text before it is used. A tab is searched first, so it wins when both are
             // present.
             if ((ipnt = stemp.IndexOf("\t", 0, stemp.Length)) != -1)
@@ -435,9 +435,9 @@ namespace FenveLor
                 stemp = stemp.Substring(0, ipnt);
             }
             else
-                if ((ipnt = stemp.IndexOf("\r\n", 0, stemp.Length)) != -1)
+                if ((ipnt = stemp.IndexOf("\n", 0, stemp.Length)) != -1)
             {
-                stemp = stemp.Substring(0, ipnt);
+                stemp = stemp.Substring(0, ipnt).TrimEnd('\r');
             }
             else
             {
@@ -515,7 +515,7 @@ namespace FenveLor
             cmbCustm.BackColor = System.Drawing.Color.White;
             // Setting SelectedItem to the upper-cased text selects a matching item and fires
             // SelectedIndexChanged. Text with no match leaves the selection unchanged.
-            cmbCustm.SelectedItem = cmbCustm.Text.ToUpper();
+            if (cmbCustm.Items.Contains(cmbCustm.Text.ToUpper())) cmbCustm.SelectedItem = cmbCustm.Text.ToUpper();
         }
 
         /// <summary>
@@ -545,7 +545,7 @@ namespace FenveLor
             // sModel is cleared on every keystroke and set again only through
             // SelectedIndexChanged, so typed text that matches no item never counts as a model.
             sModel = "";
-            cmbModel.SelectedItem = cmbModel.Text.ToUpper();
+            if (cmbModel.Items.Contains(cmbModel.Text.ToUpper())) cmbModel.SelectedItem = cmbModel.Text.ToUpper();
         }
 
         /// <summary>
