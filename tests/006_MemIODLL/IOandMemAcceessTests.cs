@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using MemIODLL;
+using Xunit;
+
+namespace Tests.MemIODLL
+{
+    // IOandMemAcceess against the rack: an IDE card whose channel 0 holds a drive, and a CardBus
+    // bridge whose registers sit in a memory BAR.
+    [Collection("rack")]
+    public class IOandMemAcceessTests
+    {
+        static readonly string Dir = Path.Combine(Path.GetTempPath(), "memio-" + Path.GetRandomFileName());
+
+        public IOandMemAcceessTests()
+        {
+            if (!Directory.Exists(Dir))
+            {
+                Directory.CreateDirectory(Dir);
+                File.WriteAllText(Path.Combine(Dir, "rack.ini"),
+                    "[Card0]\nVendor=1106\nDevice=3149\nClass=01018f\nBAR0=IO,c000,8\nBAR1=IO,c010,4\nChannels=1\n"
+                    + "[Card1]\nVendor=104c\nDevice=ac56\nClass=060700\nBAR0=Mem,fe000000,4096\n"
+                    + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=M\nSerial=S\nFirmware=F\nSectors=1000\nImage=d.img\n");
+            }
+            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(Dir, "rack.ini"));
+        }
+
+        static uint Access(int io, uint address, int writeflag, uint data, int width = 0)
+        {
+            var a = new IOandMemAcceess { io_flag = io, address = address, writeflag = writeflag, data = data, word1_dword2flag = width };
+            Assert.Equal(0, a.execute());
+            return a.data;
+        }
+
+        [Fact]
+        public void ReadsBackWhatItWroteToAPortAndToCardMemory()
+        {
+            Access(1, 0xc002, 1, 0x5A);                     // the drive's sector count register
+            Assert.Equal(0x5Au, Access(1, 0xc002, 0, 0));
+            Assert.Equal(0x50u, Access(1, 0xc007, 0, 0));   // its status: DRDY and DSC
+
+            Access(0, 0xfe000808, 1, 0x1234, 1);            // the bridge's I/O window 0 start
+            Assert.Equal(0x1234u, Access(0, 0xfe000808, 0, 0, 1));
+            Assert.Equal(0x34u, Access(0, 0xfe000808, 0, 0));
+            Assert.Equal(0xFFu, Access(0, 0xfd000000, 0, 0));   // no card decodes this address
+        }
+    }
+}
