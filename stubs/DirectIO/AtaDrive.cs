@@ -3,7 +3,9 @@
 // them, 28- and 48-bit LBA (and CHS), soft reset, PIO and bus-master DMA data, and keeps its
 // sectors in a sparse image file. It runs the standard commands on the image and on state it
 // keeps (SMART attributes, thresholds, logs and self-test, security, DCO, SET MAX, microcode,
-// buffer, READ/WRITE LONG with ECC, power modes); any other command is aborted (ERR + ABRT).
+// buffer, READ/WRITE LONG with ECC, WRITE UNCORRECTABLE, power modes), and of the vendor commands
+// the 84h/85h long forms and the reserved-area read/write (FEh A2h/A4h); any other command is
+// aborted (ERR + ABRT), as a drive aborts one it does not support.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -106,6 +108,7 @@ namespace Stubs
         readonly List<byte[]> cmdHist = new List<byte[]>();   // last five 18-byte command structures
         readonly List<byte[]> errLog = new List<byte[]>();    // 124-byte extended error structures
         readonly Dictionary<int, byte[]> hostLogs = new Dictionary<int, byte[]>();
+        readonly Dictionary<ulong, byte[]> reserved = new Dictionary<ulong, byte[]>();
 
         internal AtaDrive(Dictionary<string, string> k, string rackDir)
         {
@@ -225,7 +228,7 @@ namespace Stubs
 
         // ---- addressing ----
 
-        bool Ext(byte c) { return c == 0x24 || c == 0x25 || c == 0x27 || c == 0x2F || c == 0x34 || c == 0x35 || c == 0x37 || c == 0x3F || c == 0x42; }
+        bool Ext(byte c) { return c == 0x24 || c == 0x25 || c == 0x27 || c == 0x2F || c == 0x34 || c == 0x35 || c == 0x37 || c == 0x3F || c == 0x42 || c == 0x45 || c == 0x84 || c == 0x85; }
 
         ulong Lba(bool ext)
         {
@@ -324,8 +327,10 @@ namespace Stubs
                 case 0x40: case 0x41: case 0x42: Read(ext, 2); break;
                 case 0x30: case 0x31: case 0x34: Write(ext, false); break;
                 case 0xCA: case 0xCB: case 0x35: Write(ext, true); break;
-                case 0x22: case 0x23: ReadLong(); break;
-                case 0x32: case 0x33: WriteLong(); break;
+                case 0x22: case 0x23: case 0x84: ReadLong(ext); break;
+                case 0x32: case 0x33: case 0x85: WriteLong(ext); break;
+                case 0x45: WriteUncorrectable(); break;
+                case 0xFE: if (cur[0] == 0xA2 || cur[0] == 0xA4) Reserved(cur[0] == 0xA4); else Abort(); break;
                 case 0x27: case 0xF8: SetLba(Math.Min(native, ext ? ulong.MaxValue : 0x10000000) - 1, ext); Ok(); break;
                 case 0x37: case 0xF9: SetMax(ext, before); break;
                 case 0x2F: ReadLog(cur[2], Count(true), cur[3] | prev[3] << 8, false); break;
@@ -357,7 +362,7 @@ namespace Stubs
         {
             return c == 0x20 || c == 0x21 || c == 0x24 || c == 0x25 || c == 0xC8 || c == 0xC9 || c == 0x40 || c == 0x41 || c == 0x42
                 || c == 0x30 || c == 0x31 || c == 0x34 || c == 0x35 || c == 0xCA || c == 0xCB || c == 0x22 || c == 0x23 || c == 0x32 || c == 0x33
-                || (c & 0xF0) == 0x70;
+                || c == 0x84 || c == 0x85 || c == 0x45 || (c & 0xF0) == 0x70;
         }
 
         void Seek(byte c)
@@ -418,11 +423,11 @@ namespace Stubs
         }
 
         // READ/WRITE LONG: one sector followed by its four ECC bytes, moved one byte per data-port access.
-        void ReadLong()
+        void ReadLong(bool ext)
         {
-            ulong lba = Lba(false);
+            ulong lba = Lba(ext);
             if (cur[1] != 1) { Abort(); return; }
-            if (lba >= Limit(false)) { Fail(IDNF, true); return; }
+            if (lba >= Limit(ext)) { Fail(IDNF, true); return; }
             var data = new byte[512 + EccBytes];
             Array.Copy(ReadImage(lba, 1), data, 512);
             BitConverter.GetBytes(Crc(data, 0, 512)).CopyTo(data, 512);
@@ -430,11 +435,11 @@ namespace Stubs
             byteFrom = 512;
         }
 
-        void WriteLong()
+        void WriteLong(bool ext)
         {
-            ulong lba = Lba(false);
+            ulong lba = Lba(ext);
             if (cur[1] != 1) { Abort(); return; }
-            if (lba >= Limit(false)) { Fail(IDNF, true); return; }
+            if (lba >= Limit(ext)) { Fail(IDNF, true); return; }
             DataOut(512 + EccBytes, null, () =>
             {
                 byte[] b = buf;
@@ -443,6 +448,35 @@ namespace Stubs
                 Ok();
             });
             byteFrom = 512;
+        }
+
+        /// <summary>WRITE UNCORRECTABLE EXT: the sectors read back as uncorrectable until rewritten.</summary>
+        void WriteUncorrectable()
+        {
+            if (cur[0] != 0x55 && cur[0] != 0x5A && cur[0] != 0xA5 && cur[0] != 0xAA) { Abort(); return; }
+            ulong lba = Lba(true);
+            int n = Count(true);
+            if (lba + (ulong)n > max) { SetLba(lba, true); Fail(IDNF, true); return; }
+            for (int k = 0; k < n; k++) unc.Add(lba + (ulong)k);
+            Ok();
+        }
+
+        /// <summary>Vendor FEh A2h/A4h: reads or writes sectors of the reserved (system) area, which
+        /// the drive keeps apart from the user sectors; addressed by LBA bits 0-27, counted by SC.</summary>
+        void Reserved(bool write)
+        {
+            ulong at = cur[2] | (ulong)cur[3] << 8 | (ulong)cur[4] << 16 | (ulong)(dev & 0x0F) << 24;
+            int n = Count(false);
+            if (write)
+            {
+                DataOut(n * 512, k => { var b = new byte[512]; Array.Copy(buf, k * 512, b, 0, 512); reserved[at + (ulong)k] = b; }, Ok);
+                return;
+            }
+            var data = new byte[n * 512];
+            byte[] s;
+            for (int k = 0; k < n; k++)
+                if (reserved.TryGetValue(at + (ulong)k, out s)) Array.Copy(s, 0, data, k * 512, 512);
+            DataIn(data, data.Length, null);
         }
 
         void SetMax(bool ext, byte before)
@@ -523,7 +557,7 @@ namespace Stubs
             w[88] = (ushort)(dcoUdma | (xfer >> 3 == 8 ? 0x100 << (xfer & 7) : 0));
             w[89] = w[90] = (ushort)Math.Min(254UL, max / 20000000 + 1);
             for (int i = 0; i < 4; i++) w[100 + i] = (ushort)(max >> (16 * i));
-            w[106] = 0x4000;
+            w[106] = 0x4000; w[119] = w[120] = 0x4004;          // WRITE UNCORRECTABLE EXT
             w[128] = (ushort)(0x21 | (secEnabled ? 2 : 0) | (frozen ? 8 : 0) | (tries == 0 ? 0x10 : 0) | (maxLevel ? 0x100 : 0));
             return Bytes(w, true);
         }
