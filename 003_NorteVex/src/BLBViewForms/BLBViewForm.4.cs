@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Text;
 using System.Windows.Forms;
-using NorteVex.PublicClasses;
 using NorteVex.Common;
 using NorteVex.BLBViewForms;
 using NorteVex.ATATestSequence;
@@ -302,7 +301,7 @@ namespace NorteVex.BLBViewForms
 			for (int iCount = 0; iCount < alDecodeResults.Count; iCount++)
 			{
 				decodeclass = (HDDTestSequence.HDDTests)alDecodeResults[iCount];
-				byte[] bList;
+				System.Array bList;
 				// Only 0xF025 is matched, not 0xF024, although GetDecodeBinObject maps both codes
 				// to SMARTRDERRLOG. A 0xF024 result therefore contributes no dump names.
 				switch (decodeclass.m_uiOrigCode)

@@ -108,8 +108,8 @@ namespace NorteVex.BLBViewForms
                 hddTestSteps = GetBinaryTestStep(ref alResults, (uint)StepTable.tHeadAmpInfo_ID);
                 if (hddTestSteps != null)
                 {
-                    int iResult = ((CHeadAmp)hddTestSteps).m_Status;
-                    ((CHeadAmp)hddTestSteps).GetHeadAmpLog(iResult);
+                    int iStatus = ((CHeadAmp)hddTestSteps).m_Status;
+                    ((CHeadAmp)hddTestSteps).GetHeadAmpLog(iStatus);
                     ((CHeadAmp)hddTestSteps).SetCSVDataRef(ref csvFile);
                 }
                 else

@@ -8,7 +8,6 @@ using System.IO;
 using System.Text;
 
 using NorteVex.Common;
-using NorteVex.DecForms;
 
 namespace NorteVex.BLBViewForms
 {

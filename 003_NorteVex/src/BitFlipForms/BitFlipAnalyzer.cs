@@ -3,7 +3,6 @@ using System;
 
 
 
-using  NorteVex.BrilanixMemory;
 
 using NorteVexDirectIO;
 

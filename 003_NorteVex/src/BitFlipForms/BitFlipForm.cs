@@ -19,6 +19,15 @@ namespace NorteVex.BitFlipForms
 	/// </summary>
 	public class BitFlipForm : System.Windows.Forms.Form
 	{
+		/// <summary>One entry of the drive's ID table (servo ID, flag, pointer, servo number).</summary>
+		public class IDTable
+		{
+			public ushort usID;
+			public byte bFlag;
+			public byte bPtr;
+			public ushort usServo;
+		}
+
         // Common Members
         #region MemberValiables
         public NorteVexDirectIO.DirectIO m_diTest;

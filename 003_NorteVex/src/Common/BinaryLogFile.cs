@@ -19,6 +19,15 @@ namespace NorteVex.Common
 		public const int STANDARD_HEADER_LEN = 16;
 		public const int STEP_NAME_LEN = 30;
 
+		/// <summary>Record types of the steps Decode reads (the codes BLBViewForm decodes).</summary>
+		public enum EnumTestNo : uint
+		{
+			IdentifyCheck = 0xF003,
+			ZoneInformation = 0xF004,
+			InitialReadWriteCheck = 0xF010,
+			CheckDefectMap = 0xF040,
+		}
+
 		/// <summary>
 		/// Stream position at open time; SaveLogHeaderUpDate seeks back here to rewrite the 16-byte
 		/// header, so it must be set by the Open that created the stream in use.

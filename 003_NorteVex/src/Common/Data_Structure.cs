@@ -672,7 +672,7 @@ namespace NorteVex.Common
             WriteError, BusyAdaptByRS, BusyAdaptByWV, ReadVerifyError, CompareError,
         }
         public enum ST_ErrCodeOpt : ushort { Normal = 0x0000 }
-        public enum ErrorStepCodeDef : uint { ReadWriteTest = 0xF0A2 }
+        public enum ErrorStepCodeDef : uint { ReadWriteTest = 0xF010 }
         public enum ReretKind { NG = 1 }
 
         public int NumberOfError;

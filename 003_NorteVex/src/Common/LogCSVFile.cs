@@ -25,6 +25,14 @@ namespace NorteVex.Common
             public enum ID : byte { EVENT_LOG = 0, DEFECT_LIST = 1, SUMUP_RDM = 2 }
         }
 
+        /// <summary>ModelType of the media test products (above ProductInfoTable's numbers).</summary>
+        public enum HicModelTypeDefine
+        {
+            PRODUCT_OSPREY = 0x600, PRODUCT_8JOPHELTEngA01, PRODUCT_8JOPlutoEngB01,
+            PRODUCT_8JOTestanosaEngC01, PRODUCT_8JOCards7EngA01X, PRODUCT_11JO_SHIJO_Eversole,
+            PRODUCT_11JO_MIJO_Coffinberry, PRODUCT_GiggleB, PRODUCT_DOME50mm, PRODUCT_DOME63mm,
+        }
+
         /// <summary>Hard Drive Infomation </summary>
         private HDDInfoStruct m_hddinfo;
         /// <summary>ヘッドアンプデータ</summary>

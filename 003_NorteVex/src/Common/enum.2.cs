@@ -131,8 +131,8 @@ namespace NorteVex.Common
         public const int SATA_SPEED = 0x126;
         public const int SATA_SSC = 0x127;
 
-        /// <summary>Step code of SMART Read Attribute (ErrorStepCode, 0xF0xx like the others).</summary>
-        public const int STEP_SMARTRDATTRI = 0xF0A0;
+        /// <summary>Step and record code of SMART Read Attribute (BLBViewForm's ATA_SMARTRDATTRI).</summary>
+        public const int STEP_SMARTRDATTRI = 0xF020;
         /// <summary>Head amp L10 codes, next to the 1296 that SCSIHeadAmp sets itself.</summary>
         public const int SCSI_STEP_HEADAMP_1298 = 1298;
         public const int SCSI_STEP_HEADAMP_1300 = 1300;
@@ -192,10 +192,10 @@ namespace NorteVex.Common
         MBRErase = 15,
     }
 
-    /// <summary>Binary log record type of the defect map with repair.</summary>
+    /// <summary>Binary log record type of the defect map with repair (BLBViewForm's 0xF041).</summary>
     public enum Commands : uint
     {
-        CH = 0xF0A1,
+        CH = 0xF041,
     }
 
     /// <summary>
@@ -278,6 +278,52 @@ namespace NorteVex.Common
     public enum ErrorRunFlagDef
     {
         NOERROR = 0,
+    }
+
+    /// <summary>ResultStruct.Test_Result_Color: 0 pass, 1 fail, 2 locked, 3 judge error (Form1.7).</summary>
+    public enum TEST_COLOR
+    {
+        TEST_COLOR_BLUE = 0,
+        TEST_COLOR_RED = 1,
+        TEST_COLOR_PURPLE = 2,
+        TEST_COLOR_GREEN = 3,
+        TEST_COLOR_GREEN2 = 4,
+        TEST_COLOR_SYSFERR = 5,
+    }
+
+    /// <summary>PCI device IDs of the RAID cards whose ports need the BIOS disabled.</summary>
+    public enum eDeviceID : ushort
+    {
+        HIGHPOINT_1640 = 0x1640,
+        HIGHPOINT_2720 = 0x2720,
+        HIGHPOINT_3520 = 0x3520,
+        ADAPTEC_7805 = 0x028B,
+    }
+
+    /// <summary>Panels of the main window's status bar.</summary>
+    public enum StatusBarInfo
+    {
+        TIMER = 4,
+    }
+
+    /// <summary>HDDInfoStruct.ProductType of the media test products in old .blb files.</summary>
+    public enum HicProductCodeDefine
+    {
+        PRODUCT_MEKA_GC_LITE = 0x10,
+        PRODUCT_MEKA_GC_AVA,
+        PRODUCT_MEKA_GC_DISK,
+        PRODUCT_MEKA_G5_DISK,
+    }
+
+    public class DriveZoneInfo
+    {
+        /// <summary>ZoneInfo.bZoneFormatType: 0 desktop, 1 mobile, 2 ARM (DecodeZoneFor).</summary>
+        public enum EZoneFormatType
+        {
+            ZR_SINGLE_SINGLE = 0,
+            ZR_MULTI_MULTI = 1,
+            ZR_MULTI_MULTI_LBN = 2,
+        }
     }
 }
 

@@ -16,7 +16,7 @@ using NorteVex.ATABrilanixTestSequence;
 
 namespace NorteVex.GUI
 {
-	public sealed class ATAUtility:HDDUtility
+	public sealed partial class ATAUtility:HDDUtility
 	{
         private NorteVexDirectIO.DirectIO m_diScan = null;						   //Direct IO Object
 		private PortInfo m_ptAtaIO;													//Task File 
@@ -26,7 +26,7 @@ namespace NorteVex.GUI
         private byte[] m_ReadBuffer = new byte[0];
         private byte[] m_WriteBuffer = new byte[0];
 
-        public byte[] GetReadBuffer()
+        public override byte[] GetReadBuffer()
         {
             return m_ReadBuffer;
         }
@@ -2044,11 +2044,11 @@ namespace NorteVex.GUI
 			if(cmd_Identify.usStandbyMode==0x37C8 || cmd_Identify.usStandbyMode==0x738C)
 			{
 				//Standby timer disabled
-				cmd_SetFeatures.IssueCommand(m_ptAtaIO, 0x07, 0x00);
+				cmd_SetFeatures.IssueCommand(m_ptAtaIO, (byte)0x07, (byte)0x00);
 				iRet = cmd_Identify.IssueCommand(m_ptAtaIO);
 			}
 			//SpinUP Command
-			cmd_SetFeatures.IssueCommand(m_ptAtaIO, 0x90, 0x03);
+			cmd_SetFeatures.IssueCommand(m_ptAtaIO, (byte)0x90, (byte)0x03);
 						
 							   
 			return iRet;

@@ -2,6 +2,20 @@ using NorteVex.Common;
 
 namespace NorteVex.GUI
 {
+    /// <summary>
+    /// The item count (MaxTestItem) TestCondition.SetDefault* take, as Form1.SetTestCondition
+    /// passes it for each sequence.
+    /// </summary>
+    enum PinfoSTDTestMode : byte
+    {
+        UDRead = 8,
+        UDWRD = 9,
+        SeqRead = 10,
+        SeqWrt = 11,
+        UDST = 12,
+        RP075 = 14,
+    }
+
     class DefaultTestStructure
     {
         /// <summary>

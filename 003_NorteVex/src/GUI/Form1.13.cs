@@ -13,16 +13,6 @@ using System.Net.NetworkInformation;   /* 090430 Add */
 using Microsoft.Win32;
 
 using NorteVex.Common;
-using NorteVex.DRATATIANetwork;
-using NorteVex.DRATATIANetwork.Common;
-using NorteVex.DRATATIANetwork.DataDriveService;
-using NorteVex.DRATATIANetwork.SCSITestService;
-using NorteVex.hget;
-using NorteVex.Exceptions;
-using APMM.Autodisable;
-using APMM.RDDownload;
-using APMM.DisplayCommand;
-using NorteVex.rddl;
 
 
 

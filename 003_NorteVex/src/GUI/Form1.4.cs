@@ -2,21 +2,16 @@ using System;
 using System.Drawing;
 using System.Collections;
 using System.Windows.Forms;
-using DesignExt;
 using System.IO;
 using NorteVexDirectIO;
 using System.Text;
 using System.Data.OleDb;
-using HiUtilCommands;
 using NorteVex.Common;
 using NorteVex.ATACommands;
 using SelviNor;
 using System.Collections.Generic;
 using VelviBex.LEDOperations;
 using NorteVex.DeviceManagement;
-using BurnIn;
-using NorteVex.CommonLogics;
-using NorteVex.CommonLogics.Define;
 
 namespace NorteVex.GUI
 {

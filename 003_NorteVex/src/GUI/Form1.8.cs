@@ -8,16 +8,12 @@ using AxMSFlexGridLib;
 
 
 using VelviBex;
-using VelviBex.MemIO;
 using VelviBex.LEDOperations;
 
 using NorteVex;
 using NorteVex.Common;
 using NorteVex.ATACommands;
 using NorteVex.ATATestSequence;
-using NorteVex.CodeRule;
-using NorteVex.DriveUnlockControl;
-using NorteVex.SlotTestSequence;
 
 using NorteVexDirectIO;
 
@@ -870,49 +866,49 @@ public partial class Form1 : System.Windows.Forms.Form
             switch (bMode)
             {
                 case 1:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultCondition(8);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultCondition(8);
                     break;
                 case 2:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultShortTestCondition(9);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultShortTestCondition(9);
                     break;
                 case 4:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultDataEraseTestCondition(3);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultDataEraseTestCondition(3);
                     break;
                 case 5:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionWithSeqRdVerify(10);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionWithSeqRdVerify(10);
                     break;
                 case 6:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionthanSeqRdVerify(9);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionthanSeqRdVerify(9);
                     break;
                 case 7:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionAddRepair(14);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionAddRepair(14);
                     break;
                 case 8:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionClearRDM(11);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionClearRDM(11);
                     break;
                 case 9:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionDSTLogClear(12);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionDSTLogClear(12);
                     break;
                 case 10:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionDSTLogClearAndFormat(12);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionDSTLogClearAndFormat(12);
                     break;
                 case 11:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultCondition(8);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultCondition(8);
                     break;
                 case 12:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionWithSeqWrAndRd(11);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionWithSeqWrAndRd(11);
                     break;
                 case 13:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionWithSeqWrAndRd(12);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionWithSeqWrAndRd(12);
                     break;
                 case 14:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionFormatUserArea(11);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionFormatUserArea(11);
                     break;
                 case 15:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultConditionMBRErase(10);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultConditionMBRErase(10);
                     break;
                 default:
-                    TestCondition = new NorteVex.Common.TestCondition().SetDefaultCondition(8);
+                    TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultCondition(8);
                     break;
             }
             InitTestCondition(TestCondition);
@@ -923,7 +919,7 @@ public partial class Form1 : System.Windows.Forms.Form
 
             if (!isScriptFileLoad)
             {
-                NorteVex.Common.TestConditionStruct[] TestCondition = new NorteVex.Common.TestCondition().SetDefaultCondition(8);
+                NorteVex.Common.TestConditionStruct[] TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultCondition(8);
                 InitTestCondition(TestCondition);
             }
         }
@@ -1006,7 +1002,7 @@ public partial class Form1 : System.Windows.Forms.Form
     private void SetQuickTestCondition()
     {
         NorteVex.Common.TestConditionStruct[] TestCondition = new NorteVex.Common.TestConditionStruct[0];
-        TestCondition = new NorteVex.Common.TestCondition().SetDefaultCondition(9);
+        TestCondition = (NorteVex.Common.TestConditionStruct[])new NorteVex.Common.TestCondition().SetDefaultCondition(9);
         InitTestCondition(TestCondition);
 
     }

@@ -4,7 +4,6 @@ namespace NorteVex.GUI
     using NorteVex.ATATestSequence;
     using NorteVex.Common;
     using NorteVex.HDDTestSequence;
-    using NorteVex.Security;
     using NorteVex.SCSITestSequence;
     using VelviBex.LEDOperations;
     using SelviNor;
@@ -440,7 +439,7 @@ namespace NorteVex.GUI
                             this.WaitThreadEnd(ref thrd, 0x2710, hddInfo.SerialNo, this.ListTestCondition[index][num3 - 1].ItemName, 3);
                             if (this.ListTestCondition[index][num3 - 1].ItemName == "Servo Check")
                             {
-                                if (hddInfo.ModelNo.StartsWith("ST2000NM0011"))
+                                if (hddInfo.ModelName.StartsWith("ST2000NM0011"))
                                 {
                                     this.RunDummyThread(ref thrd, 0x3e8, hddInfo.SerialNo);
                                 }

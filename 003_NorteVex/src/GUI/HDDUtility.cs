@@ -6,14 +6,11 @@ using System.IO;
 using System.Diagnostics;
 
 using NorteVex;
-using NorteVex.Log;
 using NorteVex.Common;
 using NorteVex.ATACommands;
 using NorteVex.HardDiskOperations;
-using ZalveTia.BasicLib.DataConvert;
 
 
-using ZalveTia.BasicLib.FileFolder;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -26,6 +23,24 @@ namespace NorteVex.GUI
     /// </summary>
     public class HDDUtility
     {
+        /// <summary>Return value of the commands that end normally.</summary>
+        public enum MY_EXIT { SUCCESS = NorteVex.Common.ErrorCode.NOERROR }
+
+        /// <summary>
+        /// Product types whose firmware download the utility window offers (HDDProductType): the
+        /// two ATA families and the two SCSI families with microcode files.
+        /// </summary>
+        public enum HDD_PRODUCT_TYPE
+        {
+            LP_HDD = HDDProductType.PRODUCT_ODAWARA,
+            MP_HDD = HDDProductType.PRODUCT_TORBETIX,
+            MK_AT = HDDProductType.PRODUCT_QUALENIX_SCSI,
+            MK_AT2 = HDDProductType.PRODUCT_BRILANIX_SCSI,
+        }
+
+        /// <summary>ModelType from which the reserved area map is read with the EXT command.</summary>
+        public enum FUJIFILM_DETERMINATION_VALUE : byte { MDH_BORDER = 43 }
+
         #region Variables
 
         /// <summary>
@@ -205,6 +220,11 @@ namespace NorteVex.GUI
         /// For BenchUtility : Errorr Code
         /// </summary>
         public virtual string GetSenceCode(byte Item) { return ""; }
+
+        /// <summary>
+        /// The bytes of the last reserved area read (GetRsrvData); empty unless overridden.
+        /// </summary>
+        public virtual byte[] GetReadBuffer() { return new byte[0]; }
 
 
 

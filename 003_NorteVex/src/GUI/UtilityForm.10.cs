@@ -2,13 +2,9 @@ using System;
 using System.Windows.Forms;
 using NorteVex.Common;
 using NorteVexDirectIO;
-using NorteVex.Flow;
 using NorteVex.ATACommands;
 using NorteVex.ATABrilanixCommands;
-using NorteVex.ATAScanXCommands;
 using NorteVex.ATABrilanixTestSequence;
-using NorteVex.SIMCommands;
-using NorteVex.ATALib;
 
 namespace NorteVex.GUI {
 	/// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using NorteVex.GUI;
-using NorteVex.ATA;
 using NorteVex.ATABrilanixTestSequence;
 using NorteVex.SCSITestSequence;
 using NorteVex.ATACommands;

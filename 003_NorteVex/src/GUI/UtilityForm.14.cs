@@ -4,16 +4,12 @@ using System.Runtime.InteropServices;
 using MSChart20Lib;
 
 using NorteVexDirectIO;
-using ZeroMemoryIO;
 
 using NorteVex.ATACommands;
 using NorteVex.HardDiskOperations;
 using NorteVex.HardDiskDrives;
 using NorteVex.Common;
-using NorteVex.Log;
-using NorteVex.GUI.Test;
 
-using ZalveTia.BasicLib.DataConvert;
 
 
 

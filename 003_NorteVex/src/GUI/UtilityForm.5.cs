@@ -9,15 +9,6 @@ using NorteVex.ATATestSequence;
 using NorteVex.ATABrilanixTestSequence;
 using NorteVex.ATABrilanixCommands;
 using NorteVex.ATACommands;
-using NorteVex.HeadHeater;
-using NorteVex.StatusDisp;
-using Scan;
-using Scsi;
-using DirectIOLib.MarvinDriver;
-using PhysicalAddressing;
-using MtOS;
-using NORRATIXSata;
-using HTest;
 
 
 

@@ -9,8 +9,6 @@ using NorteVex.Common;
 using NorteVex.ATABrilanixTestSequence;
 using NorteVex.DumpForms;
 using NorteVex.ATACommands;
-using NorteVex.ATAUDMATestSequences;
-using MSUtilityLibrary;
 using NorteVexDirectIO;
 
 

@@ -8,13 +8,9 @@ using System.IO;
 using System.Threading;
 
 using NorteVex.UtilityTools;
-using NorteVex.TestSequenceBase;
-using NorteVex.Authentication;
 using NorteVex.Common;
 using NorteVex.DumpForms;
-using NorteVex.PortScanner;
 using NorteVex.ATACommands;
-using CommonTestClassDLL;
 
 namespace NorteVex.GUI
 {

@@ -17,15 +17,11 @@ using System.Text;
 using System.Xml;
 using System.IO;
 
-using PCISupport;
 using SelviNor;
-using VelviBexMemIO;
 using NorteVexDirectIO;
 using NorteVex.Common;
 using NorteVex.ATATestSequence;
 
-using NorteVex.GUI.Configuration;
-using Utility;
 
 using VelviBex.LEDOperations;
 #endregion
@@ -2301,10 +2297,9 @@ namespace NorteVex.GUI.PCICard
                 if (strPortNo != "NA" && strPortNo != "")
                 {
                     prtindex = Convert.ToInt32(strPortNo);
-                    // The port number in column 1 is 1-based and ppHDDInfo is indexed from 0, so
-                    // port "3" reads ppHDDInfo[2]. This relies on every assigned number lying
-                    // between 1 and the row count n.
-                    dataGrid1[i, 12] = ppHDDInfo[prtindex - 1].SerialNo;
+                    // The port number in column 1 is the port index (0 to 9) that ppHDDInfo is
+                    // filled by, so port "3" reads ppHDDInfo[3].
+                    dataGrid1[i, 12] = ppHDDInfo[prtindex].SerialNo;
                 }
                 else
                 {
