@@ -76,11 +76,20 @@ namespace NorteVexDirectIO
         public void out_portw(int index, uint addr, ushort data) { Out(index, addr, 2, data); }
         public void out_portdw(int index, uint addr, uint data) { Out(index, addr, 4, data); }
 
-        /// <summary>256 reads of the data port, one 16-bit word into each element.</summary>
-        public void in_portw256(int index, uint addr, uint* buffer) { for (int i = 0; i < 256; i++) buffer[i] = (ushort)In(index, addr, 2); }
-        public void in_portdw256(int index, uint addr, uint* buffer) { for (int i = 0; i < 256; i++) buffer[i] = (ushort)In(index, addr, 4); }
-        public void out_portw256(int index, uint addr, uint* buffer) { for (int i = 0; i < 256; i++) Out(index, addr, 2, (ushort)buffer[i]); }
-        public void out_portdw256(int index, uint addr, uint* buffer) { for (int i = 0; i < 256; i++) Out(index, addr, 4, (ushort)buffer[i]); }
+        /// <summary>256 accesses of an ATA data port, one 16-bit word to or from each element.</summary>
+        public void in_portw256(int index, uint addr, uint* buffer) { Block(index, addr, 2, buffer, false); }
+        public void in_portdw256(int index, uint addr, uint* buffer) { Block(index, addr, 4, buffer, false); }
+        public void out_portw256(int index, uint addr, uint* buffer) { Block(index, addr, 2, buffer, true); }
+        public void out_portdw256(int index, uint addr, uint* buffer) { Block(index, addr, 4, buffer, true); }
+
+        void Block(int index, uint addr, int size, uint* buffer, bool write)
+        {
+            AtaChannel ch = Mem(index) ? null : Rack.ChannelAt(addr);
+            for (int i = 0; i < 256; i++)
+                if (ch != null) { if (write) ch.Write(0, (ushort)buffer[i]); else buffer[i] = (ushort)ch.Read(0, size); }
+                else if (write) Out(index, addr, size, (ushort)buffer[i]);
+                else buffer[i] = (ushort)In(index, addr, size);
+        }
 
         // ---- bus-master DMA: the area is the channel's; ReadDMA/WriteDMA issue READ/WRITE DMA EXT ----
 
