@@ -76,7 +76,8 @@ namespace FenveLor
         public static string[] sSN = new string[0];
         public static string[,] drive_data = new string[0, 35];
         //------ window sizes (WinSize.dat)
-        public static int iwMain, ihMain, iwDrvLogin, ihDrvLogin, iwDNRLogin, ihDNRLogin, iwCtrCty, ihCtrCty;
+        public static int iwMain, ihMain, iwDrvLogin, ihDrvLogin, iwDNRLogin, ihDNRLogin;
+        public static int iwCtrCty = 350, ihCtrCty = 288;
         public static int iwAbout, ihAbout, iwDrvPrtNmbr, ihDrvPrtNmbr, iwSNReg, ihSNReg, iwMfgidReg, ihMfgidReg;
 
         private System.Windows.Forms.Button butDrvLogin;
