@@ -9,6 +9,11 @@ namespace NorteVex.ATABrilanixCommands
     /// </summary>
     public class ATABrilanixCommand : ATACommand
     {
+        // Results of the task-file protocol, as GetStatus decodes them: a drive back to ready
+        // with no error.
+        protected const int PASS = (int)ATAStatus.STATUS_IDLE;
+        protected const int NO_ERROR = (int)ATAStatus.STATUS_IDLE;
+
         // *************************************
         // 関数定義
         // *************************************

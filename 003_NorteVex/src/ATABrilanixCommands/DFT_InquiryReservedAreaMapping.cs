@@ -10,8 +10,17 @@ namespace NorteVex.ATABrilanixCommands
 	/// <summary>
 	/// Inquiry Reserved Area Mapping DFT
 	/// </summary>
-	public class DFT_InquiryReservedAreaMapping : ATACommands.ATABrilanixCommand
+	public class DFT_InquiryReservedAreaMapping : ATABrilanixCommand
 	{
+        /// <summary>
+        /// NO_ERROR is the ready status GetStatus decodes; ERROR_UNKNOWN is no status at all.
+        /// </summary>
+        protected enum ERROR_STATUS
+        {
+            ERROR_UNKNOWN = -1,
+            NO_ERROR = (int)ATAStatus.STATUS_IDLE,
+        }
+
         #region Protected Members
         /// <summary>
         /// The map is filled only by GetMapDump or DecodeInquiryMapData. GetLBA and GetLength only

@@ -12,6 +12,10 @@ namespace NorteVex.ATABrilanixCommands
 	///======================================================================
 	public sealed class DFT_ReadReservedArea : ATABrilanixCommand
 	{
+		const byte DF_READ		= DataFlag.DF_READ;
+		const int DRQ_EXIST	= (int)NorteVexError.DRQ_EXIST;
+		const int WARNING		= (int)NorteVexError.WARNING;
+
 		public	DFT_ReadReservedArea(NorteVexDirectIO.DirectIO diOrg)
 		{
 			this.diCmd = diOrg;

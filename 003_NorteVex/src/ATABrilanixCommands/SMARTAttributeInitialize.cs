@@ -7,7 +7,6 @@ using NorteVexDirectIO;
 using NorteVexDirectIO.Constants;
 using NorteVex;
 using NorteVex.Common;
-using NorteVex.General.FormComponent;
 using NorteVex.ATACommands;
 
 namespace NorteVex.ATABrilanixCommands

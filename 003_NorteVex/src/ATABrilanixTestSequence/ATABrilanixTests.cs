@@ -10,7 +10,6 @@ using NorteVex.GUI.PCICard;
 using NorteVex.Common;
 using NorteVex.FAT;
 using NorteVex.ATATestSequence;
-using DllImport_Params;
 
 namespace NorteVex.ATABrilanixTestSequence
 {
@@ -130,6 +129,9 @@ namespace NorteVex.ATABrilanixTestSequence
 
     public class ATABrilanixTests : ATATests
     {
+        /// <summary>A command that passed, as GetStatus decodes it.</summary>
+        protected const int ERROR_ATA_SUCCESS = (int)NorteVex.ATACommands.ATAStatus.STATUS_IDLE;
+
         /// <summary>
         /// This holds ExtendMsgTable entries. It is replaced wholesale by SetExtendedMsgTable.
         /// </summary>

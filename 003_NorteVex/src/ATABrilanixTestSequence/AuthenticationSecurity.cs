@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using NorteVexDirectIO;
 using NorteVex.ATABrilanixCommands;
 using NorteVex.Common;
-using NorteVex.SpecificMacros;
 
 namespace NorteVex.ATABrilanixTestSequence
 {
@@ -16,6 +15,38 @@ namespace NorteVex.ATABrilanixTestSequence
 	/// </summary>
 	public sealed class AuthenticationSecurity : ATABrilanixTests
 	{
+		/// <summary>L1 error codes of this step.</summary>
+		private static class E_MESSAGE
+		{
+			public const ushort E_790 = 790;	// still locked
+			public const ushort E_896 = 896;	// status command failed
+		}
+
+		/// <summary>Test stop flag: the step may pass on a retry.</summary>
+		private enum TFLGMZ : byte
+		{
+			PASS_POSSIBLE = 0x10,
+		}
+
+		/// <summary>Error register bit set when the drive reports a device fault.</summary>
+		private enum MASTER_SLAVE_RSTS : uint
+		{
+			DF = 0x20,
+		}
+
+		/// <summary>Binary log code of this step (the BLB viewer's AUTHENTICATE_SECURITY).</summary>
+		private enum BINARY_LOG_MA_SECURITY : uint
+		{
+			ORIGINAL = 0xF0FA,
+		}
+
+		/// <summary>Binary log revisions: R2 adds the command list, R3 the command buffers.</summary>
+		private enum BIN_LOG_REVISION : uint
+		{
+			R2 = 2,
+			R3 = 3,
+		}
+
 		#region define
 
 		// 1byte

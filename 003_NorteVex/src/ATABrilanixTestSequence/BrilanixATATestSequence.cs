@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using NorteVexDirectIO;
-using NorteVex.Registry;
 using NorteVex.Common;
 using NorteVex.ATACommands;
 using NorteVex.ATABrilanixCommands;
@@ -13,6 +12,19 @@ namespace NorteVex.ATABrilanixTestSequence
 {
 	public class BrilanixHeadAmp:ATABrilanixTests
 	{
+		/// <summary>Categories of 2.5-inch drives (m_HDDSize 2).</summary>
+		private enum EnumBrilanixCategory
+		{
+			K1 = 1,
+			K2 = 2,
+		}
+
+		/// <summary>First model whose head-amp table has the 2.5-inch layout.</summary>
+		private enum EnumBrilanixDriveProduct
+		{
+			STELLA25 = 1,
+		}
+
 		protected const int HEAD_AMP_MEASUREMENT_LOOP = 50;
 		protected const int HEAD_AMP_MEASUREMENT_RETRY = 4;
         public NorteVex.Common.ZoneInfo m_ziData;
@@ -507,6 +519,11 @@ namespace NorteVex.ATABrilanixTestSequence
 	}
 	public sealed class BrilanixSecurityErase:ATABrilanixTests
 	{
+		private enum EnumBrilanixProdType
+		{
+			Desktop = 1,
+		}
+
 		private const int m_iPosSETime = 89;
 		private int m_iSecurtyEraseTime;
 		private string m_strErrLog;

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Collections;
-using NORRATIX.Aoi;
-using NORRATIX.Aoi.AoiCmd;
 using NorteVex.Common;
 using NorteVex.ATACommands;
 
@@ -135,6 +133,15 @@ namespace NorteVex.ATABrilanixTestSequence
             return iRet;
         }
 
+
+        /// <summary>
+        /// The part ID table read by GetPartIDTable, as a dump for the text log.
+        /// </summary>
+        public string GetPartIDTableLog(ref uint[] uiRBuffer)
+        {
+            DumpForms.DumpForm dump = new DumpForms.DumpForm(0, 0, SecurityLevel);
+            return "      PartID Table\r\n" + dump.GetDump256(uiRBuffer, 6).ToString();
+        }
 
         // Get Part Number.
         string GetPartNumber(ref UInt32[] uiRBuffer)

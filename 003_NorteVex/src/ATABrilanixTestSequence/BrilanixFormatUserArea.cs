@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Threading;
 
-using NORRATIX_Components;
 using NorteVex.Common;
 using NorteVex.ATACommands;
 using NorteVex.ATABrilanixCommands;
@@ -20,6 +19,19 @@ namespace NorteVex.ATABrilanixTestSequence
     /// </summary>
     public sealed class BrilanixFormatUserArea : ATABrilanixTests
     {
+        /// <summary>Drive categories with their own security-erase time.</summary>
+        private enum EHDDCategory
+        {
+            Mobile = 1,
+            EXTERNAL = 2,
+        }
+
+        /// <summary>Product types that report a format error of their own.</summary>
+        private enum EProductType
+        {
+            FLUSH = 1,
+        }
+
         private const int m_iPosSETime = 89;
         private int m_iSecurtyEraseTime;
         private string m_strErrLog;

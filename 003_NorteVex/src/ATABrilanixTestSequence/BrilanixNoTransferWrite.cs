@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 
-using NORRATIX_Components;
 using NorteVex.ATACommands;
 using NorteVex.ATABrilanixCommands;
 using NorteVex.Common;

@@ -16,6 +16,48 @@ namespace NorteVex.ATABrilanixTestSequence
     /// </summary>
     public sealed class BrilanixServoCalc : ATABrilanixTests
     {
+        private enum TargetCategory
+        {
+            AVP = 1,
+            TAV2 = 2,
+        }
+
+        private enum TargetModelType
+        {
+            AVP3 = 1,
+            L689 = 2,
+            L689_SED = 3,
+            L689_SMT = 4,
+        }
+
+        /// <summary>
+        /// Results of the servo measurement: the command results (a device fault reads as
+        /// STATUS_ERROR), then the measurement's own failures.
+        /// </summary>
+        private enum EN_STS
+        {
+            PASS = (int)ATAStatus.STATUS_IDLE,
+            DF_ERROR = (int)ATAStatus.STATUS_ERROR,
+            MODEL_ERR = 0x100,
+            DFT_SELFTEST_FAIL = 0x101,
+        }
+
+        private enum enSts
+        {
+            PASS = (int)EN_STS.PASS,
+            DF_ERROR = (int)EN_STS.DF_ERROR,
+        }
+
+        private enum EN_HEAD
+        {
+            READ_HEAD = 0,
+        }
+
+        private enum EN_DATA_INDEX
+        {
+            HEALTH_RECORD = (int)CReservedArea.Globals.FirmewareLogTable.HLR1_TABLE_ID,
+        }
+
         private const byte GETMISCSETTING = 0x01;
         private const byte SETMISCSETTING = 0x00;
         public byte READ_HEAD = 0x00;
@@ -1016,7 +1058,7 @@ namespace NorteVex.ATABrilanixTestSequence
                 m_byHead = (byte)i;
                 // Each head is first positioned at cylinder 0x7d0 (2000), sector 1; a failed seek
                 // is answered with a soft reset and the measurement still goes on.
-                stChsData = new CHSRecord((ulong)((uint)0x7d0), (uint)m_byHead, 1);
+                stChsData = new CHSRecord((ulong)((uint)0x7d0), (byte)m_byHead, 1);
                 if (ATASeek_cmd.IssueCommand(m_ptAtaIO, stChsData) != 0x00)
                 {
                     SoftReset_cmd.IssueCommand(m_ptAtaIO);

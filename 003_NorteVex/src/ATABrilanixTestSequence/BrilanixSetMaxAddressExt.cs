@@ -1,4 +1,3 @@
-using NORRATIX_Components;
 using NorteVex.Common;
 using NorteVex.ATACommands;
 using NorteVex.ATABrilanixCommands;

@@ -13,6 +13,90 @@ namespace NorteVex.ATABrilanixTestSequence
 {
     public class CReaDefectMap : ATABrilanixTests
     {
+        /// <summary>
+        /// Model types of the drives whose reserved-area defect map is decoded here. The values
+        /// the product table (CommonUseData) gives a nickname are kept; the others are numbered
+        /// from 100 so they match no table value.
+        /// </summary>
+        private enum ModelID
+        {
+            ID_MOLDER = 6,
+            ID_CASCADE = 1,
+            ID_MORAGA = 2,
+            ID_MORILAND = 100,
+            ID_MORAGA_ANA = 101,
+            ID_MORAGAPLUS = 10,
+            ID_MORAGAPLUSXL = 11,
+            ID_FALCON_K = 102,
+            ID_MORAGAPLUSC = 103,
+            ID_HAKONE_K = 104,
+            ID_CHIFFON_K = 105,
+            ID_SURUGA_K = 106,
+            ID_FIREBOLT_4 = 107,
+            ID_DOLPHIN_K = 108,
+            ID_BRONCO_B = 109,
+            ID_BRONCOK = 110,
+            ID_FALCON_B = 111,
+            ID_HALIBUT_B = 112,
+            ID_PANTHER_B = 113,
+            ID_PUMA_B = 114,
+            ID_FIREBOLT_5 = 40,
+            ID_DSP_5 = 115,
+            ID_EAGLEB = 116,
+            ID_VANCOUVER3 = 9,
+            ID_JAGUAR = 117,
+            ID_PALIOUS = 118,
+            ID_JAGUAR_IN = 119,
+            ID_PATHFIN_II = 120,
+            ID_GEMINI_K = 30,
+            ID_MICHELANGELO = 121,
+            ID_UVN3 = 122,
+            ID_SATURN = 123,
+            ID_KUROFUNE = 7,
+            ID_KUROFUNE_R = 124,
+            ID_SATURN_R = 125,
+            ID_VANCOUVER4 = 15,
+            ID_MUSTANG_R = 126,
+            ID_SCULLY = 5,
+            ID_DANA = 12,
+            ID_DANAP = 20,
+            ID_MONICA = 127,
+            ID_HUMMING = 128,
+            ID_JUPITER_K = 129,
+            ID_MONTHE_CARLO_K = 130,
+            ID_MONTHE_CARLO_K_II = 131,
+            ID_NORIO_K = 132,
+            ID_MONTHE_CARLO_K_III = 133,
+            ID_THIN_EDO = 134,
+            ID_THIN_LEVEL = 135,
+            ID_MARS_K = 50,
+            ID_MARS_K_II = 136,
+            ID_MARS_K_III = 137,
+            ID_EAGLE_B7 = 138,
+            ID_EAGLE_B9 = 139,
+            ID_EAGLE_B10 = 140,
+        }
+
+        /// <summary>Drive categories with their own reassign-table layout.</summary>
+        private enum DAT_CATEGORY
+        {
+            DAT_CATEGORY_AV = 1,
+            DAT_CATEGORY_DX = 2,
+            DAT_CATEGORY_EX = 3,
+        }
+
+        /// <summary>
+        /// Results of GetReaDefectMap: passed (the reserved-area read's 0), the read's non-DCM
+        /// answer, an unknown model, any other read failure.
+        /// </summary>
+        internal static class Common
+        {
+            public const int STATUS_PASSED = 0;
+            public const int DAT_CHK_NON_DCM = 1;
+            public const int INVALID = 2;
+            public const int NO_REGULAR = 3;
+        }
+
         private const int RDM_DANA_TOTAL = 18432;
         private const int RDM_DANA_MAX_ENTRY = 2028;
         private const int RDM_DANA_ID_NUM_OF_ENTRYES = 10;
@@ -1449,7 +1533,7 @@ namespace NorteVex.ATABrilanixTestSequence
                     // The spare count starts where the reassignment entries end and stops at
                     // Max_Entry, at the end of the buffer, or at the first entry whose cylinder
                     // field reads 0xFFFF.
-                    l_index = (ulong)(i * m_GListEntry.EntryCount) + m_GListEntry.ID_Table;
+                    l_index = (ulong)(i * m_GListEntry.EntryCount) + (ulong)m_GListEntry.ID_Table;
                     // This guard stops the count before bytes 4 and 5 would be read past the end
                     // of the buffer. That can happen when Max_Entry × EntryCount goes beyond the
                     // data that was read.

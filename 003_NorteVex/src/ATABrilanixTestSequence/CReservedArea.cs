@@ -17,6 +17,84 @@ namespace NorteVex.ATABrilanixTestSequence
 public class CReservedArea : ATABrilanixTests
 {
 	/// <summary>
+	/// Values this class shares with its callers: reserved-area table IDs (the index of
+	/// AddrTablebyProduct and of GetTableName), drive models and categories, modes of the
+	/// FAh/E9h mode change (SPC_ModeChange).
+	/// </summary>
+	public static class Globals
+	{
+		public enum FirmewareLogTable
+		{
+			CHNM_TABLE_ID = 0,		// channel table
+			RDM1_TABLE_ID = 1,		// reassigned list table
+			EVLG_TABLE_ID = 2,		// Event Log
+			MFGP_TABLE_ID = 3,		// Model number
+			ZONE_TABLE_ID = 5,		// Zoning table
+			AMPM_TABLE_ID = 6,		// Acoustic
+			HLR1_TABLE_ID = 7,		// Head load record table
+			PIDM_TABLE_ID = 8,		// primary D/L id
+			ELG1_TABLE_ID = 9,		// Error Log1
+			DMP1_TABLE_ID = 10,
+			SDM1_TABLE_ID = 11,		// primary slip list table
+			SVLG_TABLE_ID = 12,		// save fault log
+			HACM_TABLE_ID = 13,		// HACM table
+			BERM_TABLE_ID = 14,		// BER table
+			SMRT_TABLE_ID = 15,		// Smart table
+			ATIC_TABLE_ID = 16,
+			ELG2_TABLE_ID = 17,		// Error Log2
+			SDM2_TABLE_ID = 21,
+			SDM3_TABLE_ID = 22,
+			SDM4_TABLE_ID = 23,
+			SDM5_TABLE_ID = 24,
+			SDM6_TABLE_ID = 25,
+			ATIL_TABLE_ID = 26,
+			DDD0_TABLE_ID = 27,		// Persistent DDD
+			DMP2_TABLE_ID = 28,
+			DMP3_TABLE_ID = 29,
+			DMP4_TABLE_ID = 30,
+			DMP5_TABLE_ID = 31,
+			DMP6_TABLE_ID = 32,
+			DMPP_TABLE_ID = 33,
+			SQZR_TABLE_ID = 34,		// Thermal Log
+			BGMS_TABLE_ID = 35,
+		}
+
+		public enum FAE9_ParameterList
+		{
+			DFT_MODE = (int)NorteVex.ATABrilanixCommands.SPC_MODE.SPC_MODE_NORMAL,		// Return DFT mode.
+			SPC_MODE = (int)NorteVex.ATABrilanixCommands.SPC_MODE.SPC_MODE_RW_RSV_ST,
+		}
+
+		/// <summary>ARM firmware models (43 and up) take the extended mapping inquiry.</summary>
+		public enum ModelType
+		{
+			MODEL_DOBULE16M = 16,
+			MODEL_DRAVIRIA = 43,
+		}
+
+		public enum ProductCategory
+		{
+			NORRATIX_MODEL = 0x20,
+		}
+
+		public enum SecurityLevel
+		{
+			SECURITY_LEVEL_5 = 5,
+		}
+
+		public enum TestDefined
+		{
+			RETRY_COMMAND = 3,
+		}
+	}
+
+	private static class NorteVexAPI
+	{
+		public const int SECTOR_SIZE = 512;
+		public const int ZONEDEFINETABLENUM = 36;	// table IDs 0-35
+	}
+
+	/// <summary>
 	/// Indexed by table ID. CreateAddressTable fills it, and a zero LBA or zero length in a slot
 	/// means this model has no such table there.
 	/// </summary>

@@ -2,8 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Text;
 using System.Collections;
-using NORRATIX.Aoi;
-using NORRATIX.Aoi.AoiCmd;
 using NorteVex.Common;
 using NorteVex.ATACommands;
 
@@ -17,6 +15,48 @@ namespace NorteVex.ATABrilanixTestSequence
     /// </summary>
     class ChannelTableInformation : ATABrilanixTests
     {
+        /// <summary>Model types whose channel table has its own TPI/BPI labels.</summary>
+        private enum m_eModelType
+        {
+            MRE = 1,
+            MRF = 2,
+            MRD = 3,
+            MRH = 4,
+            MRK = 5,
+            MRS = 6,
+            MTC = 7,
+            MTD = 8,
+            MTF = 9,
+            MQB = 10,
+            MTH = 11,
+            MTJ = 12,
+            MTK = 13,
+            MTM = 14,
+            MTL = 15,
+            MTQ = 16,
+            MQA = 17,
+            MQF = 18,
+            MQG = 19,
+            MLK = 20,
+            MLH = 21,
+            MBA = 22,
+            MBB = 23,
+            ML7 = 24,
+            ML8 = 25,
+            ML9 = 26,
+            MLA = 27,
+            MLB = 28,
+            MRA = 29,
+            MRB = 30,
+            MRC = 31,
+            MPA = 32,
+            MEA = 33,
+            MPB = 34,
+            MEB = 35,
+            MPC = 36,
+            MKA = 37,
+        }
+
         private byte ModelType;
         public byte pModelType { get { return ModelType; } set { ModelType = value; } }
         /// <summary>

@@ -12,6 +12,24 @@ namespace NorteVex.ATABrilanixTestSequence
     /// </summary>
     public class DumpTFCFALog:ATABrilanixTests
     {
+        /// <summary>Constants of the TFC/FA log dump.</summary>
+        private static class DRATATIAUtility
+        {
+            public enum ErrorCodes { SUCCEED = 0, FAIL = 1, NOT_SUPPORT = 2 }
+            /// <summary>Security levels that may read the logs.</summary>
+            public enum SECURITY { HIGH = 5, SUPER_HIGH = 6 }
+            /// <summary>Bytes of a sector, and bytes per data word read.</summary>
+            public enum MAX_BYTE { POINTSECTOR_READBLOCK = 2, SECTOR = 512 }
+            public enum RETRYCOUNT { ONCE = 1, TRIPLE = 3, QUADRUPLE = 4 }
+            /// <summary>The mode in which the reserved area is read through ReadSectors.</summary>
+            public enum SPC { DFT = (int)NorteVex.ATABrilanixCommands.SPC_MODE.SPC_MODE_RW_RSV_ST }
+            public enum ZeroSet { ZeroI = 0, ZeroUI = 0, ZeroUC = 0 }
+            /// <summary>Offset of the table signature.</summary>
+            public enum ASCII { PRODUCT_CODE_START = 0 }
+            public enum BIT_SHIFTS { BITS_000 = 0, BITS_008 = 8, BITS_016 = 16, BITS_024 = 24 }
+            public enum HeadReserve { CHNL_SHADOW = (int)CReservedArea.Globals.FirmewareLogTable.CHNM_TABLE_ID }
+        }
+
         protected UInt64 ulLBA;
         protected int rdBlock;
         protected UInt32 uiResultStatus;

@@ -14,6 +14,35 @@ namespace NorteVex.ATAQualenixTestSequence
 {
 	public class ATAQualenixTests : ATATests
 	{
+		/// <summary>Results of the servo steps; 0 is no error.</summary>
+		protected enum ARMErrorCode
+		{
+			Pass = 0,
+			SeekFail = 1,
+			HeadSwitchFail = 2,
+			NotExcuteItemFail = 3,
+			UserCaneled = 4,
+		}
+
+		/// <summary>Areas of the Flash ROM read through QualenixReadFlashROM.</summary>
+		protected enum NORRATIX_FlashAddrinMediaSTW : byte
+		{
+			MFG = 0,
+		}
+
+		/// <summary>Command results, as GetStatus decodes them; a CRC error ends with the error bit.</summary>
+		protected enum ERROR_CODE
+		{
+			ERR_SUCCESS = (int)ATAStatus.STATUS_IDLE,
+			ERR_UDMA_CRC = (int)ATAStatus.COMMAND_SUCCESS,
+		}
+
+		/// <summary>Drive category whose defect list starts at cylinder 0, sector 0x39.</summary>
+		protected enum HDDModelTypeCatagory
+		{
+			CATEGORY04 = 0x04,
+		}
+
 		public ATAQualenixTests()
 		{
 		}
@@ -547,7 +576,7 @@ namespace NorteVex.ATAQualenixTestSequence
 							}
 							else
 							{
-								iResult = rpa.GetPhyAddress(m_ptAtaIO, ref m_gdGrownDefectMap[iJ].daDefect);
+								rpa.GetPhyAddress(m_ptAtaIO, ref m_gdGrownDefectMap[iJ].daDefect);
 
 								iResult = nativeMode.IssueCommand(m_ptAtaIO, "ON");
 

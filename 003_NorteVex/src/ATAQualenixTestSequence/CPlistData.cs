@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.IO;
-using NorteVexObject;
-using NorteVexBasic;
 using NorteVexDirectIO;
 using NorteVex.ATACommands;
 using NorteVex.ATAQualenixCommands;
@@ -231,7 +229,7 @@ namespace NorteVex.ATAQualenixTestSequence
 
             // The list sits at cylinder 0, head 0, sector 1 on ESFF drives and sector 67 on the
             // others. The write-back in MergeGListToPlist uses the same sectors.
-            if ( m_Hddinfo.Category == DriveCategory.ESFF )
+            if ( m_Hddinfo.Category == (int)DriveCategory.ESFF )
             {
                 chsAddr.ulCyl = 0;
                 chsAddr.uiSct = 1;
@@ -771,8 +769,8 @@ namespace NorteVex.ATAQualenixTestSequence
 
                     for ( int l = 0; l < pdmData.pdtData[ i ].btCount; l++ )
                     {
-                        ttmp[ s ] = ( pdmData.pdtData[ i ].psTrackSct[ l ].btLCTF & 1 ) << 15;
-                        ttmp[ s ] += ( pdmData.pdtData[ i ].psTrackSct[ l ].btbtSlipF & 1 ) << 14;
+                        ttmp[ s ] = (uint)( pdmData.pdtData[ i ].psTrackSct[ l ].btLCTF & 1 ) << 15;
+                        ttmp[ s ] += (uint)( pdmData.pdtData[ i ].psTrackSct[ l ].btbtSlipF & 1 ) << 14;
                         ttmp[ s ] += pdmData.pdtData[ i ].psTrackSct[ l ].uiSector & 0xFFF;
                         s++;
                     }
@@ -809,7 +807,7 @@ namespace NorteVex.ATAQualenixTestSequence
                 chsHeadInfo[ i ] = new CHSRecord ();
             }
 
-            if ( m_Hddinfo.Category == DriveCategory.ESFF )
+            if ( m_Hddinfo.Category == (int)DriveCategory.ESFF )
             {
                 chsHeadInfo[ 0 ].ulCyl = 0;
                 chsHeadInfo[ 0 ].uiSct = 1;

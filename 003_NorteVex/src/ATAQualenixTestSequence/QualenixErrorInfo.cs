@@ -81,7 +81,7 @@ namespace NorteVex.ATAQualenixTestSequence
                 }
                 //endif				
                 //SNA Model다. Send Command [20h/24h][00h]								
-                iRet = cmdSkewed.IssueCommand(m_ptAtaIO, CHSOnly, (ulong)0x00);
+                iRet = cmdSkewed.IssueCommand(m_ptAtaIO, CHSOnly, (byte)0x00);
                 // The PSN is only filled when the skewed read succeeds. Otherwise it stays 0.
                 if (iRet == 0)
                 {

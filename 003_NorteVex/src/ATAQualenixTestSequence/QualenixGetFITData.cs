@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using NorteVex.Common;
-using NorteVex.SWTestSequence;
 using NorteVexDirectIO;
 
 using NorteVex.ATACommands;

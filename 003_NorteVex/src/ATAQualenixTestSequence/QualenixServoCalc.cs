@@ -14,6 +14,50 @@ namespace NorteVex.ATAQualenixTestSequence
 {
     public sealed class QualenixServoCalc:ATAQualenixTests
     {
+        /// <summary>Status bits reported in uitStatus for those results.</summary>
+        private enum ModeSetupStatusBit : uint
+        {
+            Pass = 0x00,
+            SeekFail = 0x01,
+            HeadSWFail = 0x02,
+            NotExcuteItemFail = 0x04,
+            UserCaneled = 0x08,
+        }
+
+        /// <summary>Indexes of the task file that ReadTaskFile returns.</summary>
+        private enum RegID
+        {
+            Error = 1,
+            SectorCount = 2,
+            SectorNumber = 3,
+            CylinderLow = 4,
+            CylinderHight = 5,
+            DeviceHead = 6,
+            Status = 7,
+        }
+
+        /// <summary>Qualenix model types; TOSHIBA and later reply in the newer address format.</summary>
+        private enum ModelNumber
+        {
+            IMPRA = 1,
+            IMPREZA = 2,
+            TOSHIBA = 3,
+        }
+
+        private enum DiskRPM : uint
+        {
+            FourThousand = 4200,
+            FiveFourthousand = 5400,
+        }
+
+        /// <summary>Unit of the chart: tracks, or nm from the track width.</summary>
+        private enum ChartType
+        {
+            NoShift = 0,
+            Nm = 1,
+        }
+
+
         private	uint           m_uiRpm;
         private	byte           m_byHead;
         private uint           m_uiCylinder;
@@ -117,7 +161,7 @@ namespace NorteVex.ATAQualenixTestSequence
             UInt16                  curCyl;
             UInt64                  LBA;
             CHSRecord               mPhyData = new CHSRecord();
-            REF_QualenixCmd              QualenixCmd;
+            ATAQualenixCommand              QualenixCmd;
 
             m_StartHead = 0;
             m_LastHead = (byte)m_Hddinfo.ziData.uiNumPhyHd;
@@ -413,7 +457,7 @@ namespace NorteVex.ATAQualenixTestSequence
                 {//-- init &set for RETRY due to "Read Mode Setup" Fail
                     m_uiCylinder = iOrgCyl;
 
-                    CommandClass m_CommandSoftReset = new SoftReset(m_diTest);
+                    ATACommand m_CommandSoftReset = new SoftReset(m_diTest);
                     m_CommandSoftReset.IssueCommand(m_ptAtaIO);
                 }
                 // This runs only after a failed attempt. Every failure except HeadSwitchFail is
@@ -485,7 +529,7 @@ namespace NorteVex.ATAQualenixTestSequence
             int     iReturn = (int)ARMErrorCode.Pass;
             int     iTryNmh = 0;
 
-            REF_QualenixCmd QUALENIXCmd;
+            ATAQualenixCommand QUALENIXCmd;
             SoftReset m_Reset = new SoftReset(m_diTest);
             QUALENIXCmd = new EngineeringMode(m_diTest, ref m_alCommandLIst);
             iReturn = ((EngineeringMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "ON");
@@ -507,18 +551,18 @@ namespace NorteVex.ATAQualenixTestSequence
                     // successful trace, or on HeadSwitchFail.
                     for (int retryCnt = 0; retryCnt < MAX_TRY_COUNT; retryCnt++)
                     {//--일반적으로 15번 정도 돌만큼 작성하지만 ZoneServo가 상황에 따라 Seek 실패가 발생하기 때문에 기회를 확대한다..
-                        CommandClass ataCmd = new ATASeek(m_diTest, ref m_alCommandLIst);
+                        ATACommand ataCmd = new ATASeek(m_diTest, ref m_alCommandLIst);
                         iReturn = ((ATASeek)ataCmd).IssueCommand(m_ptAtaIO, byHead, (UInt16)uiCylinder);
                         if (iReturn == (int)ARMErrorCode.Pass)
                         {//-- Seek Completed
-                            REF_QualenixCmd SetupSrvCmd;
+                            ATAQualenixCommand SetupSrvCmd;
                             SetupSrvCmd = new ChangeFromTACHtoServo(m_diTest, ref m_alCommandLIst);
                             ((ChangeFromTACHtoServo)SetupSrvCmd).IssueCommand(m_ptAtaIO, 0);
                             // Gives the servo 100 ms to settle after switching from TACH before
                             // the trace is taken.
                             System.Threading.Thread.Sleep(100);
 
-                            REF_QualenixCmd TrcCmd;
+                            ATAQualenixCommand TrcCmd;
                             TrcCmd = new TraceTheSettingPositionData(m_diTest, ref m_alCommandLIst);
                             iReturn = ((TraceTheSettingPositionData)TrcCmd).IssueCommand(m_ptAtaIO, ref bDat, byHead, (UInt16)uiCylinder, iTraceMode);
                             if (iReturn == (int)ARMErrorCode.Pass)
@@ -759,7 +803,7 @@ namespace NorteVex.ATAQualenixTestSequence
             byte SelectArea = 0;        // 0 : User ROM Area, 1 : System ROM Area
             int MaxSector = 1;          // Max sector count of trace
 
-            REF_QualenixCmd QUALENIXCmd;
+            ATAQualenixCommand QUALENIXCmd;
             QUALENIXCmd = new EngineeringMode(m_diTest, ref m_alCommandLIst);
             iReturn = ((EngineeringMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "ON");
             if (iReturn == (int)ARMErrorCode.Pass)
@@ -893,7 +937,7 @@ namespace NorteVex.ATAQualenixTestSequence
             byte byPhysicalHead = 0;
             byte byDDT = 0;
 
-            REF_QualenixCmd QUALENIXCmd;
+            ATAQualenixCommand QUALENIXCmd;
             QUALENIXCmd = new EngineeringMode(m_diTest, ref m_alCommandLIst);
             iReturn = ((EngineeringMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "ON");
             if (iReturn == (int)ARMErrorCode.Pass)
@@ -920,7 +964,7 @@ namespace NorteVex.ATAQualenixTestSequence
                         {
                             byPhysicalHead = (byte)iHead;
                             byDDT = (byte)iDDT;
-                            iReturn = ((MediaSTWSupport)QUALENIXCmd).IssueCommand(m_ptAtaIO, byPhysicalHead, byDDT, (int)uiDDTCount);
+                            iReturn = ((MediaSTWSupport)QUALENIXCmd).IssueCommand(m_ptAtaIO, byPhysicalHead, byDDT, (byte)uiDDTCount);
                             // Leaves only the DDT loop. The head loop continues and overwrites
                             // iReturn with the next head's result.
                             if (iReturn != (int)ARMErrorCode.Pass)
@@ -970,7 +1014,7 @@ namespace NorteVex.ATAQualenixTestSequence
             byte SelectArea = 0;                    // 0 : User ROM Area, 1 : System ROM Area
             int MaxSector = 6;
 
-            REF_QualenixCmd QUALENIXCmd;
+            ATAQualenixCommand QUALENIXCmd;
             QUALENIXCmd = new EngineeringMode(m_diTest, ref m_alCommandLIst);
             iReturn = ((EngineeringMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "ON");
             if (iReturn == (int)ARMErrorCode.Pass)
