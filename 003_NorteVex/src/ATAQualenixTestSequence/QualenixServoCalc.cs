@@ -177,7 +177,7 @@ namespace NorteVex.ATAQualenixTestSequence
             else
                 ((ReadPhysicalAddress)QualenixCmd).GetPhyAddress(m_ptAtaIO, ref mPhyData);
             
-            lphHd = (byte)mPhyData.ulHead;
+            lphHd = (byte)mPhyData.btHd;
             curCyl = (UInt16)mPhyData.ulCyl;
             m_OutCylinder = curCyl;
 
@@ -188,7 +188,7 @@ namespace NorteVex.ATAQualenixTestSequence
             else
                 ((ReadPhysicalAddress)QualenixCmd).GetPhyAddress(m_ptAtaIO, ref mPhyData);
             
-            lphHd = (byte)mPhyData.ulHead;
+            lphHd = (byte)mPhyData.btHd;
             curCyl = (UInt16)mPhyData.ulCyl;
             m_InCylinder = curCyl;
             
