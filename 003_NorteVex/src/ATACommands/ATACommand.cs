@@ -2034,6 +2034,40 @@ namespace NorteVex.ATACommands
             return -1;
         }
 
+
+        /// <summary>
+        /// Bits of PortInfo.bPortType. PORT_DWORD marks a port whose data register takes 32-bit
+        /// block transfers (set for the SiI 3112 family in LoadPCICardInfo).
+        /// </summary>
+        public enum ATAPortType : byte
+        {
+            PORT_DWORD = 0x01,
+        }
     }
 
+
+    /// <summary>
+    /// Status codes returned by GetStatus/WaitBusy and the command classes (the same numbers
+    /// ATATests.GetSTStatus gives), and the raw ATA status register values they are decoded
+    /// from (BSY 0x80, DRDY 0x40, DSC 0x10, DRQ 0x08, ERR 0x01).
+    /// </summary>
+    public enum ATAStatus
+    {
+        STATUS_IDLE = 0,        // ready, no error
+        COMMAND_SUCCESS = 1,    // command completed with ERR set; the error register is read
+        DEVICE_BUSY = 2,
+        DEVICE_REQUEST = 3,     // data request (DRQ)
+        DEVICE_ERROR = 4,       // no device: status reads 00h or 7Fh/FFh
+        STATUS_ERROR = 5,       // any other status value
+
+        ST_IDLE = 0x50,         // DRDY | DSC
+        ST_IDLEL = 0x40,        // DRDY
+        ST_IDLE_EC = 0x51,      // DRDY | DSC | ERR
+        ST_IDLE_EC2 = 0x59,     // DRDY | DSC | DRQ | ERR
+        ST_BUSY = 0x80,         // BSY
+        ST_READ = 0x58,         // DRDY | DSC | DRQ
+        ST_READ0 = 0x48,        // DRDY | DRQ
+        ST_ERROR = 0x41,        // DRDY | ERR
+        ST_ERROR_EC = 0x49,     // DRDY | DRQ | ERR
+    }
 }

@@ -129,6 +129,15 @@ namespace NorteVex.ATACommands
 			this.alRegisterList.Add( allRegister );
 			return GetStatus( ref portATA );
 		}
+
+		/// <summary>Results of IssueCommand, the status codes of GetStatus.</summary>
+		public enum ErrCode
+		{
+			NO_ERR = 0,
+			DMAXFER_ERR = 1,		// completed with ERR
+			DRIVE_BUSY = 2,
+			DMAXFER_OTHER_ERR = 5,	// any other status
+		}
 	}
 
 }

@@ -2,8 +2,6 @@ using System.Collections;
 using NorteVex.Common;
 
 using NorteVexDirectIO;
-using NorteVexMemIO;
-using NorteVexAspiIO;
 
 namespace NorteVex.ATACommands
 {

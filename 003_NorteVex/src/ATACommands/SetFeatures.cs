@@ -65,5 +65,13 @@ namespace NorteVex.ATACommands
             return iStatus;
         }
         #endregion
+
+        /// <summary>Results of IssueCommand, the status codes of GetStatus.</summary>
+        public enum ErrCode
+        {
+            NO_ERR = 0,
+            NOT_ISSUED = 1,     // aborted by the drive
+            DRIVE_BUSY = 2,
+        }
     }
 }

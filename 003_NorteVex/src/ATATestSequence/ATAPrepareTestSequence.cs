@@ -16,7 +16,6 @@ using System.IO;
 
 
 
-using NorteVex.Config;
 
 namespace NorteVex.ATATestSequence
 {

@@ -2127,5 +2127,41 @@ namespace NorteVex.ATATestSequence
 
 			return (ucRetBytecode);
 		}
+
+		#region Definitions
+		/// <summary>Result codes (m_iRsltCode), loop flags of CheckTestEnd and DeviceInit's busy code.</summary>
+		protected static class InputData
+		{
+			public const int Pass = 1;
+			public const int Retry = 2;			// shown as SKIPPED
+			public const int Fail = 3;
+			public const int Busy = 2;			// DeviceInit: drive stayed busy
+			public const int NoEndFlag = 0;
+			public const int EndFlag = 1;
+			public const int QuitFlag = 2;		// time limit reached
+		}
+
+		/// <summary>Bits of the ATA error register.</summary>
+		protected enum ReturnCodeCheck : uint
+		{
+			ABRT = 0x04,
+		}
+
+		/// <summary>Step error codes (StepResultStruct.ErrCode).</summary>
+		protected static class NewStepResultCode
+		{
+			public const int Test_Time_Over = 1;
+			public const int ReScratch_Fouded = 2;
+			public const int Scratch_Founded = 3;
+			public const int ReScratch_Execution_Ended_by_abnormal_Error = 4;
+			public const int Scratch_Execution_Ended_by_abnormal_Error = 5;
+		}
+
+		/// <summary>Indexes of ATACommand.IssueRegister/ReturnRegister.</summary>
+		protected static class ATARegister
+		{
+			public const int CMD = 11;
+		}
+		#endregion
 	}
 }

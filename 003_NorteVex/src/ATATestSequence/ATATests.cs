@@ -142,7 +142,7 @@ namespace NorteVex.ATATestSequence
                 if ((identify.usStandbyMode == (ushort)HddModel.ST30G_BIT_EX)
                     || (identify.usStandbyMode == (ushort)HddModel.ST60G_BIT_EX))
                 {
-                    sfC5cmd.IssueCommand(piHddIO, 0x07, 0x00);
+                    sfC5cmd.IssueCommand(piHddIO, (byte)0x07, (byte)0x00);
                     error = identify.IssueCommand(piHddIO);
                 }
 
@@ -270,7 +270,7 @@ namespace NorteVex.ATATestSequence
                     // SATA port multiplier
                     if (Hdd_info.IFType == "SATA")
                     {
-                        sfC5cmd.IssueCommand(piHddIO, 0x90,0x03);
+                        sfC5cmd.IssueCommand(piHddIO, (byte)0x90, (byte)0x03);
                     }
 
 
@@ -2428,5 +2428,117 @@ namespace NorteVex.ATATestSequence
         }
         #endregion
 
+
+        #region Definitions
+        // Low-level results, the status codes of ATACommand.GetStatus/GetSTStatus and SoftReset.
+        public const int HDD_LLCMD_COMPLETE = 0;         // ready, no error
+        public const int HDD_REQUEST_SENSE_ERR = 1;      // completed with ERR
+        public const int HDD_PORT_TIMEOUT = 2;           // still busy
+        public const int HDD_PORT_IO_ERROR = 4;          // no device answers (00h/7Fh/FFh)
+        public const int HDD_ATAPI_DEV_SIGNATURE = 5;    // IDENTIFY DEVICE aborted without DRDY (packet device)
+
+        public const int HDD_FUNCTION_SUCCESS = 0;
+        public const int ExitCode_Success = 0;
+
+        // Step results (m_iRsltCode): 1 completed, 2 skipped, 3 failed.
+        public const int PF_RESULT_PASS = 1;
+        public const int PF_RESULT_FAIL = 3;
+        public const int NORRATIXTestOK = 1;
+        public const int NORRATIXTestNG = 3;
+
+        // Status of the inner command sequences (health log, self-test log clear, security erase).
+        public const int STS_I_CMD_COMPLETE_SUCCESS = 0;
+        public const int STS_I_CMD_COMPLETE_FAILURE = 1;
+        public const int STS_I_BSY_TIME_OUT = 2;
+        public const int STS_I_TEST_NOT_SUPPORT = 0xFF;
+
+        // Step number of the format steps, and the flag value of a step option.
+        public const byte ATAFormatUserArea = 0x81;
+        public const int FlagOn = 1;
+
+        // Result status bits of the format and SMART error log steps.
+        public const int RsltCheck_Success = 0x0000;
+        public const int RsltCheck_FormatNG = 0x0001;
+        public const int RsltCheck_FormatTimOut = 0x0002;
+        public const int RsltCheck_FormatOverTimOut = 0x0004;
+        public const int RsltCheck_OtherNG = 0x0008;
+        public const int RsltCheck_InitDeviceError = 0x4000;    // drive stayed busy
+        public const int RsltCheck_ProductTypeError = 0x8000;   // step does not support the drive
+
+        // One-byte operation codes appended to ErrCodeOption.
+        public const byte OP_FormatNG = 0x08;
+        public const byte OP_CommandNG = 0x1F;
+        public const byte OP_FormatTimeOutNG = 0x48;
+        public const byte OP_ProductTypeError = 0xF0;
+
+        // Test stop flags: RsltNORRATIX | RsltFail is 0x11, the flag that ends the sequence.
+        public const byte RsltNONE = 0x00;
+        public const byte RsltFail = 0x01;
+        public const byte RsltNORRATIX = 0x10;
+
+        /// <summary>Product types as the vendor SMART log commands know them.</summary>
+        public static class xPRODUCT_VENDOR
+        {
+            public const int FUJITSU_W = PRODUCT_ODAWARA;
+            public const int HITACHI = PRODUCT_TORBETIX;
+        }
+
+        /// <summary>Test stop flags and firmware/model codes shared by the log steps.</summary>
+        public static class NorteVexObject
+        {
+            public const byte ErrorCheckNoStop = 0x01;
+            public const byte TestStop = 0x11;
+
+            public static class FIRMWARE_MODEL
+            {
+                public const byte A00_MODEL = 0;
+                public const byte ARM_MODEL = 1;
+            }
+
+            public static class HDD_MODEL
+            {
+                public const int W2500U320_ATH15PFIRM = 0x101;
+                public const int W1200U320_ATH15P_FIRM = 0x102;
+                public const int W1000U320_ATH15P_FIRM = 0x103;
+            }
+        }
+
+        /// <summary>Origin codes of the binary log records.</summary>
+        public enum BinFileTestCode : uint
+        {
+            CheckDefectMapTest = 0xF040,
+        }
+
+        public enum BinLogStatusCode : uint
+        {
+            OK = 0,
+            NG = 1,
+        }
+
+        public enum StepCode : uint
+        {
+            CDM = 0xF040,   // Check Defect Map Step Result Code
+        }
+
+        /// <summary>IDENTIFY word 2 values that need SET FEATURES 07h before a second IDENTIFY.</summary>
+        protected enum HddModel : ushort
+        {
+            ST30G_BIT_EX = 0x37C8,
+            ST60G_BIT_EX = 0x738C,
+        }
+
+        /// <summary>Results of the vendor security erase sequences.</summary>
+        public enum InnerStsCode
+        {
+            CmdFailed = STS_I_CMD_COMPLETE_FAILURE,
+            BusyTimeOut = STS_I_BSY_TIME_OUT,
+        }
+
+        /// <summary>Result of GZLibClass.UnZipFile.</summary>
+        protected static class DecodeGZ
+        {
+            public const int GZ_OK = 0;
+        }
+        #endregion
     }
 }

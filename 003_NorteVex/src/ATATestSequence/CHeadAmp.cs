@@ -1542,5 +1542,32 @@ namespace NorteVex.ATATestSequence
         {
             logCSV.AddStepResult(this);
         }
+
+        #region Definitions
+        /// <summary>L1 main codes of the head amplitude judgement. JudgeL1MainCode keeps the
+        /// smallest code found, so the order of the values is the priority of the checks.</summary>
+        protected enum CFGCode : ushort
+        {
+            HA1HD0BUSY = 0x0601,
+            HA1HD0Fail = 0x0602,
+            HA1LOWER30 = 0x0603,
+            HA1LOWER70 = 0x0604,
+            HA1OVER170 = 0x0605,
+            HA1OVER130 = 0x0606,
+        }
+
+        /// <summary>Step error code: completed, plus the warning or failure part.</summary>
+        protected enum STTSResult : ushort
+        {
+            COMPLETE = 0x00,
+            ERR_WARNING = 0x01,
+            ERR_FAIL = 0x03,
+        }
+
+        protected enum TSTCode : ushort
+        {
+            HeadAmpCur = 0xF060,
+        }
+        #endregion
     }
 }

@@ -213,5 +213,34 @@ namespace NorteVex.ATATestSequence
         {
             
         }
+
+        #region Definitions
+        private const int TEST_RESULT_SUCCESS = 0;
+        private const int TEST_RESULT_SHOULD_NOT_TESTABLE = 2;
+
+        private static class HGDefine
+        {
+            public const int TEST_RESULT_PASS = 1;
+            public const int TEST_RESULT_NG = 3;
+        }
+
+        private enum HDDType
+        {
+            eHDD_QUALENIX = PRODUCT_ODAWARA,
+            eHDD_NORRATIX = PRODUCT_TORBETIX,
+        }
+
+        /// <summary>Model types whose head amplitude is logged but not judged (CHeadAmp reports
+        /// them with status 21 and 20).</summary>
+        private enum MODEClType
+        {
+            NORRATIX_TYPE_EF1 = 7,
+            NORRATIX_TYPE_EF3 = 14,
+            NORRATIX_TYPE_EFP1 = 23,
+            NORRATIX_TYPE_EFP3 = 0x107,
+            NORRATIX_TYPE_SL2 = 12,
+            NORRATIX_TYPE_GS21 = 20,
+        }
+        #endregion
     }
 }

@@ -463,5 +463,12 @@ namespace NorteVex.ATATestSequence
 
 			return uiResult;
 		}
+
+		#region Definitions
+		private enum BinaryTestCategory : uint
+		{
+			TESTSTEP_FORMATRESULT_COMMBUFFER_H = 0xF006,	// bus check data
+		}
+		#endregion
 	}
 }

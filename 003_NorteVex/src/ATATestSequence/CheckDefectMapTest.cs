@@ -784,7 +784,7 @@ namespace NorteVex.ATATestSequence
                         {
                             // Features 0x44 and 0xbb bracket the vendor read-long, so the drive's
                             // setting is restored whether or not the read succeeded.
-                            setFeatures.IssueCommand(m_ptAtaIO, 0x44, 0);
+                            setFeatures.IssueCommand(m_ptAtaIO, 0x44, (byte)0);
                             iRslt = vndReadLong.IssueCommand(m_ptAtaIO, chs.ulLBA, 1);
                             if (iRslt == 0)
                             {
@@ -797,7 +797,7 @@ namespace NorteVex.ATATestSequence
                                 m_alBufferRdLong.Add(buffer);
                                 m_alECCRdLong.Add(vndReadLong.byECC);
                             }
-                            setFeatures.IssueCommand(m_ptAtaIO, 0xbb, 0);
+                            setFeatures.IssueCommand(m_ptAtaIO, 0xbb, (byte)0);
                         }
                         // On failure an all-zero buffer and a false result are stored. This keeps
                         // the three lists aligned, so the dump prints "Command Failure" for this
@@ -1380,11 +1380,11 @@ namespace NorteVex.ATATestSequence
                 {
                     if (m_Hddinfo.blLookahead == true)
                     {
-                        setFeatures.IssueCommand(m_ptAtaIO, 0x55, 0x00);
+                        setFeatures.IssueCommand(m_ptAtaIO, 0x55, (byte)0x00);
                     }
                     if (m_Hddinfo.blWriteCache == true)
                     {
-                        setFeatures.IssueCommand(m_ptAtaIO, 0x82, 0x00);
+                        setFeatures.IssueCommand(m_ptAtaIO, 0x82, (byte)0x00);
                     }
                     if (m_Hddinfo.ProductType == (int)ProductType.Durango)
                     {
@@ -1449,7 +1449,7 @@ namespace NorteVex.ATATestSequence
                                     // write while auto-reassign is on.
                                     if (this.m_Hddinfo.blAutoReassign == true)
                                     {
-                                        setFeatures.IssueCommand(m_ptAtaIO, 0x84, 0);
+                                        setFeatures.IssueCommand(m_ptAtaIO, 0x84, (byte)0);
                                     }
                                     iRslt = qualenixWrite.IssueCommand(m_ptAtaIO, chs, 1, true);
 
@@ -1478,7 +1478,7 @@ namespace NorteVex.ATATestSequence
                                     }
                                     if (this.m_Hddinfo.blAutoReassign == true)
                                     {
-                                        setFeatures.IssueCommand(m_ptAtaIO, 0x04, 0);
+                                        setFeatures.IssueCommand(m_ptAtaIO, 0x04, (byte)0);
                                     }
 
                                     nativeMode.IssueCommand(m_ptAtaIO, "OFF");
@@ -1573,7 +1573,7 @@ namespace NorteVex.ATATestSequence
                     // returned.
                     if (m_Hddinfo.blWriteCache == true)
                     {
-                        iWCacheRslt = setFeatures.IssueCommand(m_ptAtaIO, 0x02, 0x00);
+                        iWCacheRslt = setFeatures.IssueCommand(m_ptAtaIO, 0x02, (byte)0x00);
                         if (iWCacheRslt != 0)
                         {
                             #region Log
@@ -1595,7 +1595,7 @@ namespace NorteVex.ATATestSequence
                     }
                     if (m_Hddinfo.blLookahead == true)
                     {
-                        iWCacheRslt = setFeatures.IssueCommand(m_ptAtaIO, 0xaa, 0x00);
+                        iWCacheRslt = setFeatures.IssueCommand(m_ptAtaIO, 0xaa, (byte)0x00);
                         if (iWCacheRslt != 0)
                         {
                             #region Log
@@ -3774,6 +3774,35 @@ namespace NorteVex.ATATestSequence
             //データ格納
             logCSV.AddStepResult(this.m_DefectList, (byte)LogCSVFile.STEP.ID.DEFECT_LIST);//CheckDefectMap
             logCSV.AddStepResult(this.m_alSumupRDM, (byte)LogCSVFile.STEP.ID.SUMUP_RDM);//CheckDefectMap
+        }
+        #endregion
+
+        #region Definitions
+        /// <summary>CheckDeviceHead gives 0B0h for an unusable device/head register; DeviceInit
+        /// gives 2 for a drive that stayed busy.</summary>
+        protected enum CheckHeadStatus
+        {
+            BUSY = 2,
+            NG = 0xB0,
+        }
+
+        protected enum TestResult
+        {
+            OK = 1,
+            Non_Applicable = 2,
+            NG = 3,
+        }
+
+        /// <summary>Defect list selection (PT_GLIST / PT_PLIST).</summary>
+        protected enum PositionType : byte
+        {
+            GList = PT_GLIST,
+            PList = PT_PLIST,
+        }
+
+        protected enum SECURITY_LEVEL
+        {
+            FACTORY = 10,
         }
         #endregion
     }

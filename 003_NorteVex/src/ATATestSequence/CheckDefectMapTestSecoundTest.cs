@@ -45,7 +45,7 @@ namespace NorteVex.ATATestSequence
                 m_Progress = 1;
                 if (iRet == 0)
                 {
-                    m_StepResult.TestStopFlag = (ushort)0x0000;
+                    m_StepResult.TestStopFlag = (byte)0x0000;
                     m_StepResult.ErrCode = (ushort)0x0000;
                     rslt = UIMessage.Pass;
 
@@ -58,20 +58,20 @@ namespace NorteVex.ATATestSequence
                         // stop flag is 0x0010, even if JudgeRDMType also reported an error.
                         if ((int)m_GList.Count >= SpecList)
                         {
-                            m_StepResult.TestStopFlag = (ushort)0x0010;
+                            m_StepResult.TestStopFlag = (byte)0x0010;
                             m_StepResult.ErrCode = (ushort)0x0074;
                             rslt = UIMessage.Fail;
                         }
                         else if (ulRet != 0)
                         {
-                            m_StepResult.TestStopFlag = (ushort)0x0001;
+                            m_StepResult.TestStopFlag = (byte)0x0001;
                             m_StepResult.ErrCode = (ushort)0x0074;
                             rslt = UIMessage.Fail;
                         }
                     }
                     else if (ulRet != 0)
                     {
-                        m_StepResult.TestStopFlag = (ushort)0x0001;
+                        m_StepResult.TestStopFlag = (byte)0x0001;
                         m_StepResult.ErrCode = (ushort)0x0074;
                         rslt = UIMessage.Fail;
                     }
@@ -96,7 +96,7 @@ namespace NorteVex.ATATestSequence
                 else
                 {
                     rslt = UIMessage.Fail;
-                    m_StepResult.TestStopFlag = (ushort)0x0001;
+                    m_StepResult.TestStopFlag = (byte)0x0001;
                     m_StepResult.ErrCode = (ushort)0x0003;
                     m_StepResult.OptionRunFlag = (ushort)0x00FF;
                     if (iRet == 5)
@@ -138,7 +138,7 @@ namespace NorteVex.ATATestSequence
                 // With the step number 166 the option code becomes "A6D6"; a clean run overwrites
                 // it with "0000".
                 m_StepResult.ErrCodeOption = m_StepResult.ErrCodeOption + 0xD6.ToString("X2");
-                m_StepResult.TestStopFlag = (ushort)0x0011;
+                m_StepResult.TestStopFlag = (byte)0x0011;
             }
             else
             {

@@ -7,7 +7,6 @@ using System.IO;
 using Microsoft.Win32;
 using System.Windows.Forms;
 
-using NORRATIX.DPS.LIB;
 using NorteVexDirectIO;
 using NorteVex.Common;
 
@@ -1002,5 +1001,33 @@ namespace NorteVex.ATATestSequence
 
             return rslt;
         }
+
+        #region Definitions
+        /// <summary>GetDefectMap results besides 0 (pass).</summary>
+        private enum eSTS
+        {
+            BUSY = 2,
+            CAP_HAVE_CHANGE = 5,    // model not covered by the defect map reader
+        }
+
+        private enum eTEST_RESULT
+        {
+            PASS = 1,
+            ATTENSION = 2,
+            FAIL = 3,
+        }
+
+        /// <summary>Result byte appended to ErrCodeOption.</summary>
+        private enum eERR_CODE : byte
+        {
+            Ding_not_found = 0x00,
+            Ding_list_found = 0x01,
+            CommandFail = 0x02,
+            CommandBusy = 0x03,
+            NowInAttension = 0x04,
+            BedScreen = 0x05,
+            Undefined = 0x06,
+        }
+        #endregion
     }
 }

@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using NorteVexDirectIO;
-using NorteVex.UILib;
 using NorteVex.ATACommands;
 using NorteVex.Common;
 

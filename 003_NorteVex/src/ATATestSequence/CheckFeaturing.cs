@@ -241,7 +241,7 @@ namespace NorteVex.ATATestSequence
             // Reads one sector at LBA 0. The buffer holds 256 16-bit words, which fill the
             // 512-byte bMinLBABuf.
             ReadSectors cReadSectors = new ReadSectors(this.m_diTest, this.m_Hddinfo);
-            iStatus = cReadSectors.IssueCommand(this.m_ptAtaIO, 0, 1);
+            iStatus = cReadSectors.IssueCommand(this.m_ptAtaIO, (ulong)0, 1);
 
             if (iStatus == (int)(CommandStatus.STATUS_PASS))
             {
@@ -675,6 +675,14 @@ namespace NorteVex.ATATestSequence
 
             return uiReserved;
         }   
+        #endregion
+
+        #region Definitions
+        private enum MyStopFlags : byte
+        {
+            CONTINUE = 0x00,
+            DISPLAY_STOP__REPORT_ERROR = 0x01,
+        }
         #endregion
     }
 }

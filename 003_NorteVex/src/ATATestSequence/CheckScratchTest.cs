@@ -460,5 +460,13 @@ namespace NorteVex.ATATestSequence
             }
             return uiret;
         }
+
+        #region Definitions
+        /// <summary>Defect list read by CheckDefectMapTest.GetDefectMap (PT_PLIST).</summary>
+        private enum DefectType
+        {
+            Primary = PT_PLIST,
+        }
+        #endregion
     }
 }

@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows.Forms;
 
 using NorteVex.Common;
-using NorteVex.Constants;
 using NorteVex.ATACommands;
 using NorteVex.ATABrilanixCommands;
 using NorteVexDirectIO;
@@ -1154,6 +1153,25 @@ namespace NorteVex.ATATestSequence
             return ret;
         }
 
+        #endregion
+
+        #region Definitions
+        /// <summary>Result status of the step (uiResultStatus).</summary>
+        protected enum STEP_STATUS_CODE : uint
+        {
+            NO_ERROR = 0x0000,
+            SET_FEATURES_FAILURE = 0x0001,
+            SET_FEATURES_BUSY = 0x0002,
+            PARAMETER_CHANGE_FAILURE = 0x0004,
+            DEVICE_BUSY = 0x0008,
+            READ_DMA_COMMAND_FAILURE = 0x0010,
+            READ_DMA_COMMAND_BUSY = 0x0020,
+            WRITE_DMA_COMMAND_FAILURE = 0x0040,
+            WRITE_DMA_COMMAND_BUSY = 0x0080,
+            DMA_TRANSFER_OTHER_FAILURE = 0x0100,
+            DEVELOPER_END = 0x4000,
+            NOT_SUPPORT_DRIVE = 0x8000,
+        }
         #endregion
     }
 }

@@ -258,7 +258,7 @@ namespace NorteVex.ATATestSequence
             {
                 // Lookahead is switched on only when the identify data reports it off. A
                 // non-NO_ERR result skips the later configuration steps.
-                ret = pSetFeatures.IssueCommand(m_ptAtaIO, 0xAA, 0);
+                ret = pSetFeatures.IssueCommand(m_ptAtaIO, 0xAA, (byte)0);
             }
 
             if (ret == (int)SetFeatures.ErrCode.NO_ERR)
@@ -981,5 +981,57 @@ namespace NorteVex.ATATestSequence
 
             return ret;
         }
+
+        #region Definitions
+        /// <summary>Byte appended to ErrCodeOption for each result status (the same bytes
+        /// CheckSustainedTransferRate appends).</summary>
+        protected enum L10_Errcode : ushort
+        {
+            NO_ERROR = 0x00,
+            READ_DMA_EXT_ERR = 0x01,
+            WRITE_DMA_EXT_ERR = 0x04,
+            SET_FEATURE_ERR = 0x1F,
+            READ_DMA_EXT_BUSY = 0x41,
+            WRITE_DMA_EXT_BUSY = 0x44,
+            SET_FEATURE_BUSY = 0x5F,
+            DMA_TRANSFER_OTHER_ERR = 0x80,
+            PARAMETER_CHANGE_ERR = 0x81,
+            MEASUREMENT_FAIL = 0xE0,
+            DIFF_MODEL_ERR = 0xF0,
+            DRIVE_BUSY = 0xF2,
+        }
+
+        /// <summary>DeviceInit result for a drive that stayed busy.</summary>
+        protected enum DIErrCode
+        {
+            DI_TIMEOUT_ERR = 2,
+        }
+
+        protected enum NorteVexStepInfo : uint
+        {
+            STEP_CHECK_SUSTAINED_TRANSFER_RATE_SELECTED = 0xF0F9,
+        }
+
+        /// <summary>Products whose write cache is set through the vendor command.</summary>
+        protected enum ProductTypeList
+        {
+            ATA_HDD = PRODUCT_TORBETIX,
+        }
+
+        /// <summary>SATA signalling speed (IDENTIFY word 76): 1 is Gen1, 1.5 Gb/s.</summary>
+        protected enum ATASpeed
+        {
+            ATA_SPEED_140 = 1,
+        }
+
+        /// <summary>Model types PL10Type1..31 of the product table.</summary>
+        protected enum ModelTypeList
+        {
+            PL10Type3 = 3, PL10Type4 = 4, PL10Type5 = 5, PL10Type7 = 7, PL10Type9 = 9,
+            PL10Type10 = 10, PL10Type11 = 11, PL10Type12 = 12, PL10Type13 = 13, PL10Type14 = 14,
+            PL10Type15 = 15, PL10Type16 = 16, PL10Type17 = 17, PL10Type19 = 19, PL10Type20 = 20,
+            PL10Type24 = 24, PL10Type27 = 27, PL10Type29 = 29, PL10Type30 = 30, PL10Type31 = 31,
+        }
+        #endregion
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using NorteVexCommands;
 using NorteVexDirectIO;
 using NorteVex.Common;
 using System.Text;
@@ -961,5 +960,53 @@ namespace NorteVex.ATATestSequence
             // The return value is always 0, and the bytes read are not counted.
             return uiSize;
         }
+
+        #region Definitions
+        /// <summary>Result bytes appended to ErrCodeOption, the OverWriteAndChecking codes they
+        /// report; NOT_RECORD_RESULTS (0) is also the pass result and the continue stop flag.</summary>
+        private enum NorteVexErrList : byte
+        {
+            NOT_RECORD_RESULTS = 0x00,
+            STEP_CheckUnRecoverableLBA_Read_RDM_BUSY = 0x49,
+            STEP_CheckUnRecoverableLBA_Read_RDM_FAIL = 0x20,
+            STEP_CheckUnRecoverableLBA_NOT_START = 0x06,
+            STEP_CheckUnRecoverableLBA_NOT_SUPPORT = 0xFF,
+            STEP_CheckUnRecoverableLBA_Criteria_Over = 0xE0,
+            STEP_CheckUnRecoverableLBA_OTHER_FAIL = 0x08,
+            STEP_CheckUnRecoverableLBA_Read_BUSY = 0x40,
+            STEP_CheckUnRecoverableLBA_Read_UNRECOVERABLE = 0x00,
+            STEP_CheckUnRecoverableLBA_WRITE_BUSY = 0x43,
+            STEP_CheckUnRecoverableLBA_WRITE_FAIL = 0x03,
+            STEP_CheckUnRecoverableLBA_LIMITE_TIMEOUT = 0x07,
+            STEP_CheckUnRecoverableLBA_PACKAGESCANFAIL = 0x8A,
+        }
+
+        private enum IS_STEP
+        {
+            PASS = 0,
+            FAIL = 1,
+        }
+
+        private static class CHG2ATAStep
+        {
+            public const int MAXLENTH_OF_STEPNAME = 30;    // CharArray(30)
+        }
+
+        private enum PRIMITIVE_LOG_PAMA : uint
+        {
+            CHECK_UNRECOVERABLE_LBA = 0xF045,
+        }
+
+        /// <summary>The record size given to SaveLogHeader before the record is written.</summary>
+        private enum TEST_LOG_TYPE : uint
+        {
+            PRIMITIVE = 0,
+        }
+
+        private enum TestErrors : byte
+        {
+            CMD_BUSY_ERROR = 0x11,  // stops the sequence so the drive can recover
+        }
+        #endregion
     }
 }

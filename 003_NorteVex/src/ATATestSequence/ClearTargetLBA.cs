@@ -533,5 +533,39 @@ namespace NorteVex.ATATestSequence
         }
 
 
+
+        #region Definitions
+        private const int BUSY = 2;     // command status: drive stayed busy
+
+        /// <summary>Result byte appended to ErrCodeOption, the ClearTragetLBA code it reports.</summary>
+        private enum TEST_RESULT : ushort
+        {
+            NO_ERROR = 0x0000,
+            ERR_VERIFY = 0x0000,
+            ERR_WRITE = 0x0003,
+            NO_OPEN = 0x0006,
+            ERR_OTHER = 0x0008,
+            BUSY = 0x0040,
+            BUSY_WRITE = 0x0043,
+            NO_SUPPORT = 0x00FF,
+        }
+
+        private enum LOOP_ACT_FLAG : byte
+        {
+            CONTINUE = 0x00,
+            STOP = 0x11,
+        }
+
+        private enum RESULT_CODE
+        {
+            PASS = 1,
+            ERROR_INCONDITION = 3,
+        }
+
+        private static class TEST_MODULE_NO
+        {
+            public const byte WRSRSector_TId = 0x4E;
+        }
+        #endregion
     }
 }

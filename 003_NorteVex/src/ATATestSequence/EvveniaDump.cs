@@ -41,7 +41,7 @@ namespace NorteVex.ATATestSequence
             m_ptAtaIO = ptAtaIO;
             m_Hddinfo = Hdd_info;
             InitParam();
-            m_StepResult.StepNumber = (uint)eTEST_STATUS.STEP_ATA_TEST_70;
+            m_StepResult.StepNumber = (byte)eTEST_STATUS.STEP_ATA_TEST_70;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }//EvveniaDump()
 
@@ -525,6 +525,13 @@ namespace NorteVex.ATATestSequence
         {
             logCSV.AddStepResult(this);
         }//SetCSVDataRef()
+
+        #region Definitions
+        private enum eDATA_BYTE_SIZE
+        {
+            USHORT = sizeof(ushort),
+        }
+        #endregion
     }//EvveniaDump
 }//end of NorteVex.ATATestSequence
 

@@ -2,7 +2,6 @@ using System;
 using NorteVexDirectIO;
 using NorteVex.Common;
 using NorteVex.ATATestSequence;
-using NorteVex.ATATestDrives;
 using System.IO;
 
 using NorteVex.ATACommands;
@@ -425,7 +424,7 @@ namespace NorteVex.ATATestSequence
 
             if (fs.Length - fs.Position >= (long)uiSizeAll)
             {
-                m_Status = (int)cBinary.ReadByte(fs);
+                m_Status = cBinary.ReadByte(fs);
                 m_StepResult.TestStopFlag = cBinary.ReadByte(fs);
                 m_StepResult.TestStartTime = cBinary.ReadDateTime(fs);
                 m_StepResult.TestEndTime = cBinary.ReadDateTime(fs);
@@ -511,6 +510,10 @@ namespace NorteVex.ATATestSequence
 
             return ret;
         }
+
+        #region Definitions
+        private const int RsltCheck_SftRstNG = 0x0010;
+        #endregion
     } // End of class
 
 }

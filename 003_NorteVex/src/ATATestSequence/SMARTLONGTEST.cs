@@ -434,7 +434,7 @@ namespace NorteVex.ATATestSequence
         {
             uint uiStepData;
 
-            string strFileRev = Form1.pProgramREV;
+            string strFileRev = Form1.pProgramREV.ToString();
             double dFileRev =  Convert.ToDouble(strFileRev);
 
             BinaryLogFile binLog = new BinaryLogFile();

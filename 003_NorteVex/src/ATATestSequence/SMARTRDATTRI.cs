@@ -252,7 +252,7 @@ namespace NorteVex.ATATestSequence
             #endregion
 
             //==== Self-Monitoring, Analysis, and Reporting Technology Command ==========
-            byte bStatus = CheckDeviceHead(m_diTest, m_ptAtaIO);
+            byte bStatus = (byte)CheckDeviceHead(m_diTest, m_ptAtaIO);
             // If the device/head register already reads as DMA_devHD, no init is attempted and the
             // step ends with status 1025 (RETEST) further down.
             if (bStatus != RegData.DMA_devHD)
@@ -2981,5 +2981,55 @@ namespace NorteVex.ATATestSequence
             }
             return uiVals;
         }
+
+        #region Definitions
+        /// <summary>Device/head register value that CheckDeviceHead reports for an unusable
+        /// register.</summary>
+        protected static class RegData
+        {
+            public const byte DMA_devHD = 0xB0;
+        }
+
+        protected static class GlobalDefs
+        {
+            public const uint ALL_OK = 0;
+            public const int RETRY_COUNT = DEFAULT_COM_RETRY_COUNT;
+            public const int RSVAREA_SECCNT = 15;   // reserved-area block of the SMART raw data
+            public const int sec = 512;             // bytes per sector
+            public const int WORD = 2;              // bytes per word
+        }
+
+        /// <summary>Step results (m_iRsltCode).</summary>
+        protected static class ATAResults
+        {
+            public const int PASS = 1;
+            public const int RETEST = 2;
+            public const int FAIL = 3;
+        }
+
+        protected static class HDDInfoTable
+        {
+            public const int PRODUCT_TORBETIX = ATATests.PRODUCT_TORBETIX;
+            public const int PRODUCT_MORAGA = 3;
+            public const byte NEW_MODEL = NorteVexObject.FIRMWARE_MODEL.ARM_MODEL;
+            public const byte SMART_SUPPORT = 1;
+        }
+
+        protected enum RunOption : byte
+        {
+            SMART_mode = 0xFF,
+            WorstJudge = 0x10,
+        }
+
+        protected enum TestStopFlg
+        {
+            STOP = 0x11,
+        }
+
+        protected enum SecurityLevel_Radio : ushort
+        {
+            VIEW_LOG = 5,
+        }
+        #endregion
     }
 }

@@ -136,7 +136,7 @@ namespace NorteVex.ATATestSequence
 			m_StepResult.ErrCodeList = new ArrayList();
 
 			// 開始時Status取得
-			int iCMBsy = CheckDeviceHead(m_diTest, m_ptAtaIO);
+			int iCMBsy = (int)CheckDeviceHead(m_diTest, m_ptAtaIO);
 			// cash flush
 			if (iCMBsy != 0xb0) {rslt = DeviceInit();}
 			

@@ -5,7 +5,6 @@ using System.Threading;
 using NorteVexDirectIO;
 using NorteVex.Common;
 using NorteVex.ATACommands;
-using NorteVex.ATATestDrives;
 using NorteVex.ATATestSequence;
 
 namespace NorteVex.ATATestSequence
@@ -286,5 +285,17 @@ namespace NorteVex.ATATestSequence
         public override void SetCSVDataRef(ref LogCSVFile logCSV)
         {
         }
+
+        #region Definitions
+        // Result status values of SMARTRDERRLOG that this step reports under its own names.
+        private const int RsltCheck_EventLogSTMurb = 0x0002;
+        private const int RsltCheck_EventLogSTDevErr = 0x0004;
+        private const int RsltCheck_EventLogSTNoLargeBlk = 0x0100;
+        private const int RsltCheck_SMARTLockError2 = 0x0008;
+        private const int RsltCheck_SMART_ReadErrorLog = 0x0010;
+        private const int RsltCheck_SMARTUnlockError2 = 0x0020;
+        private const int RsltCheck_SMARTUnlockError = 0x0040;
+        private const int RsltCheck_SMARTLockError = 0x0080;
+        #endregion
     }
 }

@@ -121,7 +121,7 @@ namespace NorteVex.ATATestSequence
 
             // When the device/head check aborts, DeviceInit and every SMART command are skipped,
             // and the result falls through to status 0x40.
-            NorteVex.Product.ErrorCode eHeadStatus = CheckDeviceHead(m_diTest, m_ptAtaIO);
+            NorteVex.Product.ErrorCode eHeadStatus = (NorteVex.Product.ErrorCode)CheckDeviceHead(m_diTest, m_ptAtaIO);
             if (eHeadStatus != NorteVex.Product.ErrorCode.ASErrorAbort)
             {
                 iRet = this.DeviceInit();
@@ -150,7 +150,7 @@ namespace NorteVex.ATATestSequence
                 }
 
                 // Soft reset the drive when its status is not normal after the SMART sequence.
-                if (GetSTStatus(ReadStatus(m_diTest, m_ptAtaIO)) != NorteVex.Product.ErrorCode.ASNormalEnd)
+                if (GetSTStatus(ReadStatus(m_diTest, m_ptAtaIO)) != (int)NorteVex.Product.ErrorCode.ASNormalEnd)
                 {
                     IssueSoftReset();
                 }
@@ -325,7 +325,7 @@ namespace NorteVex.ATATestSequence
         {
             // Reads one sector at LBA 0 and stores it as bytes for the binary log.
             NorteVex.ATACommands.ReadSectors objSMART = new ReadSectors(this.m_diTest, this.m_Hddinfo, ref this.m_alCommandLIst);
-            objSMART.IssueCommand(this.m_ptAtaIO, 0, 1);
+            objSMART.IssueCommand(this.m_ptAtaIO, (ulong)0, 1);
             Buf_MBR0 = new byte[objSMART.uiBuffer.Length * 2];
             Buf_MBR0 = bCastSwapBuffer(objSMART.uiBuffer);
         }

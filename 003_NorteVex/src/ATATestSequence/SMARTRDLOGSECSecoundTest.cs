@@ -59,7 +59,7 @@ namespace NorteVex.ATATestSequence
                     uiSMARTLockStatus = objSMARTTest.uiResultStatus;
                 }
 
-                if (GetSTStatus(ReadStatus(m_diTest, m_ptAtaIO)) != NorteVex.Product.ErrorCode.ASNormalEnd)
+                if (GetSTStatus(ReadStatus(m_diTest, m_ptAtaIO)) != (int)NorteVex.Product.ErrorCode.ASNormalEnd)
                 {
                     IssueSoftReset();
                 }

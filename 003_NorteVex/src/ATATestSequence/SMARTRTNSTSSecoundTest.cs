@@ -79,7 +79,7 @@ namespace NorteVex.ATATestSequence
 				case 1u:
 					RsltCode = 3;
 					this.m_StepResult.TestStopFlag = 1;
-					this.m_StepResult.ErrCode = 113U;
+					this.m_StepResult.ErrCode = 113;
 					this.m_StepResult.OptionRunFlag = 255;
 					this.m_StepResult.ErrCodeL10_main = 1833;
 					this.m_StepResult.ErrCodeList.Add(this.m_StepResult.ErrCodeL10_main);
@@ -87,7 +87,7 @@ namespace NorteVex.ATATestSequence
 				case 2u:
 					RsltCode = 3;
 					this.m_StepResult.TestStopFlag = 1;
-					this.m_StepResult.ErrCode = 3U;
+					this.m_StepResult.ErrCode = 3;
 					this.m_StepResult.OptionRunFlag = 255;
 					this.m_StepResult.ErrCodeL10_main = 1793;
 					this.m_StepResult.ErrCodeList.Add(this.m_StepResult.ErrCodeL10_main);
@@ -95,7 +95,7 @@ namespace NorteVex.ATATestSequence
 				case 3u:
 					RsltCode = 3;
 					this.m_StepResult.TestStopFlag = 1;
-					this.m_StepResult.ErrCode = 3U;
+					this.m_StepResult.ErrCode = 3;
 					this.m_StepResult.OptionRunFlag = 255;
 					this.m_StepResult.ErrCodeL10_main = 1792;
 					this.m_StepResult.ErrCodeList.Add(this.m_StepResult.ErrCodeL10_main);
@@ -105,7 +105,7 @@ namespace NorteVex.ATATestSequence
 				case 6u:
 					RsltCode = 3;
 					this.m_StepResult.TestStopFlag = 1;
-					this.m_StepResult.ErrCode = 3U;
+					this.m_StepResult.ErrCode = 3;
 					this.m_StepResult.OptionRunFlag = 255;
 					this.m_StepResult.ErrCodeL10_main = 2144;
 					this.m_StepResult.ErrCodeList.Add(this.m_StepResult.ErrCodeL10_main);
@@ -116,7 +116,7 @@ namespace NorteVex.ATATestSequence
 				default:
 					RsltCode = 3;
 					this.m_StepResult.TestStopFlag = 1;
-					this.m_StepResult.ErrCode = 3U;
+					this.m_StepResult.ErrCode = 3;
 					this.m_StepResult.OptionRunFlag = 255;
 					this.m_StepResult.ErrCodeL10_main = 2144;
 					this.m_StepResult.ErrCodeList.Add(this.m_StepResult.ErrCodeL10_main);

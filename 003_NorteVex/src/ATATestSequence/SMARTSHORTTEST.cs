@@ -264,7 +264,7 @@ namespace NorteVex.ATATestSequence
 
 				//HDDのステータスチェック
 				//何らかの障害が起こっている場合はソフトリセット
-				byte bStt = GetSTStatus(ReadStatus(m_diTest, m_ptAtaIO));
+				byte bStt = (byte)GetSTStatus(ReadStatus(m_diTest, m_ptAtaIO));
 				// Any non-OK drive status leads to a soft reset so later steps do not inherit a
 				// stuck command.
 				if (bStt != (int)PUBDEF.DRATATIA_OK)
@@ -398,7 +398,7 @@ namespace NorteVex.ATATestSequence
 
 			// Only soft resets a drive left in a non-OK status; it sends no abort command of its
 			// own.
-			byte bStt = GetSTStatus(ReadStatus(m_diTest, m_ptAtaIO));
+			byte bStt = (byte)GetSTStatus(ReadStatus(m_diTest, m_ptAtaIO));
 			if (bStt != (int)PUBDEF.DRATATIA_OK)
 			{
 				IssueSoftReset();

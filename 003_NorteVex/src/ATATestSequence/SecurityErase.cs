@@ -63,11 +63,11 @@ namespace NorteVex.ATATestSequence
                 Sts = qualenixSecurityErase.SecurityErase(ref this.m_Progress);
                 if (Sts != 0)
                 {
-                    if (Sts == (int)ATATest.InnerStsCode.BusyTimeOut)           //Busy状態のまま2分が経過した場合は、ドライブアクセスによる当該ドライブ障害有りと見る
+                    if (Sts == (int)ATATests.InnerStsCode.BusyTimeOut)           //Busy状態のまま2分が経過した場合は、ドライブアクセスによる当該ドライブ障害有りと見る
                     {
                         this.uiResultStatus = 0x2;
                     }
-                    else if (Sts == (int)ATATest.InnerStsCode.CmdFailed)
+                    else if (Sts == (int)ATATests.InnerStsCode.CmdFailed)
                     {
                         this.uiResultStatus = 0x1;
                     }
@@ -90,11 +90,11 @@ namespace NorteVex.ATATestSequence
                     Sts = brilanixSecurityErase.SecurityErase(ref this.m_Progress);
                     if (Sts != 0)
                     {
-                        if (Sts == (int)ATATest.InnerStsCode.BusyTimeOut)           //Busy状態のまま2分が経過した場合は、ドライブアクセスによる当該ドライブ障害有りと見る
+                        if (Sts == (int)ATATests.InnerStsCode.BusyTimeOut)           //Busy状態のまま2分が経過した場合は、ドライブアクセスによる当該ドライブ障害有りと見る
                         {
                             this.uiResultStatus = 0x2;
                         }
-                        else if (Sts == (int)ATATest.InnerStsCode.CmdFailed)
+                        else if (Sts == (int)ATATests.InnerStsCode.CmdFailed)
                         {
                             this.uiResultStatus = 0x1;
                         }
@@ -111,11 +111,11 @@ namespace NorteVex.ATATestSequence
                     Sts = brilanixFormatUserArea.IssueFormat(ref this.m_Progress);
                     if (Sts != 0)
                     {
-                        if (Sts == (int)ATATest.InnerStsCode.BusyTimeOut)           //Busy状態のまま2分が経過した場合は、ドライブアクセスによる当該ドライブ障害有りと見る
+                        if (Sts == (int)ATATests.InnerStsCode.BusyTimeOut)           //Busy状態のまま2分が経過した場合は、ドライブアクセスによる当該ドライブ障害有りと見る
                         {
                             this.uiResultStatus = 0x2;
                         }
-                        else if (Sts == (int)ATATest.InnerStsCode.CmdFailed)
+                        else if (Sts == (int)ATATests.InnerStsCode.CmdFailed)
                         {
                             this.uiResultStatus = 0x1;
                         }
@@ -303,5 +303,10 @@ namespace NorteVex.ATATestSequence
 
             return (uiDRet);
         }
+
+        #region Definitions
+        /// <summary>IDENTIFY word 82 (command sets supported); bit 1 is the security feature set.</summary>
+        private const int BRILANIX_IDEN_CMDSET_PASSWORD = 82;
+        #endregion
     }
 }

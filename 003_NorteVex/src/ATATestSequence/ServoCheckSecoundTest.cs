@@ -1,8 +1,6 @@
 using System;
 using NorteVexDirectIO;
-using NorteVexAspiIO;
 using NorteVex.Common;
-using NorteVex.ATASpeedTest;
 using System.Collections;
 
 namespace NorteVex.ATATestSequence

@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 
 using NorteVexDirectIO;
 using NorteVex.Common;
-using NorteVex.DivisionLog;
 using NorteVex.ATACommands;
 using NorteVex.ATABrilanixCommands;
 

@@ -33,7 +33,7 @@ namespace NorteVex.ATATestSequence
             this.m_Hddinfo = Hdd_info;
             base.InitParam();
 
-            m_StepResult.StepNumber = (uint)eTEST_STATUS.STEP_ATA_TEST_30;
+            m_StepResult.StepNumber = (byte)eTEST_STATUS.STEP_ATA_TEST_30;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Text;
 using System.IO;
 using NorteVex.Common;
-using NorteVex.GUI.SerialATAPI;
 using NorteVex.GUI.PCICard;
 using NorteVexDirectIO;
 

@@ -2150,7 +2150,7 @@ namespace NorteVex.SMARTMODULE
                     {
                         // When auto-reassign is in use it is turned off for the re-reads so a bad
                         // sector is reported rather than moved, and turned back on after.
-                        oSetfet.IssueCommand(m_ptAtaIO, 0x84, 0x00);
+                        oSetfet.IssueCommand(m_ptAtaIO, 0x84, (byte)0x00);
                     }
 
                     // Read & Verify
@@ -2167,7 +2167,7 @@ namespace NorteVex.SMARTMODULE
                     // AutoReassignを戻す
                     if (m_Hddinfo.blAutoReassign == true)
                     {
-                        oSetfet.IssueCommand(m_ptAtaIO, 0x04, 0x00);
+                        oSetfet.IssueCommand(m_ptAtaIO, 0x04, (byte)0x00);
                     }
 
                     eng.IssueCommand(m_ptAtaIO, "OFF");
@@ -2212,7 +2212,7 @@ namespace NorteVex.SMARTMODULE
                     // DisableにしているのでAutoReassignを外す
                     if (m_Hddinfo.blAutoReassign == true)
                     {
-                        oSetfet.IssueCommand(m_ptAtaIO, 0x84, 0x00);
+                        oSetfet.IssueCommand(m_ptAtaIO, 0x84, (byte)0x00);
                     }
 
                     // Read&Verify
@@ -2230,7 +2230,7 @@ namespace NorteVex.SMARTMODULE
                     // AutoReassignを戻す
                     if (m_Hddinfo.blAutoReassign == true)
                     {
-                        oSetfet.IssueCommand(m_ptAtaIO, 0x04, 0x00);
+                        oSetfet.IssueCommand(m_ptAtaIO, 0x04, (byte)0x00);
                     }
 
                     eng.IssueCommand(m_ptAtaIO, "OFF");
@@ -2487,5 +2487,21 @@ namespace NorteVex.SMARTMODULE
             sr.Close();
             MyFileDelete(UzpFile);
         }
+
+        #region Definitions
+        /// <summary>HDDInfoStruct.Category of the Qualenix products (DriveCategory bits).</summary>
+        protected enum ModelProductCategory
+        {
+            MF_MOBILITY = DriveCategory.QualenixTypeF,
+            MF_MICRO = DriveCategory.QualenixTypeG,
+            SLA_AUTO_MOBILITY = DriveCategory.QualenixTypeFJ,
+        }
+
+        /// <summary>SMART attribute IDs of the mobility drives.</summary>
+        protected enum ATTRIBUTE_ID_MOBILITY
+        {
+            TEMPERATURE_CELSIUS_RAW = 0xC2,
+        }
+        #endregion
     }
 }

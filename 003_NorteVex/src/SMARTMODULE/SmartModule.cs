@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using ZalveTia.BasicLib.DataConvert;
 
 using NorteVex.Common;
 using NorteVex.ATACommands;

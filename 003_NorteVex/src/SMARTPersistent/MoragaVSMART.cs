@@ -1202,5 +1202,19 @@ namespace NorteVex.SMARTPersistent
             PowerOnHours[1] = MRRaw.RemainSec;
         }
         #endregion      
+
+        /// <summary>
+        /// Model types (ProductInfoTable) of the drives that SMARTTest decodes with this class,
+        /// named by their PCBA.
+        /// </summary>
+        private enum PCBAType
+        {
+            TagusUSB = 2, MarneUSB = 3, IribasharUSB = 4, SantarenUSBTH = 10,
+            MarneSATAPWD = 11, IribasharSATAPWD = 12, UbidoUSBTH = 19, TorresSATAPWD = 20,
+            XiquipirUSBTH = 21, MarneSATAPWDTH = 22, CliveUSB = 24, CardiffSATAPWD = 26,
+            CliveUSBTH = 29, NasuSATAPWD = 31, LeeuwinSATAPWD = 32, ZaragozaSATAPWD = 34,
+            StawellSAS = 35, ArumbaSAS = 37, VictoriaSAS = 39, TorritixBaSAS = 40,
+            VolgaSAS = 41, KilroySATA = 42, TexasSAS = 45, MonzaSATAPWD = 5,
+        }
     }
 }

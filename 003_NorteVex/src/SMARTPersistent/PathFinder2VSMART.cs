@@ -6,7 +6,6 @@ using System.Threading;	//Thread
 using System.Runtime.InteropServices;	//mmtimer
 using NorteVexDirectIO;	//direct io
 using NorteVex.Common;	//공통 dll
-using NorteVex.Equipment;
 using System.Windows.Forms;
 
 
@@ -599,5 +598,28 @@ namespace NorteVex.SMARTPersistent
 
 		ushort usFWRev;
 
+
+		/// <summary>Columns of the SMART CSV data (CSVData indexes).</summary>
+		private enum SMARTCSVData
+		{
+			ePoh = 0,
+			eLHr,
+			eStart,
+			ePwCyc,
+			eSStop,
+			eLUnLd,
+			eLUnLRetry,
+			ePoffRetract,
+			eEmergency,
+			eCacheWrt,
+			ePushIn,
+			eCRCErr,
+			ePostAlign,
+			eUpperTemp,
+			eLowerTemp,
+			eAltitude,
+			eReadBlk,		// read block
+			eWriteBlk,		// write block
+		}
 	}
 }

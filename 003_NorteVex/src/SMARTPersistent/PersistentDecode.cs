@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using NorteVex;
-using MemIO;
 using NorteVex.Common;
-using NorteVex.FileAccess;
 
 namespace NorteVex.SMARTPersistent
 {
@@ -199,6 +197,27 @@ namespace NorteVex.SMARTPersistent
             return Ret;
         }
 
+
+        /// <summary>Columns of the SMART CSV data (CSVData indexes).</summary>
+        protected enum eCSVSMARTAttr
+        {
+            PwronHr = 0,
+            LoadunloadHr,
+            SpupCnt,
+            PwrCycCnt,
+            StStCnt,
+            LdUnldCnt,
+            LdRetyCnt,
+            PwofRetCnt,
+            EmLdCnt,
+            IDDErrCnt,
+            PushOutCnt,
+            UMDMACRCCnt,
+            FlyHiStCnt,
+            HighTemp,
+            LowTemp,
+            VibMon,
+        }
     }
 
     /// <summary>

@@ -893,6 +893,9 @@ namespace NorteVex.SMARTPersistent
             return;
         }
     }
+#if PFV_THRESHOLDS_SECOND_COPY
+    // PFVThresholdValues stands also in SMARTTypeDefinitions.cs, beside PathFinder2SMARTRawData
+    // that uses it, with the same fields; that copy is built and this one stays out of the build.
     /// <summary>
     /// Same layout as VNFThresholdValues: the same attributes in the same order, with an 8-byte
     /// Reserved array. A default instance has Reserved null until Reset runs.
@@ -986,4 +989,5 @@ namespace NorteVex.SMARTPersistent
         }
 
     }
+#endif
 }

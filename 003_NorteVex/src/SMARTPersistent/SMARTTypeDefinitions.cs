@@ -1,6 +1,5 @@
 using System;
 using System.Runtime;
-using Conversions;
 
 namespace NorteVex.SMARTPersistent
 {
@@ -211,6 +210,7 @@ namespace NorteVex.SMARTPersistent
         /// arrays must stay within the length Reset gives them.
         /// </summary>
         public UInt16[] CumulSpinuprawCnt; //08
+        public UInt16 SpinUpCntEvepartition;
         public UInt16 SpinUpCntinPart0;
         public UInt16 LastSpinUptime;
         public byte WstValforSpinUp;
@@ -401,6 +401,7 @@ namespace NorteVex.SMARTPersistent
             // of this struct keeps its own array and its counts. Every cumulative array below gets
             // three zeroed elements this way.
             CumulSpinuprawCnt = new UInt16[3] { 0, 0, 0 };
+            SpinUpCntEvepartition = 0;
             SpinUpCntinPart0 = 0;
             LastSpinUptime = 0;
             WstValforSpinUp = 0;

@@ -4,7 +4,6 @@ namespace NorteVex.SMARTPersistent
 	using System.Windows.Forms;
 	using System.Collections;
 	using NorteVex.Common;
-	using NorteVex.FWScsiCmd;
 
 	#region Implementation of the SaturnVSMART Class
 	public class SaturnVSMART : PersistentDecode

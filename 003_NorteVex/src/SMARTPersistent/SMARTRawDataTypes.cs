@@ -1,0 +1,1280 @@
+using System;
+
+namespace NorteVex.SMARTPersistent
+{
+    // Vendor SMART data layouts decoded by the *VSMART classes. The fields are in the order the
+    // decoders read them from the raw block (the order of the RawDataSet calls is the layout);
+    // 32-bit raw values are held in UInt64 as in the other layouts of SMARTTypeDefinitions.cs.
+
+    /// <summary>
+    /// Definition of Saturn SMART Raw Data (SaturnVSMART).
+    /// </summary>
+    public struct SaturnSMARTRawData
+    {
+        public UInt16 SmartStatus;                // 0 - Not Support, 1 -Support and Enable
+        public UInt16 SMARTRevs;
+        public STNThresholdValues Thresholds;
+        public STNAttributeFlagEntries AttrFlagEnt;
+        public byte WstValforReasCnt;
+        public byte WstValforThroughput;
+        public byte WstValforSeekTime;
+        public UInt16[] CumulSpinuprawCnt;
+        public UInt16 SpinUpCntinPart0;
+        public UInt16 LastSpinUptime;
+        public byte WstValforSpinUp;
+        public UInt16 SpinUpRefVal;
+        public UInt16[] CumulSpinUpRetrycnt;
+        public UInt16 LastRetryCnt;
+        public byte WstValforSpinUpRetry;
+        public UInt16[] CumulRdErrCnt;
+        public UInt64 ofblksRdinPart0;
+        public byte WstValforRdErrRate;
+        public UInt16[] CumulSeekErrCnt;
+        public UInt64 ofSeekCntinPart0;
+        public byte WstValforSeekErrate;
+        public UInt16[] CumulCRCErrCnt;
+        public UInt64 ofBlksUltraDMAinPart0;
+        public byte WstValforCRCErr;
+        public UInt64 TotalofCRCErr;
+        public byte CRCErrFlag;
+        public byte WstforPendSecorCnt;
+        public UInt64 RdScanUncorErrCnt;
+        public byte WstforRdScanUncor;
+        public byte WstforHeadAMP;
+        public UInt16 ODCStatus;
+        public byte WstforRealEvt;
+        public UInt16 ODCRuntime;
+        public UInt16 ODCSeekTime;
+        public UInt16 ODCRdScantime;
+        public UInt16 ReftimeforODCRdScan;
+        public UInt16 ReftimeforShortSelftest;
+        public UInt16 ReftimeforExtendSelftest;
+        public UInt16 PORECCStatus1;
+        public UInt16 PORECCStatus2;
+        public UInt64 PORECCPwCycleCnt;
+        public UInt16 PORECCCnt;
+        public UInt16 ofEmergencyUnload;
+        public UInt16 PushOuterCnt;
+        public UInt16[] CumulLoadRetryCnt;
+        public UInt16 ofLoadCntinPart0;
+        public UInt16 LastLoadRetryCnt;
+        public byte WstValforLoadRetryCnt;
+        public UInt16[] CumulLoadCnt;
+        public UInt16 LastLoadinttime;
+        public byte WstValforLoadingTime;
+        public UInt16 ODCCapabirity;
+        public byte ECCHostCrctCnt;
+        public byte ECCHostUncorErrCnt;
+        public byte ECCHostLBAErrCnt;
+        public byte Save_ST_Num;
+        public byte PFAD_flags;
+        public UInt16 VCOResetCount;
+        public byte SelfResetCount;
+        public byte FROMCrctCnt;
+        public UInt64 FROMLatestCrctLocation;
+        public UInt16 FROMLatestCrctData;
+        public UInt16 ErrlogRefHrforDELLDST;
+        public UInt16 RndRdreftimeforDELLDST;
+        public UInt16 ServoMarkrefforDELLDST;
+        public UInt16 GrayCoderefforDELLDST;
+        public UInt16 DELLDSTCurSeg;
+        public UInt64 rtcsaveRndRdST;
+        public UInt16 sttimendsts;
+        public UInt16 pseekdone;
+        public UInt64 ReadScanLBA;
+        public UInt16 ODCRdScanPeriod;
+        public UInt64 rtcRdScanPeriod;
+        public byte ODCRdScanStatus;
+        public UInt16 IopsPeriod;
+        public UInt64 PFADRdBlkSumL;
+        public UInt64 PFADRdBlkSumH;
+        public UInt64 PFADWrBlkSumL;
+        public UInt64 PFADWrBlkSumH;
+        public UInt64 PFADSeekSumL;
+        public UInt64 PFADSeekSumH;
+        public UInt16 SaveSTCurSeg;
+        public byte SaveSTStatus;
+        public byte PFADCmdTOWst;
+        public UInt16 PFADRdErrCnt;
+        public UInt16 PFADRdErrCntOC;
+        public UInt16 PFADWrErrCnt;
+        public UInt16 PFADWrErrCntOC;
+        public UInt16 PFADUncErrCnt;
+        public UInt16 PFADRptUncCnt;
+        public UInt16[] PFADCmdTO;
+        public UInt16 PFADCmdToCmdCnt;
+        public UInt16 PFADCmdToCnt;
+        public UInt16 PFADCmdTO5SecCnt;
+        public UInt16 PFADCmdTO7SecCnt;
+        public UInt16 HostSysECCErr;
+        public UInt16 DevSysECCErrRcv;
+        public UInt16 DevSysECCErrUnRcv;
+        public UInt16 DevSysECCErrForceWr;
+        public UInt16 PFADOaaRcvdSeccCnt;
+        public UInt64 SeqRdBlksODhp;
+        public UInt64 SeqRdBlksIDhp;
+        public UInt64 SeqRdBlksMFThp;
+        public UInt16 ChkRsHours;
+        public UInt16 ChkRsLBARange;
+        public UInt16 ODCdelayDefault;
+        public UInt64 ODCdelayPORDefault;
+        public UInt16 ODCdelayCmdDefault;
+        public UInt64 ODCLastCompHour;
+        public UInt16 SMARTPreservedSts;
+        public UInt64 PwCycleCnt;
+        public UInt64 STStopCnt;
+        public UInt64 PorHrs1;
+        public UInt16 PorHrs2;
+        public UInt64 LoadHr;
+        public UInt16 LoadSecnt;
+        public UInt64 LoadUnloadCnt;
+        public UInt64 PwOffRetractCnt;
+        public UInt16 LowestTemp;
+        public UInt16 HighestTemp;
+        public UInt16 GrossSeekErrCnt;
+        public UInt64 GrossSeekCnt;
+        public UInt16 GrossLoadErrCnt;
+        public UInt64 GrossLoadCnt;
+        public UInt16 GrossSpinUpErroCnt;
+        public UInt64 GrossSpinUpCnt;
+        public UInt16 TrackErrCnt;
+        public UInt16 SAOverrunCnt;
+        public UInt16 PolarityFlipCnt;
+        public UInt16 CumulUnlockCnt1;
+        public UInt16 CumulUnlockCnt0;
+        public UInt16 CumulMisRdCnt1;
+        public UInt16 CumulMisRdCnt0;
+        public UInt16 RevCntPart1;
+        public UInt16 RevCntPart0;
+        public byte PFADTemp;
+        public byte NotUsed;
+        public UInt16 PFADAirflowHighCnt;
+        public UInt64 PFADMOHour;
+        public UInt16 PFADMOSec;
+        public UInt16 TempDistributionPOH;
+        public UInt16 TempDistributionSec;
+        public UInt16[] PFAD_TempDistribution;
+        public UInt16 PFAD_AvgTemp;
+        public UInt64 PFAD_NumSampTemp;
+        public UInt64 PFAD_TempAcc;
+        public UInt16 PFAD_aero_crc_err_cnt;
+        public UInt16 PFAD_aero_noncrc_err_cnt;
+        public UInt64 PFAD_fseek_cnt;
+        public UInt64 PFAD_sweep_cnt;
+        public UInt16 PFAD_aodc_cnt;
+        public UInt64 PFAD_OverLimitCount;
+        public UInt64 PFAD_UnderLimitCount;
+        public UInt16 as_drv_temp_1_3;
+        public UInt16 as_soc_temp_1_3;
+        public UInt16 as_drv_temp_2_3;
+        public UInt16 as_soc_temp_2_3;
+        public UInt16 as_drv_temp_1_2;
+        public UInt16 as_soc_temp_1_2;
+        public UInt16 as_drv_temp_2_2;
+        public UInt16 as_soc_temp_2_2;
+        public UInt16 as_drv_temp_1_1;
+        public UInt16 as_soc_temp_1_1;
+        public UInt16 as_drv_temp_2_2_2;
+        public UInt16 as_soc_temp_2_1;
+        public UInt16[] as_kgrad_val_tbl_3;
+        public UInt16[] as_delta_clr_raw_tbl_3;
+        public UInt16[] as_kgrad_val_tbl_3_2;
+        public UInt16[] as_delta_clr_raw_tbl_3_2;
+        public UInt16[] as_kgrad_val_tbl_3_3;
+        public UInt16[] as_delta_clr_raw_tbl_3_3;
+        public UInt16 SpinUpCntinPart1;
+
+        /// <summary>
+        /// Reset Data Value
+        /// </summary>
+        public void Reset() /// this should be called before reading any log page
+        {
+            SmartStatus = 0;
+            SMARTRevs = 0;
+            Thresholds = new STNThresholdValues();
+            Thresholds.Reset();
+            AttrFlagEnt = new STNAttributeFlagEntries();
+            AttrFlagEnt.Reset();
+            WstValforReasCnt = 0;
+            WstValforThroughput = 0;
+            WstValforSeekTime = 0;
+            CumulSpinuprawCnt = new UInt16[3];
+            SpinUpCntinPart0 = 0;
+            LastSpinUptime = 0;
+            WstValforSpinUp = 0;
+            SpinUpRefVal = 0;
+            CumulSpinUpRetrycnt = new UInt16[3];
+            LastRetryCnt = 0;
+            WstValforSpinUpRetry = 0;
+            CumulRdErrCnt = new UInt16[3];
+            ofblksRdinPart0 = 0;
+            WstValforRdErrRate = 0;
+            CumulSeekErrCnt = new UInt16[3];
+            ofSeekCntinPart0 = 0;
+            WstValforSeekErrate = 0;
+            CumulCRCErrCnt = new UInt16[3];
+            ofBlksUltraDMAinPart0 = 0;
+            WstValforCRCErr = 0;
+            TotalofCRCErr = 0;
+            CRCErrFlag = 0;
+            WstforPendSecorCnt = 0;
+            RdScanUncorErrCnt = 0;
+            WstforRdScanUncor = 0;
+            WstforHeadAMP = 0;
+            ODCStatus = 0;
+            WstforRealEvt = 0;
+            ODCRuntime = 0;
+            ODCSeekTime = 0;
+            ODCRdScantime = 0;
+            ReftimeforODCRdScan = 0;
+            ReftimeforShortSelftest = 0;
+            ReftimeforExtendSelftest = 0;
+            PORECCStatus1 = 0;
+            PORECCStatus2 = 0;
+            PORECCPwCycleCnt = 0;
+            PORECCCnt = 0;
+            ofEmergencyUnload = 0;
+            PushOuterCnt = 0;
+            CumulLoadRetryCnt = new UInt16[3];
+            ofLoadCntinPart0 = 0;
+            LastLoadRetryCnt = 0;
+            WstValforLoadRetryCnt = 0;
+            CumulLoadCnt = new UInt16[3];
+            LastLoadinttime = 0;
+            WstValforLoadingTime = 0;
+            ODCCapabirity = 0;
+            ECCHostCrctCnt = 0;
+            ECCHostUncorErrCnt = 0;
+            ECCHostLBAErrCnt = 0;
+            Save_ST_Num = 0;
+            PFAD_flags = 0;
+            VCOResetCount = 0;
+            SelfResetCount = 0;
+            FROMCrctCnt = 0;
+            FROMLatestCrctLocation = 0;
+            FROMLatestCrctData = 0;
+            ErrlogRefHrforDELLDST = 0;
+            RndRdreftimeforDELLDST = 0;
+            ServoMarkrefforDELLDST = 0;
+            GrayCoderefforDELLDST = 0;
+            DELLDSTCurSeg = 0;
+            rtcsaveRndRdST = 0;
+            sttimendsts = 0;
+            pseekdone = 0;
+            ReadScanLBA = 0;
+            ODCRdScanPeriod = 0;
+            rtcRdScanPeriod = 0;
+            ODCRdScanStatus = 0;
+            IopsPeriod = 0;
+            PFADRdBlkSumL = 0;
+            PFADRdBlkSumH = 0;
+            PFADWrBlkSumL = 0;
+            PFADWrBlkSumH = 0;
+            PFADSeekSumL = 0;
+            PFADSeekSumH = 0;
+            SaveSTCurSeg = 0;
+            SaveSTStatus = 0;
+            PFADCmdTOWst = 0;
+            PFADRdErrCnt = 0;
+            PFADRdErrCntOC = 0;
+            PFADWrErrCnt = 0;
+            PFADWrErrCntOC = 0;
+            PFADUncErrCnt = 0;
+            PFADRptUncCnt = 0;
+            PFADCmdTO = new UInt16[3];
+            PFADCmdToCmdCnt = 0;
+            PFADCmdToCnt = 0;
+            PFADCmdTO5SecCnt = 0;
+            PFADCmdTO7SecCnt = 0;
+            HostSysECCErr = 0;
+            DevSysECCErrRcv = 0;
+            DevSysECCErrUnRcv = 0;
+            DevSysECCErrForceWr = 0;
+            PFADOaaRcvdSeccCnt = 0;
+            SeqRdBlksODhp = 0;
+            SeqRdBlksIDhp = 0;
+            SeqRdBlksMFThp = 0;
+            ChkRsHours = 0;
+            ChkRsLBARange = 0;
+            ODCdelayDefault = 0;
+            ODCdelayPORDefault = 0;
+            ODCdelayCmdDefault = 0;
+            ODCLastCompHour = 0;
+            SMARTPreservedSts = 0;
+            PwCycleCnt = 0;
+            STStopCnt = 0;
+            PorHrs1 = 0;
+            PorHrs2 = 0;
+            LoadHr = 0;
+            LoadSecnt = 0;
+            LoadUnloadCnt = 0;
+            PwOffRetractCnt = 0;
+            LowestTemp = 0;
+            HighestTemp = 0;
+            GrossSeekErrCnt = 0;
+            GrossSeekCnt = 0;
+            GrossLoadErrCnt = 0;
+            GrossLoadCnt = 0;
+            GrossSpinUpErroCnt = 0;
+            GrossSpinUpCnt = 0;
+            TrackErrCnt = 0;
+            SAOverrunCnt = 0;
+            PolarityFlipCnt = 0;
+            CumulUnlockCnt1 = 0;
+            CumulUnlockCnt0 = 0;
+            CumulMisRdCnt1 = 0;
+            CumulMisRdCnt0 = 0;
+            RevCntPart1 = 0;
+            RevCntPart0 = 0;
+            PFADTemp = 0;
+            NotUsed = 0;
+            PFADAirflowHighCnt = 0;
+            PFADMOHour = 0;
+            PFADMOSec = 0;
+            TempDistributionPOH = 0;
+            TempDistributionSec = 0;
+            PFAD_TempDistribution = new UInt16[10];
+            PFAD_AvgTemp = 0;
+            PFAD_NumSampTemp = 0;
+            PFAD_TempAcc = 0;
+            PFAD_aero_crc_err_cnt = 0;
+            PFAD_aero_noncrc_err_cnt = 0;
+            PFAD_fseek_cnt = 0;
+            PFAD_sweep_cnt = 0;
+            PFAD_aodc_cnt = 0;
+            PFAD_OverLimitCount = 0;
+            PFAD_UnderLimitCount = 0;
+            as_drv_temp_1_3 = 0;
+            as_soc_temp_1_3 = 0;
+            as_drv_temp_2_3 = 0;
+            as_soc_temp_2_3 = 0;
+            as_drv_temp_1_2 = 0;
+            as_soc_temp_1_2 = 0;
+            as_drv_temp_2_2 = 0;
+            as_soc_temp_2_2 = 0;
+            as_drv_temp_1_1 = 0;
+            as_soc_temp_1_1 = 0;
+            as_drv_temp_2_2_2 = 0;
+            as_soc_temp_2_1 = 0;
+            as_kgrad_val_tbl_3 = new UInt16[6];
+            as_delta_clr_raw_tbl_3 = new UInt16[6];
+            as_kgrad_val_tbl_3_2 = new UInt16[6];
+            as_delta_clr_raw_tbl_3_2 = new UInt16[6];
+            as_kgrad_val_tbl_3_3 = new UInt16[6];
+            as_delta_clr_raw_tbl_3_3 = new UInt16[6];
+            SpinUpCntinPart1 = 0;
+        }
+    }
+
+    /// <summary>
+    /// Definition of Gemini SMART Raw Data (GeminiVSMART); thresholds and flags as Saturn.
+    /// </summary>
+    public struct GeminiSMARTRawData
+    {
+        public UInt16 SmartStatus;                // 0 - Not Support, 1 -Support and Enable
+        public UInt16 SMARTRevs;
+        public STNThresholdValues Thresholds;
+        public STNAttributeFlagEntries AttrFlagEnt;
+        public byte WstValforReasCnt;
+        public byte WstValforThroughput;
+        public byte WstValforSeekTime;
+        public UInt16[] CumulSpinuprawCnt;
+        public UInt16 SpinUpCntinPart0;
+        public UInt16 LastSpinUptime;
+        public byte WstValforSpinUp;
+        public UInt16 SpinUpRefVal;
+        public UInt16[] CumulSpinUpRetrycnt;
+        public UInt16 SpinUpCntinPart1;
+        public UInt16 LastRetryCnt;
+        public byte WstValforSpinUpRetry;
+        public UInt16[] CumulRdErrCnt;
+        public UInt64 ofblksRdinPart0;
+        public byte WstValforRdErrRate;
+        public UInt16[] CumulSeekErrCnt;
+        public UInt64 ofSeekCntinPart0;
+        public byte WstValforSeekErrate;
+        public UInt16[] CumulCRCErrCnt;
+        public UInt64 ofBlksUltraDMAinPart0;
+        public byte WstValforCRCErr;
+        public UInt64 TotalofCRCErr;
+        public byte CRCErrFlag;
+        public byte WstforPendSecorCnt;
+        public UInt64 RdScanUncorErrCnt;
+        public byte WstforRdScanUncor;
+        public byte WstforHeadAMP;
+        public UInt16 ODCStatus;
+        public byte WstforRealEvt;
+        public UInt16 ODCRuntime;
+        public UInt16 ODCSeekTime;
+        public UInt16 ODCRdScantime;
+        public UInt16 ReftimeforODCRdScan;
+        public UInt16 ReftimeforShortSelftest;
+        public UInt16 ReftimeforExtendSelftest;
+        public UInt16 PORECCStatus1;
+        public UInt16 PORECCStatus2;
+        public UInt64 PORECCPwCycleCnt;
+        public UInt16 PORECCCnt;
+        public UInt16 ofEmergencyUnload;
+        public UInt16 PushOuterCnt;
+        public UInt16[] CumulLoadRetryCnt;
+        public UInt16 ofLoadCntinPart0;
+        public UInt16 LastLoadRetryCnt;
+        public byte WstValforLoadRetryCnt;
+        public UInt16[] CumulLoadCnt;
+        public UInt16 LastLoadinttime;
+        public byte WstValforLoadingTime;
+        public UInt16 ODCCapabirity;
+        public byte ECCHostCrctCnt;
+        public byte ECCHostUncorErrCnt;
+        public byte ECCHostLBAErrCnt;
+        public byte Save_ST_Num;
+        public byte PFAD_flags;
+        public UInt16 VCOResetCount;
+        public byte SelfResetCount;
+        public byte FROMCrctCnt;
+        public UInt64 FROMLatestCrctLocation;
+        public UInt16 FROMLatestCrctData;
+        public UInt16 ErrlogRefHrforDELLDST;
+        public UInt16 RndRdreftimeforDELLDST;
+        public UInt16 ServoMarkrefforDELLDST;
+        public UInt16 GrayCoderefforDELLDST;
+        public UInt16 DELLDSTCurSeg;
+        public UInt64 rtcsaveRndRdST;
+        public UInt16 sttimendsts;
+        public UInt16 pseekdone;
+        public UInt64 ReadScanLBA;
+        public UInt16 ODCRdScanPeriod;
+        public UInt64 rtcRdScanPeriod;
+        public byte ODCRdScanStatus;
+        public UInt16 IopsPeriod;
+        public UInt64 PFADRdBlkSumL;
+        public UInt64 PFADRdBlkSumH;
+        public UInt64 PFADWrBlkSumL;
+        public UInt64 PFADWrBlkSumH;
+        public UInt64 PFADSeekSumL;
+        public UInt64 PFADSeekSumH;
+        public UInt16 SaveSTCurSeg;
+        public byte SaveSTStatus;
+        public byte PFADCmdTOWst;
+        public UInt16 PFADRdErrCnt;
+        public UInt16 PFADRdErrCntOC;
+        public UInt16 PFADWrErrCnt;
+        public UInt16 PFADWrErrCntOC;
+        public UInt16 PFADUncErrCnt;
+        public UInt16 PFADRptUncCnt;
+        public UInt16[] PFADCmdTO;
+        public UInt16 PFADCmdToCmdCnt;
+        public UInt16 PFADCmdToCnt;
+        public UInt16 PFADCmdTO5SecCnt;
+        public UInt16 PFADCmdTO7SecCnt;
+        public UInt16 HostSysECCErr;
+        public UInt16 DevSysECCErrRcv;
+        public UInt16 DevSysECCErrUnRcv;
+        public UInt16 DevSysECCErrForceWr;
+        public UInt16 PFADOaaRcvdSeccCnt;
+        public UInt64 SeqRdBlksODhp;
+        public UInt64 SeqRdBlksIDhp;
+        public UInt64 SeqRdBlksMFThp;
+        public UInt16 ChkRsHours;
+        public UInt16 ChkRsLBARange;
+        public UInt16 ODCdelayDefault;
+        public UInt64 ODCdelayPORDefault;
+        public UInt16 ODCdelayCmdDefault;
+        public UInt64 ODCLastCompHour;
+        public UInt16 Load_Cylvel_Max;
+        public UInt16 Load_Erp_Count;
+        public UInt16 UnLoad_Error_Count;
+        public UInt16 Throughput_ref;
+        public UInt16 SMARTPreservedSts;
+        public UInt64 PwCycleCnt;
+        public UInt64 STStopCnt;
+        public UInt64 PorHrs1;
+        public UInt16 PorHrs2;
+        public UInt64 LoadHr;
+        public UInt16 LoadSecnt;
+        public UInt64 LoadUnloadCnt;
+        public UInt64 PwOffRetractCnt;
+        public UInt16 LowestTemp;
+        public UInt16 HighestTemp;
+        public UInt16 GrossSeekErrCnt;
+        public UInt64 GrossSeekCnt;
+        public UInt16 GrossLoadErrCnt;
+        public UInt64 GrossLoadCnt;
+        public UInt16 GrossSpinUpErroCnt;
+        public UInt64 GrossSpinUpCnt;
+        public UInt16 TrackErrCnt;
+        public UInt16 SAOverrunCnt;
+        public UInt16 PolarityFlipCnt;
+        public UInt16 CumulUnlockCnt1;
+        public UInt16 CumulUnlockCnt0;
+        public UInt16 CumulMisRdCnt1;
+        public UInt16 CumulMisRdCnt0;
+        public UInt16 RevCntPart1;
+        public UInt16 RevCntPart0;
+        public byte PFADTemp;
+        public byte NotUsed;
+        public UInt16 PFADAirflowHighCnt;
+        public UInt64 PFADMOHour;
+        public UInt16 PFADMOSec;
+        public UInt16 TempDistributionPOH;
+        public UInt16 TempDistributionSec;
+        public UInt16[] PFAD_TempDistribution;
+        public UInt16 PFAD_AvgTemp;
+        public UInt64 PFAD_NumSampTemp;
+        public UInt64 PFAD_TempAcc;
+        public UInt16 PFAD_aero_crc_err_cnt;
+        public UInt16 PFAD_aero_noncrc_err_cnt;
+        public UInt64 PFAD_fseek_cnt;
+        public UInt64 PFAD_sweep_cnt;
+        public UInt16 PFAD_aodc_cnt;
+        public UInt64 PFAD_OverLimitCount;
+        public UInt64 PFAD_UnderLimitCount;
+
+        /// <summary>
+        /// Reset Data Value
+        /// </summary>
+        public void Reset() /// this should be called before reading any log page
+        {
+            SmartStatus = 0;
+            SMARTRevs = 0;
+            Thresholds = new STNThresholdValues();
+            Thresholds.Reset();
+            AttrFlagEnt = new STNAttributeFlagEntries();
+            AttrFlagEnt.Reset();
+            WstValforReasCnt = 0;
+            WstValforThroughput = 0;
+            WstValforSeekTime = 0;
+            CumulSpinuprawCnt = new UInt16[3];
+            SpinUpCntinPart0 = 0;
+            LastSpinUptime = 0;
+            WstValforSpinUp = 0;
+            SpinUpRefVal = 0;
+            CumulSpinUpRetrycnt = new UInt16[3];
+            SpinUpCntinPart1 = 0;
+            LastRetryCnt = 0;
+            WstValforSpinUpRetry = 0;
+            CumulRdErrCnt = new UInt16[3];
+            ofblksRdinPart0 = 0;
+            WstValforRdErrRate = 0;
+            CumulSeekErrCnt = new UInt16[3];
+            ofSeekCntinPart0 = 0;
+            WstValforSeekErrate = 0;
+            CumulCRCErrCnt = new UInt16[3];
+            ofBlksUltraDMAinPart0 = 0;
+            WstValforCRCErr = 0;
+            TotalofCRCErr = 0;
+            CRCErrFlag = 0;
+            WstforPendSecorCnt = 0;
+            RdScanUncorErrCnt = 0;
+            WstforRdScanUncor = 0;
+            WstforHeadAMP = 0;
+            ODCStatus = 0;
+            WstforRealEvt = 0;
+            ODCRuntime = 0;
+            ODCSeekTime = 0;
+            ODCRdScantime = 0;
+            ReftimeforODCRdScan = 0;
+            ReftimeforShortSelftest = 0;
+            ReftimeforExtendSelftest = 0;
+            PORECCStatus1 = 0;
+            PORECCStatus2 = 0;
+            PORECCPwCycleCnt = 0;
+            PORECCCnt = 0;
+            ofEmergencyUnload = 0;
+            PushOuterCnt = 0;
+            CumulLoadRetryCnt = new UInt16[3];
+            ofLoadCntinPart0 = 0;
+            LastLoadRetryCnt = 0;
+            WstValforLoadRetryCnt = 0;
+            CumulLoadCnt = new UInt16[3];
+            LastLoadinttime = 0;
+            WstValforLoadingTime = 0;
+            ODCCapabirity = 0;
+            ECCHostCrctCnt = 0;
+            ECCHostUncorErrCnt = 0;
+            ECCHostLBAErrCnt = 0;
+            Save_ST_Num = 0;
+            PFAD_flags = 0;
+            VCOResetCount = 0;
+            SelfResetCount = 0;
+            FROMCrctCnt = 0;
+            FROMLatestCrctLocation = 0;
+            FROMLatestCrctData = 0;
+            ErrlogRefHrforDELLDST = 0;
+            RndRdreftimeforDELLDST = 0;
+            ServoMarkrefforDELLDST = 0;
+            GrayCoderefforDELLDST = 0;
+            DELLDSTCurSeg = 0;
+            rtcsaveRndRdST = 0;
+            sttimendsts = 0;
+            pseekdone = 0;
+            ReadScanLBA = 0;
+            ODCRdScanPeriod = 0;
+            rtcRdScanPeriod = 0;
+            ODCRdScanStatus = 0;
+            IopsPeriod = 0;
+            PFADRdBlkSumL = 0;
+            PFADRdBlkSumH = 0;
+            PFADWrBlkSumL = 0;
+            PFADWrBlkSumH = 0;
+            PFADSeekSumL = 0;
+            PFADSeekSumH = 0;
+            SaveSTCurSeg = 0;
+            SaveSTStatus = 0;
+            PFADCmdTOWst = 0;
+            PFADRdErrCnt = 0;
+            PFADRdErrCntOC = 0;
+            PFADWrErrCnt = 0;
+            PFADWrErrCntOC = 0;
+            PFADUncErrCnt = 0;
+            PFADRptUncCnt = 0;
+            PFADCmdTO = new UInt16[3];
+            PFADCmdToCmdCnt = 0;
+            PFADCmdToCnt = 0;
+            PFADCmdTO5SecCnt = 0;
+            PFADCmdTO7SecCnt = 0;
+            HostSysECCErr = 0;
+            DevSysECCErrRcv = 0;
+            DevSysECCErrUnRcv = 0;
+            DevSysECCErrForceWr = 0;
+            PFADOaaRcvdSeccCnt = 0;
+            SeqRdBlksODhp = 0;
+            SeqRdBlksIDhp = 0;
+            SeqRdBlksMFThp = 0;
+            ChkRsHours = 0;
+            ChkRsLBARange = 0;
+            ODCdelayDefault = 0;
+            ODCdelayPORDefault = 0;
+            ODCdelayCmdDefault = 0;
+            ODCLastCompHour = 0;
+            Load_Cylvel_Max = 0;
+            Load_Erp_Count = 0;
+            UnLoad_Error_Count = 0;
+            Throughput_ref = 0;
+            SMARTPreservedSts = 0;
+            PwCycleCnt = 0;
+            STStopCnt = 0;
+            PorHrs1 = 0;
+            PorHrs2 = 0;
+            LoadHr = 0;
+            LoadSecnt = 0;
+            LoadUnloadCnt = 0;
+            PwOffRetractCnt = 0;
+            LowestTemp = 0;
+            HighestTemp = 0;
+            GrossSeekErrCnt = 0;
+            GrossSeekCnt = 0;
+            GrossLoadErrCnt = 0;
+            GrossLoadCnt = 0;
+            GrossSpinUpErroCnt = 0;
+            GrossSpinUpCnt = 0;
+            TrackErrCnt = 0;
+            SAOverrunCnt = 0;
+            PolarityFlipCnt = 0;
+            CumulUnlockCnt1 = 0;
+            CumulUnlockCnt0 = 0;
+            CumulMisRdCnt1 = 0;
+            CumulMisRdCnt0 = 0;
+            RevCntPart1 = 0;
+            RevCntPart0 = 0;
+            PFADTemp = 0;
+            NotUsed = 0;
+            PFADAirflowHighCnt = 0;
+            PFADMOHour = 0;
+            PFADMOSec = 0;
+            TempDistributionPOH = 0;
+            TempDistributionSec = 0;
+            PFAD_TempDistribution = new UInt16[10];
+            PFAD_AvgTemp = 0;
+            PFAD_NumSampTemp = 0;
+            PFAD_TempAcc = 0;
+            PFAD_aero_crc_err_cnt = 0;
+            PFAD_aero_noncrc_err_cnt = 0;
+            PFAD_fseek_cnt = 0;
+            PFAD_sweep_cnt = 0;
+            PFAD_aodc_cnt = 0;
+            PFAD_OverLimitCount = 0;
+            PFAD_UnderLimitCount = 0;
+        }
+    }
+
+    /// <summary>
+    /// Definition of Gemini-K SMART Raw Data (GeminiKVSMART).
+    /// </summary>
+    public struct GeminiKSMARTRawData
+    {
+        public UInt16 SmartStatus;                // 0 - Not Support, 1 -Support and Enable
+        public UInt16 SMARTRevs;
+        public GMKThresholdValues Thresholds;
+        public GMKAttributeFlagEntries AttrFlagEnt;
+        public byte WstValforReasCnt;
+        public byte WstValforThroughput;
+        public byte WstValforSeekTime;
+        public UInt16[] CumulSpinuprawCnt;
+        public UInt16 SpinUpCntinPart0;
+        public UInt16 LastSpinUptime;
+        public byte WstValforSpinUp;
+        public UInt16 SpinUpRefVal;
+        public UInt16[] CumulSpinUpRetrycnt;
+        public UInt16 SpinUpCntinPart1;
+        public UInt16 LastRetryCnt;
+        public byte WstValforSpinUpRetry;
+        public UInt16[] CumulRdErrCnt;
+        public UInt64 ofblksRdinPart0;
+        public byte WstValforRdErrRate;
+        public UInt16[] CumulSeekErrCnt;
+        public UInt64 ofSeekCntinPart0;
+        public byte WstValforSeekErrate;
+        public UInt16[] CumulCRCErrCnt;
+        public UInt64 ofBlksUltraDMAinPart0;
+        public byte WstValforCRCErr;
+        public UInt64 TotalofCRCErr;
+        public byte CRCErrFlag;
+        public byte WstforPendSecorCnt;
+        public UInt64 RdScanUncorErrCnt;
+        public byte WstforRdScanUncor;
+        public byte WstforHeadAMP;
+        public UInt16 ODCStatus;
+        public byte WstforRealEvt;
+        public UInt16 ODCRuntime;
+        public UInt16 ODCSeekTime;
+        public UInt16 ODCRdScantime;
+        public UInt16 ReftimeforODCRdScan;
+        public UInt16 ReftimeforShortSelftest;
+        public UInt16 ReftimeforExtendSelftest;
+        public UInt16 PORECCStatus1;
+        public UInt16 PORECCStatus2;
+        public UInt64 PORECCPwCycleCnt;
+        public UInt16 PORECCCnt;
+        public UInt16 ofEmergencyUnload;
+        public UInt16 PushOuterCnt;
+        public UInt16[] CumulLoadRetryCnt;
+        public UInt16 ofLoadCntinPart0;
+        public UInt16 LastLoadRetryCnt;
+        public byte WstValforLoadRetryCnt;
+        public UInt16[] CumulLoadCnt;
+        public UInt16 LastLoadinttime;
+        public byte WstValforLoadingTime;
+        public UInt16 ODCCapabirity;
+        public byte ECCHostCrctCnt;
+        public byte ECCHostLBAErrCnt;
+        public byte ECCHostUncorErrCnt;
+        public UInt16 VCOResetCount;
+        public byte SelfResetCount;
+        public UInt16 FROMCrctCnt;
+        public UInt16 FROMLatestCrctData;
+        public UInt16 FROMLatestCrctLocation;
+        public UInt16 ErrlogRefHrforDELLDST;
+        public UInt16 RndRdreftimeforDELLDST;
+        public UInt16 ServoMarkrefforDELLDST;
+        public UInt16 GrayCoderefforDELLDST;
+        public UInt16 DELLDSTCurSeg;
+        public UInt64 rtcsaveRndRdST;
+        public UInt16 sttimendsts;
+        public UInt16 pseekdone;
+        public UInt64 ReadScanLBA;
+        public UInt16 ODCRdScanPeriod;
+        public UInt64 rtcRdScanPeriod;
+        public byte ODCRdScanStatus;
+        public UInt16 IopsPeriod;
+        public UInt64 PFADRdBlkSumL;
+        public UInt64 PFADRdBlkSumH;
+        public UInt64 PFADWrBlkSumL;
+        public UInt64 PFADWrBlkSumH;
+        public UInt64 PFADSeekSumL;
+        public UInt64 PFADSeekSumH;
+        public UInt16 SaveSTCurSeg;
+        public byte SaveSTStatus;
+        public byte PFADCmdTOWst;
+        public UInt16 PFADRdErrCnt;
+        public UInt16 PFADRdErrCntOC;
+        public UInt16 PFADWrErrCnt;
+        public UInt16 PFADWrErrCntOC;
+        public UInt16 PFADUncErrCnt;
+        public UInt16 PFADRptUncCnt;
+        public UInt16[] PFADCmdTO;
+        public UInt16 PFADCmdToCmdCnt;
+        public UInt16 PFADCmdToCnt;
+        public UInt16 PFADCmdTO5SecCnt;
+        public UInt16 PFADCmdTO7SecCnt;
+        public UInt16 HostSysECCErr;
+        public UInt16 DevSysECCErrRcv;
+        public UInt16 DevSysECCErrUnRcv;
+        public UInt16 DevSysECCErrForceWr;
+        public UInt16 PFADOaaRcvdSeccCnt;
+        public UInt64 SeqRdBlksODhp;
+        public UInt64 SeqRdBlksIDhp;
+        public UInt64 SeqRdBlksMFThp;
+        public UInt16 ChkRsHours;
+        public UInt16 ChkRsLBARange;
+        public UInt16 ODCdelayDefault;
+        public UInt64 ODCdelayPORDefault;
+        public UInt16 ODCdelayCmdDefault;
+        public UInt64 ODCLastCompHour;
+        public UInt16 SMARTPreservedSts;
+        public UInt64 PwCycleCnt;
+        public UInt64 STStopCnt;
+        public UInt64 PorHrs1;
+        public UInt16 PorHrs2;
+        public UInt64 LoadHr;
+        public UInt16 LoadSecnt;
+        public UInt64 LoadUnloadCnt;
+        public UInt64 PwOffRetractCnt;
+        public UInt16 LowestTemp;
+        public UInt16 HighestTemp;
+        public UInt16 GrossSeekErrCnt;
+        public UInt64 GrossSeekCnt;
+        public UInt16 GrossLoadErrCnt;
+        public UInt64 GrossLoadCnt;
+        public UInt16 GrossSpinUpErroCnt;
+        public UInt64 GrossSpinUpCnt;
+        public UInt16 TrackErrCnt;
+        public UInt16 SAOverrunCnt;
+        public UInt16 PolarityFlipCnt;
+        public UInt16 CumulUnlockCnt1;
+        public UInt16 CumulUnlockCnt0;
+        public UInt16 CumulMisRdCnt1;
+        public UInt16 CumulMisRdCnt0;
+        public UInt16 RevCntPart1;
+        public UInt16 RevCntPart0;
+        public byte PFADTemp;
+        public byte NotUsed;
+        public UInt16 PFADAirflowHighCnt;
+        public UInt64 PFADMOHour;
+        public UInt16 PFADMOSec;
+
+        /// <summary>
+        /// Reset Data Value
+        /// </summary>
+        public void Reset() /// this should be called before reading any log page
+        {
+            SmartStatus = 0;
+            SMARTRevs = 0;
+            Thresholds = new GMKThresholdValues();
+            Thresholds.Reset();
+            AttrFlagEnt = new GMKAttributeFlagEntries();
+            AttrFlagEnt.Reset();
+            WstValforReasCnt = 0;
+            WstValforThroughput = 0;
+            WstValforSeekTime = 0;
+            CumulSpinuprawCnt = new UInt16[3];
+            SpinUpCntinPart0 = 0;
+            LastSpinUptime = 0;
+            WstValforSpinUp = 0;
+            SpinUpRefVal = 0;
+            CumulSpinUpRetrycnt = new UInt16[3];
+            SpinUpCntinPart1 = 0;
+            LastRetryCnt = 0;
+            WstValforSpinUpRetry = 0;
+            CumulRdErrCnt = new UInt16[3];
+            ofblksRdinPart0 = 0;
+            WstValforRdErrRate = 0;
+            CumulSeekErrCnt = new UInt16[3];
+            ofSeekCntinPart0 = 0;
+            WstValforSeekErrate = 0;
+            CumulCRCErrCnt = new UInt16[3];
+            ofBlksUltraDMAinPart0 = 0;
+            WstValforCRCErr = 0;
+            TotalofCRCErr = 0;
+            CRCErrFlag = 0;
+            WstforPendSecorCnt = 0;
+            RdScanUncorErrCnt = 0;
+            WstforRdScanUncor = 0;
+            WstforHeadAMP = 0;
+            ODCStatus = 0;
+            WstforRealEvt = 0;
+            ODCRuntime = 0;
+            ODCSeekTime = 0;
+            ODCRdScantime = 0;
+            ReftimeforODCRdScan = 0;
+            ReftimeforShortSelftest = 0;
+            ReftimeforExtendSelftest = 0;
+            PORECCStatus1 = 0;
+            PORECCStatus2 = 0;
+            PORECCPwCycleCnt = 0;
+            PORECCCnt = 0;
+            ofEmergencyUnload = 0;
+            PushOuterCnt = 0;
+            CumulLoadRetryCnt = new UInt16[3];
+            ofLoadCntinPart0 = 0;
+            LastLoadRetryCnt = 0;
+            WstValforLoadRetryCnt = 0;
+            CumulLoadCnt = new UInt16[3];
+            LastLoadinttime = 0;
+            WstValforLoadingTime = 0;
+            ODCCapabirity = 0;
+            ECCHostCrctCnt = 0;
+            ECCHostLBAErrCnt = 0;
+            ECCHostUncorErrCnt = 0;
+            VCOResetCount = 0;
+            SelfResetCount = 0;
+            FROMCrctCnt = 0;
+            FROMLatestCrctData = 0;
+            FROMLatestCrctLocation = 0;
+            ErrlogRefHrforDELLDST = 0;
+            RndRdreftimeforDELLDST = 0;
+            ServoMarkrefforDELLDST = 0;
+            GrayCoderefforDELLDST = 0;
+            DELLDSTCurSeg = 0;
+            rtcsaveRndRdST = 0;
+            sttimendsts = 0;
+            pseekdone = 0;
+            ReadScanLBA = 0;
+            ODCRdScanPeriod = 0;
+            rtcRdScanPeriod = 0;
+            ODCRdScanStatus = 0;
+            IopsPeriod = 0;
+            PFADRdBlkSumL = 0;
+            PFADRdBlkSumH = 0;
+            PFADWrBlkSumL = 0;
+            PFADWrBlkSumH = 0;
+            PFADSeekSumL = 0;
+            PFADSeekSumH = 0;
+            SaveSTCurSeg = 0;
+            SaveSTStatus = 0;
+            PFADCmdTOWst = 0;
+            PFADRdErrCnt = 0;
+            PFADRdErrCntOC = 0;
+            PFADWrErrCnt = 0;
+            PFADWrErrCntOC = 0;
+            PFADUncErrCnt = 0;
+            PFADRptUncCnt = 0;
+            PFADCmdTO = new UInt16[3];
+            PFADCmdToCmdCnt = 0;
+            PFADCmdToCnt = 0;
+            PFADCmdTO5SecCnt = 0;
+            PFADCmdTO7SecCnt = 0;
+            HostSysECCErr = 0;
+            DevSysECCErrRcv = 0;
+            DevSysECCErrUnRcv = 0;
+            DevSysECCErrForceWr = 0;
+            PFADOaaRcvdSeccCnt = 0;
+            SeqRdBlksODhp = 0;
+            SeqRdBlksIDhp = 0;
+            SeqRdBlksMFThp = 0;
+            ChkRsHours = 0;
+            ChkRsLBARange = 0;
+            ODCdelayDefault = 0;
+            ODCdelayPORDefault = 0;
+            ODCdelayCmdDefault = 0;
+            ODCLastCompHour = 0;
+            SMARTPreservedSts = 0;
+            PwCycleCnt = 0;
+            STStopCnt = 0;
+            PorHrs1 = 0;
+            PorHrs2 = 0;
+            LoadHr = 0;
+            LoadSecnt = 0;
+            LoadUnloadCnt = 0;
+            PwOffRetractCnt = 0;
+            LowestTemp = 0;
+            HighestTemp = 0;
+            GrossSeekErrCnt = 0;
+            GrossSeekCnt = 0;
+            GrossLoadErrCnt = 0;
+            GrossLoadCnt = 0;
+            GrossSpinUpErroCnt = 0;
+            GrossSpinUpCnt = 0;
+            TrackErrCnt = 0;
+            SAOverrunCnt = 0;
+            PolarityFlipCnt = 0;
+            CumulUnlockCnt1 = 0;
+            CumulUnlockCnt0 = 0;
+            CumulMisRdCnt1 = 0;
+            CumulMisRdCnt0 = 0;
+            RevCntPart1 = 0;
+            RevCntPart0 = 0;
+            PFADTemp = 0;
+            NotUsed = 0;
+            PFADAirflowHighCnt = 0;
+            PFADMOHour = 0;
+            PFADMOSec = 0;
+        }
+    }
+
+    /// <summary>
+    /// Definition of the ARM (Jupiter-K/Jaguar) thresholds; each is a 16-bit value.
+    /// </summary>
+    public struct ARMThresholdValues
+    {
+        public UInt16 RdErrRate;
+        public UInt16 ThroughputDurODC;
+        public UInt16 SpinUpTime;
+        public UInt16 STStopCnt;
+        public UInt16 ReasSecCnt;
+        public UInt16 SeekErrRate;
+        public UInt16 SeektimeDurODC;
+        public UInt16 PowerOnHour;
+        public UInt16 SpinRetryCnt;
+        public UInt16 PwcycleCnt;
+        public UInt16 FreeFallSensorSelfTest;
+        public UInt16 FreeFallSensorWorkCnt;
+        public UInt16 GSensorErrRate;
+        public UInt16 PwoffRetractCnt;
+        public UInt16 LoadcycleCnt;
+        public UInt16 Temperature;
+        public UInt16 ReallocEvtCnt;
+        public UInt16 PendSecCnt;
+        public UInt16 ScanUncorreCnt;
+        public UInt16 CRCErrCnt;
+        public UInt16 RunningCurrent;
+        public UInt16 SSM_ErrCnt;
+        public UInt16 F_ROM_ECC_CorrectionCnt;
+        public UInt16 DiskShift;
+        public UInt16 LoadHrs;
+        public UInt16 LoadRetries;
+        public UInt16 LoadinTime;
+        public UInt16 GMRHeadAmp;
+        public UInt16 EndtoEndErrCnt;
+        public UInt16 ReportedUncorrectableErrs;
+        public UInt16 CommandTimeOut;
+        public UInt16 AirflowTemprature;
+        public UInt16 GrossSeekErrCnt;
+        public UInt16 GrossLoadErrCnt;
+        public UInt16 GrossSpinUpErrCnt;
+        public UInt16 ServoRelUnExpErrCnt;
+        public UInt16 UnlockMisRdCnt;
+        public UInt16 FlashROMECCCrct;
+
+        public void Reset()
+        {
+            RdErrRate = 0;
+            ThroughputDurODC = 0;
+            SpinUpTime = 0;
+            STStopCnt = 0;
+            ReasSecCnt = 0;
+            SeekErrRate = 0;
+            SeektimeDurODC = 0;
+            PowerOnHour = 0;
+            SpinRetryCnt = 0;
+            PwcycleCnt = 0;
+            FreeFallSensorSelfTest = 0;
+            FreeFallSensorWorkCnt = 0;
+            GSensorErrRate = 0;
+            PwoffRetractCnt = 0;
+            LoadcycleCnt = 0;
+            Temperature = 0;
+            ReallocEvtCnt = 0;
+            PendSecCnt = 0;
+            ScanUncorreCnt = 0;
+            CRCErrCnt = 0;
+            RunningCurrent = 0;
+            SSM_ErrCnt = 0;
+            F_ROM_ECC_CorrectionCnt = 0;
+            DiskShift = 0;
+            LoadHrs = 0;
+            LoadRetries = 0;
+            LoadinTime = 0;
+            GMRHeadAmp = 0;
+            EndtoEndErrCnt = 0;
+            ReportedUncorrectableErrs = 0;
+            CommandTimeOut = 0;
+            AirflowTemprature = 0;
+            GrossSeekErrCnt = 0;
+            GrossLoadErrCnt = 0;
+            GrossSpinUpErrCnt = 0;
+            ServoRelUnExpErrCnt = 0;
+            UnlockMisRdCnt = 0;
+            FlashROMECCCrct = 0;
+        }
+    }
+
+    /// <summary>
+    /// Definition of the ARM (Jupiter-K/Jaguar) attribute flags; each is one byte.
+    /// </summary>
+    public struct ARMAttributeFlagEntries
+    {
+        public byte RdErrRate;
+        public byte ThroughputDurODC;
+        public byte SpinUpTime;
+        public byte STStopCnt;
+        public byte ReasSecCnt;
+        public byte SeekErrRate;
+        public byte SeektimeDurODC;
+        public byte PowerOnHour;
+        public byte SpinRetryCnt;
+        public byte PwcycleCnt;
+        public byte FreeFallSensorSelfTest;
+        public byte FreeFallSensorWorkCnt;
+        public byte GSensorErrRate;
+        public byte PwoffRetractCnt;
+        public byte LoadcycleCnt;
+        public byte Temperature;
+        public byte ReallocEvtCnt;
+        public byte PendSecCnt;
+        public byte ScanUncorreCnt;
+        public byte CRCErrCnt;
+        public byte RunningCurrent;
+        public byte SSM_ErrCnt;
+        public byte F_ROM_ECC_CorrectionCnt;
+        public byte DiskShift;
+        public byte LoadHrs;
+        public byte LoadRetries;
+        public byte LoadinTime;
+        public byte GMRHeadAmp;
+        public byte EndtoEndErrCnt;
+        public byte ReportedUncorrectableErrs;
+        public byte CommandTimeOut;
+        public byte AirflowTemprature;
+        public byte GrossSeekErrCnt;
+        public byte GrossLoadErrCnt;
+        public byte GrossSpinUpErrCnt;
+        public byte ServoRelUnExpErrCnt;
+        public byte UnlockMisRdCnt;
+        public byte FlashROMECCCrct;
+
+        public void Reset()
+        {
+            RdErrRate = 0;
+            ThroughputDurODC = 0;
+            SpinUpTime = 0;
+            STStopCnt = 0;
+            ReasSecCnt = 0;
+            SeekErrRate = 0;
+            SeektimeDurODC = 0;
+            PowerOnHour = 0;
+            SpinRetryCnt = 0;
+            PwcycleCnt = 0;
+            FreeFallSensorSelfTest = 0;
+            FreeFallSensorWorkCnt = 0;
+            GSensorErrRate = 0;
+            PwoffRetractCnt = 0;
+            LoadcycleCnt = 0;
+            Temperature = 0;
+            ReallocEvtCnt = 0;
+            PendSecCnt = 0;
+            ScanUncorreCnt = 0;
+            CRCErrCnt = 0;
+            RunningCurrent = 0;
+            SSM_ErrCnt = 0;
+            F_ROM_ECC_CorrectionCnt = 0;
+            DiskShift = 0;
+            LoadHrs = 0;
+            LoadRetries = 0;
+            LoadinTime = 0;
+            GMRHeadAmp = 0;
+            EndtoEndErrCnt = 0;
+            ReportedUncorrectableErrs = 0;
+            CommandTimeOut = 0;
+            AirflowTemprature = 0;
+            GrossSeekErrCnt = 0;
+            GrossLoadErrCnt = 0;
+            GrossSpinUpErrCnt = 0;
+            ServoRelUnExpErrCnt = 0;
+            UnlockMisRdCnt = 0;
+            FlashROMECCCrct = 0;
+        }
+    }
+
+    /// <summary>
+    /// One seek error log entry of the Cascade layout.
+    /// </summary>
+    public struct CascadeSeekErrInf
+    {
+        public UInt32 lba;
+        public UInt16 retry;
+        public UInt16 sec;   // tenths of a second
+        public UInt32 hour;
+    }
+
+    /// <summary>
+    /// One seek error log entry of the CascadeLP layout.
+    /// </summary>
+    public struct CascadeLpSeekErrInf
+    {
+        public UInt32 lba;
+        public UInt16 retry;
+        public UInt16 sec;   // tenths of a second
+        public UInt32 hour;
+    }
+
+    /// <summary>
+    /// One seek error log entry of the Moraga layout (the short form fills lba, retry, sec and hour).
+    /// </summary>
+    public struct MoragaSeekErrInf
+    {
+        public UInt32 lba;
+        public byte hd;
+        public UInt16 cyl;
+        public byte cyl_h;
+        public UInt16 status;
+        public UInt16 retry;
+        public UInt16 sec;   // tenths of a second
+        public UInt32 hour;
+        public byte hour_h;
+    }
+
+    /// <summary>
+    /// One push-outer (load inhibit) log entry of the Moraga layout.
+    /// </summary>
+    public struct PushOuterLog
+    {
+        public UInt16 hd;
+        public UInt16 cyl;
+        public UInt16 drvstatus;
+        public byte temp;
+        public UInt16 sec;
+        public UInt16 hour;
+        public byte hour_h;
+    }
+
+    /// <summary>
+    /// HP unique attributes of the Moraga layout.
+    /// </summary>
+    public struct HPUniqueAttributes
+    {
+        public UInt16 TotalRdErrCnt;
+        public UInt16 RdErrOverCriteria;
+        public UInt16 WrRecoverableErrCnt;
+        public UInt16 WrErrOverCriteria;
+        public UInt16 RdWrUnrecoverdErrCnt;
+        public UInt16 ReportedUncorrectableErrCnt;
+        public UInt16 CommandTimeoutCnt0;
+        public UInt16 CommandTimeoutCnt1;
+        public UInt16 CommandTimeoutCnt2;
+        public UInt16 TotalCommandCnt;
+        public UInt16 TotalCommandTimeoutCnt;
+        public UInt16 CommandTimeout50sCnt;
+        public UInt16 CommandTimeout75sCnt;
+        public UInt16 RecoveredSysECCErrInWord;
+        public UInt16 UnRecoveredSysECCErrInWord;
+        public UInt16 RecoveredSysECCErrOccurOneAfterAnother;
+        public UInt16 AirflowTemperatureForHP;
+        public byte NormalizedWorstCommandTimeoutValue;
+        public UInt32 TotalCommandCntForComTimeoutAttri;
+        public UInt32 TotalCntOfSlipRevInReadERP;
+        public UInt32 TotalCommandCntForReportedUNCAttri;
+        public UInt16 ReportedUNCCnt0;
+        public UInt16 ReportedUNCCnt1;
+        public UInt16 ReportedUNCCnt2;
+        public byte WorstAttriOfReportedUNCCnt;
+        public UInt32 TotalSeekCount0;
+        public UInt16 TotalSeekCount1;
+        public UInt32 TotalSeekCountatEOT0;
+        public UInt16 TotalSeekCountatEOT1;
+        public UInt16 FFSSelfTestFailCount;
+    }
+
+    /// <summary>
+    /// Second threshold table of the Moraga layout.
+    /// </summary>
+    public struct AttributeTherhold2
+    {
+        public byte LoadInTime;
+        public byte TorqAmpCnt;
+        public byte PowerOffRetractCnt;
+        public byte GMRHeadAmplitude;
+    }
+
+    /// <summary>
+    /// One seek error log entry of the Monica and HummingBird layouts.
+    /// </summary>
+    public struct SeekErrLog
+    {
+        public UInt32 lba;
+        public UInt16 retry;
+        public UInt16 sec;   // tenths of a second
+        public UInt32 hour;
+    }
+
+}
