@@ -57,7 +57,7 @@ namespace NorteVex.BLBViewForms
 
                 m_Hddinfo.ModelType == PRODUCT_TYPE.fjModel_V10K ){
 
-                byte[] bSQZBuf = GetBinaryImage("SQZRefreshTable" , ref m_alDecodeResults);
+                byte[] bSQZBuf = GetBinaryImage("SQZ_RefreshTable" , ref m_alDecodeResults);
                 // Length is read before the null test, so a null buffer throws here rather than
                 // reaching the message.
                 if(bSQZBuf.Length == 0 || bSQZBuf == null){
