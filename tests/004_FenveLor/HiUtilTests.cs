@@ -7,9 +7,13 @@ using Xunit;
 
 namespace Tests.FenveLor
 {
+    // HiUtil keeps its state in statics and works in the current directory, and WinForms under
+    // Mono draws from one thread at a time: these tests run alone, after the parallel ones.
+    [CollectionDefinition("hiutil", DisableParallelization = true)]
+    public class HiUtilCollection { }
+
     // HiUtil's jobs through its dialogs, on a station folder of its own: the shipped uty\ files,
-    // VelviBex.ini and uty\UserLogin.ini as VelviBex leaves them. HiUtil keeps its state in
-    // statics and works in the current directory, so these tests share one collection.
+    // VelviBex.ini and uty\UserLogin.ini as VelviBex leaves them.
     [Collection("hiutil")]
     public class HiUtilTests : IDisposable
     {
