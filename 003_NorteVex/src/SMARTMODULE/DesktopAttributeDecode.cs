@@ -24,7 +24,7 @@ namespace NorteVex.SMARTMODULE
             //==================================
             attrTBL[0] = new AttrTable();
             attrTBL[0].NumOfID = 0x03; attrTBL[0].NameOfID = "Spin Up Time    ";
-            int[] iTmpPos = { 1, 2 };
+            byte[] iTmpPos = { 1, 2 };
             attrTBL[0].DataPos = iTmpPos;
             attrTBL[0].Datacoefficient = 0x00d2;
 
@@ -33,7 +33,7 @@ namespace NorteVex.SMARTMODULE
             //==================================
             attrTBL[1] = new AttrTable();
             attrTBL[1].NumOfID = 0x04; attrTBL[1].NameOfID = "Retired Block Count";
-            int[] iTmpPos1 = { 1, 4 };
+            byte[] iTmpPos1 = { 1, 4 };
             attrTBL[1].DataPos = iTmpPos1;
             attrTBL[1].Datacoefficient = 0x0000;
 
@@ -61,7 +61,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[0] = new AttrTable();
 
             attrTBL[0].NumOfID = 0x03; attrTBL[0].NameOfID = "Spin Up Time    ";
-            int[] iTmpPos = { 1, 2 };
+            byte[] iTmpPos = { 1, 2 };
             attrTBL[0].DataPos = iTmpPos;
             attrTBL[0].Datacoefficient = 0x00d2;
 
@@ -71,7 +71,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[1] = new AttrTable();
 
             attrTBL[1].NumOfID = 0x04; attrTBL[1].NameOfID = "Retired Block Count";
-            int[] iTmpPos1 = { 1, 4 };
+            byte[] iTmpPos1 = { 1, 4 };
             attrTBL[1].DataPos = iTmpPos1;
             attrTBL[1].Datacoefficient = 0x0000;
 
@@ -82,7 +82,7 @@ namespace NorteVex.SMARTMODULE
 
             // Divisor 0x0258 is 600, so a raw value of 1200 prints 2.00.
             attrTBL[2].NumOfID = 0x06; attrTBL[2].NameOfID = "Power on Hours      ";
-            int[] iTmpPos2 = { 1, 4 };
+            byte[] iTmpPos2 = { 1, 4 };
             attrTBL[2].DataPos = iTmpPos2;
             attrTBL[2].Datacoefficient = 0x0258;
 
@@ -93,7 +93,7 @@ namespace NorteVex.SMARTMODULE
 
             // Bytes 1 to 2 divided by 0xd2 (210).
             attrTBL[3].NumOfID = 0xc4; attrTBL[3].NameOfID = "Temperature Celsius";
-            int[] iTmpPos4 = { 1, 2 };
+            byte[] iTmpPos4 = { 1, 2 };
             attrTBL[3].DataPos = iTmpPos4;
             attrTBL[3].Datacoefficient = 0x00d2;
 
@@ -103,7 +103,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[4] = new AttrTable();
 
             attrTBL[4].NumOfID = 0xc0; attrTBL[4].NameOfID = "Power Cycle Count   ";
-            int[] iTmpPos5 = { 1, 4 };
+            byte[] iTmpPos5 = { 1, 4 };
             attrTBL[4].DataPos = iTmpPos5;
             attrTBL[4].Datacoefficient = 0x0000;
 
@@ -112,7 +112,7 @@ namespace NorteVex.SMARTMODULE
             //==================================
             attrTBL[5] = new AttrTable();
             attrTBL[5].NumOfID = 0xc1; attrTBL[5].NameOfID = "Load/unload Cycle  ";
-            int[] iTmpPos6 = { 1, 4 };
+            byte[] iTmpPos6 = { 1, 4 };
             attrTBL[5].DataPos = iTmpPos6;
             attrTBL[5].Datacoefficient = 0x0000;
 
@@ -122,7 +122,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[6] = new AttrTable();
 
             attrTBL[6].NumOfID = 0xc6; attrTBL[6].NameOfID = "Off-line scan uncorrectable sector";
-            int[] iTmpPos7 = { 1, 4 };
+            byte[] iTmpPos7 = { 1, 4 };
             attrTBL[6].DataPos = iTmpPos7;
             attrTBL[6].Datacoefficient = 0x0000;
 
@@ -132,7 +132,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[7] = new AttrTable();
 
             attrTBL[7].NumOfID = 0xc7; attrTBL[7].NameOfID = "UltraDMA CRC Errors";
-            int[] iTmpPos8 = { 1, 4 };
+            byte[] iTmpPos8 = { 1, 4 };
             attrTBL[7].DataPos = iTmpPos8;
             attrTBL[7].Datacoefficient = 0x0000;
 
@@ -144,7 +144,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[8].NumOfID = 0xf0; attrTBL[8].NameOfID = "Head Flying Hours";
             // Divisor 0x27d8 is 10200; this family reads all six raw bytes rather than seven
             // positions.
-            int[] iTmpPos9 = { 1, 6 };
+            byte[] iTmpPos9 = { 1, 6 };
             attrTBL[8].DataPos = iTmpPos9;
             attrTBL[8].Datacoefficient = 0x000027d8;
 

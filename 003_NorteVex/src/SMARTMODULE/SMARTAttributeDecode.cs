@@ -54,7 +54,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[0].NumOfID = 0x03; attrTBL[0].NameOfID = "Spin Up Time    ";
             // Bytes 1 to 2 of the raw field form a 16-bit value, e.g. raw 0x0834 divided by 0xd2
             // (210) prints 10.00.
-            int[] iTmpPos = { 1, 2 };
+            byte[] iTmpPos = { 1, 2 };
             attrTBL[0].DataPos = iTmpPos;
             attrTBL[0].Datacoefficient = 0x00d2;
 
@@ -64,7 +64,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[1] = new AttrTable();
 
             attrTBL[1].NumOfID = 0x09; attrTBL[1].NameOfID = "Power on Hours  ";
-            int[] iTmpPos1 = { 1, 4 };
+            byte[] iTmpPos1 = { 1, 4 };
             attrTBL[1].DataPos = iTmpPos1;
             attrTBL[1].Datacoefficient = 0x00d2;
 
@@ -74,7 +74,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[2] = new AttrTable();
 
             attrTBL[2].NumOfID = 0x0c; attrTBL[2].NameOfID = "Power Cycle Count";
-            int[] iTmpPos2 = { 1, 4 };
+            byte[] iTmpPos2 = { 1, 4 };
             attrTBL[2].DataPos = iTmpPos2;
             attrTBL[2].Datacoefficient = 0x00d2;
 
@@ -86,7 +86,7 @@ namespace NorteVex.SMARTMODULE
             attrTBL[3].NumOfID = 0x2b; attrTBL[3].NameOfID = "Ambient Temperature";
             // Positions 1 to 6 take the whole six-byte raw field as one little-endian value,
             // divided by 2.
-            int[] iTmpPos3 = { 1, 2, 3, 4, 5, 6 };
+            byte[] iTmpPos3 = { 1, 2, 3, 4, 5, 6 };
             attrTBL[3].DataPos = iTmpPos3;
             attrTBL[3].Datacoefficient = 0x0002;
 
@@ -121,14 +121,14 @@ namespace NorteVex.SMARTMODULE
             // 0x03 Spin Up Time
             attrTBL[0] = new AttrTable();
             attrTBL[0].NumOfID = 0x03; attrTBL[0].NameOfID = "Spin Up Time    ";
-            int[] iTmpPos1 = { 1, 2 };
+            byte[] iTmpPos1 = { 1, 2 };
             attrTBL[0].DataPos = iTmpPos1;
             attrTBL[0].Datacoefficient = 0x00d2;
 
             // 0x04 Retired Block Count
             attrTBL[1] = new AttrTable();
             attrTBL[1].NumOfID = 0x04; attrTBL[1].NameOfID = "Retired Block Count";
-            int[] iTmpPos3 = { 1, 4 };
+            byte[] iTmpPos3 = { 1, 4 };
             attrTBL[1].DataPos = iTmpPos3;
             attrTBL[1].Datacoefficient = 0x0000;
 

@@ -171,6 +171,8 @@ namespace NorteVex.SMARTMODULE
         public byte NumOfID;
         public string NameOfID;
         public byte[] DataPos;
+        /// <summary>A second position pair of a few Qualenix entries; SMART_AttrRaw_Calc reads only DataPos.</summary>
+        public byte[] DataPos2;
         public double Datacoefficient;
 
         public void Reset()

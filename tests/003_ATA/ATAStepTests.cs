@@ -1,0 +1,224 @@
+using System;
+using System.Collections;
+using System.IO;
+using NorteVex.ATATestSequence;
+using NorteVex.Common;
+using NorteVex.GUI;
+using NorteVex.HDDTestSequence;
+using NorteVex.SMARTPersistent;
+using NorteVexDirectIO;
+using Xunit;
+
+namespace Tests.ATA
+{
+    // The ATA test steps against the DirectIO stand-in: one card with a drive of 2048 sectors on
+    // channel 0 whose LBAs 100 and 300 read back uncorrectable, in a rack file of its own. The
+    // rack setting is process-wide, so these tests share the "rack" collection.
+    [Collection("rack")]
+    public class ATAStepTests
+    {
+        static readonly string Dir = Path.Combine(Path.GetTempPath(), "ata-" + Path.GetRandomFileName());
+        readonly DirectIO di = new DirectIO();
+        PortInfo port;
+        HDDInfoStruct hdd;
+
+        public ATAStepTests()
+        {
+            if (!Directory.Exists(Dir))
+            {
+                Directory.CreateDirectory(Dir);
+                File.WriteAllText(Path.Combine(Dir, "rack.ini"),
+                    "[Card0]\nVendor=1106\nDevice=3149\nClass=01018f\nRevision=80\nBus=0\nSlot=15\nFunction=0\nIrq=11\n"
+                    + "BAR0=IO,c000,8\nBAR1=IO,c010,4\nBAR2=IO,c020,8\nBAR3=IO,c030,4\nBAR4=IO,c040,16\nChannels=2\n"
+                    + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\n"
+                    + "Sectors=2048\nUncorrectable=100,300\nImage=t.img\n");
+            }
+            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(Dir, "rack.ini"));
+            Form1.FileFolderNames.TextLogFolder = Dir;
+            Form1.FileFolderNames.TextLogFolderDetail = "";
+
+            di.io_DriverOpen();
+            di.set_cardInfo(0, 0, 0, 0x1106, 0x3149, 15, 0, 0xc000);
+            di.io_init();
+            port = new PortInfo();
+            port.Reset();
+            port.bPortNum = 1;
+            port.bPortIndex = 0;
+            port.uiBaseAddr = 0xc000;
+            port.uiDevCtrlAddr = 0xc012;
+            port.SetRegisterAddress();
+
+            hdd = new HDDInfoStruct();
+            hdd.Clear();
+            hdd.ModelName = "TEST ATA DISK";
+            hdd.SerialNo = "ATA00001";
+            hdd.FWRev = "TA01";
+            hdd.MaxLBA = 2047;
+            hdd.ProductType = (int)HDDProductType.PRODUCT_OTHER;
+            hdd.ziData.uiNumPhyHd = 2;
+        }
+
+        [Fact]
+        public void IdentifyCheckPassesOnTheScannedDrive()
+        {
+            var step = new IdentifyCheck(di, port, hdd);
+            Assert.Equal(0, step.ExcuteCheckIdentify(false));
+            Assert.Equal(1, step.GetResultCode());
+            Assert.Equal(512, step.m_bIdentify.Length);
+            Assert.Equal((byte)'T', step.m_bIdentify[54]);         // model, word 27, first character high byte
+            Assert.StartsWith(" [IDENTIFY DEVICE]\r\n", step.GetIdentifyCheckDump());
+        }
+
+        [Fact]
+        public void IdentifyCheckStopsTheTestWhenTheDriveIsNotTheScannedOne()
+        {
+            hdd.SerialNo = "OTHER";
+            var step = new IdentifyCheck(di, port, hdd);
+            Assert.NotEqual(0, step.ExcuteCheckIdentify(false));
+            Assert.Equal(3, step.GetResultCode());
+            Assert.Equal(0x10, step.GetStepResultStruct().TestStopFlag);
+            Assert.Contains("Serial No.  : OTHER -> ATA00001", step.GetErrorLog().ToString());
+        }
+
+        ATASeqReadVfy ReadVerify(int errorLimit)
+        {
+            var step = new ATASeqReadVfy(di, port, hdd);
+            step.SetParameters(new TestConditionStruct { Start_LBA = 0, End_LBA = 2047, SectorCount = 64, ErrorLimit = errorLimit });
+            step.m_IsEnableLog = false;
+            return step;
+        }
+
+        [Fact]
+        public void SequentialReadVerifyLogsEachUncorrectableLBAAndGoesOn()
+        {
+            var step = ReadVerify(5);
+            step.RunThread();
+            Assert.Equal(1, step.GetResultCode());
+            ErrorInfoStruct[] err = step.GetErrorInfoStruct();
+            Assert.Equal(100ul, err[0].ErrorLBA);
+            Assert.Equal(300ul, err[1].ErrorLBA);
+            Assert.Equal(0x40, err[0].ErrReg & 0x40);      // UNC
+        }
+
+        [Fact]
+        public void SequentialReadVerifyFailsAtTheErrorLimit()
+        {
+            var step = ReadVerify(1);
+            step.RunThread();
+            Assert.Equal(3, step.GetResultCode());
+            Assert.Equal(100ul, step.GetErrorInfoStruct()[0].ErrorLBA);
+        }
+
+        [Fact]
+        public void ServoCheckSkipsAProductWithoutServoMeasurement()
+        {
+            var step = new ServoCheck(di, port, hdd);
+            step.SetParameters(new TestConditionStruct { TestOption1 = 1, TestOption2 = 1 });
+            step.RunThread();
+            Assert.Equal(2, step.GetResultCode());
+            Assert.Contains("Not Supported", step.GetErrorLog().ToString());
+        }
+
+        static ServoCalcDat Servo(byte head, double rro, uint status)
+        {
+            var dat = new ServoCalcDat { m_bHead = head, m_uiCylinder = 2000, m_doRro = rro, m_doNRro = 1.5, m_doStb = 2.25, m_doDiskShift = 0.5, uitStatus = status, m_strUnit = "PES" };
+            dat.m_FftMagnPeak[0, 0] = 120;
+            dat.m_FftMagnPeak[0, 1] = 3.5;
+            return dat;
+        }
+
+        [Fact]
+        public void ServoLimitsMarkOnlyTheValuesAboveThem()
+        {
+            var step = new ServoCheck(hdd) { m_LimitRro = 4, m_LimitNRro = 0 };
+            step.m_stServoCalc = new[] { Servo(0, 3.0, 0), Servo(1, 5.0, 0) };
+            string log = step.ServoCalcLogOut();
+            Assert.Contains("RRO        : 3.000\r\n", log);
+            Assert.Contains("RRO        : 5.000  NG\r\n", log);
+            Assert.DoesNotContain("N-RRO      : 1.500  NG", log);   // a limit of 0 is not judged
+        }
+
+        [Fact]
+        public void ServoBinaryLogDecodesToTheSameResults()
+        {
+            hdd.SerialNo = "SERVOLOG";
+            var step = new ServoCheck(di, port, hdd) { m_LimitRro = 7 };
+            step.m_stServoCalc = new[] { Servo(0, 3.25, 0), Servo(1, 9999.99, 3) };
+            step.m_stServoCalcFilter = new[] { Servo(0, 3.0, 0), Servo(1, 4.5, 0) };
+            step.HealthRecordRawData = new byte[] { 1, 2, 3 };
+            step.SaveBinaryLog();
+
+            var decoded = (ServoCheck)DecodeLast(hdd, new ServoCheck(hdd));
+            Assert.Equal(7, decoded.m_LimitRro);
+            Assert.Equal(2, decoded.m_stServoCalc.Length);
+            Assert.Equal(3.25, decoded.m_stServoCalc[0].m_doRro, 5);
+            Assert.Equal(3u, decoded.m_stServoCalc[1].uitStatus);
+            Assert.Equal(3.5, decoded.m_stServoCalc[0].m_FftMagnPeak[0, 1], 5);
+            Assert.Equal(new byte[] { 1, 2, 3 }, decoded.HealthRecordRawData);
+            // The head whose plain measurement failed is judged and logged with its filtered result.
+            decoded.GetServoStructForTAB();
+            Assert.Equal(4.5, decoded.m_stServoCalcTAB[1].m_doRro, 5);
+        }
+
+        [Fact]
+        public void ResultCheckStopsTheSequenceAndIsInTheBinaryLog()
+        {
+            hdd.SerialNo = "RESULTLOG";
+            var check = new ResultCheck(hdd, 1);
+            Assert.Equal(0x11, check.GetStepResultStruct().TestStopFlag);
+            check.SaveBinaryLog();
+            var decoded = (ResultCheck)DecodeLast(hdd, new ResultCheck());
+            Assert.Equal(3, decoded.GetResultCode());
+            Assert.Contains("The test was stopped.", decoded.GetResultCheckLog());
+        }
+
+        [Fact]
+        public void DefectMapWithRHERepairIsNotApplicableToAnUnknownProduct()
+        {
+            var step = new CheckDefectMapWithRHERepair(di, port, hdd);
+            step.SetParameters(new TestConditionStruct { TestOption1 = 0, TestOption4 = 0, TestOption5 = 1 });
+            step.m_IsEnableLog = true;
+            step.RunThread();
+            Assert.Equal((int)ErrorCodeOfFail.NA, step.GetResultCode());
+            Assert.EndsWith("F0", step.GetStepResultStruct().ErrCodeOption);
+        }
+
+        [Fact]
+        public void SaturnSMARTBlockDecodesWithinThreeSectors()
+        {
+            uint[] words = new uint[768];
+            words[4] = 0x0100;              // SMART status 1 (bytes are read low byte first)
+            words[5] = 0x0602;              // revision 0x0206
+            var dec = new SaturnVSMART(hdd);
+            dec.SMARTReadRawDataSet(words);
+            var raw = (SaturnSMARTRawData)dec.GetDecodedData();
+            Assert.Equal(1, raw.SmartStatus);
+            Assert.Equal(0x0206, raw.SMARTRevs);
+            Assert.Equal(10, raw.PFAD_TempDistribution.Length);
+        }
+
+        /// <summary>Decodes the last record of the drive's port 1 binary log into step.</summary>
+        static HDDTests DecodeLast(HDDInfoStruct info, HDDTests step)
+        {
+            BinaryLogFile blog = new BinaryLogFile();
+            string path = blog.GetLogFolderName(info) + "\\port1.blb";
+            using (FileStream fs = new FileStream(path, FileMode.Open))
+            {
+                uint size = 0, orig = 0, rev = 0, head = 0;
+                long last = 0;
+                while (fs.Position < fs.Length)
+                {
+                    last = fs.Position;
+                    blog.ReadLogHeader(ref size, ref orig, ref rev, ref head, fs);
+                    fs.Position = last + size;
+                }
+                fs.Position = last;
+                blog.ReadLogHeader(ref size, ref orig, ref rev, ref head, fs);
+                step.m_uiOrigCode = orig;
+                Assert.Equal(0u, step.DecodeBinFile(fs, size - 16, rev, head, orig));
+                Assert.Equal(last + size, fs.Position);
+            }
+            return step;
+        }
+    }
+}
