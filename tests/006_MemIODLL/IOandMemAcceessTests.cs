@@ -3,7 +3,7 @@ using System.IO;
 using MemIODLL;
 using Xunit;
 
-namespace Tests.MemIODLL
+namespace Tests.MemIO
 {
     // IOandMemAcceess against the rack: an IDE card whose channel 0 holds a drive, and a CardBus
     // bridge whose registers sit in a memory BAR.

@@ -3,7 +3,7 @@ using System.IO;
 using pcickdll;
 using Xunit;
 
-namespace Tests.pcickdll
+namespace Tests.PciCheck
 {
     // Pcicheck against a rack with an IDE card and a network card; pci.ini lands in the working folder.
     [Collection("rack")]
