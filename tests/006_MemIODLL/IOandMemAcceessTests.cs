@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using MemIODLL;
 using Xunit;
 
@@ -10,19 +9,10 @@ namespace Tests.MemIO
     [Collection("rack")]
     public class IOandMemAcceessTests
     {
-        static readonly string Dir = Path.Combine(Path.GetTempPath(), "memio-" + Path.GetRandomFileName());
-
         public IOandMemAcceessTests()
         {
-            if (!Directory.Exists(Dir))
-            {
-                Directory.CreateDirectory(Dir);
-                File.WriteAllText(Path.Combine(Dir, "rack.ini"),
-                    "[Card0]\nVendor=1106\nDevice=3149\nClass=01018f\nBAR0=IO,c000,8\nBAR1=IO,c010,4\nChannels=1\n"
-                    + "[Card1]\nVendor=104c\nDevice=ac56\nClass=060700\nBAR0=Mem,fe000000,4096\n"
-                    + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=M\nSerial=S\nFirmware=F\nSectors=1000\nImage=d.img\n");
-            }
-            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(Dir, "rack.ini"));
+            TestRack.Use("memio", TestRack.IdeCard + "[Card1]\nVendor=104c\nDevice=ac56\nClass=060700\nBAR0=Mem,fe000000,4096\n"
+                + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=M\nSerial=S\nFirmware=F\nSectors=1000\nImage=d.img\n");
         }
 
         static uint Access(int io, uint address, int writeflag, uint data, int width = 0)

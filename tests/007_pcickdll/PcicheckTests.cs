@@ -12,13 +12,10 @@ namespace Tests.PciCheck
         [Fact]
         public void WritesTheStorageCardsOfTheBusToPciIni()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "pcick-" + Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "rack.ini"),
+            string dir = TestRack.Use("pcick",
                 "[Card0]\nVendor=8086\nDevice=100e\nClass=020000\nBus=0\nSlot=3\nIrq=10\nBAR0=Mem,febc0000,131072\nBAR1=IO,d000,64\n"
                 + "[Card1]\nVendor=1106\nDevice=3149\nClass=01018f\nRevision=80\nBus=0\nSlot=15\nIrq=11\n"
                 + "BAR0=IO,c000,8\nBAR1=IO,c010,4\nBAR4=IO,c040,16\nBAR5=Mem,febf0000,256\nChannels=1\n");
-            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(dir, "rack.ini"));
             string cwd = Environment.CurrentDirectory;
             Environment.CurrentDirectory = dir;
             try

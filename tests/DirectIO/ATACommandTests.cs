@@ -13,7 +13,7 @@ namespace Tests.DirectIOCommands
     [Collection("rack")]
     public class ATACommandTests
     {
-        static readonly string Dir = Path.Combine(Path.GetTempPath(), "dio-" + Path.GetRandomFileName());
+        static string Dir;
         readonly NorteVexDirectIO.DirectIO di = new NorteVexDirectIO.DirectIO();
         ArrayList log = new ArrayList();
         PortInfo port;
@@ -21,15 +21,9 @@ namespace Tests.DirectIOCommands
 
         public ATACommandTests()
         {
-            if (!Directory.Exists(Dir))
-            {
-                Directory.CreateDirectory(Dir);
-                File.WriteAllText(Path.Combine(Dir, "rack.ini"),
-                    "[Card0]\nVendor=1106\nDevice=3149\nClass=01018f\nBAR0=IO,c000,8\nBAR1=IO,c010,4\nChannels=1\n"
-                    + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=DIO TEST DISK\nSerial=DIO00042\nFirmware=DT01\n"
-                    + "Sectors=4096\nUncorrectable=100\nImage=d.img\n");
-            }
-            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(Dir, "rack.ini"));
+            Dir = TestRack.Use("dio", TestRack.IdeCard
+                + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=DIO TEST DISK\nSerial=DIO00042\nFirmware=DT01\n"
+                + "Sectors=4096\nUncorrectable=100\nImage=d.img\n");
             di.set_cardInfo(0, 0, 0, 0x1106, 0x3149, 0, 0, 0xc000);
             Assert.Equal(1, di.io_init());
             port.Reset();
