@@ -5,8 +5,13 @@ using Xunit;
 
 namespace Tests.VelviBexGUI
 {
+    // Runs alone: the load reads pci.ini from the current folder, which other tests move too.
+    [CollectionDefinition("cwd-pci", DisableParallelization = true)]
+    public class CwdPciCollection { }
+
     // The PCI card check's load of pci.ini (the report pcicheck_main writes): each card's IDs,
     // ranges and IRQ, and its names from PCIDEVS.TXT when the list holds the card.
+    [Collection("cwd-pci")]
     public class PCICardLoadTests
     {
         [Fact]
