@@ -10,6 +10,8 @@ namespace NorteVexDirectIO
 {
     public unsafe class DirectIO
     {
+        // The program's own codes it names through this class: a drive's product type and category
+        // (the values ProductType and Category take), a step's return code and its thread result.
         public enum PRODUCT_TYPE { ODAWARA = 1, SHUTTLE = 2 }
         public enum PRODUCT_CATEGORY { MOBILE = 0x10, DESKTOP = 0x20 }
         public enum RET_CODE { RET_END = 0, RET_ESC, RET_ERR1, RET_CANT_COMM }
@@ -30,7 +32,8 @@ namespace NorteVexDirectIO
         bool open;
         PciCard lastCard;
 
-        public void io_DriverOpen() { open = Rack.Cards != null; }
+        /// <summary>Opens the driver: the rack's cards are read; the ports open with io_init.</summary>
+        public void io_DriverOpen() { GC.KeepAlive(Rack.Cards); }
 
         /// <summary>Opens the ports registered with set_cardInfo; 0 when a registered card is not on the bus.</summary>
         public int io_init()
