@@ -145,7 +145,7 @@ namespace FenveLor
             sEdition = File.Exists(sutyfolder + "HiUtilreg.cfg") ? "E" : "S";
             blGoogle = File.Exists(shitestfoler + "\\GlReq.cfg");
             // VelviBex reads the login version for its logs from uty\Login.ini.
-            new Csvtool().OverWriteText("[LoginMain]\r\nLoginVer=" + sPrev + "\r\n", sutyfolder + "Login.ini");
+            new Csvtool().OverWriteText("[LoginMain]\r\nLoginVer=" + sPrev + "\r\n", sutyfolder + "Login.ini", System.Text.Encoding.ASCII);
             WinSize ws = new WinSize();
             ws.getWinSize(this, ref iwMain, ref ihMain);
             ws.loadWinSize();
