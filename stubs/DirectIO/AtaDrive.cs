@@ -3,9 +3,9 @@
 // them, 28- and 48-bit LBA (and CHS), soft reset, PIO and bus-master DMA data, and keeps its
 // sectors in a sparse image file. It runs the standard commands on the image and on state it
 // keeps (SMART attributes, thresholds, logs and self-test, security, DCO, SET MAX, microcode,
-// buffer, READ/WRITE LONG with ECC, WRITE UNCORRECTABLE, power modes), and of the vendor commands
-// the 84h/85h long forms and the reserved-area read/write (FEh A2h/A4h); any other command is
-// aborted (ERR + ABRT), as a drive aborts one it does not support.
+// buffer, READ/WRITE LONG with ECC, WRITE UNCORRECTABLE, power modes), the 84h/85h long forms,
+// and the vendor commands of AtaVendor.cs; any other command is aborted (ERR + ABRT), as a drive
+// aborts one it does not support.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,7 +62,7 @@ namespace Stubs
         }
     }
 
-    public class AtaDrive
+    public partial class AtaDrive
     {
         const byte DRDY = 0x40, DSC = 0x10, DRQ = 0x08, ERR = 0x01, BSY = 0x80;
         const byte ABRT = 0x04, IDNF = 0x10, UNC = 0x40;
@@ -125,6 +125,7 @@ namespace Stubs
             img = new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
             if (img.Length < (long)factory * 512) img.SetLength((long)factory * 512);   // sparse: holes until written
             hostLogs[9] = new byte[512];
+            VendorInit(k);
         }
 
         internal void Close() { img.Dispose(); }
@@ -155,7 +156,7 @@ namespace Stubs
 
         internal uint ReadData()
         {
-            if ((status & DRQ) == 0 || outward || buf == null) return 0;
+            if ((status & DRQ) == 0 || outward || buf == null) return dataLatch;
             uint w = buf[pos++];
             if (pos <= byteFrom && pos < end) w |= (uint)buf[pos++] << 8;
             if (pos >= end) Finish();
@@ -164,7 +165,7 @@ namespace Stubs
 
         internal void WriteData(uint v)
         {
-            if ((status & DRQ) == 0 || !outward || buf == null) return;
+            if ((status & DRQ) == 0 || !outward || buf == null) { if ((status & DRQ) == 0) dataLatch = (ushort)v; return; }
             buf[pos++] = (byte)v;
             if (pos <= byteFrom && pos < end) buf[pos++] = (byte)(v >> 8);
             if (onSector != null && pos % 512 == 0 && pos <= byteFrom) onSector(pos / 512 - 1);
@@ -195,7 +196,7 @@ namespace Stubs
             status = DRDY | DSC;
         }
 
-        void Ok() { status = DRDY | DSC; error = 0; }
+        void Ok() { status = DRDY | DSC; error = 0; Array.Copy(prev, donePrev, 5); }
 
         void Abort() { Fail(ABRT, false); }
 
@@ -203,6 +204,8 @@ namespace Stubs
         {
             status = DRDY | DSC | ERR;
             error = err;
+            Array.Copy(prev, donePrev, 5);
+            if (err != ABRT) { errCode = err; errLba = Lba(Ext(lastCmd) || (lastCmd == 0x80 || lastCmd == 0x82) && (dev & 0x40) == 0); }
             if (!log) return;
             var e = new byte[124];
             for (int i = 0; i < cmdHist.Count; i++) Array.Copy(cmdHist[i], 0, e, (5 - cmdHist.Count + i) * 18, 18);
@@ -319,6 +322,8 @@ namespace Stubs
             bool ext = Ext(c);
             if (standby && IsMedia(c)) { standby = false; startStop++; }
             if (c != 0xF4) erasePrepared = false;
+            if (spcMode == 3 && ReservedSectors(c, ext)) return;
+            if (maLock == 5 && IsMedia(c)) { Abort(); return; }
 
             switch (c)
             {
@@ -330,7 +335,6 @@ namespace Stubs
                 case 0x22: case 0x23: case 0x84: ReadLong(ext); break;
                 case 0x32: case 0x33: case 0x85: WriteLong(ext); break;
                 case 0x45: WriteUncorrectable(); break;
-                case 0xFE: if (cur[0] == 0xA2 || cur[0] == 0xA4) Reserved(cur[0] == 0xA4); else Abort(); break;
                 case 0x27: case 0xF8: SetLba(Math.Min(native, ext ? ulong.MaxValue : 0x10000000) - 1, ext); Ok(); break;
                 case 0x37: case 0xF9: SetMax(ext, before); break;
                 case 0x2F: ReadLog(cur[2], Count(true), cur[3] | prev[3] << 8, false); break;
@@ -353,7 +357,7 @@ namespace Stubs
                 case 0xF5: if (secEnabled) frozen = true; Ok(); break;
                 default:
                     if ((c & 0xF0) == 0x10 || (c & 0xF0) == 0x70) { Seek(c); break; }
-                    Abort();
+                    if (!Vendor(c)) Abort();
                     break;
             }
         }
@@ -465,8 +469,12 @@ namespace Stubs
         /// the drive keeps apart from the user sectors; addressed by LBA bits 0-27, counted by SC.</summary>
         void Reserved(bool write)
         {
-            ulong at = cur[2] | (ulong)cur[3] << 8 | (ulong)cur[4] << 16 | (ulong)(dev & 0x0F) << 24;
-            int n = Count(false);
+            ReservedIO(cur[2] | (ulong)cur[3] << 8 | (ulong)cur[4] << 16 | (ulong)(dev & 0x0F) << 24, Count(false), write);
+        }
+
+        void ReservedIO(ulong at, int n, bool write)
+        {
+            if (at + (ulong)n > rsvEnd) { Fail(IDNF, false); return; }
             if (write)
             {
                 DataOut(n * 512, k => { var b = new byte[512]; Array.Copy(buf, k * 512, b, 0, 512); reserved[at + (ulong)k] = b; }, Ok);
@@ -550,7 +558,7 @@ namespace Stubs
             w[60] = (ushort)cap28; w[61] = (ushort)(cap28 >> 16);
             w[63] = (ushort)(dcoMwdma | (xfer >> 3 == 4 ? 0x100 << (xfer & 7) : 0)); w[64] = 0x0003;
             w[65] = w[66] = w[67] = w[68] = 120;
-            w[76] = 0x0006; w[80] = 0x01F0;
+            w[76] = 0x0006; w[77] = (ushort)(sataLimit ? 2 : 4); w[80] = 0x01F0;
             w[82] = 0x746B; w[83] = 0x7C01; w[84] = 0x4023;
             w[85] = (ushort)((smartOn ? 1 : 0) | (secEnabled ? 2 : 0) | 0x08 | (writeCache ? 0x20 : 0) | (lookAhead ? 0x40 : 0) | 0x7400);
             w[86] = 0x3C01; w[87] = 0x4023;
@@ -669,6 +677,12 @@ namespace Stubs
                 case 0xDA:
                     foreach (var a in Attributes())
                         if (a[2] <= a[1]) { cur[3] = 0xF4; cur[4] = 0x2C; }
+                    break;
+                case 0xF8:
+                    // vendor (master) mode, keyed F6h/B9h in SC/SN; zero keys leave it
+                    if (cur[1] == 0xF6 && cur[2] == 0xB9) smartVendor = true;
+                    else if (cur[1] == 0 && cur[2] == 0) smartVendor = false;
+                    else { Abort(); return; }
                     break;
                 case 0xDB: offlineStatus = (byte)((offlineStatus & 0x7F) | (cur[1] == 0xF8 ? 0x80 : 0)); break;
                 default: Abort(); return;
@@ -817,8 +831,12 @@ namespace Stubs
 
         void WriteLog(int log, int count, int page)
         {
-            if ((log < 0x80 || log > 0x9F) && log != 9 || count == 0 || page + count > LogPages(log, true)) { Abort(); return; }
-            DataOut(count * 512, null, () => { Array.Copy(buf, 0, HostLog(log), page * 512, count * 512); Ok(); });
+            if ((log < 0x80 || log > 0x9F) && log != 9 && !(log == 6 && smartVendor) || count == 0 || page + count > LogPages(log, true)) { Abort(); return; }
+            DataOut(count * 512, null, () =>
+            {
+                if (log == 6) SetSelfTestLog(buf); else Array.Copy(buf, 0, HostLog(log), page * 512, count * 512);
+                Ok();
+            });
         }
 
         byte[] HostLog(int log)
