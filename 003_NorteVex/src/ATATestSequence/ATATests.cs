@@ -242,7 +242,7 @@ namespace NorteVex.ATATestSequence
                     else
                         Hdd_info.blDisableDataReg = false;
 
-                    Hdd_info.SMARTMode = identify.bSMARTSupport;
+                    Hdd_info.SMARTSupport = identify.bSMARTSupport;
                     Hdd_info.SMARTMode = identify.bSMARTMode;
                     Hdd_info.blLookahead = identify.blLookahead;
                     Hdd_info.blWriteCache = identify.blWriteCache;
