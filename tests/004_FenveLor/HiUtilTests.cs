@@ -25,8 +25,9 @@ namespace Tests.FenveLor
         public HiUtilTests()
         {
             Directory.CreateDirectory(Path.Combine(dir, "uty"));
-            foreach (string f in Directory.GetFiles(Path.Combine(Run, "uty")))
-                File.Copy(f, Path.Combine(dir, "uty", Path.GetFileName(f)));
+            foreach (string f in new[] { "HiUtilini.GENERIC", "CA.csv", "CB.csv", "CHF.csv", "CHL.csv", "VI.csv", "NR.csv",
+                "SN8_PRD.dat", "MFGID_PRD.dat", "PRDCDNM.dat", "CPN_MDL.dat" })
+                File.Copy(Path.Combine(Run, "uty", f), Path.Combine(dir, "uty", f));
             File.Copy(Path.Combine(Run, "ProductInformation.bin"), Path.Combine(dir, "ProductInformation.bin"));
             File.WriteAllText(Path.Combine(dir, "VelviBex.ini"),
                 "[Folder]\r\nDB Folder=" + dir + "\\db\r\n[Program Infomation]\r\nVersion=3.1\r\nBuild=7\r\n");
