@@ -3012,7 +3012,7 @@ namespace NorteVex.ATATestSequence
             public const int PRODUCT_TORBETIX = ATATests.PRODUCT_TORBETIX;
             public const int PRODUCT_MORAGA = 3;
             public const byte NEW_MODEL = NorteVexObject.FIRMWARE_MODEL.ARM_MODEL;
-            public const byte SMART_SUPPORT = 1;
+            public const byte SMART_SUPPORT = 0;
         }
 
         protected enum RunOption : byte
