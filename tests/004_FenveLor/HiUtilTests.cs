@@ -21,6 +21,8 @@ namespace Tests.FenveLor
         readonly string cwd = Directory.GetCurrentDirectory();
         static readonly string Run = Path.GetDirectoryName(typeof(HiUtilityMainForm1).Assembly.Location);
         static readonly string LastYear = (DateTime.Now.Year - 1).ToString();
+        // A warning the dialogs show (a job gone wrong) is closed, so the test fails, not hangs.
+        readonly Timer dismiss = new Timer { Interval = 2000 };
 
         public HiUtilTests()
         {
@@ -35,6 +37,12 @@ namespace Tests.FenveLor
                 "[User Information]\r\nTesterName=T1\r\nUserName=USER1\r\nCustomerName=CUSTOMER_A\r\n"
                 + "Location=SITE_A\r\nCustomerCountry=JAPAN\r\nCustomerCity=ODAWARA\r\nFailedAt=LINE\r\n");
             Directory.SetCurrentDirectory(dir);
+            dismiss.Tick += delegate
+            {
+                foreach (Form m in new System.Collections.ArrayList(Application.OpenForms))
+                    if (m.GetType().Name == "MessageBoxForm") m.Close();
+            };
+            dismiss.Start();
             HiUtilityMainForm1.sutyfolder = dir + "\\uty\\";
             HiUtilityMainForm1.shitestfoler = dir;
             HiUtilityMainForm1.sCHFfilename = dir + "\\uty\\CHF.csv";
@@ -49,6 +57,7 @@ namespace Tests.FenveLor
 
         public void Dispose()
         {
+            dismiss.Dispose();
             Directory.SetCurrentDirectory(cwd);
             Directory.Delete(dir, true);
         }
