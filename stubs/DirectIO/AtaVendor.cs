@@ -308,7 +308,7 @@ namespace Stubs
             byte step = cur[3];
             if (receive)
             {
-                if (step == 1) { DataIn(MaStatus(), 512, null); return true; }
+                if (step == 1) { maSeq++; DataIn(MaStatus(), 512, null); return true; }   // counted as the host counts it
                 if (step != 3) return false;
                 if (maAuth != 2) { Abort(); return true; }
                 maNhdd = Random16(); maFhdd = Random16();
