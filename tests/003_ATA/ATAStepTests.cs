@@ -18,7 +18,7 @@ namespace Tests.ATA
     public class ATAStepTests
     {
         static readonly string Dir = Path.Combine(Path.GetTempPath(), "ata-" + Path.GetRandomFileName());
-        readonly DirectIO di = new DirectIO();
+        DirectIO di = new DirectIO();
         PortInfo port;
         HDDInfoStruct hdd;
 
@@ -56,6 +56,38 @@ namespace Tests.ATA
             hdd.MaxLBA = 2047;
             hdd.ProductType = (int)HDDProductType.PRODUCT_OTHER;
             hdd.ziData.uiNumPhyHd = 2;
+        }
+
+        // The Standard Sequence as Form1 runs it: the prepare step with step 0's conditions, then
+        // each item with the conditions CalcPara gives, on the step thread. The emulated drive is
+        // of no known product, so the vendor measurements end as not supported (2).
+        [Fact]
+        public void StandardSequenceRunsEveryStepToAResult()
+        {
+            var conds = (TestConditionStruct[])new TestCondition().SetDefaultCondition(8);
+            var results = new System.Collections.Generic.List<int>();
+            for (int i = 0; conds[i].ItemName != "END"; i++)
+            {
+                HDDTests step;
+                switch (conds[i].ItemName)
+                {
+                    case "Standard Sequence": step = new ATAPrepareTestSequence(ref di, ref port, ref hdd); break;
+                    case "Head AMP": step = new CHeadAmp(di, port, hdd); break;
+                    case "SMART Read Status": step = new SMARTRTNSTS(di, port, hdd); break;
+                    case "SMART Read ATTRI": step = new SMARTRDATTRI(di, port, ref hdd); break;
+                    case "SMART Read Errlog": step = new SMARTRDERRLOG(di, port, hdd); break;
+                    case "SMART Read Log Sect": step = new SMARTRDLOGSEC(di, port, hdd); break;
+                    case "Servo Check": step = new ServoCheck(di, port, hdd); break;
+                    case "Defect Map Check": step = new CheckDefectMapTest(di, port, ref hdd); break;
+                    default: throw new Exception(conds[i].ItemName);
+                }
+                step.SetParameters(i == 0 ? conds[0] : step.CalcPara(conds[i]));
+                System.Threading.Thread thrd = step.MakeThread();
+                thrd.Start();
+                Assert.True(thrd.Join(60000), conds[i].ItemName);
+                results.Add(step.GetResultCode());
+            }
+            Assert.Equal(new[] { 1, 2, 1, 1, 2, 1, 2, 2 }, results);
         }
 
         [Fact]
@@ -128,9 +160,11 @@ namespace Tests.ATA
         }
 
         [Fact]
-        public void ServoLimitsMarkOnlyTheValuesAboveThem()
+        public void ServoLimitsFromTheModelCriteriaMarkOnlyTheValuesAboveThem()
         {
-            var step = new ServoCheck(hdd) { m_LimitRro = 4, m_LimitNRro = 0 };
+            var step = new ServoCheck(hdd);
+            // the product table's servo criteria: RRO@NRRO@stability@disk shift
+            step.SetParameters(new TestConditionStruct { TestOption4string = "4@0@0@0" });
             step.m_stServoCalc = new[] { Servo(0, 3.0, 0), Servo(1, 5.0, 0) };
             string log = step.ServoCalcLogOut();
             Assert.Contains("RRO        : 3.000\r\n", log);

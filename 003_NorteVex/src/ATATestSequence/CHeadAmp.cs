@@ -109,7 +109,7 @@ namespace NorteVex.ATATestSequence
             m_specVal = (float)TestCondition.Spec1;
 
             string strTmp = TestCondition.TestOption1string;
-            if (strTmp != "")
+            if (!string.IsNullOrEmpty(strTmp))
             {
                 string[] strWork = strTmp.Split('@');
                 if (strWork.GetLength(0) == 2)

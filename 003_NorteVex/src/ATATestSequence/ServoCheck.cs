@@ -111,17 +111,28 @@ namespace NorteVex.ATATestSequence
 
         /// <summary>
         /// TestOption1 switches the Brilanix peak filter, TestOption2 selects the read or write
-        /// head position (the Qualenix trace mode); Spec1 to Spec4 are the RRO, NRRO, stability
-        /// and disk shift limits.
+        /// head position (the Qualenix trace mode). TestOption4string holds the model's servo
+        /// criteria from the product table (Form1.InitTestCondition), the RRO, NRRO, stability and
+        /// disk shift limits joined by '@' as the Head Amp criteria join theirs, e.g. "30@20@10@50".
+        /// Without them the limits stay 0 and nothing is judged.
         /// </summary>
         public override void SetParameters(TestConditionStruct TestCondition)
         {
             m_bPeakFilter = (byte)TestCondition.TestOption1;
             m_bHeadPosition = (byte)TestCondition.TestOption2;
-            m_LimitRro = (int)TestCondition.Spec1;
-            m_LimitNRro = (int)TestCondition.Spec2;
-            m_LimitStb = (int)TestCondition.Spec3;
-            m_LimitDiskShift = (int)TestCondition.Spec4;
+
+            string strTmp = TestCondition.TestOption4string;
+            if (!string.IsNullOrEmpty(strTmp))
+            {
+                string[] strWork = strTmp.Split('@');
+                if (strWork.GetLength(0) == 4)
+                {
+                    m_LimitRro = (int)Convert.ToDouble(strWork[0]);
+                    m_LimitNRro = (int)Convert.ToDouble(strWork[1]);
+                    m_LimitStb = (int)Convert.ToDouble(strWork[2]);
+                    m_LimitDiskShift = (int)Convert.ToDouble(strWork[3]);
+                }
+            }
         }
 
         /// <summary>
