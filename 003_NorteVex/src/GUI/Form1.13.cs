@@ -726,7 +726,7 @@ namespace NorteVex.GUI
 
             // A single port in state 5 stops the whole scan before anything is cleared, so no port
             // data changes.
-            for (i = 0; i < 16; i++)
+            for (i = 0; i < MAXPORTNUMBER; i++)
             {
                 m_IssueComList[i].Reset();
                 if (port_sts[i].pSts == 5)
@@ -735,7 +735,7 @@ namespace NorteVex.GUI
                 }
             }
 
-            for (i = 0; i < 16; i++)
+            for (i = 0; i < MAXPORTNUMBER; i++)
             {
                 // Ports in state 5 keep their previous data. All other rows are reset to blank
                 // with "N/A" in column 5.
@@ -758,7 +758,7 @@ namespace NorteVex.GUI
 
                 if (sret != 0)
                 {
-                    prgScan.Value = 16;
+                    prgScan.Value = 10;
                     
                         uint s32_support;
                         s32_support = aiTest.GetAPSI32Support();
@@ -779,7 +779,7 @@ namespace NorteVex.GUI
                         }
                    
 
-                    for (i = 0; i < 16; i++)
+                    for (i = 0; i < MAXPORTNUMBER; i++)
                     {
                         if (port_sts[i].pSts != 5)
                         {
@@ -946,7 +946,7 @@ namespace NorteVex.GUI
                 {
                     MessageBox.Show("Can not open ASPI Driver.");
 
-                    for (i = 0; i < 16; i++)
+                    for (i = 0; i < MAXPORTNUMBER; i++)
                     {
                         PortDrives[i, 0] = (i + 1).ToString("0");
                         PortDrives[i, 5] = "N/A";
