@@ -193,8 +193,8 @@ namespace NorteVex.ATABrilanixCommands
 
 		/// <summary>
 		/// Issues a special command. With blDataIn the drive's sectors are read while it asks
-		/// for it (DRQ): uiBuffer gets the words as read, bytBuffer the same bytes, low byte of
-		/// each word first. Returns the final status (PASS when the drive is ready again).
+		/// for it (DRQ): bytBuffer gets the bytes as the drive sent them, uiBuffer the words with
+		/// the first byte high, as DataRead256 gives them. Returns the final status (PASS when the drive is ready again).
 		/// </summary>
 		protected int Execute(TaskFileRegStruct tfCmd, bool blDataIn)
 		{
@@ -213,6 +213,7 @@ namespace NorteVex.ATABrilanixCommands
 				}
 				uiBuffer = lsWords.ToArray();
 				CopybBufferR(uiBuffer, 0, (ulong)uiBuffer.Length);
+				ReverseByte(ref uiBuffer, 0, uiBuffer.Length);
 			}
 			m_bStatus = (byte)ReadSTSRegister(ref portATA);
 			return iRet;
