@@ -3,11 +3,12 @@ namespace NorteVex.GUI
 	public partial class UtilityForm : System.Windows.Forms.Form
 	{
 		#region UpdateButton states
-		// UpdateButton: 6/7 lock and unlock the whole tab control around a command, 8 locks the
-		// single tabs during a drive self test.
+		// UpdateButton: 6/7 lock and unlock the whole tab control around a command; during a drive
+		// self test 3 locks the drive's commands but not the self-test group with its Abort, and
+		// the UpdateButton(2) that ends the test unlocks them.
 		private const int SOTP_Utility = 6;
 		private const int MainStatus = 7;
-		private const int SOTP_SMARTLock = 8;
+		private const int SOTP_SMARTLock = 3;
 
 		private static class HDDUtilityControl
 		{
