@@ -239,7 +239,7 @@ namespace NorteVex.GUI
 												    ReadDMA = new ReadDMAExt(m_diScan, m_ptAtaIO, m_Hddinfo, (uint)iBlockSize);
 												    // Reads back the same LBA and size that were just
 												    // written, so the two buffers line up byte for byte.
-												    iRet = ReadDMA.IssueCommand(RandomLBA, iBlockSize);
+												    iRet = ReadDMA.IssueCommand(RandomLBA, (uint)iBlockSize);
 											    }
 											    catch (System.Exception exception)
 											    {
@@ -381,7 +381,7 @@ namespace NorteVex.GUI
 													{
 														ReadDMA.Dispose();
 														ReadDMA = new ReadDMAExt(m_diScan, m_ptAtaIO, m_Hddinfo, (uint)iBlockSize);
-														iRet = ReadDMA.IssueCommand(TestParm.ulStartLBA + j * (ulong)iBlockSize,iBlockSize);
+														iRet = ReadDMA.IssueCommand(TestParm.ulStartLBA + j * (ulong)iBlockSize,(uint)iBlockSize);
 													}
 													catch (System.Exception exception)
 													{

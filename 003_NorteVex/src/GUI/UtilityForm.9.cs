@@ -978,7 +978,7 @@ namespace NorteVex.GUI
             }
 
             ReadDMAExt clsReadDMAExt = new ReadDMAExt(m_diScan, m_ptAtaIO, this.m_Hddinfo, (uint)iBlockSize);
-            iResult = clsReadDMAExt.IssueCommand(ulMxLba, iBlockSize);
+            iResult = clsReadDMAExt.IssueCommand(ulMxLba, (uint)iBlockSize);
 
             if (iResult == DefineNORRATIX.COMMAND_PASS)
             {
