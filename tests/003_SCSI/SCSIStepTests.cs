@@ -1,0 +1,172 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Text;
+using NorteVex.Common;
+using NorteVex.SCSICommands;
+using NorteVex.SCSISJEventTypes;
+using NorteVex.SCSITestSequence;
+using SelviNor;
+using Xunit;
+
+namespace Tests.SCSI
+{
+    // The SCSI steps against the ASPI stand-in: one disk, host adapter 0, target 1, with
+    // uncorrectable blocks 7 and 150, in a rack file of its own. The rack setting is process-wide,
+    // so these tests share the "rack" collection.
+    [Collection("rack")]
+    public class SCSIStepTests
+    {
+        static readonly string Dir = Path.Combine(Path.GetTempPath(), "scsi-" + Path.GetRandomFileName());
+        readonly AspiIO aspi = new AspiIO();
+        readonly PortInfo port = new PortInfo { uiBaseAddr = 0, uiDevCtrlAddr = 1, bPortNum = 1 };
+        HDDInfoStruct hdd = new HDDInfoStruct { MaxLBA = 4095, SerialNo = "SCSI0001", ModelName = "TEST DISK" };
+
+        public SCSIStepTests()
+        {
+            if (!Directory.Exists(Dir))
+            {
+                Directory.CreateDirectory(Dir);
+                File.WriteAllText(Path.Combine(Dir, "rack.ini"),
+                    "[SCSI0]\nHostAdapter=0\nTarget=1\nVendor=TESTVEND\nProduct=TEST DISK\nRevision=0001\n"
+                    + "Serial=SCSI0001\nBlocks=4096\nBlockSize=512\nUncorrectable=7,150\nImage=t.img\n");
+            }
+            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(Dir, "rack.ini"));
+        }
+
+        SCSISeqReadSct ReadStep(int errorLimit)
+        {
+            var step = new SCSISeqReadSct(aspi, port, hdd);
+            step.SetParameters(new TestConditionStruct { Start_LBA = 0, End_LBA = 299, SectorCount = 16, ErrorLimit = errorLimit });
+            step.m_IsEnableLog = false;
+            return step;
+        }
+
+        [Fact]
+        public void SequentialReadLogsEachBadBlockAndReadsOnAfterIt()
+        {
+            var step = ReadStep(5);
+            step.RunThread();
+
+            Assert.Equal((int)SCSIReadWriteTest.EStatus.OK, step.GetResultCode());
+            Assert.Equal(0, step.GetStepResultStruct().TestStopFlag);
+            ErrorInfoStruct[] err = step.GetErrorInfoStruct();
+            Assert.Equal(7ul, err[0].ErrorLBA);
+            Assert.Equal(150ul, err[1].ErrorLBA);
+            Assert.Equal(0ul, err[2].ErrorLBA);
+            Assert.Equal(3, err[0].ErrCode0);                       // MEDIUM ERROR
+            Assert.Equal(0x11, err[0].ErrCode1);                    // unrecovered read error
+        }
+
+        [Fact]
+        public void SequentialReadStopsTheTestAtTheErrorLimit()
+        {
+            var step = ReadStep(1);
+            step.RunThread();
+
+            Assert.Equal((int)SCSIReadWriteTest.EStatus.NG, step.GetResultCode());
+            Assert.Equal(17, step.GetStepResultStruct().TestStopFlag);
+            Assert.EndsWith("00", step.GetStepResultStruct().ErrCodeOption);   // READ (10) error
+            Assert.Equal(7ul, step.GetErrorInfoStruct()[0].ErrorLBA);
+        }
+
+        [Fact]
+        public void SelfTestLogCountsTheFailedSelfTestAndJudgesIt()
+        {
+            byte[] none = new byte[1];
+            Assert.Equal(0, new SendDiagnostic(aspi, port).IssueCommand(0x20, 0, ref none));   // short, background
+
+            var log = new SCSICheckSelfTestLog(aspi, port, hdd);
+            Assert.Equal((int)IF_ERR2.ITN_RESULT_OK, log.GetSelfTestResult());
+            log.GetSelfTestSummary();
+            Assert.Equal(1, log.m_iTotalNG);
+            var first = (SelfTestRsltRecord)log.m_SelfTestLogEntrys[0];
+            Assert.Equal(7, first.bySelfTestRslt);
+            Assert.Equal(7ul, first.ulLBA);
+
+            ushort l10 = 0;
+            log.JudgeL1MainCode(ref l10, (int)IF_ERR2.ITN_RESULT_OK);
+            Assert.Equal(0x072D, l10);
+            log.JudgeL1MainCode(ref l10, (int)IF_ERR2.ITN_RESULT_CTL_CMD_FAIL);
+            Assert.Equal(0x0700, l10);
+        }
+
+        [Fact]
+        public void SJSSBLogOfADriveWithoutLogDumpIsNotSupported()
+        {
+            var ssb = new SCSISJSSBLogTest(aspi, port, hdd);
+            var entries = new ArrayList();
+            int sts = ssb.GetSSBLogData(ref entries);
+
+            Assert.Equal((int)SSBLogErrCode.FMT_INVALID_COMMAND, sts);
+            Assert.Empty(entries);
+            var text = new StringBuilder();
+            ssb.GetSSBLogText((uint)sts, ref entries, new ArrayList(), ref text, false);
+            Assert.Contains("Not Supported", text.ToString());
+        }
+
+        static SSBLogEntry Sense(byte key, byte code, uint poh)
+        {
+            var ev = new SenseEventClass();
+            ev.Reset();
+            ev.SenseKey = key;
+            ev.SenseCode = code;
+            return new SSBLogEntry
+            {
+                m_ID = SCSISJSSBLogTest.LOG_EVENT,
+                m_SSBLogHeader = new SSBLogHeader { POHCount = poh, UEC = 0x1234, Temperature = 40, LogType = 6 },
+                m_SSBLogData = ev
+            };
+        }
+
+        [Fact]
+        public void SJSSBLogCountsItsErrorKindsAndKeepsThemInTheBinaryLog()
+        {
+            var reassign = new ReassignLogClass { SourceLBA = 99 };
+            var entries = new ArrayList
+            {
+                Sense(3, 0x11, 100), Sense(3, 0x11, 200), Sense(1, 0x17, 300), Sense(4, 0x44, 400), Sense(3, 0x15, 500),
+                new SSBLogEntry { m_ID = SCSISJSSBLogTest.LOG_MEDIA, m_SSBLogHeader = new SSBLogHeader { LogType = 1 }, m_SSBLogData = reassign },
+            };
+            var text = new StringBuilder();
+            var ssb = new SCSISJSSBLogTest(aspi, port, hdd);
+            ssb.GetSSBLogText(0, ref entries, new ArrayList(), ref text, true);
+            Assert.Equal(2, ssb.m_lngRHETotal);
+            Assert.Equal(1, ssb.m_lngRRETotal);
+            Assert.Equal(1, ssb.m_lngHWETotal);
+            Assert.Equal(1, ssb.m_lngSHETotal);
+            Assert.Equal(1, ssb.m_lngRDMTotal);
+            Assert.Contains("Snapshot    : Found", text.ToString());
+
+            // Save and decode through the record format of the log file.
+            NorteVex.GUI.Form1.FileFolderNames.TextLogFolder = Dir;
+            NorteVex.GUI.Form1.FileFolderNames.TextLogFolderDetail = "";
+            var result = new StepResultStruct { ErrCode = 0, TestStopFlag = 1, TestStartTime = DateTime.Now, TestEndTime = DateTime.Now };
+            var rdLong = new ArrayList { new byte[] { 1, 2, 3 } };
+            ssb.SaveBinaryLog(ref entries, ref result, rdLong, true);
+
+            string blb = Directory.GetFiles(Dir, "port1.blb", SearchOption.AllDirectories)[0];
+            using (var fs = new FileStream(blb, FileMode.Open))
+            {
+                var bl = new BinaryLogFile();
+                uint size = 0, orig = 0, rev = 0, head = 0;
+                bl.ReadLogHeader(ref size, ref orig, ref rev, ref head, fs);
+                Assert.Equal((uint)MassProdErrCode.SSBLOG, orig);
+                Assert.Equal((uint)fs.Length, size);
+
+                var decoded = new ArrayList();
+                var read = new StepResultStruct();
+                var readLong = new ArrayList();
+                bool snap = false;
+                Assert.Equal(0u, new SCSISJSSBLogTest(hdd).DecodeBinFile(ref decoded, ref read, fs, size - 16, rev, head, orig, readLong, ref snap));
+                Assert.True(snap);
+                Assert.Equal(1, read.TestStopFlag);
+                Assert.Equal(entries.Count, decoded.Count);
+                Assert.Equal(0x11, ((SenseEventClass)((SSBLogEntry)decoded[1]).m_SSBLogData).SenseCode);
+                Assert.Equal(99u, ((ReassignLogClass)((SSBLogEntry)decoded[5]).m_SSBLogData).SourceLBA);
+                Assert.Equal(200u, ((SSBLogEntry)decoded[1]).m_SSBLogHeader.POHCount);
+                Assert.Equal(new byte[] { 1, 2, 3 }, (byte[])readLong[0]);
+            }
+        }
+    }
+}
