@@ -67,16 +67,11 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : ICollection, IEnumerable, IDisposable
+    public class ManagementObjectCollection : IEnumerable
     {
         readonly List<ManagementObject> items;
         internal ManagementObjectCollection(IEnumerable<ManagementObject> objects) { items = objects.ToList(); }
-        public int Count { get { return items.Count; } }
-        public bool IsSynchronized { get { return false; } }
-        public object SyncRoot { get { return this; } }
-        public void CopyTo(Array array, int index) { ((ICollection)items).CopyTo(array, index); }
         public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
-        public void Dispose() { }
     }
 
     public class ManagementClass : ManagementObject

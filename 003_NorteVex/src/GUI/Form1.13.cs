@@ -962,17 +962,24 @@ namespace NorteVex.GUI
             // program folder. WaitForInputIdle returns once HiUtil has created its window and is
             // waiting for input.
             Process proc = Process.Start("HiUtil.exe");
+            m_HiUtils.Add(proc);
             proc.WaitForInputIdle();
         }
+
+        // The HiUtil processes this form started: under Mono they bear the runtime's name, which
+        // the look-up by name below does not find.
+        private List<Process> m_HiUtils = new List<Process>();
 
         // HiUtil
         private void CloseHiUtil()
         {
             // Every process named HiUtil is killed, including one not started by this form.
-            Process[] procs = Process.GetProcessesByName("HiUtil");
+            List<Process> procs = new List<Process>(Process.GetProcessesByName("HiUtil"));
+            procs.AddRange(m_HiUtils);
             foreach (Process proc in procs)
             {
-                proc.Kill();
+                if (!proc.HasExited)
+                    proc.Kill();
             }
         }
 

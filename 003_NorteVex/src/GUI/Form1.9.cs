@@ -389,7 +389,8 @@ namespace NorteVex.GUI
                         this.SaveTextLogStepInfo(hddInfo, portNo, num3, isCommandPrvTimeLogDOS, iType, hddTest.m_iEndTimeSec, num4, true, ref this.ListTestCondition[index][num3], ref port_sts);
                         continue;
                     }
-                    // 0x22b returns the step number without starting a thread.
+                    // 0x22b (GOTO_NEXT_STEP, a flow-control item) goes on to the step after
+                    // num3 without starting a thread.
                     if (num4 != 0x22b)
                     {
                         testItemName = "";
@@ -462,7 +463,6 @@ namespace NorteVex.GUI
                         port_sts.pSts = 5;
                         return num3;
                     }
-                    return num3;
                 }
             }
             return 0x3e7;

@@ -1,0 +1,446 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using AxMSFlexGridLib;
+using NorteVex.Common;
+using NorteVex.GUI;
+using Xunit;
+
+namespace Tests.VelviBexGUI
+{
+    // The main window's jobs on the test rack (ATA ports 1 and 2 with a drive, port 3 empty;
+    // one SCSI disk), from its toolbar, menus and port grids, as Form1 dispatches them.
+    [Collection("form1")]
+    public class MainWindowTests
+    {
+        const int START = 0, RESULT = 7, TESTNAME = 8;
+
+        static void Tool(Form1 f, string tag)
+        {
+            ToolBar bar = Station.Field<ToolBar>(f, "toolBar1");
+            foreach (ToolBarButton b in bar.Buttons)
+                if ((string)b.Tag == tag)
+                    Station.On(f, "toolBar1_ButtonClick", bar, new ToolBarButtonClickEventArgs(b));
+        }
+
+        static AxMSFlexGrid Grid(Form1 f, bool scsi = false)
+        {
+            return Station.Field<AxMSFlexGrid>(f, scsi ? "flexSCSIPortInfo" : "flexATAPortInfo");
+        }
+
+        // A mouse click (or double click) on a grid's cell, as the grid reports it to Form1.
+        static void Click(AxMSFlexGrid g, int row, int col, bool twice = false)
+        {
+            int x = 2, y = 2;
+            for (int c = 0; c < col; c++) x += g.Width > 0 ? ColWidth(g, c) : 0;
+            for (int r = 0; r < row; r++) y += RowHeight(g, r);
+            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, twice ? 2 : 1, x, y, 0);
+            typeof(AxMSFlexGrid).GetMethod(twice ? "OnMouseDoubleClick" : "OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(g, new object[] { e });
+        }
+
+        static int ColWidth(AxMSFlexGrid g, int c) { return Station.Field<int[]>(g, "widths")[c]; }
+        static int RowHeight(AxMSFlexGrid g, int r) { return Station.Field<int[]>(g, "heights")[r]; }
+
+        static int Sts(Form1 f, int port, bool scsi = false)
+        {
+            return Station.Field<PortStatusStruct[]>(f, scsi ? "m_SCSIPort_sts" : "m_ATAPort_sts")[port].pSts;
+        }
+
+        static bool Running(Form1 f)
+        {
+            return Station.Field<Timer>(f, "timer1").Enabled;
+        }
+
+        static Form1 Scanned(Station st)
+        {
+            Form1 f = st.Start();
+            Tool(f, "SCAN");
+            return f;
+        }
+
+        // Scan finds the drives on ATA ports 1 and 2 and the SCSI disk, ready to test; port 3 of
+        // the card has no drive; Start ALL is enabled.
+        [Fact]
+        public void ScanFindsTheDrivesOfTheAtaPortsAndTheScsiDisk()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = Scanned(st);
+                AxMSFlexGrid ata = Grid(f), scsi = Grid(f, true);
+
+                Assert.Equal("TEST ATA DISK 0", ata.get_TextMatrix(1, 2));
+                Assert.Equal("TA000002", ata.get_TextMatrix(2, 3));
+                Assert.Equal("START", ata.get_TextMatrix(2, START));
+                Assert.Equal(Color.Yellow, Back(ata, 2, 2));
+                Assert.Equal("", ata.get_TextMatrix(3, START));
+                Assert.Equal("", ata.get_TextMatrix(3, 2));
+                Assert.Equal("N/A", ata.get_TextMatrix(4, 6));
+                Assert.Equal("SCSI DISK 0", scsi.get_TextMatrix(1, 2));
+                Assert.Equal("START", scsi.get_TextMatrix(1, START));
+                Assert.Equal("N/A", scsi.get_TextMatrix(2, 6));
+                Assert.True(Station.Field<ToolBar>(f, "toolBar1").Buttons[4].Enabled);
+                f.Close();
+            }
+        }
+
+        static Color Back(AxMSFlexGrid g, int row, int col)
+        {
+            g.Row = row;
+            g.Col = col;
+            return g.CellBackColor;
+        }
+
+        // Start ALL runs the standard sequence on every drive and judges it: the ATA drives pass
+        // (blue, "Drive Pass", the second lamp of their port lit), and their logs are written.
+        [Fact]
+        public void StartAllJudgesTheDrivesThatPassTheStandardSequence()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = Scanned(st);
+                Tool(f, "Start");
+                Assert.True(Running(f));
+                Assert.True(Station.Pump(() => !Running(f), 120000));
+
+                AxMSFlexGrid ata = Grid(f);
+                Assert.Equal("Drive Pass", ata.get_TextMatrix(1, TESTNAME));
+                Assert.Equal("Drive Pass", ata.get_TextMatrix(2, TESTNAME));
+                Assert.Equal(Color.Blue, Back(ata, 1, 2));
+                byte[] leds = Station.Field<VelviBex.LEDOperations.CLEDOperations>(f, "m_LedIO").GetCurrentLEDData();
+                Assert.Equal(2, leds[0]);
+                Assert.Equal(2, leds[1]);
+                Assert.Contains("ALL TESTS PASSED SUCCESSFULLY", File.ReadAllText(Station.Field<PortStatusStruct[]>(f, "m_ATAPort_sts")[0].SaveFilePath));
+                f.Close();
+            }
+        }
+
+        const string SeqReadVerify = "[User Information]\r\nDrive Type=2\r\n[TestMode]\r\nTestMode=5\r\n";
+
+        // The sequence with a sequential read verify of the whole drive: its step finds the
+        // uncorrectable LBA of port 1's drive, which fails (red, third lamp); port 2's passes.
+        [Fact]
+        public void AReadVerifyStepFailsTheDriveWithAnUncorrectableSector()
+        {
+            using (Station st = new Station(ini: SeqReadVerify))
+            {
+                Form1 f = Scanned(st);
+                Assert.Contains("Optional sequence was selected last time.\r\nPlease confirm before performing a test.", st.Messages);
+                Tool(f, "Start");
+                Assert.True(Station.Pump(() => !Running(f), 120000));
+
+                AxMSFlexGrid ata = Grid(f);
+                Assert.Equal("Drive FAIL", ata.get_TextMatrix(1, TESTNAME));
+                Assert.Equal(Color.Red, Back(ata, 1, 2));
+                Assert.Equal("Drive Pass", ata.get_TextMatrix(2, TESTNAME));
+                byte[] leds = Station.Field<VelviBex.LEDOperations.CLEDOperations>(f, "m_LedIO").GetCurrentLEDData();
+                Assert.Equal(4, leds[0]);
+                Assert.Equal(2, leds[1]);
+                f.Close();
+            }
+        }
+
+        // A rack whose drives take long to verify.
+        static readonly string BigDrives = Station.Rack.Replace("Sectors=200000", "Sectors=40000000");
+
+        // Abort ALL during the read verify stops both ports' tests: "Abort", lamps off, the
+        // window ready for the next run.
+        [Fact]
+        public void AbortAllStopsEveryRunningTest()
+        {
+            using (Station st = new Station(BigDrives, SeqReadVerify))
+            {
+                Form1 f = Scanned(st);
+                Tool(f, "Start");
+                Assert.True(Station.Pump(() => Grid(f).get_TextMatrix(1, TESTNAME).Contains("Vfy") && Grid(f).get_TextMatrix(2, TESTNAME).Contains("Vfy"), 60000));
+                Tool(f, "Abort");
+
+                Assert.False(Running(f));
+                AxMSFlexGrid ata = Grid(f);
+                Assert.Equal("Abort", ata.get_TextMatrix(1, RESULT));
+                Assert.Equal("Abort", ata.get_TextMatrix(2, RESULT));
+                Assert.Equal("START", ata.get_TextMatrix(1, START));
+                Assert.Equal(new byte[] { 0, 0 }, new[] { Station.Field<VelviBex.LEDOperations.CLEDOperations>(f, "m_LedIO").GetCurrentLEDData()[0], Station.Field<VelviBex.LEDOperations.CLEDOperations>(f, "m_LedIO").GetCurrentLEDData()[1] });
+                Assert.True(Station.Field<ToolBar>(f, "toolBar1").Buttons[4].Enabled);
+                f.Close();
+            }
+        }
+
+        // A click on a port's row in the grid starts that port alone ("STOP" while it runs); a
+        // second click stops it.
+        [Fact]
+        public void AClickOnAPortsRowStartsAndStopsThatPort()
+        {
+            using (Station st = new Station(BigDrives, SeqReadVerify))
+            {
+                Form1 f = Scanned(st);
+                AxMSFlexGrid ata = Grid(f);
+                Click(ata, 2, 0);
+                Assert.Equal("STOP", ata.get_TextMatrix(2, START));
+                Assert.Equal("START", ata.get_TextMatrix(1, START));
+                Assert.Equal(0, Sts(f, 0));
+                Assert.True(Station.Pump(() => ata.get_TextMatrix(2, TESTNAME).Contains("Vfy"), 60000));
+
+                Click(ata, 2, 0);
+                Assert.Equal(2, Sts(f, 1));
+                Assert.Contains("ABORT", File.ReadAllText(Station.Field<PortStatusStruct[]>(f, "m_ATAPort_sts")[1].SaveFilePath).ToUpper());
+                f.Close();
+            }
+        }
+
+        // After a test, a double click on a port's number shows its test log; one on its drive's
+        // model opens the drive's utility window.
+        [Fact]
+        public void ADoubleClickShowsThePortsLogOrOpensItsUtilityWindow()
+        {
+            using (Station st = new Station(ini: "[User Information]\r\nDrive Type=2\r\n"))
+            {
+                Form1 f = Scanned(st);
+                Tool(f, "Start");
+                Assert.True(Station.Pump(() => !Running(f), 120000));
+                AxMSFlexGrid ata = Grid(f);
+
+                Click(ata, 1, 1, true);
+                NorteVex.DumpForms.DumpForm log = null;
+                foreach (Form o in Application.OpenForms)
+                    log = o as NorteVex.DumpForms.DumpForm ?? log;
+                Assert.Contains("TA000001", Station.Field<Control>(log, "textBox1").Text);
+
+                st.Answer = d => { if (d is UtilityForm) d.Close(); return d is UtilityForm; };
+                Click(ata, 1, 2, true);
+                Assert.Contains("UtilityForm", st.Dialogs);
+                f.Close();
+            }
+        }
+
+        static PortInfo[] AtaPorts(Form1 f)
+        {
+            return Station.Field<PortInfo[]>(f, "m_ATAPortInfoData");
+        }
+
+        // Config > PCI Card: the card check scans the bus again and saves the port files; the
+        // window then takes the ports as they are now (here port 2 moved to C060h).
+        [Fact]
+        public void ThePciCardCheckAssignsThePortsOfTheCardsOnTheBus()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = st.Start();
+                Assert.Equal(0xC020u, AtaPorts(f)[1].uiBaseAddr);
+                st.Change(Station.Rack.Replace("BAR2=IO,c020,8", "BAR2=IO,c060,8"));
+
+                Station.On(f, "menuPCICard_Click");
+                Assert.Equal("FormPCICheck", st.Dialogs[st.Dialogs.Count - 1]);
+                Assert.Equal(0xC060u, AtaPorts(f)[1].uiBaseAddr);
+                Assert.Equal(0xC032u, AtaPorts(f)[1].uiDevCtrlAddr);
+                Assert.Contains("<Base_From>C060</Base_From>", File.ReadAllText(st.File_("portinfo.xml")));
+                f.Close();
+            }
+        }
+
+        // A card changed between two starts: the start says so and opens the card check; a start
+        // with the bus unchanged does not.
+        [Fact]
+        public void AStartAfterAHardwareChangeOpensTheCardCheck()
+        {
+            using (Station st = new Station())
+            {
+                st.Start().Close();
+                st.Change(Station.Rack.Replace("BAR2=IO,c020,8", "BAR2=IO,c060,8"));
+                st.Dialogs.Clear();
+
+                Form1 f = st.Start();
+                Assert.Contains(" Hard Ware Change was detected !! \n Please proceed the PCI Card Check ! ", st.Messages);
+                Assert.Equal(new[] { "MessageBoxForm", "FormPCICheck", "EnterUserName" }, st.Dialogs.ToArray());
+                Assert.Equal(0xC060u, AtaPorts(f)[1].uiBaseAddr);
+                f.Close();
+                st.Dialogs.Clear();
+
+                st.Start().Close();
+                Assert.Equal(new[] { "EnterUserName" }, st.Dialogs.ToArray());
+            }
+        }
+
+        // Scan asks to disable the disks Windows has taken up on the tester's card when it cannot
+        // find one by its serial (here a 20-character one, of which the drive reports the last 14):
+        // Yes disables the card and is remembered, so the next scan does not ask again.
+        [Fact]
+        public void ScanAsksToDisableTheDisksWindowsUsesOnTheTestersCard()
+        {
+            string rack = Station.Rack.Replace("Serial=TA000001", "Serial=MFG012AB3456789012CD");
+            using (Station st = new Station(rack, "[User Information]\r\nDrive Type=2\r\n"))
+            {
+                Form1 f = Scanned(st);
+                Assert.Single(st.Messages.FindAll(m => m.Contains("These devices are disabled by VelviBex.")));
+                Assert.Contains("Model : TEST ATA DISK 0", st.Messages[0]);
+                NorteVex.DeviceManagement.DeviceManager dm = new NorteVex.DeviceManagement.DeviceManager();
+                dm.SearchDevice();
+                Assert.False(dm.checkEnableDevice(0x1106, 0x3149));
+                Assert.Contains("Auto Disable0=TRUE", File.ReadAllText(st.File_("VelviBex.INI")));
+                Assert.Equal("AB3456789012CD", Grid(f).get_TextMatrix(1, 3));
+
+                Tool(f, "SCAN");
+                Assert.Single(st.Messages.FindAll(m => m.Contains("These devices are disabled by VelviBex.")));
+                f.Close();
+            }
+        }
+
+        // TestOption: the sequence chosen in the editor (the standard one with a sequential read)
+        // becomes the test mode and is saved; the next scan sets it on the ports.
+        [Fact]
+        public void TheSequenceChosenInTheEditorBecomesTheTestMode()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = Scanned(st);
+                Assert.Equal("Std. Seq", Grid(f).get_TextMatrix(1, TESTNAME));
+                st.Answer = d =>
+                {
+                    if (!(d is frmSetTestCond))
+                        return false;
+                    Station.Field<ListBox>(d, "Item_TestSeq").SelectedItem = "STD SEQ + Sequential Read";
+                    Station.On(d, "btnSaveAndClose_Click");
+                    return true;
+                };
+                Tool(f, "EditScript");
+
+                Assert.Equal(5, Form1.bMode);
+                Assert.Contains("TestMode=5", File.ReadAllText(st.File_("VelviBex.INI")));
+                var saved = (System.Collections.Generic.List<TestConditionStruct[]>)new FileWriteRead().FileLoad(st.File_("TestCond.inf"));
+                Assert.Equal("Sequential Read Verify", saved[0][9].ItemName);
+                Tool(f, "SCAN");
+                Assert.Equal("Std. Seq.+Seq RD VFY", Grid(f).get_TextMatrix(1, TESTNAME));
+                f.Close();
+            }
+        }
+
+        // Option: the folders set in the options are saved and taken by the window.
+        [Fact]
+        public void TheProgramOptionsAreSavedAndTaken()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = st.Start();
+                string logs = Path.Combine(st.Dir, "logs2");
+                st.Answer = d =>
+                {
+                    if (!(d is frmPrgOption))
+                        return false;
+                    Station.Field<TextBox>(d, "txtTextLogFolder").Text = logs;
+                    Station.On(d, "butOK_Click");
+                    return true;
+                };
+                Station.On(f, "menuItem3_Click");
+
+                Assert.Contains("Text Log Folder=" + logs, File.ReadAllText(st.File_("VelviBex.INI")));
+                Assert.Equal(logs, Form1.FileFolderNames.TextLogFolder);
+                f.Close();
+            }
+        }
+
+        // Config > User Login: the operator's entries are saved and read; an engineer's level
+        // drops back to 5, and the scanned drives are to be scanned again.
+        [Fact]
+        public void UserLoginTakesTheOperatorAndEndsTheEngineersLevel()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = Scanned(st);
+                Form1.pSecurityLevel = 10;
+                st.Answer = d =>
+                {
+                    if (!(d is EnterUserName))
+                        return false;
+                    Station.Field<TextBox[]>(d, "txtItem")[0].Text = "Operator2";
+                    Station.On(d, "btnOK_Click");
+                    return true;
+                };
+                Station.On(f, "menuUsrLogin_Click");
+
+                Assert.Contains("UserName=Operator2", File.ReadAllText(st.File_("uty/UserLogin.ini")));
+                Assert.Equal("Operator2", Station.Field<UserInfoStruct>(f, "m_userInfo").VelviBex_UserName);
+                Assert.Equal(5, Form1.pSecurityLevel);
+                Assert.Equal(10, Sts(f, 0));
+                f.Close();
+            }
+        }
+
+        // ENG Mode (from level 5): Yes to the warning raises the level to 10.
+        [Fact]
+        public void EngModeRaisesTheLevelAfterTheWarning()
+        {
+            using (Station st = new Station())
+            {
+                Form1.pSecurityLevel = 5;
+                Form1 f = st.Start();
+                Assert.True(Station.Field<ToolBar>(f, "toolBar1").Buttons[26].Visible);
+                Tool(f, "LoginENG");
+                Assert.Contains("This mode enables Enhanced Log Dump and Utiltiy Window.", st.Messages[st.Messages.Count - 1]);
+                Assert.Equal(10, Form1.pSecurityLevel);
+                f.Close();
+            }
+        }
+
+        // ROM check (level 5): after the power cycle, the label serial typed for each drive is
+        // compared with the drive's: PASS-GENUINE, written to the ROM check log.
+        [Fact]
+        public void RomCheckComparesTheLabelSerialWithTheDrives()
+        {
+            using (Station st = new Station(ini: "[User Information]\r\nDrive Type=2\r\n"))
+            {
+                Form1.pSecurityLevel = 5;
+                Form1 f = Scanned(st);
+                st.Answer = d =>
+                {
+                    if (d is MessageBoxForm)
+                        Station.On(d, "btnOK_Click");
+                    else if (d is InputBoxForm)
+                    {
+                        string port = Station.Field<TextBox>(d, "txtPortNo").Text;
+                        Station.Field<TextBox>(d, "txtInputData").Text = port == "1Port" ? "TA000001" : "TA000009";
+                        Station.On(d, "btnCompare_Click");
+                    }
+                    return d is MessageBoxForm || d is InputBoxForm;
+                };
+                Tool(f, "E2PRomCheck");
+
+                Assert.Contains("Please power off the connected drive.", st.Messages);
+                Assert.Equal("PASS-GENUINE", Grid(f).get_TextMatrix(1, 7));
+                Assert.Equal("FAIL-FAKE", Grid(f).get_TextMatrix(2, 7));
+                Assert.Equal("ERR- BPOR FAIL", Grid(f).get_TextMatrix(3, 7));
+                string log = File.ReadAllText(Directory.GetFiles(st.File_("RomChk"))[0]);
+                Assert.Contains("TA000001", log);
+                Assert.Contains("FAIL-FAKE", log);
+                f.Close();
+            }
+        }
+
+        // Login starts HiUtil again from the run folder; About shows the version.
+        [Fact]
+        public void LoginStartsHiUtilAndAboutShowsTheVersion()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = st.Start();
+                Assert.Single(StartUpTests.HiUtils(st.Dir));
+                Tool(f, "Login");
+                Assert.True(Station.Pump(() => StartUpTests.HiUtils(st.Dir).Length == 2, 5000));
+
+                string version = null;
+                st.Answer = d =>
+                {
+                    if (!(d is frmAbout))
+                        return false;
+                    version = Station.Field<Label>(d, "labVersion").Text;
+                    d.Close();
+                    return true;
+                };
+                Station.On(f, "menuItem5_Click");
+                Assert.StartsWith("Version 2.34", version);
+                f.Close();
+                Assert.True(Station.Pump(() => StartUpTests.HiUtils(st.Dir).Length == 0, 5000));
+            }
+        }
+    }
+}
