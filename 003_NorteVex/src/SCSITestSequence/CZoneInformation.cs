@@ -204,10 +204,9 @@ namespace NorteVex.SCSITestSequence
                         ziData.uiNumPhyHd = cReceive.m_byBuff[14 + 21];
                         if (ziData.uiNumPhyHd == 0)
                         {
-                            // Capacity is a string whose last two characters are a unit suffix;
-                            // the digits before it are parsed as decimal gigabytes, and a
-                            // non-numeric prefix throws.
-                            ulong CapInGB = Convert.ToUInt64(m_Hddinfo.Capacity.Substring(0, m_Hddinfo.Capacity.Length - 2), 10);
+                            // Capacity is CapacityCalc's text, a number and a two-letter unit, for
+                            // example "147GB" or "1.0TB"; it is taken in gigabytes.
+                            ulong CapInGB = (ulong)(Convert.ToDouble(m_Hddinfo.Capacity.Substring(0, m_Hddinfo.Capacity.Length - 2)) * (m_Hddinfo.Capacity.EndsWith("TB") ? 1000 : 1));
 
                             // When the drive reports zero heads, the count is estimated from the
                             // capacity.
@@ -247,7 +246,7 @@ namespace NorteVex.SCSITestSequence
                     // model-specific rules.
                     string strNumHead = m_Hddinfo.SerialNo.Substring(1, 1); // Second digit from front
                     byte ByteStrNumHead = 0;
-                    ulong CapInGB = Convert.ToUInt64(m_Hddinfo.Capacity.Substring(0, m_Hddinfo.Capacity.Length - 2), 10);
+                    ulong CapInGB = (ulong)(Convert.ToDouble(m_Hddinfo.Capacity.Substring(0, m_Hddinfo.Capacity.Length - 2)) * (m_Hddinfo.Capacity.EndsWith("TB") ? 1000 : 1));
 
                     if (byte.TryParse(strNumHead, System.Globalization.NumberStyles.HexNumber, null, out ByteStrNumHead))
                     {
