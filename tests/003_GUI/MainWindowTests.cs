@@ -423,9 +423,9 @@ namespace Tests.VelviBexGUI
             using (Station st = new Station())
             {
                 Form1 f = st.Start();
-                Assert.Single(StartUpTests.HiUtils(st.Dir));
+                Assert.Single(st.HiUtils());
                 Tool(f, "Login");
-                Assert.True(Station.Pump(() => StartUpTests.HiUtils(st.Dir).Length == 2, 5000));
+                Assert.True(Station.Pump(() => st.HiUtils().Length == 2, 5000));
 
                 string version = null;
                 st.Answer = d =>
@@ -439,7 +439,7 @@ namespace Tests.VelviBexGUI
                 Station.On(f, "menuItem5_Click");
                 Assert.StartsWith("Version 2.34", version);
                 f.Close();
-                Assert.True(Station.Pump(() => StartUpTests.HiUtils(st.Dir).Length == 0, 5000));
+                Assert.True(Station.Pump(() => st.HiUtils().Length == 0, 5000));
             }
         }
     }

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Runtime.InteropServices;
 using NorteVex.GUI;
 using Xunit;
 
@@ -12,28 +10,6 @@ namespace Tests.VelviBexGUI
     [Collection("form1")]
     public class StartUpTests
     {
-        [DllImport("libc")]
-        static extern int readlink(string path, byte[] buf, int size);
-
-        // The HiUtil processes working in a folder (under Mono, processes of the runtime's name).
-        internal static Process[] HiUtils(string dir)
-        {
-            return Array.FindAll(Process.GetProcesses(), p =>
-            {
-                byte[] b = new byte[4096];
-                int n = readlink("/proc/" + p.Id + "/cwd", b, b.Length);
-                try
-                {
-                    return n > 0 && System.Text.Encoding.UTF8.GetString(b, 0, n) == dir
-                        && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("HiUtil.exe");
-                }
-                catch (IOException)
-                {
-                    return false;
-                }
-            });
-        }
-
         // First run: no VelviBex.INI, no pci.ini, no portinfo.xml. The card check opens (its scan
         // and Save && Close make the port files), the system information is logged, the settings
         // are written; the operator logs in and HiUtil starts in the run folder. Exit saves the
@@ -55,10 +31,10 @@ namespace Tests.VelviBexGUI
                 Assert.Contains("0xC000-0xC007", info);
                 Assert.Contains("TEST ATA DISK 1,(Standard disk drives)", info);
                 Assert.Contains("[LEDDevice]", File.ReadAllText(st.File_("VelviBex.INI")));
-                Assert.Single(HiUtils(st.Dir));
+                Assert.Single(st.HiUtils());
 
                 Station.On(f, "menuExit_Click");
-                Assert.True(Station.Pump(() => HiUtils(st.Dir).Length == 0, 5000));
+                Assert.True(Station.Pump(() => st.HiUtils().Length == 0, 5000));
                 Assert.Contains("[Main Form]", File.ReadAllText(st.File_("VelviBex.INI")));
             }
         }

@@ -74,6 +74,7 @@ namespace Tests.VelviBexGUI
             File.WriteAllText(Path.Combine(Dir, "rack.ini"), rack);
             Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(Dir, "rack.ini"));
             mono_runtime_set_main_args(1, new[] { Path.Combine(Dir, "VelviBex.exe") });
+            Environment.CurrentDirectory = Dir;
             Form1.pSecurityLevel = 0;
             Form1.bMode = 1;
             answer.Tick += delegate { AnswerDialogs(); };
@@ -168,8 +169,32 @@ namespace Tests.VelviBexGUI
             return m.Invoke(o, a.Length > 0 ? a : new object[] { null, EventArgs.Empty });
         }
 
+        [DllImport("libc")]
+        static extern int readlink(string path, byte[] buf, int size);
+
+        // The HiUtil processes working in the station (under Mono, processes of the runtime's name).
+        public System.Diagnostics.Process[] HiUtils()
+        {
+            return Array.FindAll(System.Diagnostics.Process.GetProcesses(), p =>
+            {
+                byte[] b = new byte[4096];
+                int n = readlink("/proc/" + p.Id + "/cwd", b, b.Length);
+                try
+                {
+                    return n > 0 && System.Text.Encoding.UTF8.GetString(b, 0, n) == Dir
+                        && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("HiUtil.exe");
+                }
+                catch (IOException)
+                {
+                    return false;
+                }
+            });
+        }
+
         public void Dispose()
         {
+            foreach (System.Diagnostics.Process p in HiUtils())
+                p.Kill();
             answer.Dispose();
             foreach (Form f in new List<Form>(OpenForms()))
                 f.Dispose();
