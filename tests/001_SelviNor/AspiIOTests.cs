@@ -11,18 +11,12 @@ namespace Tests.SelviNor
     [Collection("rack")]
     public class AspiIOTests
     {
-        static readonly string Dir = Path.Combine(Path.GetTempPath(), "aspi-" + Path.GetRandomFileName());
+        readonly string Dir;
 
         public AspiIOTests()
         {
-            if (!Directory.Exists(Dir))
-            {
-                Directory.CreateDirectory(Dir);
-                File.WriteAllText(Path.Combine(Dir, "rack.ini"),
-                    "[SCSI0]\nHostAdapter=0\nTarget=2\nVendor=TESTVEND\nProduct=TEST DISK\nRevision=A1B2\n"
-                    + "Serial=S123\nBlocks=4096\nBlockSize=512\nUncorrectable=77\nImage=t.img\n");
-            }
-            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(Dir, "rack.ini"));
+            Dir = TestRack.Use("aspi", "[SCSI0]\nHostAdapter=0\nTarget=2\nVendor=TESTVEND\nProduct=TEST DISK\nRevision=A1B2\n"
+                + "Serial=S123\nBlocks=4096\nBlockSize=512\nUncorrectable=77\nImage=t.img\n");
         }
 
         static SRB32_MC_ExecSCSICmd Cdb(params byte[] cdb)
