@@ -372,6 +372,16 @@ namespace Tests.Tools
         }
 
         [Fact]
+        public void SpinUpDownTestRunsItsCycles()
+        {
+            Open(0, 5);
+            Set("txtSpinNofTimes", "2");
+            Set("txtSpinInterval", "1");
+            On(form, "btnSpinTestStart_Click");
+            Assert.Equal("Spin Up/Down Test Success", Text());
+        }
+
+        [Fact]
         public void ReadSectorsTestStopsAtTheUnreadableSector()
         {
             Open(0, 10);
