@@ -144,6 +144,14 @@ namespace Tests.VelviBexGUI
         // A rack whose drives take long to verify.
         static readonly string BigDrives = Station.Rack.Replace("Sectors=200000", "Sectors=40000000");
 
+        // The port's read verify is under way (past its first percent).
+        static bool Verifying(Form1 f, int row)
+        {
+            double done;
+            return Grid(f).get_TextMatrix(row, TESTNAME).Contains("Vfy")
+                && double.TryParse(Grid(f).get_TextMatrix(row, 9), out done) && done >= 1;
+        }
+
         // Abort ALL during the read verify stops both ports' tests: "Abort", lamps off, the
         // window ready for the next run.
         [Fact]
@@ -153,7 +161,7 @@ namespace Tests.VelviBexGUI
             {
                 Form1 f = Scanned(st);
                 Tool(f, "Start");
-                Assert.True(Station.Pump(() => Grid(f).get_TextMatrix(1, TESTNAME).Contains("Vfy") && Grid(f).get_TextMatrix(2, TESTNAME).Contains("Vfy"), 60000));
+                Assert.True(Station.Pump(() => Verifying(f, 1) && Verifying(f, 2), 60000));
                 Tool(f, "Abort");
 
                 Assert.False(Running(f));
@@ -180,7 +188,7 @@ namespace Tests.VelviBexGUI
                 Assert.Equal("STOP", ata.get_TextMatrix(2, START));
                 Assert.Equal("START", ata.get_TextMatrix(1, START));
                 Assert.Equal(0, Sts(f, 0));
-                Assert.True(Station.Pump(() => ata.get_TextMatrix(2, TESTNAME).Contains("Vfy"), 60000));
+                Assert.True(Station.Pump(() => Verifying(f, 2), 60000));
 
                 Click(ata, 2, 0);
                 Assert.Equal(2, Sts(f, 1));
