@@ -71,6 +71,22 @@ namespace Tests.SCSI
         }
 
         [Fact]
+        public void UtilityIdentifiesTheDriveAndShowsASectorOrItsFailure()
+        {
+            hdd.ProductType = 5;
+            var util = new NorteVex.GUI.SCSIUtility(aspi, port, hdd);
+            string id = util.GetIdentify(false);
+            Assert.Contains("ModelName..............TEST DISK", id);
+            Assert.Contains("Max LBA................4095", id);
+            Assert.Contains("Inquiry : 83 h", id);
+
+            Assert.Contains("000000h", util.ReadSctData(8, false));
+            string bad = util.ReadSctData(7, false);
+            Assert.StartsWith("   Status:04 - Request completed with error", bad);
+            Assert.Contains(": F0 00 03 00 00 00 07 ", bad);      // fixed sense data: MEDIUM ERROR at LBA 7
+        }
+
+        [Fact]
         public void SelfTestLogCountsTheFailedSelfTestAndJudgesIt()
         {
             byte[] none = new byte[1];
