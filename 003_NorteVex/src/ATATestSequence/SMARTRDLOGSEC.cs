@@ -115,7 +115,7 @@ namespace NorteVex.ATATestSequence
             int iRet = (int)NorteVex.Product.ErrorCode.ASNormalEnd;
             string ErrMessage = "";
             m_Progress = 0;
-            // 0xF001 is the same step id that SaveBinaryLog writes into the binary log header.
+            // Step id of the self-test log step; its binary log record is 0xF021, the code the BLB viewer decodes it by.
             m_StepResult.ErrorStepCode = 0xf001;
             m_StepResult.ErrCodeList = new System.Collections.ArrayList();
 
@@ -455,7 +455,7 @@ namespace NorteVex.ATATestSequence
             uiSizeOneLog = 105;
             uiSizeBody = (uint)(sizeof(UInt32) + stSRLS.Length * uiSizeOneLog);
             uiSizeBody = (uint)(uiSizeBody + sizeof(UInt32) + m_alCommandLIst.Count * 24);
-            BinFile.SaveLogHeader(uiSizeHead + uiSizeBody, 0xF001, uiRev, uiSizeHead, fs);
+            BinFile.SaveLogHeader(uiSizeHead + uiSizeBody, 0xF021, uiRev, uiSizeHead, fs);
 
             //ボディデータ保存
             BinFile.WriteByte(m_Status, fs);
@@ -511,7 +511,7 @@ namespace NorteVex.ATATestSequence
 
             // The body length is measured from the stream start recorded before writing, so it
             // includes the head fields.
-            BinFile.SaveLogHeaderUpDate((uint)iBodyLength, 0xF001, uiRev
+            BinFile.SaveLogHeaderUpDate((uint)iBodyLength, 0xF021, uiRev
                 , (uint)iHeadLength, fs);
 
             fs.Close();

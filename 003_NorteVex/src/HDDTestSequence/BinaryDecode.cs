@@ -125,8 +125,8 @@ namespace NorteVex.HDDTestSequence
             m_Result.TestStartTime = blog.ReadDateTime(fs);
             m_Result.TestEndTime = blog.ReadDateTime(fs);
             m_Result.TestPortNumber = blog.ReadByte(fs);
-            blog.ReadByte(fs);                                      // test mode number
-            m_Result.TestMode = blog.ReadCharsToStr(50, fs);
+            m_Result.TestMode = blog.ReadByte(fs).ToString();      // test mode number, as Form1 keeps it
+            m_Result.ScriptName = blog.ReadCharsToStr(50, fs);
             m_Result.ScriptFileName = blog.ReadCharsToStr(50, fs);
             m_Result.ErrCodeOption = blog.ReadCharsToStr(5, fs);
             uint uiCount = blog.ReadUInt32(fs);
