@@ -249,7 +249,7 @@ namespace Tests.Tools
             Assert.Contains("Root Path=" + run, File.ReadAllText(F("VelviBex.ini")));
         }
 
-        static void Drop(Control c, params string[] files)
+        internal static void Drop(Control c, params string[] files)
         {
             var e = new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
             c.GetType().GetMethod("OnDragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(c, new object[] { e });

@@ -1,0 +1,54 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using NorteVex.BLBViewForms;
+using NorteVex.GUI;
+using Tests.VelviBexGUI;
+using Xunit;
+using static Tests.Tools.Replies;
+
+namespace Tests.Tools
+{
+    // The BLB viewer on the .blb that a test wrote: Start ALL runs the standard sequence on the
+    // station's drives (the main window's tests' station), then the viewer opens port 1's log.
+    [Collection("form1")]
+    public class TestLogViewerTests
+    {
+        [Fact]
+        public void BLBViewerDecodesTheLogATestWrote()
+        {
+            using (Station st = new Station(ini: "[User Information]\r\nDrive Type=2\r\n"))
+            {
+                Form1 f = st.Start();
+                ToolBar bar = Station.Field<ToolBar>(f, "toolBar1");
+                foreach (string tag in new[] { "SCAN", "Start" })
+                    foreach (ToolBarButton b in bar.Buttons)
+                        if ((string)b.Tag == tag)
+                            Station.On(f, "toolBar1_ButtonClick", bar, new ToolBarButtonClickEventArgs(b));
+                Assert.True(Station.Pump(() => !Station.Field<Timer>(f, "timer1").Enabled, 120000));
+                f.Close();
+                string blb = Directory.GetFiles(st.File_("log"), "*TA000001.blb", SearchOption.AllDirectories).Single();
+
+                using (var v = new BLBViewForm(15))
+                {
+                    WindowTests.Drop(C<TextBox>(v, "txtLogViewer"), blb);
+                    string log = C<TextBox>(v, "txtLogViewer").Text;
+                    Assert.Contains("ALL TESTS PASSED SUCCESSFULLY", log);
+                    Assert.Contains("Serial Number   :  TA000001", log);
+                    Assert.Contains("Test Mode : Standard Sequence", log);
+                    Assert.Contains("SMART Function                   : ENABLE", log);
+                    // level 15: the commands the test issued, IDENTIFY first
+                    Assert.StartsWith(" EC - 00 - A0", C<TextBox>(v, "txtComHistory").Text);
+
+                    // the images the log holds, shown as a dump; the defect map judged for dings
+                    ListBox images = C<ListBox>(v, "listDumpLog");
+                    images.SelectedItem = "GenericAttribute";
+                    On(v, "listDumpLog_DoubleClick");
+                    Assert.StartsWith("[GenericAttribute]\r\n", C<TextBox>(v, "txtLogViewer").Text);
+                    On(v, "btnDingJudge_Click");
+                    Assert.Contains("Ding not found !!", C<TextBox>(v, "txtLogViewer").Text);
+                }
+            }
+        }
+    }
+}
