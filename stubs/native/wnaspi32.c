@@ -32,15 +32,19 @@ enum { NO_SENSE = 0, NOT_READY = 2, MEDIUM_ERROR = 3, HARDWARE_ERROR = 4, ILLEGA
 #define MAX_BAD 256
 #define MAX_ECC 64
 #define BUF_SIZE 65536
-#define HEADS 16               /* geometry reported in mode page 4 and defect lists */
+#define HEADS 4                /* geometry reported in mode page 4 and defect lists */
 #define SECTORS 63
 #define RPM 10000
-#define NPAGES 6
+#define TEMPERATURE 40         /* degrees C, the disk's and its reference (maximum) one */
+#define TEMPERATURE_REF 60
+#define NOTCHES 16             /* zones (notches) of the medium, each a run of whole cylinders */
+#define NPAGES 7
+#define NOTCH 6                /* index of the notch page */
 
 /* Mode pages: error recovery, format device, rigid disk geometry, caching, control,
-   informational exceptions control; the length includes the 2-byte page header. */
-static const uint8_t page_code[NPAGES] = { 0x01, 0x03, 0x04, 0x08, 0x0A, 0x1C };
-static const uint8_t page_len[NPAGES] = { 12, 24, 24, 20, 12, 12 };
+   informational exceptions control, notch; the length includes the 2-byte page header. */
+static const uint8_t page_code[NPAGES] = { 0x01, 0x03, 0x04, 0x08, 0x0A, 0x1C, 0x0C };
+static const uint8_t page_len[NPAGES] = { 12, 24, 24, 20, 12, 12, 24 };
 
 typedef struct { uint64_t lba; int pseudo; uint8_t ecc[MAX_ECC]; } bad_t;
 
@@ -100,10 +104,25 @@ static void drop_bad(disk_t *d, bad_t *b, int to_glist)
     *b = d->bad[--d->nbad];
 }
 
+static uint64_t cylinders(disk_t *d) { return (d->blocks + HEADS * SECTORS - 1) / (HEADS * SECTORS); }
+
+static uint32_t notches(disk_t *d) { return cylinders(d) < NOTCHES ? (uint32_t)cylinders(d) : NOTCHES; }
+
+/* The boundaries of the notch page's active notch (the whole medium for notch 0): cylinder and
+   head of its first and last track. */
+static void notch_bounds(disk_t *d, uint8_t *p)
+{
+    uint64_t cyl = cylinders(d), n = get_be(p + 6, 2), z = notches(d);
+    put_be(p + 8, 3, n ? (n - 1) * cyl / z : 0);
+    p[11] = 0;
+    put_be(p + 12, 3, (n ? n * cyl / z : cyl) - 1);
+    p[15] = HEADS - 1;
+}
+
 static void pages_init(disk_t *d)
 {
     uint8_t (*p)[24] = d->page[2], (*chg)[24] = d->page[1];
-    uint64_t cyl = (d->blocks + HEADS * SECTORS - 1) / (HEADS * SECTORS);
+    uint64_t cyl = cylinders(d);
     for (int i = 0; i < NPAGES; i++) {
         p[i][0] = chg[i][0] = 0x80 | page_code[i];
         p[i][1] = chg[i][1] = page_len[i] - 2;
@@ -116,6 +135,10 @@ static void pages_init(disk_t *d)
     p[3][2] = 0x04; chg[3][2] = 0x05;            /* WCE; WCE and RCD changeable */
     put_be(p[4] + 10, 2, d->blocks * d->bsize / 100000000 + 1);  /* extended self-test seconds */
     p[5][3] = 6; chg[5][2] = 0x08; chg[5][3] = 0x0F;             /* MRIE; DEXCPT and MRIE changeable */
+    p[NOTCH][2] = 0x80; put_be(p[NOTCH] + 4, 2, notches(d));     /* ND, physical boundaries */
+    chg[NOTCH][6] = chg[NOTCH][7] = 0xFF;                         /* the active notch */
+    p[NOTCH][23] = 0x08;                                          /* page 3 is notched */
+    notch_bounds(d, p[NOTCH]);
     memcpy(d->page[0], p, sizeof d->page[0]);
     memcpy(d->page[3], p, sizeof d->page[3]);
 }
@@ -483,13 +506,16 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
         for (int pass = 0; pass < 2; pass++)             /* check every page, then apply them */
             for (i = off; i < n; i += 2 + buf[i + 1]) {
                 int x = i + 2 > n ? -1 : page_index(buf[i] & 0x3F);
-                if (x < 0 || buf[i + 1] != page_len[x] - 2 || i + page_len[x] > n)
+                if (x < 0 || buf[i + 1] != page_len[x] - 2 || i + page_len[x] > n
+                    || (x == NOTCH && get_be(buf + i + 6, 2) > notches(d)))
                     return check(d, ILLEGAL_REQUEST, 0x26, 0);
                 for (k = 2; k < page_len[x]; k++) {
+                    if (x == NOTCH && k >= 8 && k < 16) continue;    /* boundaries follow the notch */
                     if ((buf[i + k] ^ d->page[0][x][k]) & ~d->page[1][x][k] & 0xFF)
                         return check(d, ILLEGAL_REQUEST, 0x26, 0);
                     if (pass) d->page[0][x][k] = buf[i + k];
                 }
+                if (pass && x == NOTCH) notch_bounds(d, d->page[0][x]);
                 if (pass && (c[1] & 1)) memcpy(d->page[3][x], d->page[0][x], page_len[x]);
             }
         return GOOD;
@@ -499,8 +525,8 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
         n = 4;
         switch (c[2] & 0x3F) {
         case 0x00:
-            memcpy(r + 4, "\x00\x02\x03\x05\x06\x0E\x10", 7);
-            n = 11;
+            memcpy(r + 4, "\x00\x02\x03\x05\x06\x0D\x0E\x0F\x10\x2F", 10);
+            n = 14;
             break;
         case 0x02: case 0x03: case 0x05:                 /* write, read, verify error counters */
             k = (c[2] & 0x3F) == 0x02 ? 0 : (c[2] & 0x3F) == 0x03 ? 1 : 2;
@@ -509,6 +535,15 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
             break;
         case 0x06:                                       /* non-medium errors */
             if (!off) log_param(r, &n, 0, 0x02, 4, 0);
+            break;
+        case 0x0D:                                       /* temperature */
+            if (!off) log_param(r, &n, 0, 0x03, 2, TEMPERATURE);
+            if (off <= 1) log_param(r, &n, 1, 0x03, 2, TEMPERATURE_REF);
+            break;
+        case 0x0F:                                       /* application client: none kept */
+            break;
+        case 0x2F:                                       /* informational exceptions: none */
+            if (!off) log_param(r, &n, 0, 0x03, 3, TEMPERATURE);
             break;
         case 0x0E:                                       /* start-stop cycle counter */
             if (off <= 1) { log_param(r, &n, 1, 0x01, 6, 0); memset(r + n - 6, ' ', 6); }
