@@ -113,7 +113,7 @@ namespace NorteVex.ATATestSequence
             long num3 = 0x10L;
             // The header is first written with a total size of 0 and a placeholder header size of
             // 0x10. SaveLogHeaderUpDate overwrites it once the real sizes are known.
-            file.SaveLogHeader((uint) num2, 0xF001, num, (uint) num3, fs);
+            file.SaveLogHeader((uint) num2, 0xF061, num, (uint) num3, fs);
             // The field order here must match DecodeBinFile exactly, because the reader has no
             // tags to locate fields by.
             file.WriteByte(this.m_Status, fs);
@@ -135,7 +135,7 @@ namespace NorteVex.ATATestSequence
                 file.WriteByteOfTwoDimensions(res, fs);
             }
             num2 = fs.Position - position;
-            file.SaveLogHeaderUpDate((uint) num2, 0xF001, num, (uint) num3, fs);
+            file.SaveLogHeaderUpDate((uint) num2, 0xF061, num, (uint) num3, fs);
             fs.Close();
         }
 
