@@ -265,7 +265,7 @@ namespace NorteVex.ATATestSequence
 	        {
 		        ReadNaitiveMaxAddress rNMA = new 
 			        ReadNaitiveMaxAddress(m_diTest, m_Hddinfo);
-		        Rst = rNMA.IssueCommand();
+		        Rst = rNMA.IssueCommand(m_ptAtaIO);
 
 		        if(Rst == 0)
 		        {

@@ -266,7 +266,7 @@ namespace NorteVex.ATATestSequence
 				//Retry 2 times
 				for (int retry = 0; retry < RETRY; retry++)
 				{
-					iRetMain = cmdRead.IssueCommand(STARTLBA + (tag * curBlockSize), (int)curBlockSize);
+					iRetMain = cmdRead.IssueCommand(STARTLBA + (tag * curBlockSize), (uint)curBlockSize);
 					if (iRetMain == 0)
 					{
 						iRetMain = CompareBufferFillData(cmdRead.bytBuffer, this.COMPARETARGETDATA_Byte);
@@ -368,7 +368,7 @@ namespace NorteVex.ATATestSequence
 			{
 				// Re-reads the last full block before ENDLBA, so it overlaps already-tested
 				// sectors whenever the range is not a multiple of the block size.
-				iRetMain = cmdRead.IssueCommand(ENDLBA - curBlockSize, (int)curBlockSize);
+				iRetMain = cmdRead.IssueCommand(ENDLBA - curBlockSize, (uint)curBlockSize);
 
 				if (iRetMain == 0)
 				{
@@ -429,7 +429,7 @@ namespace NorteVex.ATATestSequence
 					}
 					else if (iRetOverWrite == 0)
 					{
-						iRetOverWrite = cmdReadDMA.IssueCommand(ulTargetLBA, Block);
+						iRetOverWrite = cmdReadDMA.IssueCommand(ulTargetLBA, (uint)Block);
 						if (iRetOverWrite == 0)
 						{
 							//if overwrite + verify ok, get the write LBA was error LBA or not

@@ -351,7 +351,7 @@ namespace NorteVex.ATATestSequence
                 // Applies only to SATA drives with ProductType 2 whose ModelType is not in the
                 // excluded list and whose bSATASpeed is not 1.
                 VND_SetVendorFeatures VND_SetVendorFeatures = new VND_SetVendorFeatures(m_diTest, ref m_alCommandLIst);
-                returnValue = VND_SetVendorFeatures.IssueCommand(m_ptAtaIO, 0x52);
+                returnValue = VND_SetVendorFeatures.IssueCommand(m_ptAtaIO, (byte)0x52);
             }
             return returnValue;
         }
@@ -564,7 +564,7 @@ namespace NorteVex.ATATestSequence
         {
             using (ReadDMAExt issueCmd = new ReadDMAExt(m_diTest, m_ptAtaIO, m_Hddinfo, 1, ref m_alCommandLIst))
             {
-                issueCmd.IssueCommand(ulLBA, 1);
+                issueCmd.IssueCommand(ulLBA, 1u);
             }
         }
 
@@ -575,7 +575,7 @@ namespace NorteVex.ATATestSequence
         {
             using (WriteDMAExt issueCmd = new WriteDMAExt(m_diTest, m_ptAtaIO, m_Hddinfo, 1, 0x00, ref m_alCommandLIst))
             {
-                issueCmd.IssueCommand(ulLBA, 1);
+                issueCmd.IssueCommand(ulLBA, 1u);
             }
         }
 
@@ -604,7 +604,7 @@ namespace NorteVex.ATATestSequence
                 {
                     // Untimed single-sector read at the start LBA, which puts the head on the zone
                     // before the clock starts. Its result is ignored.
-                    ReadDMAExt.IssueCommand(ulStartLBA, 1);
+                    ReadDMAExt.IssueCommand(ulStartLBA, 1u);
                     dtStart = DateTime.Now;
                     for (int iLoop1 = 0; iLoop1 < uiBlock; iLoop1++)
                     {
@@ -657,7 +657,7 @@ namespace NorteVex.ATATestSequence
                 {
                     // Positions the head with a read, not a write, before the clock starts. Its
                     // result is ignored.
-                    ReadDMAExt.IssueCommand(ulStartLBA, 1);
+                    ReadDMAExt.IssueCommand(ulStartLBA, 1u);
                     dtStart = DateTime.Now;
                     for (int iLoop1 = 0; iLoop1 < uiBlock; iLoop1++)
                     {

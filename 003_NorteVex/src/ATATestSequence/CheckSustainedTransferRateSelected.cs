@@ -305,7 +305,7 @@ namespace NorteVex.ATATestSequence
                     // The vendor feature is issued only for SATA ATA HDDs outside the listed model
                     // types and not at ATA_SPEED_140. Its result becomes the method's return
                     // value.
-                    ret = pVendor_SetFeatures.IssueCommand(m_ptAtaIO, 0x52);
+                    ret = pVendor_SetFeatures.IssueCommand(m_ptAtaIO, (byte)0x52);
                 }
             }
             return ret;
@@ -437,7 +437,7 @@ namespace NorteVex.ATATestSequence
 				{
 					// A one-sector read at the start LBA before the timer starts, so the head is
 					// already at the zone when timing begins. Its return value is not checked.
-					pReadDMAExt.IssueCommand(ulStartLBA, 1);
+					pReadDMAExt.IssueCommand(ulStartLBA, 1u);
 					// Only the block loop is timed; the positioning read above and the DoEvents
 					// and 30 ms sleep below fall outside dt_S..dt_E.
 					dt_S = DateTime.Now;
@@ -495,7 +495,7 @@ namespace NorteVex.ATATestSequence
 					{
 						// The write lap also begins with a one-sector read at the start LBA, so
 						// read and write laps start from the same head position.
-						pReadDMAExt.IssueCommand(ulStartLBA, 1);
+						pReadDMAExt.IssueCommand(ulStartLBA, 1u);
 						dt_S = DateTime.Now;
 						for (int j = 0; j < uiBlock; j++)
 						{

@@ -320,7 +320,7 @@ namespace NorteVex.ATATestSequence
             {
                 // The chunk at index ii starts at ii * 65535. Successive chunks are contiguous and
                 // do not overlap.
-                iRslt = _VND_ReadNoTransfer.IssueCommand(m_ptAtaIO, (ii * MaxSecNum) , MaxSecNum);
+                iRslt = _VND_ReadNoTransfer.IssueCommand(m_ptAtaIO, (ii * MaxSecNum) , (int)MaxSecNum);
 
                 #region 掃描全碟過程中出現錯誤的處理
                 if (iRslt != (int)NorteVexErrList.NOT_RECORD_RESULTS)
@@ -445,7 +445,7 @@ namespace NorteVex.ATATestSequence
             {                
                 // This re-reads the last 65535 sectors so that the tail past the final whole chunk
                 // is covered. The re-read overlaps sectors that were already scanned.
-                iRslt = _VND_ReadNoTransfer.IssueCommand(m_ptAtaIO, m_Hddinfo.MaxLBA-MaxSecNum, MaxSecNum);
+                iRslt = _VND_ReadNoTransfer.IssueCommand(m_ptAtaIO, m_Hddinfo.MaxLBA-MaxSecNum, (int)MaxSecNum);
                 if (iRslt != (int)NorteVexErrList.NOT_RECORD_RESULTS)
                 {
 

@@ -518,7 +518,7 @@ namespace NorteVex.ATATestSequence
 				// when this read succeeds.
 				if( RdWrOperation == DATA_WR_RD || RdWrOperation == DATA_RD_WR_RD )
 				{
-					iReturn = this.RdDMA.IssueCommand( STARTLBA + rl * (ushort)LENGTH, LENGTH );
+					iReturn = this.RdDMA.IssueCommand( STARTLBA + rl * (ushort)LENGTH, (uint)LENGTH );
 
 					if( iReturn != 0 )
 					{
@@ -729,7 +729,7 @@ namespace NorteVex.ATATestSequence
 
 				if( RdWrOperation == DATA_WR_RD || RdWrOperation == DATA_RD_WR_RD )
 				{
-					iReturn = this.RdDMA.IssueCommand( ENDLBA - (ulong)LENGTH, LENGTH );
+					iReturn = this.RdDMA.IssueCommand( ENDLBA - (ulong)LENGTH, (uint)LENGTH );
 
 					if( iReturn == 0 )
 					{
@@ -956,7 +956,7 @@ namespace NorteVex.ATATestSequence
 				{
 					this.RdDMA.Dispose();
 					this.RdDMA = new ReadDMAExt( this.m_diTest, m_ptAtaIO, m_Hddinfo, (uint)LENGTH, ref CmdList, RecCmdLen );
-					iReturn = this.RdDMA.IssueCommand( iRandomLBA, LENGTH );
+					iReturn = this.RdDMA.IssueCommand( iRandomLBA, (uint)LENGTH );
 
 					if( iReturn != 0 )
 					{
@@ -1012,7 +1012,7 @@ namespace NorteVex.ATATestSequence
 							{
 								// A compare failure is re-read and compared once more. It is
 								// recorded only if the second compare also fails.
-								iReturn = this.RdDMA.IssueCommand( iRandomLBA, LENGTH );
+								iReturn = this.RdDMA.IssueCommand( iRandomLBA, (uint)LENGTH );
 								iReturn = this.CompareBufferFillData( this.RdDMA.bytBuffer, 0x00, ref iOffset );
 								if( iReturn != 0 )
 								{
