@@ -18,8 +18,8 @@ namespace NorteVex.ATACommands
 			alRegisterList = alComRegisterList;
 		}
 		/// <summary>
-		/// The opcode is WRITE LOG EXT, but data still moves through ExecuteCommandwithDataRead in
-		/// every overload here.
+		/// WRITE LOG EXT is a PIO data-out command: every overload here writes its log sectors
+		/// with zeros, which clears them.
 		/// </summary>
 		public int IssueCommand(PortInfo ptAtaIO, uint uiLogSct, uint uiOffset, int iBlock)
 		{	//ATA8-ACS IFS2 2.32 Write Log Ext (3Fh)Page220
@@ -33,7 +33,7 @@ namespace NorteVex.ATACommands
 			TF.CMD_Reg = 0x3f;							//WRITE LOG EXT
 			TF.VU_DataFlg = 0x10;						//Binary type with no MSG Queue information
 			//Phy 0, Log 0, low nible of Phy cap
-			iCheckStatus=ExecuteCommandwithDataRead( ptAtaIO, TF, iBlock, false );        
+			iCheckStatus=ExecuteCommandwithDataWrite( ptAtaIO, TF, new uint[0], iBlock, false );        
 			return iCheckStatus;
 		}
 		/// <summary>
@@ -62,7 +62,7 @@ namespace NorteVex.ATACommands
 			TF.CMD_Reg = 0x3f;							//WRITE LOG EXT
 			TF.VU_DataFlg = 0x20;//Binary output with Message Queue information format
 			//Phy 0, Log 0, low nible of Phy cap
-			iCheckStatus=ExecuteCommandwithDataRead( ptAtaIO, TF, (int) uiLogSct, false );        
+			iCheckStatus=ExecuteCommandwithDataWrite( ptAtaIO, TF, new uint[0], (int) uiLogSct, false );        
 			return iCheckStatus;
 		}
 		/// <summary>
@@ -82,7 +82,7 @@ namespace NorteVex.ATACommands
 			TF.CMD_Reg = 0x3f;							//WRITE LOG EXT
 			TF.VU_DataFlg = 0x20;//Binary output with Message Queue information format
 			//Phy 0, Log 0, low nible of Phy cap
-			iCheckStatus=ExecuteCommandwithDataRead( ptAtaIO, TF, (int) uiLogSct, false );        
+			iCheckStatus=ExecuteCommandwithDataWrite( ptAtaIO, TF, new uint[0], (int) uiLogSct, false );        
 			return iCheckStatus;
 		}
 	}
