@@ -4359,6 +4359,17 @@ namespace NorteVex.Common
             // return value to tell success from a truncated record.
             return ulSize;
         }
+
+        /// <summary>
+        /// What DecodeBinFile read: the result, user, drive and barcode information.
+        /// </summary>
+        public void GetDecodedInfo(ref ResultStruct rsltData, ref UserInfoStruct userInfo, ref HDDInfoStruct hddinfo, ref BarcodeContsClass barCode)
+        {
+            rsltData = m_rsltData;
+            userInfo = m_userInfo;
+            hddinfo = m_hddinfo;
+            barCode = m_barCode;
+        }
         //***************************************************
         /// <summary>
         /// 前回の検査結果チェック

@@ -9,7 +9,8 @@ namespace NorteVex.HDDTestSequence
     /// <summary>
     /// Decodes the records of a binary log (.blb) that are not test steps, as Form1 writes them:
     /// the header with the user information (0xF000), the total result (0xF001), the drive
-    /// information (0xF005), the command list (0xF007) and the barcode contents (0xF120).
+    /// information (0xF005), the command list (0xF007) and the barcode contents (0xF120); and,
+    /// through LogCSVFile, the utility's drive record (0xF100, 0xF101) that holds all four.
     /// GetHeaderLog rebuilds the head of the text log from them.
     /// </summary>
     public class BinaryDecode : HDDTests
@@ -82,6 +83,12 @@ namespace NorteVex.HDDTestSequence
                     break;
                 case 0xF120:
                     DecodeBarCode(blog, fs);
+                    break;
+                case 0xF100:
+                case 0xF101:
+                    LogCSVFile csv = new LogCSVFile();
+                    csv.DecodeBinFile(fs, uiSizeAll, uiRev, uiSizeHead, uiOrig);
+                    csv.GetDecodedInfo(ref m_Result, ref m_UserInfo, ref m_Hddinfo, ref m_BarCode);
                     break;
             }
             return 0;
