@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using FenveLor;
+using NorteVex.ATACommands;
 using NorteVex.ATATestSequence;
 using NorteVex.Common;
 using NorteVex.GUI;
@@ -11,29 +13,23 @@ using Xunit;
 
 namespace Tests.ATA
 {
-    // The ATA test steps against the DirectIO stand-in: one card with a drive of 2048 sectors on
+    // The ATA test steps against the DirectIO stand-in: one card with a drive of 32768 sectors on
     // channel 0 whose LBAs 100 and 300 read back uncorrectable, in a rack file of its own. The
     // rack setting is process-wide, so these tests share the "rack" collection.
     [Collection("rack")]
     public class ATAStepTests
     {
-        static readonly string Dir = Path.Combine(Path.GetTempPath(), "ata-" + Path.GetRandomFileName());
+        static string Dir;
         DirectIO di = new DirectIO();
+        ArrayList log = new ArrayList();
         PortInfo port;
         HDDInfoStruct hdd;
 
         public ATAStepTests()
         {
-            if (!Directory.Exists(Dir))
-            {
-                Directory.CreateDirectory(Dir);
-                File.WriteAllText(Path.Combine(Dir, "rack.ini"),
-                    "[Card0]\nVendor=1106\nDevice=3149\nClass=01018f\nRevision=80\nBus=0\nSlot=15\nFunction=0\nIrq=11\n"
-                    + "BAR0=IO,c000,8\nBAR1=IO,c010,4\nBAR2=IO,c020,8\nBAR3=IO,c030,4\nBAR4=IO,c040,16\nChannels=2\n"
-                    + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\n"
-                    + "Sectors=2048\nUncorrectable=100,300\nImage=t.img\n");
-            }
-            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(Dir, "rack.ini"));
+            Dir = TestRack.Use("ata", TestRack.IdeCard
+                + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\n"
+                + "Sectors=32768\nUncorrectable=100,300\nImage=t.img\n");
             Form1.FileFolderNames.TextLogFolder = Dir;
             Form1.FileFolderNames.TextLogFolderDetail = "";
 
@@ -53,7 +49,7 @@ namespace Tests.ATA
             hdd.ModelName = "TEST ATA DISK";
             hdd.SerialNo = "ATA00001";
             hdd.FWRev = "TA01";
-            hdd.MaxLBA = 2047;
+            hdd.MaxLBA = 32767;
             hdd.ProductType = (int)HDDProductType.PRODUCT_OTHER;
             hdd.ziData.uiNumPhyHd = 2;
         }
@@ -115,7 +111,7 @@ namespace Tests.ATA
         ATASeqReadVfy ReadVerify(int errorLimit)
         {
             var step = new ATASeqReadVfy(di, port, hdd);
-            step.SetParameters(new TestConditionStruct { Start_LBA = 0, End_LBA = 2047, SectorCount = 64, ErrorLimit = errorLimit });
+            step.SetParameters(new TestConditionStruct { Start_LBA = 0, End_LBA = hdd.MaxLBA, SectorCount = 64, ErrorLimit = errorLimit });
             step.m_IsEnableLog = false;
             return step;
         }
@@ -229,6 +225,136 @@ namespace Tests.ATA
             Assert.Equal(1, raw.SmartStatus);
             Assert.Equal(0x0206, raw.SMARTRevs);
             Assert.Equal(10, raw.PFAD_TempDistribution.Length);
+        }
+
+        // Check Head BER fails the drive that Head AMP flagged on its port; its record carries the
+        // step's own code, by which the BLB viewer picks its decoder, and decodes to the failure.
+        [Fact]
+        public void HeadBERFailureIsLoggedUnderTheStepsOwnCode()
+        {
+            hdd.SerialNo = "BERLOG";
+            Form1.bHeadBERCheck[0] = 1;
+            var step = new CheckHeadBER(di, port, hdd);
+            step.SetParameters(new TestConditionStruct());
+            Form1.bHeadBERCheck[0] = 0;
+            step.RunThread();
+            Assert.Equal(3, step.GetResultCode());
+
+            var decoded = (CheckHeadBER)DecodeLast(hdd, new CheckHeadBER());
+            Assert.Equal((uint)OriginaterCode.CheckHeadBER, decoded.m_uiOrigCode);
+            Assert.Equal("47E0", decoded.GetStepResultStruct().ErrCodeOption);
+            Assert.Contains("BER Count Failure", decoded.GetHeadBERErrorLog().ToString());
+        }
+
+        // The DMA steps read back through READ DMA EXT: Buffer Fill Verify finds the sector that
+        // does not hold the fill byte and rewrites it; Read/Write DMA compares what it wrote.
+        [Fact]
+        public void DMAStepsReadBackWhatTheDriveHolds()
+        {
+            var write = new WriteSectors(di, hdd, ref log);
+            write.SetDataBuffer(0x1234, 1);
+            Assert.Equal(0, write.IssueCommand(port, 20000UL, 1));
+            var fill = new CheckBufferFillVerifyWithWrite(di, port, hdd);
+            fill.SetParameters(new TestConditionStruct { Spec1 = 256, Spec2 = 1, TestOption2 = 0, TestOption3 = 10, TestLBAPercent = 50 });
+            fill.RunThread();
+            Assert.Equal(1, fill.GetResultCode());
+            var read = new ReadSectors(di, hdd, ref log);
+            Assert.Equal(0, read.IssueCommand(port, 20000UL, 1));
+            Assert.Equal(0u, read.uiBuffer[0]);
+
+            var dma = new ReadWriteDMATest(di, port, hdd);
+            dma.SetParameters(new TestConditionStruct { Spec1 = 128, TestOption1 = 2, TestOption4 = 1, TestLBAPercent = 10 });
+            dma.RunThread();
+            Assert.Equal(1, dma.GetResultCode());
+        }
+
+        // Sustained transfer rate on a SATA drive of product type 2: the vendor feature holds the
+        // link at 1.5 Gbps, then the outer and inner zones are timed against the criteria.
+        [Fact]
+        public void SustainedTransferRateSetsTheLinkThenTimesBothZones()
+        {
+            hdd.IFType = "SATA";
+            hdd.ProductType = 2;
+            hdd.SerialNo = "STRLOG";
+            var step = new CheckSustainedTransferRate(di, port, hdd);
+            step.SetParameters(new TestConditionStruct { TestOption1 = 2, TestOption2 = 16, TestOption3 = 2, TestOption4 = 1 });
+            step.ExcuteCheckSustainedTransferRate();
+            Assert.Equal(1, step.GetResultCode());
+            Assert.True(step.m_doID_WR_Throughput[1] > 0);
+        }
+
+        // Change MAX LBA on a drive of the 28-bit commands (product type 1): READ NATIVE MAX, then
+        // SET MAX to the sequence's LBA; the drive then reports that size.
+        [Fact]
+        public void ChangeMaxLBASetsTheSizeWithThe28BitCommands()
+        {
+            hdd.ProductType = 1;
+            hdd.SerialNo = "MAXLOG";
+            var step = new ChangeMAXLBA(di, port, hdd);
+            step.SetParameters(new TestConditionStruct { TestOption1 = 0xFF, TestOption2 = 1500 });
+            step.RunThread();
+            var id = new ATAIdentify(di, ref log);
+            id.IssueCommand(port);
+            var back = new ChangeMAXLBA(di, port, hdd);
+            back.SetParameters(new TestConditionStruct { TestOption1 = 0 });
+            back.RunThread();
+            Assert.Equal(1, step.GetResultCode());
+            Assert.Equal(32767ul, step.ulMaxAddress);
+            Assert.Equal("1500", id.strMaxLBA);
+            Assert.Equal(1, back.GetResultCode());
+        }
+
+        // WRITE LOG EXT sends its sectors to the drive (data out) and leaves it ready for the next
+        // command, as the utility's Clear SMART Error Log Sector needs.
+        [Fact]
+        public void WriteLogExtSendsItsSectors()
+        {
+            var cmd = new WriteLogEXT(di, hdd, ref log);
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, cmd.IssueCommand(port, 1u, 0u, (byte)0x80));
+            var read = new ReadLogEXT(di, hdd, ref log);
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, read.IssueCommand(port, 1u, 0u, (byte)0x80));
+            Assert.Equal(256, read.uiBuffer.Length);
+        }
+
+        // The drive record that HiUtil saves (0xF100): the BLB viewer's decoder reads it through
+        // LogCSVFile, and the head of the text log shows its drive and result.
+        [Fact]
+        public void HiUtilDriveRecordDecodesIntoTheTextLogHead()
+        {
+            string dbFolder = HiUtilityMainForm1.sdbfolder;
+            HiUtilityMainForm1.sdbfolder = Dir;
+            Directory.CreateDirectory(Path.Combine(Dir, "PN1"));
+            try
+            {
+                new Blbtool().save_serial_blb(new DrvData
+                {
+                    sPrev = "1.85", sModel = "TEST ATA DISK", sLsn = "HIU00001", sPN = "PN1", sLogsn = "HIU00001",
+                    sL1ErrCode = "1F", sL1ErrDcrp = "FAIL", sDatetime = "01/15/2024 13:05:09", sVelviBexVer = "1.85E-01",
+                });
+            }
+            finally
+            {
+                HiUtilityMainForm1.sdbfolder = dbFolder;
+            }
+            string blb = Path.GetTempFileName();
+            Assert.Equal(0, new NorteVex.GUI.PCICard.GZLibClass().UnZipFile(Path.Combine(Dir, "PN1", "HIU00001.blb"), ref blb, true));
+
+            var decode = new BinaryDecode();
+            using (FileStream fs = new FileStream(blb, FileMode.Open))
+            {
+                uint size = 0, orig = 0, rev = 0, head = 0;
+                new BinaryLogFile().ReadLogHeader(ref size, ref orig, ref rev, ref head, fs);
+                Assert.Equal((uint)OriginaterCode.HiUtildata, orig);
+                decode.DecodeBinFile(fs, size - 16, rev, head, orig);
+            }
+            File.Delete(blb);
+            ResultStruct result = decode.GetResultInfo();
+            Assert.Equal(new DateTime(2024, 1, 15, 13, 5, 9), result.TestStartTime);
+            Assert.Equal("1.85", decode.GetUserInfo().VelviBex_Ver);
+            decode.SecurityLevel = 10;
+            string text = decode.GetHeaderLog(decode.GetHddinfo(), result, decode.GetUserInfo(), decode.GetBarCodeInfo()).ToString();
+            Assert.Contains("Serial Number   :  HIU00001", text);
+            Assert.Contains("VelviBex Level 1.0 ErrCode    : 01F00000 h", text);
         }
 
         /// <summary>Decodes the last record of the drive's port 1 binary log into step.</summary>
