@@ -241,6 +241,12 @@ namespace NorteVex.ATABrilanixCommands
 		{
 			return Execute(SpcTaskFile(SPC_MODE_CHANGE, 0, 0, (uint)iMode), false);
 		}
+
+		public override int IssueCommand(PortInfo ptAtaIO, int iMode)
+		{
+			portATA = ptAtaIO;
+			return IssueCommand(iMode);
+		}
 	}
 
 	/// <summary>

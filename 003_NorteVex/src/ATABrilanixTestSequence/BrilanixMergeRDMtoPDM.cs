@@ -183,7 +183,7 @@ namespace NorteVex.ATABrilanixTestSequence
             if (iResult == 0)
             {
                 ATABrilanixCommands.DFT_MergeRDMtoPDM m_DFT_MergeRDMtoPDM = new ATABrilanixCommands.DFT_MergeRDMtoPDM(m_diTest, ref m_alCommandLIst);
-                iResult = m_DFT_MergeRDMtoPDM.IssueCommand(m_ptAtaIO, waittime);
+                iResult = m_DFT_MergeRDMtoPDM.IssueCommand(m_ptAtaIO, waittime, ref m_Progress);
                 if (iResult == 0)
                 {
                         // Each vendor command must follow a fresh prepare. The prepare is reissued
@@ -192,7 +192,7 @@ namespace NorteVex.ATABrilanixTestSequence
                         if (iResult == 0)
                         {
                             ATABrilanixCommands.DFT_ClearRDM m_DFT_ClearRDM = new ATABrilanixCommands.DFT_ClearRDM(m_diTest, ref m_alCommandLIst);
-                            iResult = m_DFT_ClearRDM.IssueCommand(m_ptAtaIO, waittime);
+                            iResult = m_DFT_ClearRDM.IssueCommand(m_ptAtaIO);
                             if (iResult == 0)
                             {
                                 System.Windows.Forms.MessageBox.Show("Clear OK");
@@ -204,7 +204,7 @@ namespace NorteVex.ATABrilanixTestSequence
                         if (iResult == 0)
                         {
                             ATABrilanixCommands.DFT_FormatUserArea m_DFT_FormatUserArea = new ATABrilanixCommands.DFT_FormatUserArea(m_diTest, ref m_alCommandLIst);
-                            iResult = m_DFT_FormatUserArea.IssueCommand(m_ptAtaIO, waittime);
+                            iResult = m_DFT_FormatUserArea.IssueCommand(m_ptAtaIO);
                             if (iResult == 0)
                             {
                                 System.Windows.Forms.MessageBox.Show("Format OK");

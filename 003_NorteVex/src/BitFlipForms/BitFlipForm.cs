@@ -3382,7 +3382,7 @@ namespace NorteVex.BitFlipForms
 			if(m_Hddinfo.ProductType != NorteVex.Common.Define.ProductType.SCSI)
 			{
 				NorteVex.ATACommands.SoftReset SRST01 = new NorteVex.ATACommands.SoftReset(m_diTest);
-				SRST01.IssueCommand();
+				SRST01.IssueCommand(m_PortInfo);
 				NorteVex.ATABrilanixCommands.SpecialCommand SPC04 = new NorteVex.ATABrilanixCommands.SpecialCommand(m_diTest, m_PortInfo, m_Hddinfo);
 				
 				int iErr;					

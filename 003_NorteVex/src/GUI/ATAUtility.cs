@@ -1342,7 +1342,7 @@ namespace NorteVex.GUI
 			else
 			{
 				ReadNaitiveMaxAddress tmpReadMaxAddr = new ReadNaitiveMaxAddress(m_diScan, m_Hddinfo);
-				iRet = tmpReadMaxAddr.IssueCommand();
+				iRet = tmpReadMaxAddr.IssueCommand(m_ptAtaIO);
 				if (iRet == (int)TestErrorType.ConstValue.TEST_SUCCESS)
 				{
 					ulLBA = tmpReadMaxAddr.GetLBAaddress(m_ptAtaIO);
