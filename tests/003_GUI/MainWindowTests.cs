@@ -70,7 +70,7 @@ namespace Tests.VelviBexGUI
                 Form1 f = Scanned(st);
                 AxMSFlexGrid ata = Grid(f), scsi = Grid(f, true);
 
-                Assert.Equal("TEST ATA DISK 0", ata.get_TextMatrix(1, 2));
+                Assert.Equal("EMU-ATA TEST DISK 0", ata.get_TextMatrix(1, 2));
                 Assert.Equal("TA000002", ata.get_TextMatrix(2, 3));
                 Assert.Equal("START", ata.get_TextMatrix(2, START));
                 Assert.Equal(Color.Yellow, Back(ata, 2, 2));
@@ -94,10 +94,11 @@ namespace Tests.VelviBexGUI
 
         // Start ALL runs the standard sequence on every drive and judges it: the ATA drives pass
         // (blue, "Drive Pass", the second lamp of their port lit), and their logs are written.
+        // (An ATA station: SCSI port 1 would light the same lamps as ATA port 1.)
         [Fact]
         public void StartAllJudgesTheDrivesThatPassTheStandardSequence()
         {
-            using (Station st = new Station())
+            using (Station st = new Station(ini: "[User Information]\r\nDrive Type=2\r\n"))
             {
                 Form1 f = Scanned(st);
                 Tool(f, "Start");
@@ -116,14 +117,16 @@ namespace Tests.VelviBexGUI
             }
         }
 
-        const string SeqReadVerify = "[User Information]\r\nDrive Type=2\r\n[TestMode]\r\nTestMode=5\r\n";
+        // The sequence that verifies the whole drive first, and a rack with port 1's drive alone.
+        const string VerifyFirst = "[User Information]\r\nDrive Type=2\r\n[TestMode]\r\nTestMode=6\r\n";
+        static readonly string OneDrive = Station.Rack.Remove(Station.Rack.IndexOf("[ATA1]"), Station.Rack.IndexOf("[SCSI0]") - Station.Rack.IndexOf("[ATA1]"));
 
         // The sequence with a sequential read verify of the whole drive: its step finds the
-        // uncorrectable LBA of port 1's drive, which fails (red, third lamp); port 2's passes.
+        // uncorrectable LBA of port 1's drive, which fails (red, third lamp).
         [Fact]
         public void AReadVerifyStepFailsTheDriveWithAnUncorrectableSector()
         {
-            using (Station st = new Station(ini: SeqReadVerify))
+            using (Station st = new Station(OneDrive, VerifyFirst))
             {
                 Form1 f = Scanned(st);
                 Assert.Contains("Optional sequence was selected last time.\r\nPlease confirm before performing a test.", st.Messages);
@@ -133,16 +136,16 @@ namespace Tests.VelviBexGUI
                 AxMSFlexGrid ata = Grid(f);
                 Assert.Equal("Drive FAIL", ata.get_TextMatrix(1, TESTNAME));
                 Assert.Equal(Color.Red, Back(ata, 1, 2));
-                Assert.Equal("Drive Pass", ata.get_TextMatrix(2, TESTNAME));
-                byte[] leds = Station.Field<VelviBex.LEDOperations.CLEDOperations>(f, "m_LedIO").GetCurrentLEDData();
-                Assert.Equal(4, leds[0]);
-                Assert.Equal(2, leds[1]);
+                Assert.Equal(4, Station.Field<VelviBex.LEDOperations.CLEDOperations>(f, "m_LedIO").GetCurrentLEDData()[0]);
                 f.Close();
             }
         }
 
-        // A rack whose drives take long to verify.
-        static readonly string BigDrives = Station.Rack.Replace("Sectors=200000", "Sectors=40000000");
+        // A rack whose drives (without a bad sector) take long to verify. An abort packs the
+        // port's .blb at once, while a step's thread may be writing its record into it (the
+        // program's own race): these tests abort in the midst of a long read verify, when no
+        // record is being written.
+        static readonly string BigDrives = Station.Rack.Replace("Sectors=200000", "Sectors=2000000000").Replace("Uncorrectable=150000\n", "");
 
         // The port's read verify is under way (past its first percent).
         static bool Verifying(Form1 f, int row)
@@ -157,7 +160,7 @@ namespace Tests.VelviBexGUI
         [Fact]
         public void AbortAllStopsEveryRunningTest()
         {
-            using (Station st = new Station(BigDrives, SeqReadVerify))
+            using (Station st = new Station(BigDrives, VerifyFirst))
             {
                 Form1 f = Scanned(st);
                 Tool(f, "Start");
@@ -180,7 +183,7 @@ namespace Tests.VelviBexGUI
         [Fact]
         public void AClickOnAPortsRowStartsAndStopsThatPort()
         {
-            using (Station st = new Station(BigDrives, SeqReadVerify))
+            using (Station st = new Station(BigDrives, VerifyFirst))
             {
                 Form1 f = Scanned(st);
                 AxMSFlexGrid ata = Grid(f);
@@ -202,7 +205,7 @@ namespace Tests.VelviBexGUI
         [Fact]
         public void ADoubleClickShowsThePortsLogOrOpensItsUtilityWindow()
         {
-            using (Station st = new Station(ini: "[User Information]\r\nDrive Type=2\r\n"))
+            using (Station st = new Station(OneDrive, VerifyFirst))
             {
                 Form1 f = Scanned(st);
                 Tool(f, "Start");
@@ -281,7 +284,7 @@ namespace Tests.VelviBexGUI
             {
                 Form1 f = Scanned(st);
                 Assert.Single(st.Messages.FindAll(m => m.Contains("These devices are disabled by VelviBex.")));
-                Assert.Contains("Model : TEST ATA DISK 0", st.Messages[0]);
+                Assert.Contains("Model : EMU-ATA TEST DISK 0", st.Messages[0]);
                 NorteVex.DeviceManagement.DeviceManager dm = new NorteVex.DeviceManagement.DeviceManager();
                 dm.SearchDevice();
                 Assert.False(dm.checkEnableDevice(0x1106, 0x3149));

@@ -29,7 +29,7 @@ namespace Tests.VelviBexGUI
                 Assert.Matches(@"Memory Size      : +\d+ MB", info);
                 Assert.Matches(@"CPU              : \S", info);
                 Assert.Contains("0xC000-0xC007", info);
-                Assert.Contains("TEST ATA DISK 1,(Standard disk drives)", info);
+                Assert.Contains("EMU-ATA TEST DISK 1,(Standard disk drives)", info);
                 Assert.Contains("[LEDDevice]", File.ReadAllText(st.File_("VelviBex.INI")));
                 Assert.Single(st.HiUtils());
 

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using NorteVex.GUI;
@@ -20,8 +18,9 @@ namespace Tests.VelviBexGUI
     /// <summary>
     /// A test station: a run folder of the test's own, which VelviBex takes as its start folder
     /// (Application.StartupPath), with the files the build lays out beside VelviBex.exe (HiUtil,
-    /// the stand-ins, the data files) but none it writes; its own VelviBex.ini and product table;
-    /// a rack of 2 ATA drives on the card's first two ports, its third port empty, and 1 SCSI disk.
+    /// the stand-ins, the data files and the product table, which lists the rack's models) but none
+    /// it writes; its own VelviBex.ini; a rack of 2 ATA drives on the card's first two ports, its
+    /// third port empty, and 1 SCSI disk.
     /// Dialogs that open are answered by Answer (on the UI thread, also inside modal loops).
     /// </summary>
     sealed class Station : IDisposable
@@ -32,12 +31,12 @@ namespace Tests.VelviBexGUI
         static extern int mono_runtime_set_main_args(int argc, string[] argv);
 
         static readonly string Run = Path.GetDirectoryName(typeof(Form1).Assembly.Location);
-        static readonly string[] Written = { "pci.ini", "portinfo.xml", "portinfoForServer.xml", "SystemInfo.dat", "TestCond.inf", "VelviBex.ini", "ProductInformation.bin" };
+        static readonly string[] Written = { "pci.ini", "portinfo.xml", "portinfoForServer.xml", "SystemInfo.dat", "TestCond.inf", "VelviBex.ini" };
 
         public const string Rack = "[Card0]\nVendor=1106\nDevice=3149\nClass=01018f\nBus=0\nSlot=15\nFunction=0\nIrq=11\n"
             + "BAR0=IO,c000,8\nBAR1=IO,c010,4\nBAR2=IO,c020,8\nBAR3=IO,c030,4\nBAR4=IO,c040,16\nChannels=2\n"
-            + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK 0\nSerial=TA000001\nFirmware=TA01\nSectors=200000\nUncorrectable=150000\nImage=a0.img\n"
-            + "[ATA1]\nCard=0\nChannel=1\nDevice=0\nModel=TEST ATA DISK 1\nSerial=TA000002\nFirmware=TA01\nSectors=200000\nImage=a1.img\n"
+            + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=EMU-ATA TEST DISK 0\nSerial=TA000001\nFirmware=TA01\nSectors=200000\nUncorrectable=150000\nImage=a0.img\n"
+            + "[ATA1]\nCard=0\nChannel=1\nDevice=0\nModel=EMU-ATA TEST DISK 1\nSerial=TA000002\nFirmware=TA01\nSectors=200000\nImage=a1.img\n"
             + "[SCSI0]\nHostAdapter=0\nTarget=0\nLun=0\nVendor=TESTDISK\nProduct=SCSI DISK 0\nRevision=0001\nSerial=TS000001\nBlocks=39062500\nImage=s0.img\n";
 
         public readonly string Dir = Path.Combine(Path.GetTempPath(), "station-" + Path.GetRandomFileName());
@@ -65,12 +64,6 @@ namespace Tests.VelviBexGUI
                 File.Copy(f, Path.Combine(Dir, "uty", Path.GetFileName(f)));
             if (ini != null)
                 File.WriteAllText(Path.Combine(Dir, "VelviBex.ini"), ini);
-            // The product table (gzip'd CSV) lists the rack's models, so they are supported drives.
-            using (var gz = new GZipStream(File.Create(Path.Combine(Dir, "ProductInformation.bin")), CompressionMode.Compress))
-            {
-                byte[] csv = Encoding.ASCII.GetBytes("ModelName,NickName,Crit1,Crit2\r\nTEST ATA DISK*,TESTDISK,,\r\n");
-                gz.Write(csv, 0, csv.Length);
-            }
             File.WriteAllText(Path.Combine(Dir, "rack.ini"), rack);
             Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(Dir, "rack.ini"));
             mono_runtime_set_main_args(1, new[] { Path.Combine(Dir, "VelviBex.exe") });
