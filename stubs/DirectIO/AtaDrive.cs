@@ -3,9 +3,10 @@
 // them, 28- and 48-bit LBA (and CHS), soft reset, PIO and bus-master DMA data, and keeps its
 // sectors in a sparse image file. It runs the standard commands on the image and on state it
 // keeps (SMART attributes, thresholds, logs and self-test, security, DCO, SET MAX, microcode,
-// buffer, READ/WRITE LONG with ECC, WRITE UNCORRECTABLE, power modes), the 84h/85h long forms,
-// and the vendor commands of AtaVendor.cs; any other command is aborted (ERR + ABRT), as a drive
-// aborts one it does not support.
+// buffer, READ/WRITE LONG with ECC, WRITE UNCORRECTABLE, READ STREAM EXT, the WRITE SAME of ATA-1,
+// power modes), the 84h/85h long forms, and the vendor commands of AtaVendor.cs and
+// AtaQualenix.cs; any other command is aborted (ERR + ABRT), as a drive aborts one it does not
+// support.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -175,9 +176,10 @@ namespace Stubs
         void Finish()
         {
             Action d = done;
+            byte[] was = buf;
             done = null; onSector = null;
             if (d != null) d(); else Ok();
-            buf = null;
+            if (buf == was) buf = null;                 // unless its end opened the next phase
         }
 
         internal void SoftReset(bool asserted)
@@ -186,6 +188,7 @@ namespace Stubs
             if (asserted) { status = BSY; return; }
             if (selfRunning && selfSub != 0) EndSelfTest(0x20);
             sleeping = false; erasePrepared = false; lastCmd = 0;
+            engMode = nativeMode = false; upCyl = upSct = 0;
             Signature();
         }
 
@@ -231,7 +234,7 @@ namespace Stubs
 
         // ---- addressing ----
 
-        bool Ext(byte c) { return c == 0x24 || c == 0x25 || c == 0x27 || c == 0x2F || c == 0x34 || c == 0x35 || c == 0x37 || c == 0x3F || c == 0x42 || c == 0x45 || c == 0x84 || c == 0x85; }
+        bool Ext(byte c) { return c == 0x24 || c == 0x25 || c == 0x27 || c == 0x2F || c == 0x34 || c == 0x35 || c == 0x37 || c == 0x3F || c == 0x42 || c == 0x45 || c == 0x84 || c == 0x85 || c == 0x2B; }
 
         ulong Lba(bool ext)
         {
@@ -291,7 +294,7 @@ namespace Stubs
             {
                 pending.Remove(lba);
                 // a media defect is reallocated to a spare; a sector made bad by WRITE LONG is just rewritten
-                if (defects.Remove(lba)) { reallocated++; reallocEvents++; }
+                if (defects.Remove(lba)) { reallocated++; reallocEvents++; grown.Add(lba); glistRev++; }
             }
         }
 
@@ -324,14 +327,16 @@ namespace Stubs
             if (c != 0xF4) erasePrepared = false;
             if (spcMode == 3 && ReservedSectors(c, ext)) return;
             if (maLock == 5 && IsMedia(c)) { Abort(); return; }
+            if (NativeMedia(c, ext)) return;
 
             switch (c)
             {
-                case 0x20: case 0x21: case 0x24: Read(ext, 0); break;
-                case 0xC8: case 0xC9: case 0x25: Read(ext, 1); break;
-                case 0x40: case 0x41: case 0x42: Read(ext, 2); break;
-                case 0x30: case 0x31: case 0x34: Write(ext, false); break;
-                case 0xCA: case 0xCB: case 0x35: Write(ext, true); break;
+                case 0x20: case 0x21: case 0x24: case 0x2B: Read(ext, 0, Lba(ext), Count(ext)); break;
+                case 0xC8: case 0xC9: case 0x25: Read(ext, 1, Lba(ext), Count(ext)); break;
+                case 0x40: case 0x41: case 0x42: Read(ext, 2, Lba(ext), Count(ext)); break;
+                case 0x30: case 0x31: case 0x34: Write(ext, false, Lba(ext), Count(ext)); break;
+                case 0xCA: case 0xCB: case 0x35: Write(ext, true, Lba(ext), Count(ext)); break;
+                case 0xE9: WriteSame(); break;
                 case 0x22: case 0x23: case 0x84: ReadLong(ext); break;
                 case 0x32: case 0x33: case 0x85: WriteLong(ext); break;
                 case 0x45: WriteUncorrectable(); break;
@@ -366,7 +371,7 @@ namespace Stubs
         {
             return c == 0x20 || c == 0x21 || c == 0x24 || c == 0x25 || c == 0xC8 || c == 0xC9 || c == 0x40 || c == 0x41 || c == 0x42
                 || c == 0x30 || c == 0x31 || c == 0x34 || c == 0x35 || c == 0xCA || c == 0xCB || c == 0x22 || c == 0x23 || c == 0x32 || c == 0x33
-                || c == 0x84 || c == 0x85 || c == 0x45 || (c & 0xF0) == 0x70;
+                || c == 0x84 || c == 0x85 || c == 0x45 || c == 0x2B || c == 0xE9 || (c & 0xF0) == 0x70;
         }
 
         void Seek(byte c)
@@ -376,10 +381,8 @@ namespace Stubs
         }
 
         // mode 0 PIO, 1 DMA, 2 verify
-        void Read(bool ext, int mode)
+        void Read(bool ext, int mode, ulong lba, int n)
         {
-            ulong lba = Lba(ext);
-            int n = Count(ext);
             if (lba + (ulong)n > Limit(ext)) { SetLba(lba, ext); Fail(IDNF, true); return; }
             ulong bad = FirstBad(lba, n);
             int good = bad == ulong.MaxValue ? n : (int)(bad - lba);
@@ -397,10 +400,8 @@ namespace Stubs
             else DataIn(data, good * 512, fin);
         }
 
-        void Write(bool ext, bool dma)
+        void Write(bool ext, bool dma, ulong lba, int n)
         {
-            ulong lba = Lba(ext);
-            int n = Count(ext);
             if (lba + (ulong)n > Limit(ext)) { SetLba(lba, ext); Fail(IDNF, true); return; }
             if (dma) Dma(null, n, () => { for (int k = 0; k < n && (k + 1) * 512 <= Bus.DmaArea.Length; k++) WriteImage(lba + (ulong)k, Bus.DmaArea, k * 512); Ok(); });
             else DataOut(n * 512, k => WriteImage(lba + (ulong)k, buf, k * 512), Ok);
@@ -463,6 +464,39 @@ namespace Stubs
             if (lba + (ulong)n > max) { SetLba(lba, true); Fail(IDNF, true); return; }
             for (int k = 0; k < n; k++) unc.Add(lba + (ulong)k);
             Ok();
+        }
+
+        /// <summary>WRITE SAME (ATA-1): the one sector sent is written over the sectors addressed
+        /// (FT 22h) or over all user sectors (DDh).</summary>
+        void WriteSame()
+        {
+            if (cur[0] != 0x22 && cur[0] != 0xDD) { Abort(); return; }
+            bool all = cur[0] == 0xDD;
+            ulong lba = all ? 0 : Lba(true), n = all ? max : (ulong)Count(true);
+            if (lba + n > max) { SetLba(lba, true); Fail(IDNF, true); return; }
+            DataOut(512, null, () => { Fill(lba, n, buf); Ok(); });
+        }
+
+        /// <summary>Writes one sector's data over n sectors from lba (zeros over the whole image make
+        /// it holes again); a media defect among them is reallocated.</summary>
+        void Fill(ulong lba, ulong n, byte[] s)
+        {
+            var bad = new List<ulong>();
+            foreach (ulong u in unc) if (u >= lba && u < lba + n) bad.Add(u);
+            lock (img)
+            {
+                if (lba == 0 && n == factory && Array.TrueForAll(s, x => x == 0)) { img.SetLength(0); img.SetLength((long)n * 512); }
+                else
+                {
+                    var b = new byte[256 * 512];
+                    for (int i = 0; i < 256; i++) Array.Copy(s, 0, b, i * 512, 512);
+                    img.Position = (long)lba * 512;
+                    for (ulong k = 0; k < n; k += 256) img.Write(b, 0, (int)Math.Min(256, n - k) * 512);
+                }
+                img.Flush();
+            }
+            lbasWritten += (long)n - bad.Count;
+            foreach (ulong u in bad) WriteImage(u, s, 0);
         }
 
         /// <summary>Vendor FEh A2h/A4h: reads or writes sectors of the reserved (system) area, which
@@ -621,6 +655,7 @@ namespace Stubs
             }
             lbasWritten += (long)max;
             reallocated += defects.Count; reallocEvents += defects.Count;
+            grown.AddRange(defects); glistRev++;
             unc.Clear(); defects.Clear(); pending.Clear();
         }
 

@@ -7,8 +7,8 @@
 // buffer, the mode in which READ/WRITE SECTORS reach the reserved area), SMART vendor mode, and
 // the drive's side of the MA security protocol (Trusted Send/Receive, protocol F0h: enrollment,
 // the AKE and locking, with the SHA-256, HMAC-SHA-256 and AES-128-CBC that the host uses).
-// What no caller says the drive returns (servo dumps, measurements, the FT challenge, the
-// Qualenix F0h commands, SMART raw data) is aborted as an unsupported command.
+// What no caller says the drive returns (servo dumps, measurements, the FT challenge, SMART raw
+// data) is aborted as an unsupported command. The Qualenix F0h commands are in AtaQualenix.cs.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -73,6 +73,7 @@ namespace Stubs
                 case 0xFC: case 0xFD: if (cur[0] != 0xDC) return false; Erp(c == 0xFD); return true;
                 case 0xFE: return Diagnostic();
                 case 0x5C: case 0x5E: return cur[0] == 0xF0 && cur[1] == 1 && Trusted(c == 0x5C);
+                case 0xF0: return Qualenix();
             }
             return false;
         }
@@ -87,22 +88,10 @@ namespace Stubs
                 | (f28 ? (ulong)(dev & 0x0F) << 24 : (ulong)prev[2] << 24 | (ulong)prev[3] << 32 | (ulong)prev[4] << 40);
             ulong n = cur[1] | (ulong)cur[0] << 8 | (f28 ? (ulong)dataLatch << 16 : (ulong)prev[1] << 16 | (ulong)prev[0] << 24);
             if (lba + n > max) { SetLba(lba, !f28); Fail(IDNF, true); return; }
+            if (write) { Fill(lba, n, rwBuffer); Ok(); return; }
             var bad = new List<ulong>();
             foreach (ulong u in unc) if (u >= lba && u < lba + n) bad.Add(u);
             bad.Sort();
-            if (write)
-            {
-                lock (img)
-                {
-                    img.Position = (long)lba * 512;
-                    for (ulong k = 0; k < n; k++) img.Write(rwBuffer, 0, 512);
-                    img.Flush();
-                }
-                lbasWritten += (long)n - bad.Count;
-                foreach (ulong u in bad) WriteImage(u, rwBuffer, 0);
-                Ok();
-                return;
-            }
             lbasRead += bad.Count == 0 ? (long)n : (long)(bad[0] - lba);
             if (bad.Count == 0) { Ok(); return; }
             SetLba(bad[0], !f28);

@@ -21,12 +21,13 @@ namespace Tests.Vendor
     {
         static readonly string Dir = Path.Combine(Path.GetTempPath(), "vendor-" + Path.GetRandomFileName());
         readonly DirectIO dio = new DirectIO();
-        PortInfo port = new PortInfo
+        internal static readonly PortInfo Channel0 = new PortInfo
         {
             bPortNum = 1, uiBaseAddr = 0xC000, uiDevCtrlAddr = 0xC012,
             uiDATRegister = 0xC000, uiFTRegister = 0xC001, uiSCRegister = 0xC002, uiSNRegister = 0xC003,
             uiCLRegister = 0xC004, uiCHRegister = 0xC005, uiDHRegister = 0xC006, uiSTSRegister = 0xC007,
         };
+        PortInfo port = Channel0;
         HDDInfoStruct hdd = new HDDInfoStruct
         {
             ModelName = "EMU-ATA 8 DISK", SerialNo = "EMU0000008V", MaxLBA = 16383,
