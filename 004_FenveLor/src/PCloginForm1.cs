@@ -959,7 +959,9 @@ namespace FenveLor
             txbTesterName.Text = HiUtilityMainForm1.sTesterName ;
             cmbUserName.SelectedItem = HiUtilityMainForm1.sUserName ;
 
-            tabPage2.BringToFront();
+            // The Port page comes to the front by selecting it (under Mono, BringToFront left the
+            // PC Login page drawn over every other page until it was selected once).
+            tabControl1.SelectedTab = tabPage2;
 
             // A flag of 1 checks the port, and any other value unchecks it. This replaces the
             // designer's default checks on ports 3 to 6.

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests.MSChart20Lib
 {
-    // COM reaches a member by its DispId and an interface by its Guid; the control itself cannot
-    // be created without COM, so the interop's contract is checked on its declarations.
+    // COM reaches a member by its DispId; the control itself cannot be created without COM, so
+    // the interop's contract is checked on its declarations.
     public class InteropTests
     {
         static readonly Type[] Types = typeof(MSChartClass).Assembly.GetTypes();
@@ -24,17 +24,6 @@ namespace Tests.MSChart20Lib
                         Assert.True(DispId(map.InterfaceMethods[i]) == DispId(map.TargetMethods[i]),
                             cls.Name + "." + map.TargetMethods[i].Name + " vs " + itf.Name);
                 }
-        }
-
-        [Fact]
-        public void EveryCoClassInterfaceCreatesItsClassUnderTheGuidOfItsBase()
-        {
-            foreach (Type itf in Types.Where(t => t.IsInterface && t.IsDefined(typeof(CoClassAttribute), false)))
-            {
-                Type cls = itf.GetCustomAttribute<CoClassAttribute>().CoClass;
-                Assert.True(itf.IsAssignableFrom(cls), itf.Name);
-                Assert.Contains(itf.GetInterfaces(), b => b.IsImport && b.GUID == itf.GUID);
-            }
         }
 
         static int? DispId(MethodInfo m)

@@ -161,6 +161,7 @@ namespace Tests.FenveLor
             HiUtilityMainForm1.iselport = new int[11];
             PCloginForm1 f = new PCloginForm1(0);
             f.Show();
+            Assert.True(C<TabPage>(f, "tabPage2").Visible);     // the Port page opens in front
             C<CheckBox>(f, "checkBox3").Checked = true;
             On(f, "butSave_Click");
             Assert.Equal("0,0,1,0,0,0,0,0,0,0," + dir + "\\uty\\CA.csv," + dir + "\\uty\\CB.csv,,,,," + dir + "\\uty\\VI.csv,"

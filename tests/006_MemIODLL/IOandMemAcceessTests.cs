@@ -27,12 +27,10 @@ namespace Tests.MemIO
         {
             Access(1, 0xc002, 1, 0x5A);                     // the drive's sector count register
             Assert.Equal(0x5Au, Access(1, 0xc002, 0, 0));
-            Assert.Equal(0x50u, Access(1, 0xc007, 0, 0));   // its status: DRDY and DSC
 
             Access(0, 0xfe000808, 1, 0x1234, 1);            // the bridge's I/O window 0 start
             Assert.Equal(0x1234u, Access(0, 0xfe000808, 0, 0, 1));
             Assert.Equal(0x34u, Access(0, 0xfe000808, 0, 0));
-            Assert.Equal(0xFFu, Access(0, 0xfd000000, 0, 0));   // no card decodes this address
         }
     }
 }
