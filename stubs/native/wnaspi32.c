@@ -4,7 +4,9 @@
    (VELVIBEX_RACK, else rack.ini beside this library). Each disk keeps its blocks in a sparse
    image file that it creates, and keeps in memory its sense data, mode pages, counters, defect
    and self-test lists, and the blocks that read back uncorrectable (Uncorrectable= of the rack,
-   and those written by WRITE LONG with a wrong ECC). A command it does not know ends in CHECK
+   and those written by WRITE LONG with a wrong ECC), and the two logs that the vendor LOG DUMP
+   (E6h) hands out: the media log of its reassigned blocks and the event log of the commands that
+   ended in a medium or hardware error. A command it does not know ends in CHECK
    CONDITION, ILLEGAL REQUEST, with autosense into the request block.
    The request blocks keep their 32-bit layout: the data buffer is a 4-byte pointer at offset 16. */
 #define _GNU_SOURCE
@@ -40,6 +42,8 @@ enum { NO_SENSE = 0, NOT_READY = 2, MEDIUM_ERROR = 3, HARDWARE_ERROR = 4, ILLEGA
 #define NOTCHES 16             /* zones (notches) of the medium, each a run of whole cylinders */
 #define NPAGES 7
 #define NOTCH 6                /* index of the notch page */
+#define SSB_MAX 64             /* entries of each LOG DUMP log; the oldest goes when it is full */
+#define SSB_LEN 32
 
 /* Mode pages: error recovery, format device, rigid disk geometry, caching, control,
    informational exceptions control, notch; the length includes the 2-byte page header. */
@@ -52,6 +56,9 @@ typedef struct {
     int ha, target, lun, fd, stopped, starts, has_sense, nbad, nglist;
     char vendor[9], product[17], revision[5], serial[21], image[4096];
     uint64_t blocks, wwn, done[3], unc[3];       /* bytes and uncorrected errors: write, read, verify */
+    uint64_t cmds[2];                            /* write and read commands */
+    int nssb[2];
+    uint8_t ssb[2][SSB_MAX][SSB_LEN];            /* LOG DUMP logs: media, event */
     uint32_t bsize, ecc;
     uint8_t sense[18];                           /* of the last CHECK CONDITION, until the next command */
     bad_t bad[MAX_BAD];
@@ -70,6 +77,7 @@ static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 
 static uint64_t get_be(const uint8_t *p, int n) { uint64_t v = 0; while (n--) v = v << 8 | *p++; return v; }
 static void put_be(uint8_t *p, int n, uint64_t v) { while (n--) { p[n] = (uint8_t)v; v >>= 8; } }
+static void put_le(uint8_t *p, int n, uint64_t v) { while (n--) { *p++ = (uint8_t)v; v >>= 8; } }
 
 static char *trim(char *s)
 {
@@ -286,14 +294,42 @@ static int read_blocks(disk_t *d, uint64_t lba, uint64_t count, uint8_t *buf, in
     return check_info(d, MEDIUM_ERROR, 0x11, 0, 1, lba + n, 0);
 }
 
+/* A new entry of a LOG DUMP log (0 media, 1 event) of the given type: the power-on time in 50 ms
+   units, the temperature, the type (log version 0); the UEC stays 0, this disk has no such codes. */
+static uint8_t *ssb_add(disk_t *d, int log, int type)
+{
+    uint8_t *e;
+    if (d->nssb[log] == SSB_MAX) memmove(d->ssb[log][0], d->ssb[log][1], (SSB_MAX - 1) * SSB_LEN);
+    else d->nssb[log]++;
+    e = d->ssb[log][d->nssb[log] - 1];
+    memset(e, 0, SSB_LEN);
+    put_le(e, 4, (uint64_t)(time(NULL) - d->born) * 20);
+    e[6] = TEMPERATURE;
+    e[7] = (uint8_t)type;
+    return e;
+}
+
 /* Writing a block gives it a good ECC again; a block of the medium that was uncorrectable is
-   reassigned, into the grown defect list. */
+   reassigned, into the grown defect list, and logged in the media log (type 1: the block, its
+   cylinder, head and sector, the reassignments so far, one block). */
 static int write_blocks(disk_t *d, uint64_t lba, uint64_t count, const uint8_t *buf)
 {
     if (pwrite(d->fd, buf, count * d->bsize, (off_t)(lba * d->bsize)) < 0)
         return check(d, HARDWARE_ERROR, 0x44, 0);
     for (int i = d->nbad - 1; i >= 0; i--)
-        if (d->bad[i].lba >= lba && d->bad[i].lba - lba < count) drop_bad(d, &d->bad[i], !d->bad[i].pseudo);
+        if (d->bad[i].lba >= lba && d->bad[i].lba - lba < count) {
+            uint64_t b = d->bad[i].lba;
+            if (!d->bad[i].pseudo) {
+                uint8_t *e = ssb_add(d, 0, 1);
+                put_le(e + 8, 4, b);
+                put_le(e + 12, 4, b / (HEADS * SECTORS));
+                e[16] = (uint8_t)(b / SECTORS % HEADS);
+                put_le(e + 18, 2, b % SECTORS);
+                put_le(e + 24, 2, (uint64_t)d->nglist + 1);
+                e[28] = e[29] = 1;
+            }
+            drop_bad(d, &d->bad[i], !d->bad[i].pseudo);
+        }
     d->done[0] += count * d->bsize;
     return GOOD;
 }
@@ -415,6 +451,7 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
     case 0x2F: case 0x8F:                                /* VERIFY (10/16) */
         if (lba > d->blocks || count > d->blocks - lba) return check(d, ILLEGAL_REQUEST, 0x21, 0);
         need = count * d->bsize;
+        if ((op & 0x0F) != 0x0F) d->cmds[(op & 0x0F) == 0x08]++;
         if ((op & 0x0F) == 0x0F && !(c[1] & 0x02)) return read_blocks(d, lba, count, NULL, 2);
         if (need > len) return OVERRUN;
         if ((op & 0x0F) == 0x0A) return write_blocks(d, lba, count, buf);
@@ -525,8 +562,8 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
         n = 4;
         switch (c[2] & 0x3F) {
         case 0x00:
-            memcpy(r + 4, "\x00\x02\x03\x05\x06\x0D\x0E\x0F\x10\x2F", 10);
-            n = 14;
+            memcpy(r + 4, "\x00\x02\x03\x05\x06\x0D\x0E\x0F\x10\x2F\x37", 11);
+            n = 15;
             break;
         case 0x02: case 0x03: case 0x05:                 /* write, read, verify error counters */
             k = (c[2] & 0x3F) == 0x02 ? 0 : (c[2] & 0x3F) == 0x03 ? 1 : 2;
@@ -550,6 +587,17 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
             if (off <= 2) { log_param(r, &n, 2, 0x01, 6, 0); memset(r + n - 6, ' ', 6); }
             if (off <= 3) log_param(r, &n, 3, 0x03, 4, 50000);
             if (off <= 4) log_param(r, &n, 4, 0x03, 4, (uint64_t)d->starts);
+            break;
+        case 0x37:                                       /* vendor: performance statistics */
+            if (off) break;
+            log_param(r, &n, 0, 0x03, 46, 0);            /* hours, bytes read and written, maximum */
+            put_be(r + 8, 4, (uint64_t)(time(NULL) - d->born) / 3600);  /* temperature, G-list */
+            put_be(r + 12, 8, d->done[1]);               /* size, PFA count and types (none), */
+            put_be(r + 20, 8, d->done[0]);               /* read and write commands, flash */
+            r[28] = TEMPERATURE;                         /* corrections (none) */
+            put_be(r + 29, 2, (uint64_t)d->nglist);
+            put_be(r + 33, 8, d->cmds[1]);
+            put_be(r + 41, 8, d->cmds[0]);
             break;
         case 0x10:                                       /* self-test results */
             for (i = off ? off : 1; i <= 20; i++) {
@@ -595,6 +643,13 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
         if (n > len) return OVERRUN;
         memcpy(d->buffer + off, buf, n);
         return GOOD;
+    case 0xE6:                                           /* LOG DUMP (vendor): log 1 media, 2 event */
+        k = (uint32_t)get_be(c + 3, 3);
+        if (k < 1 || k > 2) break;
+        put_be(r, 2, (uint64_t)d->nssb[k - 1]);          /* entries, their size, no snapshot */
+        put_be(r + 2, 2, SSB_LEN);
+        memcpy(r + 8, d->ssb[k - 1], (size_t)d->nssb[k - 1] * SSB_LEN);
+        return data_in(r, 8 + (uint32_t)d->nssb[k - 1] * SSB_LEN, (uint32_t)get_be(c + 6, 3), buf, len);
     case 0x37: case 0xB7:                                /* READ DEFECT DATA (10/12) */
         k = op == 0x37 ? c[2] : c[1];
         if ((k & 7) != 0 && (k & 7) != 3 && (k & 7) != 4 && (k & 7) != 5) break;
@@ -607,7 +662,7 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
         return data_in(r, n, (uint32_t)(op == 0x37 ? get_be(c + 7, 2) : get_be(c + 6, 4)), buf, len);
     }
     return op == 0x12 || op == 0x9E || op == 0x1A || op == 0x5A || op == 0x15 || op == 0x55 || op == 0x4C
-        || op == 0x1D || op == 0x1C || op == 0x3B || op == 0x3C || op == 0x37 || op == 0xB7
+        || op == 0x1D || op == 0x1C || op == 0x3B || op == 0x3C || op == 0x37 || op == 0xB7 || op == 0xE6
         ? check(d, ILLEGAL_REQUEST, 0x24, 0)             /* INVALID FIELD IN CDB */
         : check(d, ILLEGAL_REQUEST, 0x20, 0);            /* INVALID COMMAND OPERATION CODE */
 }
@@ -653,6 +708,15 @@ uint32_t SendASPI32Command(void *request)
         memcpy(&ptr, srb + 16, 4);
         buf = (uint8_t *)(uintptr_t)ptr;
         st = exec(d, srb + 48, buf, buf ? len : 0);
+        if (st == CHECK_CONDITION && ((d->sense[2] & 0x0F) == MEDIUM_ERROR || (d->sense[2] & 0x0F) == HARDWARE_ERROR)) {
+            uint8_t *e = ssb_add(d, 1, 6);               /* event log: sense event, with its CDB */
+            e[8] = d->sense[2] & 0x0F;
+            e[9] = d->sense[12];
+            e[10] = d->sense[13];
+            put_le(e + 12, 4, get_be(d->sense + 3, 4));
+            e[17] = d->sense[2] & 0xF0;
+            memcpy(e + 20, srb + 48, 12);
+        }
         srb[22] = st == OVERRUN ? HASTAT_DO_DU : 0;
         srb[23] = st == OVERRUN ? GOOD : (uint8_t)st;
         if (st == CHECK_CONDITION) memcpy(srb + 64, d->sense, srb[20] < 18 ? srb[20] : 18);

@@ -107,18 +107,30 @@ namespace Tests.SCSI
             Assert.Equal(0x0700, l10);
         }
 
+        // The SSB log step on an SJ drive (product type 5) reads the drive's event log through LOG
+        // DUMP: the two blocks the sequential read found unreadable are two read hard errors, which
+        // stop the test (0650h). A disk of its own, so that no other test's errors are in its log.
         [Fact]
-        public void SJSSBLogOfADriveWithoutLogDumpIsNotSupported()
+        public void SSBLogStepStopsTheTestOnTheReadHardErrorsOfTheDrivesLog()
         {
-            var ssb = new SCSISJSSBLogTest(aspi, port, hdd);
-            var entries = new ArrayList();
-            int sts = ssb.GetSSBLogData(ref entries);
+            string dir = Path.Combine(Dir, "ssb");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "rack.ini"), File.ReadAllText(Path.Combine(Dir, "rack.ini")));
+            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(dir, "rack.ini"));
+            ReadStep(5).RunThread();
 
-            Assert.Equal((int)SSBLogErrCode.FMT_INVALID_COMMAND, sts);
-            Assert.Empty(entries);
-            var text = new StringBuilder();
-            ssb.GetSSBLogText((uint)sts, ref entries, new ArrayList(), ref text, false);
-            Assert.Contains("Not Supported", text.ToString());
+            NorteVex.GUI.Form1.FileFolderNames.TextLogFolder = dir;
+            NorteVex.GUI.Form1.FileFolderNames.TextLogFolderDetail = "";
+            hdd.ProductType = HDDInfoStruct.SATA_JASPER;
+            var step = new SCSISSBLogTest(aspi, port, hdd);
+            step.RunThread();
+
+            Assert.Equal(2, step.m_lngRHETotal);
+            Assert.Equal(2, step.m_SSBEntrys.Count);
+            Assert.Equal(150u, ((SenseEventClass)((SSBLogEntry)step.m_SSBEntrys[1]).m_SSBLogData).Information);
+            Assert.Equal(0x0650, step.GetStepResultStruct().ErrCodeL10_main);
+            Assert.Equal(1, step.GetStepResultStruct().TestStopFlag);
+            Assert.Equal(3, step.GetResultCode());
         }
 
         static SSBLogEntry Sense(byte key, byte code, uint poh)
