@@ -587,6 +587,7 @@ namespace Stubs
             uint chs = (uint)cyl * Heads * Spt;
             w[0] = 0x0040; w[1] = cyl; w[2] = 0xC837; w[3] = Heads; w[6] = Spt;
             Str(w, 10, 10, serial); w[22] = EccBytes; Str(w, 23, 4, firmware); Str(w, 27, 20, model);
+            Str(w, 152, 2, firmware.PadRight(8).Substring(8));      // the minor revision: what Firmware= has past 8 characters
             w[47] = 0x8000; w[49] = 0x0F00; w[50] = 0x4000; w[53] = 0x0007;
             w[54] = cyl; w[55] = Heads; w[56] = Spt; w[57] = (ushort)chs; w[58] = (ushort)(chs >> 16);
             w[60] = (ushort)cap28; w[61] = (ushort)(cap28 >> 16);
