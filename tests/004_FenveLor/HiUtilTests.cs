@@ -193,15 +193,19 @@ namespace Tests.FenveLor
         }
 
         [Fact]
-        public void MfgIdRegisterAddsToUserMfgid()
+        public void MfgIdRegisterAddsToUserMfgidAndDeleteTakesItOut()
         {
             MfgidReg f = new MfgidReg();
             f.Show();
             C<TextBox>(f, "txbCsn").Text = "MPB1VA\t";
             C<ComboBox>(f, "cmbModel").SelectedItem = "MORAGAPLUS-B";
             On(f, "butAdd_Click");
-            f.Close();
             Assert.Equal("MPB,MORAGAPLUS-B,MFGID,MPB1VA,", File.ReadAllText(Path.Combine(dir, "uty", "USER_MFGID.dat")).Trim('\uFEFF', '\r', '\n'));
+
+            C<ListBox>(f, "lbxDPN").SetSelected(0, true);
+            On(f, "butDel_Click");
+            f.Close();
+            Assert.DoesNotContain("MPB1VA", File.ReadAllText(Path.Combine(dir, "uty", "USER_MFGID.dat")));
         }
 
         [Fact]
