@@ -1,4 +1,3 @@
-using System.Collections;
 using NorteVexDirectIO;
 using NorteVex.Common;
 using NorteVex.ATACommands;
@@ -15,12 +14,6 @@ namespace NorteVex.ATABrilanixCommands
 		{
 			diCmd = aioVal;
 			m_Hddinfo = Hddinfo;
-		}
-
-		public WriteUncorrectableExt(DirectIO aioVal, HDDInfoStruct Hddinfo, ref ArrayList alComRegisterList)
-			: this(aioVal, Hddinfo)
-		{
-			alRegisterList = alComRegisterList;
 		}
 
 		public override int IssueCommand(PortInfo ptAtaIO, ulong ulLBA, byte btMode)

@@ -47,7 +47,6 @@ namespace NorteVex.ATATestSequence
         public enum CORPUS_CATID_FIRSTPRODUCT_SEC_MEAS_GET_DST_LOG_REV
         {
             REV00 = 0,
-            REV01 = 1,
             REV02 = 2,
         }
     }
@@ -178,7 +177,6 @@ namespace NorteVex.Common
     /// <summary>CHSRecord.btRepairStatus: 1 repaired by the defect map step, 2 reassignment failed.</summary>
     public enum RDMRepairFlag : byte
     {
-        None = 0,
         Repaired = 1,
         SecondaryFail = 2,
     }

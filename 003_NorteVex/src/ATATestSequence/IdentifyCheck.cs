@@ -55,11 +55,6 @@ namespace NorteVex.ATATestSequence
             InitParam();
         }
 
-        public override int RunThread()
-        {
-            return ExcuteCheckIdentify(false);
-        }
-
         /// <summary>
         /// Returns 0 when the drive is still the scanned one and ready for the test; else the
         /// step result is set (result 3, stop flag 0x10) and a nonzero code is returned.

@@ -22,7 +22,7 @@ namespace NorteVex.Common
         /// <summary>The list kinds AddStepResult(ArrayList, byte) takes.</summary>
         public class STEP
         {
-            public enum ID : byte { EVENT_LOG = 0, DEFECT_LIST = 1, SUMUP_RDM = 2 }
+            public enum ID : byte { DEFECT_LIST = 1, SUMUP_RDM = 2 }
         }
 
         /// <summary>ModelType of the media test products (above ProductInfoTable's numbers).</summary>

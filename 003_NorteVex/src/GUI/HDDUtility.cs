@@ -8,7 +8,6 @@ using System.Diagnostics;
 using NorteVex;
 using NorteVex.Common;
 using NorteVex.ATACommands;
-using NorteVex.HardDiskOperations;
 
 
 using System.Drawing;

@@ -6,7 +6,6 @@ using MSChart20Lib;
 using NorteVexDirectIO;
 
 using NorteVex.ATACommands;
-using NorteVex.HardDiskOperations;
 using NorteVex.HardDiskDrives;
 using NorteVex.Common;
 

@@ -20,9 +20,6 @@ namespace NorteVex.HDDTestSequence
 
         private ResultStruct m_Result;
         private BarcodeContsClass m_BarCode;
-        /// <summary>Test mode name and script of the header record.</summary>
-        public string m_strTestMode = "";
-        public string m_strScriptName = "";
 
         public BinaryDecode()
         {
@@ -100,8 +97,8 @@ namespace NorteVex.HDDTestSequence
             m_StepResult.TestStartTime = blog.ReadDateTime(fs);
             m_Result.TestPortNumber = blog.ReadByte(fs);
             blog.ReadByte(fs);                                      // test mode number
-            m_strTestMode = blog.ReadCharsToStr(15, fs);
-            m_strScriptName = blog.ReadCharsToStr(20, fs);
+            blog.ReadCharsToStr(15, fs);                            // test mode name
+            blog.ReadCharsToStr(20, fs);                            // script name
             m_UserInfo.VelviBex_Ver = blog.ReadCharsToStr(7, fs);
             blog.ReadBytes(3, fs);
             m_UserInfo.User_Name = blog.ReadCharsToStr(30, fs);
