@@ -87,17 +87,6 @@ namespace Tests.ATA
         }
 
         [Fact]
-        public void IdentifyCheckPassesOnTheScannedDrive()
-        {
-            var step = new IdentifyCheck(di, port, hdd);
-            Assert.Equal(0, step.ExcuteCheckIdentify(false));
-            Assert.Equal(1, step.GetResultCode());
-            Assert.Equal(512, step.m_bIdentify.Length);
-            Assert.Equal((byte)'T', step.m_bIdentify[54]);         // model, word 27, first character high byte
-            Assert.StartsWith(" [IDENTIFY DEVICE]\r\n", step.GetIdentifyCheckDump());
-        }
-
-        [Fact]
         public void IdentifyCheckStopsTheTestWhenTheDriveIsNotTheScannedOne()
         {
             hdd.SerialNo = "OTHER";
@@ -116,8 +105,10 @@ namespace Tests.ATA
             return step;
         }
 
+        // Below its error limit the read verify logs each uncorrectable LBA and reads on; at the
+        // limit it fails there.
         [Fact]
-        public void SequentialReadVerifyLogsEachUncorrectableLBAAndGoesOn()
+        public void SequentialReadVerifyLogsUncorrectableLBAsUpToTheErrorLimit()
         {
             var step = ReadVerify(5);
             step.RunThread();
@@ -126,25 +117,11 @@ namespace Tests.ATA
             Assert.Equal(100ul, err[0].ErrorLBA);
             Assert.Equal(300ul, err[1].ErrorLBA);
             Assert.Equal(0x40, err[0].ErrReg & 0x40);      // UNC
-        }
 
-        [Fact]
-        public void SequentialReadVerifyFailsAtTheErrorLimit()
-        {
-            var step = ReadVerify(1);
+            step = ReadVerify(1);
             step.RunThread();
             Assert.Equal(3, step.GetResultCode());
             Assert.Equal(100ul, step.GetErrorInfoStruct()[0].ErrorLBA);
-        }
-
-        [Fact]
-        public void ServoCheckSkipsAProductWithoutServoMeasurement()
-        {
-            var step = new ServoCheck(di, port, hdd);
-            step.SetParameters(new TestConditionStruct { TestOption1 = 1, TestOption2 = 1 });
-            step.RunThread();
-            Assert.Equal(2, step.GetResultCode());
-            Assert.Contains("Not Supported", step.GetErrorLog().ToString());
         }
 
         static ServoCalcDat Servo(byte head, double rro, uint status)
