@@ -171,10 +171,9 @@ namespace Tests.ATA
         public void ResultCheckStopsTheSequenceAndIsInTheBinaryLog()
         {
             hdd.SerialNo = "RESULTLOG";
-            var check = new ResultCheck(hdd, 1);
-            Assert.Equal(0x11, check.GetStepResultStruct().TestStopFlag);
-            check.SaveBinaryLog();
+            new ResultCheck(hdd, 1).SaveBinaryLog();
             var decoded = (ResultCheck)DecodeLast(hdd, new ResultCheck());
+            Assert.Equal(0x11, decoded.GetStepResultStruct().TestStopFlag);
             Assert.Equal(3, decoded.GetResultCode());
             Assert.Contains("The test was stopped.", decoded.GetResultCheckLog());
         }
