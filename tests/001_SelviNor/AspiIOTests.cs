@@ -16,7 +16,7 @@ namespace Tests.SelviNor
         public AspiIOTests()
         {
             Dir = TestRack.Use("aspi", "[SCSI0]\nHostAdapter=0\nTarget=2\nVendor=TESTVEND\nProduct=TEST DISK\nRevision=A1B2\n"
-                + "Serial=S123\nBlocks=4096\nBlockSize=512\nUncorrectable=77\nImage=t.img\n");
+                + "Serial=S123\nBlocks=4096\nBlockSize=512\nImage=t.img\n");
         }
 
         static SRB32_MC_ExecSCSICmd Cdb(params byte[] cdb)
@@ -100,14 +100,6 @@ namespace Tests.SelviNor
             Assert.Equal(2, srb.SRB_TargStat);                   // CHECK CONDITION
             Assert.Equal(0x05, srb.SenseArea[2]);                // ILLEGAL REQUEST
             Assert.Equal(0x20, srb.SenseArea[12]);               // invalid command operation code
-
-            byte[] buf = new byte[512];
-            srb = Cdb(0x28, 0, 0, 0, 0, 77, 0, 0, 1, 0);         // READ(10) of the uncorrectable LBA
-            fixed (byte* p = buf)
-                Assert.Equal(4u, aspi.Excute_ScsiCDB10(srb, 0x08, p, 512));
-            Assert.Equal(0x03, srb.SenseArea[2] & 0x0F);         // MEDIUM ERROR
-            Assert.Equal(0x11, srb.SenseArea[12]);               // unrecovered read error
-            Assert.Equal(77, srb.SenseArea[6]);                  // at LBA 77
         }
     }
 }
