@@ -10,6 +10,27 @@ namespace NorteVex.Common
 	/// </summary>
 	public class LogBLBFile : LogFile
 	{
+		/// <summary>
+		/// Fields of a drive login record (BarcodeContsClass), as Form1 writes the 0xF120 block.
+		/// </summary>
+		public enum cBarCodesConstants
+		{
+			ID_Model = 3,
+			ID_Consumer_Name = 14,
+			ID_Street = 15,
+			ID_State = 16,
+			ID_City = 17,
+			ID_BILBasedAt = 18,
+			ID_Result_01 = 19,
+			ID_FailCode = 21,
+			ID_L10ResultCd = 22,
+			ID_HiUtilVer = 26,
+			ID_SerialNum = 27,
+			ID_PartNumber = 29,
+			ID_MfgDate_WW = 30,
+			ID_UserName = 32,
+		}
+
 		public BarcodeContsClass m_barCode;
         public HDDInfoStruct   m_hddinfo;
 		public UserInfoStruct m_userInfo;

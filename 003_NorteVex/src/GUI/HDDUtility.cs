@@ -8,6 +8,7 @@ using System.Diagnostics;
 using NorteVex;
 using NorteVex.Common;
 using NorteVex.ATACommands;
+using NorteVex.HardDiskOperations;
 
 
 using System.Drawing;

@@ -6,6 +6,7 @@ using MSChart20Lib;
 using NorteVexDirectIO;
 
 using NorteVex.ATACommands;
+using NorteVex.HardDiskOperations;
 using NorteVex.HardDiskDrives;
 using NorteVex.Common;
 

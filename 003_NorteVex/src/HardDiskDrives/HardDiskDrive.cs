@@ -1010,6 +1010,58 @@ namespace NorteVex.HardDiskDrives
         }
 
 
+        /// <summary>
+        /// Reads uiNumOfSector 512-byte sectors from ulLBA into byBuffer with a SCSI READ(16)
+        /// through the same pass-through as InitDevice. Returns NO_ERROR_OCCURED,
+        /// DEVICE_NOT_FOUND or READ_HARD_ERROR.
+        /// </summary>
+        public virtual unsafe int cmdRead(ulong ulLBA, uint uiNumOfSector, ref byte[] byBuffer)
+        {
+            int result = NO_ERROR_OCCURED;
+            uint uiLength = uiNumOfSector * 512;
+            if (byBuffer == null || byBuffer.Length < uiLength)
+            {
+                byBuffer = new byte[uiLength];
+            }
+
+            SafeFileHandle handle = CreateFile(sTargetDrive, FileAccess.ReadWrite, FileShare.ReadWrite, IntPtr.Zero, FileMode.Open, FileAttributes.Normal, IntPtr.Zero);
+            if (handle.IsInvalid)
+            {
+                uiLastErrorCode = GetLastError();
+                return DEVICE_NOT_FOUND;
+            }
+
+            fixed (Byte* pData = &byBuffer[0])
+            {
+                ScsiPassThroughWithBuffers SPTWB = new ScsiPassThroughWithBuffers(0, 0, 0, 16, uiLength, (IntPtr)pData);
+                SPTWB.spt.Cdb[0] = 0x88;//READ(16)
+                for (int i = 0; i < 8; i++)
+                {
+                    SPTWB.spt.Cdb[2 + i] = (Byte)(ulLBA >> (56 - 8 * i));
+                }
+                for (int i = 0; i < 4; i++)
+                {
+                    SPTWB.spt.Cdb[10 + i] = (Byte)(uiNumOfSector >> (24 - 8 * i));
+                }
+
+                uint uiBufferSize = (uint)Marshal.SizeOf(SPTWB);
+                uint uiCBRet = 0;
+                NativeOverlapped NOverlapped = new NativeOverlapped();
+                bool isok = DeviceIoControl(handle, EIOControlCode.SCSIBasePassThroughDirect_QUARERIX,
+                    SPTWB, uiBufferSize,
+                    SPTWB, uiBufferSize,
+                    ref uiCBRet,
+                    ref NOverlapped);
+                if (!isok || SPTWB.spt.ScsiStatus != 0)
+                {
+                    uiLastErrorCode = GetLastError();
+                    result = READ_HARD_ERROR;
+                }
+            }
+            handle.Close();
+            return result;
+        }
+
         //ASCII Type
         public string GetASCIIStr(Byte[] buffer, int st, int ed)
         {

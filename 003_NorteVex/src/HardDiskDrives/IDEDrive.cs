@@ -207,5 +207,13 @@ namespace NorteVex.HardDiskDrives
             this.sModelName = SModel.Trim();
         }
 
+
+        /// <summary>Results of InitDevice and CmdIdentify; OK matches HardDiskDrive.NO_ERROR_OCCURED.</summary>
+        public enum OpResult
+        {
+            OK = NO_ERROR_OCCURED,
+            Can_Not_Opened_Target = DEVICE_NOT_FOUND,
+            Can_Not_Exe_ATA_CMD = IDENTIFY_FAIL,
+        }
 	}
 }

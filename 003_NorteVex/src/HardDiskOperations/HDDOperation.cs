@@ -1,13 +1,6 @@
 using System;
 using System.Management;
 
-using ZalveTia.BasicLib.DataManager;
-using ZalveTia.BasicLib.DataManager.Define;
-using ZalveTia.BasicLib.FileFolder;
-using ZalveTia.BasicLib.DataConvert;
-using ZalveTia.BasicLib.ErrorControl;
-
-using NorteVex.Log;
 using NorteVex.Common;
 using NorteVex.HardDiskDrives;
 
@@ -142,6 +135,20 @@ namespace NorteVex.HardDiskOperations
 
             }
             return iRet;
+        }
+
+        /// <summary>Result codes and sizes used with HardDiskDrive.</summary>
+        public static class Defines
+        {
+            public const int ERR_NO_ERROR = HardDiskDrive.NO_ERROR_OCCURED;
+            public const uint DATASIZE_512B = 512;
+        }
+
+        /// <summary>HardDiskDrive.iInterFaceType values.</summary>
+        public static class DevInterfaceType
+        {
+            public const int SCSI_ALL = HardDiskDrive.SCSI_DRIVE;
+            public const int ATA_ALL = HardDiskDrive.IDE_DRIVE;
         }
     }
 }
