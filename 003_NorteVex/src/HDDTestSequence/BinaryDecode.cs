@@ -69,7 +69,7 @@ namespace NorteVex.HDDTestSequence
                     DecodeTotalResult(blog, fs);
                     break;
                 case 0xF005:
-                    DecodeHddinfo(blog, fs, uiRev);
+                    DecodeHddinfo(blog, fs);
                     break;
                 case 0xF007:
                     uint uiCount = blog.ReadUInt32(fs);
@@ -149,7 +149,7 @@ namespace NorteVex.HDDTestSequence
         }
 
         /// <summary>Form1.SaveBinaryLogHddinfo.</summary>
-        private void DecodeHddinfo(BinaryLogFile blog, Stream fs, uint uiRev)
+        private void DecodeHddinfo(BinaryLogFile blog, Stream fs)
         {
             m_Hddinfo.ProductType = blog.ReadByte(fs);
             m_Hddinfo.ModelName = blog.ReadCharsToStr(40, fs);
