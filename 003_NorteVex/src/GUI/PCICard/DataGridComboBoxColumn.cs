@@ -56,6 +56,9 @@ namespace NorteVex.GUI.PCICard
 			if (value != null)
 			{
 				value.Controls.Add(m_ComboBox);
+				// Mono binds the port list of a combo added to a grid already shown only when
+				// its binding context is set.
+				m_ComboBox.BindingContext = value.BindingContext;
 			}
 		}
 
