@@ -60,8 +60,8 @@ namespace Tests.VelviBexGUI
             return f;
         }
 
-        // Scan finds the drives on ATA ports 1 and 2 and the SCSI disk, ready to test; port 3 of
-        // the card has no drive; Start ALL is enabled.
+        // Scan finds the drives on ATA ports 1 and 2 and the SCSI disk, ready to test; port 3 (the
+        // second card's) has no drive; Start ALL is enabled.
         [Fact]
         public void ScanFindsTheDrivesOfTheAtaPortsAndTheScsiDisk()
         {
@@ -246,6 +246,38 @@ namespace Tests.VelviBexGUI
                 Assert.Equal(0xC060u, AtaPorts(f)[1].uiBaseAddr);
                 Assert.Equal(0xC032u, AtaPorts(f)[1].uiDevCtrlAddr);
                 Assert.Contains("<Base_From>C060</Base_From>", File.ReadAllText(st.File_("portinfo.xml")));
+                f.Close();
+            }
+        }
+
+        // The card check refuses a port number another port has: it says so, and the port keeps its
+        // own number in the saved port file.
+        [Fact]
+        public void TheCardCheckRefusesAPortNumberAlreadyAssigned()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = st.Start();
+                st.Answer = d =>
+                {
+                    if (!(d is NorteVex.GUI.PCICard.FormPCICheck))
+                        return false;
+                    // Outside the answering tick, so that the refusal's message box is answered.
+                    d.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Station.Field<DataGrid>(d, "dataGrid1").CurrentCell = new DataGridCell(2, 1);
+                        ComboBox cb = Station.Field<ComboBox>(d, "cb");
+                        cb.SelectedValue = "1";
+                        typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(cb, new object[] { EventArgs.Empty });
+                        Application.DoEvents();
+                        Station.On(d, "btnSaveClose_Click");
+                    });
+                    return true;
+                };
+                Station.On(f, "menuPCICard_Click");
+
+                Assert.Contains("Port 1 is already assigned to other device!", st.Messages);
+                Assert.Matches(@"<No>2</No>\s*<PortNo>2</PortNo>", File.ReadAllText(st.File_("portinfo.xml")));
                 f.Close();
             }
         }

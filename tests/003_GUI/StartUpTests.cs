@@ -11,9 +11,9 @@ namespace Tests.VelviBexGUI
     public class StartUpTests
     {
         // First run: no VelviBex.INI, no pci.ini, no portinfo.xml. The card check opens (its scan
-        // and Save && Close make the port files), the system information is logged, the settings
-        // are written; the operator logs in and HiUtil starts in the run folder. Exit saves the
-        // window's place and ends HiUtil.
+        // and Save && Close make the port files: a port a channel, the bus-master range none), the
+        // system information is logged, the settings are written; the operator logs in and HiUtil
+        // starts in the run folder. Exit saves the window's place and ends HiUtil.
         [Fact]
         public void FirstRunChecksTheCardsLogsTheSystemAndStartsHiUtilWhichExitEnds()
         {
@@ -24,6 +24,7 @@ namespace Tests.VelviBexGUI
                 Assert.Equal(new[] { "FormPCICheck", "EnterUserName" }, st.Dialogs.ToArray());
                 Assert.Contains("BaseCode,01018f", File.ReadAllText(st.File_("pci.ini")));
                 Assert.Contains("<Base_From>C020</Base_From>", File.ReadAllText(st.File_("portinfo.xml")));
+                Assert.DoesNotContain("<Base_From>C040</Base_From>", File.ReadAllText(st.File_("portinfo.xml")));
                 Assert.Contains("<HBA_No>0</HBA_No>", File.ReadAllText(st.File_("portinfoForServer.xml")));
                 string info = File.ReadAllText(st.File_("SystemInfo.dat"));
                 Assert.Matches(@"Memory Size      : +\d+ MB", info);

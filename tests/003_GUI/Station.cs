@@ -19,8 +19,8 @@ namespace Tests.VelviBexGUI
     /// A test station: a run folder of the test's own, which VelviBex takes as its start folder
     /// (Application.StartupPath), with the files the build lays out beside VelviBex.exe (HiUtil,
     /// the stand-ins, the data files and the product table, which lists the rack's models) but none
-    /// it writes; its own VelviBex.ini; a rack of 2 ATA drives on the card's first two ports, its
-    /// third port empty, and 1 SCSI disk.
+    /// it writes; its own VelviBex.ini; a rack of 2 ATA drives on the first card's two ports, a
+    /// second card's port (port 3) empty, and 1 SCSI disk.
     /// Dialogs that open are answered by Answer (on the UI thread, also inside modal loops).
     /// </summary>
     sealed class Station : IDisposable
@@ -35,6 +35,7 @@ namespace Tests.VelviBexGUI
 
         public const string Rack = "[Card0]\nVendor=1106\nDevice=3149\nClass=01018f\nBus=0\nSlot=15\nFunction=0\nIrq=11\n"
             + "BAR0=IO,c000,8\nBAR1=IO,c010,4\nBAR2=IO,c020,8\nBAR3=IO,c030,4\nBAR4=IO,c040,16\nChannels=2\n"
+            + "[Card1]\nVendor=1106\nDevice=3249\nClass=01018f\nBus=0\nSlot=16\nFunction=0\nIrq=10\nBAR0=IO,c100,8\nBAR1=IO,c110,4\nBAR4=IO,c140,16\nChannels=1\n"
             + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=EMU-ATA TEST DISK 0\nSerial=TA000001\nFirmware=TA01\nSectors=200000\nUncorrectable=150000\nImage=a0.img\n"
             + "[ATA1]\nCard=0\nChannel=1\nDevice=0\nModel=EMU-ATA TEST DISK 1\nSerial=TA000002\nFirmware=TA01\nSectors=200000\nImage=a1.img\n"
             + "[SCSI0]\nHostAdapter=0\nTarget=0\nLun=0\nVendor=TESTDISK\nProduct=SCSI DISK 0\nRevision=0001\nSerial=TS000001\nBlocks=39062500\nImage=s0.img\n";

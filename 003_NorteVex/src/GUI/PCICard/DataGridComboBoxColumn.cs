@@ -6,9 +6,10 @@ using System.Windows.Forms;
 namespace NorteVex.GUI.PCICard
 {
 	/// <summary>
-	/// DataGrid column that edits a port number with a DataGridComboBox (ports 0 to 9 or NA). A
-	/// committed choice is written to the row at once, before the form's own
-	/// SelectionChangeCommitted handler looks at the cell.
+	/// DataGrid column that edits a port number with a DataGridComboBox (ports 0 to 9 or NA). While
+	/// the combo edits a row, the cell reads as its choice, so the form's own
+	/// SelectionChangeCommitted handler sees it (and may put the combo back to the row's port
+	/// number when the choice is refused); the choice is written to the row after that handler.
 	/// </summary>
 	public class DataGridComboBoxColumn : DataGridColumnStyle
 	{
@@ -40,10 +41,22 @@ namespace NorteVex.GUI.PCICard
 
 		private void ComboBox_SelectionChangeCommitted(object sender, EventArgs e)
 		{
-			if (m_Source != null && m_iRow >= 0 && m_ComboBox.SelectedValue != null)
+			m_ComboBox.BeginInvoke(new MethodInvoker(delegate
 			{
-				SetColumnValueAtRow(m_Source, m_iRow, m_ComboBox.SelectedValue);
+				if (m_Source != null && m_iRow >= 0 && m_ComboBox.SelectedValue != null)
+				{
+					SetColumnValueAtRow(m_Source, m_iRow, m_ComboBox.SelectedValue);
+				}
+			}));
+		}
+
+		protected override object GetColumnValueAtRow(CurrencyManager source, int rowNum)
+		{
+			if (m_ComboBox.Visible && rowNum == m_iRow && m_ComboBox.SelectedValue != null)
+			{
+				return m_ComboBox.SelectedValue;
 			}
+			return base.GetColumnValueAtRow(source, rowNum);
 		}
 
 		protected override void SetDataGridInColumn(DataGrid value)
@@ -67,7 +80,7 @@ namespace NorteVex.GUI.PCICard
 			m_Source = source;
 			m_iRow = rowNum;
 			m_ComboBox.Bounds = bounds;
-			object value = GetColumnValueAtRow(source, rowNum);
+			object value = base.GetColumnValueAtRow(source, rowNum);
 			object found = (value == null || value == DBNull.Value) ? (object)DBNull.Value : m_ComboBox.FindDisplayMember(value.ToString());
 			if (found != DBNull.Value)
 			{

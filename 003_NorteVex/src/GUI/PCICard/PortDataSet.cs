@@ -45,7 +45,7 @@ namespace NorteVex.GUI.PCICard
 				{
 					continue;
 				}
-				bool blIDE = (ci.BaseCode >> 8) == 0x0101;
+				bool blIDE = (ci.BaseCode >> 16) == 0x0101;
 				for (int p = 0; p < ci.StartAddress.Length; p++)
 				{
 					if (ci.StartAddress[p] == 0 || (blIDE && ci.DevCtrlStart[p] == 0))
