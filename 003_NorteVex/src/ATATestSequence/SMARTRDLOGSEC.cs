@@ -115,7 +115,7 @@ namespace NorteVex.ATATestSequence
             int iRet = (int)NorteVex.Product.ErrorCode.ASNormalEnd;
             string ErrMessage = "";
             m_Progress = 0;
-            // Step id of the self-test log step; its binary log record is 0xF021, the code the BLB viewer decodes it by.
+            // The error step code the total result (0xF001) carries when this step fails; the step's own binary log record is 0xF021.
             m_StepResult.ErrorStepCode = 0xf001;
             m_StepResult.ErrCodeList = new System.Collections.ArrayList();
 
