@@ -163,13 +163,15 @@ namespace Tests.Tools
             Assert.Equal("Selected file is not Bit Flip Result !!", C<Label>(f, "BitFlipMsgLabel").Text);
         }
 
+        // The picture is saved under the name typed, in the log folder the dialog opens on.
         [Fact]
         public void BitFlipSavesItsPicture()
         {
             BitFlipForm f = BitFlip();
-            replies.Expect(F("p.bmp"));
+            Directory.CreateDirectory(F("log"));
+            replies.Expect("p.bmp");
             On(f, "BtnSaveBitFlip_Click");
-            Assert.Equal("BM", Encoding.ASCII.GetString(File.ReadAllBytes(F("p.bmp")), 0, 2));
+            Assert.Equal("BM", Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(run, "log", "p.bmp")), 0, 2));
         }
 
         // The viewer's parts by level: below 5 no tabs, 5 to 9 no command history, from 10 the dump

@@ -1961,7 +1961,7 @@ namespace NorteVex.BitFlipForms
 			}
             if (sCopySaveFileName == "" || !Directory.Exists(sDirectroyName))
             {
-                InitPath = System.Windows.Forms.Application.StartupPath + "\\log\\";
+                InitPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "log");
             }
             else
             {
