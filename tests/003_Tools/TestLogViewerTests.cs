@@ -1,7 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using NorteVex.BLBViewForms;
+using NorteVex.DumpForms;
 using NorteVex.GUI;
 using Tests.VelviBexGUI;
 using Xunit;
@@ -45,6 +47,20 @@ namespace Tests.Tools
                     images.SelectedItem = "GenericAttribute";
                     On(v, "listDumpLog_DoubleClick");
                     Assert.StartsWith("[GenericAttribute]\r\n", C<TextBox>(v, "txtLogViewer").Text);
+                    // in a dump window of its own, whose File > Save Binary writes the image shown
+                    C<CheckBox>(v, "chkDumpNewWindow").Checked = true;
+                    On(v, "listDumpLog_DoubleClick");
+                    using (var dump = Application.OpenForms.OfType<DumpForm>().Single())
+                    using (var replies = new Replies())
+                    {
+                        string bin = Path.Combine(st.File_("log"), "image.dmp");
+                        dump.Hide();        // so that Replies answers the save dialog itself, not the window holding it
+                        replies.Expect(bin);
+                        On(dump, "menuItem6_Click");
+                        byte[] image = File.ReadAllBytes(bin);
+                        Assert.Equal(512, image.Length);
+                        Assert.StartsWith("000000h : " + BitConverter.ToString(image, 0, 16).Replace("-", " "), C<RichTextBox>(dump, "textBox1").Text);
+                    }
                     On(v, "btnDingJudge_Click");
                     Assert.Contains("Ding not found !!", C<TextBox>(v, "txtLogViewer").Text);
                 }

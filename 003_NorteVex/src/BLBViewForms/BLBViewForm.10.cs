@@ -350,7 +350,9 @@ namespace NorteVex.BLBViewForms
 			{
 				DumpForms.DumpForm frmDump = new DumpForms.DumpForm(0, 0, m_SecurityLevel);
 				frmDump.Text = m_BLBFilename + " : " + strKeyword;
-				frmDump.ShowDump512(GetBinaryImage(strKeyword, ref m_alDecodeResults));
+				byte[] image = GetBinaryImage(strKeyword, ref m_alDecodeResults);
+				frmDump.BData = image;		// what File > Save Binary writes
+				frmDump.ShowDump512(image);
 				frmDump.Show();
 			}
 			else
