@@ -71,9 +71,10 @@ namespace Tests.SCSI
         }
 
         [Fact]
-        public void UtilityIdentifiesTheDriveAndShowsASectorOrItsFailure()
+        public void UtilityIdentifiesTheDriveAndShowsASectorOrItsFailureAndItsSMARTLog()
         {
             hdd.ProductType = 5;
+            hdd.ModelType = 303;
             var util = new NorteVex.GUI.SCSIUtility(aspi, port, hdd);
             string id = util.GetIdentify(false);
             Assert.Contains("ModelName..............TEST DISK", id);
@@ -84,6 +85,7 @@ namespace Tests.SCSI
             string bad = util.ReadSctData(7, false);
             Assert.StartsWith("   Status:04 - Request completed with error", bad);
             Assert.Contains(": F0 00 03 00 00 00 07 ", bad);      // fixed sense data: MEDIUM ERROR at LBA 7
+            Assert.Contains("Max Drive Temperature (C):40", util.SmartReadAttribute());
         }
 
         [Fact]

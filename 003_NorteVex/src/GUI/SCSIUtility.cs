@@ -578,6 +578,8 @@ namespace NorteVex.GUI
             int status		= 0;
 
             SCSISMARTData mart = new SCSISMARTData(m_aiTest, m_piSCSI, m_Hddinfo);
+            // As the sequence runs the step: SetParameters builds the CSV list the SJ reader fills.
+            mart.SetParameters(new TestConditionStruct());
 
             status		= mart.CheckSMARTReadAttribute();
 

@@ -37,7 +37,7 @@ namespace NorteVex.SCSITestSequence
     /// </summary>
     public class SCSISMARTData : SCSITests
     {
-        /// <summary>Indexes of alCSVData, in the order the constructor fills it.</summary>
+        /// <summary>Indexes of alCSVData, in the order SetParameters fills it.</summary>
         public enum CSVData
         {
             PowerOnHour = 0,
