@@ -35,6 +35,7 @@ namespace Tests.Tools
         public WindowTests()
         {
             Directory.CreateDirectory(Path.Combine(run, "uty"));
+            Directory.CreateDirectory(Path.Combine(run, "log"));     // as VelviBex's start makes it
             File.WriteAllText(Path.Combine(run, "uty", "UserLogin.ini"), "[User Information]\r\nTesterName=T1\r\n");
             UtilityFormTests.StartIn(run);
             Form1.FileFolderNames.TextLogFolder = run;
@@ -168,7 +169,6 @@ namespace Tests.Tools
         public void BitFlipSavesItsPicture()
         {
             BitFlipForm f = BitFlip();
-            Directory.CreateDirectory(F("log"));
             replies.Expect("p.bmp");
             On(f, "BtnSaveBitFlip_Click");
             Assert.Equal("BM", Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(run, "log", "p.bmp")), 0, 2));

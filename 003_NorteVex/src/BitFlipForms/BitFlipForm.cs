@@ -1882,7 +1882,7 @@ namespace NorteVex.BitFlipForms
 			// under the startup path.
 			if(sCopySaveFileName == "" || !Directory.Exists(sDirectroyName))
 			{
-				InitPath = System.Windows.Forms.Application.StartupPath+ "\\log\\";
+				InitPath = Path.Combine(System.Windows.Forms.Application.StartupPath, "log");
 			}
 			else
 			{
