@@ -17,7 +17,7 @@ namespace NorteVex.GUI
 		{
 			InitializeComponent();
 			labVersion.Text = "Version " + Form1.pProgramREV.ToString("0.00") + "  (Build "
-				+ System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString() + ")";
+				+ Form1.pBuildNumber.ToString("D2") + ")";
 		}
 
 		private void InitializeComponent()
