@@ -50,8 +50,6 @@ namespace Tests.VelviBexGUI
         public readonly List<string> Messages = new List<string>();
         /// <summary>The names of the types of the dialogs answered, in order.</summary>
         public readonly List<string> Dialogs = new List<string>();
-        /// <summary>How a message box is answered (default Yes, or OK where it has no Yes).</summary>
-        public Func<string, DialogResult> Reply = text => DialogResult.Yes;
         /// <summary>Answers a dialog of the program; false leaves it to the default answers.</summary>
         public Func<Form, bool> Answer = f => false;
 
@@ -91,9 +89,9 @@ namespace Tests.VelviBexGUI
                 {
                     string text = Field<string>(f, "msgbox_text");
                     Messages.Add(text);
-                    DialogResult r = Reply(text);
+                    // Yes, or OK where it has no Yes.
                     MessageBoxButtons buttons = Field<MessageBoxButtons>(f, "msgbox_buttons");
-                    f.DialogResult = buttons == MessageBoxButtons.OK ? DialogResult.OK : r;
+                    f.DialogResult = buttons == MessageBoxButtons.OK ? DialogResult.OK : DialogResult.Yes;
                 }
                 else if (f is NorteVex.GUI.PCICard.FormPCICheck)
                 {

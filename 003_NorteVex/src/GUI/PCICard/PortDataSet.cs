@@ -17,8 +17,8 @@ namespace NorteVex.GUI.PCICard
 		/// <summary>
 		/// One row per channel of each card. A channel is a command block range; on IDE
 		/// controllers (class 0101) only the ranges with a control block, so the bus master range
-		/// is left out. The channel at uiSystemDrvAddr (the system drive) is disabled. With
-		/// AllPortuseFlag only channels whose status register answers (a device) are listed.
+		/// is left out. The channel at uiSystemDrvAddr (the system drive) is disabled.
+		/// AllPortuseFlag is never set (its check box is hidden and disabled): every channel is listed.
 		/// </summary>
 		public DataSet MakeDataSet(CardInfoStruct[] CardInfoData, bool AllPortuseFlag, uint uiSystemDrvAddr)
 		{
@@ -49,10 +49,6 @@ namespace NorteVex.GUI.PCICard
 				for (int p = 0; p < ci.StartAddress.Length; p++)
 				{
 					if (ci.StartAddress[p] == 0 || (blIDE && ci.DevCtrlStart[p] == 0))
-					{
-						continue;
-					}
-					if (AllPortuseFlag && !DeviceExists(ci, p))
 					{
 						continue;
 					}
@@ -91,25 +87,6 @@ namespace NorteVex.GUI.PCICard
 			}
 			ds.AcceptChanges();
 			return ds;
-		}
-
-		/// <summary>
-		/// A channel holds a device when its status register (command block + 7) reads neither
-		/// all ones nor zero.
-		/// </summary>
-		private bool DeviceExists(CardInfoStruct ci, int p)
-		{
-			MemIODLL.IOandMemAcceess port = new MemIODLL.IOandMemAcceess();
-			port.address = (uint)ci.StartAddress[p] + 7;
-			port.writeflag = 0;
-			port.io_flag = 1;
-			port.word1_dword2flag = 0;
-			port.renge = 1;
-			port.data = 0;
-			port.AccessToSameAddressFlag = 0;
-			port.execute();
-			byte status = (byte)port.data;
-			return status != 0xFF && status != 0x7F && status != 0x00;
 		}
 
 		/// <summary>
@@ -172,28 +149,23 @@ namespace NorteVex.GUI.PCICard
 		{
 			DataGridTableStyle style = new DataGridTableStyle();
 			style.MappingName = sMappingName;
-			AddText(style, "No", "No", 30, true);
+			AddText(style, "No", "No", 30);
 			DataGridComboBoxColumn combo = new DataGridComboBoxColumn();
 			combo.MappingName = "PortNo";
 			combo.HeaderText = "PortNo";
 			combo.Width = 60;
 			style.GridColumnStyles.Add(combo);
-			AddText(style, "Description", "Description", 180, true);
-			AddText(style, "Base_From", "Base From", 70, true);
-			AddText(style, "To", "To", 70, true);
-			AddText(style, "DevC_From", "DevC From", 70, true);
-			AddText(style, "DevC_To", "DevC To", 70, true);
-			DataGridBoolColumn enable = new DataGridBoolColumn();
-			enable.MappingName = "Enable";
-			enable.HeaderText = "Enable";
-			enable.Width = 50;
-			enable.AllowNull = false;
-			style.GridColumnStyles.Add(enable);
-			AddText(style, "PortType", "Type", 40, true);
-			AddText(style, "CardNumber", "CardCnt", 50, true);
-			AddText(style, "Slot", "Slot", 40, true);
-			AddText(style, "MemIO_BaseAddr", "MemIO Base", 80, true);
-			AddText(style, "HDD_Serial", "HDD Serial #", 120, true);
+			AddText(style, "Description", "Description", 180);
+			AddText(style, "Base_From", "Base From", 70);
+			AddText(style, "To", "To", 70);
+			AddText(style, "DevC_From", "DevC From", 70);
+			AddText(style, "DevC_To", "DevC To", 70);
+			AddEnable(style);
+			AddText(style, "PortType", "Type", 40);
+			AddText(style, "CardNumber", "CardCnt", 50);
+			AddText(style, "Slot", "Slot", 40);
+			AddText(style, "MemIO_BaseAddr", "MemIO Base", 80);
+			AddText(style, "HDD_Serial", "HDD Serial #", 120);
 			return style;
 		}
 
@@ -201,25 +173,30 @@ namespace NorteVex.GUI.PCICard
 		{
 			DataGridTableStyle style = new DataGridTableStyle();
 			style.MappingName = sMappingName;
-			AddText(style, "No", "No", 30, true);
-			AddText(style, "HBA_No", "HBA No", 60, true);
-			AddText(style, "Device_Name", "Device Name", 200, true);
+			AddText(style, "No", "No", 30);
+			AddText(style, "HBA_No", "HBA No", 60);
+			AddText(style, "Device_Name", "Device Name", 200);
+			AddEnable(style);
+			return style;
+		}
+
+		private static void AddEnable(DataGridTableStyle style)
+		{
 			DataGridBoolColumn enable = new DataGridBoolColumn();
 			enable.MappingName = "Enable";
 			enable.HeaderText = "Enable";
 			enable.Width = 50;
 			enable.AllowNull = false;
 			style.GridColumnStyles.Add(enable);
-			return style;
 		}
 
-		private static void AddText(DataGridTableStyle style, string sMapping, string sHeader, int iWidth, bool blReadOnly)
+		private static void AddText(DataGridTableStyle style, string sMapping, string sHeader, int iWidth)
 		{
 			DataGridTextBoxColumn col = new DataGridTextBoxColumn();
 			col.MappingName = sMapping;
 			col.HeaderText = sHeader;
 			col.Width = iWidth;
-			col.ReadOnly = blReadOnly;
+			col.ReadOnly = true;
 			style.GridColumnStyles.Add(col);
 		}
 	}
