@@ -30,23 +30,19 @@ namespace NorteVex.DeviceManagement
             rack = Rack.FilePath;
             devices.Clear();
             var ini = Rack.ReadIni(rack);
-            var cards = new Dictionary<string, string>();
+            List<PciCard> cards = Rack.Cards;
             string v;
-            for (int n = 0; ini.ContainsKey("Card" + n); n++)
+            for (int n = 0; n < cards.Count; n++)
             {
-                var k = ini["Card" + n];
-                var card = new Device { IsCard = true, VendorID = Convert.ToUInt16(k["Vendor"], 16), DeviceID = Convert.ToUInt16(k["Device"], 16) };
-                card.InstanceID = string.Format(@"PCI\VEN_{0:X4}&DEV_{1:X4}\{2}&{3}&{4}", card.VendorID, card.DeviceID,
-                    k.TryGetValue("Bus", out v) ? v : "0", k.TryGetValue("Slot", out v) ? v : "0", k.TryGetValue("Function", out v) ? v : "0");
-                card.Name = string.Format("PCI IDE controller VEN_{0:X4} DEV_{1:X4} (Card{2})", card.VendorID, card.DeviceID, n);
-                cards[n.ToString()] = card.InstanceID;
-                devices.Add(card);
+                PciCard c = cards[n];
+                devices.Add(new Device { IsCard = true, VendorID = c.VendorId, DeviceID = c.DeviceId, InstanceID = c.InstanceId,
+                    Name = string.Format("PCI IDE controller VEN_{0:X4} DEV_{1:X4} (Card{2})", c.VendorId, c.DeviceId, n) });
             }
             foreach (var s in ini)
             {
                 var k = s.Value;
                 if (s.Key.StartsWith("ATA", StringComparison.OrdinalIgnoreCase))
-                    devices.Add(new Device { InstanceID = @"DISK\" + s.Key, Name = k["Model"], Serial = k.TryGetValue("Serial", out v) ? v : "", Card = cards[k["Card"]] });
+                    devices.Add(new Device { InstanceID = @"DISK\" + s.Key, Name = k["Model"], Serial = k.TryGetValue("Serial", out v) ? v : "", Card = cards[Convert.ToInt32(k["Card"])].InstanceId });
                 else if (s.Key.StartsWith("SCSI", StringComparison.OrdinalIgnoreCase))
                     devices.Add(new Device { InstanceID = @"DISK\" + s.Key, Name = k["Vendor"] + " " + k["Product"], Serial = k.TryGetValue("Serial", out v) ? v : "" });
             }

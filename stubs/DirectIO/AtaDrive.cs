@@ -1,12 +1,12 @@
 // Emulated ATA channel and ATA drive of the rack (stand-in for the disks on the PCI cards). The
 // drive has the task-file registers, BSY/DRDY/DRQ/ERR and the data port as the ATA standard has
 // them, 28- and 48-bit LBA (and CHS), soft reset, PIO and bus-master DMA data, and keeps its
-// sectors in a sparse image file. It runs the standard commands on the image and on state it
-// keeps (SMART attributes, thresholds, logs and self-test, security, DCO, SET MAX, microcode,
-// buffer, READ/WRITE LONG with ECC, WRITE UNCORRECTABLE, READ STREAM EXT, the WRITE SAME of ATA-1,
-// power modes), the 84h/85h long forms, and the vendor commands of AtaVendor.cs and
-// AtaQualenix.cs; any other command is aborted (ERR + ABRT), as a drive aborts one it does not
-// support.
+// sectors in a sparse image file. It runs the standard commands that VelviBex issues on the image
+// and on state it keeps (SMART attributes, thresholds, logs and self-test, security, DCO, SET MAX,
+// microcode, buffer, READ/WRITE LONG with ECC, WRITE UNCORRECTABLE, READ STREAM EXT, the WRITE
+// SAME of ATA-1, standby and idle), the 84h/85h long forms, and the vendor commands of
+// AtaVendor.cs and AtaQualenix.cs; any other command is aborted (ERR + ABRT), as a drive aborts
+// one it does not support.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -87,7 +87,7 @@ namespace Stubs
         Action done;
 
         // kept state
-        bool sleeping, standby, smartOn = true, writeCache = true, lookAhead = true;
+        bool standby, smartOn = true, writeCache = true, lookAhead = true;
         byte xfer = 0x45, dcoUdma = 0x3F, dcoMwdma = 0x07;        // transfer mode as SET FEATURES 03h codes it
         bool dcoFrozen;
         readonly byte[] rwBuffer = new byte[512];
@@ -187,7 +187,7 @@ namespace Stubs
             buf = null; done = null; onSector = null;
             if (asserted) { status = BSY; return; }
             if (selfRunning && selfSub != 0) EndSelfTest(0x20);
-            sleeping = false; erasePrepared = false; lastCmd = 0;
+            erasePrepared = false; lastCmd = 0;
             engMode = nativeMode = false; upCyl = upSct = 0;
             Signature();
         }
@@ -309,7 +309,7 @@ namespace Stubs
 
         internal void Command(byte c)
         {
-            if ((status & BSY) != 0 || sleeping) return;
+            if ((status & BSY) != 0) return;
             Tick();
             var h = new byte[18];
             h[1] = cur[0]; h[2] = prev[0]; h[3] = cur[1]; h[4] = prev[1];
@@ -331,30 +331,26 @@ namespace Stubs
 
             switch (c)
             {
-                case 0x20: case 0x21: case 0x24: case 0x2B: Read(ext, 0, Lba(ext), Count(ext)); break;
-                case 0xC8: case 0xC9: case 0x25: Read(ext, 1, Lba(ext), Count(ext)); break;
-                case 0x40: case 0x41: case 0x42: Read(ext, 2, Lba(ext), Count(ext)); break;
-                case 0x30: case 0x31: case 0x34: Write(ext, false, Lba(ext), Count(ext)); break;
-                case 0xCA: case 0xCB: case 0x35: Write(ext, true, Lba(ext), Count(ext)); break;
+                case 0x20: case 0x24: case 0x2B: Read(ext, 0, Lba(ext), Count(ext)); break;
+                case 0xC9: case 0x25: Read(ext, 1, Lba(ext), Count(ext)); break;
+                case 0x40: case 0x42: Read(ext, 2, Lba(ext), Count(ext)); break;
+                case 0x30: case 0x34: Write(ext, false, Lba(ext), Count(ext)); break;
+                case 0xCA: case 0x35: Write(ext, true, Lba(ext), Count(ext)); break;
                 case 0xE9: WriteSame(); break;
-                case 0x22: case 0x23: case 0x84: ReadLong(ext); break;
-                case 0x32: case 0x33: case 0x85: WriteLong(ext); break;
+                case 0x22: case 0x84: ReadLong(ext); break;
+                case 0x32: case 0x85: WriteLong(ext); break;
                 case 0x45: WriteUncorrectable(); break;
                 case 0x27: case 0xF8: SetLba(Math.Min(native, ext ? ulong.MaxValue : 0x10000000) - 1, ext); Ok(); break;
                 case 0x37: case 0xF9: SetMax(ext, before); break;
                 case 0x2F: ReadLog(cur[2], Count(true), cur[3] | prev[3] << 8, false); break;
                 case 0x3F: WriteLog(cur[2], Count(true), cur[3] | prev[3] << 8); break;
-                case 0x90: Signature(); break;
                 case 0x92: Microcode(); break;
-                case 0x94: case 0xE0: case 0x96: case 0xE2: standby = true; Ok(); break;
-                case 0x95: case 0xE1: case 0x97: case 0xE3: Ok(); break;
-                case 0x98: case 0xE5: cur[1] = (byte)(standby ? 0x00 : 0xFF); Ok(); break;
-                case 0x99: case 0xE6: Ok(); sleeping = true; break;
+                case 0x94: case 0x96: standby = true; Ok(); break;
+                case 0x95: Ok(); break;
                 case 0xB0: Smart(); break;
                 case 0xB1: Dco(); break;
                 case 0xE4: DataIn((byte[])rwBuffer.Clone(), 512, null); break;
                 case 0xE8: DataOut(512, null, () => { Array.Copy(buf, rwBuffer, 512); Ok(); }); break;
-                case 0xE7: case 0xEA: Ok(); break;
                 case 0xEC: DataIn(Identify(), 512, null); break;
                 case 0xEF: SetFeatures(); break;
                 case 0xF1: case 0xF2: case 0xF4: case 0xF6: Security(c); break;
@@ -369,8 +365,8 @@ namespace Stubs
 
         static bool IsMedia(byte c)
         {
-            return c == 0x20 || c == 0x21 || c == 0x24 || c == 0x25 || c == 0xC8 || c == 0xC9 || c == 0x40 || c == 0x41 || c == 0x42
-                || c == 0x30 || c == 0x31 || c == 0x34 || c == 0x35 || c == 0xCA || c == 0xCB || c == 0x22 || c == 0x23 || c == 0x32 || c == 0x33
+            return c == 0x20 || c == 0x24 || c == 0x25 || c == 0xC9 || c == 0x40 || c == 0x42
+                || c == 0x30 || c == 0x34 || c == 0x35 || c == 0xCA || c == 0x22 || c == 0x32
                 || c == 0x84 || c == 0x85 || c == 0x45 || c == 0x2B || c == 0xE9 || (c & 0xF0) == 0x70;
         }
 
@@ -569,14 +565,9 @@ namespace Stubs
         {
             var b = new byte[512];
             for (int i = 0; i < 256; i++) { b[2 * i] = (byte)w[i]; b[2 * i + 1] = (byte)(w[i] >> 8); }
-            if (checksum)
-            {
-                b[510] = 0xA5;
-                byte sum = 0;
-                for (int i = 0; i < 511; i++) sum += b[i];
-                b[511] = (byte)-sum;
-            }
-            return b;
+            if (!checksum) return b;
+            b[510] = 0xA5;
+            return Checksum(b);
         }
 
         byte[] Identify()
@@ -704,7 +695,6 @@ namespace Stubs
             {
                 case 0xD0: DataIn(SmartData(), 512, null); return;
                 case 0xD1: DataIn(Thresholds(), 512, null); return;
-                case 0xD2: case 0xD3: break;
                 case 0xD4: SelfTest(cur[2]); return;
                 case 0xD5: ReadLog(cur[2], cur[1], 0, true); return;
                 case 0xD6: WriteLog(cur[2], cur[1], 0); return;
@@ -720,7 +710,6 @@ namespace Stubs
                     else if (cur[1] == 0 && cur[2] == 0) smartVendor = false;
                     else { Abort(); return; }
                     break;
-                case 0xDB: offlineStatus = (byte)((offlineStatus & 0x7F) | (cur[1] == 0xF8 ? 0x80 : 0)); break;
                 default: Abort(); return;
             }
             Ok();
@@ -813,7 +802,7 @@ namespace Stubs
             foreach (ulong u in sub == 1 || sub == 0x81 ? pending : unc)
                 if (u < max && u < selfFail) selfFail = u;
             selfRunning = true;
-            if (sub == 0) offlineStatus = (byte)((offlineStatus & 0x80) | 0x03);
+            if (sub == 0) offlineStatus = 0x03;
             if ((sub & 0x80) != 0)
             {
                 selfEnd = DateTime.Now;                 // captive: done before the command completes
@@ -833,7 +822,7 @@ namespace Stubs
             selfRunning = false;
             if (selfSub == 0)
             {
-                offlineStatus = (byte)((offlineStatus & 0x80) | (result == 0x10 ? 0x05 : 0x02));
+                offlineStatus = (byte)(result == 0x10 ? 0x05 : 0x02);
                 if (result == 0x70) foreach (ulong u in unc) if (pending.Add(u)) offlineUnc++;
                 return;
             }

@@ -129,6 +129,8 @@ namespace Stubs
 
         public ushort VendorId { get { return BitConverter.ToUInt16(Config, 0); } }
         public ushort DeviceId { get { return BitConverter.ToUInt16(Config, 2); } }
+        /// <summary>The card's device instance ID as Windows names it: its PCI ids and location.</summary>
+        public string InstanceId { get { return string.Format(@"PCI\VEN_{0:X4}&DEV_{1:X4}\{2}&{3}&{4}", VendorId, DeviceId, Bus, Slot, Function); } }
 
         internal PciCard(Dictionary<string, string> k)
         {

@@ -177,24 +177,16 @@ namespace System.Management
             var ini = Rack.ReadIni(Rack.FilePath);
             var cards = new List<ManagementObject>();
             var list = new List<ManagementObject>();
-            for (int n = 0; ini.ContainsKey("Card" + n); n++)
+            foreach (PciCard c in Rack.Cards)
             {
-                var k = ini["Card" + n];
-                string id = string.Format(@"PCI\VEN_{0}&DEV_{1}\{2}&{3}&{4}", k["Vendor"].ToUpper(), k["Device"].ToUpper(), Get(k, "Bus", "0"), Get(k, "Slot", "0"), Get(k, "Function", "0"));
-                string caption = "PCI IDE Controller VEN_" + k["Vendor"].ToUpper() + " DEV_" + k["Device"].ToUpper();
-                var ctl = New("Win32_IDEController", "DeviceID", id, "Caption", caption, "Manufacturer", "(Standard IDE ATA/ATAPI controllers)");
-                for (int b = 0; b < 6; b++)
-                {
-                    string[] f = Get(k, "BAR" + b, "").Split(',');
-                    if (f.Length == 3 && f[0].Trim().ToUpper() == "IO")
-                    {
-                        uint start = Convert.ToUInt32(f[1].Trim(), 16);
-                        ctl.Link("Win32_AllocatedResource", New("Win32_PortResource", "Name", string.Format("{0:X4}-{1:X4}", start, start + Convert.ToUInt32(f[2].Trim()) - 1)));
-                    }
-                }
+                string caption = string.Format("PCI IDE Controller VEN_{0:X4} DEV_{1:X4}", c.VendorId, c.DeviceId);
+                var ctl = New("Win32_IDEController", "DeviceID", c.InstanceId, "Caption", caption, "Manufacturer", "(Standard IDE ATA/ATAPI controllers)");
+                foreach (PciBar b in c.Bars)
+                    if (b != null && b.Io)
+                        ctl.Link("Win32_AllocatedResource", New("Win32_PortResource", "Name", string.Format("{0:X4}-{1:X4}", b.Base, b.Base + b.Size - 1)));
                 cards.Add(ctl);
                 list.Add(ctl);
-                list.Add(New("Win32_PnPEntity", "DeviceID", id, "Caption", caption, "Manufacturer", ctl["Manufacturer"]));
+                list.Add(New("Win32_PnPEntity", "DeviceID", c.InstanceId, "Caption", caption, "Manufacturer", ctl["Manufacturer"]));
             }
             int drive = 0;
             foreach (var s in ini)

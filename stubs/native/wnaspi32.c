@@ -389,8 +389,8 @@ static void defect_entry(disk_t *d, uint8_t *p, int format, uint64_t lba)
 
 static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
 {
-    static const uint8_t media_ops[] = { 0x00, 0x04, 0x08, 0x0A, 0x25, 0x28, 0x2A, 0x2F, 0x3E, 0x3F,
-                                         0x41, 0x88, 0x8A, 0x8F, 0x9E, 0xA8, 0xAA };
+    static const uint8_t media_ops[] = { 0x00, 0x04, 0x25, 0x28, 0x2A, 0x2F, 0x3E, 0x3F, 0x41, 0x88,
+                                         0x9E };
     uint8_t r[4096], *p;
     uint32_t n = 0, alloc, i, k, off;
     uint64_t lba = 0, count = 0, need;
@@ -402,10 +402,8 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
     if (d->stopped && memchr(media_ops, op, sizeof media_ops))
         return check(d, NOT_READY, 0x04, 0x02);
     switch (c[0] >> 5) {
-    case 0: lba = get_be(c + 1, 3) & 0x1FFFFF; count = c[4] ? c[4] : 256; break;
     case 1: case 2: lba = get_be(c + 2, 4); count = get_be(c + 7, 2); break;
     case 4: lba = get_be(c + 2, 8); count = get_be(c + 10, 4); break;
-    case 5: lba = get_be(c + 2, 4); count = get_be(c + 6, 4); break;
     }
 
     switch (op) {
@@ -446,9 +444,9 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
         put_be(r, 8, d->blocks - 1);
         put_be(r + 8, 4, d->bsize);
         return data_in(r, 32, (uint32_t)get_be(c + 10, 4), buf, len);
-    case 0x08: case 0x28: case 0x88: case 0xA8:          /* READ (6/10/16/12) */
-    case 0x0A: case 0x2A: case 0x8A: case 0xAA:          /* WRITE */
-    case 0x2F: case 0x8F:                                /* VERIFY (10/16) */
+    case 0x28: case 0x88:                                /* READ (10/16) */
+    case 0x2A:                                           /* WRITE (10) */
+    case 0x2F:                                           /* VERIFY (10) */
         if (lba > d->blocks || count > d->blocks - lba) return check(d, ILLEGAL_REQUEST, 0x21, 0);
         need = count * d->bsize;
         if ((op & 0x0F) != 0x0F) d->cmds[(op & 0x0F) == 0x08]++;
@@ -463,7 +461,7 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
                 st = check_info(d, MISCOMPARE, 0x1D, 0, 1, lba + i, 0);
         free(p);
         return st;
-    case 0x41: case 0x93:                                /* WRITE SAME (10/16) */
+    case 0x41:                                           /* WRITE SAME (10) */
         if (!count) count = lba < d->blocks ? d->blocks - lba : 0;
         if (lba > d->blocks || count > d->blocks - lba) return check(d, ILLEGAL_REQUEST, 0x21, 0);
         if (d->bsize > len) return OVERRUN;
@@ -610,10 +608,6 @@ static int exec(disk_t *d, const uint8_t *c, uint8_t *buf, uint32_t len)
         }
         put_be(r + 2, 2, n - 4);
         return data_in(r, n, (uint32_t)get_be(c + 7, 2), buf, len);
-    case 0x4C:                                           /* LOG SELECT */
-        if (c[1] & 0x02) { memset(d->done, 0, sizeof d->done); memset(d->unc, 0, sizeof d->unc); return GOOD; }
-        if (get_be(c + 7, 2)) break;
-        return GOOD;
     case 0x1D:                                           /* SEND DIAGNOSTIC */
         n = (uint32_t)get_be(c + 3, 2);
         if (c[1] & 0x04) return c[1] >> 5 ? check(d, ILLEGAL_REQUEST, 0x24, 0) : self_test(d, 5, 0);
