@@ -480,7 +480,7 @@ namespace Tests.VelviBexGUI
                     return true;
                 };
                 Station.On(f, "menuItem5_Click");
-                Assert.StartsWith("Version 2.34", version);
+                Assert.Equal("Version 2.34  (Build 07)", version);
                 f.Close();
                 Assert.True(Station.Pump(() => st.HiUtils().Length == 0, 5000));
             }
