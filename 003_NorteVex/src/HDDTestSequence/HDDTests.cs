@@ -208,7 +208,14 @@ namespace NorteVex.HDDTestSequence {
 
 		public virtual void ThreadStarter(){
 			Console.WriteLine(m_Hddinfo.SerialNo + "_JustBefore RunThread : " + Thread.CurrentThread.ThreadState.ToString());
-			RunThread();
+			try {
+				RunThread();
+			} catch (ThreadAbortException) {
+				// Stop, Abort ALL and exit abort the thread: under Mono a thread left by an uncaught
+				// ThreadAbortException ends in pthread_exit, whose unwinding crashes the process at random.
+				Thread.ResetAbort();
+				return;
+			}
 			Console.WriteLine(m_Hddinfo.SerialNo + "_JustAftoer RunThread : " + Thread.CurrentThread.ThreadState.ToString());
 		}
 		public virtual Thread MakeThread(){
