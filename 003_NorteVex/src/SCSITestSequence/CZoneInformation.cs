@@ -171,6 +171,15 @@ namespace NorteVex.SCSITestSequence
             return iRet;
         }
 
+        /// <summary>
+        /// Capacity is CapacityCalc's text, a number and a two-letter unit, for example "147GB" or
+        /// "1.0TB"; it is taken in gigabytes.
+        /// </summary>
+        private ulong CapacityInGB()
+        {
+            return (ulong)(Convert.ToDouble(m_Hddinfo.Capacity.Substring(0, m_Hddinfo.Capacity.Length - 2)) * (m_Hddinfo.Capacity.EndsWith("TB") ? 1000 : 1));
+        }
+
         /**
          * @brief   Send Head Information Command
          *
@@ -204,9 +213,7 @@ namespace NorteVex.SCSITestSequence
                         ziData.uiNumPhyHd = cReceive.m_byBuff[14 + 21];
                         if (ziData.uiNumPhyHd == 0)
                         {
-                            // Capacity is CapacityCalc's text, a number and a two-letter unit, for
-                            // example "147GB" or "1.0TB"; it is taken in gigabytes.
-                            ulong CapInGB = (ulong)(Convert.ToDouble(m_Hddinfo.Capacity.Substring(0, m_Hddinfo.Capacity.Length - 2)) * (m_Hddinfo.Capacity.EndsWith("TB") ? 1000 : 1));
+                            ulong CapInGB = CapacityInGB();
 
                             // When the drive reports zero heads, the count is estimated from the
                             // capacity.
@@ -246,7 +253,7 @@ namespace NorteVex.SCSITestSequence
                     // model-specific rules.
                     string strNumHead = m_Hddinfo.SerialNo.Substring(1, 1); // Second digit from front
                     byte ByteStrNumHead = 0;
-                    ulong CapInGB = (ulong)(Convert.ToDouble(m_Hddinfo.Capacity.Substring(0, m_Hddinfo.Capacity.Length - 2)) * (m_Hddinfo.Capacity.EndsWith("TB") ? 1000 : 1));
+                    ulong CapInGB = CapacityInGB();
 
                     if (byte.TryParse(strNumHead, System.Globalization.NumberStyles.HexNumber, null, out ByteStrNumHead))
                     {
