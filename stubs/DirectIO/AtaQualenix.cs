@@ -194,8 +194,7 @@ namespace Stubs
         /// sectors.</summary>
         bool NativeMedia(byte c, bool ext)
         {
-            int kind = c == 0x20 || c == 0x21 || c == 0x24 ? 0 : c == 0x40 || c == 0x41 || c == 0x42 ? 2
-                : c == 0x30 || c == 0x31 || c == 0x34 ? 3 : -1;
+            int kind = c == 0x20 || c == 0x24 ? 0 : c == 0x40 || c == 0x42 ? 2 : c == 0x30 || c == 0x34 ? 3 : -1;
             if (!nativeMode || (dev & 0x40) != 0 || kind < 0) return false;
             uint cyl, sct;
             byte head;
