@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
+using Tests.VelviBexGUI;
 using Xunit;
 
 namespace Tests.Tools
@@ -86,13 +87,7 @@ namespace Tests.Tools
         /// <summary>A control (or other field) of a window.</summary>
         public static T C<T>(object form, string name)
         {
-            for (Type t = form.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(name, Any);
-                if (fi != null)
-                    return (T)fi.GetValue(form);
-            }
-            throw new ArgumentException(name);
+            return Station.Field<T>(form, name);
         }
 
         /// <summary>Runs a window's event handler as its control would.</summary>
@@ -100,7 +95,7 @@ namespace Tests.Tools
         {
             try
             {
-                form.GetType().GetMethod(handler, Any).Invoke(form, new object[] { sender ?? form, EventArgs.Empty });
+                Station.On(form, handler, sender ?? form, EventArgs.Empty);
             }
             catch (TargetInvocationException e)
             {
