@@ -283,6 +283,8 @@ namespace FenveLor
 
         private void cmbC3_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (this.cmbC3.SelectedIndex == -1)
+                return;
             this.cmbC3.Enabled = false;
             HiUtilityMainForm1.scmbC3 = this.cmbC3.SelectedItem.ToString();
             this.lblCity.Text = HiUtilityMainForm1.scmbC3;
@@ -292,6 +294,8 @@ namespace FenveLor
 
         private void cmbC4_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (this.cmbC4.SelectedIndex == -1)
+                return;
             this.cmbC4.Enabled = false;
             HiUtilityMainForm1.scmbC4 = this.cmbC4.SelectedItem.ToString();
             this.lblCity.Text = HiUtilityMainForm1.scmbC4;

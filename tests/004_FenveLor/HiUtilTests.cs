@@ -209,17 +209,20 @@ namespace Tests.FenveLor
         }
 
         [Fact]
-        public void CountryAndCityAddsACountryAndWritesCntryCty()
+        public void CountryAndCityAddsAndDeletesACountryAndWritesCntryCty()
         {
             CountryCityForm f = new CountryCityForm();
             f.Show();
             C<ComboBox>(f, "cmbC3").Text = "FRANCE";
             On(f, "butAddCountry_Click");
+            C<ComboBox>(f, "cmbC3").SelectedItem = "UK";
+            On(f, "butDelCountry_Click");
             C<ComboBox>(f, "cmbC3").SelectedItem = "CHINA";
             C<ComboBox>(f, "cmbC4").SelectedItem = "XIAMEN";
             On(f, "butClose_Click");
 
             Assert.Contains("FRANCE", File.ReadAllText(Path.Combine(dir, "uty", "Country.dat")));
+            Assert.DoesNotContain("UK", File.ReadAllText(Path.Combine(dir, "uty", "Country.dat")));
             Assert.Equal("Country=CHINA\r\nCity=XIAMEN\r\n", File.ReadAllText(Path.Combine(dir, "uty", "CntryCty.ini")));
             HiUtilityMainForm1.scmbC3 = "";
             new ChkIni().chk_countrycity();
