@@ -21,15 +21,7 @@ namespace Tests.Tools
         {
             using (Station st = new Station(ini: "[User Information]\r\nDrive Type=2\r\n"))
             {
-                Form1 f = st.Start();
-                ToolBar bar = Station.Field<ToolBar>(f, "toolBar1");
-                foreach (string tag in new[] { "SCAN", "Start" })
-                    foreach (ToolBarButton b in bar.Buttons)
-                        if ((string)b.Tag == tag)
-                            Station.On(f, "toolBar1_ButtonClick", bar, new ToolBarButtonClickEventArgs(b));
-                Assert.True(Station.Pump(() => !Station.Field<Timer>(f, "timer1").Enabled, 120000));
-                f.Close();
-                string blb = Directory.GetFiles(st.File_("log"), "*TA000001.blb", SearchOption.AllDirectories).Single();
+                string blb = TestLog(st);
 
                 using (var v = new BLBViewForm(15))
                 {
@@ -65,6 +57,36 @@ namespace Tests.Tools
                     Assert.Contains("Ding not found !!", C<TextBox>(v, "txtLogViewer").Text);
                 }
             }
+        }
+
+        // The standard sequence with a sequential read verify (mode 5): the record of its ATA
+        // read/write step decodes.
+        [Fact]
+        public void BLBViewerDecodesTheLogOfASequenceWithAnATAReadStep()
+        {
+            using (Station st = new Station(ini: "[User Information]\r\nDrive Type=2\r\n[TestMode]\r\nTestMode=5\r\n"))
+            using (var v = new BLBViewForm(15))
+            {
+                WindowTests.Drop(C<TextBox>(v, "txtLogViewer"), TestLog(st));
+                string log = C<TextBox>(v, "txtLogViewer").Text;
+                // the step's range to the last LBA, and the uncorrectable LBA 150000 it met
+                Assert.Contains("Range:[LBA :       0h]-- [LBA :   30D3Fh]", log);
+                Assert.Contains("[     249F0h]     0, 0,   0(    );40:51;42", log);
+            }
+        }
+
+        // Start ALL on the station's drives; the .blb of port 1's test.
+        static string TestLog(Station st)
+        {
+            Form1 f = st.Start();
+            ToolBar bar = Station.Field<ToolBar>(f, "toolBar1");
+            foreach (string tag in new[] { "SCAN", "Start" })
+                foreach (ToolBarButton b in bar.Buttons)
+                    if ((string)b.Tag == tag)
+                        Station.On(f, "toolBar1_ButtonClick", bar, new ToolBarButtonClickEventArgs(b));
+            Assert.True(Station.Pump(() => !Station.Field<Timer>(f, "timer1").Enabled, 120000));
+            f.Close();
+            return Directory.GetFiles(st.File_("log"), "*TA000001.blb", SearchOption.AllDirectories).Single();
         }
     }
 }

@@ -1749,10 +1749,6 @@ namespace NorteVex.ATATestSequence
 
 			//Reserve 2byte + 1byte
 			BLog.WriteBytes(0, 2, fs);
-			// Three zero bytes are written here, one by WriteBytes and one on each side of it.
-			// Together with the three auto-review bytes that follow, six bytes are written, and
-			// DecodeBinFile reads only five in these two groups. Any change to this layout must
-			// keep both methods in step.
 			BLog.WriteByte(0, fs);
 
 			//For Auto-review (flag)
@@ -1913,6 +1909,7 @@ namespace NorteVex.ATATestSequence
 				blog.ReadByte(fs);
 
 				//For Auto-review (flag)
+				blog.ReadByte(fs);
 				blog.ReadByte(fs);
 				blog.ReadByte(fs);
 
