@@ -3103,10 +3103,12 @@ namespace NorteVex.Common
         //***************************************************
         private void SaveBinBarCodeConts01(FileStream fs)
         {
-            blog.WriteUInt32((uint)m_barCode.Count, fs);
-            for (int i = 0; i < m_barCode.Count; i++)
+            // A record a test's end has cleared is written as 35 empty fields, as the reader expects.
+            ArrayList barCode = m_barCode ?? ArrayList.Repeat("", 35);
+            blog.WriteUInt32((uint)barCode.Count, fs);
+            for (int i = 0; i < barCode.Count; i++)
             {
-                blog.WriteStr(m_barCode[i].ToString(), fs);
+                blog.WriteStr(barCode[i].ToString(), fs);
             }
         }
         //***************************************************
