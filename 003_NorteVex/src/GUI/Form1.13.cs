@@ -1133,17 +1133,17 @@ namespace NorteVex.GUI
                         barcode.Add(strBC[13]);	//Interface
                         barcode.Add(strBC[9]);	//LBA
                         barcode.Add(strTmp);	//Purchase Country
-                        if (strBC[16] != "")
+                        if (strBC[10] != "")
                         {
-                            // The purchase date is stored as yyyyMMdd, so "20090623" becomes
-                            // 06/23/2009. The "/" in the output takes the current culture's date
-                            // separator.
-                            DateTime dtPurchase = new DateTime(Convert.ToInt32(strBC[16].Substring(0, 4)), Convert.ToInt32(strBC[16].Substring(4, 2)), Convert.ToInt32(strBC[16].Substring(6, 2)));
-                            barcode.Add(string.Format("{0:MM/dd/yyyy}", dtPurchase));//Purchase Date
+                            // The fail date (field 10, "Fail Date") is stored as yyyyMMdd plus "T",
+                            // so "20090623T" becomes 06/23/2009. The "/" in the output takes the
+                            // current culture's date separator.
+                            DateTime dtPurchase = new DateTime(Convert.ToInt32(strBC[10].Substring(0, 4)), Convert.ToInt32(strBC[10].Substring(4, 2)), Convert.ToInt32(strBC[10].Substring(6, 2)));
+                            barcode.Add(string.Format("{0:MM/dd/yyyy}", dtPurchase));//Fail Date
                         }
                         else
                         {
-                            barcode.Add(strBC[16]);//Purchase Date
+                            barcode.Add(strBC[10]);//Fail Date
                         }
                         barcode.Add(strBC[11]);	//RPM
                         barcode.Add(strBC[215]);//HDD Capacity
