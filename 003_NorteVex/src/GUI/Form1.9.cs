@@ -419,7 +419,9 @@ namespace NorteVex.GUI
                         hddTest.SaveFilePath = port_sts.SaveFilePath;
                         hddTest.m_StepName = this.ListTestCondition[index][num3].ItemName;
                         hddTest.m_StepNameDisplay = testItemName;
-                        TestConditionStruct testCondition = hddTest.CalcPara(this.ListTestCondition[index][num3]);
+                        TestConditionStruct testCondition = new TestConditionStruct();
+                        testCondition.MemberOverride(this.ListTestCondition[index][num3]);
+                        testCondition = hddTest.CalcPara(testCondition);
                         hddTest.SetParameters(testCondition);
                         hddTest.SetTestStartTime(DateTime.Now);
                         hddTest.SecurityLevel = SecurityLevel;
