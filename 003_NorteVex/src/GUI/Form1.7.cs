@@ -1002,7 +1002,7 @@ namespace NorteVex.GUI
         /// Appends the abort notice to the port's log, then calls BainaryToGZ with a one-based port
         /// number.
         /// </summary>
-        private void SaveAbortMessage(int index)
+        private void SaveAbortMessage(int index, AxMSFlexGridLib.AxMSFlexGrid flxPort)
         {
             StringBuilder LastLog = new StringBuilder();
             // There is no line break here, so the timestamp follows on the same line.
@@ -1011,9 +1011,9 @@ namespace NorteVex.GUI
             LastLog.Append(" ==============================================================================================\r\n");
 
             LogFile log = new LogFile();
-            // ATA and SATA drives use the ATA port and drive arrays. Every other interface type
-            // uses the SCSI arrays with the same index.
-            if (m_ATAHdd_info[index].IFType == "ATA" || m_ATAHdd_info[index].IFType == "SATA")
+            // A port of the ATA grid uses the ATA port and drive arrays, a port of the SCSI grid
+            // the SCSI arrays with the same index.
+            if (flxPort == flexATAPortInfo)
             {
                 LogFile.SaveLog(ref m_ATAPort_sts[index].SaveFilePath, ref LastLog);
                 BainaryToGZ(m_ATAHdd_info[index], index + 1);

@@ -505,13 +505,13 @@ public partial class Form1 : System.Windows.Forms.Form
             {
                 bAbortEnd = true;
                 // SetAbortMessage
-                SaveAbortMessage(iPrt);
+                SaveAbortMessage(iPrt, flxPort);
             }
             else if (port_sts.pSts == 5)
             {
                 bAbortEnd = true;
                 // SetAbortMessage
-                SaveAbortMessage(iPrt);
+                SaveAbortMessage(iPrt, flxPort);
             }
 
 
