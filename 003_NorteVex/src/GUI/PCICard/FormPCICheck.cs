@@ -2306,6 +2306,7 @@ namespace NorteVex.GUI.PCICard
                     dataGrid1[i, 12] = "";
                 }
             }
+            dataGrid1.Refresh();
 
             diScan.io_end();
         }
