@@ -85,6 +85,28 @@ namespace Tests.VelviBexGUI
             }
         }
 
+        // From level 5, scan takes a drive's login record from today's DB .tab (as a test or
+        // HiUtil's DNR Login writes it): the drive is ready, with the row's fail date (field 10).
+        [Fact]
+        public void ScanTakesTheDrivesLoginRecordFromTodaysTab()
+        {
+            using (Station st = new Station(OneDrive))
+            {
+                string[] row = new string[239];
+                row[4] = "TA000001";
+                row[10] = DateTime.Today.ToString("yyyyMMdd") + "T";
+                row[16] = "NFF-OTHER";
+                Directory.CreateDirectory(st.File_("log"));
+                File.WriteAllText(st.File_("log/" + row[10].TrimEnd('T') + "_T1.tab"), "CustLoc,Location,LineNo,CustomerPN,LabelSN,DrivePartNumber,CustomerSN,ProductName\r\n" + string.Join(",", row) + "\r\n");
+                Form1.pSecurityLevel = 5;
+                Form1 f = Scanned(st);
+
+                Assert.Equal("START", Grid(f).get_TextMatrix(1, START));
+                Assert.Equal(DateTime.Today.ToString("MM/dd/yyyy"), Station.Field<System.Collections.ArrayList>(Station.Field<LogCSVFile[]>(f, "m_logCSV_ATA")[0], "m_barCode")[10]);
+                f.Close();
+            }
+        }
+
         static Color Back(AxMSFlexGrid g, int row, int col)
         {
             g.Row = row;
@@ -113,6 +135,11 @@ namespace Tests.VelviBexGUI
                 Assert.Equal(2, leds[0]);
                 Assert.Equal(2, leds[1]);
                 Assert.Contains("ALL TESTS PASSED SUCCESSFULLY", File.ReadAllText(Station.Field<PortStatusStruct[]>(f, "m_ATAPort_sts")[0].SaveFilePath));
+
+                // A second Start ALL on the same scan (its login records cleared) judges them again.
+                Tool(f, "Start");
+                Assert.True(Station.Pump(() => !Running(f), 120000));
+                Assert.Equal("Drive Pass", ata.get_TextMatrix(2, TESTNAME));
                 f.Close();
             }
         }
@@ -141,6 +168,27 @@ namespace Tests.VelviBexGUI
             }
         }
 
+        // A read verify of a block range (To = 100000, as a script sets it) judges SCSI port 1,
+        // which shares ATA port 1's steps, on the SCSI disk's own range: the disk, smaller than
+        // the range port 1's drive verifies, passes.
+        [Fact]
+        public void AReadVerifyOfARangeJudgesTheScsiDiskOnItsOwnRange()
+        {
+            using (Station st = new Station(OneDrive.Replace("Blocks=39062500", "Blocks=150000"), VerifyFirst.Replace("Type=2", "Type=1")))
+            {
+                Form1 f = Scanned(st);
+                TestConditionStruct vfy = Station.Field<System.Collections.Generic.List<TestConditionStruct[]>>(f, "ListTestCondition")[0][1];
+                vfy.TestLBAPercent = 0;
+                vfy.End_LBA = 100000;
+                Tool(f, "Start");
+                Assert.True(Station.Pump(() => !Running(f), 120000));
+
+                Assert.Equal("Drive FAIL", Grid(f).get_TextMatrix(1, TESTNAME));
+                Assert.Equal("Drive PASS", Grid(f, true).get_TextMatrix(1, TESTNAME));
+                f.Close();
+            }
+        }
+
         // A rack whose drives (without a bad sector) take long to verify. An abort packs the
         // port's .blb at once, while a step's thread may be writing its record into it (the
         // program's own race): these tests abort in the midst of a long read verify, when no
@@ -148,11 +196,11 @@ namespace Tests.VelviBexGUI
         static readonly string BigDrives = Station.Rack.Replace("Sectors=200000", "Sectors=2000000000").Replace("Uncorrectable=150000\n", "");
 
         // The port's read verify is under way (past its first percent).
-        static bool Verifying(Form1 f, int row)
+        static bool Verifying(Form1 f, int row, bool scsi = false)
         {
             double done;
-            return Grid(f).get_TextMatrix(row, TESTNAME).Contains("Vfy")
-                && double.TryParse(Grid(f).get_TextMatrix(row, 9), out done) && done >= 1;
+            return Grid(f, scsi).get_TextMatrix(row, TESTNAME).Contains("Vfy")
+                && double.TryParse(Grid(f, scsi).get_TextMatrix(row, 9), out done) && done >= 1;
         }
 
         // Abort ALL during the read verify stops both ports' tests: "Abort", lamps off, the
@@ -174,6 +222,24 @@ namespace Tests.VelviBexGUI
                 Assert.Equal("START", ata.get_TextMatrix(1, START));
                 Assert.Equal(new byte[] { 0, 0 }, new[] { Station.Field<VelviBex.LEDOperations.CLEDOperations>(f, "m_LedIO").GetCurrentLEDData()[0], Station.Field<VelviBex.LEDOperations.CLEDOperations>(f, "m_LedIO").GetCurrentLEDData()[1] });
                 Assert.True(Station.Field<ToolBar>(f, "toolBar1").Buttons[4].Enabled);
+                f.Close();
+            }
+        }
+
+        // With ATA port 1 and SCSI port 1 both verifying, Abort ALL notes the abort in each port's
+        // own log and packs each port's own .blb (no "ZipFile Not Found!").
+        [Fact]
+        public void AbortAllLogsTheAbortOfEachPortInItsOwnLog()
+        {
+            using (Station st = new Station(BigDrives.Replace("Blocks=39062500", "Blocks=2000000000"), VerifyFirst.Replace("Type=2", "Type=1")))
+            {
+                Form1 f = Scanned(st);
+                Tool(f, "Start");
+                Assert.True(Station.Pump(() => Verifying(f, 1) && Verifying(f, 1, true), 60000));
+                Tool(f, "Abort");
+
+                Assert.DoesNotContain(st.Messages, m => m.StartsWith("ZipFile Not Found!"));
+                Assert.Contains("aborted by Abort", File.ReadAllText(Station.Field<PortStatusStruct[]>(f, "m_SCSIPort_sts")[0].SaveFilePath));
                 f.Close();
             }
         }
@@ -278,6 +344,41 @@ namespace Tests.VelviBexGUI
 
                 Assert.Contains("Port 1 is already assigned to other device!", st.Messages);
                 Assert.Matches(@"<No>2</No>\s*<PortNo>2</PortNo>", File.ReadAllText(st.File_("portinfo.xml")));
+                f.Close();
+            }
+        }
+
+        // Scan Device puts each port's drive serial into the card check's "HDD Serial #" column
+        // and repaints the grid, so that the serials show.
+        [Fact]
+        public void ScanDeviceShowsTheSerialsOfThePortsDrives()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = st.Start();
+                Rectangle painted = Rectangle.Empty, cell = Rectangle.Empty;
+                object serial = null;
+                st.Answer = d =>
+                {
+                    if (!(d is NorteVex.GUI.PCICard.FormPCICheck))
+                        return false;
+                    DataGrid g = Station.Field<DataGrid>(d, "dataGrid1");
+                    d.BeginInvoke((MethodInvoker)delegate
+                    {
+                        Station.Pump(() => false, 500);
+                        g.Invalidated += (s, e) => painted = Rectangle.Union(painted, e.InvalidRect);
+                        Station.On(d, "btnScanDevice_Click");
+                        Station.Pump(() => false, 500);
+                        serial = g[0, 12];
+                        cell = g.GetCellBounds(0, 12);
+                        Station.On(d, "btnSaveClose_Click");
+                    });
+                    return true;
+                };
+                Station.On(f, "menuPCICard_Click");
+
+                Assert.Equal("TA000001", serial);
+                Assert.True(painted.Contains(cell));
                 f.Close();
             }
         }
