@@ -186,6 +186,7 @@ namespace NorteVex.GUI
 			clsSMART.SetParameters(st);
 			if(clsSMART.ReadAttributeValue(ref dProgress) == (int)TestErrorType.ConstValue.TEST_SUCCESS)
 			{
+				clsSMART.ReadThresholsValue();
 				str += clsSMART.GetSMARTStandardLog();
 			}
 			
@@ -197,9 +198,11 @@ namespace NorteVex.GUI
 		public override string SmartReadThreshols()
 		{
 			string str = "";
+			double dProgress = 0;
 			TestConditionStruct st = new TestConditionStruct();
 			SMARTRDATTRI clsSMART = new SMARTRDATTRI(m_diScan, m_ptAtaIO, ref m_Hddinfo);
 			clsSMART.SetParameters(st);
+			clsSMART.ReadAttributeValue(ref dProgress);
 			if(clsSMART.ReadThresholsValue() == (int)TestErrorType.ConstValue.TEST_SUCCESS)
 			{
 				str += clsSMART.GetSMARTStandardLog();
@@ -342,9 +345,8 @@ namespace NorteVex.GUI
 		{
 			string str = "";
 			int iRet = 0;
-			byte[] btTskFileVal = new byte[8];
 			SMARTRTNSTS clsSMART = new SMARTRTNSTS(m_diScan, m_ptAtaIO, m_Hddinfo);
-			iRet = clsSMART.ReadReturnStatus(ref btTskFileVal);
+			iRet = clsSMART.ReadReturnStatus(ref clsSMART.bRegData);
 			if(iRet == (int)TestErrorType.ConstValue.TEST_SUCCESS)
 			{
 				str = clsSMART.GetSMARTStatusLog().ToString();
