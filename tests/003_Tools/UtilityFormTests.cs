@@ -126,6 +126,8 @@ namespace Tests.Tools
 
         string Text(string name = "textBox1") { return C<Control>(form, name).Text; }
         void Set(string name, string text) { C<Control>(form, name).Text = text; }
+        // A control's own Visible (Mono's is_visible): Visible also asks the parents, and the window is not shown.
+        static bool Shown(Control c) { return C<bool>(c, "is_visible"); }
 
         byte[] Sector(int drive, long lba)
         {
@@ -259,6 +261,24 @@ namespace Tests.Tools
             Assert.Matches(@"194 +: +02 +0 +70 +70", Text());
         }
 
+        // Tools3 > SMART Run: Return Status shows the drive's registers (4Fh C2h: no threshold
+        // exceeded); Read Attribute and Read Threshold show each attribute with its threshold.
+        [Fact]
+        public void SMARTRunShowsTheStatusRegistersAndTheThresholds()
+        {
+            Open(0, 10);
+            ComboBox fn = C<ComboBox>(form, "cmbSMARTFunction");
+            fn.SelectedIndex = 4;
+            On(form, "btnRunSMART_Click");
+            Assert.Contains(" : 4F : C2 : ", Text());
+            foreach (int i in new[] { 5, 12 })
+            {
+                fn.SelectedIndex = i;
+                On(form, "btnRunSMART_Click");
+                Assert.Matches(@"001 +: +03 +16 ", Text());
+            }
+        }
+
         // A short off-line self test runs to its end; the window's commands are usable again after it.
         [Fact]
         public void DriveSelfTestRunsToItsResultAndTheLogShowsIt()
@@ -379,6 +399,21 @@ namespace Tests.Tools
             Set("txtSpinInterval", "1");
             On(form, "btnSpinTestStart_Click");
             Assert.Equal("Spin Up/Down Test Success", Text());
+        }
+
+        // The R/W Stream tab: the group's controls lie apart inside it; Read Stream dumps the sector.
+        [Fact]
+        public void RWStreamTabReadsTheStreamAtTheLBA()
+        {
+            Open(0, 10);
+            GroupBox g = C<GroupBox>(form, "grRWStreamDump");
+            Control[] shown = g.Controls.Cast<Control>().Where(Shown).ToArray();
+            foreach (Control c in shown)
+                Assert.True(g.DisplayRectangle.Contains(c.Bounds) && shown.All(o => o == c || !o.Bounds.IntersectsWith(c.Bounds)), c.Name);
+            PutSector(0, 0x40, 0x6B);
+            Set("txtLBA_STM", "64");
+            On(form, "btnRDStream_Click");
+            Assert.StartsWith("000000h : 6B 6B", Text());
         }
 
         [Fact]
@@ -503,7 +538,8 @@ namespace Tests.Tools
             Assert.Equal("", Text());
         }
 
-        // The SCSI disk's window: Inquiry in place of Identify, no register or stream tabs.
+        // The SCSI disk's window: Inquiry in place of Identify, no register or stream tabs, no Event
+        // Log or Drive Self-Test (ATA commands).
         [Fact]
         public void SCSIInquiryShowsTheDiskWithoutTheATATabs()
         {
@@ -514,6 +550,7 @@ namespace Tests.Tools
             TabControl.TabPageCollection tabs = C<TabControl>(form, "tabControl1").TabPages;
             Assert.DoesNotContain(C<TabPage>(form, "tabCMD"), tabs.Cast<TabPage>());
             Assert.DoesNotContain(C<TabPage>(form, "tabRWStream"), tabs.Cast<TabPage>());
+            Assert.False(Shown(C<Button>(form, "btnEventLog")) || Shown(C<Button>(form, "btnDriveSelfTest")));
         }
 
         [Fact]

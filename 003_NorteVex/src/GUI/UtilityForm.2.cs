@@ -87,6 +87,8 @@ namespace NorteVex.GUI
             btnSetMaxAddress.Visible = false;
             btnRsvAreaMap.Visible = false;
             btnDLLInq.Visible = false;
+            btnEventLog.Visible = false;
+            btnDriveSelfTest.Visible = false;
 
             tabControl1.SelectedTab = tabIdentify;
             m_iHDDType = 2;
