@@ -476,7 +476,7 @@ namespace FenveLor
                 if (bc.GET_SN_8(stemp))
                 {
                     sCsn = stemp;
-                    sCPN = stemp.Substring(0, 2);//CPN, 考慮字母型的區分
+                    sCPN = stemp.Substring(ilen - 8, 2) + stemp.Substring(ilen - 1, 1);//CPN, 考慮字母型的區分
                     cmbCustm.Enabled = true;
                     cmbCustm.Text = "";
                     cmbCustm.BackColor = System.Drawing.Color.White;

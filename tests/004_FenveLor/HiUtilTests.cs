@@ -180,16 +180,28 @@ namespace Tests.FenveLor
         {
             SNReg f = new SNReg();
             f.Show();
-            C<TextBox>(f, "txbCsn").Text = "AB12345C\r\n";
+            C<TextBox>(f, "txbCsn").Text = "CD12345G\r\n";
             Assert.Equal("SN_8", C<ComboBox>(f, "cmbCustm").Text);
             C<ComboBox>(f, "cmbModel").SelectedItem = "ARIES";
             On(f, "butAdd_Click");
-            Assert.Equal("AB,ARIES,SN_8,AB12345C,", File.ReadAllText(Path.Combine(dir, "uty", "USER_SN8.dat")).Trim('\uFEFF', '\r', '\n'));
+            Assert.Equal("CDG,ARIES,SN_8,CD12345G,", File.ReadAllText(Path.Combine(dir, "uty", "USER_SN8.dat")).Trim('\uFEFF', '\r', '\n'));
+
+            // Drive Login takes a serial of that series by the registered line.
+            string[] sKey = { "" }, sValue1 = { "" };
+            new LoadDim5().LoadDim(Path.Combine(dir, "uty", "USER_SN8.dat"), ref sKey, ref sValue1);
+            Sn2PrdName s2p = new Sn2PrdName();
+            s2p.addrange(sKey, sValue1);
+            Assert.True(s2p.chkSN("CD67890G"));
+
+            C<TextBox>(f, "txbCsn").Text = "CD67890G\r\n";
+            C<ComboBox>(f, "cmbModel").SelectedItem = "MORAGAPLUS-B";
+            On(f, "butAdd_Click");
+            Assert.Equal("Please delete old data if you need revise the registered data.", C<Label>(f, "lblCaution").Text);
 
             C<ListBox>(f, "lbxDPN").SetSelected(0, true);
             On(f, "butDel_Click");
             f.Close();
-            Assert.DoesNotContain("AB12345C", File.ReadAllText(Path.Combine(dir, "uty", "USER_SN8.dat")));
+            Assert.DoesNotContain("CD12345G", File.ReadAllText(Path.Combine(dir, "uty", "USER_SN8.dat")));
         }
 
         [Fact]
