@@ -453,6 +453,8 @@ namespace Tests.VelviBexGUI
                 Assert.Contains("TestMode=5", File.ReadAllText(st.File_("VelviBex.INI")));
                 var saved = (System.Collections.Generic.List<TestConditionStruct[]>)new FileWriteRead().FileLoad(st.File_("TestCond.inf"));
                 Assert.Equal("Sequential Read Verify", saved[0][9].ItemName);
+                Assert.Equal("Standard Sequence + Sequential Read Verify", Station.Field<StatusBar>(f, "statusBar1").Panels[0].Text);
+                Assert.Equal("Sequential Read Verify", Station.Field<System.Collections.Generic.List<TestConditionStruct[]>>(f, "ListTestCondition")[0][9].ItemName);
                 Tool(f, "SCAN");
                 Assert.Equal("Std. Seq.+Seq RD VFY", Grid(f).get_TextMatrix(1, TESTNAME));
                 f.Close();

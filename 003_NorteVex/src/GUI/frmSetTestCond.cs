@@ -3434,7 +3434,7 @@ MessageBoxDefaultButton.Button1)))
             fwr.FileSave(scriptfileName, ListTestCondLocal);
             IniFile ini = new IniFile();
             ini.WriteIniFileWithAPI("TestMode", "TestMode", Form1.bMode.ToString(""));
-            this.Close();
+            this.DialogResult = DialogResult.OK;
         }
         private void ScriptSave()
         {
@@ -3740,7 +3740,6 @@ MessageBoxDefaultButton.Button1)))
             {
                 return;
             }
-            this.DialogResult = DialogResult.OK;
             SaveAndClose();
         }
 
