@@ -257,7 +257,8 @@ namespace Tests.VelviBexGUI
                 Assert.Equal("STOP", ata.get_TextMatrix(2, START));
                 Assert.Equal("START", ata.get_TextMatrix(1, START));
                 Assert.Equal(0, Sts(f, 0));
-                Assert.True(Station.Pump(() => Verifying(f, 2), 60000));
+                // The read verify can end within one refresh of the grid; Head Amp, step 2, runs on.
+                Assert.True(Station.Pump(() => ata.get_TextMatrix(2, RESULT) == "Step:2", 60000));
 
                 Click(ata, 2, 0);
                 Assert.Equal(2, Sts(f, 1));
