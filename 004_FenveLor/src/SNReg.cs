@@ -473,10 +473,11 @@ namespace FenveLor
             // sCsn, sCPN and the type list.
             if ((ilen == 8) || (ilen == 14))//8NC的情況
             {
-                if (bc.GET_SN_8(stemp))
+                string sSn = "";
+                if (bc.GET_SN_8(stemp, ref sSn))
                 {
                     sCsn = stemp;
-                    sCPN = stemp.Substring(ilen - 8, 2) + stemp.Substring(ilen - 1, 1);//CPN, 考慮字母型的區分
+                    sCPN = sSn.Substring(0, 2) + sSn.Substring(7, 1);//CPN, 考慮字母型的區分
                     cmbCustm.Enabled = true;
                     cmbCustm.Text = "";
                     cmbCustm.BackColor = System.Drawing.Color.White;
