@@ -89,7 +89,11 @@ internal partial class Module
     public static extern unsafe void InitializeCriticalSection(_RTL_CRITICAL_SECTION* p0);
     [DllImport("KERNEL32.dll", EntryPoint="LocalAlloc", CallingConvention=CallingConvention.StdCall, PreserveSig=true, SetLastError=false)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
-    public static extern unsafe void* AllocateMemory(uint p0);
+    private static extern unsafe void* LocalAlloc(uint p0, uint p1);
+    public static unsafe void* AllocateMemory(uint p0)
+    {
+        return LocalAlloc(0, p0);
+    }
     [DllImport("KERNEL32.dll", EntryPoint="Sleep", CallingConvention=CallingConvention.StdCall, PreserveSig=true, SetLastError=false)]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern void Sleep(uint p0);

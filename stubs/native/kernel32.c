@@ -261,9 +261,9 @@ static int arena_init(void)
     return 0;
 }
 
-/* Module.cs declares LocalAlloc (as AllocateMemory) with the byte count as its only argument.
+/* Module.cs's AllocateMemory calls LocalAlloc with flags 0 and the byte count.
    A block is zeroed; its 16-byte header keeps the size class, and the free list link. */
-void *LocalAlloc(uint32_t bytes)
+void *LocalAlloc(uint32_t flags, uint32_t bytes)
 {
     int c = 5;
     uint8_t *p = NULL;
