@@ -98,6 +98,10 @@ namespace NorteVex.ATABrilanixCommands
                     tfCmd.CH_RegEx = (byte)((ulLBA >> 40) & 0xFF);
                     tfCmd.bEnableRegEx = true;
                 }
+                if (iRet != PASS)
+                {
+                    return iRet;
+                }
                 // This must stay after the previous-parameters call above. Placed before it, the
                 // low bytes would be sent in place of the high ones.
                 tfCmd.FT_Reg = (byte)((ulNumOfSec >> 8) & 0xFF);
@@ -169,6 +173,10 @@ namespace NorteVex.ATABrilanixCommands
                     tfCmd.CL_RegEx = (byte)((ulLBA >> 32) & 0xFF);
                     tfCmd.CH_RegEx = (byte)((ulLBA >> 40) & 0xFF);
                     tfCmd.bEnableRegEx = true;
+                }
+                if (iRet != PASS)
+                {
+                    return iRet;
                 }
                 tfCmd.FT_Reg = (byte)((iNumOfSec >> 8) & 0xFF);
                 tfCmd.SC_Reg = (byte)(iNumOfSec & 0xFF);
@@ -319,6 +327,10 @@ namespace NorteVex.ATABrilanixCommands
                     tfCmd.CL_RegEx = (byte)((ulLBA >> 32) & 0xFF);
                     tfCmd.CH_RegEx = (byte)((ulLBA >> 40) & 0xFF);
                     tfCmd.bEnableRegEx = true;
+                }
+                if (iRet != PASS)
+                {
+                    return iRet;
                 }
                 // This must follow the previous-parameters call above, for the same reason as in
                 // VND_NoTransferRead.
