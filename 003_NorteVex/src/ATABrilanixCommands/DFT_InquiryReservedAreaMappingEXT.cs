@@ -101,6 +101,7 @@ namespace NorteVex.ATABrilanixCommands
         {
             // データリクエスト
             int     iSts    = uiSts;
+            bool    bKeepSts    = false;
             // Bit 0x08 is DRQ; without it no entry is read and only the final busy wait runs.
             if ((ReadSTSRegister(ref ptAtaIO) & 0x08) == 0x08)
             {
@@ -111,7 +112,7 @@ namespace NorteVex.ATABrilanixCommands
                         // Each entry waits for DRQ; any result other than 3 stops reading, and
                         // later entries keep their old values.
                         iSts = WaitBusyDRQ(WaitVeryShort, ref ptAtaIO);
-                        if (iSts != 3) { break; }
+                        if (iSts != 3) { bKeepSts = true; break; }
 
                         // Clear matters: fields are built with |= and +=, so leftovers from an
                         // earlier read would mix in.
@@ -185,10 +186,12 @@ namespace NorteVex.ATABrilanixCommands
                 else
                 {
                     iSts    = 1;    // UnCommand完了
+                    bKeepSts    = true;
                 }
             }
-            // The busy-wait result replaces every earlier status, including the 1 set above.
-            iSts    = WaitBusy(WaitVeryShort, ref ptAtaIO);
+            // The busy-wait result is returned unless an entry wait failed or the 1 was set above.
+            int     iBusySts    = WaitBusy(WaitVeryShort, ref ptAtaIO);
+            if (!bKeepSts) { iSts = iBusySts; }
             return iSts;
         }
 
