@@ -81,7 +81,7 @@ namespace NorteVex.ATABrilanixCommands
 			}
 
 			//Read ALT_STATUS
-			iRet = WaitBusy(WaitVeryShort, ref ptAtaIO);
+			WaitBusy(WaitVeryShort, ref ptAtaIO);
 			// The final status is kept in m_bStatus for callers.
 			m_bStatus = (byte)ReadSTSRegister(ref ptAtaIO);
 			return iRet;
@@ -236,7 +236,7 @@ namespace NorteVex.ATABrilanixCommands
 			}
 
 			//Read ALT_STATUS
-			iRet = WaitBusy(WaitVeryShort, ref ptAtaIO);
+			WaitBusy(WaitVeryShort, ref ptAtaIO);
 			this.m_bStatus = (byte)ReadSTSRegister(ref ptAtaIO);
 			uiBuffer = uiRBuffer;
 			return iRet;
