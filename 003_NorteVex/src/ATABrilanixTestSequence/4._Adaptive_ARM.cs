@@ -101,9 +101,9 @@ namespace NorteVex.ATABrilanixTestSequence
                     }
 
 
-                    // Unlike the other decoders, this count is exclusive: begin 0 and end 99 gives
-                    // 99.
-                    m_ziData.uiNumPhyCyl[iCounter] = m_ziData.uiEndPhyCyl[iCounter] - m_ziData.uiBegPhyCyl[iCounter];
+                    // This count is inclusive: begin 0 and end 99 gives
+                    // 100.
+                    m_ziData.uiNumPhyCyl[iCounter] = m_ziData.uiEndPhyCyl[iCounter] - m_ziData.uiBegPhyCyl[iCounter] + 1;
                     m_ziData.btPhyHd[iCounter] = (byte)j;
 
                     iCounter++;
