@@ -214,6 +214,33 @@ namespace Tests.Vendor
         }
 
         [Fact]
+        public void EventRecordTakesOverADiagAreaThatHoldsAnotherSignature()
+        {
+            TestRack.Use("evlog", TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=EMU-ATA EV\nSerial=EV01\nFirmware=EM100A01\nSectors=2048\nReserved=DIAG:16,AMPM:1\nImage=e.img\n");
+            var log = new ArrayList();
+            var map = new DFT_InquiryReservedAreaMapping(dio, ref log);
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, map.IssueCommand(port));
+            byte[] old = new byte[512];
+            System.Text.Encoding.ASCII.GetBytes("XLOG").CopyTo(old, 0);
+            System.Text.Encoding.ASCII.GetBytes("XLOG").CopyTo(old, 508);
+            var w = new DFT_WriteReservedArea(dio, hdd);
+            w.SetDataBuffer(old, 1, true);
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, w.IssueCommand(port, map.GetLBA("DIAG"), 1, null));
+            var ev = new VelviBexEventStruct();
+            ev.Init();
+            ev.usEventCode = 12290; ev.bSubCmd = 82;
+
+            // the 16-sector area is cleared, signed again and holds the event
+            Assert.Equal(0, new RecordVelviBexEventLog(dio, port, hdd, ref log).RecordEvent_SetFeatureVenderFeature(ev));
+            uint[] sectors = new uint[0];
+            new DFT_ReadReservedArea(dio, ref log).IssueCommand(port, map.GetLBA("DIAG"), 2, ref sectors);
+            byte[] b = new byte[1024];
+            for (int i = 0; i < 512; i++) { b[2 * i] = (byte)sectors[i]; b[2 * i + 1] = (byte)(sectors[i] >> 8); }
+            Assert.Equal("DIAG", System.Text.Encoding.ASCII.GetString(b, 0, 4));
+            Assert.Equal(12290, b[512] | b[513] << 8);                  // the first entry
+        }
+
+        [Fact]
         public void MemoryReadThatTheDriveRefusesLeavesTheBuffersAndReportsTheError()
         {
             var log = new ArrayList();
@@ -261,6 +288,23 @@ namespace Tests.Vendor
             other.GetSecurityStatus();
             Assert.Equal(0, other.InitiateAKE());
             Assert.Equal(1, other.HDDAuthenticate());
+        }
+
+        [Fact]
+        public void MaStatusLogOfAnEnrolledDriveWithLockingDisabledSaysUnlocked()
+        {
+            TestRack.Use("ma-log", TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=EMU-ATA MA\nSerial=MA02\nFirmware=EM100A01\nSectors=2048\nImage=m.img\n");
+            var log = new ArrayList();
+            var au = new AuthenticationSecurity(dio, port, hdd, ref log);
+            byte[] key = new byte[16];
+
+            Assert.Equal(0, au.GetSecurityStatus());
+            Assert.Equal(0, au.Enroll(key));
+            Assert.Equal(0, au.GetSecurityStatus());
+            Assert.Equal(3, au.pLockingState);                          // locking disabled, unlocked
+            string text = au.GetSecurityStatusLog(false).ToString();
+            Assert.Contains("Locking Disabled / Unlocked", text);
+            Assert.DoesNotContain("Locked\r\n", text);
         }
 
         [Fact]

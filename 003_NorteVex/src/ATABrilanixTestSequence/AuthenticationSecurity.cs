@@ -1529,8 +1529,8 @@ namespace NorteVex.ATABrilanixTestSequence
 						{
 							case (STATE_UNENROLLED_POWERDOWN): strLog.Append("Unenrolled / Power-down\r\n"); break;
 							case (STATE_UNENROLLED_UNLOCKED): strLog.Append("Unenrolled / Unlocked\r\n"); break;
-							case (STATE_ENROLLED_LOKINGDISABLED_POWERDOWN): strLog.Append("Enrolled / Locking Disabled / Unlocked\r\n"); break;
-							case (STATE_ENROLLED_LOKINGDISABLED_UNLOCKED): strLog.Append("Enrolled / Locking Disabled / Locked\r\n"); break;
+							case (STATE_ENROLLED_LOKINGDISABLED_POWERDOWN): strLog.Append("Enrolled / Locking Disabled / Power-down\r\n"); break;
+							case (STATE_ENROLLED_LOKINGDISABLED_UNLOCKED): strLog.Append("Enrolled / Locking Disabled / Unlocked\r\n"); break;
 							case (STATE_ENROLLED_LOKINGENABLED_POWERDOWN): strLog.Append("Enrolled / Locking Enabled / Power-down\r\n"); break;
 							case (STATE_ENROLLED_LOKINGENABLED_LOCKED): strLog.Append("Enrolled / Locking Enabled / Locked\r\n"); break;
 							case (STATE_ENROLLED_LOKINGENABLED_UNLOCKED): strLog.Append("Enrolled / Locking Enabled / Unlocked\r\n"); break;
@@ -1551,8 +1551,8 @@ namespace NorteVex.ATABrilanixTestSequence
 				{
 					case(STATE_UNENROLLED_POWERDOWN): strLog.Append("Unenrolled / Power-down\r\n"); break;
 					case(STATE_UNENROLLED_UNLOCKED): strLog.Append("Unenrolled / Unlocked\r\n"); break;
-					case(STATE_LOCKINGDISABLED_POWERDOWN): strLog.Append("Locking Disabled / Unlocked\r\n"); break;
-					case(STATE_LOCKINGDISABLED_UNLOCKED): strLog.Append("Locking Disabled / Locked\r\n"); break;
+					case(STATE_LOCKINGDISABLED_POWERDOWN): strLog.Append("Locking Disabled / Power-down\r\n"); break;
+					case(STATE_LOCKINGDISABLED_UNLOCKED): strLog.Append("Locking Disabled / Unlocked\r\n"); break;
 					case(STATE_LOCKINGENABLED_POWERDOWN): strLog.Append("Locking Enabled / Power-down\r\n"); break;
 					case(STATE_LOCKINGENABLED_LOCKED): strLog.Append("Locking Enabled / Locked\r\n"); break;
 					case(STATE_LOCKINGENABLED_UNLOCKED): strLog.Append("Locking Enabled / Unlocked\r\n"); break;
