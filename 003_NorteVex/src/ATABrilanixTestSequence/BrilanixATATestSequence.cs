@@ -379,8 +379,8 @@ namespace NorteVex.ATABrilanixTestSequence
 				{
 					if((i >= 48 && i <= 80) && btPCD[i/2] == 0)
 					{
-						// Divides by MAX_RETRY rather than by the number of passes that succeeded.
-						lFF7F[i/2] = lFF7F[i/2] / MAX_RETRY;
+						// Divides by the number of passes that succeeded.
+						lFF7F[i/2] = lFF7F[i/2] / (long)iCount;
 						bBuffer[i] = (byte) (lFF7F[i/2] & 0x0FF);
 						bBuffer[i+1] = (byte) ((lFF7F[i/2] & 0x0FF00) >> 8);
 					}
