@@ -46,9 +46,8 @@ namespace NorteVex.ATABrilanixTestSequence
 
             //エラーコード取得
             VND_GetDriveErrorCode cmd = new VND_GetDriveErrorCode(m_diTest, ref m_alCommandLIst);
-            // The error code result is overwritten without being checked, so only the location
-            // command's status is returned.
-            iReturn = cmd.IssueCommand(m_ptAtaIO);
+            // A failed error code result is kept and returned after the location command.
+            int iCodeReturn = cmd.IssueCommand(m_ptAtaIO);
             ErrInfo.ErrCode1 = cmd.btSenseQualife;
             ErrInfo.ErrCode0 = cmd.btSenseCode;
 
@@ -74,6 +73,10 @@ namespace NorteVex.ATABrilanixTestSequence
             ErrInfo.phySector = chs.uiSct;
             ErrInfo.phyPSN = chs.uiPSN;
 
+            if (iCodeReturn != (int)ERROR.NROMAL)
+            {
+                return iCodeReturn;
+            }
             return iReturn;
         }
         #endregion method
