@@ -162,9 +162,10 @@ namespace NorteVex.ATABrilanixTestSequence
                 if (System.IO.Path.GetExtension(fname) == ".BDF") // (*.BDF)
                 {
                     // The match uses characters 0 and 1 and characters 3 to 7 of the base name, so
-                    // character 2 can differ. A base name shorter than 8 characters throws.
+                    // character 2 can differ. A base name shorter than 8 characters is not matched.
                     // Extensions are compared with case, so ".bdf" is not found.
-                    if (System.IO.Path.GetFileNameWithoutExtension(strBd_bdr).Substring(0, 2) == fname.Substring(0, 2) &&
+                    if (System.IO.Path.GetFileNameWithoutExtension(strBd_bdr).Length >= 8 && fname.Length >= 8 &&
+                        System.IO.Path.GetFileNameWithoutExtension(strBd_bdr).Substring(0, 2) == fname.Substring(0, 2) &&
                         System.IO.Path.GetFileNameWithoutExtension(strBd_bdr).Substring(3, 5) == fname.Substring(3, 5))
                     {
                         strBdf = System.IO.Path.GetDirectoryName(strBd_bdr) + "\\" + f;
