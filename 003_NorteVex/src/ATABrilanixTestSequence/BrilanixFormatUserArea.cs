@@ -152,10 +152,10 @@ namespace NorteVex.ATABrilanixTestSequence
                     }
 
                     //if time out, return the error value
-                    if (testSec >= m_iSecurtyEraseTime)
+                    if (testSec >= m_iSecurtyEraseTime &&
+                        errorcode == (int)ECommandResult.Busy)
                     {
-                        // A timeout is returned as Busy even if the last status was something
-                        // else.
+                        // A timeout is returned as Busy only while the last status is still Busy.
                         errorcode = (int)ECommandResult.Busy;
                         uiResultStatus = 2;
                     }
