@@ -123,7 +123,7 @@ namespace NorteVex.ATABrilanixTestSequence
                     }
                     // The timeout check comes before the fail check, so a poll that ran out of
                     // time reports 2 even if the last status was FAIL.
-                    if (iCountTime >= m_iSecurtyEraseTime)
+                    if (iCountTime > m_iSecurtyEraseTime)
                     {
                         iResult = (int)NorteVex.ResultType.Present_Categories.BUSY;
                         uiResultStatus = 2;
