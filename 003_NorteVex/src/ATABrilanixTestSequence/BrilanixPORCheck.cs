@@ -67,14 +67,16 @@ namespace NorteVex.ATABrilanixTestSequence
 						break;
 				}
 			}
-			// The error words are read even when mode change failed, and the result of restoring
-			// normal mode replaces the mode-change status.
+			// The error words are read even when mode change failed; a mode-change failure is
+			// kept as the result, otherwise the result of restoring normal mode is returned.
 			ushort[] bBuffer = ModeChange.GetInformationBlock();
 			m_usPORerr = bBuffer[0];
 			// The LBA is split across two words, low word first. For example, words 0x1234 and
 			// 0x0005 give 0x00051234.
 			m_uiPORLba = (uint)(bBuffer[1] + (bBuffer[2] << 16));
-			iRtn = ModeChange.IssueCommand( MODE_NOMAL );
+			int iRestore = ModeChange.IssueCommand( MODE_NOMAL );
+			if(iRtn == 0)
+				iRtn = iRestore;
 
 			return iRtn;
 		}			
