@@ -543,7 +543,7 @@ namespace NorteVex.ATABrilanixTestSequence
 						// The first read is 512 bytes, only enough to check the header. The read
 						// is then widened to 1024 bytes, or to 2048 for ST, before the serial is
 						// taken.
-						iRtn = RDMEM.IssueCommand( READ_EEPROM, 0, 0x200 );  //512 Dec
+						iRtn = ( m_Hddinfo.FirmwareGeneration == 1 ) ? RDMEM.IssueCommandARM( READ_EEPROM, 0, 0x200 ) : RDMEM.IssueCommand( READ_EEPROM, 0, 0x200 );  //512 Dec
 						if( iRtn == 0 )
 							break;
 					}
@@ -555,7 +555,7 @@ namespace NorteVex.ATABrilanixTestSequence
 						magic = GetASCIIStr( RDMEM.bytBuffer, 0, 3 );
 						if ( magic == "E2PR" )
 						{
-							iRtn = RDMEM.IssueCommand( READ_EEPROM, 0, 0x400 );  //1024 Dec
+							iRtn = ( m_Hddinfo.FirmwareGeneration == 1 ) ? RDMEM.IssueCommandARM( READ_EEPROM, 0, 0x400 ) : RDMEM.IssueCommand( READ_EEPROM, 0, 0x400 );  //1024 Dec
 							if ( iRtn != 0 )  break;
 							modelcode = GetASCIIStr( RDMEM.bytBuffer, 4, 5 );
 							if (modelcode == "GM")
@@ -563,7 +563,7 @@ namespace NorteVex.ATABrilanixTestSequence
 								stSerialNo[0] = GetASCIIStr( RDMEM.bytBuffer, 984, 991 );
 							} else if (modelcode == "ST")
 							{
-								iRtn = RDMEM.IssueCommand( READ_EEPROM, 0, 0x800 );  //2048 Dec
+								iRtn = ( m_Hddinfo.FirmwareGeneration == 1 ) ? RDMEM.IssueCommandARM( READ_EEPROM, 0, 0x800 ) : RDMEM.IssueCommand( READ_EEPROM, 0, 0x800 );  //2048 Dec
 								if (iRtn == 0)
 								{
 									ushort offset = System.BitConverter.ToUInt16(RDMEM.bytBuffer, 50);
