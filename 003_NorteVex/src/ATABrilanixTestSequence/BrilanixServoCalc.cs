@@ -767,8 +767,8 @@ namespace NorteVex.ATABrilanixTestSequence
                             if (iRet == 0)
                             {
                                 // The address is read from bytes 420–423 as two swapped 16-bit
-                                // halves and added to the field's current value.
-                                m_PeakFilterAddr1 += SPC_ReadFromMemory_cmd.bytBuffer[421];
+                                // halves and replaces the field's current value.
+                                m_PeakFilterAddr1 = SPC_ReadFromMemory_cmd.bytBuffer[421];
                                 m_PeakFilterAddr1 += (uint)SPC_ReadFromMemory_cmd.bytBuffer[420] << 8;
                                 m_PeakFilterAddr1 += (uint)SPC_ReadFromMemory_cmd.bytBuffer[423] << 16;
                                 m_PeakFilterAddr1 += (uint)SPC_ReadFromMemory_cmd.bytBuffer[422] << 24;
