@@ -23,6 +23,7 @@ namespace NorteVex.ATABrilanixTestSequence
 	
         // VARIABLE
 		private uint m_btNumHeads;
+		private int m_iReadStatus;
         public uint[] uiBuffer = new uint[256]; 
         public ArrayList m_PhysList = new ArrayList();
 
@@ -90,7 +91,12 @@ namespace NorteVex.ATABrilanixTestSequence
 						break;
 
 					case 3:	
+						m_iReadStatus = 0;
 						DecodePDM_Ver3(iDefectDesc, VND_ProductDefectInformation);
+						if (m_iReadStatus != 0)
+						{
+							return m_iReadStatus;
+						}
 						break;
 
 					default:
@@ -185,15 +191,16 @@ namespace NorteVex.ATABrilanixTestSequence
 
 			for(j=0; j<usStrkSiz; j++){     
 				iStartSector = NUM_BLKS * j;
-				// A status of 1 resets the drive and stops reading, but decoding then goes on with
-				// whatever the buffer holds.
+				// A status of 1 resets the drive, stops reading and ends decoding of this list; the
+				// status is passed back to the caller.
 				iStatus = DFT_ReadReservedArea.IssueCommand(m_ptAtaIO,(ulCHNMLBA+(ulong)j),usStrkSiz ,iStartSector, ref uiBuffer);
 				if (iStatus == 1)
 				{
                     SoftReset SoftReset = new SoftReset(m_diTest);
                     SoftReset.IssueCommand(m_ptAtaIO);
 
-					break;
+					m_iReadStatus = iStatus;
+					return;
 				}
 			}
 			DFT_ReadReservedArea.CopybBufferR(uiBuffer,0,(ulong)(usStrkSiz*NUM_BLKS));
