@@ -1939,9 +1939,11 @@ namespace NorteVex.ATABrilanixTestSequence
                     }
                 }
                 // The drive is switched back to normal mode whether or not the read passed, so it
-                // is never left in reserved-area mode. The value returned is the status of this
-                // switch.
-                ret = chModeChg.IssueCommand((int)NorteVex.ATABrilanixCommands.SPC_MODE.SPC_MODE_NORMAL);
+                // is never left in reserved-area mode. A failed read status is returned as is;
+                // otherwise the value returned is the status of this switch.
+                int retMode = chModeChg.IssueCommand((int)NorteVex.ATABrilanixCommands.SPC_MODE.SPC_MODE_NORMAL);
+                if (ret == Common.STATUS_PASSED)
+                    ret = retMode;
             }
             return ret;
         }
