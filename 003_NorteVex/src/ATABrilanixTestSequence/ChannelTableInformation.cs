@@ -72,21 +72,21 @@ namespace NorteVex.ATABrilanixTestSequence
         const int HKP_BPI_MAX_INDEX = 7;
         const int HCE_TPI_MAX_INDEX = 8;
         const int HCE_BPI_MAX_INDEX = 8;
-        const int DPC_TPI_MAX_INDEX = 8;
-        const int DPC_BPI_MAX_INDEX = 8;
+        const int DPC_TPI_MAX_INDEX = 7;
+        const int DPC_BPI_MAX_INDEX = 7;
         /// <summary>
         /// Each value is the number of the last entry ("Error") in the matching label table. For
         /// example, BRB has 10 TPI labels plus "Error", so its maximum is 10. A value greater than
         /// the table length can index past the end when the table is used for labels.
         /// </summary>
-        const int BRB_TPI_MAX_INDEX = 11; //2013-04-03
-        const int BRB_BPI_MAX_INDEX = 11;
-        const int BRK_TPI_MAX_INDEX = 14;
-        const int BRK_BPI_MAX_INDEX = 11;
+        const int BRB_TPI_MAX_INDEX = 10; //2013-04-03
+        const int BRB_BPI_MAX_INDEX = 10;
+        const int BRK_TPI_MAX_INDEX = 13;
+        const int BRK_BPI_MAX_INDEX = 10;
         const int GMN_TPI_MAX_INDEX = 10;
         const int GMN_BPI_MAX_INDEX = 14;
         const int FLB_TPI_MAX_INDEX = 17;
-        const int FLB_BPI_MAX_INDEX = 11;
+        const int FLB_BPI_MAX_INDEX = 10;
         const int STN_TPI_MAX_INDEX = 11;
         const int STN_BPI_MAX_INDEX = 18;
         const int FB5_TPI_MAX_INDEX = 8;
@@ -741,12 +741,13 @@ namespace NorteVex.ATABrilanixTestSequence
                 if (bBPI[i] > BPI_MAX_INDEX) { bBPI[i] = (byte)BPI_MAX_INDEX; }
             }
 
-            // Only GMN and STN models get label tables here. Other models below MTM keep the
-            // placeholder arrays, or the arrays from an earlier call on this object, because the
-            // fields are never reset.
+            // Only GMN and STN models get label tables here. Other models get empty placeholder
+            // arrays sized to the current maximum indexes.
             switch (m_Hddinfo.ModelType)
             {
                 default:
+                    tpi_comment = new string[TPI_MAX_INDEX + 1];
+                    bpi_comment = new string[BPI_MAX_INDEX + 1];
                     break;
                 case (int)m_eModelType.MTF://GMN
                 case (int)m_eModelType.MQB://GMN+
@@ -864,6 +865,8 @@ namespace NorteVex.ATABrilanixTestSequence
             switch (m_Hddinfo.ModelType)
             {
                 default:
+                    tpi_comment = new string[TPI_MAX_INDEX + 1];
+                    bpi_comment = new string[BPI_MAX_INDEX + 1];
                     break;
                 case (int)m_eModelType.MRA:    // MRA
                     tpi_comment = MRA_TPI_COMMENT;
@@ -973,12 +976,12 @@ namespace NorteVex.ATABrilanixTestSequence
                     if (ModelType == NOMAL_MODE) //normal mode
                     {
                         // In normal mode, MPB and MEB skip the first BPI label ("S2-High "),
-                        // shifting every label by one. A BPI value clamped to 7 would then index
-                        // 8, which is past the end of the 8-entry table.
+                        // shifting every label by one. The shifted index is capped at the last
+                        // entry of the table, which is "Error".
                         if (m_Hddinfo.ModelType == (int)m_eModelType.MPB
                             || m_Hddinfo.ModelType == (int)m_eModelType.MEB)
                         {
-                            strLogBuilder.Append("BPI : " + string.Format("{0,-11}", bpi_comment[bBPI[i] + 1]));   // Q37_M10 BP
+                            strLogBuilder.Append("BPI : " + string.Format("{0,-11}", bpi_comment[Math.Min(bBPI[i] + 1, bpi_comment.Length - 1)]));   // Q37_M10 BP
                         }
                         else
                         {
