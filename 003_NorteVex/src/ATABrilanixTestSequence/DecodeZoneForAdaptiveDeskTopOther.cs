@@ -85,9 +85,9 @@ namespace NorteVex.ATABrilanixTestSequence
                 // sized by zone count, so it assumes heads do not outnumber zones.
                 m_ziData.uiNumCylOfHead[iHd] = m_ziData.uiEndPhyCyl[iPhyHd - 1] ;
             }
-            // Returns -1 even when decoding completes, so GetZoneInfoStruct reports -1 whenever
+            // Returns 0 when decoding completes, so GetZoneInfoStruct reports success whenever
             // the command succeeded.
-            return -1;
+            return 0;
         }
 
         public override int GetZoneInfoStruct(ref ZoneInfo ziData)
