@@ -443,12 +443,14 @@ namespace NorteVex.ATABrilanixTestSequence
                 }
 
                 //  D/A PUSH WIN
+                int iReadRslt = rslt;
                 for (byte i = (byte)DRATATIAUtility.RETRYCOUNT.ONCE; i < (byte)DRATATIAUtility.RETRYCOUNT.QUADRUPLE; i++)
                 {
                     rslt = cModeChanger.IssueCommand((int)DRATATIAUtility.ZeroSet.ZeroUC);
                     if (rslt == (int)DRATATIAUtility.ErrorCodes.SUCCEED)
                     {
                         //NORMAL MODEに戻ったら終わり
+                        rslt = iReadRslt;
                         break;
                     }
                     //ソフトリセットをして次のトライがうまくいくように足掻く
@@ -652,7 +654,7 @@ namespace NorteVex.ATABrilanixTestSequence
                             break;
                         }
                     }
-                    for (i = 0; i < uiRLength; i++)
+                    for (i = 0; rslt == (int)DRATATIAUtility.ErrorCodes.SUCCEED && i < uiRLength; i++)
                     {
                         for (int j = 0; j < 256; j++)
                         {
@@ -680,7 +682,7 @@ namespace NorteVex.ATABrilanixTestSequence
                                 break;
                             }
                         }
-                        for (i = 0; i < uiRLength; i++)
+                        for (i = 0; rslt == (int)DRATATIAUtility.ErrorCodes.SUCCEED && i < uiRLength; i++)
                         {
                             for (int j = 0; j < 256; j++)
                             {
@@ -698,12 +700,14 @@ namespace NorteVex.ATABrilanixTestSequence
                     }
                 }
                 //  DA MODE
+                int iReadRslt = rslt;
                 for (i = (int)DRATATIAUtility.RETRYCOUNT.ONCE; i < (int)DRATATIAUtility.RETRYCOUNT.QUADRUPLE; i++)
                 {
                     rslt = cModeChanger.IssueCommand((int)DRATATIAUtility.ZeroSet.ZeroUC);
                     if (rslt == (int)DRATATIAUtility.ErrorCodes.SUCCEED)
                     {
                         //NORMAL MODEに戻ったら終わり
+                        rslt = iReadRslt;
                         break;
                     }
                     //ソフトリセットをして次のトライがうまくいくように足掻く
@@ -729,9 +733,9 @@ namespace NorteVex.ATABrilanixTestSequence
             UInt16[,] uiLatestdFH = new UInt16[NofGetLog, m_Hddinfo.ziData.uiNumPhyHd];
             UInt16[,] uiLatestdFHStatus = new UInt16[NofGetLog, m_Hddinfo.ziData.uiNumPhyHd];
 
-            // An empty buffer or a zero count returns 0, meaning not judged as passed, and the
+            // An empty buffer or a count below two returns 0, meaning not judged as passed, and the
             // stored latest arrays stay unchanged.
-            if ((bTFCFABuffer != null) && (bTFCFABuffer.Length != 0) && (uiLogCount != 0))
+            if ((bTFCFABuffer != null) && (bTFCFABuffer.Length != 0) && (uiLogCount >= NofGetLog))
             {
                 rslt = 1;
 
@@ -746,8 +750,7 @@ namespace NorteVex.ATABrilanixTestSequence
                 {
                     // Picks the record N-1-k for k = 0 and 1, wrapped at 2000 records of one
                     // sector each; e.g. uiLogCount 2001 gives records 2000 % 2000 = 0 and 1999, so
-                    // byte bases 0 and 1999 * 512. A count below 2 would go negative before the
-                    // modulo and is not guarded here.
+                    // byte bases 0 and 1999 * 512. A count below 2 does not reach this point.
                     FHLogBaseAdr = (UInt32)(((Int64)uiLogCount - AllDriveFHLogIdx - 1) % 2000) * (UInt32)DRATATIAUtility.MAX_BYTE.SECTOR;
 
                     //900と960は512x2byte.けどNofpyheadsが8の時はもっと短い
