@@ -687,11 +687,11 @@ namespace NorteVex.ATABrilanixTestSequence
 							strLine.Append("      ");
 							strLine.Append(" " + string.Format("{0,2:#0}",Head_2));
 							// The cylinder is printed in decimal and followed by an "h" label. The
-							// RRO and NRRO values are printed in the reverse of their declaration
-							// order, matching the heading order.
+							// NRRO and RRO values are printed in their declaration order,
+							// matching the heading order.
 							strLine.Append("           "+ string.Format("{0,6:#####0}",CylRangeBuf));
-							strLine.Append("h   "+ string.Format("{0,3:#0}",RROBuf));
-							strLine.Append(" "+ string.Format("{0,3:#0}",NRROBuf));
+							strLine.Append("h   "+ string.Format("{0,3:#0}",NRROBuf));
+							strLine.Append(" "+ string.Format("{0,3:#0}",RROBuf));
 							strLine.Append("    ");
 
 							strLine.Append(string.Format("{0,5:####0}",iTimeStampDays) + " "
@@ -1804,9 +1804,9 @@ namespace NorteVex.ATABrilanixTestSequence
 		{
 			uint	uiPointer = 0;
 			if( m_Hddinfo.FirmwareGeneration == 1){
-				// On FirmwareGeneration 1 this is the same word that GetEventCount_Pointer uses as
-				// its high half.
-				uiPointer = uiDat[0x09];
+				// On FirmwareGeneration 1 this is the word at byte offset 0x18, the same field
+				// SetEventStruct reads as the wrap count.
+				uiPointer = uiDat[0x0c];
 			}else{
 				uiPointer = uiDat[6];
 			}
@@ -2377,7 +2377,7 @@ namespace NorteVex.ATABrilanixTestSequence
 							}
 						}
 						else if(stEvtBody[i].EvtCode == 0x0001  || stEvtBody[i].EvtCode == 0x0002 ||
-							stEvtBody[i].EvtCode == 0x0107 ||
+							stEvtBody[i].EvtCode == 0x0003  || stEvtBody[i].EvtCode == 0x0107 ||
 							stEvtBody[i].EvtCode == 0x8001  || stEvtBody[i].EvtCode == 0x8002)
 						{
 							CHSAdd.ulCyl	= stEvtBody[i].ulPhyCyl;
