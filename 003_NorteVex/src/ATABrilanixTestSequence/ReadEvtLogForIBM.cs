@@ -66,8 +66,8 @@ namespace NorteVex.ATABrilanixTestSequence
         /// <param name="strLine">log</param>
         public void OutEventLog(ref uint[] uiData, ref StringBuilder strLine)
         {
-            // Logs shorter than 10000 words are skipped, which keeps the later scan within bounds:
-            // 4096 records of 32 bytes need 131072 bytes, i.e. 65536 words.
+            // Logs shorter than 10000 words are skipped; the later scan stops at the end of the data,
+            // since 4096 records of 32 bytes need 131072 bytes, i.e. 65536 words.
             if (uiData.Length < 10000) return;//event log not read completely
 
             // Each 16-bit word becomes two bytes, low byte first, so word 0x1234 gives bytes 0x34,
@@ -93,7 +93,7 @@ namespace NorteVex.ATABrilanixTestSequence
             uint SMARTErr = 0;
             
             // Only 4096 32-byte records are scanned; any data past byte 131072 is ignored.
-            for (int ii = 0; ii < 4096; ii++)
+            for (int ii = 0; ii < 4096 && ii * 32 + 16 <= ucData.Length; ii++)
             {
                 begin_offset = ii * 32;
                 code = 0;
