@@ -73,6 +73,7 @@ namespace NorteVex.ATABrilanixTestSequence
         /// </summary>
         public void RecordEvent_Sequence(string Signature, bool STD_SEQ, bool BASIC, Int32 SecurityLevel, UInt16 TestOption)
         {
+            m_blNoPTRIncrese = false;
             int iStatus = (int)eSTATUS.ST_UNKNOWN_ERROR;
 
             iStatus = ReadRsrdAreaLog(Signature);
@@ -113,6 +114,7 @@ namespace NorteVex.ATABrilanixTestSequence
         }
         public void RecordEvent_TestEnd(string Signature, bool blAbort, UInt16 usL1ErrCode, UInt16 usOptErrCod)
         {
+            m_blNoPTRIncrese = false;
             int iStatus = (int)eSTATUS.ST_UNKNOWN_ERROR;
 
             // Test-end events always use the "DIAG" signature; the Signature argument is not used.
@@ -209,6 +211,7 @@ namespace NorteVex.ATABrilanixTestSequence
         /// <param name="HiEvt"></param>
         public int RecordEvent_SetFeatureVenderFeature(VelviBexEventStruct HiEvt)
         {
+            m_blNoPTRIncrese = false;
             int iStatus = (int)eSTATUS.ST_UNKNOWN_ERROR;
 
 
@@ -239,6 +242,7 @@ namespace NorteVex.ATABrilanixTestSequence
         /// <returns></returns>
         public int RecordEvent_SMART(VelviBexEventStruct HiEvt)
         {
+            m_blNoPTRIncrese = false;
             int iStatus = (int)eSTATUS.ST_UNKNOWN_ERROR;
 
 
@@ -291,8 +295,9 @@ namespace NorteVex.ATABrilanixTestSequence
             if (iStatus == (int)eSTATUS.ST_DEFAULT)
             {
                 DFT_ReadReservedArea Cmd_ReadRD = new DFT_ReadReservedArea(m_diTest);
-                // The read completes with ST_TRANSFER_DATA_COMPLETE rather than ST_DEFAULT. The
-                // block below replaces the input buffer with a fresh one before it is decoded.
+                // A read completes with ST_DEFAULT; ST_TRANSFER_DATA_COMPLETE means it ended with the
+                // error bit or without data. The block below then clears the area and decodes a
+                // fresh buffer.
                 iStatus = Cmd_ReadRD.IssueCommand(m_ptAtaIO, m_ulAccessLBA, m_usAccessLength, ref ar_cSector_input_buffer);
                 if (iStatus == (int)eSTATUS.ST_TRANSFER_DATA_COMPLETE)
                 {
@@ -435,7 +440,7 @@ namespace NorteVex.ATABrilanixTestSequence
         }
         private int ClearRecordArea()
         {
-            int iStatus = (int)eSTATUS.ST_TRANSFER_DATA_COMPLETE;
+            int iStatus = (int)eSTATUS.ST_DEFAULT;
             // The area is cleared in chunks of 255 sectors, the largest count a byte can hold,
             // with the rest written last. For example, a length of 600 gives two chunks of 255 and
             // then 90.
@@ -454,7 +459,7 @@ namespace NorteVex.ATABrilanixTestSequence
             }
 
             // The remainder is written only if the last full chunk gave ST_DEFAULT. If the length
-            // is under 255 no chunk runs, the status stays ST_TRANSFER_DATA_COMPLETE, and nothing
+            // is under 255 no chunk runs, the status stays ST_DEFAULT, and only the remainder
             // is written.
             if (iStatus == (int)eSTATUS.ST_DEFAULT)
             {
