@@ -2123,8 +2123,11 @@ namespace NorteVex.ATABrilanixTestSequence
                             usCode = 0x114;
                             break;
                         case 0xB4:
-                            // The code 0xB4 (SOFT_SHOCK_SENSOR) returns 0xe7b5. That status number
-                            // does not follow the e7 + code pattern used by the other cases.
+                            // The codes 0xB4 (SOFT_SHOCK_SENSOR) and 0xB5 (HARD_SHOCK_SENSOR)
+                            // follow the e7 + code pattern used by the other cases.
+                            usCode = 0xe7b4;
+                            break;
+                        case 0xB5:
                             usCode = 0xe7b5;
                             break;
                         default:
