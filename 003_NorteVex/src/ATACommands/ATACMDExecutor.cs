@@ -50,10 +50,14 @@ namespace NorteVex.ATACommands
 			retVal = strAriti.CheckStringSuuti(strAriti.Seikika(DataXferLengthString), 4);	//最大4バイトまで大丈夫
 
 			blockCount = 1;
-			// "SC" takes the block count from the sector count register. Numbers outside 1..256
+			// "SC" takes the block count from the sector count register, where 0 means 256. Numbers outside 1..256
 			// fall back to 1, as does any text that is not numeric.
 			if (DataXferLengthString == "SC")
 			{	blockCount = WTF.SC_Reg;
+				if (blockCount == 0)
+				{
+					blockCount = 256;
+				}
 			}
 			else if(retVal == 0x00)
 			{
