@@ -216,7 +216,7 @@ namespace NorteVex.ATACommands
 					m_bSecurityLocked = 1;
 				}
 				// checking Count Expired
-				if( (ch & 0x0004) != 0x0004 )
+				if( (ch & 0x0010) == 0x0010 )
 				{
 					m_bSecurityLocked = 4;
 				}
