@@ -44,6 +44,7 @@ namespace NorteVex.ATACommands
 		/// <param name="Hddinfo"></param>
 		public ReadDMAExt( DirectIO aioVal, PortInfo ptAtaIO, HDDInfoStruct Hddinfo, uint uiNumSec, ref ArrayList alComRegisterList )
 		{
+			if ( uiNumSec == 0 ) uiNumSec = 256;
 			this.diCmd = aioVal;
 			this.portATA = ptAtaIO;
 			this.m_Hddinfo = Hddinfo;    
@@ -53,6 +54,7 @@ namespace NorteVex.ATACommands
 		}
 		public ReadDMAExt( DirectIO aioVal, PortInfo ptAtaIO, HDDInfoStruct Hddinfo, uint uiNumSec, ref ArrayList alComRegisterList, int len )
 		{
+			if ( uiNumSec == 0 ) uiNumSec = 256;
 			this.diCmd = aioVal;
 			this.portATA = ptAtaIO;
 			this.m_Hddinfo = Hddinfo;    
@@ -66,7 +68,7 @@ namespace NorteVex.ATACommands
 			this.diCmd = aioVal;
 			this.portATA = ptAtaIO;
 			this.m_Hddinfo = Hddinfo;
-			// Only this constructor treats 0 as 256 sectors, the count that zero stands for in an
+			// Each constructor treats 0 as 256 sectors, the count that zero stands for in an
 			// 8-bit count register.
 			if ( uiNumSec == 0 ) uiNumSec = 256;
 			diCmd.InitializeDMA((int)portATA.bPortIndex,uiNumSec  );
