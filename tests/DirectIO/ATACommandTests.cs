@@ -96,5 +96,32 @@ namespace Tests.DirectIOCommands
             Assert.Equal(0x51, tf.STS_Reg);                                                   // a vendor function the drive lacks
             Assert.Equal(0x04, tf.FT_Reg);                                                    // ABRT
         }
+
+        [Fact]
+        public void ReadByHandOfCountZeroReadsTheFull256Sectors()
+        {
+            var w = new WriteSectors(di, hdd, ref log);
+            w.SetDataBuffer(0x1357, 1);
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, w.IssueCommand(port, 1008UL + 255, 1));    // the last of 256 sectors from C/H/S 1/0/1
+
+            var r = new ReadSectors(di, hdd, ref log);
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, r.IssueCommand(port, new CHSRecord { ulCyl = 1, btHd = 0, uiSct = 1 }, (byte)0, true));
+            Assert.Equal(256 * 256, r.uiBuffer.Length);
+            Assert.Equal(0x1357u, r.uiBuffer[255 * 256]);
+        }
+
+        [Fact]
+        public void MasterPasswordTypedAsTextUnlocksAndRemovesSecurity()
+        {
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, new SecuritySetPassword(di, port, ref log).IssueCommand(1, 0, "master"));
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, new SecuritySetPassword(di, port, ref log).IssueCommand(0, 0, "user"));
+
+            // as the utility window's Remove Password does with the master password selected
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, new SecurityUnlock(di, port, ref log).IssueCommand(1, "master"));
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, new SecurityDisablePassword(di, port, ref log).IssueCommand(1, "master"));
+            var id = new ATAIdentify(di, ref log);
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, id.IssueCommand(port));
+            Assert.Equal(0u, id.uiBuffer[128] & 0x02);                                        // security no longer enabled
+        }
     }
 }

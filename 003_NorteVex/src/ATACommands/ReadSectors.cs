@@ -66,7 +66,7 @@ namespace NorteVex.ATACommands
 		/// </summary>
 		public override int IssueCommand(PortInfo ptAtaIO, CHSRecord daCHS, byte btBlock, bool isPhy)
 		{
-			this.uiBuffer = new uint[btBlock * 256];
+			this.uiBuffer = new uint[(btBlock == 0 ? 256 : btBlock) * 256];
 			int nStatus;
 			
 			byte btSct, btCylL, btCylH, btHD;
@@ -103,8 +103,7 @@ namespace NorteVex.ATACommands
 					WriteSTSRegister(ref ptAtaIO, 0x20);
 					WaitBusyDRQ(m_WaitTime, ref ptAtaIO);
 				}
-				// Its own status is ignored. A btBlock of 0 reads 256 sectors into a buffer sized
-				// for 0, which throws.
+				// Its own status is ignored. A btBlock of 0 reads 256 sectors.
 				Set256wNData(ptAtaIO, btBlock);
 				WaitBusy(m_WaitTime, ref ptAtaIO);
 				nStatus = GetStatus(ref ptAtaIO);
@@ -164,14 +163,11 @@ namespace NorteVex.ATACommands
 							if ( nStatus != 3 )
 								break;
 					
-							for(int k = 256*flag;k<256*(flag+1);k++)
+							for(int k = 0;k<this.uiBuffer.Length;k++)
 							{
-								for( uint m = 0;m<256;m++)
-								{
-									Buffer_buffer[ flag*256 + m ] = this.uiBuffer[m];
-								}
+								Buffer_buffer[ i*this.uiBuffer.Length + k ] = this.uiBuffer[k];
 							}
-							flag++;
+							flag = i + 1;
 						}
 				}
 				else if( nStatus == 0 )
@@ -190,8 +186,8 @@ namespace NorteVex.ATACommands
 				{
 					if ( ( this.ReadSTSRegister(ref ptAtaIO) & 0x08 ) == 0x08)
 					{
-						for(int k= 256*flag;k<256*(flag+1);k++)
-							this.uiBuffer[k] = this.ReadDATRegister(ref ptAtaIO);
+						for(int k= 0;k<256;k++)
+							Buffer_buffer[i*65536 + k] = this.ReadDATRegister(ref ptAtaIO);
 
 						flag++;
 					}
@@ -218,6 +214,7 @@ namespace NorteVex.ATACommands
 
 				if( nStatus == 3 )
 				{
+					int sct = 0;
 					while (true) {
 						nStatus = this.WaitBusy(this.m_WaitTime, ref ptAtaIO);
 						if ( nStatus == 0)
@@ -229,10 +226,11 @@ namespace NorteVex.ATACommands
 						if ( nStatus != 3 )
 							break;
 
-						for(int k = 256*flag;k<256*(flag+1);k++)
+						for(int k = 0;k<256;k++)
 						{
-							this.uiBuffer[k] = this.ReadDATRegister(ref ptAtaIO);
+							Buffer_buffer[(int)(sum / 256) * 65536 + sct*256 + k] = this.ReadDATRegister(ref ptAtaIO);
 						}
+						sct++;
 						flag++ ;
 					}
 				}
@@ -248,8 +246,8 @@ namespace NorteVex.ATACommands
 				{
 					if ( ( this.ReadSTSRegister(ref ptAtaIO) & 0x08 ) == 0x08)
 					{
-						for(int k= 256*flag;k<256*(flag+1);k++)
-							this.uiBuffer[k] = this.ReadDATRegister(ref ptAtaIO);
+						for(int k= 0;k<256;k++)
+							Buffer_buffer[(int)(sum / 256) * 65536 + k] = this.ReadDATRegister(ref ptAtaIO);
 
 						flag++;
 					}
