@@ -107,7 +107,7 @@ namespace NorteVex.ATACommands
                 uiBuffer[iTempIndex] = 0x2020;
             }
             const byte ByteLevelMask = 0xFE;
-            uiBuffer[0] = (uint)(bIdentifier & ByteLevelMask) | bIdentifier;
+            uiBuffer[0] = (((uint)bIdentifier & ByteLevelMask) | bIdentifier) << 8;
             // updating sPswd to 32 bytes
             sPswd = sPswd.PadRight(32);
             sPswd = sPswd.Substring(0, 32);
