@@ -43,9 +43,9 @@ namespace NorteVex.ATACommands
 			// Otherwise the address is packed as 28-bit.
 			TF = LBA_to_TFAddressReg( ptAtaIO, addr, m_Hddinfo.Over48BitLBAFlag );
 			TF.SC_Reg = 0x1;
-			// This is a plain assignment, not an OR as in SetMaxAddress, so any drive/head bits
-			// returned by LBA_to_TFAddressReg are replaced by 0x40.
-			TF.DH_Reg = 0x40;		//LBA-Flag
+			// This is an OR, as in SetMaxAddress, so any drive/head bits
+			// returned by LBA_to_TFAddressReg are kept alongside 0x40.
+			TF.DH_Reg |= 0x40;		//LBA-Flag
 			TF.CMD_Reg = 0x37;	//SET MAX ADDRESS EXT
 
 			iCheckStatus=ExecuteCommand(ptAtaIO, TF);
