@@ -28,9 +28,9 @@ namespace NorteVex.ATACommands
 			TaskFileRegStruct taskFileReg = new TaskFileRegStruct();
 			taskFileReg.Init();
 			taskFileReg.DH_Reg = 0xa0;
-			// This sends the same 0x95 code and DH 0xA0 as IdleImmediate. Only the GetStatus
+			// This sends the SLEEP code 0xE6 with DH 0xA0. Only the GetStatus
 			// result is returned.
-			taskFileReg.CMD_Reg = 0x95;
+			taskFileReg.CMD_Reg = 0xE6;
 			taskFileReg.VU_DataFlg = 0;
 
 			nRet = ExecuteCommand(ptAtaIO, taskFileReg);
