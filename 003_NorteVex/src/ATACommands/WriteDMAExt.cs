@@ -41,6 +41,7 @@ namespace NorteVex.ATACommands
 		/// <param name="alComRegisterList">register history</param>
 		public unsafe WriteDMAExt( DirectIO aioVal, PortInfo ptAtaIO, HDDInfoStruct Hddinfo, uint uiNumSec, Byte Pattern, ref ArrayList alComRegisterList) 
 		{
+			if ( uiNumSec == 0 ) uiNumSec = 256;
 			this.diCmd = aioVal;
 			this.portATA = ptAtaIO;
 			this.m_Hddinfo = Hddinfo;
@@ -56,6 +57,7 @@ namespace NorteVex.ATACommands
 		}
 		public unsafe WriteDMAExt( DirectIO aioVal, PortInfo ptAtaIO, HDDInfoStruct Hddinfo, uint uiNumSec, Byte Pattern, ref ArrayList alComRegisterList,int len) 
 		{
+			if ( uiNumSec == 0 ) uiNumSec = 256;
 			this.diCmd = aioVal;
 			this.portATA = ptAtaIO;
 			this.m_Hddinfo = Hddinfo;
@@ -86,8 +88,8 @@ namespace NorteVex.ATACommands
 			this.portATA = ptAtaIO;
 			this.m_Hddinfo = Hddinfo;
 			diCmd.InitializeDMA((int)portATA.bPortIndex,uiNumSec);
-			// The caller's buffer is copied to the DMA area, but bytBuffer stays null.
-			// IssueCommand on this instance needs SetBuffertoDrive or SetDataBuffer first.
+			// The caller's buffer is copied to the DMA area and kept as bytBuffer.
+			this.bytBuffer = bWrBuff;
 			fixed( byte *pbyDstAddr = &bWrBuff[ 0 ] )
 			{					
 				diCmd.WriteBuffer( (int) ptAtaIO.bPortIndex, uiNumSec, pbyDstAddr);//Write DMA Pattern
