@@ -32,6 +32,8 @@ namespace NorteVex.ATAQualenixCommands
             trTask.CMD_Reg = 0xF0;
             trTask.VU_DataFlg = 0x10;
             nStatus = this.ExecuteCommand(ptAtaIO, trTask);
+            if (nStatus != (int)ATAStatus.STATUS_IDLE && nStatus != (int)ATAStatus.DEVICE_REQUEST)
+                return nStatus;
 
             byte bytdata = 0;
             ushort ushtdata = 0;
