@@ -177,9 +177,9 @@ namespace NorteVex
 				}
 				// When the end LBA plus one block would pass MaxLBA, the end LBA is moved back one
 				// block so the last seek-and-verify stays within the disk.
-				if ((TestCondition.End_LBA + (ulong)TestCondition.SectorCount) > m_Hddinfo.MaxLBA)
+				if ((TestCondition.End_LBA + (ulong)m_iBlock) > m_Hddinfo.MaxLBA)
 				{
-					TestCondition.End_LBA = TestCondition.End_LBA - (ulong)TestCondition.SectorCount;
+					TestCondition.End_LBA = TestCondition.End_LBA - (ulong)m_iBlock;
 				}
 				SetEndLBA(TestCondition.End_LBA);
 
