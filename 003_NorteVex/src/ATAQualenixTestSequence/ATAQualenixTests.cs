@@ -220,9 +220,11 @@ namespace NorteVex.ATAQualenixTestSequence
 					// order they were enabled.
 					nativeMode.IssueCommand(m_ptAtaIO, "OFF");
 				}
-				// The returned result is that of switching engineering mode off, so an earlier
-				// read failure is not reported.
-				iResult = engMode.IssueCommand(m_ptAtaIO, "OFF");
+				// The returned result is that of switching engineering mode off, unless an
+				// earlier step failed, in which case that failure is returned.
+				int iOffResult = engMode.IssueCommand(m_ptAtaIO, "OFF");
+				if (iResult == 0)
+					iResult = iOffResult;
 			}	
 			
 			return iResult;
@@ -341,6 +343,7 @@ namespace NorteVex.ATAQualenixTestSequence
 					}
 
 					uint uiRevision = 0;
+					byte[] bytHeader = null;
 
 					chs = new CHSRecord();
 
@@ -360,6 +363,7 @@ namespace NorteVex.ATAQualenixTestSequence
 						{
 							uiRevision = GetDefectRev(rs.uiBuffer);
 							chs = data;
+							bytHeader = Copy512bData(rs.uiBuffer, 0, 256);
 						}
 					}
 
@@ -371,9 +375,9 @@ namespace NorteVex.ATAQualenixTestSequence
 					}
 					if (iResult == (int)ERROR_CODE.ERR_SUCCESS)   
 					{
-						// Only the first sector is converted here; it is enough to read the length
-						// field at bytes 2 and 3.
-						bytBuffer = Copy512bData(rs.uiBuffer, 0, 256);
+						// Only the first sector of the chosen copy is used here; it is enough to read
+						// the length field at bytes 2 and 3.
+						bytBuffer = (bytHeader != null) ? bytHeader : Copy512bData(rs.uiBuffer, 0, 256);
 						uiTemp = GetDefectLen(bytBuffer);
 						// Pads the defect-list byte length up to whole 512-byte sectors. Example:
 						// 1030 bytes gives 512-1030%512 = 506, so (1030+506)/512 = 3 sectors. An
@@ -474,7 +478,7 @@ namespace NorteVex.ATAQualenixTestSequence
 				else
 				{
 					IssueSoftReset();	
-					iResult = engMode.IssueCommand(m_ptAtaIO, "OFF");
+					engMode.IssueCommand(m_ptAtaIO, "OFF");
 					m_Status = engMode.m_bStatus;
 				}
 			}
@@ -645,7 +649,9 @@ namespace NorteVex.ATAQualenixTestSequence
 				}
 			}
 
-			iResult = engMode.IssueCommand(m_ptAtaIO, "OFF"); m_Status = engMode.m_bStatus;
+			int iOffResult = engMode.IssueCommand(m_ptAtaIO, "OFF"); m_Status = engMode.m_bStatus;
+			if (iResult == (int)ERROR_CODE.ERR_SUCCESS)
+				iResult = iOffResult;
 
 
 			return iResult;
