@@ -28,6 +28,8 @@ namespace NorteVex.ATAQualenixTestSequence
 						{
 							if (pdCmpX.btHead < pdCmpY.btHead)
 								return -1;
+							else if (pdCmpX.btHead == pdCmpY.btHead)
+								return 0;
 							else
 								return 1;
 						}
@@ -60,6 +62,8 @@ namespace NorteVex.ATAQualenixTestSequence
 					// Sectors are ordered by uiSector alone.
 					if (pdSecCmpX.uiSector < pdSecCmpY.uiSector)
 						return -1;
+					else if (pdSecCmpX.uiSector == pdSecCmpY.uiSector)
+						return 0;
 					else
 						return 1;
 					

@@ -233,8 +233,8 @@ namespace NorteVex.Common
         }// end enum SortKey
 
         /// <summary>
-        /// Both arguments must be CHSRecord, or the cast throws. LBA and unknown keys never return
-        /// 0, so equal records are treated as greater.
+        /// Both arguments must be CHSRecord, or the cast throws. Unknown keys never return 0, so
+        /// equal records are treated as greater.
         /// </summary>
         public int Compare(object x, object y)
         {
@@ -272,6 +272,7 @@ namespace NorteVex.Common
                     else return 1;	//(chs1.btHd > chs2.btHd)
                 case SortKey.LBA:
                     if (chs1.ulLBA < chs2.ulLBA) return -1;
+                    if (chs1.ulLBA == chs2.ulLBA) return 0;
                     return 1;
                 default:
                     return 1;
