@@ -137,11 +137,14 @@ namespace NorteVex.ATAQualenixTestSequence
                     }
                 }
 
-                // The status returned is the one from switching engineering mode off, because it
-                // overwrites this one.
+                // A failed defect lookup keeps its status; otherwise the status returned is the one
+                // from switching engineering mode off.
+                int iDefectStatus = iStatus;
                 iStatus = nmQualenixON.IssueCommand( m_ptAtaIO, "OFF" );
 
                 iStatus = emQualenixON.IssueCommand( m_ptAtaIO, "OFF" );
+                if ( iDefectStatus != 0 )
+                    iStatus = iDefectStatus;
             }
             else
             {
@@ -760,7 +763,7 @@ namespace NorteVex.ATAQualenixTestSequence
                 {
                     ttmp[ s ] = (uint)pdmData.pdtData[ i ].btCount << 8;
                     ttmp[ s ] += (uint)pdmData.pdtData[ i ].btHead << 4;
-                    ttmp[ s ] += (uint)( ( pdmData.pdtData[ i ].ulCylinder >> 20 ) & 0xF );
+                    ttmp[ s ] += (uint)( ( pdmData.pdtData[ i ].ulCylinder >> 16 ) & 0xF );
                     s++;
 
                     // The second word of each track header holds the low 16 bits of the cylinder.
