@@ -36,7 +36,7 @@ namespace NorteVex.ATAQualenixTestSequence
                         txtLog = txtLog + "      FirmWare File Not Found!!";
                         return 20;
                     }
-                    FileStream input = new FileStream(FilePath, FileMode.Open);
+                    FileStream input = new FileStream(FilePath, FileMode.Open, FileAccess.Read);
                     DataPattern = new BinaryReader(input).ReadBytes(((int)uiLBA) + 1);
                     // Each block is 0x100 bytes ending at uiLBA, so the first starts at 0x33f00
                     // and the last at 0.
