@@ -155,6 +155,31 @@ namespace Tests.Vendor
         }
 
         [Fact]
+        public void HealthLogFindsAnOlderLayoutFitRecordAndPrintsItsJudge()
+        {
+            Use("fit");
+            // layout 2 of the FIT record (marked by "23" at bytes 249-250): serial from byte 0,
+            // customer code from 114, judge at 150
+            var rec = new byte[512];
+            System.Text.Encoding.ASCII.GetBytes("EMUQ0001").CopyTo(rec, 0);
+            System.Text.Encoding.ASCII.GetBytes("CUSTOMER").CopyTo(rec, 114);
+            System.Text.Encoding.ASCII.GetBytes("OK").CopyTo(rec, 150);
+            System.Text.Encoding.ASCII.GetBytes("23").CopyTo(rec, 249);
+            var w = new WriteSectors(dio, hdd, ref log);
+            w.uiSetDataBuffer(rec, 1);
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, w.IssueCommand(port, new CHSRecord { ulCyl = 5, btHd = 0, uiSct = 76 }, 1));
+
+            var fit = new QualenixGetFITData(dio, port, hdd);
+            string[] data = new string[0];
+            byte rev = 0;
+            Assert.Equal(0, fit.GetFITData(ref data, ref rev));
+            Assert.Equal((byte)2, rev);
+            string text = fit.FITDataLogOut(ref data, ref rev);
+            Assert.Contains("S/N          :EMUQ0001", text);
+            Assert.Contains("FITJudge     :OK", text);
+        }
+
+        [Fact]
         public void FirmwareLoadsThroughTheBootLoaderInRecords()
         {
             string dir = Use("firmware");

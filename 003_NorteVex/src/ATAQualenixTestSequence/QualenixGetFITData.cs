@@ -74,25 +74,25 @@ namespace NorteVex.ATAQualenixTestSequence
             string KeyStr = "";
             KeyStr += 23;
             string DataStr = "";
-            DataStr += ((char)wk_bDat[158] + (char)wk_bDat[159]).ToString();
+            DataStr += ((char)wk_bDat[158]).ToString() + (char)wk_bDat[159];
             if (KeyStr == DataStr)
             { FormatRev = 1; }
             else 
             {
                 DataStr = "";
-                DataStr += ((char)wk_bDat[249] + (char)wk_bDat[250]).ToString();
+                DataStr += ((char)wk_bDat[249]).ToString() + (char)wk_bDat[250];
                 if (KeyStr == DataStr)
                 { FormatRev = 2; }
                 else
                 {
                     DataStr = "";
-                    DataStr += ((char)wk_bDat[235] + (char)wk_bDat[236]).ToString();
+                    DataStr += ((char)wk_bDat[235]).ToString() + (char)wk_bDat[236];
                     if (KeyStr == DataStr)
                     { FormatRev = 3; }
                     else 
                     {
                         DataStr = "";
-                        DataStr += ((char)wk_bDat[176] + (char)wk_bDat[177]).ToString();
+                        DataStr += ((char)wk_bDat[176]).ToString() + (char)wk_bDat[177];
                         if (KeyStr == DataStr)
                         { FormatRev = 4; }
                         else
@@ -169,14 +169,14 @@ namespace NorteVex.ATAQualenixTestSequence
                     }
                     break;
                 case 2:
-                    // Layouts 2 and 3 are printed by the same index mapping. Only the byte ranges
-                    // noted beside the fields differ.
+                    // Layouts 2 and 3 are printed by nearly the same index mapping. Layout 2 keeps
+                    // its judge at index 9, and the byte ranges noted beside the fields differ.
                     if (FITData.Length >= 16)
                     {
                         tmpString += "      S/N          :" + FITData[0] + "\r\n";      // string 10  | 0   ~ 10
                         tmpString += "      PreTestDate  :" + FITData[1] + "\r\n";      // string 8   | 10  ~ 17
                         tmpString += "      FITDate      :" + FITData[7] + "\r\n";      // string 8   | 65  ~ 72
-                        tmpString += "      FITJudge     :" + FITData[6] + "\r\n";      // string 2   | 63  ~ 64
+                        tmpString += "      FITJudge     :" + FITData[9] + "\r\n";      // string 2   | 63  ~ 64
                         tmpString += "      Customer     :" + FITData[15] + "\r\n";     // string 41  | 131 ~ 171
                         tmpString += "      BaseLot      :" + FITData[2] + "\r\n";      // string 24  | 18  ~ 41
                         tmpString += "      DiskLot      :" + FITData[3] + "\r\n";      // string 24  | 42  ~ 65
