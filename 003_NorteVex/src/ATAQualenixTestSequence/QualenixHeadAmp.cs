@@ -59,6 +59,8 @@ namespace NorteVex.ATAQualenixTestSequence
 			m_diTest = diTest;
 			m_ptAtaIO = ptAtaIO;
 			m_Hddinfo = Hddinfo;
+			// The command objects below are built with the caller's list.
+			m_alCommandLIst = alCommandList;
 
 			//Command Class Initial
 			cmdPhyInfo = new PhysicalInformation(m_diTest, ref m_alCommandLIst);
@@ -73,10 +75,6 @@ namespace NorteVex.ATAQualenixTestSequence
 			cmdExtErr = new ExtErrCode(m_diTest, ref m_alCommandLIst);
 			cmdRdDrvParam = new ReadDriveParam(m_diTest, ref m_alCommandLIst);
 			cmdPrmAjst = new ParamAjustMode(m_diTest, ref m_alCommandLIst);
-
-			// The command objects above were built with the old m_alCommandLIst, before this
-			// assignment replaces it with the caller's list.
-			m_alCommandLIst = alCommandList;
 		}
 		#endregion
 
@@ -198,6 +196,12 @@ namespace NorteVex.ATAQualenixTestSequence
 						//Read NORRATIX
 						iRet = cmdReadCh.IssueCommand(m_ptAtaIO, iIni);
 						m_Status = cmdReadCh.m_bStatus;
+						if(iRet != 0)
+						{
+							m_iGain[btHead, iZoneIndex, iCnt1] = 0;
+							dProgress += pgb_adv;
+							continue;
+						}
 
 						if(m_Hddinfo.ModelType >= 10)
 						{
