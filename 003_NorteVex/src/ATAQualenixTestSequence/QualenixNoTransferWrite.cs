@@ -200,9 +200,9 @@ namespace NorteVex.ATAQualenixTestSequence
 
                     if ((ulSctCntDown + ulSetSectorCount) > ulNumOfSector)
                     {
-                        // Shrinks the last chunk to the sectors left. With the +1, the total can
-                        // go one past ulNumOfSector.
-                        ulSetSectorCount = ulNumOfSector - ulSctCntDown + 1;
+                        // Shrinks the last chunk to the sectors left, so the total ends at
+                        // ulNumOfSector.
+                        ulSetSectorCount = ulNumOfSector - ulSctCntDown;
                     }
 
                    
