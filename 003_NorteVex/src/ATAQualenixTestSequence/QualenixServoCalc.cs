@@ -493,6 +493,11 @@ namespace NorteVex.ATAQualenixTestSequence
                 }
                 NORRATIX_getDataset(doTagPos, ref bDat, ref usNumOfSampling, ref uiSecCount, ref doPESRaw, ref doPESSort);
                 bDat.Clear();
+                if (uiSecCount == 0)
+                {
+                    iReturn = (int)ARMErrorCode.SeekFail;
+                    return iReturn;
+                }
                 
                 //-- Analysis
                 // Revolution 당 측정된 Samples 수
@@ -744,10 +749,17 @@ namespace NorteVex.ATAQualenixTestSequence
             }
 
             uiSecCount = tmpSecnd;
+            if (tmpSecnd == 0)
+            {
+                usNumOfSampling = 0;
+                doPESRaw = new double[0];
+                doSortedPES = new double[0];
+                return;
+            }
 
             // The count is trimmed to whole revolutions starting at the first mark. With 103
-            // samples, j=3 and tmpSecnd=5, tmpCnt is 20 and 100 samples are kept. tmpSecnd of 0 (a
-            // mark in the last slot) makes this a division by zero.
+            // samples, j=3 and tmpSecnd=5, tmpCnt is 20 and 100 samples are kept. tmpSecnd of 0 (no
+            // mark, or a mark in the last slot) returns above with no samples.
             UInt16 tmpCnt = (UInt16)((usNumOfSampling - j) / tmpSecnd);
             usNumOfSampling = (UInt16)(tmpSecnd * tmpCnt);
 
@@ -834,16 +846,20 @@ namespace NorteVex.ATAQualenixTestSequence
                         m_strMsg += "      Read Flash ROM Command Fail\r\n";
                     }
                     QUALENIXCmd = new NativeMode(m_diTest, ref m_alCommandLIst);
-                    iReturn = ((NativeMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "OFF");
+                    int iNativeOff = ((NativeMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "OFF");
+                    if (iReturn == (int)ARMErrorCode.Pass)
+                        iReturn = iNativeOff;
                 }
                 else
                 {
                     m_strMsg += "      NativeMode Command Fail\r\n";
                 }
                 QUALENIXCmd = new EngineeringMode(m_diTest, ref m_alCommandLIst);
-                // The returned status is the result of the engineering mode OFF command, which
-                // replaces any earlier failure once the modes were entered.
-                iReturn = ((EngineeringMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "OFF");
+                // The returned status is the first earlier failure, otherwise the result of the
+                // engineering mode OFF command.
+                int iEngOff = ((EngineeringMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "OFF");
+                if (iReturn == (int)ARMErrorCode.Pass)
+                    iReturn = iEngOff;
             }
             else
             {
@@ -965,8 +981,7 @@ namespace NorteVex.ATAQualenixTestSequence
                             byPhysicalHead = (byte)iHead;
                             byDDT = (byte)iDDT;
                             iReturn = ((MediaSTWSupport)QUALENIXCmd).IssueCommand(m_ptAtaIO, byPhysicalHead, byDDT, (byte)uiDDTCount);
-                            // Leaves only the DDT loop. The head loop continues and overwrites
-                            // iReturn with the next head's result.
+                            // Leaves the DDT loop, and the head loop is left right after it.
                             if (iReturn != (int)ARMErrorCode.Pass)
                                 break;
                             Array.Copy(((MediaSTWSupport)QUALENIXCmd).bytBuffer, 0, Readbyte, iReadByteCount, BytePerSector);
@@ -974,6 +989,8 @@ namespace NorteVex.ATAQualenixTestSequence
 
                             dlProgress += doMarginStep;
                         }
+                        if (iReturn != (int)ARMErrorCode.Pass)
+                            break;
                     }
                     if (iReturn == (int)ARMErrorCode.Pass)
                     {
@@ -1037,14 +1054,18 @@ namespace NorteVex.ATAQualenixTestSequence
                         m_strMsg += "      Read Flash ROM Command Fail\r\n";
                     }
                     QUALENIXCmd = new NativeMode(m_diTest, ref m_alCommandLIst);
-                    iReturn = ((NativeMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "OFF");
+                    int iNativeOff = ((NativeMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "OFF");
+                    if (iReturn == (int)ARMErrorCode.Pass)
+                        iReturn = iNativeOff;
                 }
                 else
                 {
                     m_strMsg += "      NativeMode Command Fail\r\n";
                 }
                 QUALENIXCmd = new EngineeringMode(m_diTest, ref m_alCommandLIst);
-                iReturn = ((EngineeringMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "OFF");
+                int iEngOff = ((EngineeringMode)QUALENIXCmd).IssueCommand(m_ptAtaIO, "OFF");
+                if (iReturn == (int)ARMErrorCode.Pass)
+                    iReturn = iEngOff;
             }
             else
             {
