@@ -124,6 +124,17 @@ namespace Tests.ATA
             Assert.Equal(100ul, step.GetErrorInfoStruct()[0].ErrorLBA);
         }
 
+        // With no percent and no end LBA the read verify covers the whole drive.
+        [Fact]
+        public void SequentialReadVerifyWithNoEndLBAReadsTheWholeDrive()
+        {
+            var step = new ATASeqReadVfy(di, port, hdd);
+            step.SetParameters(new TestConditionStruct { SectorCount = 64, ErrorLimit = 5 });
+            step.m_IsEnableLog = false;
+            step.RunThread();
+            Assert.Equal(300ul, step.GetErrorInfoStruct()[1].ErrorLBA);
+        }
+
         static ServoCalcDat Servo(byte head, double rro, uint status)
         {
             var dat = new ServoCalcDat { m_bHead = head, m_uiCylinder = 2000, m_doRro = rro, m_doNRro = 1.5, m_doStb = 2.25, m_doDiskShift = 0.5, uitStatus = status, m_strUnit = "PES" };
@@ -242,6 +253,51 @@ namespace Tests.ATA
             dma.SetParameters(new TestConditionStruct { Spec1 = 128, TestOption1 = 2, TestOption4 = 1, TestLBAPercent = 10 });
             dma.RunThread();
             Assert.Equal(1, dma.GetResultCode());
+        }
+
+        // The DMA steps test the band they are given: the Start/End LBA range, leaving a sector
+        // outside it as it is, or the middle TestLBAPercent of the drive.
+        [Fact]
+        public void DMAStepsTestTheGivenRangeOrTheMiddleBand()
+        {
+            var write = new WriteSectors(di, hdd, ref log);
+            write.SetDataBuffer(0x1234, 1);
+            Assert.Equal(0, write.IssueCommand(port, 20000UL, 1));
+            var read = new ReadSectors(di, hdd, ref log);
+            var fill = new CheckBufferFillVerifyWithWrite(di, port, hdd);
+            fill.SetParameters(new TestConditionStruct { Spec1 = 256, Spec2 = 1, TestOption3 = 10, Start_LBA = 1000, End_LBA = 10000 });
+            fill.RunThread();
+            Assert.Equal(1, fill.GetResultCode());
+            Assert.Equal(0, read.IssueCommand(port, 20000UL, 1));
+            Assert.Equal(0x1234u, read.uiBuffer[0]);
+
+            fill = new CheckBufferFillVerifyWithWrite(di, port, hdd);
+            fill.SetParameters(new TestConditionStruct { Spec1 = 256, Spec2 = 1, TestOption3 = 10, TestLBAPercent = 50, TestLBAPercentIn0Mid1Out2 = 1 });
+            fill.RunThread();
+            Assert.Equal(1, fill.GetResultCode());
+            Assert.Equal(0, read.IssueCommand(port, 20000UL, 1));
+            Assert.Equal(0u, read.uiBuffer[0]);
+
+            Assert.Equal(0, write.IssueCommand(port, 16000UL, 1));
+            var dma = new ReadWriteDMATest(di, port, hdd);
+            dma.SetParameters(new TestConditionStruct { Spec1 = 128, TestOption1 = 2, TestOption4 = 1, TestLBAPercent = 10, TestLBAPercentIn0Mid1Out2 = 1 });
+            dma.RunThread();
+            Assert.Equal(1, dma.GetResultCode());
+            Assert.Equal(0, read.IssueCommand(port, 16000UL, 1));
+            Assert.NotEqual(0x1234u, read.uiBuffer[0]);
+        }
+
+        // SMART Log Clear and SMART Attribute Log Clear end as passed (1) when the clear succeeds.
+        [Fact]
+        public void SMARTLogClearStepsPassWhenTheClearSucceeds()
+        {
+            var clear = new SMARTLogClear(di, port, hdd);
+            clear.SetParameters(new TestConditionStruct { TestOption8string = "A0" });
+            clear.RunThread();
+            Assert.Equal(1, clear.GetResultCode());
+            var attr = new SMARTAttriLogClear(di, port, hdd);
+            attr.RunThread();
+            Assert.Equal(1, attr.GetResultCode());
         }
 
         // Sustained transfer rate on a SATA drive of product type 2: the vendor feature holds the

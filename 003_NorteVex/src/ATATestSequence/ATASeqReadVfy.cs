@@ -82,6 +82,10 @@ namespace NorteVex.ATATestSequence
             }
             else
             {
+                if( TestCondition.End_LBA == 0 )
+                {
+                    TestCondition.End_LBA = m_Hddinfo.MaxLBA;
+                }
                 // With no percent, End_LBA is read as a block count here; outer mode takes that
                 // many blocks ending at MaxLBA.
                 if (TestCondition.TestLBAPercentIn0Mid1Out2 == 0)
