@@ -754,6 +754,7 @@ namespace NorteVex.ATATestSequence
                                 {
                                     ErrMsg = ErrMsg.Remove(pos, 1);
                                 }
+                                blRet = true;
                                 break;
                             }
                         }
