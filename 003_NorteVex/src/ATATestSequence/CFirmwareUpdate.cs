@@ -220,7 +220,12 @@ namespace NorteVex.ATATestSequence
                 // gives "ABCD", compared to the first four characters of the file name.
                 hddMinor = m_Hddinfo.FWMinorRev.Substring(0, 2);
 
-                // The file name must have at least six characters here, or Substring throws.
+                // A file name shorter than six characters counts as no match.
+                if (sFirmFileName.Length < 6)
+                {
+                    After_FW_Rev = hddFWRev;
+                    return false;
+                }
                 fileFWRev = sFirmFileName.Substring(0, 2);
                 string fileAWARE = sFirmFileName.Substring(2, 2);
                 fileMinor = sFirmFileName.Substring(4, 2);
@@ -245,9 +250,9 @@ namespace NorteVex.ATATestSequence
 
             if (m_Hddinfo.ProductType == (Byte)NorteVexDirectIO.DirectIO.PRODUCT_TYPE.SHUTTLE)       // Brilanix
             {
-                // Only FWRev and FWMinorRev are length-checked; the file name must have at least
-                // five characters and some branches index the minor revision up to position 2.
-                if (m_Hddinfo.FWRev.Length < 2 || m_Hddinfo.FWMinorRev.Length < 2)
+                // FWRev, FWMinorRev and the file name are length-checked; some branches index the
+                // minor revision up to position 2.
+                if (m_Hddinfo.FWRev.Length < 2 || m_Hddinfo.FWMinorRev.Length < 2 || sFirmFileName.Length < 5)
                 {
                     return false;
                 }
