@@ -107,11 +107,10 @@ namespace NorteVex.ATATestSequence
 				}
 				else if (TestCondition.TestLBAPercentIn0Mid1Out2 == 1)
 				{
-					// STARTLBA and ENDLBA come out equal here, so blockCount below is zero and
-					// only the final "last block" read runs. Example: MaxLBA 1000 and percent 50
-					// give 500 + 1000 = 1500 for both bounds.
-					this.STARTLBA = ((m_Hddinfo.MaxLBA / 2) + ((this.m_Hddinfo.MaxLBA * 50) / (ulong)TestCondition.TestLBAPercent));
-					this.ENDLBA = ((m_Hddinfo.MaxLBA / 2) + ((this.m_Hddinfo.MaxLBA * 50) / (ulong)TestCondition.TestLBAPercent));
+					// The range is centred on the middle of the drive and spans TestLBAPercent of it.
+					// Example: MaxLBA 1000 and percent 50 give STARTLBA 250 and ENDLBA 750.
+					this.STARTLBA = ((m_Hddinfo.MaxLBA / 2) - ((this.m_Hddinfo.MaxLBA * (ulong)TestCondition.TestLBAPercent) / 200));
+					this.ENDLBA = ((m_Hddinfo.MaxLBA / 2) + ((this.m_Hddinfo.MaxLBA * (ulong)TestCondition.TestLBAPercent) / 200));
 				}
 				else if (TestCondition.TestLBAPercentIn0Mid1Out2 == 2)
 				{
@@ -121,19 +120,23 @@ namespace NorteVex.ATATestSequence
 			}
 			else
 			{
-				// The explicit Start_LBA and End_LBA are never copied into the range. Either the
-				// whole drive is used, or the fields keep their earlier values.
+				// An explicit Start_LBA and End_LBA set the range. Otherwise the range starts at 0
+				// and ends at End_LBA, or at the end of the drive when End_LBA is 0.
 				if (TestCondition.End_LBA > TestCondition.Start_LBA)
 				{
-					this.STARTLBA = 0;
-					this.ENDLBA = this.m_Hddinfo.MaxLBA;
+					this.STARTLBA = (ulong)TestCondition.Start_LBA;
+					this.ENDLBA = (ulong)TestCondition.End_LBA;
 				}
 				else
 				{
-					TestCondition.Start_LBA = 0;
+					this.STARTLBA = 0;
 					if (TestCondition.End_LBA == 0)
 					{
 						this.ENDLBA = m_Hddinfo.MaxLBA;
+					}
+					else
+					{
+						this.ENDLBA = (ulong)TestCondition.End_LBA;
 					}
 				}
 			}
@@ -263,6 +266,7 @@ namespace NorteVex.ATATestSequence
 			// failed attempt raises ulTotalErrorCount, so one bad block can count twice.
 			for (ulong tag = 0; tag < blockCount; tag++)
 			{
+				uint uiBlockStartStatus = uiTestResultStatus;
 				//Retry 2 times
 				for (int retry = 0; retry < RETRY; retry++)
 				{
@@ -282,10 +286,10 @@ namespace NorteVex.ATATestSequence
 									iRetMain = OverWriteChecking(STARTLBA + tag * curBlockSize, curBlockSize);
 									if (iRetMain == 0)
 									{
-										// A successful rewrite resets the overall status to PASS,
-										// which clears any failure recorded by an earlier
-										// overwrite attempt.
-										uiTestResultStatus = (uint)OverWriteAndChecking.PASS;
+										// A successful rewrite restores the status held before this
+										// block, which clears any failure recorded by an earlier
+										// overwrite attempt on this block.
+										uiTestResultStatus = uiBlockStartStatus;
 										break;
 									}
 								}
@@ -304,7 +308,7 @@ namespace NorteVex.ATATestSequence
 								iRetMain = OverWriteChecking(STARTLBA + tag * curBlockSize, curBlockSize);
 								if (iRetMain == 0)
 								{
-									uiTestResultStatus = (uint)OverWriteAndChecking.PASS;
+									uiTestResultStatus = uiBlockStartStatus;
 									break;
 								}
 							}
@@ -349,6 +353,10 @@ namespace NorteVex.ATATestSequence
 							uiTestResultStatus = (uint)OverWriteAndChecking.READ_FAIL;
 							break;
 						}
+						else if (this.uiTestResultStatus == (uint)OverWriteAndChecking.NOT_SUPPORT)
+						{
+							break;
+						}
 						else if (this.uiTestResultStatus != (uint)OverWriteAndChecking.WRITE_FAIL && this.uiTestResultStatus != (uint)OverWriteAndChecking.WRITE_BUSY)
 						{
 							uiTestResultStatus = (uint)OverWriteAndChecking.OTHER_FAIL;
@@ -376,10 +384,16 @@ namespace NorteVex.ATATestSequence
 					if ((iRetMain != 0) && (this.blOverwrite == true))
 					{
 						iRetMain = OverWriteChecking(ENDLBA - curBlockSize, curBlockSize);
-						if (iRetMain != 0)
+						if ((iRetMain != 0) && (this.uiTestResultStatus != (uint)OverWriteAndChecking.NOT_SUPPORT))
 						{
 							uiTestResultStatus = (uint)OverWriteAndChecking.COMPAREFAIL;
 						}
+					}
+					else if (iRetMain != 0)
+					{
+						ulTotalErrorCount++;
+						this.ulReportLatestErrorLBA = ENDLBA - curBlockSize;
+						uiTestResultStatus = (uint)OverWriteAndChecking.COMPAREFAIL;
 					}
 				}
 				else if (iRetMain == 2)
@@ -404,8 +418,7 @@ namespace NorteVex.ATATestSequence
 			// i is always 0, so NOT_START is never set here.
 			if (i == 0)
 			{
-				// ProductType 1 is rejected with NOT_SUPPORT, and the method returns 0, which
-				// callers treat as success.
+				// ProductType 1 is rejected with NOT_SUPPORT and a nonzero return.
 				if (this.m_Hddinfo.ProductType != 1)
 				{
 					ReadDMAExt cmdReadDMA = new ReadDMAExt(this.m_diTest, this.m_ptAtaIO, this.m_Hddinfo, (uint)Block);
@@ -469,6 +482,7 @@ namespace NorteVex.ATATestSequence
 				else
 				{
 					this.uiTestResultStatus = (uint)OverWriteAndChecking.NOT_SUPPORT;
+					iRetOverWrite = -1;
 				}
 
 			}
