@@ -163,6 +163,7 @@ namespace NorteVex.ATATestSequence
 							uiResultStatus = (uint)BusCheckStatus.COMPARE_FAIL;
 							break;
 						}
+						uiResultStatus = (uint)BusCheckStatus.PASS;
 					}
 					else if(iRslt == (int)RegisterWithError.DEVICE_BUSY)
 					{
