@@ -446,7 +446,7 @@ namespace NorteVex.ATATestSequence
                         ulENum /= 8;
                         ulLNum /= 8;
                         ulGNum /= 8;
-                        ulLNum /= 8;
+                        ulWNum /= 8;
                         ulFNum /= 8;
                         ulTNum /= 8;
                         ulHNum /= 8;
@@ -1088,7 +1088,7 @@ namespace NorteVex.ATATestSequence
                         cntRHE /= 8;
                         cntRRE /= 8;
                         cntWHE /= 8;
-                        cntRRE /= 8;
+                        cntWRE /= 8;
                         cntCAN /= 8;
                         cntHide /= 8;
                     }
@@ -1753,6 +1753,7 @@ namespace NorteVex.ATATestSequence
                                 // order does not depend on the drive's response.
                                 m_PList.Sort(comp);
                             }
+                            m_DefectList.RemoveRange(m_GList.Count, m_DefectList.Count - m_GList.Count);
                             m_DefectList.AddRange(m_PList);
                         }
                     }
@@ -2137,7 +2138,7 @@ namespace NorteVex.ATATestSequence
                                     sbResultMsg.Append(string.Format("{0,4:###0}", chs.uiSct) + "(");
                                     sbResultMsg.Append(string.Format("{0,4:###0}", chs.uiPSN) + ")  ");
 
-                                    if (m_GListEntry[i].Spare.ulLBA != 0xffffffff)
+                                    if (i < m_GListEntry.Count && m_GListEntry[i].Spare.ulLBA != 0xffffffff)
                                     {
                                         sbResultMsg.Append("       7 ");
                                         sbResultMsg.Append(string.Format("{0,2:#0}", m_GListEntry[i].Spare.btHd) + " ");
@@ -2634,6 +2635,10 @@ namespace NorteVex.ATATestSequence
                             byte byLentgh = (byte)(m_GListEntry[iCntr].Defect.bLength & 0xff);
 
                             chs = chsRecord;
+                            if (chs.btHd >= m_Hddinfo.ziData.uiNumPhyHd)
+                            {
+                                continue;
+                            }
                             if ((chs.btTrueFlg & 0x08) == 0x08)
                             {
                                 //If BE1 or E : 8 = CAN
@@ -2767,6 +2772,7 @@ namespace NorteVex.ATATestSequence
                             }
                         }
                     }
+                    break;
                 }
                 else if (btTypeCode != 255)
                 {
@@ -2898,12 +2904,11 @@ namespace NorteVex.ATATestSequence
             int i;
             CHSRecord chs = new CHSRecord();
             StringBuilder sbResultMsg = new StringBuilder();
-            // The tables are reset so that the check below sees stale data only through
-            // m_alSumupRDM, which is built lazily.
+            // The tables are reset here, so the check below rebuilds them on every call.
             lngErrTable = new long[0, 0];
             lngErrTableZone = new long[0, 0];
 
-            if (m_alSumupRDM == null)
+            if (m_alSumupRDM == null || lngErrTable.Length == 0)
             {
                 GetRDMSumup();
             }
@@ -3178,7 +3183,7 @@ namespace NorteVex.ATATestSequence
                                     sbResultMsg.Append(string.Format("{0,4:###0}", chs.uiSct) + "(");
                                     sbResultMsg.Append(string.Format("{0,4:###0}", chs.uiPSN) + ")  ");
 
-                                    if (m_GListEntry[i].Spare.ulLBA != 0xffffffff)
+                                    if (i < m_GListEntry.Count && m_GListEntry[i].Spare.ulLBA != 0xffffffff)
                                     {
                                         sbResultMsg.Append("       7 ");
                                         sbResultMsg.Append(string.Format("{0,2:#0}", m_GListEntry[i].Spare.btHd) + " ");
