@@ -193,7 +193,7 @@ namespace NorteVex.ATATestSequence
             // appends "D0" and sets stop flag 17.
             if (uiResultStatus != 0 && uiResultStatus != 21 && uiResultStatus != 20&& uiResultStatus != 22)
             {
-                m_StepResult.ErrCodeOption = m_StepResult.ErrCodeOption + ((byte)0xD0).ToString("X2");
+                m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + ((byte)0xD0).ToString("X2");
                 m_StepResult.TestStopFlag = 17;
             }
             else

@@ -137,7 +137,7 @@ namespace NorteVex.ATATestSequence
             {
                 // With the step number 166 the option code becomes "A6D6"; a clean run overwrites
                 // it with "0000".
-                m_StepResult.ErrCodeOption = m_StepResult.ErrCodeOption + 0xD6.ToString("X2");
+                m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + 0xD6.ToString("X2");
                 m_StepResult.TestStopFlag = (byte)0x0011;
             }
             else

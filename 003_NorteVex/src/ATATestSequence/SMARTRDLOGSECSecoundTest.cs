@@ -132,7 +132,7 @@ namespace NorteVex.ATATestSequence
             // code.
             if (uiResultStatus != (uint)NorteVex.Product.ErrorCode.ASNormalEnd)
             {
-                m_StepResult.ErrCodeOption += ((byte)NorteVex.Product.ErrorCode.ASCommandRetryStatsBad).ToString("X2");
+                m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + ((byte)NorteVex.Product.ErrorCode.ASCommandRetryStatsBad).ToString("X2");
                 m_StepResult.TestStopFlag = 0x11;
             }
             else

@@ -128,7 +128,7 @@ namespace NorteVex.ATATestSequence
 			// the value set in the switch.
 			if (this.uiResultStatus != 0u)
 			{
-				this.m_StepResult.ErrCodeOption = this.m_StepResult.ErrCodeOption + 209.ToString("X2");
+				this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2") + 209.ToString("X2");
 				this.m_StepResult.TestStopFlag = 17;
 			}
 			else

@@ -97,7 +97,7 @@ namespace NorteVex.ATATestSequence
             {
                 // On a servo failure the option code grows from two to four hex digits, for
                 // example "A5" becomes "A5D5".
-                m_StepResult.ErrCodeOption += ((byte)213).ToString("X2");
+                m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + ((byte)213).ToString("X2");
                 m_StepResult.TestStopFlag = 17;
             }
             else
