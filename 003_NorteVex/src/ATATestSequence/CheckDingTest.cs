@@ -686,7 +686,7 @@ namespace NorteVex.ATATestSequence
             {
                 //¬Ù¬Q ¤W¬G ¤¤¤¯ ¤U¬Ò
 
-                UppBound = UppBase + (UppBound - ZoneSctCount) - 1;
+                UppBound = SectorQuotor + (UppBound - ZoneSctCount) - 1;
                 UppBase = SectorQuotor;
                 UpChkSct = ZoneSctCount;
                 LowChk = CurRec.uiSct - Range;
