@@ -107,10 +107,10 @@ namespace NorteVex.ATATestSequence
                                 this.Buf_EVLG[(i * 2) + 1] = (byte) (iDefectList[i] & 0xff);
                             }
                             // A count equal to its limit already fails. A limit of 0 therefore
-                            // fails that slot every time, including unused slots whose type is 0.
+                            // fails that slot every time; unused slots whose type is 0 are skipped.
                             for (byte k = 0; k < 3; k = (byte) (k + 1))
                             {
-                                if (this.usLogCount[k] >= this.usCriteria[k])
+                                if ((this.usCheckType[k] != 0) && (this.usLogCount[k] >= this.usCriteria[k]))
                                 {
                                     this.iCheckEventLogStatus = 4;
                                 }
