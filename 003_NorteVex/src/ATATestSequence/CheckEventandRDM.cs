@@ -157,14 +157,14 @@ namespace NorteVex.ATATestSequence
         }
 
         /// <summary>
-        /// The defect map is read only when CountEvent returned 0; otherwise uiResultStatus keeps
-        /// the value set before.
+        /// The defect map is read when CountEvent returned 0 or the event log was parsed; otherwise
+        /// uiResultStatus keeps the value set before.
         /// </summary>
         public int ExcuteSequence()
         {
             int iRet = -1;
             iRet = CountEvent();
-            if (iRet == 0)
+            if (iRet == 0 || iCheckEventLogStatus == 0 || iCheckEventLogStatus == 4)
                 iRet = ExcuteCheckDefectMap();
 
             int iTestStatus = 0;
@@ -355,7 +355,7 @@ namespace NorteVex.ATATestSequence
                                 // of 0 is reached even with no events.
                                 if (usLogCount[i] >= usCriteria[i])
                                 {
-                                    if (checkCri[i] == usCheckType[i])
+                                    if (usCheckType[i] != 0 && Array.IndexOf(checkCri, usCheckType[i]) >= 0)
                                     {
                                         iCheckEventLogStatus = 4;
                                         blCriteriaOver[i] = true;
