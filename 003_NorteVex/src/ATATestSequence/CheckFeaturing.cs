@@ -81,7 +81,7 @@ namespace NorteVex.ATATestSequence
             if (TestCondition.TestOption1 == (double)TORRITIX)
                 bSelectedCustomer = TORRITIX;
 
-            if (TestCondition.TestOption1 == (double)OQA)
+            else if (TestCondition.TestOption1 == (double)OQA)
             {
                 bSelectedCustomer = OQA;
                 return;
