@@ -372,10 +372,10 @@ namespace NorteVex.ATATestSequence
                 ret = GetWriteThroughput(ulStartLBA, (ushort)m_uiNumOfSector, m_uiNumOfBlock, m_uiNumOfTestCount, ref m_doOD_WR_Throughput);
                 if (ret == 0)
                 {
-                    // ID starts 20480 LBAs before the end, which is 80 blocks × 256 sectors with
-                    // the defaults. For example, with MaxLBA = 1,000,000 the start is 979,521 and
+                    // ID starts blocks × sectors LBAs before the end, which is 20480 with the
+                    // defaults. For example, with MaxLBA = 1,000,000 the start is 979,521 and
                     // the last LBA is 1,000,000.
-                    ulStartLBA = m_Hddinfo.MaxLBA - 20480 + 1;
+                    ulStartLBA = m_Hddinfo.MaxLBA - (ulong)m_uiNumOfBlock * m_uiNumOfSector + 1;
                     ret = GetReadThroughput(ulStartLBA, (ushort)m_uiNumOfSector, m_uiNumOfBlock, m_uiNumOfTestCount, ref m_doID_RD_Throughput);
                     if (ret == 0)
                     {
@@ -473,8 +473,8 @@ namespace NorteVex.ATATestSequence
                 ret = GetReadThroughput(ulStartLBA, (ushort)m_uiNumOfSector, m_uiNumOfBlock, m_uiNumOfTestCount, ref m_doOD_RD_Throughput);
                 if (ret == 0)
                 {
-                    // Same ID start as the other order: the last 20480 LBAs, ending at MaxLBA.
-                    ulStartLBA = m_Hddinfo.MaxLBA - 20480 + 1;
+                    // Same ID start as the other order: the last blocks × sectors LBAs, ending at MaxLBA.
+                    ulStartLBA = m_Hddinfo.MaxLBA - (ulong)m_uiNumOfBlock * m_uiNumOfSector + 1;
                     ret = GetWriteThroughput(ulStartLBA, (ushort)m_uiNumOfSector, m_uiNumOfBlock, m_uiNumOfTestCount, ref m_doID_WR_Throughput);
                     if (ret == 0)
                     {
@@ -625,9 +625,9 @@ namespace NorteVex.ATATestSequence
                         break;
                     }
                     tsTransfer = dtEnd.Subtract(dtStart);
-                    // 10.48576 is the transfer size in decimal MB for the defaults: 80 × 256
-                    // sectors × 512 bytes = 10,485,760 bytes. For example, 0.1 s gives 104.9 MB/s.
-                    doThroughput[iLoop] = (double)10.48576 / tsTransfer.TotalSeconds;
+                    // Transfer size in decimal MB is blocks × sectors × 512 bytes; for the defaults
+                    // 80 × 256 × 512 = 10,485,760 bytes. For example, 0.1 s gives 104.9 MB/s.
+                    doThroughput[iLoop] = ((double)uiBlock * uiNumOfSec * 512 / 1000000) / tsTransfer.TotalSeconds;
                     m_Progress = m_Progress + rate;
                 }
             }
@@ -674,9 +674,9 @@ namespace NorteVex.ATATestSequence
                         break;
                     }
                     tsTransfer = dtEnd.Subtract(dtStart);
-                    // Uses the same size constant as the read path, so read and write figures are
+                    // Uses the same size calculation as the read path, so read and write figures are
                     // comparable.
-                    doThroughput[iLoop] = (double)10.48576 / tsTransfer.TotalSeconds;
+                    doThroughput[iLoop] = ((double)uiBlock * uiNumOfSec * 512 / 1000000) / tsTransfer.TotalSeconds;
                     m_Progress = m_Progress + rate;
                 }
             }
