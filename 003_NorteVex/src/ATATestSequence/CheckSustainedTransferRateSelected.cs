@@ -369,7 +369,7 @@ namespace NorteVex.ATATestSequence
             }
 
             // ID Start LBA
-            ulStartLBA = m_Hddinfo.MaxLBA - 20480 + 1;
+            ulStartLBA = m_Hddinfo.MaxLBA - Math.Max(20480UL, (ulong)m_uiNumOfBlock * (ulong)m_uiNumOfSector) + 1;
             if ((m_SelectedOperate & (byte)SelectedOperation.INNER) == (byte)SelectedOperation.INNER)
             {
                 // Read Test
@@ -460,12 +460,10 @@ namespace NorteVex.ATATestSequence
 					if (ret != (int)Code.NO_ERR) { break; }
 
 					dT = dt_E.Subtract(dt_S);
-					// Each lap moves uiBlock x uiNumOfSec sectors, but the numerator is fixed at
-					// 10.48576, so the figure is MB/s only for the default 80 x 256 sectors of 512
-					// bytes (80 x 256 x 512 = 10,485,760 bytes). Example: a lap of 0.1 s gives
-					// 104.9. Changing TestOption1 or TestOption2 without changing this constant
-					// skews every result.
-					doThroughput[i] = (double)((double)10.48576 / dT.TotalSeconds);
+					// Each lap moves uiBlock x uiNumOfSec sectors of 512 bytes, so the numerator
+					// is that byte count in MB; the default 80 x 256 gives 10.48576 (80 x 256 x
+					// 512 = 10,485,760 bytes). Example: a lap of 0.1 s gives 104.9.
+					doThroughput[i] = (double)((double)uiBlock * uiNumOfSec * 512 / 1000000 / dT.TotalSeconds);
 					m_Progress += acProgValueLap;
 				}
 			} 
@@ -510,10 +508,9 @@ namespace NorteVex.ATATestSequence
 						if (ret != (int)Code.NO_ERR) { break; }
 
 						dT = dt_E.Subtract(dt_S);
-						// The same fixed 10.48576 numerator as the read path, so write results are
-						// only comparable with read results when both use the same block and
+						// The same numerator as the read path, computed from the block and
 						// sector counts.
-						doThroughput[i] = (double)((double)10.48576 / dT.TotalSeconds);
+						doThroughput[i] = (double)((double)uiBlock * uiNumOfSec * 512 / 1000000 / dT.TotalSeconds);
 						m_Progress += acProgValueLap;
 					}
 				}
