@@ -571,7 +571,8 @@ namespace NorteVex.ATATestSequence
             }
             else
             {
-                uiResultStatus = (uint)OverWriteAndChecking.NOT_START;//CAN No Issue CheckDefectMap Command 通常是因為上一個命令還在執行中
+                uiTestResultStatus = (uint)OverWriteAndChecking.NOT_START;//CAN No Issue CheckDefectMap Command 通常是因為上一個命令還在執行中
+                iRslt = iGetCapRslt;
             }
 
             // If the drive reports a nonzero status after reading the defect map, a soft reset
