@@ -142,6 +142,7 @@ namespace NorteVex.ATATestSequence
             // Status starts as PASS and is only overwritten by a failing pass, so it must be reset
             // here before each run.
             uiTestResultStatus = (uint)ClearTragetLBA.PASS;
+            m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 
             // The verify pass runs only if every write succeeded; a write failure or an
             // unsupported or unready drive skips it and keeps the status set by the write pass.
