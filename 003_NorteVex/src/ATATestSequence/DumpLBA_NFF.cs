@@ -123,7 +123,7 @@ namespace NorteVex.ATATestSequence
             
             {
                 // HDD Read commands
-                for (ulong ulTmpCntr = (uint)start_LBA; ulTmpCntr <= (uint)fin_LBA; ulTmpCntr++)
+                for (ulong ulTmpCntr = (uint)start_LBA; uiLBA_St <= (uint)fin_LBA; ulTmpCntr++)
                 {
 
                     // The loop counter is overwritten from uiLBA_St, which only advances on a
