@@ -93,10 +93,15 @@ namespace NorteVex.ATATestSequence
                             // Check_SMART_Attribute reports the command status in its return but
                             // the attribute result in uiResultStatus, so a mismatch (status 7)
                             // still lets this branch run.
+                            uint uiPrevStatus = uiResultStatus;
                             iRet = Check_SMART_Attribute();
                             if (iRet == HDD_FUNCTION_SUCCESS)
                             {
                                 m_strErrMsg.Append(output_Result());
+                                if (uiResultStatus == HDD_FUNCTION_SUCCESS)
+                                {
+                                    uiResultStatus = uiPrevStatus;
+                                }
                                 iRet = Idle_Immdiate();
                                 if (iRet != HDD_FUNCTION_SUCCESS)
                                 {
