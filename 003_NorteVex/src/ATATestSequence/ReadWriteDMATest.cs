@@ -165,8 +165,8 @@ namespace NorteVex.ATATestSequence
 				}
 				else if(TestCondition.TestLBAPercentIn0Mid1Out2 == 1)
 				{
-					STARTLBA = m_Hddinfo.MaxLBA/2 + (m_Hddinfo.MaxLBA*50) / TestCondition.TestLBAPercent;
-					ENDLBA = m_Hddinfo.MaxLBA /2 + (m_Hddinfo.MaxLBA*50) / TestCondition.TestLBAPercent;
+					STARTLBA = m_Hddinfo.MaxLBA/2 - m_Hddinfo.MaxLBA * TestCondition.TestLBAPercent / 200;
+					ENDLBA = m_Hddinfo.MaxLBA /2 + m_Hddinfo.MaxLBA * TestCondition.TestLBAPercent / 200;
 				}
 				else if(TestCondition.TestLBAPercentIn0Mid1Out2 == 2)
 				{
@@ -180,15 +180,19 @@ namespace NorteVex.ATATestSequence
 			{
 				if(TestCondition.End_LBA > TestCondition.Start_LBA)
 				{
-					STARTLBA = 0;
-					ENDLBA = m_Hddinfo.MaxLBA;
+					STARTLBA = (ulong)TestCondition.Start_LBA;
+					ENDLBA = (ulong)TestCondition.End_LBA;
 				}
 				else
 				{
-					TestCondition.Start_LBA = 0;
+					STARTLBA = 0;
 					if(TestCondition.End_LBA == 0)
 					{
 						ENDLBA = m_Hddinfo.MaxLBA;
+					}
+					else
+					{
+						ENDLBA = (ulong)TestCondition.End_LBA;
 					}
 				}
 			}
