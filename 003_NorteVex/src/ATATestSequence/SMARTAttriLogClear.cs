@@ -14,8 +14,8 @@ namespace NorteVex.ATATestSequence
 	public class SMARTAttriLogClear : ATATests
 	{
 		/// <summary>
-		/// rslt is always set to FAIL before the log is saved, so the byte written as the result
-		/// code is the same on every run.
+		/// rslt is set to PF_RESULT_PASS (1) when the clear status is 0 and to FAIL otherwise, before
+		/// the log is saved as the result code.
 		/// </summary>
 		private int rslt;
 		/// <summary>
@@ -147,7 +147,7 @@ namespace NorteVex.ATATestSequence
 					this.m_StepResult.TestStopFlag = NorteVexObject.TestStop;
 					break;
 			}
-			this.rslt = (int)RegisterWithError.FAIL;
+			this.rslt = (iClearStatus == 0) ? PF_RESULT_PASS : (int)RegisterWithError.FAIL;
 
 			m_StepResult.TestEndTime = DateTime.Now;
 			// The soft reset is sent only when the status read is non-zero, which leaves the port
