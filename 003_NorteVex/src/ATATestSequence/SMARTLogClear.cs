@@ -15,8 +15,8 @@ namespace NorteVex.ATATestSequence
 	public class SMARTLogClear : ATATests
 	{
 		/// <summary>
-		/// rslt is always set to FAIL before saving, so the stored result code byte is the same on
-		/// every run.
+		/// rslt is set to PF_RESULT_PASS (1) when the clear status is 0 and to FAIL otherwise before
+		/// saving.
 		/// </summary>
 		private int rslt;
         protected uint uiSMARTLockStatus;
@@ -144,7 +144,7 @@ namespace NorteVex.ATATestSequence
 					break;
 			}
 
-			this.rslt = (int)RegisterWithError.FAIL;
+			this.rslt = (iClearStatus == 0) ? PF_RESULT_PASS : (int)RegisterWithError.FAIL;
 
 			m_StepResult.TestEndTime = DateTime.Now;
 			SoftReset cmdSoftReset = new SoftReset(m_diTest);
