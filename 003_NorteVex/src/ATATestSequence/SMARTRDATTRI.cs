@@ -167,8 +167,8 @@ namespace NorteVex.ATATestSequence
             this.alCSVData.Add((ulong)0);                          //AverageTemperature
             this.alCSVData.Add(ib);                               //Delta Fly Height　10個
 
-            // 1024 words by default. ReadRawDataSet resizes it per model before the sector load.
-            this.PersistentRawBuf = new uint[(512 * 1) * 2];
+            // 512 words by default. ReadRawDataSet resizes it per model before the sector load.
+            this.PersistentRawBuf = new uint[(512 * 1)];
             this.SeekErrLogBuf = new uint[256 * 1];
             this.VendorAttributeBuf = new uint[256 * 1];
             this.NomalAttributeBuf = new uint[256 * 1];
@@ -420,9 +420,9 @@ namespace NorteVex.ATATestSequence
                         }
                     }
 
-                    // The judgement result only overrides the status when the relock failed (512).
-                    // In every other state uiResultStatus is left as it was.
-                    if ((ui != GlobalDefs.ALL_OK) && (uiResultStatus == 512))
+                    // The judgement result sets the status when no error or only the relock failure
+                    // (512) was recorded. In every other state uiResultStatus is left as it was.
+                    if ((ui != GlobalDefs.ALL_OK) && ((uiResultStatus == GlobalDefs.ALL_OK) || (uiResultStatus == 512)))
                     {
                         uiResultStatus = ui;
                     }
@@ -2754,7 +2754,7 @@ namespace NorteVex.ATATestSequence
                             if (strValues.Length > 1)
                             {
                                 smartAttr.CRCError = (ulong)Convert.ToDouble(strValues[0]);
-                                smartAttr.CRCError += (ulong)Convert.ToDouble(strValues[0]);
+                                smartAttr.CRCError += (ulong)Convert.ToDouble(strValues[1]);
                             }
                             else
                             {
