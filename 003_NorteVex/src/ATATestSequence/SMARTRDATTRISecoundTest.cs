@@ -179,9 +179,9 @@ namespace NorteVex.ATATestSequence
 
 					//最低値超えチェック
 					uint iWorstValRslt = (uint)CheckAttributeWorstValue();
-					// A worst-value failure replaces the status only when it is 512, the lock
+					// A worst-value failure sets the status when it is OK or 512, the lock
 					// failure; any other earlier failure is kept.
-					if (iWorstValRslt != PUBDEF.DRATATIA_OK && uiResultStatus == 512u)
+					if (iWorstValRslt != PUBDEF.DRATATIA_OK && (uiResultStatus == PUBDEF.DRATATIA_OK || uiResultStatus == 512u))
 					{
 						//ワーストチェック不良
 						uiResultStatus = iWorstValRslt;
@@ -289,7 +289,7 @@ namespace NorteVex.ATATestSequence
 			{
 				// On any failure 0xD2 is appended, so the A2 prefix becomes "A2D2", and the stop
 				// flag is forced to 17, overriding the 1 set above.
-				m_StepResult.ErrCodeOption = m_StepResult.ErrCodeOption + ((byte)0xd2).ToString("X2");
+				m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + ((byte)0xd2).ToString("X2");
 
 				m_StepResult.TestStopFlag = 17;
 			}
