@@ -307,11 +307,18 @@ namespace NorteVex.ATATestSequence
 			}
 						
 			// Zero means no reading failure and no fault code from the SMART log, and it maps to
-			// rslt 1. Any code not listed falls through to stop the test with 0x860.
+			// rslt 1 unless the event status has already failed the step. Any code not listed
+			// falls through to stop the test with 0x860.
 			switch(this.uiResultStatus)
 			{
 				case 0x00000000:
-					this.rslt = 1;
+					if (this.uiEventStatus != 0x00000002 &&
+						this.uiEventStatus != 0x00000004 &&
+						this.uiEventStatus != 0x00000400 &&
+						this.uiEventStatus != 0x00000100)
+					{
+						this.rslt = 1;
+					}
 					break;
 				case 0x00000001:
 					this.rslt = 3;

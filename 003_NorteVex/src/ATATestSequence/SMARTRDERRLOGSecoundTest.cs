@@ -151,9 +151,8 @@ namespace NorteVex.ATATestSequence
             //SMART Read Event Log Error Result
             switch (uiEventStatus)
             {
-                // The event log switch runs first, so any rslt it sets here is replaced by the
-                // error log switch below; only TestStopFlag, ErrCode, OptionRunFlag and the list
-                // entries carry over.
+                // The event log switch runs first; the error log switch below replaces any rslt
+                // it sets here, except that a clean error log keeps an event-log failure.
                 case RsltCheck_EventLogSTMurb:
                     rslt = NORRATIXTestNG;
                     m_StepResult.TestStopFlag = 1;
@@ -185,7 +184,12 @@ namespace NorteVex.ATATestSequence
             switch (uiResultStatus)
             {
                 case RsltCheck_Success:
-                    rslt = NORRATIXTestOK;
+                    if (uiEventStatus != RsltCheck_EventLogSTMurb &&
+                        uiEventStatus != RsltCheck_EventLogSTDevErr &&
+                        uiEventStatus != RsltCheck_EventLogSTNoLargeBlk)
+                    {
+                        rslt = NORRATIXTestOK;
+                    }
                     break;
                 // Status 1 marks the step failed but sets no L10 error code.
                 case 0x0001:
@@ -258,7 +262,7 @@ namespace NorteVex.ATATestSequence
             // resets the value to "0000".
             if (uiResultStatus != 0)
             {
-                m_StepResult.ErrCodeOption += 0xD3.ToString("X2");
+                m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + 0xD3.ToString("X2");
                 m_StepResult.TestStopFlag = RsltNORRATIX | RsltFail;
             }
             else
