@@ -95,10 +95,9 @@ namespace NorteVex.ATATestSequence
             string stringArray = TestCondition.TestOption8string;
             // TestOption8string holds a comma-separated list of item numbers, one per slot, and
             // slot i takes its limit from TestOption(i+1). Only as many slots as there are entries
-            // are enabled, up to seven, and entries past the seventh are ignored. Split always
-            // returns at least one element, so an empty string still enables slot 0, and
-            // Convert.ToByte on "" then throws.
-            string[] arr = stringArray.Split(',');
+            // are enabled, up to seven, and entries past the seventh are ignored. An empty string
+            // enables no slots.
+            string[] arr = stringArray.Length == 0 ? new string[0] : stringArray.Split(',');
 
             if (arr.Length != 0)
             {
@@ -327,8 +326,8 @@ namespace NorteVex.ATATestSequence
             {
                 if (ulCriteria[i] != 0xffffffffffffffff)
                 {
-                    // The item numbers follow the order of CSVDataEnum. Item 9 reads Emergency
-                    // rather than TorqueAmp, item 20 has no case because it is a distribution
+                    // The item numbers follow the order of CSVDataEnum. Item 9 reads TorqueAmp,
+                    // item 20 has no case because it is a distribution
                     // array, and any unmapped number leaves the slot's value at whatever it held
                     // before, which is 0 on first use.
                     switch (bCheckItem[i])
@@ -361,7 +360,7 @@ namespace NorteVex.ATATestSequence
                             ulSMARTValue[i] = m_stSMCSV.Emergency;
                             break;
                         case 9:
-                            ulSMARTValue[i] = m_stSMCSV.Emergency;
+                            ulSMARTValue[i] = m_stSMCSV.TorqueAmp;
                             break;
                         case 10:
                             ulSMARTValue[i] = m_stSMCSV.PushOuter;
