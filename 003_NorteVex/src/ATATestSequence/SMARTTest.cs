@@ -284,7 +284,7 @@ namespace NorteVex.ATATestSequence
 							if( m_SPCMode == true )
 							{
 								SPC_ModeChange cSPC_MODE = new SPC_ModeChange( m_diTest, m_ptAtaIO, m_Hddinfo, ref m_alCommandLIst );
-								rslt = cSPC_MODE.IssueCommand(0);
+								cSPC_MODE.IssueCommand(0);
 							}
 						}
 					}
@@ -297,7 +297,7 @@ namespace NorteVex.ATATestSequence
 					if( m_SPCMode )
 					{
 						SPC_ModeChange cSPC_MODE = new SPC_ModeChange( m_diTest, m_ptAtaIO, m_Hddinfo, ref m_alCommandLIst );
-						rslt = cSPC_MODE.IssueCommand(0);
+						cSPC_MODE.IssueCommand(0);
 					}
 				}
 			}
