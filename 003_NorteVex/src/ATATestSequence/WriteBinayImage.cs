@@ -327,7 +327,7 @@ namespace NorteVex.ATATestSequence
         /// </summary>
         public int ReadSector(ref byte[] bRedBuffer)
         {
-            int ecode = -1;
+            int ecode = 0;
 
             ReadSectors ReadSector = new ReadSectors(this.m_diTest, m_Hddinfo);
 
