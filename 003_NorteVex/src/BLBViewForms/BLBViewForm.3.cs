@@ -563,9 +563,9 @@ namespace NorteVex.BLBViewForms
 
             if (System.IO.File.Exists(strPath))
             {
-                // FileMode.Open with the default access asks for write access too, so a read-only
-                // file fails to open here. A missing file gives an empty list, not an exception.
-                fs = new FileStream(strPath, System.IO.FileMode.Open);
+                // The file is opened with read access only. A missing file gives an empty list,
+                // not an exception.
+                fs = new FileStream(strPath, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 BinaryReader BR = new BinaryReader(fs);
                 while (BR.BaseStream.Position < BR.BaseStream.Length)
                 {
