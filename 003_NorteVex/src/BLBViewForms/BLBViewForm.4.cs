@@ -263,9 +263,7 @@ namespace NorteVex.BLBViewForms
 
 		/// <summary>
 		/// Returns the first stored result whose m_uiOrigCode equals uiOrigCode. If none matches,
-		/// the last element of the list is returned instead, not null, so callers cannot tell a
-		/// miss from a hit by the result alone. Only an empty list gives back the fresh HDDTests
-		/// created here.
+		/// or the list is empty, the fresh HDDTests created here is returned, not null.
 		/// </summary>
 		public HDDTestSequence.HDDTests GetDecodeResult(UInt32 uiOrigCode, ref ArrayList alDecodeResults)
 		{
@@ -274,11 +272,12 @@ namespace NorteVex.BLBViewForms
 			{
 				// Every element must be an HDDTests or a subclass, or this cast throws
 				// InvalidCastException.
-				decodeclass = (HDDTestSequence.HDDTests)alDecodeResults[i];
+				HDDTestSequence.HDDTests item = (HDDTestSequence.HDDTests)alDecodeResults[i];
 				// The loop stops at the first match, so with duplicate codes the earliest entry in
 				// the list wins.
-				if (uiOrigCode == decodeclass.m_uiOrigCode)
+				if (uiOrigCode == item.m_uiOrigCode)
 				{
+					decodeclass = item;
 					break;
 				}
 			}
