@@ -64,7 +64,7 @@ namespace NorteVex.BLBViewForms
                 stringBuilder.Append("item,hd,zn0,zn1,zn2,zn3,zn4,zn5,zn6,zn7,zn8,zn9,zn10,zn11,zn12\r\n");
                 for (byte i = 0; i < num3; i = (byte)(i + 1))
                 {
-                    stringBuilder.Append("tdp_rd" + i.ToString());
+                    stringBuilder.Append("tdp_rd," + i.ToString());
                     for (byte j = 0; j < num4; j = (byte)(j + 1))
                     {
                         // These are one-byte entries, row-major per head. For example, head 1,
@@ -338,7 +338,7 @@ namespace NorteVex.BLBViewForms
                 {
                     stringBuilder.Append("ascc_vibe_cri, h" + num55.ToString() + "," + ((short)uiBufferXferData(bCHNLDump, (uint)(pos + (num55 * 2)), 2)) + "\r\n");
                 }
-                pos = num2 + 0x8e;
+                pos = num2 + 0x94;
                 stringBuilder.Append("as_dfh_retio," + ((short)uiBufferXferData(bCHNLDump, pos, 2)) + "\r\n");
                 // The builder is flushed to the file after each section and then replaced. Each
                 // section therefore ends up in the file in the order it was built.
@@ -397,7 +397,7 @@ namespace NorteVex.BLBViewForms
                     num75 = (ushort)(bTFCFADump[num60 + (num76 * 2)] + (bTFCFADump[(num60 + (num76 * 2)) + 1] << 8));
                     // dFH_Status is shown as 4 hex digits followed by "h". The other columns are
                     // decimal.
-                    stringBuilder.Append(string.Concat(new object[] { "h", num76, ",", num75.ToString("X4"), "h,", num68, ",", num67, ",", num69, ",", num70, ",", num72, ",", num73, ",", num74, "\r\n" }));
+                    stringBuilder.Append(string.Concat(new object[] { "h", num76, ",", num75.ToString("X4"), "h,", num68, ",", num67, ",", num69, ",", num70, ",", num71, ",", num72, ",", num73, ",", num74, "\r\n" }));
                     // Flushing once per head keeps the builder down to a single row at a time.
                     streamWriter.Write(stringBuilder);
                     stringBuilder = new StringBuilder();
