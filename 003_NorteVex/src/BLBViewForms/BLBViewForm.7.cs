@@ -717,9 +717,9 @@ namespace NorteVex.BLBViewForms
                     osetTFCTab = 16;
                     offsetTrkTFCTab = (UInt16)(osetTFCTab + ulsNumPhyHd * size);
                     offsetTFCTabPhase = (UInt16)(offsetTrkTFCTab + ulsNumPhyHd * size);
-                    // GainTFCTab sits only 2 bytes past TFCTabPhase, so the hsStt1 and hsStt2
-                    // per-head reads overlap for model 50.
-                    offsetGainTFCTab = (UInt16)(offsetTFCTabPhase + 2);
+                    // GainTFCTab follows TFCTabPhase by a full per-head table, so the hsStt1 and
+                    // hsStt2 per-head reads stay apart for model 50.
+                    offsetGainTFCTab = (UInt16)(offsetTFCTabPhase + ulsNumPhyHd * size);
                     offsetPwrPriorTFCTab = (UInt16)(offsetTFCTabPhase + ulsNumPhyHd * Tap_inc_mul * size);
                     offsetALSHeadBusy = 106;
                     offsetTFCMinThreshold = (UInt16)(offsetALSHeadBusy + ulsNumPhyHd * size);
