@@ -132,7 +132,7 @@ namespace NorteVex.BLBViewForms
 			// Both header bytes are added and the sum is multiplied by 16. For example, bytes 3
 			// and 5 give 8<<4 = 128.
 			prePreamble = (ushort)((bATILDump[prePreambleOffset] + bATILDump[prePreambleOffset+1]) << 4);
-			prelifeCount = (ushort)((bATILDump[prelifeCountOffset] + bATILDump[prelifeCountOffset]) << 4);
+			prelifeCount = (ushort)((bATILDump[prelifeCountOffset] + bATILDump[prelifeCountOffset+1]) << 4);
 			preIndex = bATILDump[preindexOffset];
 			maxIndex = prelifeCount;
 
@@ -165,7 +165,7 @@ namespace NorteVex.BLBViewForms
 
 					lbaLow = (uint) (bATILDump[ulBaseAddress + 16] + (bATILDump[ulBaseAddress +17]<<8) + (bATILDump[ulBaseAddress +18]<<16) + (bATILDump[ulBaseAddress +19]<<24));
 					lbaHigh = (uint) (bATILDump[ulBaseAddress + 20] + (bATILDump[ulBaseAddress +21]<<8) + (bATILDump[ulBaseAddress +22]<<16) + (bATILDump[ulBaseAddress +23]<<24));
-					lastHardErrLBA = lbaLow | lbaHigh;
+					lastHardErrLBA = ((ulong)lbaHigh << 32) | lbaLow;
 
 					forceRefreshCount = (uint) (bATILDump[ulBaseAddress +24] + (bATILDump[ulBaseAddress +25]<<8) + (bATILDump[ulBaseAddress +26]<<16) + (bATILDump[ulBaseAddress +27]<<24));
 					startCyl = (uint) (bATILDump[ulBaseAddress + 28] + (bATILDump[ulBaseAddress +29]<<8) + (bATILDump[ulBaseAddress +30]<<16) + (bATILDump[ulBaseAddress +31]<<24));
@@ -174,7 +174,7 @@ namespace NorteVex.BLBViewForms
 					preCell =  (ushort)(bATILDump[ulBaseAddress + 38] + (bATILDump[ulBaseAddress + 39]<<8));
 					lbaLow = (uint) (bATILDump[ulBaseAddress + 40] + (bATILDump[ulBaseAddress +41]<<8) + (bATILDump[ulBaseAddress +42]<<16) + (bATILDump[ulBaseAddress +43]<<24));
 					lbaHigh = (uint) (bATILDump[ulBaseAddress + 44] + (bATILDump[ulBaseAddress +45]<<8) + (bATILDump[ulBaseAddress +46]<<16) + (bATILDump[ulBaseAddress +47]<<24));
-					lastSoftErrLBA = lbaLow | lbaHigh;
+					lastSoftErrLBA = ((ulong)lbaHigh << 32) | lbaLow;
 
 					preStartCyl = (uint) (bATILDump[ulBaseAddress + 48] + (bATILDump[ulBaseAddress +49]<<8) + (bATILDump[ulBaseAddress +50]<<16) + (bATILDump[ulBaseAddress +51]<<24));
 					preStartHead =  (ushort)(bATILDump[ulBaseAddress + 52] + (bATILDump[ulBaseAddress + 53]<<8));
@@ -242,7 +242,7 @@ namespace NorteVex.BLBViewForms
 
 					lbaLow = (uint) (bATILDump[ulBaseAddress + 16] + (bATILDump[ulBaseAddress +17]<<8) + (bATILDump[ulBaseAddress +18]<<16) + (bATILDump[ulBaseAddress +19]<<24));
 					lbaHigh = (uint) (bATILDump[ulBaseAddress + 20] + (bATILDump[ulBaseAddress +21]<<8) + (bATILDump[ulBaseAddress +22]<<16) + (bATILDump[ulBaseAddress +23]<<24));
-					lastHardErrLBA = lbaLow | lbaHigh;
+					lastHardErrLBA = ((ulong)lbaHigh << 32) | lbaLow;
 
 					forceRefreshCount = (uint) (bATILDump[ulBaseAddress +24] + (bATILDump[ulBaseAddress +25]<<8) + (bATILDump[ulBaseAddress +26]<<16) + (bATILDump[ulBaseAddress +27]<<24));
 					startCyl = (uint) (bATILDump[ulBaseAddress + 28] + (bATILDump[ulBaseAddress +29]<<8) + (bATILDump[ulBaseAddress +30]<<16) + (bATILDump[ulBaseAddress +31]<<24));
@@ -251,7 +251,7 @@ namespace NorteVex.BLBViewForms
 					preCell =  (ushort)(bATILDump[ulBaseAddress + 38] + (bATILDump[ulBaseAddress + 39]<<8));
 					lbaLow = (uint) (bATILDump[ulBaseAddress + 40] + (bATILDump[ulBaseAddress +41]<<8) + (bATILDump[ulBaseAddress +42]<<16) + (bATILDump[ulBaseAddress +43]<<24));
 					lbaHigh = (uint) (bATILDump[ulBaseAddress + 44] + (bATILDump[ulBaseAddress +45]<<8) + (bATILDump[ulBaseAddress +46]<<16) + (bATILDump[ulBaseAddress +47]<<24));
-					lastSoftErrLBA = lbaLow | lbaHigh;
+					lastSoftErrLBA = ((ulong)lbaHigh << 32) | lbaLow;
 
 					preStartCyl = (uint) (bATILDump[ulBaseAddress + 48] + (bATILDump[ulBaseAddress +49]<<8) + (bATILDump[ulBaseAddress +50]<<16) + (bATILDump[ulBaseAddress +51]<<24));
 					preStartHead =  (ushort)(bATILDump[ulBaseAddress + 52] + (bATILDump[ulBaseAddress + 53]<<8));
