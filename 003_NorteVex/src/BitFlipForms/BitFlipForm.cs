@@ -790,6 +790,7 @@ namespace NorteVex.BitFlipForms
                     }
                     // Loaded runs draw no servo markers and never read the drive.
                     iSrvInfo = 0;
+                    iMinCyl = int.MinValue;
                 }
 				else  // fail
                 {
@@ -965,7 +966,8 @@ namespace NorteVex.BitFlipForms
 				if (lCyl >= iMinCyl)
                 {
                     // Cylinders down to iMinCyl are measured, including negative ones.
-                    // GetParameterForEachProduct sets this floor: -50 or -100, and 0 for QUALENIX.
+                    // When measuring, GetParameterForEachProduct sets this floor: -50 or -100, and 0 for
+                    // QUALENIX. A loaded run has no floor.
                     int ProductCategory = 0;
                     if(BFLoadCheckBox.Checked)
                         ProductCategory = iLoadCategory;
@@ -1081,6 +1083,12 @@ namespace NorteVex.BitFlipForms
                                 for(int n= 0; n < uiSecLen; n++)
 	                                bCheckSec[n] = 1;
    		                        CountBadBits(0, (int)uiSecLen, bCheckSec);
+                                if (BFSaveCheckBox.Checked)
+                                {
+                                    for (int n = 0; n < uiSecLen; n += iSecStep)
+                                        for (l = 0; l < BitErrorData.Length; l++)
+                                            BinWrite.Write((ushort)(uiCompareCount * BYTESPERCHUNK));
+                                }
 								continue;
 							}
                         }
@@ -1122,6 +1130,9 @@ namespace NorteVex.BitFlipForms
 							if (!BFLoadCheckBox.Checked)
 							{
                                 uiCAlc = CheckSecArea(lCyl, uiTargetHead, (uint)(uiTargetSec + k), uiEndPhyCyl);
+                                // Pumps messages so that an Abort click can set bAbort while the
+                                // loop runs.
+                                System.Windows.Forms.Application.DoEvents();
 
                                 if (m_Hddinfo.ProductType == NorteVex.Common.Define.ProductType.QUALENIX)
                                     BitFlipMsgLabel.Text = "[Read Physical]  Cyl:" + lCyl + " Hd:" + uiTargetHead + " uStep:" + mStep;
@@ -1377,6 +1388,7 @@ namespace NorteVex.BitFlipForms
 					return;
 				}
 				iSrvInfo = 0;
+				iMinCyl = int.MinValue;
 				}
 				else
 				{
@@ -1480,6 +1492,7 @@ namespace NorteVex.BitFlipForms
 										bCheckSec[n] = 0;
 									
 									iErr = ReadPhysicalEx_SCSI((ulong)lCyl,(byte)uiTargetHead,uiCAlc,bmStep,ref bReadBuffer, ref bCheckSec);
+									bCheckSec[k] = (byte)(iErr == 0 ? 0 : 1);
 									CountBadBits(k, k+1, bCheckSec);
 								}//end for compare count
 								if (BFSaveCheckBox.Checked)
@@ -3188,6 +3201,10 @@ namespace NorteVex.BitFlipForms
 							}
 							break;
 						}
+						else
+						{
+							iErr = -1;
+						}
 					}
 					else
 					{
@@ -3453,6 +3470,20 @@ namespace NorteVex.BitFlipForms
 			else
 			{
 				ModeChange(NORMAL);
+				if(BinWrite != null && BFSaveCheckBox.Checked == true)
+				{
+					BinWrite.Close();
+					GZLibClass gzlib = new GZLibClass();
+					if (gzlib.ZipFile(sSaveFileName, sSaveFileName.Substring(0, sSaveFileName.Length - 3), 3) == 0 && File.Exists(sSaveFileName))
+						File.Delete(sSaveFileName);
+				}
+				if(BinRead != null && BFLoadCheckBox.Checked == true)
+				{
+					BinRead.Close();
+					string strTmpfilename = sLoadFileName + ".tmp";
+					if (File.Exists(strTmpfilename))
+					    File.Delete(strTmpfilename);
+				}
 			}
 			btnAbort.Enabled = false;
 			btnExecute.Enabled = true;
