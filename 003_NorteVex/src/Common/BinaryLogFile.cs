@@ -174,6 +174,7 @@ namespace NorteVex.Common
 				return;
 			}
 			FileStream fs_Bin = new System.IO.FileStream(strPath,System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.Write);
+			fs_Bin.Close();
 		}
 
 		#region 読み書き処理
