@@ -88,7 +88,7 @@ namespace NorteVex.Common
             // 0.001024 : 9   -> 7
             prefix = (int)Math.Ceiling(numMoji / 3.0);
 
-            if (prefix > Flag)
+            if (Flag != 0 && prefix > Flag)
             {
                 prefix = Flag;
             }
