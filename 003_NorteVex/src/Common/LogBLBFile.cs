@@ -838,6 +838,33 @@ namespace NorteVex.Common
 				blog.WriteUInt32(0,fs);
 			}
 
+			if( m_stSMCSV != null )
+			{
+				blog.WriteUInt64(m_stSMCSV.ReadCmdCnt,fs);
+				blog.WriteUInt64(m_stSMCSV.WriteCmdCnt,fs);
+				blog.WriteUInt64(m_stSMCSV.ReadSecCnt,fs);
+				blog.WriteUInt64(m_stSMCSV.WriteSecCnt,fs);
+				if( m_stSMCSV.TempDisTribution != null )
+				{
+					blog.WriteUInt32((uint)m_stSMCSV.TempDisTribution.Length,fs);
+					for( int i=0 ; i < m_stSMCSV.TempDisTribution.Length; ++i )
+						blog.WriteUInt16(m_stSMCSV.TempDisTribution[i],fs);
+				}
+				else
+				{
+					blog.WriteUInt32(0,fs);
+				}
+			}
+			else
+			{
+				blog.WriteUInt64((ulong)0,fs);
+				blog.WriteUInt64((ulong)0,fs);
+				blog.WriteUInt64((ulong)0,fs);
+				blog.WriteUInt64((ulong)0,fs);
+				blog.WriteUInt32(0,fs);
+			}
+
+			blog.WriteStrToChars(m_rsltData.TestName,100,fs);
 		}
 
 	}
