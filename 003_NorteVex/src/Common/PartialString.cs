@@ -137,7 +137,7 @@ namespace NorteVex.Common
 
             // 戻り値を整数部から作成
             String strValue = "";
-            ulong ulongTemp = (ulong)(doDecimal);
+            ulong ulongTemp = (ulong)(double.Parse(doDecimal.ToString(strFormat)));
             strValue = ulongTemp.ToString();
 
             // 少数部を整数部を抜いたフォーマットの外から作成
