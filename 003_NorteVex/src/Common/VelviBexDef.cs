@@ -845,8 +845,8 @@ namespace NorteVex.Common
             // Entries whose test code has 1 as its top hex digit (for example 0x1007 & 0xF000 ==
             // 0x1000) get blBasicTest set to true and go to the back of the list. Count does not
             // change while the loop runs. After RemoveAt(i), the next entry slides down to index
-            // i, and i++ then moves past it. The entries moved to the back are reached again later
-            // in the same pass.
+            // i, and i is stepped back so it is checked next. The entries moved to the back are
+            // reached again later in the same pass, but are left where they are.
             for (int i = 0; i < TestScriptTableList.Count; i++)
             {
                 list.Init();
@@ -855,11 +855,12 @@ namespace NorteVex.Common
                 list = (TestRevisionManagementStruct)TestScriptTableList[i];
                 // Only the top four bits of the 16-bit code decide this. For example, 0x2021 &
                 // 0xF000 is 0x2000, so that entry stays where it is with blBasicTest false.
-                if ((list.usTestCode & 0xF000) == 0x1000)
+                if ((list.usTestCode & 0xF000) == 0x1000 && !list.blBasicTest)
                 {
                     TestScriptTableList.RemoveAt(i);
                     list.blBasicTest = true;
                     TestScriptTableList.Add(list);
+                    i--;
                 }
             }
 
