@@ -676,7 +676,7 @@ namespace NorteVex.DiskPlotForms
 				int valX;
 				int valY;
 				valX = picDisk.Height/(m_PrintNumHead_MAX/2);
-				valY = valX * (iNumHD/2);
+				valY = valX * ((iNumHD+1)/2);
 				hbmp = new Bitmap( picDisk.Width ,  valY );
 				picDisk.Image = hbmp;
 				m_gPicBox = Graphics.FromImage( hbmp );
