@@ -86,6 +86,21 @@ namespace Tests.Tools
             Assert.StartsWith("000000h : 00 01 02 03", File.ReadAllText(F("d.txt")));
         }
 
+        // A dump of a range shows its bytes and no more: a whole sector to its last byte, the
+        // first 20 bytes as 20.
+        [Fact]
+        public void DumpShowsTheBytesOfTheRangeAndNoMore()
+        {
+            DumpForm f = Dump(10);
+            byte[] b = Enumerable.Range(0, 512).Select(i => (byte)i).ToArray();
+            string[] whole = f.GetDump(b, 0, 512).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(32, whole.Length);
+            Assert.StartsWith("0001F0h : F0 F1 F2 F3 F4 F5 F6 F7 F8 F9 FA FB FC FD FE FF ", whole[31]);
+            string[] part = f.GetDump512(b, 0, 20).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(2, part.Length);
+            Assert.Equal("000010h : 10 11 12 13   ", part[1]);
+        }
+
         [Fact]
         public void DumpHidesItsFileMenuBelowLevel10()
         {
@@ -122,6 +137,24 @@ namespace Tests.Tools
             On(f, "btnShowPlot_Click");
             Assert.True(Has(image, Color.Blue));
             Assert.Contains("[Model: TOOLS TEST DISK", f.Text);
+        }
+
+        // A five-head disk: the fifth head gets a row of its own below the first four, and its
+        // defects are drawn there.
+        [Fact]
+        public void DiskPlotDrawsTheFifthHeadOfAFiveHeadDisk()
+        {
+            var hdd = new HDDInfoStruct();
+            hdd.Clear();
+            var zone = new ZoneInfo { uiNumPhyHd = 5, uiNumZone = 1, uiBegPhyCyl = new uint[] { 0 }, uiNumPhyCyl = new uint[] { 1000 },
+                uiNumPhySct = new uint[] { 400 }, uiEndPhyCyl = new uint[] { 999 } };
+            var f = new DiskPlotForm(hdd);
+            form = f;
+            f.SetDiskPlotParam(new ArrayList { new CHSRecord { btHd = 4, ulCyl = 100, uiSct = 100, btFlg = DiskPlotForm.PP_TYPE_PDM } }, zone);
+            f.Show();
+            C<CheckBox>(f, "chkPList").Checked = true;
+            On(f, "btnShowPlot_Click");
+            Assert.True(Has((Bitmap)C<PictureBox>(f, "picDisk").Image, Color.Green));
         }
 
         static bool Has(Bitmap b, Color c)

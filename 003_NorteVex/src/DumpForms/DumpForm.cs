@@ -819,6 +819,7 @@ namespace NorteVex.DumpForms
 			for (i = (int)uistart; i <= iMax; i++)
 			{
 				uint tmp1;
+				if (i > (uistart+uilen-1))	{	break;	}
 				if (i % 16 == 0)
 				{	
 					// Unlike GetDump, labels here are absolute: row offset plus uistart.
@@ -838,7 +839,6 @@ namespace NorteVex.DumpForms
 					buf += "\r\n";	
 					sBufferStr="";
 				}
-				if (i > (uistart+uilen-1))	{	break;	}
 			}
 			if ((i % 16) != 0)
 			{
@@ -862,6 +862,7 @@ namespace NorteVex.DumpForms
 			for (i = (int)uistart; i <= iMax; i++)
 			{
 				uint tmp1;
+				if (i > (uistart+uilen-1))	{	break;	}
 				if (i % 16 == 0)
 				{	
 					for (int iCount=0; iCount<iIndent; iCount++)
@@ -882,7 +883,6 @@ namespace NorteVex.DumpForms
 					buf += "\r\n";	
 					sBufferStr="";
 				}
-				if (i > (uistart+uilen-1))	{	break;	}
 			}
 			if ((i % 16) != 0)
 			{
@@ -912,10 +912,12 @@ namespace NorteVex.DumpForms
 				buf = "Command Fail";
 				return buf;
 			}
-			// The length is clamped to the upper bound, e.g. a 512-byte buffer with start 500 and
-			// length 20 gives length 11, covering bytes 500..510.
-			if (uiStart+uiLen > uiTmp)
-				uiLen = uiTmp - uiStart;
+			// The length is clamped to the buffer end, e.g. a 512-byte buffer with start 500 and
+			// length 20 gives length 12, covering bytes 500..511.
+			if (uiStart > uiTmp)
+				uiLen = 0;
+			else if (uiStart+uiLen > uiTmp + 1)
+				uiLen = uiTmp + 1 - uiStart;
 			for (i = 0; i < uiLen; i++)
 			{
 				iMax = (int)(uiStart + i);
@@ -1272,6 +1274,7 @@ namespace NorteVex.DumpForms
 			if (LogPrintDialog.ShowDialog() == DialogResult.OK)
 			{
 				LogPrintDialog.PrinterSettings = new System.Drawing.Printing.PrinterSettings();
+				LogPrintDialog.Document = LogPrintDocument;
 				LogPrintDocument.Print();
 			}
 		}
