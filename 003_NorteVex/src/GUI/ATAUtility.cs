@@ -779,14 +779,14 @@ namespace NorteVex.GUI
             CHSRecord stDmyData = new CHSRecord();
 
             int listLimit = 0;
-            // A null, empty or 10-character-or-longer limit means no limit; a non-numeric value
-            // throws from Convert.
+            // A null, empty or 10-character-or-longer limit means no limit; so does a non-numeric
+            // value.
             if (strDefLimit != null)
             {
                 if (strDefLimit != "")
                 {
                     if (strDefLimit.Length < 10)
-                        listLimit = Convert.ToInt32(strDefLimit, 10);
+                        int.TryParse(strDefLimit, out listLimit);
                     else
                         listLimit = 0;
                 }
@@ -1486,6 +1486,7 @@ namespace NorteVex.GUI
 						sData += "Registration Failed";
 						ErrorInfoStruct ErrInfo = new ErrorInfoStruct();
 						SetErrorInfo(ref ErrInfo);
+						cmd_SPC.IssueCommand(0);
 					}
 				}
 				else
@@ -1670,11 +1671,11 @@ namespace NorteVex.GUI
 				usFT = (ushort)(cIdentify.ReadFTRegister(ref m_ptAtaIO));
 				usST = (ushort)(cIdentify.ReadSTSRegister(ref m_ptAtaIO));
 
-				// The feature value is shifted left by 8 before the compare, so it can equal 0x05
-				// only when the register read back as zero in its low byte.
+				// The feature value is shifted left by 8 before the compare, so a register low
+				// byte of 0x05 compares as 0x0500.
 				usFT=(ushort)(usFT<<8);
 
-				if(usFT == 0x05 && usST == 0x50)
+				if(usFT == 0x0500 && usST == 0x50)
 				{
 					strMess += "ROM Only POR Executed Successfully\r\n";
 					cIdentify.ReadTaskFile(m_ptAtaIO, ref btTskFileVal);
