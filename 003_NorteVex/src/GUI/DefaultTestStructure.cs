@@ -325,7 +325,7 @@ namespace NorteVex.GUI
                 case 1:
                     return (TestConditionStruct[])tc.SetDefaultConditionWithSeqRdVerify((byte)PinfoSTDTestMode.SeqRead);
                 case 2:
-                    return (TestConditionStruct[])tc.SetDefaultConditionWithSeqWrAndRd((byte)PinfoSTDTestMode.SeqWrt);
+                    return (TestConditionStruct[])tc.SetDefaultConditionFormatUserArea((byte)PinfoSTDTestMode.SeqWrt);
                 case 3:
                     // Indices 3 and 4 both start from UDST but build different condition sets.
                     return (TestConditionStruct[])tc.SetDefaultConditionDSTLogClear((byte)PinfoSTDTestMode.UDST);
