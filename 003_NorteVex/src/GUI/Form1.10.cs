@@ -122,9 +122,9 @@ namespace NorteVex.GUI
             int i;
             int label_no = portNo - 1;
 
-            // Step indices start at 1 and the loop runs up to and including Length, so the scan
-            // depends on an END step appearing before the index passes the array.
-            for (i = 1; i <= ListTestCondition[label_no].Length; i++)
+            // Step indices start at 1 and the loop stops at the last slot of the array when no
+            // END step is found first.
+            for (i = 1; i < ListTestCondition[label_no].Length; i++)
             {
                 if (ListTestCondition[label_no][i].ItemName.ToUpper() == "LOOP" || ListTestCondition[label_no][i].ItemName.ToUpper() == "GOTO")
                 {
