@@ -827,10 +827,9 @@ namespace NorteVex.GUI
 								this.m_ATAPort_sts[cnt].pSts != 6)
 							{
 							ListTestCondition[cnt] = new NorteVex.Common.TestConditionStruct[item_num];
-							// Copies up to but not including the upper bound, so the last loaded
-							// entry is never copied; slots from there up to item_num stay null
-							// when "END" is the final element.
-							for (int i=0 ; i<tmpTestCondition.GetUpperBound(0) ; i++)
+							// Copies the loaded entries up to and including "END", filling
+							// every slot of the new array.
+							for (int i=0 ; i<item_num ; i++)
 							{
 								ListTestCondition[cnt][i] = new TestConditionStruct ();
 								ListTestCondition[cnt][i].MemberOverride (tmpTestCondition[i]);
