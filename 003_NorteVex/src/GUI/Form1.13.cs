@@ -1120,8 +1120,8 @@ namespace NorteVex.GUI
                 if (i == iIndex)
                 {
                     strBC = strRead.Split(new char[] { ',' });
-                    // Lines with 224 or fewer fields are skipped and the record stays empty.
-                    if (strBC.Length > 223)// 224
+                    // Lines with 227 or fewer fields are skipped and the record stays empty.
+                    if (strBC.Length > 227)// 228
                     {
                         barcode.Add(strTmp);	//Name
                         barcode.Add(strTmp);	//Barcode
