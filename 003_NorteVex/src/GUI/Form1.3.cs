@@ -361,9 +361,9 @@ namespace NorteVex.GUI
                 {
                     SysDrvInfo.sInterfaceType = AssocInterfaceType;     // IDE/SCSI 
                     SysDrvInfo.sPNPDeviceID = AssocPNPDeviceID;
-                    // An empty target ID from a failed lookup would make this conversion throw,
-                    // because it runs in finally outside any catch.
-                    SysDrvInfo.usTargetID = Convert.ToUInt16(AssocSCSITargetId);
+                    // An empty target ID from a failed lookup is read as 0, because this
+                    // conversion runs in finally outside any catch.
+                    SysDrvInfo.usTargetID = Convert.ToUInt16(AssocSCSITargetId == "" ? "0" : AssocSCSITargetId);
                 }
                 #endregion
 
@@ -458,7 +458,7 @@ namespace NorteVex.GUI
                                     // Clearing the pair buffer and the counter after each pair
                                     // makes the next two port ranges form a new, independent pair.
                                     iRes.Initialize();
-                                    i = 0;
+                                    i = -1;
                                     iLoop++;
                                 }
                                 i++;
