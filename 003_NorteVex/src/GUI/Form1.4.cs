@@ -178,7 +178,7 @@ namespace NorteVex.GUI
                                             // Save条件に合致？
                                             if(AutoDisableDevices.Contains(condition[0]))
                                             {
-                                                dm.DisableDiskDevice(us_VenndorID, us_DeviceID);
+                                                dm.DisableDiskDevice(InstanceIDs[inst]);
                                             }
                                             else if(AutoDisableDevices.Contains(condition[1]))
                                             {
@@ -733,6 +733,22 @@ namespace NorteVex.GUI
                 {
                     Cursor = Cursors.Default;
                     MessageBox.Show("Can not open WinDriver.");
+                    btnTestAll.Enabled = true;
+                    btnDump.Enabled = true;
+                    btnScan.Enabled = true;
+                    button3.Enabled = true;
+                    buttonPCICardConfig.Enabled = true;
+                    butSetTestCond.Enabled = true;
+                    toolBar1.Buttons[0].Enabled = true;
+                    toolBar1.Buttons[2].Enabled = true;
+                    toolBar1.Buttons[4].Enabled = true;
+                    toolBar1.Buttons[5].Enabled = true;
+                    toolBar1.Buttons[7].Enabled = true;
+                    toolBar1.Buttons[8].Enabled = true;
+                    toolBar1.Buttons[BAR_ROMCHK].Enabled = true;
+                    toolBar1.Buttons[BAR_LOGIN_ENG].Enabled = true;
+                    menuPCICard.Enabled = true;
+                    menuOption.Enabled = true;
                 }
 
             }
