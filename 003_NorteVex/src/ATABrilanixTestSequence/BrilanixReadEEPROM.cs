@@ -271,7 +271,7 @@ namespace NorteVex.ATABrilanixTestSequence
 					if (stTemp.Substring(0, 7) == "Draviria")
 						stTemp = stTemp.Remove(0, 8).Trim();
 
-					if (stTemp.Length > 7 && stTemp.Substring(0, 8) == "DRAVIRIA ")
+					if (stTemp.Length > 8 && stTemp.Substring(0, 9) == "DRAVIRIA ")
 						stTemp = stTemp.Remove(0, 8).Trim();
 				}
 
@@ -586,7 +586,7 @@ namespace NorteVex.ATABrilanixTestSequence
 								if (stTemp.Substring(0, 7) == "Draviria")
 									stTemp = stTemp.Remove(0, 8).Trim();
 
-								if (stTemp.Length > 7 && stTemp.Substring(0, 8) == "DRAVIRIA ")
+								if (stTemp.Length > 8 && stTemp.Substring(0, 9) == "DRAVIRIA ")
 									stTemp = stTemp.Remove(0, 8).Trim();
 							}
 

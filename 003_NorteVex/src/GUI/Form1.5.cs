@@ -140,8 +140,8 @@ namespace NorteVex.GUI
                         if (MName.Length >= 8 && (MName.Substring(0, 7) == "Draviria"))
                             MName = MName.Remove(0, 8);
 
-                        if (MName.Length >= 8 && (MName.Substring(0, 8) == "DRAVIRIA "))
-                            MName = MName.Remove(0, 8);
+                        if (MName.Length >= 9 && (MName.Substring(0, 9) == "DRAVIRIA "))
+                            MName = MName.Remove(0, 9);
 
                     }
 
