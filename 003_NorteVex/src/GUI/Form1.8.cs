@@ -520,10 +520,10 @@ public partial class Form1 : System.Windows.Forms.Form
                 thrd.Abort();
                 if (hddTest.ToString() == "NorteVex.ATATestSequence.SMARTSHORTTEST" ||
                     hddTest.ToString() == "NorteVex.ATATestSequence.SMARTLONGTEST" ||
-                    hddTest.ToString() == "CheckDefectMapWithRepairTest" ||
-                    hddTest.ToString() == "FormatClearRDM" ||
-                    hddTest.ToString() == "FormatUserArea" ||
-                    hddTest.ToString() == "SecurityErase"
+                    hddTest.GetType().Name == "CheckDefectMapWithRepairTest" ||
+                    hddTest.GetType().Name == "FormatClearRDM" ||
+                    hddTest.GetType().Name == "FormatUserArea" ||
+                    hddTest.GetType().Name == "SecurityErase"
                     )
                 {
                     Console.WriteLine("Abort Target Class.");
