@@ -271,9 +271,8 @@ namespace NorteVex.GUI
         {
             int num;
             int num2 = 0;
-            // The loop bound is the number of ports in ListTestCondition, not the number of items
-            // for this port. Items past that count are never searched.
-            for (num = 1; num < this.ListTestCondition.Count; num++)
+            // The loop bound is the number of items for this port.
+            for (num = 1; num < this.ListTestCondition[portNo].Length; num++)
             {
                 if (this.ListTestCondition[portNo][num].ItemName.ToUpper() == "LABEL")
                 {
@@ -338,9 +337,8 @@ namespace NorteVex.GUI
                 }
                 string testItemName = "";
                 bool isCommandPrvTimeLogDOS = false;
-                // The "<=" lets num3 reach Length and index one past the end, unless a step
-                // returns first.
-                for (num3 = StartTestNo; num3 <= this.ListTestCondition[index].Length; num3++)
+                // The loop stops at the last item when no step returns first.
+                for (num3 = StartTestNo; num3 < this.ListTestCondition[index].Length; num3++)
                 {
                     seikika = new StringSeikika();
                     if (this.ListTestCondition[index][num3].ItemName != null)
@@ -972,9 +970,8 @@ namespace NorteVex.GUI
                         return num3;
                     }
                 // JudgeOpt lists codes or ranges separated by '@'. The result is 1 when any
-                // nonzero code misses an entry, or when no code hit any entry. Every entry is
-                // checked against every code, so with two or more entries a code that matches one
-                // of them still misses the others and sets num2.
+                // nonzero code misses every entry, or when no code hit any entry. A code that
+                // matches any one entry counts as a hit, even when it misses the others.
                 case 6:
                     {
                         for (int num21 = 0; num21 < iLastStep; num21++)
@@ -989,6 +986,7 @@ namespace NorteVex.GUI
                                 if (strArray4.Length > 0)
                                 {
                                     int num25 = strArray4.Length;
+                                    int iMiss = 0;
                                     for (int j = 0; j < strArray4.Length; j++)
                                     {
                                         char[] chArray5 = new char[1];
@@ -1003,7 +1001,7 @@ namespace NorteVex.GUI
                                             }
                                             else if (num28 != 0)
                                             {
-                                                num2 = 1;
+                                                iMiss++;
                                             }
                                         }
                                         else if (strArray6.Length > 1)
@@ -1016,9 +1014,13 @@ namespace NorteVex.GUI
                                             }
                                             else if (num28 != 0)
                                             {
-                                                num2 = 1;
+                                                iMiss++;
                                             }
                                         }
+                                    }
+                                    if (iMiss == strArray4.Length)
+                                    {
+                                        num2 = 1;
                                     }
                                 }
                             }
