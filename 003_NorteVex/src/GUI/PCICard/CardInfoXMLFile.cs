@@ -33,7 +33,7 @@ namespace NorteVex.GUI.PCICard
 				XmlSerializer serializer = 
 					new XmlSerializer(typeof(CardInfoStruct[]));
 				FileStream fs = 
-					new FileStream(filename, FileMode.Open);
+					new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 				object obj = serializer.Deserialize(fs);
 				fs.Close();
 				return (CardInfoStruct[])obj;

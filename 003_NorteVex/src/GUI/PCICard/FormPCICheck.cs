@@ -1517,7 +1517,7 @@ namespace NorteVex.GUI.PCICard
                 // than adding to them.
                 myDataSet.Clear();
 
-                FileStream fs = new FileStream(DataFile, FileMode.Open);
+                FileStream fs = new FileStream(DataFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 XmlTextReader rdr = new XmlTextReader(fs);
                 // With no resolver, external references in the XML are not fetched.
                 rdr.XmlResolver = null;
@@ -1533,7 +1533,7 @@ namespace NorteVex.GUI.PCICard
                 }
                 myDataSet2.Clear();
 
-                FileStream fs = new FileStream(DataFile, FileMode.Open);
+                FileStream fs = new FileStream(DataFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 XmlTextReader rdr = new XmlTextReader(fs);
                 rdr.XmlResolver = null;
                 myDataSet2.ReadXml(rdr);
