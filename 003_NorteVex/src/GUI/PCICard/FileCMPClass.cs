@@ -40,8 +40,8 @@ namespace NorteVex.GUI.PCICard
                 File.Exists(wk_filepath2) == false)
                 return 2;
             
-            FileStream fs1 = new FileStream(wk_filepath1, FileMode.Open);
-            FileStream fs2 = new FileStream(wk_filepath2, FileMode.Open);
+            FileStream fs1 = new FileStream(wk_filepath1, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            FileStream fs2 = new FileStream(wk_filepath2, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
             FileInfo fsinfo1 = new FileInfo(wk_filepath1);
             FileInfo fsinfo2 = new FileInfo(wk_filepath2);
