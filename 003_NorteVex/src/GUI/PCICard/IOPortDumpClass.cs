@@ -82,7 +82,7 @@ namespace NorteVex.GUI.PCICard
                 // 16バイトごとに改行
                 if ((i + 1) % 16 == 0)
                 {
-                    strText1 = strText1 + "\r\n" + i.ToString("X").PadLeft(8, '0') + ":";
+                    strText1 = strText1 + "\r\n" + (i + 1).ToString("X").PadLeft(8, '0') + ":";
                 }
                     // 8バイトごとにハイフン
                 else if ((i + 1) % 8 == 0 && i + 1 <= EndAdd)
