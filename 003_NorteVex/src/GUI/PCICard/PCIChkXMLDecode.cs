@@ -341,14 +341,14 @@ namespace NorteVex.GUI.PCICard
 				// For IDs of four or more characters this keeps the last four, e.g. "0010DE" gives
 				// "10DE", printed as 0x10DE.
 				tmp_vendorid = arr1[IDX_VENDORID].PadLeft(4);
-				tmp_vendorid = "0x" + tmp_vendorid.Substring(arr1[IDX_VENDORID].Length-4);	
+				tmp_vendorid = "0x" + tmp_vendorid.Substring(tmp_vendorid.Length-4);	
 
 				if (arr1[IDX_DEVICEID] == ".")
 				{
 					arr1[IDX_DEVICEID] = "0000";
 				}
 				tmp_deviceid = arr1[IDX_DEVICEID].PadLeft(4);
-				tmp_deviceid = "0x" + tmp_deviceid.Substring(arr1[IDX_DEVICEID].Length-4);	
+				tmp_deviceid = "0x" + tmp_deviceid.Substring(tmp_deviceid.Length-4);	
 				
 				// VendorID・DeviceID・スロット
 				strLog.Append(tmp_vendorid);
@@ -361,15 +361,15 @@ namespace NorteVex.GUI.PCICard
 				// Ranges print as 0xFROM-0xTO using the last four characters of each value, e.g.
 				// "01F0" and "01F7" give 0x01F0-0x01F7.
 				tmpStr = arr1[IDX_BASE_FROM].PadLeft(4);
-				tmpStr = tmpStr.Substring(arr1[IDX_BASE_FROM].Length-4);
+				tmpStr = tmpStr.Substring(tmpStr.Length-4);
 				tmpStrX = arr1[IDX_BASE_TO].PadLeft(4);
-				tmpStrX = tmpStrX.Substring(arr1[IDX_BASE_TO].Length-4);
+				tmpStrX = tmpStrX.Substring(tmpStrX.Length-4);
 				strLog.Append("0x" + tmpStr + "-0x" + tmpStrX);
 				strLog.Append(" "); 
 				tmpStr = arr1[IDX_DEVC_FROM].PadLeft(4);
-				tmpStr = tmpStr.Substring(arr1[IDX_DEVC_FROM].Length-4);
+				tmpStr = tmpStr.Substring(tmpStr.Length-4);
 				tmpStrX = arr1[IDX_DEVC_TO].PadLeft(4);
-				tmpStrX = tmpStrX.Substring(arr1[IDX_DEVC_TO].Length-4);
+				tmpStrX = tmpStrX.Substring(tmpStrX.Length-4);
 				strLog.Append( "0x" + tmpStr + "-0x" + tmpStrX);
 				strLog.Append("    "); 
 
