@@ -484,12 +484,15 @@ namespace NorteVex.GUI
             int iLimit=0;
 
             // An empty limit, or one with 10 or more characters, becomes 0. Shorter non-numeric
-            // text makes Convert.ToInt32 throw.
+            // text also becomes 0.
             if (strDefLimit != null && strDefLimit != "")
             {
                 if (strDefLimit.Length < 10)
                 {
-                    iLimit = Convert.ToInt32(strDefLimit , 10);
+                    if (!int.TryParse(strDefLimit, out iLimit))
+                    {
+                        iLimit = 0;
+                    }
                 }
                 else
                 {
