@@ -157,6 +157,9 @@ namespace NorteVex.GUI {
 								}
 								else {
 									this.textBox1.Text = "Set SATA Feature Fail\r\n";
+									this.m_Utility.SpinDown();
+									this.SOFTRESET();
+									this.UpdateButton(7);
 									return;
 								}
 							}
@@ -183,6 +186,9 @@ namespace NorteVex.GUI {
 							}
 							else {
 								this.textBox1.Text = "Set SATA Feature Fail\r\n";
+								this.m_Utility.SpinDown();
+								this.SOFTRESET();
+								this.UpdateButton(7);
 								return;
 							}
 						}
@@ -206,6 +212,9 @@ namespace NorteVex.GUI {
 						}
 						else {
 							this.textBox1.Text += "Set SATA SSC Feature Fail\r\n";
+							this.m_Utility.SpinDown();
+							this.SOFTRESET();
+							this.UpdateButton(7);
 							return;
 						}
 						// The drive only applies these settings after a power cycle, so the user
@@ -224,8 +233,8 @@ namespace NorteVex.GUI {
             {
                 this.textBox1.Text = "Identify Check Fail\r\n";
             }
-			// Spin-down, soft reset and button update also run when the drive is rejected, but not
-			// when a vendor command fails, because those paths return early.
+			// Spin-down, soft reset and button update also run when the drive is rejected; the
+			// vendor command failure paths do the same before they return early.
 			this.m_Utility.SpinDown();
 			this.SOFTRESET();
 			this.UpdateButton(7);
@@ -309,6 +318,7 @@ namespace NorteVex.GUI {
 						tpTemp = nowTime - startTime;
 						textBox1.Text = "Now Testing ...\r\n";
 						for(ushort i = 0;i < stHtEvent.usLoopCnt;i++) {			
+							Application.DoEvents();
 							// In infinite-loop mode the counter is forced back to zero on every
 							// pass, so the loop only ends through abort or the error limit.
 							if(this.m_InfiniteLoop) {
@@ -411,18 +421,18 @@ namespace NorteVex.GUI {
 								// 柍尷儖乕僾側傜僇僂儞僞傪0偵栠偡
 								i = 0;
 							}
-							// j is a ushort, so ranges that need more than 65535 full blocks are
-							// not covered by this loop.
-							for(ushort j = 0;j<ulloopCnt;j++) {
+							// j is a ulong, so every full block of the range is covered by this
+							// loop.
+							for(ulong j = 0;j<ulloopCnt;j++) {
 								if(!this.m_blTestAbort){
 									if(blDataXfer){
 										// For a transfer read, the third argument is an end LBA;
 										// for the no-transfer read just below, it is a sector
 										// count.
-										iTemp = diReadSector.IssueCommand(this.m_ptAtaIO,stHtEvent.ulStartLBA+(ulong)(j*iBlkSize),stHtEvent.ulStartLBA+(ulong)((j+1)*iBlkSize));
+										iTemp = diReadSector.IssueCommand(this.m_ptAtaIO,stHtEvent.ulStartLBA+j*(ulong)iBlkSize,stHtEvent.ulStartLBA+(j+1)*(ulong)iBlkSize);
 									}
 									else {
-										iTemp = diVndNTrans.IssueCommand(this.m_ptAtaIO,stHtEvent.ulStartLBA+(ulong)(j*iBlkSize),iBlkSize);
+										iTemp = diVndNTrans.IssueCommand(this.m_ptAtaIO,stHtEvent.ulStartLBA+j*(ulong)iBlkSize,iBlkSize);
 									}
 									// Progress is measured over all loops times blocks per loop;
 									// e.g. loop 1 of 2 with block 1 of 4 gives (1+4)*100/8 = 62.
@@ -583,6 +593,7 @@ namespace NorteVex.GUI {
 									textBox1.Text = "Now Testing ...\r\n";
 									for (ushort i = 0; i < stHtEvent.usLoopCnt; i++)
 									{
+										Application.DoEvents();
 										if (this.m_InfiniteLoop)
 										{
 											// 柍尷儖乕僾側傜僇僂儞僞傪0偵栠偡
