@@ -98,7 +98,7 @@ namespace NorteVex.GUI
                                     textBox1.Text = "Now Testing ...\r\n";
                                     for (UInt16 usLoop = 0; usLoop < HtEvSt.usLoopCnt; usLoop++)
                                     {
-
+                                        Application.DoEvents();
                                         // Infinite-loop mode resets the pass counter on every
                                         // pass, so only the abort flag or the error limit ends the
                                         // test.
@@ -127,6 +127,10 @@ namespace NorteVex.GUI
                                         if ((ullLBA + (ulong)iBlockSize) > HtEvSt.ulEndLBA)
                                         {
                                             iBlockSize = (int)(HtEvSt.ulEndLBA - ullLBA);
+                                        }
+                                        if (iBlockSize == 0)
+                                        {
+                                            continue;
                                         }
 
                                         if (m_blTestAbort == false)
@@ -316,9 +320,8 @@ namespace NorteVex.GUI
                                         {
                                             // Pumps the message loop on every block so the abort
                                             // button can set m_blTestAbort while this long loop
-                                            // runs on the UI thread. The random-order loop has no
-                                            // such call, so there the flag is only seen if it is
-                                            // set by other means.
+                                            // runs on the UI thread. The random-order loop makes
+                                            // the same call once per pass.
                                             Application.DoEvents();
                                             if (m_blTestAbort == false)
                                             {
