@@ -697,13 +697,14 @@ namespace NorteVex.GUI
 			int iInterval = 0;
 			try
 			{
-				// A non-numeric entry ends the handler here, before the button state is restored.
+				// A non-numeric entry ends the handler here, after the button state is restored.
 				iNofTime = System.Convert.ToInt32(this.txtSpinNofTimes.Text);
 			}
 			catch (System.Exception exception)
 			{
 				exception = null;
 				textBox1.Text = "Invalid Data in 'Times' Box\r\nPlease Check";
+				UpdateButton(9);
 				return;
 
 			}
@@ -715,6 +716,7 @@ namespace NorteVex.GUI
 			{
 				exception = null;
 				textBox1.Text = "Invalid Data in 'Interval' Box\r\nPlease Check";
+				UpdateButton(9);
 				return;
 
 			}
@@ -753,6 +755,7 @@ namespace NorteVex.GUI
 						{
 							textBox1.Text = "Spin Down Fail - Unknown Fail";
 						}
+						UpdateButton(9);
 						return;
 					}
 					else
@@ -774,6 +777,7 @@ namespace NorteVex.GUI
 							{
 								textBox1.Text = "Spin Up Fail - Unknown Fail";
 							}
+							UpdateButton(9);
 							return;
 						}
 						else
@@ -800,16 +804,19 @@ namespace NorteVex.GUI
 						if (status == (int)Utility.STATUS.NSupprtErr || status == (int)Utility.STATUS.BsyErr)
 						{
 							textBox1.Text = "Spin Up Fail - Drive Busy";
+							UpdateButton(9);
 							return;
 						}
 						else if (status == (int)Utility.STATUS.AbtErr)
 						{
 							textBox1.Text = "Spin Up Fail - Command Fail";
+							UpdateButton(9);
 							return;
 						}
 						else if (status != (int)Utility.STATUS.Success)
 						{
 							textBox1.Text = "Spin Up Fail - Unknown Fail";
+							UpdateButton(9);
 							return;
 						}
 					}
@@ -827,6 +834,7 @@ namespace NorteVex.GUI
 						{
 							textBox1.Text = "Spin Down Fail - Unknown Fail";
 						}
+						UpdateButton(9);
 						return;
 					}
 				}
@@ -856,7 +864,8 @@ namespace NorteVex.GUI
 			string sHeadAsym = "";
 			NorteVex.ATABrilanixTestSequence.CZoneData ctrZone = new NorteVex.ATABrilanixTestSequence.CZoneData(m_diScan, m_ptAtaIO, m_Hddinfo);
 
-			iRet = ctrZone.SetZoneData();
+			int iZoneRet = ctrZone.SetZoneData();
+			if (iRet == 0) iRet = iZoneRet;
 			m_Hddinfo.ziData = ctrZone.GetZoneInfo();
 			short[] wMfgHA = new short[0];
 			short[] wAverageHA = new short[0];
