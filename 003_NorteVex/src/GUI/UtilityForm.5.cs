@@ -340,7 +340,7 @@ namespace NorteVex.GUI
 					tabExpTools.Enabled=true;
 					tabSMARTandLog.Enabled=true;
 					tabENG.Enabled=true;
-					tabENG2.Enabled=true;
+					tabENG2.Enabled = (m_SecurityLevel >= 10);
 					tabPlot.Enabled= true;
 					tabCMD.Enabled=true;
 					tabRWStream.Enabled=true;
@@ -360,8 +360,8 @@ namespace NorteVex.GUI
 					grDriveSelfTest.Enabled=true;
 					grModeSense.Enabled=true;
 					grRequestSense.Enabled=true;
-					grWriteUnc.Enabled=true;
-					grRHEReg.Enabled=true;
+					grWriteUnc.Enabled = (m_SecurityLevel >= 10);
+					grRHEReg.Enabled = (m_SecurityLevel >= 10);
 					grReadLogExt.Enabled=true;
 					grRdRsvArea.Enabled=true;
 					grCHStoLBA.Enabled=true;
