@@ -511,7 +511,7 @@ namespace NorteVex.GUI
 						// 0 and the method reports "No Opt".
 						while(i0<s1.GetUpperBound(0))
 						{
-							if(s1[i0].ToString().Substring(0,1) == "*")
+							if(s1[i0].ToString().StartsWith("*"))
 							{
 								break;
 							}
