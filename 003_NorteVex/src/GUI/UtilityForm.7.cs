@@ -425,13 +425,27 @@ namespace NorteVex.GUI
 					break;
 			}
 			// Byte.MaxValue marks that no known control was picked. txtPage must hold a valid hex
-			// byte, or Convert.ToByte throws.
-			if( byPageControl != Byte.MaxValue )
+			// byte, or the dump is not run.
+			if( byPageControl != Byte.MaxValue && !IsHexValue(txtPage.Text, Byte.MaxValue) )
+				MessageBox.Show("Please input the Page value.");
+			else if( byPageControl != Byte.MaxValue )
 				textBox1.Text = m_Utility.GetModePageDump(Convert.ToByte(txtPage.Text,16),byPageControl,chkDumpNewWindow2.Checked);
 			else
 				MessageBox.Show("Please selcet the Control value.");
 			UpdateButton( (int)HDDUtilityControl.BUTTON_UPDATE_END );
 			Cursor.Current = Cursors.Default;
+		}
+
+		private static bool IsHexValue(string strText, ulong ulMax)
+		{
+			try
+			{
+				return Convert.ToUInt64(strText,16) <= ulMax;
+			}
+			catch( Exception )
+			{
+				return false;
+			}
 		}
 
 		private void txtPage_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
@@ -451,7 +465,14 @@ namespace NorteVex.GUI
 			UpdateButton( (int)HDDUtilityControl.BUTION_UPDATE_START );
 
 			Cursor.Current = Cursors.WaitCursor;
-			// Cylinder and head are parsed as hex. Empty or out-of-range text throws.
+			// Cylinder and head are parsed as hex. Empty or out-of-range text stops the check.
+			if( !IsHexValue(TextCyl.Text, UInt16.MaxValue) || !IsHexValue(TextHead.Text, Byte.MaxValue) )
+			{
+				MessageBox.Show("Please input the Cylinder and Head values.");
+				UpdateButton( (int)HDDUtilityControl.BUTTON_UPDATE_END );
+				Cursor.Current = Cursors.Default;
+				return;
+			}
 			UInt16 iCyl = Convert.ToUInt16(TextCyl.Text,16);
 			byte byHead = Convert.ToByte(TextHead.Text,16);
 			int iPower = 0;
@@ -524,7 +545,8 @@ namespace NorteVex.GUI
 				}
 				else
 				{
-					iClipCapa = Convert.ToUInt64(txtClipCapa.Text,10);
+					if( txtClipCapa.Text != "" )
+						iClipCapa = Convert.ToUInt64(txtClipCapa.Text,10);
 				
 					textBox1.Text = m_Utility.SetMaxAddrExt(iClipCapa , chkMaxCapa.Checked);
 					SetStatus(m_Utility.m_status);
@@ -860,7 +882,7 @@ namespace NorteVex.GUI
 					{
 						//ATA BRILANIX
 						BrilanixFirmWareDownLoad downLoad  = new BrilanixFirmWareDownLoad(m_diScan, m_ptAtaIO , m_Hddinfo);
-						if( (fi.Extension == ".BC" || fi.Extension == ".BRC") && 
+						if( (fi.Extension.ToUpperInvariant() == ".BC" || fi.Extension.ToUpperInvariant() == ".BRC") && 
 							!downLoad.IsChangeableCustomer(fi.Name.Substring(3,1)) )
 						{
 							continue;
