@@ -67,12 +67,12 @@ namespace NorteVex.GUI
 			}
 			else if(m_Hddinfo.ProductType==(int)ProductTypeEnum.FUJITSU_MOBILE25_PRODUCT)
 			{
-				if(m_Hddinfo.FWRev.Length<8)
+				if(m_Hddinfo.FWRev.Length<8 || m_Hddinfo.FWMinorRev.Length<2)
 				{
 					return(FilelgList);
 				}
 				// Characters 2-3 and 6-7 of FWRev and 0-1 of FWMinorRev, e.g. "AB12CD34" and "XY"
-				// give "1234XY*.BIN". FWMinorRev length is not checked in this branch.
+				// give "1234XY*.BIN".
 				FileLg = m_Hddinfo.FWRev.Substring(2,2);
 				FileLg += m_Hddinfo.FWRev.Substring(6,2);
 				FileLg += m_Hddinfo.FWMinorRev.Substring(0,2);
@@ -86,8 +86,8 @@ namespace NorteVex.GUI
 				{
 					return(FilelgList);
 				}
-				// Later steps read FWMinorRev up to index 2, so shorter strings with 2 characters
-				// can still throw.
+				// Later steps read FWMinorRev up to index 2; a 2-character string uses "?" for
+				// that character.
 				if(m_Hddinfo.FWMinorRev.Length<2)
 				{
 					return(FilelgList);
@@ -95,6 +95,7 @@ namespace NorteVex.GUI
 
 				string FWRevHead = m_Hddinfo.FWRev.Substring(0,2);
 				string FWRevRhs = m_Hddinfo.FWMinorRev;
+				string FWRevThird = (FWRevRhs.Length>2) ? FWRevRhs.Substring(2,1) : "?";
 
 				if(m_Hddinfo.Category == (int)CategoryEnum.FUJITSU_3500RPM_ATA_PRODUCT)
 				{
@@ -113,7 +114,7 @@ namespace NorteVex.GUI
 						FileLg = FWRevHead;
 						FileLg+=FWRevRhs.Substring(0,1);
 						FileLg += "?";
-						FileLg += FWRevRhs.Substring(2,1);
+						FileLg += FWRevThird;
 						FileLg += "???.BRC";
 						FilelgList.Add(FileLg);
 						FileLg = FWRevHead;
@@ -142,7 +143,7 @@ namespace NorteVex.GUI
 						FileLg = FWRevHead;
 						FileLg += FWRevRhs.Substring(0,1);
 						FileLg += "?";
-						FileLg += FWRevRhs.Substring(2,1);
+						FileLg += FWRevThird;
 						FileLg += "???.BRC";
 						FilelgList.Add(FileLg);
 						FileLg = FWRevHead;
@@ -174,15 +175,15 @@ namespace NorteVex.GUI
 					if(m_Hddinfo.FirmwareGeneration==1)
 					{
 						// for 2.5RW
-						if(m_Hddinfo.FWMinorRev.Substring(2,1)=="B")
+						if(FWRevThird=="B")
 						{
 							Temp = "B";
 						}
-						else if(m_Hddinfo.FWMinorRev.Substring(2,1)=="C")
+						else if(FWRevThird=="C")
 						{
 							Temp = "C";
 						}
-						else if(m_Hddinfo.FWMinorRev.Substring(2,1)=="D")
+						else if(FWRevThird=="D")
 						{
 							Temp = "D";
 						}						
@@ -235,15 +236,15 @@ namespace NorteVex.GUI
 					// for 2.5RW
 					if(m_Hddinfo.FirmwareGeneration==1)
 					{
-						if(m_Hddinfo.FWMinorRev.Substring(2,1)=="B")
+						if(FWRevThird=="B")
 						{
 							Temp = "B";
 						}
-						else if(m_Hddinfo.FWMinorRev.Substring(2,1)=="C")
+						else if(FWRevThird=="C")
 						{
 							Temp = "C";
 						}
-						else if(m_Hddinfo.FWMinorRev.Substring(2,1)=="D")
+						else if(FWRevThird=="D")
 						{
 							Temp = "D";
 						}
@@ -294,7 +295,7 @@ namespace NorteVex.GUI
 						{
 							if(m_Hddinfo.ModelType == (int)ModelTypeEnum.MK5051GSW)
 							{
-								if(m_Hddinfo.FWMinorRev.Substring(2,1)=="T")
+								if(FWRevThird=="T")
 								{
 									Temp = "T";
 								}
@@ -627,10 +628,19 @@ namespace NorteVex.GUI
 				}
 				else if(txtRsvAreaKEY.Text!="" &&  txtNumOfSec.Text!="")
 				{
-					// Non-hex or non-decimal text throws here, since these parses have no try
-					// block.
-					Lba = Convert.ToUInt64(txtRsvAreaKEY.Text,16);
-					NumOfSec = Convert.ToInt32(txtNumOfSec.Text,10);
+					// Non-hex or non-decimal text is reported as an invalid parameter.
+					try
+					{
+						Lba = Convert.ToUInt64(txtRsvAreaKEY.Text,16);
+						NumOfSec = Convert.ToInt32(txtNumOfSec.Text,10);
+					}
+					catch(Exception)
+					{
+						textBox1.Text = "Invalid Parameter.. Please Check Param\r\n";
+						UpdateButton(MainStatus);
+						Cursor.Current = Cursors.Default;
+						return;
+					}
 					textBox1.Text = m_Utility.GetSPCRsvArea(Lba,NumOfSec,ref m_RsvAreaBuffer).ToString();
 				}
 			}
@@ -743,11 +753,19 @@ namespace NorteVex.GUI
 
 		private void btnSkewTranslate_Click(object sender, System.EventArgs e)
 		{
-				// These parses have no try block; non-numeric text throws.
+				// Empty or non-numeric text is reported as an invalid parameter.
 				CHSRecord pCHS = new CHSRecord();
-				pCHS.btHd = Convert.ToByte(txtSkewHead.Text,10);
-				pCHS.ulCyl = Convert.ToUInt64(txtSkewCyl.Text,10);
-				pCHS.uiSct = Convert.ToUInt32(txtSkew1.Text,10);
+				try
+				{
+					pCHS.btHd = Convert.ToByte(txtSkewHead.Text,10);
+					pCHS.ulCyl = Convert.ToUInt64(txtSkewCyl.Text,10);
+					pCHS.uiSct = Convert.ToUInt32(txtSkew1.Text,10);
+				}
+				catch(Exception)
+				{
+					textBox1.Text = "Invalid Parameter.. Please Check Param\r\n";
+					return;
+				}
 
 				// Checked: the sector box is translated to a PSN, which goes in box 1, and the
 				// sector in box 2. Unchecked: box 1 keeps the sector and box 2 gets the PSN,
