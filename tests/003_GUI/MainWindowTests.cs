@@ -462,6 +462,41 @@ namespace Tests.VelviBexGUI
             }
         }
 
+        // TestOption: a sequence that writes the drive is confirmed first; No to the warning keeps
+        // the test mode as it was, so the next scan and run do not write.
+        [Fact]
+        public void NoToTheWriteWarningKeepsTheTestMode()
+        {
+            using (Station st = new Station())
+            {
+                Form1 f = Scanned(st);
+                st.Answer = d =>
+                {
+                    if (d.GetType().Name == "MessageBoxForm" && Station.Field<string>(d, "msgbox_text").Contains("WRITE or FORMAT or ERASE"))
+                    {
+                        d.DialogResult = DialogResult.No;
+                        return true;
+                    }
+                    if (!(d is frmSetTestCond))
+                        return false;
+                    Station.Field<ListBox>(d, "Item_TestSeq").SelectedItem = "STD SEQ + Sequential Write + Read";
+                    // Later, so that the warning it shows is answered by the next round.
+                    d.BeginInvoke((Action)(() =>
+                    {
+                        Station.On(d, "btnSaveAndClose_Click");
+                        Station.On(d, "btnClose_Click");
+                    }));
+                    return true;
+                };
+                Tool(f, "EditScript");
+
+                Assert.Equal(1, Form1.bMode);
+                Tool(f, "SCAN");
+                Assert.Equal("Std. Seq", Grid(f).get_TextMatrix(1, TESTNAME));
+                f.Close();
+            }
+        }
+
         // Option: the folders set in the options are saved and taken by the window.
         [Fact]
         public void TheProgramOptionsAreSavedAndTaken()

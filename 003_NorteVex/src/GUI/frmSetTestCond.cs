@@ -2269,7 +2269,7 @@ namespace NorteVex.GUI
             }
             int TestEndNo = i + 1;
 
-            for (i = DellitemNo; i <= TestEndNo - 1; i++)
+            for (i = DellitemNo; i < TestEndNo - 1; i++)
             {
                 TstCond[index][i].MemberOverride(TstCond[index][i + 1]);
                 TstCond[index][i].Number--;
@@ -2536,12 +2536,18 @@ namespace NorteVex.GUI
                 }
             }
             int TestEndNo = i + 1;
+            if (TestEndNo >= TstCond[index].Length)
+            {
+                TestConditionStruct[] grown = new TestConditionStruct[TestEndNo + 1];
+                Array.Copy(TstCond[index], grown, TstCond[index].Length);
+                grown[TestEndNo] = new TestConditionStruct();
+                TstCond[index] = grown;
+            }
 
             //お尻から挿入データスペースまでのデータを後ろにずらす
             for (i = TestEndNo; i > additemNo; i--)
             {
                 TstCond[index][i].MemberOverride(TstCond[index][i - 1]);
-                TstCond[index][i] = TstCond[index][i - 1];
                 TstCond[index][i].Number++;
                 if (TstCond[index][i].NumberForDisplay == TstCond[index][additemNo].NumberForDisplay)
                 {
@@ -2816,7 +2822,9 @@ namespace NorteVex.GUI
             labOpt8Item.Text = TstCond[port][indexNo].TestOption8string;
             txtOpt8Val.Text = TstCond[port][indexNo].TestOption8.ToString();
 
+            trackTestPercentage.ValueChanged -= new System.EventHandler(this.trackTestPercentage_ValueChanged);
             trackTestPercentage.Value = (int)TstCond[port][indexNo].TestLBAPercent;
+            trackTestPercentage.ValueChanged += new System.EventHandler(this.trackTestPercentage_ValueChanged);
             labTestLBApercent.Text = trackTestPercentage.Value.ToString();
             if (trackTestPercentage.Value == 0)
             {
@@ -3177,6 +3185,7 @@ namespace NorteVex.GUI
             string scriptfileName;
             int i, j;
             blCloseAccept= false;
+            var previousMode = Form1.bMode;
             string displaymessage1 = "You have selected \"WRITE or FORMAT or ERASE \" optional sequence.\r\n" +
        "These optional sequences delete the data on the HDD.\r\n" +
        "Are you sure ? ";
@@ -3212,6 +3221,7 @@ MessageBoxButtons.YesNo,
 MessageBoxIcon.Exclamation,
 MessageBoxDefaultButton.Button1)))
                 {
+                    Form1.bMode = previousMode;
                     return;
 
                 }
@@ -3230,6 +3240,7 @@ MessageBoxDefaultButton.Button1)))
 				MessageBoxIcon.Exclamation,
 				MessageBoxDefaultButton.Button2)))
 				{
+					Form1.bMode = previousMode;
 					return;
 				}
 			}
@@ -3241,6 +3252,7 @@ MessageBoxDefaultButton.Button1)))
 				MessageBoxIcon.Exclamation,
 				MessageBoxDefaultButton.Button2)))
 				{
+					Form1.bMode = previousMode;
 					return;
 				}
 			}
