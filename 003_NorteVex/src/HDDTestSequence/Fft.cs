@@ -49,10 +49,10 @@ namespace NorteVex.HDDTestSequence
 		public static void autoPowerSpectrum(ref double[] a, int n)
 		{
 			Fft.rdft(n, Math.Cos(3.141592653589793 / (double)n), Math.Sin(3.141592653589793 / (double)n), ref a);
-			int num = n * n;
+			double num = (double)n * (double)n;
 			int num2 = 0;
 			int num3 = 0;
-			a[num3] = (a[num2] * a[num2] + a[num2 + 1] * a[num2 + 1]) / (double)num;
+			a[num3] = (a[num2] * a[num2]) / (double)num;
 			num2 = 2;
 			num3 = 1;
 			while (num2 < n)
@@ -66,12 +66,12 @@ namespace NorteVex.HDDTestSequence
 		public static void spectrum(ref double[] a, int n)
 		{
 			Fft.rdft(n, Math.Cos(3.141592653589793 / (double)n), Math.Sin(3.141592653589793 / (double)n), ref a);
-			int num = n * n;
+			double num = (double)n * (double)n;
 			int num2 = 0;
 			int num3 = 0;
 			while (num2 < n)
 			{
-				a[num3] = (a[num2] * a[num2] + a[num2 + 1] * a[num2 + 1]) / (double)num;
+				a[num3] = (a[num2] * a[num2] + (num2 == 0 ? 0.0 : a[num2 + 1] * a[num2 + 1])) / (double)num;
 				num2 += 2;
 				num3++;
 			}
