@@ -430,6 +430,7 @@ namespace NorteVex.HDDTestSequence {
 						for(int j = ErrMsg.IndexOf('\t'); j >= 0; j = ErrMsg.IndexOf('\t')){
 							ErrMsg = ErrMsg.Remove(j, 1);
 						}
+						ret = true;
 						break;
 					}	
 				}
@@ -1340,8 +1341,8 @@ namespace NorteVex.HDDTestSequence {
 				dt2 = DateTime.Now;
 				ts = dt2.Subtract(dt1);
 				dtsec = (int)(ts.Milliseconds);
-				dtsec += (int)(ts.Seconds * 100);
-				dtsec += (int)(ts.Minutes * 100 * 60);
+				dtsec += (int)(ts.Seconds * 1000);
+				dtsec += (int)(ts.Minutes * 1000 * 60);
 			} while(dtsec < ntm);
 		}
 
