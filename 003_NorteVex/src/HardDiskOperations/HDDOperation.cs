@@ -126,9 +126,9 @@ namespace NorteVex.HardDiskOperations
                 // iRet, not where it was found.
                 if( blChkZero ) break;
                 ulLBA = ulLBA + uiNumOfSector;
-                if( ulLBA > ulMaxLBA )
+                if( ulLBA + uiNumOfSector > ulMaxLBA )
                 {
-                    uiNumOfSector = (uint)( ulLBA - ulMaxLBA ) ;uiNumOfSector++;
+                    uiNumOfSector = (uint)( ulMaxLBA - ulLBA ) ;uiNumOfSector++;
                     blChkZero = true;
 
                 }
