@@ -37,23 +37,27 @@ namespace NorteVex.SCSICommands
             byAdapter = 0x10;
 
             // Set CDB Command
-            m_SC_Exec.CDBByte[0] = 0x15;
+            m_SC_Exec.CDBByte[0] = 0x4C;
             // byPCR is shifted into bit 1 and bySP goes into bit 0; each should be 0 or 1, or it
             // spills into other bits.
             m_SC_Exec.CDBByte[1] = (byte)((byPCR << 1) + bySP);
             m_SC_Exec.CDBByte[2] = 0;
             m_SC_Exec.CDBByte[3] = 0;
-            // Only the low byte of iPageLen goes in the CDB, while the full iPageLen is passed as
+            // The low 16 bits of iPageLen go in the CDB, while the full iPageLen is passed as
             // the transfer length.
-            m_SC_Exec.CDBByte[4] = LOBYTE((uint)iPageLen);
+            m_SC_Exec.CDBByte[4] = 0;
             m_SC_Exec.CDBByte[5] = 0;
+            m_SC_Exec.CDBByte[6] = 0;
+            m_SC_Exec.CDBByte[7] = (byte)((iPageLen >> 8) & 0xFF);
+            m_SC_Exec.CDBByte[8] = LOBYTE((uint)iPageLen);
+            m_SC_Exec.CDBByte[9] = 0;
 
             //byte型ID変数に変換
             fixed ( byte* pbyBuf = &m_byBuff[0] )
             {
                 m_SC_Exec.SRB_HaId      = (Byte)m_piSCSI.uiBaseAddr;
                 m_SC_Exec.SRB_Target    = (Byte)m_piSCSI.uiDevCtrlAddr;
-                // The 6-byte CDB built above is passed through the 10-byte entry point.
+                // The 10-byte CDB built above is passed through the 10-byte entry point.
                 uiRet = m_aiTest.Excute_ScsiCDB10(m_SC_Exec, byAdapter, pbyBuf, (UInt32)iPageLen);
                 CopySenseData();
                 return ((int)uiRet);
