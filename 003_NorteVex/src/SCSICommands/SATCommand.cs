@@ -403,7 +403,7 @@ namespace NorteVex.SCSICommands
             // The buffer is 512 bytes per sector. For example, 3 sectors give 1536 bytes. A count
             // of 0 gives an empty array, and the pinning below then throws.
             m_byBuff = new byte[512 * usNofSector];
-            byte byDir = 0x00;
+            byte byDir = 0x08;
             byte byAddr0;
             byte byAddr1;
             byte byAddr2;
