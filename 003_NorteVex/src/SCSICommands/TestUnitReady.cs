@@ -283,8 +283,7 @@ namespace NorteVex.SCSICommands
                 if (m_Hddinfo.ModelType == 106)
                 {// DALVETIA-RW
                     m_byBuff[1] = (byte)0xA6;
-                    // This value is overwritten by the assignment to byte 5 below, so byte 5 is
-                    // always sent as 0.
+                    // The assignment to byte 5 below skips this case, so byte 5 is sent as 0x80.
                     m_SC_Exec.CDBByte[5] = 0x80;
                 }
                 else
@@ -295,7 +294,7 @@ namespace NorteVex.SCSICommands
             m_SC_Exec.CDBByte[2] = 0;
             m_SC_Exec.CDBByte[3] = 0;
             m_SC_Exec.CDBByte[4] = 0;
-            m_SC_Exec.CDBByte[5] = 0x00;
+            if (exec_seq == 0 || m_Hddinfo.ModelType != 106) m_SC_Exec.CDBByte[5] = 0x00;
 
             fixed (byte* SafeBuff = &m_byBuff[0])
             {
