@@ -36,8 +36,13 @@ namespace NorteVex.SCSICommands
             // the CDB.
             ulLength = (ulong)(iBps * iBlock);
 
-            //バッファを新たに確保する。
-            m_byBuff = new Byte[iBps * iBlock];
+            //バッファが足りない場合のみ、内容を保ったまま確保し直す。
+            if (m_byBuff == null || m_byBuff.Length < iBps * iBlock)
+            {
+                Byte[] byNew = new Byte[iBps * iBlock];
+                if (m_byBuff != null) Array.Copy(m_byBuff, byNew, m_byBuff.Length);
+                m_byBuff = byNew;
+            }
 
             byAdapter = 0x10;
 
