@@ -9,6 +9,9 @@ namespace NorteVex.SCSICommands
     /// </summary>
     public class WriteSectors : SCSICommand
     {
+        // Block length used by the last SetDataBuffer call; 512 until then.
+        private uint m_uiBlockSize = 512;
+
         /// <summary>
         /// Keeps the adapter and port so that each IssueCommand can build a fresh request block for
         /// the same target.
@@ -54,6 +57,7 @@ namespace NorteVex.SCSICommands
             // The buffer holds iSize times m_iBlock bytes. For example, 512 x 8 gives 4096. A zero
             // block count gives an empty array, and the later fixed on element 0 then throws.
             m_byBuff = new Byte[(ulong)(iSize * m_iBlock)];
+            m_uiBlockSize = iSize;
 
             // Fills every byte with the pattern, so that the written sectors can be checked
             // against it later.
@@ -98,9 +102,9 @@ namespace NorteVex.SCSICommands
                 m_SC_Exec.SRB_HaId      = (Byte)m_piSCSI.uiBaseAddr;
                 m_SC_Exec.SRB_Target    = (Byte)m_piSCSI.uiDevCtrlAddr;
 
-                // The length is fixed at 512 bytes per block, whatever block size SetDataBuffer
-                // used; m_byBuff must be at least this long.
-                uiRet = m_aiTest.Excute_ScsiCDB10(m_SC_Exec, byAdapter, pbyBuf, (uint)(512 * iBlock));
+                // The length uses the block size set by SetDataBuffer (512 until then);
+                // m_byBuff must be at least this long.
+                uiRet = m_aiTest.Excute_ScsiCDB10(m_SC_Exec, byAdapter, pbyBuf, (uint)(m_uiBlockSize * iBlock));
                 // Sense data is copied right after the call, so that it reflects this command
                 // before another command replaces m_SC_Exec.
                 CopySenseData();
@@ -151,12 +155,12 @@ namespace NorteVex.SCSICommands
             m_SC_Exec.CDBByte[9] = 0x80;
 
             //byte型ID変数に変換
-            fixed (Byte* pbyBuf = &m_byBuff[0])
+            fixed (Byte* pbyBuf = &byBuff[0])
             {
                 m_SC_Exec.SRB_HaId      = (Byte)m_piSCSI.uiBaseAddr;
                 m_SC_Exec.SRB_Target    = (Byte)m_piSCSI.uiDevCtrlAddr;
 
-                // The data comes from m_byBuff, with 512 bytes per block.
+                // The data comes from byBuff, with 512 bytes per block.
                 uiRet = m_aiTest.Excute_ScsiCDB10(m_SC_Exec, byAdapter, pbyBuf, (uint)(512 * iBlock));
                 CopySenseData();
             }
