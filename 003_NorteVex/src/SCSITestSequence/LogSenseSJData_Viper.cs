@@ -40,6 +40,7 @@ namespace NorteVex.SCSITestSequence
         public override void Clear()
         {
             base.Clear();
+            m_alLogSenseDumpData.Clear();
         }
 
         /// <summary>
