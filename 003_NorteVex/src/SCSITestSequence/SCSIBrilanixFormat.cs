@@ -45,11 +45,12 @@ namespace NorteVex.SCSITestSequence
 					if(m_Hddinfo.Capacity.Substring(i,1) == "G")
 						break;
 				}
-				if(i > m_Hddinfo.Capacity.Length)
+				if(i >= m_Hddinfo.Capacity.Length)
 					i=0;
 				// The capacity text is cut just before its first 'G', so "120GB" gives 120.
 				// Convert.ToUInt16 throws on text that has no leading number.
-				capa_giga= Convert.ToUInt16(m_Hddinfo.Capacity.Substring(0,i));
+				if(i > 0)
+					capa_giga= Convert.ToUInt16(m_Hddinfo.Capacity.Substring(0,i));
 			}
 
 			// Security  Erase Time 체크.
