@@ -436,17 +436,17 @@ namespace NorteVex.SCSITestSequence
 
             int iLogStp = 0;
             int iLogEnd;
-            // m_DefectList holds G entries then P entries. G-only stops at m_GListCount, and
-            // P-only starts at it. That count comes from the extended command, so it can differ
-            // from the decoded count.
+            // m_DefectList holds G entries then P entries. G-only stops at m_GListCount, bounded
+            // by the list size, and P-only starts at 0 because only P entries were read. That
+            // count comes from the extended command, so it can differ from the decoded count.
             iLogEnd = m_DefectList.Count; //BOTH LIST
             if (m_GorPList == 1) //G-LIST
             {
-                iLogEnd = (int)m_GListCount;
+                iLogEnd = Math.Min((int)m_GListCount, m_DefectList.Count);
             }
             if (m_GorPList == 2) //P-LIST
             {
-                iLogStp = (int)m_GListCount;
+                iLogStp = 0;
             }
 
             if (m_ListCount > 0)
