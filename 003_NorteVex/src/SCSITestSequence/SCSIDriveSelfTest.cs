@@ -134,7 +134,7 @@ namespace NorteVex.SCSITestSequence
 			{
 				m_StepResult.TestStopFlag = 0;
 				m_StepResult.ErrCode = 3;
-				iResult = 1;
+				iResult = 3;
 			}
 			m_StepResult.ErrCodeList.Add(m_StepResult.ErrCodeL10_main);
 
