@@ -136,12 +136,12 @@ namespace NorteVex.SCSITestSequence
 			}
 
 			m_StepResult.TestEndTime = DateTime.Now;
-			SaveBinaryLog();
-
-			m_Progress = 1;
 			// The result code is 153 for every outcome; the outcome is held in uiUpdateStatus,
 			// which is logged last.
 			m_iRsltCode = 153;
+			SaveBinaryLog();
+
+			m_Progress = 1;
 
 			return 0;
 		}
@@ -156,15 +156,15 @@ namespace NorteVex.SCSITestSequence
 			// Only product types 3 and 5 are accepted; any other type rejects the file.
 			if(m_Hddinfo.ProductType == 3)
 			{
-				// A drive revision shorter than 4 characters rejects the file before any name is
-				// checked.
-				if(m_Hddinfo.FWRev.Length < 4)
+				// A drive revision or file name shorter than 4 characters rejects the file before
+				// any name is checked.
+				if(m_Hddinfo.FWRev.Length < 4 || sFW.Length < 4)
 				{
 					return false;
 				}
 
-				// Substring throws when the file name is shorter than 4 characters here, or 2
-				// characters in the type 5 branches.
+				// A file name shorter than 4 characters here, or 2 characters in the type 5
+				// branches, is rejected above.
 				if(sFW.Substring(0,4) == "MFJN")
 				{
 					if(sExtension != ".bin" && sExtension != ".rel"&& sExtension != ".bet")
@@ -185,7 +185,7 @@ namespace NorteVex.SCSITestSequence
 			{
 				if(m_Hddinfo.ModelType == (uint)Product_Info.KHAZAD)
 				{
-					if(m_Hddinfo.FWRev.Length < 4)
+					if(m_Hddinfo.FWRev.Length < 4 || sFW.Length < 2)
 					{
 						return false;
 					}
@@ -201,7 +201,7 @@ namespace NorteVex.SCSITestSequence
 				}
 				else
 				{
-					if(m_Hddinfo.FWRev.Length < 4)
+					if(m_Hddinfo.FWRev.Length < 4 || sFW.Length < 2)
 					{
 						return false;
 					}
@@ -858,11 +858,10 @@ namespace NorteVex.SCSITestSequence
 
 
 			m_StepResult.TestEndTime = DateTime.Now;
+			// m_iRsltCode is set before SaveBinaryLog, so the log holds this run's value.
+			m_iRsltCode = iret;
 			SaveBinaryLog();
 
-			// m_iRsltCode is set after SaveBinaryLog, so the log holds the value from before this
-			// run.
-			m_iRsltCode = iret;
 
 
 			return iResult;

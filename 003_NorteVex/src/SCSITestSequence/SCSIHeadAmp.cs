@@ -240,9 +240,8 @@ namespace NorteVex.SCSITestSequence
             // m_Status keeps the raw status from GetHeadAmp, while m_iRsltCode keeps the mapped
             // 1/3/4 result. Both must be set before SaveBinaryLog writes them.
             m_Status = (byte)iRslt;
-            SaveBinaryLog();
-
             m_iRsltCode = iRetRslt;
+            SaveBinaryLog();
             return iRslt;
         }
         //==============================================================
