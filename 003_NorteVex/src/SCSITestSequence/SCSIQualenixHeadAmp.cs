@@ -28,9 +28,12 @@ namespace NorteVex.SCSITestSequence
 
             CHSRecord chsData = new CHSRecord();
 
-            // The return code is overwritten, so for an unknown model the measurement still runs
-            // on cylinder 0 with zero counts.
+            // For an unknown model the model check's return code is returned and nothing is measured.
             rtn = CheckModelParameters(m_Hddinfo.ModelType, ref chsData, ref iMsNum, ref m_uiMeasureCyl, ref uiOffset);
+            if (rtn != 0)
+            {
+                return rtn;
+            }
 
             // Get Head G by AGC
             rtn = MeasureHeadGain(ref m_Progress, m_uiMeasureCyl, iMsNum, ref iHdAmp);
