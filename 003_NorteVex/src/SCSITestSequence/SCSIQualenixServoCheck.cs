@@ -199,13 +199,13 @@ namespace NorteVex.SCSITestSequence
 
         /// <summary>
         /// Returns the index just after the "EOR]" marker, or 0 when none is found, which also
-        /// means 0 cannot mark a hit at the buffer start. The look-ahead reads up to 3 bytes past
-        /// i, so a partial marker at the buffer end can index past it.
+        /// means 0 cannot mark a hit at the buffer start. The scan stops where a whole marker no
+        /// longer fits, so the 3-byte look-ahead stays inside the buffer.
         /// </summary>
         private int SearchEOR(ref byte[] byBuffer, int st)
         {
             int i = st;
-            do
+            while (i + 3 < byBuffer.Length)
             {
                 if (byBuffer[i] == 'E')
                 {
@@ -227,7 +227,7 @@ namespace NorteVex.SCSITestSequence
                 else
                     i++;
 
-            } while (i < byBuffer.Length);
+            }
             return 0;
         }
 
@@ -238,7 +238,7 @@ namespace NorteVex.SCSITestSequence
         private int SearchMON(ref byte[] byBuffer, int st)
         {
             int i = st;
-            do
+            while (i + 3 < byBuffer.Length)
             {
                 if (byBuffer[i] == 'M')
                 {
@@ -259,7 +259,7 @@ namespace NorteVex.SCSITestSequence
                 }
                 else
                     i++;
-            } while (i < byBuffer.Length);
+            }
             return 0;
         }
         // PES Infoの取得
