@@ -124,7 +124,7 @@ namespace NorteVex.SCSITestSequence
 		#region Get SCSI Attribute
 		/// <summary>
 		/// Returns 0 on success, 1 when the sector read fails (sense data is kept), and 5 when
-		/// ProductType is not 3.
+		/// ProductType is not 3 or the model is not supported.
 		/// </summary>
 		public int CheckSMARTReadAttribute(ref double m_Progress)
 		{
@@ -165,6 +165,10 @@ namespace NorteVex.SCSITestSequence
 						m_CDBByte = cmdReadSect.m_CDBByte;
 						rtValue = 1;
 					}
+				}
+				else
+				{
+					rtValue = iRet;
 				}
 			}
 			else
@@ -564,13 +568,23 @@ namespace NorteVex.SCSITestSequence
 		}
 
         /// <summary>
-        /// The counters are never reset, so each call adds the whole list again. GetSSBLogText
-        /// calls this a second time after GetSSBLogData.
+        /// The counters are reset on each call, so calling this again after GetSSBLogData, as
+        /// GetSSBLogText does, gives the same totals.
         /// </summary>
         private int GetSSBSummary(ref System.Collections.ArrayList ssbEntrys)
 		{
 			int i;
 			byte sk = 0, sc = 0;
+
+			m_uiNumMedia = 0;
+			m_uiNumHard = 0;
+			m_uiNumRecoverable = 0;
+			m_uiNumOther = 0;
+			m_lngRDMTotal = 0;
+			m_lngRHETotal = 0;
+			m_lngWHETotal = 0;
+			m_lngRRETotal = 0;
+			m_lngSKETotal = 0;
 
 			for (i = 0; i < ssbEntrys.Count; i++)
 			{
