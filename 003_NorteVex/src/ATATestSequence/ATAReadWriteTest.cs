@@ -998,7 +998,7 @@ namespace NorteVex.ATATestSequence
 			ulCenterLBA = ((m_ulStartLBA + m_ulEndLBA) / 2);
 			ulDownLBA = ulCenterLBA;
 			ulUpLBA = ulCenterLBA;
-			ulDiffLBA = ulCenterLBA / maxCycle;
+			ulDiffLBA = ulCenterLBA / ((maxCycle == 0) ? 1UL : maxCycle);
 
 			//テストブロック数を設定 / Set block count
 			iBlockLocal = m_iBlock;
@@ -1232,7 +1232,7 @@ namespace NorteVex.ATATestSequence
 			m_ulLBA = m_ulStartLBA;
 
 			//開始・終了ｱﾄﾞﾚｽ間ｱﾄﾞﾚｽ差分を設定
-			ulDiffLBA = (m_ulStartLBA + m_ulEndLBA) / maxCycle;
+			ulDiffLBA = (m_ulStartLBA + m_ulEndLBA) / ((maxCycle == 0) ? 1UL : maxCycle);
 
 			//テストブロック数を設定 / Set block count
 			iBlockLocal = m_iBlock;

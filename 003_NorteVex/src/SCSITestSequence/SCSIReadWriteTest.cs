@@ -768,9 +768,9 @@ namespace NorteVex.SCSITestSequence
             ulSaveLBA = ulMiddle;
             // Each cycle moves ulAccSeek LBAs. One position climbs from the middle toward the end
             // and the other falls from the middle toward the start. For example, start 0, end 1000
-            // and maxCycle 10 give a middle of 500 and steps of 50. maxCycle 0 would cause a
-            // division by zero.
-            ulAccSeek = ulMiddle / ((ulong)((long)base.maxCycle));
+            // and maxCycle 10 give a middle of 500 and steps of 50. maxCycle 0 is treated as one
+            // cycle.
+            ulAccSeek = ulMiddle / ((base.maxCycle == 0L) ? 1UL : (ulong)((long)base.maxCycle));
             iBlock = this.m_iBlock;
             while ((iTEnd = this.CheckTestEnd(3)) == 0)
             {
@@ -922,8 +922,8 @@ namespace NorteVex.SCSITestSequence
             this.m_ulLBA = this.m_ulStartLBA;
             // The step is (start + end) / maxCycle. With start 0, end 1000 and maxCycle 10, the
             // far LBA grows by 100 each cycle, so seeks from the start become longer each time.
-            // maxCycle 0 would cause a division by zero.
-            ulSaveFullStroke = (this.m_ulStartLBA + this.m_ulEndLBA) / ((ulong)((long)base.maxCycle));
+            // maxCycle 0 is treated as one cycle.
+            ulSaveFullStroke = (this.m_ulStartLBA + this.m_ulEndLBA) / ((base.maxCycle == 0L) ? 1UL : (ulong)((long)base.maxCycle));
             iBlock = this.m_iBlock;
             while ((iTEnd = this.CheckTestEnd(4)) == 0)
             {
