@@ -146,6 +146,7 @@ namespace NorteVex.SCSITestSequence
 
                 //Get Manufacturing TFC Head Amp
                 iRet = GetHeadAmpMFG(ref iHdAmpIni);
+                if (iRet != Constants.eGlobal_No_Error) return iRet;
 
                 m_Progress = .50;
 
