@@ -68,6 +68,7 @@ namespace NorteVex.SCSITestSequence
             if (rc == 0)
             {
                 // Collect from the specified log sense pages.
+                m_bLogPages.Clear();
                 if (m_smtLog.m_bDefaultPages != null)
                 {
                     for (i = 0; i < m_smtLog.m_bDefaultPages.Length; i++)
@@ -78,8 +79,8 @@ namespace NorteVex.SCSITestSequence
                             0, 512);
                         bBuff = sjCmd_LogSense.m_byBuff;
 
-                        // m_bLogPages is never cleared here, so a second run appends five more
-                        // buffers behind the first five.
+                        // m_bLogPages is cleared before the loop, so each run holds only its own
+                        // buffers.
                         m_bLogPages.Add(bBuff);
                     }
                 }
