@@ -188,7 +188,7 @@ namespace NorteVex.SCSITestSequence
                     iRet = SeekAndDump(bHd, (uint)uiCyl);
                     if (iRet == Constants.eGlobal_No_Error)
                     {
-                        GetSeekAndDumpData(ref SecNoData, ref PesData);
+                        iRet = GetSeekAndDumpData(ref SecNoData, ref PesData);
                     }
                     RstSeekAndDump();
                 }
