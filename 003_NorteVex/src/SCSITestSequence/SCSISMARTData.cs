@@ -346,7 +346,10 @@ namespace NorteVex.SCSITestSequence
             // Fixed
             fixLen = 4 + 32;
 
-            uiTotalLen = (uint)(this.m_smtLogData.GetRowDataSize());
+            if (m_Hddinfo.ProductType == HDDInfoStruct.DT_QUALENIX_SCSI)
+                uiTotalLen = (uint)(4 + m_bBuffer.Length);
+            else
+                uiTotalLen = (uint)(this.m_smtLogData.GetRowDataSize());
             // Header
             fileBin.SaveLogHeader(fixLen + uiTotalLen, (uint)C_BLK.SMARTLOG, 0, fixLen, fp);
 
