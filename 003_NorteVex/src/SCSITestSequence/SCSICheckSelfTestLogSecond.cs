@@ -89,7 +89,7 @@ namespace NorteVex.SCSITestSequence
 			// retry flag so a retry is not counted.
 			if (ret == 4 || m_StepResult.ErrCode != (byte)(SCSISelfTestLog10ErrDef.SELF_TEST_LOG_EXCUTE_RESULT_PASS) || m_StepResult.ErrCodeL10_main != 0)
 			{
-				m_StepResult.ErrCodeOption += ((byte)(TestFlagDef.TEST_STEP_LOG_OPTION_NORRATIX)).ToString("X2");
+				m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + ((byte)(TestFlagDef.TEST_STEP_LOG_OPTION_NORRATIX)).ToString("X2");
 				m_StepResult.TestStopFlag = (byte)(StopFlagDef.TEST_STOP_FLAG_RETRY_NOT_COUNUP_FLAG);
 			}
 			else

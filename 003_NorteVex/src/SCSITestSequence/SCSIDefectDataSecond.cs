@@ -106,7 +106,7 @@ namespace NorteVex.SCSITestSequence
             // Otherwise the option is reset to "0000".
             if (m_StepResult.ErrCode != 0 || m_StepResult.ErrCodeL10_main != 0)
             {
-                m_StepResult.ErrCodeOption += ((byte)(TestCodeStep.H010X_DEFECT)).ToString("X2");
+                m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + ((byte)(TestCodeStep.H010X_DEFECT)).ToString("X2");
                 m_StepResult.TestStopFlag = 17;
             }
             else

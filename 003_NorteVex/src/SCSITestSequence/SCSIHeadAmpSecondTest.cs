@@ -122,7 +122,7 @@ namespace NorteVex.SCSITestSequence
             // Qualenix232
             if ( iRetRslt == 4 || m_StepResult.ErrCodeL10_main != 0)
             {
-                m_StepResult.ErrCodeOption += ((byte)0xD0).ToString("X2");
+                m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + ((byte)0xD0).ToString("X2");
                 m_StepResult.TestStopFlag = 17;
             }
             else

@@ -96,7 +96,7 @@ namespace NorteVex.SCSITestSequence
             // "A2D2", and the stop flag turns to JustLog so the run goes on.
             if (iResult == (int)CommonConstant.RSLT_NSUPT || this.m_StepResult.ErrCode != 0)//DataError or DataNotSupport.
             {
-                this.m_StepResult.ErrCodeOption += ((byte)0xD2).ToString("X2");
+                this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2") + ((byte)0xD2).ToString("X2");
                 this.m_StepResult.TestStopFlag = (byte)Enum_TestStopFlag.JustLog;
             }
             else
