@@ -198,5 +198,27 @@ namespace Tests.SCSI
                 Assert.Equal(new byte[] { 1, 2, 3 }, (byte[])readLong[0]);
             }
         }
+
+        // On an SJ drive whose event log holds no read hard error, the puncture check ends as "no
+        // marker found" and reports it. A disk of its own, so that no other test's errors are in
+        // its log.
+        [Fact]
+        public void PunctureCheckReportsNoMarkerOnADriveWithoutReadHardErrors()
+        {
+            string dir = Path.Combine(Dir, "puncture");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "rack.ini"), File.ReadAllText(Path.Combine(Dir, "rack.ini")));
+            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(dir, "rack.ini"));
+            NorteVex.GUI.Form1.FileFolderNames.TextLogFolder = dir;
+            NorteVex.GUI.Form1.FileFolderNames.TextLogFolderDetail = "";
+            hdd.ProductType = 5;
+            var step = new SCSISeqReadLongSpc(aspi, port, hdd);
+            step.RunThread();
+
+            Assert.Equal(17, step.GetStepResultStruct().TestStopFlag);
+            Assert.EndsWith("81", step.GetStepResultStruct().ErrCodeOption);
+            Assert.Equal(1.0, step.GetProgress());
+            Assert.Contains("Not Detect TORRITIX Puncture Pattern", step.GetPunctureData().ToString());
+        }
     }
 }

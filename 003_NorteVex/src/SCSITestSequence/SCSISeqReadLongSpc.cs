@@ -99,10 +99,16 @@ namespace NorteVex.SCSITestSequence
             {
                 SCSISJSSBLogTest ssbtest = new SCSISJSSBLogTest(m_aiTest, m_piSCSI, m_Hddinfo);
                 int ret = ssbtest.GetSSBLogData(ref m_SSBEntrys);
-                // With no read error entries in the log, the step returns early with no report
-                // text and no binary log.
+                // With no read error entries in the log, the step returns early as no marker found,
+                // still writing the report text and the binary log.
                 if (ssbtest.m_lngRHETotal == 0)
                 {
+                    m_StepResult.TestStopFlag = 17;
+                    m_StepResult.ErrCodeOption += 0x81.ToString("X2");
+                    m_strErrMsg.Append(GetPunctureData());
+                    m_StepResult.TestEndTime = DateTime.Now;
+                    SaveBinaryLog();
+                    m_Progress = 1;
                     m_iRsltCode = 1;
                     return 0;
                 }
