@@ -507,7 +507,7 @@ namespace NorteVex.SCSITestSequence
                     
                     if (ret != 0)
                     {
-                        ret = 0;
+                        ret = (i < 3) ? 0 : (int)TestStatus.ABORTED;
                         m_Progress = 0;
                         continue;
                     }
