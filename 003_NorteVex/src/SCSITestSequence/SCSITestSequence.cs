@@ -517,12 +517,12 @@ namespace NorteVex.SCSITestSequence
                 for (iLoop = 0; iLoop < this.m_bDefaultPages.Length; iLoop++)
                 {
                     bLogPage = new Byte[(int)CommonConstant.BUFFERSIZE_512];
-                    // Only the status of the last page survives the loop; a failure on an earlier
-                    // page is overwritten.
-                    retSts = logSense.IssueCommand(this.m_bDefaultPages[iLoop],
+                    // The status of the first failing page is kept for the whole loop.
+                    int iSts = logSense.IssueCommand(this.m_bDefaultPages[iLoop],
                                                    (byte)Enum_SCSICommands_0x4D.Mod_RetrieveCurrentValue,
                                                    (uint)Enum_SCSICommands_0x4D.Par_IDT_DisableSaveParm,
                                                    (int)CommonConstant.BUFFERSIZE_512);
+                    if (retSts == (int)CommonConstant.STS_NORMAL) retSts = iSts;
                     this.m_Progress += stepTime;
                     // The command's own buffer replaces the freshly allocated one, so the
                     // allocation above is never used.
