@@ -452,12 +452,12 @@ namespace NorteVex.SCSITestSequence
       sb.Append(String.Format("       Recoverable Read Error   :{0}\r\n", this.m_RecoverableRDCnt));
       sb.Append(String.Format("       Unrecoverable Read Error :{0}\r\n", this.m_UnRecoverableRDCnt));
       sb.Append(String.Format("       Read Byte                :{0}\r\n", this.m_ReadByte));
-      // The rates are shown with one decimal place.
-      sb.Append(String.Format("       Read Error Rate          :{0,1:0.0}\r\n", this.m_ReadErrRate));
+      // The rates are shown in scientific notation with one decimal place.
+      sb.Append(String.Format("       Read Error Rate          :{0,1:0.0E+00}\r\n", this.m_ReadErrRate));
       sb.Append(String.Format("       Recoverable Write Error  :{0}\r\n", this.m_RecoverableWTCnt));
       sb.Append(String.Format("       Unrecoverable Write Error:{0}\r\n", this.m_UnRecoverableWTCnt));
       sb.Append(String.Format("       Write Byte               :{0}\r\n", this.m_WriteByte));
-      sb.Append(String.Format("       Write Error Rate         :{0,1:0.0}\r\n", this.m_WriteErrRate));
+      sb.Append(String.Format("       Write Error Rate         :{0,1:0.0E+00}\r\n", this.m_WriteErrRate));
       sb.Append(String.Format("       Max Drive Temperature (C):{0}\r\n", this.m_MaxTemp));
       sb.Append(String.Format("       Re-allocated Sector Count:{0}\r\n", this.m_ReallocatedSctCnt));
       sb.Append(String.Format("       Spindle Start/Stop Count :{0}\r\n", this.m_StartStopCnt));
