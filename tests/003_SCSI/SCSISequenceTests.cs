@@ -46,5 +46,25 @@ namespace Tests.SCSI
                 f.Close();
             }
         }
+
+        // A disk whose model name is shorter than three characters is scanned like any other,
+        // and the sequence runs on it to its end.
+        [Fact]
+        public void ADiskWithATwoCharacterModelNameIsScannedAndTested()
+        {
+            string rack = File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(Form1).Assembly.Location), "rack.ini"));
+            using (Station st = new Station(rack.Replace("Product=SCSI DISK 0", "Product=X1"), "[User Information]\r\nDrive Type=3\r\n"))
+            {
+                Form1 f = st.Start();
+                Tool(f, "SCAN");
+                Tool(f, "Start");
+                Assert.True(Station.Pump(() => !Station.Field<Timer>(f, "timer1").Enabled, 120000));
+
+                AxMSFlexGrid g = Station.Field<AxMSFlexGrid>(f, "flexSCSIPortInfo");
+                Assert.Equal("X1", g.get_TextMatrix(1, 2).Trim());
+                Assert.Equal("Drive Pass", g.get_TextMatrix(1, 8));
+                f.Close();
+            }
+        }
     }
 }

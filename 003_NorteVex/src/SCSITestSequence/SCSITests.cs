@@ -205,13 +205,13 @@ namespace NorteVex.SCSITestSequence
       // The model prefix takes priority over the device group. DK3, DK5 and DKR give a fixed
       // product, and HUS and IC use the group. Any other model with group 2 or an unknown group is
       // "other", and the method then returns false.
-      if ( strModel.Substring(0,3) == "DK3" ) {
+      if ( strModel.PadRight(3,' ').Substring(0,3) == "DK3" ) {
         iProduct = 3;
       }
-      else if ( strModel.Substring(0,3) == "DK5" ) {
+      else if ( strModel.PadRight(3,' ').Substring(0,3) == "DK5" ) {
         iProduct = 3;
       }
-      else if ( strModel.Substring(0,3) == "HUS" ) {
+      else if ( strModel.PadRight(3,' ').Substring(0,3) == "HUS" ) {
         if ( wk_iIFType==1 ) {
           iProduct = 3;
         }             
@@ -219,10 +219,10 @@ namespace NorteVex.SCSITestSequence
           iProduct = 5;	
         }  
       }
-      else if ( strModel.Substring(0,3) == "DKR" ) {
+      else if ( strModel.PadRight(3,' ').Substring(0,3) == "DKR" ) {
         iProduct = 5;
       }
-      else if ( strModel.Substring(0,2) == "IC" ) {
+      else if ( strModel.PadRight(3,' ').Substring(0,2) == "IC" ) {
         if ( wk_iIFType==2 ) {
           iProduct = 4;	
         }
@@ -699,6 +699,7 @@ namespace NorteVex.SCSITestSequence
 
             //--- 行データが途中で終わっているのをスキップ ---//
             if ( strbf == "" ) {
+              aryResult.Clear();
               continue;
             }
 
