@@ -45,6 +45,10 @@ namespace NorteVex.SCSITestSequence
             else if (Key == SortKey.ID)
             {
                 // ID
+                if (Convert.ToByte(SSBLogEx.m_ID) == Convert.ToByte(SSBLogEy.m_ID))
+                {
+                    return 0;
+                }
                 if (Convert.ToByte(SSBLogEx.m_ID) < Convert.ToByte(SSBLogEy.m_ID))
                 {
                     return -1;
@@ -65,7 +69,11 @@ namespace NorteVex.SCSITestSequence
                 else if (Convert.ToByte(SSBLogEx.m_ID) == Convert.ToByte(SSBLogEy.m_ID))
                 {
                     // POC
-                    if (SSBLogEx.m_SSBLogHeader.POHCount <= SSBLogEy.m_SSBLogHeader.POHCount)
+                    if (SSBLogEx.m_SSBLogHeader.POHCount == SSBLogEy.m_SSBLogHeader.POHCount)
+                    {
+                        return 0;
+                    }
+                    if (SSBLogEx.m_SSBLogHeader.POHCount < SSBLogEy.m_SSBLogHeader.POHCount)
                     {
                         return -1;
                     }
