@@ -30,6 +30,7 @@ namespace NorteVex.SMARTMODULE
             for (int i=0; i<AV.Length; i++)
             {
                 AV[i] = new stAttrVal();
+                AV[i].Reset();
             }
         }
     }
