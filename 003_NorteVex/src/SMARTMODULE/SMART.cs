@@ -118,9 +118,8 @@ namespace NorteVex.SMARTMODULE
                     {
                         if (Attri[i].Worst <= Thresh[i].AttrThresh)
                         {
-                            // bCrErrNum is not advanced after a hit, so the next hit overwrites
-                            // this slot; the count grows only for attributes that pass.
-                            bAttri[bCrErrNum] = Attri[i].IDNumber;
+                            // Each hit takes the next free slot.
+                            bAttri[bCrErrNum++] = Attri[i].IDNumber;
                         }
                     }
                 }
@@ -137,7 +136,7 @@ namespace NorteVex.SMARTMODULE
                         if (Attri[i].IDNumber == (int)ATTRIBUTE_ID_MOBILITY.TEMPERATURE_CELSIUS_RAW &&
                             Attri[i].Worst < 60)
                         {
-                            bAttri[bCrErrNum] = Attri[i].IDNumber;
+                            bAttri[bCrErrNum++] = Attri[i].IDNumber;
                             continue;
                         }
                     }
@@ -146,14 +145,12 @@ namespace NorteVex.SMARTMODULE
                     // branch.
                     if (Attri[i].Worst < Thresh[i].AttrThresh)
                     {
-                        bAttri[bCrErrNum] = Attri[i].IDNumber;
+                        bAttri[bCrErrNum++] = Attri[i].IDNumber;
                         continue;
                     }
 
                 }
-                // Other product types reach this line for every attribute, so they never record a
-                // failing ID.
-                bCrErrNum++;
+                // Other product types never record a failing ID.
             }
             return bAttri;
         }
@@ -480,22 +477,21 @@ namespace NorteVex.SMARTMODULE
                 return txtLog;
             }
 
-            // GetAttributeIndex gives -1 when an ID is absent, and AV[-1] throws, so every ID
-            // looked up here must be present.
-            uint Power_On_Hours = BitConverter.ToUInt32(AV[this.GetAttributeIndex(0x09, ref AV)].RawAtb, 0);
-            uint Power_Cycle_Counts = BitConverter.ToUInt32(AV[this.GetAttributeIndex(0x0c, ref AV)].RawAtb, 0);
-            uint Number_Of_Start_Stop = BitConverter.ToUInt32(AV[this.GetAttributeIndex(0x04, ref AV)].RawAtb, 0);
+            // An ID that is absent reads as all-zero raw bytes.
+            uint Power_On_Hours = BitConverter.ToUInt32(GetRawAtbOrZero(0x09, AV), 0);
+            uint Power_Cycle_Counts = BitConverter.ToUInt32(GetRawAtbOrZero(0x0c, AV), 0);
+            uint Number_Of_Start_Stop = BitConverter.ToUInt32(GetRawAtbOrZero(0x04, AV), 0);
             // Bytes 2-3 and 4-5 of attribute 0xc2 are read as signed 16-bit highest and lowest
             // temperatures.
-            short max_Temper = BitConverter.ToInt16(AV[this.GetAttributeIndex(0xc2, ref AV)].RawAtb, 2);
-            short min_Temper = BitConverter.ToInt16(AV[this.GetAttributeIndex(0xc2, ref AV)].RawAtb, 4);
-            uint G_error_count = BitConverter.ToUInt16(AV[this.GetAttributeIndex(0xbf, ref AV)].RawAtb, 4);
-            ushort UDMA_CRCErr_count = BitConverter.ToUInt16(AV[this.GetAttributeIndex(0xc7, ref AV)].RawAtb, 4);
+            short max_Temper = BitConverter.ToInt16(GetRawAtbOrZero(0xc2, AV), 2);
+            short min_Temper = BitConverter.ToInt16(GetRawAtbOrZero(0xc2, AV), 4);
+            uint G_error_count = BitConverter.ToUInt16(GetRawAtbOrZero(0xbf, AV), 4);
+            ushort UDMA_CRCErr_count = BitConverter.ToUInt16(GetRawAtbOrZero(0xc7, AV), 4);
             uint load_count = 0;
             // The load count uses only the low three raw bytes, e.g. 0x10, 0x27, 0x00 gives 10000.
-            load_count += AV[this.GetAttributeIndex(0xc1, ref AV)].RawAtb[0];
-            load_count += (uint)AV[this.GetAttributeIndex(0xc1, ref AV)].RawAtb[1] << 8;
-            load_count += (uint)AV[this.GetAttributeIndex(0xc1, ref AV)].RawAtb[2] << 16;
+            load_count += GetRawAtbOrZero(0xc1, AV)[0];
+            load_count += (uint)GetRawAtbOrZero(0xc1, AV)[1] << 8;
+            load_count += (uint)GetRawAtbOrZero(0xc1, AV)[2] << 16;
 
             //------------
             //  Power On Hours
@@ -557,6 +553,19 @@ namespace NorteVex.SMARTMODULE
                 }
             }
             return iIndex;
+        }
+
+        /// <summary>
+        /// Returns the raw bytes of the given ID, or six zero bytes when there is none.
+        /// </summary>
+        private byte[] GetRawAtbOrZero(byte bID, stAttrVal[] AV)
+        {
+            int iIndex = this.GetAttributeIndex(bID, ref AV);
+            if (iIndex < 0)
+            {
+                return new byte[6];
+            }
+            return AV[iIndex].RawAtb;
         }
 
         /// <summary>
@@ -1752,8 +1761,8 @@ namespace NorteVex.SMARTMODULE
                     stSEL[Cnt].ErrorLBA += stSEL[Cnt].TaskFileData[3];
                     stSEL[Cnt].ErrorLBA += (ulong)stSEL[Cnt].TaskFileData[5] << 8;
                     stSEL[Cnt].ErrorLBA += (ulong)stSEL[Cnt].TaskFileData[7] << 16;
-                    // TaskFileDataの6byte目にあるのは四ビットしか使用されていないため除外
-                    stSEL[Cnt].ErrorLBA += (ulong)(stSEL[Cnt].TaskFileData[4] & 0x0F) << 24;
+                    // TaskFileData[4] holds LBA bits 24-31.
+                    stSEL[Cnt].ErrorLBA += (ulong)stSEL[Cnt].TaskFileData[4] << 24;
 
                     if (this.m_Hddinfo.ProductType == (int)PRODUCT_TYPE.QUALENIX)
                     {
@@ -1831,6 +1840,10 @@ namespace NorteVex.SMARTMODULE
             if (Max_Err_Cnt > 256)
             {
                 Max_Err_Cnt = 255;
+            }
+            if (Max_Err_Cnt > stSEL.Length)
+            {
+                Max_Err_Cnt = (uint)stSEL.Length;
             }
 
             // Soert
@@ -2318,16 +2331,20 @@ namespace NorteVex.SMARTMODULE
             //----------
             //分類の開始
             //----------
-            uint Max_Err_Cnt = stSLH.ErrorCount;
+            uint Max_Err_Cnt = stSHL.ErrorCount;
             // The count is capped at 255 so the index stays below the 256-slot extended array.
             if (Max_Err_Cnt >= 256)
             {
                 Max_Err_Cnt = 255;
             }
+            if (Max_Err_Cnt > stSEL.Length)
+            {
+                Max_Err_Cnt = (uint)stSEL.Length;
+            }
             byte btExtErrType;
             for (int count = 0; count < Max_Err_Cnt; count++)
             {
-                // This reads the member stSLH, not the stSHL argument.
+                // Only entries filled by the log reader are classified.
                 if (stSEL[count].blEnable == true)
                 {
                     //-------------
