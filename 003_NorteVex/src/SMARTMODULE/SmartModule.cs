@@ -11,7 +11,7 @@ namespace NorteVex.SMARTMODULE
     #region ErrLog Perser
 
     /// <summary>
-    /// Orders SMART error log entries by LifeTimeStamp, then by the first non-zero command
+    /// Orders SMART error log entries by LifeTimeStamp, then by the first differing command
     /// timestamp.
     /// </summary>
     public class ErrLogComparer : IComparer
@@ -33,16 +33,14 @@ namespace NorteVex.SMARTMODULE
                     {
                         // Both entries are assumed to have CmdData arrays of equal length, as
                         // Reset gives five; a shorter CompY array throws.
-                        if( CompX.CmdData[i].CmdTimestamp != 0 )
+                        if( CompX.CmdData[i].CmdTimestamp != CompY.CmdData[i].CmdTimestamp )
                         {
                             if( CompX.CmdData[i].CmdTimestamp < CompY.CmdData[i].CmdTimestamp ) return( -1 );
                             else return( 1 );
                         }
                     }
-                    // Equal stamps with all command timestamps zero return 1, never 0, so the
-                    // order is not consistent for equal items and a sort may place them either
-                    // way.
-                    return( 1 ); // 일단 2 Index로 판정해서 1로 하나 더이상의 조건은 칸다. 
+                    // Equal stamps with all command timestamps equal return 0.
+                    return( 0 ); // 일단 2 Index로 판정해서 1로 하나 더이상의 조건은 칸다. 
                 }
                 return( 1 );
             }

@@ -20,8 +20,8 @@ namespace NorteVex.SMARTPersistent
         public SortKey Key;
 
         /// <summary>
-        /// Returns -1 when x has the earlier timestamp and 1 in every other case. The timestamp is
-        /// compared field by field: hour_h first, then hour, then sec.
+        /// Returns -1 when x has the earlier timestamp, 0 when the timestamps are equal and 1
+        /// otherwise. The timestamp is compared field by field: hour_h first, then hour, then sec.
         /// </summary>
         public int Compare(object x, object y)
         {
@@ -47,10 +47,9 @@ namespace NorteVex.SMARTPersistent
                             // sec decides the order only when both hour_h and hour match.
                             if (xa.sec < ya.sec)
                                 return (-1);
-                            // When hour_h, hour and sec are all equal, this returns 1, the same as
-                            // when x is later.
+                            // When hour_h, hour and sec are all equal, this returns 0.
                             if (xa.sec == ya.sec)
-                                return (1);
+                                return (0);
                             else
                                 return (1);
                         }
