@@ -678,7 +678,7 @@ namespace NorteVex.SMARTPersistent
                             ARMRaw.CumulSpinUpRetrycnt[1].ToString() + "(" + szReadthreshold + ") " +
                             ARMRaw.CumulSpinUpRetrycnt[2].ToString() + "(" + szReadthreshold + ") \r\n";
             strOut += "      Last spin retry count         : " +
-                            ARMRaw.LastLoadRetryCnt.ToString( "" ) + "\r\n";
+                            ARMRaw.SpinupLastRetry.ToString( "" ) + "\r\n";
 
             strOut += "      Read error count              : " +
                             ARMRaw.CumulRdErrCnt[0].ToString( "" ) + "(" + ARMRaw.NumofblksRdinPart0.ToString( "X" ) + "h) " +
