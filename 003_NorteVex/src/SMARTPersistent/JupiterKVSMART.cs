@@ -418,7 +418,7 @@ namespace NorteVex.SMARTPersistent
             ARMRaw.GrossSeekCnt = uiRawDataSet( ref nStart, pData );
             ARMRaw.GrossLoadErrCnt = usRawDataSet( ref nStart, pData );
             nStart = 0x047C;
-            ARMRaw.GrossLoadCnt = ulRawDataSet( ref nStart, pData );
+            ARMRaw.GrossLoadCnt = uiRawDataSet( ref nStart, pData );
             ARMRaw.GrossSpinUpErroCnt = usRawDataSet( ref nStart, pData );
             nStart = 0x0484;
             ARMRaw.GrossSpinUpCnt = uiRawDataSet( ref nStart, pData );
