@@ -3441,23 +3441,7 @@ namespace NorteVex.BitFlipForms
 				NorteVex.ATATestSequence.ATATests chkMAXECC = new NorteVex.ATATestSequence.ATATests();
 				chkMAXECC.SetDefaultMaxECC(m_diTest, m_PortInfo, m_Hddinfo, ref retMonResult);
 
-				if(BinWrite != null && BFSaveCheckBox.Checked == true)
-				{
-					BinWrite.Close();
-					GZLibClass gzlib = new GZLibClass();
-					// The temp file is deleted only when compression succeeds, so a failed
-					// compression leaves the uncompressed data on disk. The target name is
-					// sSaveFileName with its last three characters removed.
-					if (gzlib.ZipFile(sSaveFileName, sSaveFileName.Substring(0, sSaveFileName.Length - 3), 3) == 0 && File.Exists(sSaveFileName))
-						File.Delete(sSaveFileName);
-				}
-				if(BinRead != null && BFLoadCheckBox.Checked == true)
-				{
-					BinRead.Close();
-					string strTmpfilename = sLoadFileName + ".tmp";
-					if (File.Exists(strTmpfilename))
-					    File.Delete(strTmpfilename);
-				}
+				CloseSaveLoadFiles();
 				BitFlipPicBox.Refresh();
 				// Controls are re-enabled only when a new run would be allowed.
 				if(bDriveConnected && iRestrict != -1)
@@ -3470,25 +3454,36 @@ namespace NorteVex.BitFlipForms
 			else
 			{
 				ModeChange(NORMAL);
-				if(BinWrite != null && BFSaveCheckBox.Checked == true)
-				{
-					BinWrite.Close();
-					GZLibClass gzlib = new GZLibClass();
-					if (gzlib.ZipFile(sSaveFileName, sSaveFileName.Substring(0, sSaveFileName.Length - 3), 3) == 0 && File.Exists(sSaveFileName))
-						File.Delete(sSaveFileName);
-				}
-				if(BinRead != null && BFLoadCheckBox.Checked == true)
-				{
-					BinRead.Close();
-					string strTmpfilename = sLoadFileName + ".tmp";
-					if (File.Exists(strTmpfilename))
-					    File.Delete(strTmpfilename);
-				}
+				CloseSaveLoadFiles();
 			}
 			btnAbort.Enabled = false;
 			btnExecute.Enabled = true;
 			BtnCpyBitFlip.Enabled = true;
 			BtnSaveBitFlip.Enabled = true;
+		}
+		/// <summary>
+		/// Closes the run's save and load files: the saved data is compressed, and the load's temp
+		/// file is deleted.
+		/// </summary>
+		private void CloseSaveLoadFiles()
+		{
+			if(BinWrite != null && BFSaveCheckBox.Checked == true)
+			{
+				BinWrite.Close();
+				GZLibClass gzlib = new GZLibClass();
+				// The temp file is deleted only when compression succeeds, so a failed
+				// compression leaves the uncompressed data on disk. The target name is
+				// sSaveFileName with its last three characters removed.
+				if (gzlib.ZipFile(sSaveFileName, sSaveFileName.Substring(0, sSaveFileName.Length - 3), 3) == 0 && File.Exists(sSaveFileName))
+					File.Delete(sSaveFileName);
+			}
+			if(BinRead != null && BFLoadCheckBox.Checked == true)
+			{
+				BinRead.Close();
+				string strTmpfilename = sLoadFileName + ".tmp";
+				if (File.Exists(strTmpfilename))
+				    File.Delete(strTmpfilename);
+			}
 		}
         #region Eventhandler
         private void BitFlipForm_Closed(object sender, System.EventArgs e)
