@@ -109,16 +109,23 @@ namespace Tests.SCSI
             Assert.Equal(0x0700, l10);
         }
 
+        // A rack of its own in the folder Dir/name, so that the disk image there is new.
+        static string OwnDisk(string name)
+        {
+            string dir = Path.Combine(Dir, name);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "rack.ini"), File.ReadAllText(Path.Combine(Dir, "rack.ini")));
+            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(dir, "rack.ini"));
+            return dir;
+        }
+
         // The SSB log step on an SJ drive (product type 5) reads the drive's event log through LOG
         // DUMP: the two blocks the sequential read found unreadable are two read hard errors, which
         // stop the test (0650h). A disk of its own, so that no other test's errors are in its log.
         [Fact]
         public void SSBLogStepStopsTheTestOnTheReadHardErrorsOfTheDrivesLog()
         {
-            string dir = Path.Combine(Dir, "ssb");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "rack.ini"), File.ReadAllText(Path.Combine(Dir, "rack.ini")));
-            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(dir, "rack.ini"));
+            string dir = OwnDisk("ssb");
             ReadStep(5).RunThread();
 
             NorteVex.GUI.Form1.FileFolderNames.TextLogFolder = dir;
@@ -205,10 +212,7 @@ namespace Tests.SCSI
         [Fact]
         public void PunctureCheckReportsNoMarkerOnADriveWithoutReadHardErrors()
         {
-            string dir = Path.Combine(Dir, "puncture");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "rack.ini"), File.ReadAllText(Path.Combine(Dir, "rack.ini")));
-            Environment.SetEnvironmentVariable("VELVIBEX_RACK", Path.Combine(dir, "rack.ini"));
+            string dir = OwnDisk("puncture");
             NorteVex.GUI.Form1.FileFolderNames.TextLogFolder = dir;
             NorteVex.GUI.Form1.FileFolderNames.TextLogFolderDetail = "";
             hdd.ProductType = 5;
