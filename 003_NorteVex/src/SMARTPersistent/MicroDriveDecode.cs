@@ -242,12 +242,12 @@ namespace NorteVex.SMARTPersistent
             this.MNCRaw.TempDisTribution[4] = this.usRawDataSet(ref start, buffer);
             this.MNCRaw.TempDisTribution[5] = this.usRawDataSet(ref start, buffer);
             this.MNCRaw.TempDisTribution[6] = this.usRawDataSet(ref start, buffer);
-            // This distribution entry is read with the wider 32-bit reader and cast to int, so the
-            // cursor advances further here than for its neighbours. The layout depends on that
-            // width.
-            this.MNCRaw.TempDisTribution[7] = (int)this.uiRawDataSet(ref start, buffer);
+            // The last distribution entries are 16-bit like their neighbours. The layout depends on
+            // that width.
+            this.MNCRaw.TempDisTribution[7] = this.usRawDataSet(ref start, buffer);
             this.MNCRaw.TempDisTribution[8] = this.usRawDataSet(ref start, buffer);
-            for (int flipIndex = 0; flipIndex < this.CounterDefault; flipIndex++)
+            this.MNCRaw.TempDisTribution[9] = this.usRawDataSet(ref start, buffer);
+            for (int flipIndex = 0; flipIndex < this.CounterHeadFlip; flipIndex++)
             {
                 this.MNCRaw.HeadFlipCnt[flipIndex] = this.usRawDataSet(ref start, buffer);
             }
