@@ -362,11 +362,11 @@ namespace NorteVex.SMARTPersistent
 			strret += "      Start/stop count              : " + PFVRaw.STStopCnt.ToString("") + "\r\n";
 			// Each cumulative array is printed from index 2 down to 0. The value in brackets after
 			// each entry is a fixed label from the strings above, not a field.
-			strret += "      Total spinup time             : " + PFVRaw.CumulSpinuprawCnt[2].ToString("") + "(" + PFVRaw.SpinUpCntinPart0.ToString("X") + "h) " + PFVRaw.CumulSpinuprawCnt[1].ToString("") + "(" + strBufAuto + ") " + PFVRaw.CumulSpinuprawCnt[0] + "(" + strBufAuto + ") \r\n";
+			strret += "      Total spinup time             : " + PFVRaw.CumulSpinuprawCnt[2].ToString("") + "(" + PFVRaw.SpinUpCntEvepartition.ToString("X") + "h) " + PFVRaw.CumulSpinuprawCnt[1].ToString("") + "(" + strBufAuto + ") " + PFVRaw.CumulSpinuprawCnt[0] + "(" + strBufAuto + ") \r\n";
 			// The stored value counts 100 ms units, so 7 prints as 700 ms.
 			strret += "      Last spinup time              : " + PFVRaw.LastSpinUptime*100 + " ms\r\n";
 			strret += "      Spin refernce                 : " + PFVRaw.SpinUpRefVal.ToString("") + "\r\n";
-			strret += "      Total spin retries            : " + PFVRaw.CumulSpinUpRetrycnt[2].ToString("") + "(" + PFVRaw.SpinUpCntinPart1.ToString("X") + "h) " + PFVRaw.CumulSpinUpRetrycnt[1].ToString("") + "(" + strBufAuto + ") " + PFVRaw.CumulSpinUpRetrycnt[0].ToString("") + "(" + strBufAuto + ") \r\n";
+			strret += "      Total spin retries            : " + PFVRaw.CumulSpinUpRetrycnt[2].ToString("") + "(" + PFVRaw.SpinUpCntinPart0.ToString("X") + "h) " + PFVRaw.CumulSpinUpRetrycnt[1].ToString("") + "(" + strBufAuto + ") " + PFVRaw.CumulSpinUpRetrycnt[0].ToString("") + "(" + strBufAuto + ") \r\n";
 			strret += "      Last spin retry count         : " + PFVRaw.LastRetryCnt.ToString("") + "\r\n";	//Spin Retry
 			strret += "      Read error count              : " + PFVRaw.CumulRdErrCnt[2].ToString("")  + "(" + PFVRaw.ofblksRdinPart0.ToString("X") + "h) " + PFVRaw.CumulRdErrCnt[1].ToString("") + "(" + strBufRaw + ") " + PFVRaw.CumulRdErrCnt[0].ToString("") + "(" + strBufRaw + ") \r\n";
 			strret += "      Seek error count              : " + PFVRaw.CumulSeekErrCnt[2].ToString("")  + "(" + PFVRaw.ofSeekCntinPart0.ToString("X") + "h) " + PFVRaw.CumulSeekErrCnt[1].ToString("") + "(" + strBufSeektime + ") " + PFVRaw.CumulSeekErrCnt[0].ToString("") + "(" + strBufSeektime + ") \r\n";
@@ -568,7 +568,7 @@ namespace NorteVex.SMARTPersistent
 		{
 			CSVData[(int)SMARTCSVData.ePoh] = PFVRaw.PorHrs1;
 			CSVData[(int)SMARTCSVData.eLHr] = PFVRaw.LoadHr;
-			CSVData[(int)SMARTCSVData.eStart] = (ulong)PFVRaw.SpinUpCntinPart0;
+			CSVData[(int)SMARTCSVData.eStart] = (ulong)PFVRaw.SpinUpCntEvepartition;
 			CSVData[(int)SMARTCSVData.ePwCyc] = PFVRaw.PwCycleCnt;
 			CSVData[(int)SMARTCSVData.eSStop] = PFVRaw.STStopCnt;
 			CSVData[(int)SMARTCSVData.eLUnLd] = PFVRaw.LoadUnloadCnt;
