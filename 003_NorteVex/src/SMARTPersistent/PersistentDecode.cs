@@ -386,7 +386,7 @@ namespace NorteVex.SMARTPersistent
             else Ret += "      Attribute Autosave            : enabled\r\n";
             Ret += "      Power cycle Count             : " + V3Raw.PwcycleCnt.ToString() + "\r\n";
             Ret += "      Start/stop Count              : " + V3Raw.StstopCnt.ToString() + "\r\n";
-            Ret += "      Total Spinup Time             : " + V3Raw.RawSpinTotalTime[2].ToString() + "(" + V3Raw.SpinUpCntinPart.ToString("X") + "h)" + V3Raw.RawSpinTotalTime[2].ToString() + "(" + max2_cnt + ")" + V3Raw.RawSpinTotalTime[2].ToString() + "(" + max2_cnt + ")" + "\r\n";
+            Ret += "      Total Spinup Time             : " + V3Raw.RawSpinTotalTime[2].ToString() + "(" + V3Raw.SpinUpCntinPart.ToString("X") + "h)" + V3Raw.RawSpinTotalTime[1].ToString() + "(" + max2_cnt + ")" + V3Raw.RawSpinTotalTime[0].ToString() + "(" + max2_cnt + ")" + "\r\n";
             // The stored value counts 100 ms units, so 25 prints as 2500 ms.
             Ret += "      Last Spinup Time              : " + V3Raw.LastRawSpinTime * 100 + " ms\r\n";
             // The three-entry counters are printed in index order 2, 1, 0, each followed by a
