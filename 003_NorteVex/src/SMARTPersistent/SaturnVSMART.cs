@@ -134,10 +134,9 @@ namespace NorteVex.SMARTPersistent
 			{
 				STNRaw.CumulSpinUpRetrycnt[i1] = usRawDataSet(ref ptr, bRaw);
 			}
-			// This second read overwrites the SpinUpCntinPart0 value read a few lines above, so
-			// only this later word survives. The report line for spin retries prints
-			// SpinUpCntinPart1, which is never assigned here.
-			STNRaw.SpinUpCntinPart0	= usRawDataSet(ref ptr, bRaw);
+			// This word is the partition count for the spin retry group. The report line for
+			// spin retries prints it as SpinUpCntinPart1.
+			STNRaw.SpinUpCntinPart1	= usRawDataSet(ref ptr, bRaw);
 			STNRaw.LastRetryCnt 		= usRawDataSet(ref ptr, bRaw);
 			STNRaw.WstValforSpinUpRetry = bRawDataSet(ref ptr, bRaw);
 
