@@ -813,7 +813,7 @@ namespace NorteVex.UtilityTools {
                 AKEsts.Clear();
 
                 cmdresult.Clear();
-                cmdresult.Text += "Command Success";
+                cmdresult.Text += ( intRtn != 0 ) ? "Command Fail" : "Command Success";
 
                 // These state bytes are read only after GetSecurityStatus has run. A code outside
                 // the listed cases leaves its box empty, because all three boxes were cleared
