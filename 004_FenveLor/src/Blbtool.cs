@@ -56,12 +56,14 @@ namespace FenveLor
 
             if (File.Exists(sfilename))
             {
-                // If unpacking fails, the record is still appended to whatever temp exists, so the
-                // summary may then hold only the new record.
+                // If unpacking fails, the existing summary is left untouched and the new record is
+                // not saved.
                 iret = UnZipFile(sfilename, sfilename + "tmp");
                 if (iret != 0)
                 {
                     ShowErrorMes("File IO Error !");
+                    File.Delete(sfilename + "tmp");
+                    return;
                 }
             }
             save_blb(drv, sfilename + "tmp");
