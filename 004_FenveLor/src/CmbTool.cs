@@ -238,10 +238,10 @@ namespace FenveLor
 		{
 			string sCSN=cmb.Text;
 			// The last remaining item is never removed. Text not in the list is only cleared.
-			// Removal uses SelectedIndex, not the position of Text.
+			// Removal uses the position of Text in the list.
 			if(cmb.Items.Contains(sCSN) && cmb.Items.Count >1)
 			{
-				cmb.Items.RemoveAt(cmb.SelectedIndex);
+				cmb.Items.RemoveAt(cmb.Items.IndexOf(sCSN));
 				cmb.SelectedIndex=cmb.Items.Count-1;
 			}
 			else
