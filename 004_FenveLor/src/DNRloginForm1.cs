@@ -1031,7 +1031,7 @@ namespace FenveLor
 			makeYMD(sYearMfg, sMonthMfg, sDayMfg, out sMFGdate);
 			if(sYearMfg != "" && sMonthMfg != "" && sDayMfg != "")
 			{
-				dtMFG = new DateTime(System.Convert.ToInt32(sYearMfg), System.Convert.ToInt32(sMonthMfg), System.Convert.ToInt32(sDayMfg));
+				dtMFG = new DateTime(System.Convert.ToInt32(sYearMfg), System.Convert.ToInt32(sMonthMfg), Math.Min(System.Convert.ToInt32(sDayMfg), DateTime.DaysInMonth(System.Convert.ToInt32(sYearMfg), System.Convert.ToInt32(sMonthMfg))));
 			}
 		}
 
@@ -1055,7 +1055,7 @@ namespace FenveLor
 			makeYMD(sYearMfg, sMonthMfg, sDayMfg, out sMFGdate);
 			if(sYearMfg != "" && sMonthMfg != "" && sDayMfg != "")
 			{
-				dtMFG = new DateTime(System.Convert.ToInt32(sYearMfg), System.Convert.ToInt32(sMonthMfg), System.Convert.ToInt32(sDayMfg));
+				dtMFG = new DateTime(System.Convert.ToInt32(sYearMfg), System.Convert.ToInt32(sMonthMfg), Math.Min(System.Convert.ToInt32(sDayMfg), DateTime.DaysInMonth(System.Convert.ToInt32(sYearMfg), System.Convert.ToInt32(sMonthMfg))));
 			}
 		}
 
@@ -1075,7 +1075,7 @@ namespace FenveLor
 			makeYMD(sYearMfg, sMonthMfg, sDayMfg, out sMFGdate);
 			if(sYearMfg != "" && sMonthMfg != "" && sDayMfg != "")
 			{
-				dtMFG = new DateTime(System.Convert.ToInt32(sYearMfg), System.Convert.ToInt32(sMonthMfg), System.Convert.ToInt32(sDayMfg));
+				dtMFG = new DateTime(System.Convert.ToInt32(sYearMfg), System.Convert.ToInt32(sMonthMfg), Math.Min(System.Convert.ToInt32(sDayMfg), DateTime.DaysInMonth(System.Convert.ToInt32(sYearMfg), System.Convert.ToInt32(sMonthMfg))));
 			}
 		}
 
