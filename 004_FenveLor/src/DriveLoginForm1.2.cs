@@ -692,13 +692,13 @@ namespace FenveLor
         {
             // This is the same filter without space, hyphen or '|', so serials hold only digits
             // and ASCII letters.
-            System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex("[^\x08\x09\x0A\x0D0-9A-Za-z]");
+            System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex("[^\x08\x09\x0A\u000D0-9A-Za-z]");
             if (re.IsMatch(e.KeyChar.ToString())) e.Handled = true;
         }
 
         private void txbCsn_KeyPress(object sender, KeyPressEventArgs e)
         {
-            System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex("[^\x08\x09\x0A\x0D0-9A-Za-z]");
+            System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex("[^\x08\x09\x0A\u000D0-9A-Za-z]");
             if (re.IsMatch(e.KeyChar.ToString())) e.Handled = true;
         }
 
