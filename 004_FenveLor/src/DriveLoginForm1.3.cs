@@ -35,7 +35,8 @@ namespace FenveLor{
 			// handlers repeats this same check.
 			if(sYearMfg!="" && sMonthMfg!="" && sDayMfg!="") {
 				dtMFG = new DateTime(Convert.ToInt32(sYearMfg),
-					Convert.ToInt32(sMonthMfg), Convert.ToInt32(sDayMfg));
+					Convert.ToInt32(sMonthMfg), Math.Min(Convert.ToInt32(sDayMfg),
+					DateTime.DaysInMonth(Convert.ToInt32(sYearMfg), Convert.ToInt32(sMonthMfg))));
 			}
 		}
 
@@ -55,7 +56,8 @@ namespace FenveLor{
 			makeYMD(sYearMfg, sMonthMfg, sDayMfg, ref sMFGdate);
 			if (sYearMfg != "" && sMonthMfg != "" && sDayMfg != "") {
 				dtMFG = new DateTime(Convert.ToInt32(sYearMfg),
-					Convert.ToInt32(sMonthMfg), Convert.ToInt32(sDayMfg));
+					Convert.ToInt32(sMonthMfg), Math.Min(Convert.ToInt32(sDayMfg),
+					DateTime.DaysInMonth(Convert.ToInt32(sYearMfg), Convert.ToInt32(sMonthMfg))));
 			}
 		}
 
@@ -74,7 +76,8 @@ namespace FenveLor{
 			makeYMD(sYearMfg, sMonthMfg, sDayMfg, ref sMFGdate);
 			if(sYearMfg!="" && sMonthMfg!="" && sDayMfg!="") {
 				dtMFG = new DateTime(Convert.ToInt32(sYearMfg),
-					Convert.ToInt32(sMonthMfg), Convert.ToInt32(sDayMfg));
+					Convert.ToInt32(sMonthMfg), Math.Min(Convert.ToInt32(sDayMfg),
+					DateTime.DaysInMonth(Convert.ToInt32(sYearMfg), Convert.ToInt32(sMonthMfg))));
 			}
 		}
 
@@ -124,8 +127,8 @@ namespace FenveLor{
 					}
 					break;
 				}
-			    // The capped day exists only in this string; the caller's day value and dtMFG are
-			    // built from the uncapped input.
+			    // The capped day exists only in this string; the caller's day value is left
+			    // uncapped.
 			    sdate = month + "/" + day + "/" + year;
 			}
 			else {
