@@ -888,7 +888,7 @@ namespace FenveLor
 
 			if (sYear != "" && sMonth != "" && sDay != "")
 			{
-				dtFAIL = new DateTime(Convert.ToInt32(sYear), Convert.ToInt32(sMonth), Convert.ToInt32(sDay));
+				dtFAIL = new DateTime(Convert.ToInt32(sYear), Convert.ToInt32(sMonth), Math.Min(Convert.ToInt32(sDay), DateTime.DaysInMonth(Convert.ToInt32(sYear), Convert.ToInt32(sMonth))));
 			}
 		}
 
@@ -912,7 +912,7 @@ namespace FenveLor
 
 			if (sYear != "" && sMonth != "" && sDay != "")
 			{
-				dtFAIL = new DateTime(Convert.ToInt32(sYear), Convert.ToInt32(sMonth), Convert.ToInt32(sDay));
+				dtFAIL = new DateTime(Convert.ToInt32(sYear), Convert.ToInt32(sMonth), Math.Min(Convert.ToInt32(sDay), DateTime.DaysInMonth(Convert.ToInt32(sYear), Convert.ToInt32(sMonth))));
 			}
 		}
 
@@ -935,7 +935,7 @@ namespace FenveLor
 
 			if (sYear != "" && sMonth != "" && sDay != "")
 			{
-				dtFAIL = new DateTime(Convert.ToInt32(sYear), Convert.ToInt32(sMonth), Convert.ToInt32(sDay));
+				dtFAIL = new DateTime(Convert.ToInt32(sYear), Convert.ToInt32(sMonth), Math.Min(Convert.ToInt32(sDay), DateTime.DaysInMonth(Convert.ToInt32(sYear), Convert.ToInt32(sMonth))));
 			}
 		}
 	}
