@@ -146,7 +146,7 @@ namespace FenveLor
 			{
 				for (int i=0;i< sMdlTyp.Count; i++)
 				{
-					iret=IsMatch(sModel,sMdlTyp[i].ToString ());
+					iret=sMdlTyp[i].ToString ()!=string.Empty && IsMatch(sModel,sMdlTyp[i].ToString ());
 					if (iret==true)
 					{
 						break;
@@ -174,8 +174,8 @@ namespace FenveLor
 		public bool chkOD(string sModel)
 		{
 			bool iret =false;
-			// Only lengths 15, 9 and 10 pass. A 9-character HTC, HHV or HHD model makes
-			// Substring(9,1) throw ArgumentOutOfRangeException.
+			// Only lengths 15, 9 and 10 pass. A 9-character HTC, HHV or HHD model
+			// returns false.
 			if (sModel.Length !=15 && sModel.Length !=9 && sModel.Length!=10)
 			{
 				return iret;
@@ -189,7 +189,7 @@ namespace FenveLor
 					iret =true;
 					break ;
 				case "HTC":
-					if (sModel.Substring (9,1)=="G")
+					if (sModel.Length>9 && sModel.Substring (9,1)=="G")
 					{
 						iret =true;
 					}
@@ -202,14 +202,14 @@ namespace FenveLor
 					}
 					break;
 				case "HHV":
-					if (sModel.Substring (9,1)=="F")
+					if (sModel.Length>9 && sModel.Substring (9,1)=="F")
 					{
 						iret =true;
 					}
 					break;
 				case "HHD":
-					if(sModel.Substring (9,1)=="F"
-						||sModel.Substring (9,1)=="G")
+					if(sModel.Length>9 && (sModel.Substring (9,1)=="F"
+						||sModel.Substring (9,1)=="G"))
 					{
 						iret =true;
 					}
