@@ -849,6 +849,16 @@ namespace FenveLor
             {
                 HiUtilityMainForm1.iselport [n] = System.Convert.ToInt32 (cnfstr[0, n-1]);
             }
+            checkBox1.Checked = HiUtilityMainForm1.iselport[1] == 1;
+            checkBox2.Checked = HiUtilityMainForm1.iselport[2] == 1;
+            checkBox3.Checked = HiUtilityMainForm1.iselport[3] == 1;
+            checkBox4.Checked = HiUtilityMainForm1.iselport[4] == 1;
+            checkBox5.Checked = HiUtilityMainForm1.iselport[5] == 1;
+            checkBox6.Checked = HiUtilityMainForm1.iselport[6] == 1;
+            checkBox7.Checked = HiUtilityMainForm1.iselport[7] == 1;
+            checkBox8.Checked = HiUtilityMainForm1.iselport[8] == 1;
+            checkBox9.Checked = HiUtilityMainForm1.iselport[9] == 1;
+            checkBox10.Checked = HiUtilityMainForm1.iselport[10] == 1;
             // The loop leaves n at 11. Stepping back to 10 points at the first file name field.
             n--;
             txbFCA.Text = cnfstr[0, n++];
@@ -878,8 +888,8 @@ namespace FenveLor
             string outstr="";
             string fname = "HiUtyCnf.txt";
 
-            // Copies the check boxes into iselport first, so the saved flags match the screen
-            // rather than the values from when the form opened.
+            // Copies the controls into HiUtilityMainForm1 first, so the saved values are the ones
+            // Close applies rather than the values from when the form opened.
             Restore_data();
 
             for (n = 1; n < 11; n++)
@@ -895,12 +905,12 @@ namespace FenveLor
             outstr = outstr + txbFCF.Text + ",";
             outstr = outstr + txbVI.Text + ",";
             outstr = outstr + txbDNR.Text + ",";
-            outstr = outstr + cmbC1.SelectedItem.ToString() + ",";
-            outstr = outstr + cmbC2.SelectedItem.ToString() + ",";
-            outstr = outstr + cmbC3.SelectedItem.ToString() + ",";
-            outstr = outstr + cmbC4.SelectedItem.ToString() + ",";
+            outstr = outstr + HiUtilityMainForm1.scmbC1 + ",";
+            outstr = outstr + HiUtilityMainForm1.scmbC2 + ",";
+            outstr = outstr + HiUtilityMainForm1.scmbC3 + ",";
+            outstr = outstr + HiUtilityMainForm1.scmbC4 + ",";
             outstr = outstr + txbTesterName.Text + ",";
-            outstr = outstr + cmbUserName.SelectedItem.ToString() + ",";
+            outstr = outstr + HiUtilityMainForm1.sUserName + ",";
             
             // Drops the trailing comma so the line has 24 fields, not 25 with an empty last one.
             outstr = outstr.Substring(0,outstr.Length-1);   
@@ -1029,7 +1039,7 @@ namespace FenveLor
             // A typed name that is not in the list is cleared instead of removed.
             if( cmbUserName.Items.Contains( cmbUserName.Text ) )
             {
-                cmbUserName.Items.RemoveAt( cmbUserName.SelectedIndex );
+                cmbUserName.Items.Remove( cmbUserName.Text );
             }
             else
                 cmbUserName.Text = "";
@@ -1055,7 +1065,7 @@ namespace FenveLor
         /// <summary>
         /// Pushes every control's value into HiUtilityMainForm1's static fields, which are the only
         /// channel back to the main window. For the combo boxes it stores the selected item, not
-        /// the typed text.
+        /// the typed text, and with no item selected it keeps the old value.
         /// </summary>
         private void Restore_data()
         {
@@ -1118,11 +1128,16 @@ namespace FenveLor
             HiUtilityMainForm1.sNRfilename = txbDNR.Text;
 
             HiUtilityMainForm1.sTesterName = txbTesterName.Text ;
-            HiUtilityMainForm1.sUserName = cmbUserName.SelectedItem.ToString() ;
-            HiUtilityMainForm1.scmbC1 = cmbC1.SelectedItem.ToString() ;
-            HiUtilityMainForm1.scmbC2 = cmbC2.SelectedItem.ToString();
-            HiUtilityMainForm1.scmbC3 = cmbC3.SelectedItem.ToString();
-            HiUtilityMainForm1.scmbC4 = cmbC4.SelectedItem.ToString();
+            if (cmbUserName.SelectedItem != null)
+                HiUtilityMainForm1.sUserName = cmbUserName.SelectedItem.ToString() ;
+            if (cmbC1.SelectedItem != null)
+                HiUtilityMainForm1.scmbC1 = cmbC1.SelectedItem.ToString() ;
+            if (cmbC2.SelectedItem != null)
+                HiUtilityMainForm1.scmbC2 = cmbC2.SelectedItem.ToString();
+            if (cmbC3.SelectedItem != null)
+                HiUtilityMainForm1.scmbC3 = cmbC3.SelectedItem.ToString();
+            if (cmbC4.SelectedItem != null)
+                HiUtilityMainForm1.scmbC4 = cmbC4.SelectedItem.ToString();
 
         }
 
