@@ -214,6 +214,48 @@ namespace Tests.ATA
             Assert.Equal(10, raw.PFAD_TempDistribution.Length);
         }
 
+        // Each spin group of the SMART block ends in its own partition count, and the reports
+        // print each with its group and the three parts of each counter in turn.
+        [Fact]
+        public void SaturnKeepsBothSpinPartitionCounts()
+        {
+            var dec = new SaturnVSMART(hdd);
+            dec.SMARTReadRawDataSet(Words(768, 165, 0x12, 178, 0x34));
+            var raw = (SaturnSMARTRawData)dec.GetDecodedData();
+            Assert.Equal(0x12, raw.SpinUpCntinPart0);
+            Assert.Equal(0x34, raw.SpinUpCntinPart1);
+        }
+
+        [Fact]
+        public void PathFinder2ReportShowsEachSpinPartitionCount()
+        {
+            hdd.FWRev = "TA01A0";
+            var dec = new PathFinder2VSMART(di, hdd);
+            dec.SMARTReadRawDataSet(Words(256, 129, 0x12, 142, 0x34));
+            string text = dec.VendorSMARTOut();
+            Assert.Contains("Total spinup time             : 0(12h)", text);
+            Assert.Contains("Total spin retries            : 0(34h)", text);
+        }
+
+        [Fact]
+        public void Vancouver3ReportShowsEachSpinupTimePart()
+        {
+            var dec = new Vancouver3VSMART();
+            dec.SMARTReadRawDataSet(Words(256, 51, 1, 53, 2, 55, 3));
+            Assert.Contains("Total Spinup Time             : 3(0h)2(5)1(5)", dec.VendorSMARTOut());
+        }
+
+        // The MicroDrive sector's ten temperature bins are 16-bit, and four head flip counts follow.
+        [Fact]
+        public void MicroDriveReadsAllTemperatureBinsAndHeadFlips()
+        {
+            var dec = new MicroDriveDecode(hdd);
+            dec.SMARTReadRawDataSet(Words(256, 347, 7, 349, 8, 351, 9, 359, 4));
+            var raw = (Monica_t)dec.GetDecodedData();
+            Assert.Equal(new[] { 7, 8, 9 }, new[] { raw.TempDisTribution[7], raw.TempDisTribution[8], raw.TempDisTribution[9] });
+            Assert.Equal(4, raw.HeadFlipCnt[3]);
+        }
+
         // Check Head BER fails the drive that Head AMP flagged on its port; its record carries the
         // step's own code, by which the BLB viewer picks its decoder, and decodes to the failure.
         [Fact]
@@ -387,6 +429,21 @@ namespace Tests.ATA
             string text = decode.GetHeaderLog(decode.GetHddinfo(), result, decode.GetUserInfo(), decode.GetBarCodeInfo()).ToString();
             Assert.Contains("Serial Number   :  HIU00001", text);
             Assert.Contains("VelviBex Level 1.0 ErrCode    : 01F00000 h", text);
+        }
+
+        /// <summary>n words as a drive returns them, holding each 16-bit value at its byte offset
+        /// (offset, value, ...) low byte first, the order the SMART decoders read.</summary>
+        static uint[] Words(int n, params int[] at)
+        {
+            byte[] b = new byte[n * 2];
+            for (int i = 0; i < at.Length; i += 2)
+            {
+                b[at[i]] = (byte)at[i + 1];
+                b[at[i] + 1] = (byte)(at[i + 1] >> 8);
+            }
+            uint[] w = new uint[n];
+            for (int i = 0; i < n; i++) w[i] = (uint)(b[i * 2] << 8 | b[i * 2 + 1]);
+            return w;
         }
 
         /// <summary>Decodes the last record of the drive's port 1 binary log into step.</summary>
