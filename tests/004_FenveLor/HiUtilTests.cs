@@ -115,6 +115,16 @@ namespace Tests.FenveLor
             Assert.False(File.Exists("Drivedat.dat"));
         }
 
+        // A daily summary that cannot be unpacked is left as it is, not replaced by the new record.
+        [Fact]
+        public void ADailySummaryThatCannotBeUnpackedIsKept()
+        {
+            Directory.CreateDirectory(Db());
+            File.WriteAllText(Today("blb"), "damaged");
+            new Blbtool().save_smry_blb(new DrvData());
+            Assert.Equal("damaged", File.ReadAllText(Today("blb")));
+        }
+
         [Fact]
         public void DriveLoginSaveOfADriveWithNoVisualFailGoesToDrivedatForTesting()
         {
@@ -127,6 +137,30 @@ namespace Tests.FenveLor
             Assert.Equal("NFF-NO VISUAL FAIL", row[12]);
             Assert.Equal("LINE", row[18]);
             Assert.False(Directory.Exists(Db("MORAGAPLUS-B")));
+        }
+
+        [Fact]
+        public void DriveLoginTakesDay31OfA30DayMonthAsItsLastDay()
+        {
+            DriveLoginForm1 f = ScanDrive(1);
+            foreach (string p in new[] { "Mfg", "" })
+            {
+                C<ComboBox>(f, "cmbDay" + p).SelectedItem = "31";
+                C<ComboBox>(f, "cmbMonth" + p).SelectedIndex = 3;
+                C<ComboBox>(f, "cmbYear" + p).SelectedItem = LastYear;
+            }
+            On(f, "butSave_Click");
+            f.Close();
+            Assert.Equal("Save Completed.", C<Label>(f, "lblCaution").Text);
+            Assert.Contains("04/30/" + LastYear, File.ReadAllText(Db("MORAGAPLUS-B", "AB12345C.log")));
+        }
+
+        [Fact]
+        public void DriveLoginSerialBoxTakesADigit()
+        {
+            KeyPressEventArgs k = new KeyPressEventArgs('5');
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(C<TextBox>(new DriveLoginForm1(), "txbSn"), new object[] { k });
+            Assert.False(k.Handled);
         }
 
         [Fact]
@@ -156,6 +190,17 @@ namespace Tests.FenveLor
         }
 
         [Fact]
+        public void DnrLoginTakesMfgDay31OfA30DayMonthAsItsLastDay()
+        {
+            DNRloginForm1 f = new DNRloginForm1();
+            f.Show();
+            C<ComboBox>(f, "cmbDayMfg").SelectedItem = "31";
+            C<ComboBox>(f, "cmbMonthMfg").SelectedIndex = 3;
+            f.Close();
+            Assert.Equal("04/30/" + LastYear, f.sMFGdate);
+        }
+
+        [Fact]
         public void PcLoginSavesTheStationToHiUtyCnfAndLoadsItBack()
         {
             HiUtilityMainForm1.iselport = new int[11];
@@ -173,6 +218,30 @@ namespace Tests.FenveLor
             f.Close();
             Assert.Equal(1, HiUtilityMainForm1.iselport[3]);
             Assert.Equal("T1", C<TextBox>(f, "txbTesterName").Text);
+        }
+
+        [Fact]
+        public void PcLoginCloseAfterLoadAppliesTheLoadedPorts()
+        {
+            File.WriteAllText("HiUtyCnf.txt", "0,0,1,0,0,0,0,0,0,0,,,,,,,,,CUSTOMER_A,SITE_A,JAPAN,ODAWARA,T1,USER1\r\n");
+            HiUtilityMainForm1.iselport = new int[11];
+            PCloginForm1 f = new PCloginForm1(0);
+            f.Show();
+            On(f, "butLoad_Click");
+            On(f, "butClose_Click");
+            Assert.Equal(1, HiUtilityMainForm1.iselport[3]);
+        }
+
+        [Fact]
+        public void PcLoginSavesAndClosesWithACountryOutsideItsList()
+        {
+            HiUtilityMainForm1.scmbC3 = "KOREA";
+            PCloginForm1 f = new PCloginForm1(0);
+            f.Show();
+            On(f, "butSave_Click");
+            On(f, "butClose_Click");
+            Assert.Contains(",KOREA,ODAWARA,", File.ReadAllText("HiUtyCnf.txt"));
+            Assert.Equal("KOREA", HiUtilityMainForm1.scmbC3);
         }
 
         [Fact]
@@ -202,6 +271,16 @@ namespace Tests.FenveLor
             On(f, "butDel_Click");
             f.Close();
             Assert.DoesNotContain("CD12345G", File.ReadAllText(Path.Combine(dir, "uty", "USER_SN8.dat")));
+        }
+
+        // An empty model pattern matches no model, and a 9-character HTC model is no OD model.
+        [Fact]
+        public void ModelLookupSkipsAnEmptyPatternAndTakesANineCharacterModel()
+        {
+            Mdl2PrdCdNm pn = new Mdl2PrdCdNm();
+            pn.addrange(new[] { "" }, new[] { "" });
+            Assert.False(pn.contain("HMS360404D5CF00"));
+            Assert.False(pn.chkOD("HTC426040"));
         }
 
         [Fact]
@@ -239,6 +318,22 @@ namespace Tests.FenveLor
             HiUtilityMainForm1.scmbC3 = "";
             new ChkIni().chk_countrycity();
             Assert.Equal("CHINA", HiUtilityMainForm1.scmbC3);
+        }
+
+        // Delete takes out the typed country, not the item still selected.
+        [Fact]
+        public void CountryDeleteTakesOutTheTypedCountry()
+        {
+            CountryCityForm f = new CountryCityForm();
+            f.Show();
+            ComboBox c = C<ComboBox>(f, "cmbC3");
+            c.SelectedItem = "CHINA";
+            C<TextBox>(c, "textbox_ctrl").Text = "JAPAN";   // typed into Mono's edit box
+            On(f, "butDelCountry_Click");
+            f.Close();
+            string s = File.ReadAllText(Path.Combine(dir, "uty", "Country.dat"));
+            Assert.DoesNotContain("JAPAN", s);
+            Assert.Contains("CHINA", s);
         }
 
         [Fact]
