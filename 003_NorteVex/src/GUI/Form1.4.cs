@@ -337,6 +337,29 @@ namespace NorteVex.GUI
             #endregion
         }
 
+        /// <summary>Sets the controls that the ROM check disables while it runs.</summary>
+        private void SetRomCheckControls(bool enabled)
+        {
+            btnTestAll.Enabled = enabled;
+            btnDump.Enabled = enabled;
+            btnScan.Enabled = enabled;
+            button3.Enabled = enabled;
+            buttonPCICardConfig.Enabled = enabled;
+            butSetTestCond.Enabled = enabled;
+            toolBar1.Buttons[0].Enabled = enabled;
+            toolBar1.Buttons[2].Enabled = enabled;
+            toolBar1.Buttons[4].Enabled = enabled;
+            toolBar1.Buttons[5].Enabled = enabled;
+            toolBar1.Buttons[7].Enabled = enabled;
+            toolBar1.Buttons[8].Enabled = enabled;
+            //20110304 FW Push 工作單整合 ROMCHECK
+            toolBar1.Buttons[BAR_ROMCHK].Enabled = enabled;  //btRomCheck
+            toolBar1.Buttons[BAR_LOGIN_ENG].Enabled = enabled;   // btLoginEng
+
+            menuPCICard.Enabled = enabled;
+            menuOption.Enabled = enabled;
+        }
+
         private void btnE2PRomCheck_Click(object sender, System.EventArgs e)
         {
             #region new製作群
@@ -347,24 +370,7 @@ namespace NorteVex.GUI
                 return;
             }
 
-            btnTestAll.Enabled = false;
-            btnDump.Enabled = false;
-            btnScan.Enabled = false;
-            button3.Enabled = false;
-            buttonPCICardConfig.Enabled = false;
-            butSetTestCond.Enabled = false;
-            toolBar1.Buttons[0].Enabled = false;
-            toolBar1.Buttons[2].Enabled = false;
-            toolBar1.Buttons[4].Enabled = false;
-            toolBar1.Buttons[5].Enabled = false;
-            toolBar1.Buttons[7].Enabled = false;
-            toolBar1.Buttons[8].Enabled = false;
-            //20110304 FW Push 工作單整合 ROMCHECK
-            toolBar1.Buttons[BAR_ROMCHK].Enabled = false;  //btRomCheck
-            toolBar1.Buttons[BAR_LOGIN_ENG].Enabled = false;   // btLoginEng
-
-            menuPCICard.Enabled = false;
-            menuOption.Enabled = false;
+            SetRomCheckControls(false);
 
             #region ATA port setup
             if (m_iTestDriveType == (int)NorteVex.Common.Define.DEF_IF_TEST_DRIVE_TYPE.ATA ||
@@ -733,22 +739,7 @@ namespace NorteVex.GUI
                 {
                     Cursor = Cursors.Default;
                     MessageBox.Show("Can not open WinDriver.");
-                    btnTestAll.Enabled = true;
-                    btnDump.Enabled = true;
-                    btnScan.Enabled = true;
-                    button3.Enabled = true;
-                    buttonPCICardConfig.Enabled = true;
-                    butSetTestCond.Enabled = true;
-                    toolBar1.Buttons[0].Enabled = true;
-                    toolBar1.Buttons[2].Enabled = true;
-                    toolBar1.Buttons[4].Enabled = true;
-                    toolBar1.Buttons[5].Enabled = true;
-                    toolBar1.Buttons[7].Enabled = true;
-                    toolBar1.Buttons[8].Enabled = true;
-                    toolBar1.Buttons[BAR_ROMCHK].Enabled = true;
-                    toolBar1.Buttons[BAR_LOGIN_ENG].Enabled = true;
-                    menuPCICard.Enabled = true;
-                    menuOption.Enabled = true;
+                    SetRomCheckControls(true);
                 }
 
             }
@@ -765,24 +756,9 @@ namespace NorteVex.GUI
                 prgScan.Maximum = 100;
                 prgScan.Value = 0;
 
-                btnDump.Enabled = true;
-                btnScan.Enabled = true;
-                button3.Enabled = true;
-                btnTestAll.Enabled = true;
-                buttonPCICardConfig.Enabled = true;
-                butSetTestCond.Enabled = true;
+                SetRomCheckControls(true);
 
-                toolBar1.Buttons[0].Enabled = true;
-                toolBar1.Buttons[4].Enabled = true;
-                toolBar1.Buttons[2].Enabled = true;
-                toolBar1.Buttons[5].Enabled = true;
-                toolBar1.Buttons[7].Enabled = true;
-                toolBar1.Buttons[8].Enabled = true;
-                toolBar1.Buttons[BAR_ROMCHK].Enabled = true;
-                toolBar1.Buttons[BAR_LOGIN_ENG].Enabled = true;
                 // 070612 ADD manu
-                menuPCICard.Enabled = true;
-                menuOption.Enabled = true;
                 FunctionF4.Enabled = true;  // Term infor
                 FunctionF5.Enabled = true;  // Disable Green
                 FunctionF8.Enabled = true;  // Test Application
