@@ -12,8 +12,8 @@ internal partial class Module
     public static extern unsafe uint SendASPI32Command(void* p0);
 
     public static unsafe HINSTANCE__* hInstWNASPI32;
-    public static int fa;
-    public static bool ez;
+    public static int platformCheckFlags;
+    public static bool isWin9x;
 
     /// <summary>
     /// Sends a request block to the ASPI layer and, while the layer reports it pending (status 0),
@@ -34,7 +34,7 @@ internal partial class Module
     /// <summary>
     /// Throws the HRESULT (AtlThrow).
     /// </summary>
-    public static void jf(int hr)
+    public static void AtlThrow(int hr)
     {
         throw new COMException(null, hr);
     }
@@ -42,7 +42,7 @@ internal partial class Module
     /// <summary>
     /// Copies the BSTR held at offset 0; a null BSTR gives null.
     /// </summary>
-    public static unsafe int jp(ATL.CComBSTR* h)
+    public static unsafe int CopyBstrValue(ATL.CComBSTR* h)
     {
         ushort* s = (ushort*)*(int*)h;
         if (s == null)
@@ -55,7 +55,7 @@ internal partial class Module
     /// <summary>
     /// Stores the interface pointer and takes a reference on it (IUnknown::AddRef, vtable slot 1).
     /// </summary>
-    public static unsafe void ky(ATL.bf* h, int lp)
+    public static unsafe void InitPointerBase(ATL.bf* h, int lp)
     {
         *(int*)h = lp;
         if (lp != 0)
@@ -67,7 +67,7 @@ internal partial class Module
     /// <summary>
     /// Clears the stored interface pointer, then releases it (IUnknown::Release, vtable slot 2).
     /// </summary>
-    public static unsafe void lb(ATL.bg* h)
+    public static unsafe void ReleasePointerBase(ATL.bg* h)
     {
         void* p = (void*)*(int*)h;
         if (p != null)
@@ -77,9 +77,9 @@ internal partial class Module
         }
     }
 
-    public static unsafe void lo(ATL.bg* h, IUnknown* lp)
+    public static unsafe void InitPointerBaseG(ATL.bg* h, IUnknown* lp)
     {
-        ky((ATL.bf*)h, (int)lp);
+        InitPointerBase((ATL.bf*)h, (int)lp);
     }
 
     static unsafe uint ComCall(void* p, int slot)

@@ -206,7 +206,7 @@ internal partial class Module
             h = h & 65535;
             p = h | 458752 | 2147483648;
         }
-        jf((int)p);
+        AtlThrow((int)p);
     }
 
     /// <summary>
@@ -276,7 +276,7 @@ internal partial class Module
     public static unsafe ATL.e* CopyPointerE(ATL.e* h, ATL.e* lp)
     {
         ATL.e* p;
-        ky((ATL.bf*)h, *(int*)lp);
+        InitPointerBase((ATL.bf*)h, *(int*)lp);
         p = h;
         return p;
     }
@@ -292,7 +292,7 @@ internal partial class Module
 
     public static unsafe void ReleasePointerG(ATL.g* h)
     {
-        lb((ATL.bg*)h);
+        ReleasePointerBase((ATL.bg*)h);
     }
 
     /// <summary>
@@ -304,13 +304,13 @@ internal partial class Module
     {
         int h2;
 
-        h2 = jp(src);
+        h2 = CopyBstrValue(src);
         *(int*)h = h2;
         if (IsBstrNull(src) || *(int*)h != 0)
         {
             return h;
         }
-        jf(unchecked((int)0x8007000E));
+        AtlThrow(unchecked((int)0x8007000E));
         return h;
     }
 
@@ -364,8 +364,8 @@ internal partial class Module
     }
 
     /// <summary>
-    /// The platform check runs only on the first call, guarded by bit 0 of fa. After that the
-    /// cached ez flag is used. The high bit of GetVersion set selects the Win9x function, otherwise
+    /// The platform check runs only on the first call, guarded by bit 0 of platformCheckFlags. After that the
+    /// cached isWin9x flag is used. The high bit of GetVersion set selects the Win9x function, otherwise
     /// the NT one. The chosen pointer is swapped in with an interlocked exchange.
     /// </summary>
     public static unsafe void SelectPlatformThunk(void** ppThunk, void* pfnWin9x, void* pfnNT)
@@ -373,13 +373,13 @@ internal partial class Module
         int h;
         void* h2;
 
-        if ((fa & 1) == 0)
+        if ((platformCheckFlags & 1) == 0)
         {
-            fa = fa | 1;
+            platformCheckFlags = platformCheckFlags | 1;
             h = (int)(GetVersion() & 2147483648);
-            ez = (h != 0) ? true : false;
+            isWin9x = (h != 0) ? true : false;
         }
-        if (true == ez)
+        if (true == isWin9x)
         {
             h2 = pfnWin9x;
         }
@@ -545,7 +545,7 @@ internal partial class Module
     public static unsafe ATL.g* InitPointerG(ATL.g* h, IUnknown* lp)
     {
         ATL.g* p;
-        lo((ATL.bg*)h, lp);
+        InitPointerBaseG((ATL.bg*)h, lp);
         p = h;
         return p;
     }
@@ -727,7 +727,7 @@ internal partial class Module
                 *(int*)h = h2;
                 if (*(sbyte**)h == null)
                 {
-                    jf(unchecked((int)0x8007000E));
+                    AtlThrow(unchecked((int)0x8007000E));
                 }
             }
             if (WideCharToMultiByte(nCodePage, 0, psz, length, *(sbyte**)h, p, null, null) == 0)
@@ -753,7 +753,7 @@ internal partial class Module
         p = (sbyte*)AllocateBytes(nBytes);
         if (p == null)
         {
-            jf(unchecked((int)0x8007000E));
+            AtlThrow(unchecked((int)0x8007000E));
         }
         *(int*)h = (int)p;
     }
