@@ -428,13 +428,13 @@ internal partial class Module
     public static unsafe ATL._ATL_WIN_MODULE70* InitWinModule(ATL._ATL_WIN_MODULE70* h)
     {
         InitCriticalSectionObject((ATL.CComCriticalSection*)((byte*)h + 4));
-        InitSimpleArray((ATL.bj*)((byte*)h + 32));
+        InitSimpleArray((ATL.CSimpleArray*)((byte*)h + 32));
         return h;
     }
 
     public static unsafe void DestroyWinModule(ATL._ATL_WIN_MODULE70* h)
     {
-        DestroySimpleArray((ATL.bj*)((byte*)h + 32));
+        DestroySimpleArray((ATL.CSimpleArray*)((byte*)h + 32));
     }
 
     /// <summary>
@@ -494,12 +494,12 @@ internal partial class Module
             // Every registered window class is unregistered against hInst before the list and the
             // lock are torn down. Zeroing the size afterwards marks the module as terminated.
             p2 = 0;
-            while (p2 < GetArraySize((ATL.bj*)((byte*)pWinModule + 32)))
+            while (p2 < GetArraySize((ATL.CSimpleArray*)((byte*)pWinModule + 32)))
             {
-                UnregisterClassA((sbyte*)*GetArrayItem((ATL.bj*)((byte*)pWinModule + 32), p2), hInst);
+                UnregisterClassA((sbyte*)*GetArrayItem((ATL.CSimpleArray*)((byte*)pWinModule + 32), p2), hInst);
                 p2 = p2 + 1;
             }
-            RemoveAllArray((ATL.bj*)((byte*)pWinModule + 32));
+            RemoveAllArray((ATL.CSimpleArray*)((byte*)pWinModule + 32));
             CriticalSectionTerm((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
             *(int*)pWinModule = 0;
             p = 0;
@@ -533,9 +533,9 @@ internal partial class Module
     }
 
     [SpecialName]
-    public static unsafe ATL._ATL_SAFE_ALLOCA_IMPL.d* InitSafeAllocaList(ATL._ATL_SAFE_ALLOCA_IMPL.d* h)
+    public static unsafe ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* InitSafeAllocaList(ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* h)
     {
-        ATL._ATL_SAFE_ALLOCA_IMPL.d* p;
+        ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* p;
         *(int*)h = 0;
         p = h;
         return p;
@@ -551,9 +551,9 @@ internal partial class Module
     }
 
     [SpecialName]
-    public static unsafe ATL.i* InitTempBuffer(ATL.i* h)
+    public static unsafe ATL.CTempBuffer* InitTempBuffer(ATL.CTempBuffer* h)
     {
-        ATL.i* p;
+        ATL.CTempBuffer* p;
         *(int*)h = 0;
         p = h;
         return p;
@@ -563,7 +563,7 @@ internal partial class Module
     /// The inline buffer is part of the object and must not be freed. Only a heap buffer is
     /// released.
     /// </summary>
-    public static unsafe void DestroyTempBuffer(ATL.i* h)
+    public static unsafe void DestroyTempBuffer(ATL.CTempBuffer* h)
     {
         if (*(byte**)h == (byte*)h + 4)
         {
@@ -572,7 +572,7 @@ internal partial class Module
         FreeTempHeap(h);
     }
 
-    public static unsafe sbyte* GetTempBuffer(ATL.i* h)
+    public static unsafe sbyte* GetTempBuffer(ATL.CTempBuffer* h)
     {
         sbyte* p;
         int h2; 
@@ -581,7 +581,7 @@ internal partial class Module
         return p;
     }
 
-    public static unsafe sbyte* AllocateTempBuffer(ATL.i* h, uint nElements)
+    public static unsafe sbyte* AllocateTempBuffer(ATL.CTempBuffer* h, uint nElements)
     {
         sbyte* p;
         p = AllocateTempBytes(h, nElements);
@@ -589,9 +589,9 @@ internal partial class Module
     }
 
     [SpecialName]
-    public static unsafe ATL.m* InitWideToAnsi(ATL.m* h, ushort* psz)
+    public static unsafe ATL.CW2A* InitWideToAnsi(ATL.CW2A* h, ushort* psz)
     {
-        ATL.m* p;
+        ATL.CW2A* p;
         *(int*)h = (int)((byte*)h + 4);
         ConvertWideToAnsi(h, psz, GetConversionCodePage());
         p = h;
@@ -602,7 +602,7 @@ internal partial class Module
     /// Frees only when the pointer no longer points at the inline buffer at offset 4, that is, only
     /// after the malloc branch in ConvertWideToAnsi.
     /// </summary>
-    public static unsafe void DestroyWideToAnsi(ATL.m* h)
+    public static unsafe void DestroyWideToAnsi(ATL.CW2A* h)
     {
         if (*(byte**)h == (byte*)h + 4)
         {
@@ -611,7 +611,7 @@ internal partial class Module
         free(*(byte**)h);
     }
 
-    public static unsafe sbyte* GetWideToAnsi(ATL.m* h)
+    public static unsafe sbyte* GetWideToAnsi(ATL.CW2A* h)
     {
         sbyte* p;
         int h2;
@@ -624,9 +624,9 @@ internal partial class Module
     /// Pointer, size and capacity all start at zero. No memory is allocated until items are added.
     /// </summary>
     [SpecialName]
-    public static unsafe ATL.bj* InitSimpleArray(ATL.bj* h)
+    public static unsafe ATL.CSimpleArray* InitSimpleArray(ATL.CSimpleArray* h)
     {
-        ATL.bj* p;
+        ATL.CSimpleArray* p;
         *(int*)h = 0;
         *(int*)((byte*)h + 4) = 0;
         *(int*)((byte*)h + 8) = 0;
@@ -634,12 +634,12 @@ internal partial class Module
         return p;
     }
 
-    public static unsafe void DestroySimpleArray(ATL.bj* h)
+    public static unsafe void DestroySimpleArray(ATL.CSimpleArray* h)
     {
         RemoveAllArray(h);
     }
 
-    public static unsafe int GetArraySize(ATL.bj* h)
+    public static unsafe int GetArraySize(ATL.CSimpleArray* h)
     {
         int p;
         p = *(int*)((byte*)h + 4);
@@ -650,7 +650,7 @@ internal partial class Module
     /// Frees the storage if present, then always resets the size and capacity. Calling it on an
     /// empty array is harmless.
     /// </summary>
-    public static unsafe void RemoveAllArray(ATL.bj* h)
+    public static unsafe void RemoveAllArray(ATL.CSimpleArray* h)
     {
         if (*(void**)h != null)
         {
@@ -665,7 +665,7 @@ internal partial class Module
     /// An index outside 0..size-1 raises structured exception 0xC000008C (array bounds exceeded) as
     /// continuable, rather than returning null.
     /// </summary>
-    public static unsafe ushort* GetArrayItem(ATL.bj* h, int nIndex)
+    public static unsafe ushort* GetArrayItem(ATL.CSimpleArray* h, int nIndex)
     {
         ushort* p;
         if (nIndex < 0 || nIndex >= *(int*)((byte*)h + 4))
@@ -680,7 +680,7 @@ internal partial class Module
     /// Requests up to 128 bytes use the inline storage at offset 4. Larger ones go to the heap and
     /// throw E_OUTOFMEMORY on failure. Either way the pointer stored at offset 0 is returned.
     /// </summary>
-    public static unsafe sbyte* AllocateTempBytes(ATL.i* h, uint nBytes)
+    public static unsafe sbyte* AllocateTempBytes(ATL.CTempBuffer* h, uint nBytes)
     {
         sbyte* p;
         if (nBytes > 128)
@@ -697,7 +697,7 @@ internal partial class Module
         return p;
     }
 
-    public static unsafe void FreeTempHeap(ATL.i* h)
+    public static unsafe void FreeTempHeap(ATL.CTempBuffer* h)
     {
         FreeBytes(*(void**)h);
     }
@@ -708,7 +708,7 @@ internal partial class Module
     /// InitWideToAnsi set up. Longer strings get a malloc'd buffer, and a failed allocation throws
     /// E_OUTOFMEMORY. A failed conversion throws the last error as an HRESULT.
     /// </summary>
-    public static unsafe void ConvertWideToAnsi(ATL.m* h, ushort* psz, uint nCodePage)
+    public static unsafe void ConvertWideToAnsi(ATL.CW2A* h, ushort* psz, uint nCodePage)
     {
         if (psz == null)
         {
@@ -740,14 +740,14 @@ internal partial class Module
     /// <summary>
     /// Caller data begins 8 bytes past the node header.
     /// </summary>
-    public static unsafe void* GetNodeData(ATL._ATL_SAFE_ALLOCA_IMPL.d.CAtlSafeAllocBufferNode* h)
+    public static unsafe void* GetNodeData(ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager.CAtlSafeAllocBufferNode* h)
     {
         void* p;
         p = (byte*)h + 8;
         return p;
     }
 
-    public static unsafe void AllocateTempHeap(ATL.i* h, uint nBytes)
+    public static unsafe void AllocateTempHeap(ATL.CTempBuffer* h, uint nBytes)
     {
         sbyte* p;
         p = (sbyte*)AllocateBytes(nBytes);

@@ -96,15 +96,15 @@ namespace ATL
 
     /// <summary>Simple array of ushort atoms: items@0, count@4, capacity@8.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 12)]
-    public struct bj { }
+    public struct CSimpleArray { }
 
     /// <summary>Temporary buffer: pointer@0, 128-byte inline buffer@4.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 132)]
-    public struct i { }
+    public struct CTempBuffer { }
 
     /// <summary>Wide to ANSI conversion: pointer@0, 128-byte inline buffer@4.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 132)]
-    public struct m { }
+    public struct CW2A { }
 
     /// <summary>Interface pointer wrappers: pointer@0.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 4)]
@@ -126,7 +126,7 @@ namespace ATL
     {
         /// <summary>List head@0.</summary>
         [StructLayout(LayoutKind.Sequential, Size = 4)]
-        public struct d
+        public struct CAtlSafeAllocBufferManager
         {
             /// <summary>Node header, caller data@8.</summary>
             [StructLayout(LayoutKind.Sequential, Size = 8)]
