@@ -105,9 +105,7 @@ namespace SelviNor
             *((byte*)pSRB + 52) = (byte)((dwPara & 0xffff) & 0xff);
             *((byte*)pSRB + 53) = (byte)((dwCmd & 0xffff) & 0xff);
 
-            uint uiRt = ScsiExec(pSRB);
-
-            return uiRt;
+            return ScsiExec(pSRB);
         }
         /// <summary>
         /// Fills a 10-byte CDB and sends it. dwPara goes big-endian into CDB bytes 2-5, the low 24
@@ -133,9 +131,7 @@ namespace SelviNor
             *((byte*)pSRB + 56) = (byte)((dwLen & 0xffff) & 0xff);
             *((byte*)pSRB + 57) = (byte)((dwCmd & 0xffff) & 0xff);
 
-            uint uiRt = ScsiExec(pSRB);
-
-            return uiRt;
+            return ScsiExec(pSRB);
         }
         public unsafe int FreeAspi()
         {

@@ -131,11 +131,7 @@ internal partial class Module
     // Methods
     public static unsafe void* AllocateBytes(uint nBytes)
     {
-        void* p;
-        void* h; 
-        h = malloc(nBytes);
-        p = h;
-        return p;
+        return malloc(nBytes);
     }
 
     public static unsafe void FreeBytes(void* p)
@@ -149,11 +145,7 @@ internal partial class Module
     /// </summary>
     public static unsafe void* InterlockedExchangePointer(void** pp, void* pNew)
     {
-        void* p;
-        int h;
-        h = InterlockedExchange((int*)pp, (int)pNew);
-        p = (void*) h;
-        return p;
+        return (void*)InterlockedExchange((int*)pp, (int)pNew);
     }
 
     /// <summary>
@@ -162,11 +154,7 @@ internal partial class Module
     /// </summary>
     public static uint GetConversionCodePage()
     {
-        int h;
-        uint p;
-        h = 3;
-        p = (uint)h;
-        return p;
+        return 3;
     }
 
     /// <summary>
@@ -180,10 +168,8 @@ internal partial class Module
     [SpecialName]
     public static unsafe ATL.CAtlException* InitAtlException(ATL.CAtlException* h, int hr)
     {
-        ATL.CAtlException* p;
         *(int*)h = hr;
-        p = h;
-        return p;
+        return h;
     }
 
     /// <summary>
@@ -216,10 +202,8 @@ internal partial class Module
     [SpecialName]
     public static unsafe ATL.CComCriticalSection* InitCriticalSectionObject(ATL.CComCriticalSection* h)
     {
-        ATL.CComCriticalSection* p;
         memset(h, 0, 24);
-        p = h;
-        return p;
+        return h;
     }
 
     /// <summary>
@@ -230,7 +214,6 @@ internal partial class Module
     public static unsafe int CriticalSectionInit(ATL.CComCriticalSection* h)
     {
         int p;
-        int result;
 
         p = 0;
         try
@@ -248,16 +231,13 @@ internal partial class Module
                 p = unchecked((int)0x80004005);
             }
         }
-        result = p;
-        return result;
+        return p;
     }
 
     public static unsafe int CriticalSectionTerm(ATL.CComCriticalSection* h)
     {
-        int p;
         DeleteCriticalSection((_RTL_CRITICAL_SECTION*)h);
-        p = 0;
-        return p;
+        return 0;
     }
 
     /// <summary>
@@ -265,29 +245,21 @@ internal partial class Module
     /// </summary>
     public static unsafe HINSTANCE__* GetResourceInstance(ATL.CAtlBaseModule* h)
     {
-        HINSTANCE__* p;
-        int h2;
-        h2 = (int)(*(void**)((byte*)h + 4));
-        p = (HINSTANCE__*)h2;
-        return p;
+        return (HINSTANCE__*)(int)(*(void**)((byte*)h + 4));
     }
 
     [SpecialName]
     public static unsafe ATL.e* CopyPointerE(ATL.e* h, ATL.e* lp)
     {
-        ATL.e* p;
         InitPointerBase((ATL.bf*)h, *(int*)lp);
-        p = h;
-        return p;
+        return h;
     }
 
     [SpecialName]
     public static unsafe ATL.f* CopyPointerF(ATL.f* h, ATL.f* lp)
     {
-        ATL.f* p;
         InitPointerG((ATL.g*)h, *(IUnknown**)lp);
-        p = h;
-        return p;
+        return h;
     }
 
     public static unsafe void ReleasePointerG(ATL.g* h)
@@ -302,10 +274,7 @@ internal partial class Module
     [SpecialName]
     public static unsafe ATL.CComBSTR* CopyBstr(ATL.CComBSTR* h, ATL.CComBSTR* src)
     {
-        int h2;
-
-        h2 = CopyBstrValue(src);
-        *(int*)h = h2;
+        *(int*)h = CopyBstrValue(src);
         if (IsBstrNull(src) || *(int*)h != 0)
         {
             return h;
@@ -317,9 +286,7 @@ internal partial class Module
     [return: MarshalAs(UnmanagedType.U1)]
     public static unsafe bool IsBstrNull(ATL.CComBSTR* h)
     {
-        byte p;
-        p = (byte)(((*(int*)h == 0) ? 1 : 0));
-        return p != 0;
+        return *(int*)h == 0;
     }
 
     /// <summary>
@@ -329,20 +296,14 @@ internal partial class Module
     [SpecialName]
     public static unsafe ATL.CComVariant* CopyVariant(ATL.CComVariant* h, ATL.CComVariant* varSrc)
     {
-        ATL.CComVariant* p;
         *(short*)h = 0;
         InternalCopyVariant(h, (tagVARIANT*)varSrc);
-        p = h;
-        return p;
+        return h;
     }
 
     public static unsafe int VariantCopyInto(ATL.CComVariant* h, tagVARIANT* pSrc)
     {
-        int p;
-        int h2;
-        h2 = VariantCopy((tagVARIANT*)h, pSrc);
-        p = h2;
-        return p;
+        return VariantCopy((tagVARIANT*)h, pSrc);
     }
 
     /// <summary>
@@ -351,10 +312,7 @@ internal partial class Module
     /// </summary>
     public static unsafe void InternalCopyVariant(ATL.CComVariant* h, tagVARIANT* pSrc)
     {
-        int p;
-        int h2;
-        h2 = VariantCopyInto(h, pSrc);
-        p = h2;
+        int p = VariantCopyInto(h, pSrc);
         if (p >= 0)
         {
             return;
@@ -397,12 +355,9 @@ internal partial class Module
     [SpecialName]
     public static unsafe ATL.CHandle* MoveHandle(ATL.CHandle* p, ATL.CHandle* h)
     {
-        ATL.CHandle* p2;
-
         *(int*)p = 0;
         AttachHandle(p, DetachHandle(h));
-        p2 = p;
-        return p2;
+        return p;
     }
 
     public static unsafe void AttachHandle(ATL.CHandle* p, void* h)
@@ -412,12 +367,10 @@ internal partial class Module
 
     public static unsafe void* DetachHandle(ATL.CHandle* h)
     {
-        void* p;
         void* h2;
         h2 = *(void**)h;
         *(int*)h = 0;
-        p = h2;
-        return p;
+        return h2;
     }
 
     /// <summary>
@@ -444,22 +397,17 @@ internal partial class Module
     [SpecialName]
     public static unsafe ATL.CRegKey* MoveRegKey(ATL.CRegKey* h, ATL.CRegKey* key)
     {
-        ATL.CRegKey* p;
-
         *(int*)h = 0;
         AttachRegKey(h, DetachRegKey(key));
-        p = h;
-        return p;
+        return h;
     }
 
     public static unsafe HKEY__* DetachRegKey(ATL.CRegKey* h)
     {
-        HKEY__* p;
         void* h2;
         h2 = *(void**)h;
         *(int*)h = 0;
-        p = (HKEY__*)h2;
-        return p;
+        return (HKEY__*)h2;
     }
 
     public static unsafe void AttachRegKey(ATL.CRegKey* h, HKEY__* hKey)
@@ -514,7 +462,6 @@ internal partial class Module
     public static unsafe int WinModuleInit(ATL._ATL_WIN_MODULE70* pWinModule)
     {
         int p;
-        int h;
         if (pWinModule == null)
         {
             p = unchecked((int)0x80070057);
@@ -526,8 +473,7 @@ internal partial class Module
         else
         {
             *(int*)((byte*)pWinModule + 28) = 0;
-            h = CriticalSectionInit((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
-            p = h;
+            p = CriticalSectionInit((ATL.CComCriticalSection*)((byte*)pWinModule + 4));
         }
         return p;
     }
@@ -535,28 +481,22 @@ internal partial class Module
     [SpecialName]
     public static unsafe ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* InitSafeAllocaList(ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* h)
     {
-        ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager* p;
         *(int*)h = 0;
-        p = h;
-        return p;
+        return h;
     }
 
     [SpecialName]
     public static unsafe ATL.g* InitPointerG(ATL.g* h, IUnknown* lp)
     {
-        ATL.g* p;
         InitPointerBaseG((ATL.bg*)h, lp);
-        p = h;
-        return p;
+        return h;
     }
 
     [SpecialName]
     public static unsafe ATL.CTempBuffer* InitTempBuffer(ATL.CTempBuffer* h)
     {
-        ATL.CTempBuffer* p;
         *(int*)h = 0;
-        p = h;
-        return p;
+        return h;
     }
 
     /// <summary>
@@ -574,28 +514,20 @@ internal partial class Module
 
     public static unsafe sbyte* GetTempBuffer(ATL.CTempBuffer* h)
     {
-        sbyte* p;
-        int h2; 
-        h2 = (int)*(void**)h;
-        p = (sbyte*)h2;
-        return p;
+        return (sbyte*)(int)*(void**)h;
     }
 
     public static unsafe sbyte* AllocateTempBuffer(ATL.CTempBuffer* h, uint nElements)
     {
-        sbyte* p;
-        p = AllocateTempBytes(h, nElements);
-        return p;
+        return AllocateTempBytes(h, nElements);
     }
 
     [SpecialName]
     public static unsafe ATL.CW2A* InitWideToAnsi(ATL.CW2A* h, ushort* psz)
     {
-        ATL.CW2A* p;
         *(int*)h = (int)((byte*)h + 4);
         ConvertWideToAnsi(h, psz, GetConversionCodePage());
-        p = h;
-        return p;
+        return h;
     }
 
     /// <summary>
@@ -613,11 +545,7 @@ internal partial class Module
 
     public static unsafe sbyte* GetWideToAnsi(ATL.CW2A* h)
     {
-        sbyte* p;
-        int h2;
-        h2 = (int)*(void**)h;
-        p = (sbyte*)h2;
-        return p;
+        return (sbyte*)(int)*(void**)h;
     }
 
     /// <summary>
@@ -626,12 +554,10 @@ internal partial class Module
     [SpecialName]
     public static unsafe ATL.CSimpleArray* InitSimpleArray(ATL.CSimpleArray* h)
     {
-        ATL.CSimpleArray* p;
         *(int*)h = 0;
         *(int*)((byte*)h + 4) = 0;
         *(int*)((byte*)h + 8) = 0;
-        p = h;
-        return p;
+        return h;
     }
 
     public static unsafe void DestroySimpleArray(ATL.CSimpleArray* h)
@@ -641,9 +567,7 @@ internal partial class Module
 
     public static unsafe int GetArraySize(ATL.CSimpleArray* h)
     {
-        int p;
-        p = *(int*)((byte*)h + 4);
-        return p;
+        return *(int*)((byte*)h + 4);
     }
 
     /// <summary>
@@ -667,13 +591,11 @@ internal partial class Module
     /// </summary>
     public static unsafe ushort* GetArrayItem(ATL.CSimpleArray* h, int nIndex)
     {
-        ushort* p;
         if (nIndex < 0 || nIndex >= *(int*)((byte*)h + 4))
         {
             RaiseStructuredException(unchecked((uint)0xC000008C), 1);
         }
-        p = *(ushort**)h + nIndex;
-        return p;
+        return *(ushort**)h + nIndex;
     }
 
     /// <summary>
@@ -682,7 +604,6 @@ internal partial class Module
     /// </summary>
     public static unsafe sbyte* AllocateTempBytes(ATL.CTempBuffer* h, uint nBytes)
     {
-        sbyte* p;
         if (nBytes > 128)
         {
             AllocateTempHeap(h, nBytes);
@@ -691,10 +612,7 @@ internal partial class Module
         {
             *(int*)h = (int)((byte*)h + 4);
         }
-        int h2;
-        h2 = (int)*(void**)h;
-        p = (sbyte*)h2;
-        return p;
+        return (sbyte*)(int)*(void**)h;
     }
 
     public static unsafe void FreeTempHeap(ATL.CTempBuffer* h)
@@ -717,14 +635,12 @@ internal partial class Module
         else
         {
             int p;
-            int h2;
             int length;
             length = lstrlenW(psz) + 1;
             p = length * 2;
             if (length > 64)
             {
-                h2 = (int)malloc((uint)p);
-                *(int*)h = h2;
+                *(int*)h = (int)malloc((uint)p);
                 if (*(sbyte**)h == null)
                 {
                     AtlThrow(unchecked((int)0x8007000E));
@@ -742,9 +658,7 @@ internal partial class Module
     /// </summary>
     public static unsafe void* GetNodeData(ATL._ATL_SAFE_ALLOCA_IMPL.CAtlSafeAllocBufferManager.CAtlSafeAllocBufferNode* h)
     {
-        void* p;
-        p = (byte*)h + 8;
-        return p;
+        return (byte*)h + 8;
     }
 
     public static unsafe void AllocateTempHeap(ATL.CTempBuffer* h, uint nBytes)
@@ -763,9 +677,7 @@ internal partial class Module
     /// </summary>
     public static unsafe int FreeAspi()
     {
-        int h;
-        h = FreeLibrary(hInstWNASPI32);
-        return h;
+        return FreeLibrary(hInstWNASPI32);
     }
 
     /// <summary>
@@ -776,12 +688,10 @@ internal partial class Module
     /// </summary>
     public static unsafe uint ScsiCDB6(SRB32_ExecSCSICmd* pSRB, uint dwCmd, uint dwPara, byte* lpBuff, uint dwBuff)
     {
-        uint p;
         // Only the top three bytes of dwPara are used, in big-endian order. Example: dwPara
         // 0x12345678 gives CDB bytes 1-3 as 0x12, 0x34, 0x56, and 0x78 is dropped. CDB byte 4 (the
         // length byte) is always 0xFF, so dwBuff must cover at least 255 bytes when the command
         // transfers that many.
-        uint h;
         *(sbyte*)((byte*)pSRB + 3) = (sbyte)((ushort)(dwCmd >> 16) & 0xFF);
         *(int*)((byte*)pSRB + 12) = (int)dwBuff;
         *(void**)((byte*)pSRB + 16) = lpBuff;
@@ -792,9 +702,7 @@ internal partial class Module
         *(sbyte*)((byte*)pSRB + 51) = (sbyte)((ushort)(dwPara & 0xFFFF) >> 8);
         *(sbyte*)((byte*)pSRB + 52) = unchecked((sbyte)0xFF);
         *(sbyte*)((byte*)pSRB + 53) = (sbyte)((ushort)(dwCmd & 0xFFFF) & 0xFF);
-        h = ScsiExec(pSRB);
-        p = h;
-        return p;
+        return ScsiExec(pSRB);
     }
 
     /// <summary>
@@ -805,8 +713,6 @@ internal partial class Module
     /// </summary>
     public static unsafe uint ScsiCDB10(SRB32_ExecSCSICmd* pSRB, uint dwCmd, uint dwPara, uint dwLen, byte* lpBuff, uint dwBuff)
     {
-        uint p;
-        uint h;
         *(sbyte*)((byte*)pSRB + 3) = (sbyte)((ushort)(dwCmd >> 16) & 0xFF);
         *(int*)((byte*)pSRB + 12) = (int)dwBuff;
         *(void**)((byte*)pSRB + 16) = lpBuff;
@@ -821,9 +727,7 @@ internal partial class Module
         *(sbyte*)((byte*)pSRB + 55) = (sbyte)((ushort)(dwLen & 0xFFFF) >> 8);
         *(sbyte*)((byte*)pSRB + 56) = (sbyte)((ushort)(dwLen & 0xFFFF) & 0xFF);
         *(sbyte*)((byte*)pSRB + 57) = (sbyte)((ushort)(dwCmd & 0xFFFF) & 0xFF);
-        h = ScsiExec(pSRB);
-        p = h;
-        return p;
+        return ScsiExec(pSRB);
     }
 
     /// <summary>
@@ -833,7 +737,6 @@ internal partial class Module
     /// </summary>
     public static unsafe uint ScsiCDB6R(SRB32_ExecSCSICmd* pSRB, uint dwCmd, uint dwPara, byte* lpBuff, uint dwBuff)
     {
-        uint p;
         uint h;
         h = ScsiCDB6(pSRB, dwCmd, dwPara, lpBuff, dwBuff);
         if (h != 0)
@@ -843,8 +746,7 @@ internal partial class Module
                 h = 0;
             }
         }
-        p = h;
-        return p;
+        return h;
     }
 
     /// <summary>
@@ -853,7 +755,6 @@ internal partial class Module
     /// </summary>
     public static unsafe uint ScsiCDB10R(SRB32_ExecSCSICmd* pSRB, uint dwCmd, uint dwPara, uint dwLen, byte* lpBuff, uint dwBuff)
     {
-        uint p;
         uint h;
         h = ScsiCDB10(pSRB, dwCmd, dwPara, dwLen, lpBuff, dwBuff);
         if (h != 0)
@@ -863,8 +764,7 @@ internal partial class Module
                 h = 0;
             }
         }
-        p = h;
-        return p;
+        return h;
     }
 }
 
@@ -937,14 +837,9 @@ namespace SelviNor
         /// </summary>
         public unsafe SRB32_MC_ExecSCSICmd()
         {
-            int h;
-            int p;
-
-            p = (int)Module.AllocateMemory(CDBByte_Size);
-            CDBByte = (byte*)p;
+            CDBByte = (byte*)(int)Module.AllocateMemory(CDBByte_Size);
             Module.memset(CDBByte, 0, CDBByte_Size);
-            h = (int)Module.AllocateMemory(SenseArea_Size);
-            SenseArea = (byte*)h;
+            SenseArea = (byte*)(int)Module.AllocateMemory(SenseArea_Size);
             Module.memset(SenseArea, 0, SenseArea_Size);
         }
 
