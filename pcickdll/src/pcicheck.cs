@@ -21,22 +21,22 @@ namespace std
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct _Timevec { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct locale { }
     /// <summary>std::string: allocator, 16-byte buffer or heap pointer at 4, size at 20, capacity at 24.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct ah { }
+    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct basic_string { }
     [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ag { }
-    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct ax { }
-    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct aw { }
+    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct _String_val { }
+    [StructLayout(LayoutKind.Sequential, Size = 1)] internal struct allocator { }
 }
 
 internal unsafe partial class Module
 {
     /// <summary>Takes one more reference on a locale implementation (its count follows the vtable).</summary>
-    public static void kn(int impl)
+    public static void LocaleIncref(int impl)
     {
         if (impl != 0) (*(int*)(impl + 4))++;
     }
 
     /// <summary>Assigns count characters of _Right from pos (all that remain for a larger count) to a.</summary>
-    public static std.ah* kx(std.ah* a, std.ah* _Right, uint pos, uint count)
+    public static std.basic_string* StringAssign(std.basic_string* a, std.basic_string* _Right, uint pos, uint count)
     {
         uint n = Math.Min(count, StringSize(_Right) - pos);
         sbyte* from = StringPtr(_Right) + pos;

@@ -100,7 +100,7 @@ internal unsafe partial class Module
     public static sbyte* RuntimeErrorWhat(std.@runtime_error* a)
     {
         // The message string is embedded 12 bytes into the runtime_error object.
-        return StringCStr((std.ah*)((byte*)a + 12));
+        return StringCStr((std.basic_string*)((byte*)a + 12));
     }
     public static std.@_Timevec* TimevecCopy(std.@_Timevec* a, std.@_Timevec* _Right)
     {
@@ -116,22 +116,22 @@ internal unsafe partial class Module
     }
     public static std.@locale* LocaleCopy(std.@locale* a, std.@locale* _Right)
     {
-        // The value is read into a local before it is stored and passed to kn, so the result is
-        // the same when both pointers name the same object.
+        // The value is read into a local before it is stored and passed to LocaleIncref, so the
+        // result is the same when both pointers name the same object.
         int b = *(int*)_Right;
         *(int*)a = b;
-        kn(b);
+        LocaleIncref(b);
         return a;
     }
-    public static std.ah* StringCopy(std.ah* a, std.ah* _Right)
+    public static std.basic_string* StringCopy(std.basic_string* a, std.basic_string* _Right)
     {
         *(int*)((byte*)a + 24) = 15;
         *(int*)((byte*)a + 20) = 0;
         *((byte*)a + 4) = 0;
-        kx(a, _Right, 0u, 4294967295u);
+        StringAssign(a, _Right, 0u, 4294967295u);
         return a;
     }
-    public static void StringTidy(std.ah* a)
+    public static void StringTidy(std.basic_string* a)
     {
         // Capacity is at +24, size at +20, and the buffer at +4. A capacity of 16 or more means +4
         // holds a heap pointer, which must be freed before the reset below overwrites it.
@@ -141,11 +141,11 @@ internal unsafe partial class Module
         *(int*)((byte*)a + 20) = 0;
         *((byte*)a + 4) = 0;
     }
-    public static uint StringSize(std.ah* a)
+    public static uint StringSize(std.basic_string* a)
     {
         return (uint)(*(int*)((byte*)a + 20));
     }
-    public static sbyte* StringCStr(std.ah* a)
+    public static sbyte* StringCStr(std.basic_string* a)
     {
         byte* b;
         // With a capacity below 16 the text sits inside the object itself, so the returned pointer
@@ -156,7 +156,7 @@ internal unsafe partial class Module
             b = (byte*)a + 4;
         return (sbyte*)b;
     }
-    public static void StringTidyBuilt(std.ah* a, [MarshalAs(UnmanagedType.U1)] bool _Built)
+    public static void StringTidyBuilt(std.basic_string* a, [MarshalAs(UnmanagedType.U1)] bool _Built)
     {
         // Only a string marked as built may own a heap buffer, so an unbuilt one is reset without
         // freeing anything.
@@ -166,15 +166,15 @@ internal unsafe partial class Module
         *(int*)((byte*)a + 20) = 0;
         *((byte*)a + 4) = 0;
     }
-    public static std.ax* StringValConstruct(std.ax* a, std.aw* _Al)
+    public static std._String_val* StringValConstruct(std._String_val* a, std.allocator* _Al)
     {
         return a;
     }
-    public static std.aw* CharAllocatorCopy(std.aw* a, std.aw* __unnamed000)
+    public static std.allocator* CharAllocatorCopy(std.allocator* a, std.allocator* __unnamed000)
     {
         return a;
     }
-    public static sbyte* StringPtr(std.ah* a)
+    public static sbyte* StringPtr(std.basic_string* a)
     {
         byte* b;
         if (((uint)(*(int*)((byte*)a + 24))) >= 16u)
@@ -183,23 +183,23 @@ internal unsafe partial class Module
             b = (byte*)a + 4;
         return (sbyte*)b;
     }
-    public static void CharDeallocate(std.aw* a, sbyte* _Ptr, uint __unnamed001)
+    public static void CharDeallocate(std.allocator* a, sbyte* _Ptr, uint __unnamed001)
     {
         // The element count is ignored because delete needs only the pointer.
         delete((void*)_Ptr);
     }
-    public static uint StringMaxSize(std.ah* a)
+    public static uint StringMaxSize(std.basic_string* a)
     {
         // This is one below the allocator limit of 4294967295.
         return 4294967294u;
     }
-    public static sbyte* CharAllocate(std.aw* a, uint _Count, void* __unnamed001)
+    public static sbyte* CharAllocate(std.allocator* a, uint _Count, void* __unnamed001)
     {
         // Characters are one byte each, so _Count is also the byte size, and the hint argument is
         // ignored.
         return (sbyte*)@new(_Count);
     }
-    public static uint CharAllocatorMaxSize(std.aw* a)
+    public static uint CharAllocatorMaxSize(std.allocator* a)
     {
         return 4294967295u;
     }
