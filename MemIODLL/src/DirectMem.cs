@@ -18,7 +18,7 @@ internal struct DIRECTMEM_STRUCT { }
 partial class Module
 {
     /// <summary>Sends one request to the driver: the parameter block goes in and comes back.</summary>
-    public unsafe static int db(uint ioctl, int hWD, void* param, uint size, int fWait)
+    public unsafe static int SendDriverRequest(uint ioctl, int hWD, void* param, uint size, int fWait)
     {
         uint returned;
         return DeviceIoControl((void*)hWD, ioctl, param, size, param, size, &returned, null);

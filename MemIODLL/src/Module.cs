@@ -51,7 +51,7 @@ partial class Module
         if (*(int*)((nint)directMem + 812) != 0)
         {
             // This must run before CloseHandle, because it passes the handle stored at offset 0.
-            db(2503484591u, *(int*)directMem, (void*)((nint)directMem + 4), 948u, 0);
+            SendDriverRequest(2503484591u, *(int*)directMem, (void*)((nint)directMem + 4), 948u, 0);
         }
         // Freeing comes last, because the handle is read out of the block itself.
         Module.CloseHandle(*(void**)directMem);
