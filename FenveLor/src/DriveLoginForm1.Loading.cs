@@ -28,7 +28,7 @@ namespace FenveLor
                 }
             }
             sMFGdateTemp = "";
-            // drv is filled from the main form here because the labels at 107-111 read drv, not
+            // drv is filled from the main form here because the labels set below read drv, not
             // the form's own fields.
             init_drvdata();
 
@@ -727,7 +727,7 @@ namespace FenveLor
             sd = txb.Text;
 
             // Only text that holds a scanner or Enter terminator is processed; anything else
-            // returns here. So clearing a box at 680-682 re-enters through TextChanged with empty
+            // returns here. So clearing a box at the end re-enters through TextChanged with empty
             // text and stops at once. The terminator is assumed to be at the end: a tab strips one
             // character, an Enter (CR LF, or LF under Mono) is stripped.
             if (sd.IndexOf("\t", 0, sd.Length) != -1)
