@@ -192,7 +192,7 @@ namespace FenveLor
                 ShowMes("Warning! : The required file is not found.\r\n" + s2);
             }
             pn.addrange(sKey, sValue1);
-            // SetDefCount is called after the base file and before the USER file is added at 201.
+            // SetDefCount is called after the base file and before the USER file is added.
             // The USER entries therefore come after the mark it sets.
             pn.SetDefCount();
             sKey = new string[1];
