@@ -166,8 +166,8 @@ namespace FenveLor
             // InstalledUICulture is the language the OS was installed with, not the current user
             // setting. On Japanese systems the IME is left to the user; elsewhere it is disabled
             // so only direct key input reaches these boxes.
-            string s1 = System.Globalization.CultureInfo.InstalledUICulture.ThreeLetterWindowsLanguageName.ToString();
-            switch (s1)
+            string sLanguage = System.Globalization.CultureInfo.InstalledUICulture.ThreeLetterWindowsLanguageName.ToString();
+            switch (sLanguage)
             {
                 case "JPN": //パソコンのユーザ環境が日本語の場合はNoControl
                     txbCD.ImeMode = ImeMode.NoControl;
@@ -186,10 +186,10 @@ namespace FenveLor
             sValue1[0] = "";
             // ProductInformation.bin is read through a temporary copy, which is deleted once its
             // entries are added.
-            string s2 = bt.GetTempFile(HiUtilityMainForm1.shitestfoler + "\\ProductInformation.bin");
-            if (!ld5.LoadDim(s2, ref sKey, ref sValue1))
+            string sPrdInfoFile = bt.GetTempFile(HiUtilityMainForm1.shitestfoler + "\\ProductInformation.bin");
+            if (!ld5.LoadDim(sPrdInfoFile, ref sKey, ref sValue1))
             {
-                ShowMes("Warning! : The required file is not found.\r\n" + s2);
+                ShowMes("Warning! : The required file is not found.\r\n" + sPrdInfoFile);
             }
             pn.addrange(sKey, sValue1);
             // SetDefCount is called after the base file and before the USER file is added.
@@ -197,14 +197,14 @@ namespace FenveLor
             pn.SetDefCount();
             sKey = new string[1];
             sValue1 = new string[1];
-            bt.MyFileDelete(s2);
+            bt.MyFileDelete(sPrdInfoFile);
 
             sKey[0] = "";
             sValue1[0] = "";
-            string s3 = HiUtilityMainForm1.sutyfolder + "\\SN8_PRD.dat";
-            if (!ld5.LoadDim(s3, ref sKey, ref sValue1))
+            string sSn8File = HiUtilityMainForm1.sutyfolder + "\\SN8_PRD.dat";
+            if (!ld5.LoadDim(sSn8File, ref sKey, ref sValue1))
             {
-                ShowMes("Warning! : The required file is not found.\r\n" + s3);
+                ShowMes("Warning! : The required file is not found.\r\n" + sSn8File);
             }
             s2p.addrange(sKey, sValue1);
             s2p.SetDefCount();
@@ -214,10 +214,10 @@ namespace FenveLor
             //------ load "USER_SN8.dat" for freedom SN8
             sKey[0] = "";
             sValue1[0] = "";
-            string s4 = HiUtilityMainForm1.sutyfolder + "\\USER_SN8.dat";
+            string sUserSn8File = HiUtilityMainForm1.sutyfolder + "\\USER_SN8.dat";
             // The USER files are optional, so their load result is ignored and no warning is
             // shown.
-            ld5.LoadDim(s4, ref sKey, ref sValue1);
+            ld5.LoadDim(sUserSn8File, ref sKey, ref sValue1);
             s2p.addrange(sKey, sValue1);
 
             sKey = new string[1];
@@ -225,10 +225,10 @@ namespace FenveLor
 
             sKey[0] = "";
             sValue1[0] = "";
-            string s5 = HiUtilityMainForm1.sutyfolder + "\\MFGID_PRD.dat";
-            if (!ld5.LoadDim(s5, ref sKey, ref sValue1))
+            string sMfgidFile = HiUtilityMainForm1.sutyfolder + "\\MFGID_PRD.dat";
+            if (!ld5.LoadDim(sMfgidFile, ref sKey, ref sValue1))
             {
-                ShowMes("Warning! : The required file is not found.\r\n" + s5);
+                ShowMes("Warning! : The required file is not found.\r\n" + sMfgidFile);
             }
             mfg2p.addrange(sKey, sValue1);
             mfg2p.SetDefCount();
@@ -238,8 +238,8 @@ namespace FenveLor
             //------ load "USER_MFGID.dat" for freedom MFGID
             sKey[0] = "";
             sValue1[0] = "";
-            string s6 = HiUtilityMainForm1.sutyfolder + "\\USER_MFGID.dat";
-            ld5.LoadDim(s6, ref sKey, ref sValue1);
+            string sUserMfgidFile = HiUtilityMainForm1.sutyfolder + "\\USER_MFGID.dat";
+            ld5.LoadDim(sUserMfgidFile, ref sKey, ref sValue1);
             mfg2p.addrange(sKey, sValue1);
             sKey = new string[1];
             sValue1 = new string[1];
@@ -279,7 +279,7 @@ namespace FenveLor
             // Index 2 holds the visual inspection result; the others follow the CA, CB, CHF and
             // CHL order below.
             bool[] b = new bool[5] { true, true, true, true, true };
-            bool b1 = true;
+            bool bAllLoaded = true;
 
             // Visual INspection ///////////////////
             b[2] = ld5.Load_vi_data(HiUtilityMainForm1.sVIfilename, ref HiUtilityMainForm1.uiVImode, ref HiUtilityMainForm1.sVIcode, ref HiUtilityMainForm1.sVIdcrp, ref HiUtilityMainForm1.uiVIweight, ref HiUtilityMainForm1.uiVIfa1err, ref HiUtilityMainForm1.uiVIoaterr);
@@ -288,30 +288,30 @@ namespace FenveLor
             b[0] = ld5.Load_cmb_data(HiUtilityMainForm1.sCAfilename, ref HiUtilityMainForm1.sCAtag, ref HiUtilityMainForm1.uiCAmode, ref HiUtilityMainForm1.sCAcode, ref HiUtilityMainForm1.sCAdcrp);
 
             //--------CA add file--------------//
-            string s1 = HiUtilityMainForm1.sCAAddfilename;
+            string sCAAddFile = HiUtilityMainForm1.sCAAddfilename;
             // When the add file exists, its load result overwrites the base-file result in b[0].
             // The same holds for b[1], b[3] and b[4].
-            if (File.Exists(s1)) b[0] = ld5.Load_cmb_data(s1, ref HiUtilityMainForm1.sCAtag, ref HiUtilityMainForm1.uiCAmode, ref HiUtilityMainForm1.sCAcode, ref HiUtilityMainForm1.sCAdcrp);
+            if (File.Exists(sCAAddFile)) b[0] = ld5.Load_cmb_data(sCAAddFile, ref HiUtilityMainForm1.sCAtag, ref HiUtilityMainForm1.uiCAmode, ref HiUtilityMainForm1.sCAcode, ref HiUtilityMainForm1.sCAdcrp);
 
             //----------------- CB -------------//
             b[1] = ld5.Load_cmb_data(HiUtilityMainForm1.sCBfilename, ref HiUtilityMainForm1.sCBtag, ref HiUtilityMainForm1.uiCBmode, ref HiUtilityMainForm1.sCBcode, ref HiUtilityMainForm1.sCBdcrp);
 
             //--------CB add file--------------//
-            string s2 = HiUtilityMainForm1.sCBAddfilename;
-            if (File.Exists(s2)) b[1] = ld5.Load_cmb_data(s2, ref HiUtilityMainForm1.sCBtag, ref HiUtilityMainForm1.uiCBmode, ref HiUtilityMainForm1.sCBcode, ref HiUtilityMainForm1.sCBdcrp);
+            string sCBAddFile = HiUtilityMainForm1.sCBAddfilename;
+            if (File.Exists(sCBAddFile)) b[1] = ld5.Load_cmb_data(sCBAddFile, ref HiUtilityMainForm1.sCBtag, ref HiUtilityMainForm1.uiCBmode, ref HiUtilityMainForm1.sCBcode, ref HiUtilityMainForm1.sCBdcrp);
 
             //----------------- CHF -------------//
             b[3] = ld5.Load_cmb_data(HiUtilityMainForm1.sCHFfilename, ref sCHtag, ref uiCHmode, ref sCHbarcode, ref sCHitem);
 
             //--------CHF add file--------------//
-            string s3 = HiUtilityMainForm1.sCHFAddfilename;
-            if (File.Exists(s3)) b[3] = ld5.Load_cmb_data(s3, ref sCHtag, ref uiCHmode, ref sCHbarcode, ref sCHitem);
+            string sCHFAddFile = HiUtilityMainForm1.sCHFAddfilename;
+            if (File.Exists(sCHFAddFile)) b[3] = ld5.Load_cmb_data(sCHFAddFile, ref sCHtag, ref uiCHmode, ref sCHbarcode, ref sCHitem);
 
             //----------------- CHL -------------//
             b[4] = ld5.Load_cmb_data(HiUtilityMainForm1.sCHLfilename, ref sCHtag, ref uiCHmode, ref sCHbarcode2, ref sCHitem2);
             //--------CHL add file--------------//
-            string s4 = HiUtilityMainForm1.sCHLAddfilename;
-            if (File.Exists(s4)) b[4] = ld5.Load_cmb_data(s4, ref sCHtag, ref uiCHmode, ref sCHbarcode2, ref sCHitem2);
+            string sCHLAddFile = HiUtilityMainForm1.sCHLAddfilename;
+            if (File.Exists(sCHLAddFile)) b[4] = ld5.Load_cmb_data(sCHLAddFile, ref sCHtag, ref uiCHmode, ref sCHbarcode2, ref sCHitem2);
 
 
             //--------CA USER--------//
@@ -371,8 +371,8 @@ namespace FenveLor
 
             // This returns true only when all five base loads (CA, CB, VI, CHF, CHL) succeeded.
             for (int i = 0; i < 5; i++)
-            {if (!b[i])b1 = false;}
-            return b1;
+            {if (!b[i])bAllLoaded = false;}
+            return bAllLoaded;
         }
         #region various functions for DrivelogFoem1
         private void settooltip()
