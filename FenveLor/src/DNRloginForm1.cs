@@ -1187,7 +1187,7 @@ namespace FenveLor
             cmbMonthMfg.Text = "";
             sMonthMfg = "";
             sMFGdate = "";
-            cmbDayMfg.SelectedItem = (object)"01";
+            cmbDayMfg.SelectedItem = "01";
 
             cmbt.cmbCXd_TxtChgd(cmbSSN);
         }

@@ -177,20 +177,20 @@ namespace FenveLor
         /// </summary>
         private void UpdateForm_Load(object sender, EventArgs e)
         {
-            this.cmbSMN.Items.Add((object) "IC25N020ATMR04-0");
-            this.cmbSMN.Items.Add((object) "IC25N030ATMR04-0");
-            this.cmbSMN.Items.Add((object) "IC25N040ATMR04-0");
-            this.cmbSMN.Items.Add((object) "IC25N060ATMR04-0");
-            this.cmbSMN.Items.Add((object) "IC25N080ATMR04-0");
-            this.cmbSMN.Items.Add((object) "HTS548020M9AT00");
-            this.cmbSMN.Items.Add((object) "HTS548030M9AT00");
-            this.cmbSMN.Items.Add((object) "HTS548040M9AT00");
-            this.cmbSMN.Items.Add((object) "HTS548060M9AT00");
-            this.cmbSMN.Items.Add((object) "HTS548080M9AT00");
-            this.cmbSMN.Items.Add((object) "HTE548040M9AT00");
-            this.cmbSMN.Items.Add((object) "HTE548060M9AT00");
-            this.cmbSMN.Items.Add((object) "HTE548080M9AT00");
-            this.cmbSMN.Items.Add((object) "HTS726060M9AT00");
+            this.cmbSMN.Items.Add("IC25N020ATMR04-0");
+            this.cmbSMN.Items.Add("IC25N030ATMR04-0");
+            this.cmbSMN.Items.Add("IC25N040ATMR04-0");
+            this.cmbSMN.Items.Add("IC25N060ATMR04-0");
+            this.cmbSMN.Items.Add("IC25N080ATMR04-0");
+            this.cmbSMN.Items.Add("HTS548020M9AT00");
+            this.cmbSMN.Items.Add("HTS548030M9AT00");
+            this.cmbSMN.Items.Add("HTS548040M9AT00");
+            this.cmbSMN.Items.Add("HTS548060M9AT00");
+            this.cmbSMN.Items.Add("HTS548080M9AT00");
+            this.cmbSMN.Items.Add("HTE548040M9AT00");
+            this.cmbSMN.Items.Add("HTE548060M9AT00");
+            this.cmbSMN.Items.Add("HTE548080M9AT00");
+            this.cmbSMN.Items.Add("HTS726060M9AT00");
         }
     }
 }
