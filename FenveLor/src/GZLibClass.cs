@@ -211,7 +211,7 @@ namespace FenveLor
             string              strDirectory = fileinfo.DirectoryName;
             string              strFilename = fileinfo.Name;
             ulong               uilNum = 1;
-            bool                bFinish;
+            bool                bExists;
             string              strTemp = strFilePath;
 
             if (!System.IO.Directory.Exists(strDirectory))
@@ -219,12 +219,12 @@ namespace FenveLor
 
             if (!bOverWrite)
             {
-                bFinish = System.IO.File.Exists(strFilePath);
-                while (bFinish)
+                bExists = System.IO.File.Exists(strFilePath);
+                while (bExists)
                 {
                     string  strFileTemp = strFilename + uilNum.ToString("");
                     strTemp = strDirectory + "\\" + strFileTemp;
-                    bFinish = System.IO.File.Exists(strTemp);
+                    bExists = System.IO.File.Exists(strTemp);
                     uilNum++;
                 }
                 strFilePath = strTemp;
