@@ -80,9 +80,7 @@ namespace FenveLor
             // Without overwrite, an existing target makes CheckFilePath pick a numbered name,
             // which this overload does not return.
             CheckFilePath(ref strUnZipFile, false);
-            int iret;
-            iret = UnZipFile( strZipFile, ref strUnZipFile, true);
-            return iret;
+            return UnZipFile( strZipFile, ref strUnZipFile, true);
         }
 
         public int UnZipFile(string strZipFile,ref string strUnZipFile, bool bOverWrite)

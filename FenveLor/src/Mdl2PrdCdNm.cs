@@ -39,9 +39,7 @@ namespace FenveLor
 			System.Text.RegularExpressions.Regex reg=
 				new System.Text.RegularExpressions.Regex(sTemp);
 			sDestination=sDestination.ToUpper();
-			bool sMatchFlag=reg.IsMatch(sDestination);
-
-			return sMatchFlag;
+			return reg.IsMatch(sDestination);
 
 		}
 
