@@ -123,8 +123,8 @@ namespace NorteVex.ATACommands
 			// EndLBA must not be below StartLBA, or the unsigned difference wraps around.
 			ulong sum = EndLBA - StartLBA;
 
-			uint[] Buffer_buffer = new uint[ sum * 256 ];
-			int flag = 0;
+			uint[] rangeBuffer = new uint[ sum * 256 ];
+			int chunkCount = 0;
 			ushort j = 1;
 
 			// A sector count of 0 means 256 on the drive. Full chunks only occur when sum is at
@@ -165,19 +165,19 @@ namespace NorteVex.ATACommands
 					
 							for(int k = 0;k<this.uiBuffer.Length;k++)
 							{
-								Buffer_buffer[ i*this.uiBuffer.Length + k ] = this.uiBuffer[k];
+								rangeBuffer[ i*this.uiBuffer.Length + k ] = this.uiBuffer[k];
 							}
-							flag = i + 1;
+							chunkCount = i + 1;
 						}
 				}
 				else if( nStatus == 0 )
 				{
-					// flag counts finished chunks. Each chunk's data is placed at flag times the
-					// length of uiBuffer.
+					// chunkCount counts finished chunks. Each chunk's data is placed at chunkCount
+					// times the length of uiBuffer.
 					for( uint hj=0; hj<this.uiBuffer.Length; hj++)
-						Buffer_buffer[flag*this.uiBuffer.Length + hj] = this.uiBuffer[hj];
+						rangeBuffer[chunkCount*this.uiBuffer.Length + hj] = this.uiBuffer[hj];
 					
-					flag++;
+					chunkCount++;
 					// The loop sets this back to 1, so the result of a fully successful chunk is
 					// not returned.
 					nStatus = 1;
@@ -187,9 +187,9 @@ namespace NorteVex.ATACommands
 					if ( ( this.ReadSTSRegister(ref ptAtaIO) & 0x08 ) == 0x08)
 					{
 						for(int k= 0;k<256;k++)
-							Buffer_buffer[i*65536 + k] = this.ReadDATRegister(ref ptAtaIO);
+							rangeBuffer[i*65536 + k] = this.ReadDATRegister(ref ptAtaIO);
 
-						flag++;
+						chunkCount++;
 					}
 				}
 			}
@@ -228,18 +228,18 @@ namespace NorteVex.ATACommands
 
 						for(int k = 0;k<256;k++)
 						{
-							Buffer_buffer[(int)(sum / 256) * 65536 + sct*256 + k] = this.ReadDATRegister(ref ptAtaIO);
+							rangeBuffer[(int)(sum / 256) * 65536 + sct*256 + k] = this.ReadDATRegister(ref ptAtaIO);
 						}
 						sct++;
-						flag++ ;
+						chunkCount++ ;
 					}
 				}
 				else if( nStatus == 0 )
 				{
 					for( uint hj=0; hj<this.uiBuffer.Length; hj++ )
-						Buffer_buffer[flag*65536 + hj] = this.uiBuffer[hj];
+						rangeBuffer[chunkCount*65536 + hj] = this.uiBuffer[hj];
 					
-					flag++;
+					chunkCount++;
 					nStatus = 1;
 				}
 				else if (nStatus == 1)
@@ -247,9 +247,9 @@ namespace NorteVex.ATACommands
 					if ( ( this.ReadSTSRegister(ref ptAtaIO) & 0x08 ) == 0x08)
 					{
 						for(int k= 0;k<256;k++)
-							Buffer_buffer[(int)(sum / 256) * 65536 + k] = this.ReadDATRegister(ref ptAtaIO);
+							rangeBuffer[(int)(sum / 256) * 65536 + k] = this.ReadDATRegister(ref ptAtaIO);
 
-						flag++;
+						chunkCount++;
 					}
 				}
 			}
@@ -257,7 +257,7 @@ namespace NorteVex.ATACommands
 			nStatus = WaitBusy(this.WaitVeryShort, ref ptAtaIO);
 			this.m_bStatus = (byte)this.ReadSTSRegister(ref ptAtaIO);
 			// Replaces the per-command buffer with the collected data for the whole range.
-			this.uiBuffer = Buffer_buffer;
+			this.uiBuffer = rangeBuffer;
 			return nStatus;
 		}
 
