@@ -35,17 +35,17 @@ namespace NorteVex.ATAQualenixCommands
             return nStatus;
         }
         /// <summary>
-        /// Sends one 512-byte block of microcode. When Flag is true the 0xF0/0x61 command is issued
+        /// Sends one 512-byte block of microcode. When isFirstBlock is true the 0xF0/0x61 command is issued
         /// first, together with the data; when false only the data is written, continuing a
         /// transfer already started.
         /// </summary>
-        public int IssueCommand(PortInfo ptAtaIO, uint[] uiData, bool Flag)
+        public int IssueCommand(PortInfo ptAtaIO, uint[] uiData, bool isFirstBlock)
         {
             int nStatus = 0;
             // The result of this wait is overwritten by the write below, so a busy timeout is not
             // returned to the caller.
             nStatus = WaitBusy(m_WaitTime, ref ptAtaIO);
-            if (Flag)
+            if (isFirstBlock)
             {
                 TaskFileRegStruct stTaskFileReg = new TaskFileRegStruct();
                 stTaskFileReg.Init();
@@ -65,11 +65,11 @@ namespace NorteVex.ATAQualenixCommands
         /// Same flow as IssueCommand, but uses command 0x92 with feature 0x07, sector count 0x40
         /// and sector number 0x03 in place of the vendor 0xF0 command.
         /// </summary>
-        public int IVDRIssueCommand(PortInfo ptAtaIO, uint[] uiData, bool Flag)
+        public int IVDRIssueCommand(PortInfo ptAtaIO, uint[] uiData, bool isFirstBlock)
         {
             int nStatus = 0;
             nStatus = WaitBusy(m_WaitTime, ref ptAtaIO);
-            if (Flag)
+            if (isFirstBlock)
             {
                 TaskFileRegStruct stTaskFileReg = new TaskFileRegStruct();
                 stTaskFileReg.Init();

@@ -16,7 +16,7 @@ namespace NorteVex.ATAQualenixTestSequence
         public int DownLoad(ref string txtLog, ref double Progress, string FilePath)
         {
             int iVender_Status = 0;
-            bool boolVar = true;
+            bool isFirstBlock = true;
             uint uiLBA = 0x33fff;
             byte[] TaskFileOutPut = new byte[8];
             // Holds 0x34000 (212992) bytes, the whole image from address 0 to 0x33fff.
@@ -77,11 +77,11 @@ namespace NorteVex.ATAQualenixTestSequence
                         }
                         if (this.m_Hddinfo.ModelType == 0xd)
                         {
-                            iVender_Status = code.IVDRIssueCommand(this.m_ptAtaIO, DeviceControlBlock, boolVar);
+                            iVender_Status = code.IVDRIssueCommand(this.m_ptAtaIO, DeviceControlBlock, isFirstBlock);
                         }
                         else
                         {
-                            iVender_Status = code.IssueCommand(this.m_ptAtaIO, DeviceControlBlock, boolVar);
+                            iVender_Status = code.IssueCommand(this.m_ptAtaIO, DeviceControlBlock, isFirstBlock);
                         }
                         code.ReadTaskFile(this.m_ptAtaIO, ref TaskFileOutPut);
                         // Status bit 0 marks a failed block: the first failure soft-resets the
@@ -99,12 +99,12 @@ namespace NorteVex.ATAQualenixTestSequence
                             uiBlockAddress = (uiLBA - 0x100) + 1;
                             // True flags the first block after a loader start or reset; later
                             // blocks send false.
-                            boolVar = true;
+                            isFirstBlock = true;
                             uiRetryCount++;
                         }
                         else
                         {
-                            boolVar = false;
+                            isFirstBlock = false;
                             DeviceControlBlock = null;
                             DeviceControlBlock = new uint[0x100];
                             // The loop also stops early when the drive reports status 0x80.
