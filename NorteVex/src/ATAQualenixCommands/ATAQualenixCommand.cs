@@ -240,16 +240,16 @@ namespace NorteVex.ATAQualenixCommands
 			}
 			for(i=0;i<uiChTable.GetLength(0);i++)
 			{
-				byte i1 = (byte)((uiChTable[i]>>8)&0xFF);
-				byte i2 = (byte)((uiChTable[i])&0xFF);
+				byte btEntryAddr = (byte)((uiChTable[i]>>8)&0xFF);
+				byte btEntryData = (byte)((uiChTable[i])&0xFF);
 				// An entry whose address byte is zero is a bank marker, not a register. Its data
 				// byte decides whether the register entries that follow belong to the requested
 				// bank.
-				if(i1 == 0)
+				if(btEntryAddr == 0)
 				{
 					if(btBank == 0)
 					{
-						if(i2 == 0)	btIsPrint = 1;
+						if(btEntryData == 0)	btIsPrint = 1;
 						else btIsPrint = 0;
 					}
 					else
@@ -257,7 +257,7 @@ namespace NorteVex.ATAQualenixCommands
 						// For banks 1 to 3, the marker only needs the bank's bits set, so a marker
 						// of 0xC0 also passes for banks 1 and 2, whose bits it contains. Bank 0
 						// needs a marker of exactly zero.
-						if((i2 & btBank) == btBank) btIsPrint = 1;
+						if((btEntryData & btBank) == btBank) btIsPrint = 1;
 						else btIsPrint = 0;
 					}
 				}
@@ -265,7 +265,7 @@ namespace NorteVex.ATAQualenixCommands
 				{
 					if(btIsPrint == 1)
 					{
-						if(i1 == btAddrs)
+						if(btEntryAddr == btAddrs)
 						{
 							return i;
 						}
@@ -289,8 +289,8 @@ namespace NorteVex.ATAQualenixCommands
 			byte btRet = 0;
 			for(int i=0; i<uiChTable.GetLength(0); i++)
 			{
-				byte i1 = (byte) ((uiChTable[i] >> 8) & 0xff);
-				if(i1==btAddrs)
+				byte btEntryAddr = (byte) ((uiChTable[i] >> 8) & 0xff);
+				if(btEntryAddr==btAddrs)
 				{
 					btRet = (byte) ((uiChTable[i]) & 0xFF);
 					break;
@@ -316,8 +316,8 @@ namespace NorteVex.ATAQualenixCommands
 			int i;
 			for(i=0; i<uiChTable.GetLength(0); i++)
 			{
-				byte i1 = (byte) ((uiChTable[i] >> 8) & 0xff);
-				if(i1==btAddrs)
+				byte btEntryAddr = (byte) ((uiChTable[i] >> 8) & 0xff);
+				if(btEntryAddr==btAddrs)
 				{
 					UInt32 ui = (uint)btAddrs<<8;
 					ui += btData;
@@ -376,7 +376,7 @@ namespace NorteVex.ATAQualenixCommands
 		public void GetHdAmpIniW(ref int[] HeadAmpIni, int start)
 		{
 			int i;
-			byte i1;
+			byte btRawAmp;
 			byte[] uiData = new byte[512];
 			for(i=0; i<uiData.GetLength(0)/2; i++)
 			{
@@ -388,16 +388,16 @@ namespace NorteVex.ATAQualenixCommands
 
 			for(i=0; i<HeadAmpIni.GetLength(0); i++)
 			{
-				i1 = uiData[(start+i)];
+				btRawAmp = uiData[(start+i)];
 				// The stored byte is inverted, so a raw value of 0x30 gives 255 - 48 = 207.
-				HeadAmpIni[i] = 255-i1;
+				HeadAmpIni[i] = 255-btRawAmp;
 			}
 		}
 
 		public void GetHdAmpIniW(ref int[] HeadAmpIni, int start, int NumZone)
 		{
 			int i,ioff;
-			byte i1;
+			byte btRawAmp;
 			byte[] uiData = new byte[512];
 			for(i=0; i<uiData.GetLength(0)/2; i++)
 			{
@@ -413,8 +413,8 @@ namespace NorteVex.ATAQualenixCommands
 				// of 1 divides by zero.
 				for(i=1; i<NumZone; i++)
 				{
-					i1 = uiData[(start+i+ioff*NumZone)];
-					total += i1;
+					btRawAmp = uiData[(start+i+ioff*NumZone)];
+					total += btRawAmp;
 				}
 				total = total / (NumZone - 1);
 				HeadAmpIni[ioff] = 255-(byte)total;
