@@ -41,9 +41,7 @@ namespace NorteVex
 			{
 				CompCmd = new NorteVex.ATACommands.ReadSectors(m_diTest, m_Hddinfo, ref m_alCommandLIst);
 				cmd = new NorteVex.ATACommands.WriteSectors(m_diTest, m_Hddinfo, ref m_alCommandLIst);
-				int ret = ExecuteReadWriteCompTest(1,0);
-
-				return ret;
+				return ExecuteReadWriteCompTest(1,0);
 			}
 
 			public override void SetParameters (NorteVex.Common.TestConditionStruct TestCondition)
@@ -116,8 +114,7 @@ namespace NorteVex
 				// The only difference from ATARandomWriteReadCompare is the second argument here,
 				// 1 instead of 0. This class also sets no step number and does not override
 				// SetParameters.
-				int ret = ExecuteReadWriteCompTest(1, 1);
-				return ret;
+				return ExecuteReadWriteCompTest(1, 1);
 			}
 		}
 		#region ATA FULLSTROKE SEEK TEST
@@ -154,9 +151,7 @@ namespace NorteVex
 			override public int RunThread()
 			{
 				cmd = new NorteVex.ATACommands.ReadVerify(m_diTest, m_Hddinfo, ref m_alCommandLIst);
-				int ret = ExecuteFullStrokeTest();
-
-				return ret;
+				return ExecuteFullStrokeTest();
 			}
 
 			public override void SetParameters (NorteVex.Common.TestConditionStruct TestCondition)
@@ -232,8 +227,7 @@ namespace NorteVex
 			public override int RunThread()
 			{
 			cmd = new NorteVex.ATACommands.ReadVerify(m_diTest, m_Hddinfo, ref m_alCommandLIst);
-				int ret = ExecuteButterflyTest();
-				return ret;
+				return ExecuteButterflyTest();
 			}
 
 			public override void SetParameters(NorteVex.Common.TestConditionStruct TestCondition)
@@ -303,8 +297,7 @@ namespace NorteVex
 			public override int RunThread()
 			{
 			cmd = new NorteVex.ATACommands.ReadVerify(m_diTest, m_Hddinfo, ref m_alCommandLIst);
-				int ret = ExecuteCrescendoTest();
-				return ret;
+				return ExecuteCrescendoTest();
 			}
 
 			public override void SetParameters(NorteVex.Common.TestConditionStruct TestCondition)
@@ -398,8 +391,7 @@ namespace NorteVex
 				cmd = new NorteVex.ATAQualenixCommands.ReadStreamPIO(m_diTest, m_Hddinfo, ref m_alCommandLIst);
 				((NorteVex.ATAQualenixCommands.ReadStreamPIO)cmd).uiFTReg = m_uiFeature;
 
-				int ret = ExecuteReadWriteTest(0);
-				return ret;
+				return ExecuteReadWriteTest(0);
 			}
 		}
 		#endregion
@@ -492,9 +484,7 @@ namespace NorteVex
 
 			public override int RunThread()
 			{
-				int ret = ExecuteInqWRCompareTest(0);
-
-				return ret;
+				return ExecuteInqWRCompareTest(0);
 			}
 
 			public int ExecuteInqWRCompareTest(int iSeekMode)

@@ -411,8 +411,7 @@ namespace NorteVex.ATACommands
 		//
 		public string DumpIdentify()
 		{
-			string str="";
-			return str;
+			return "";
 		}
 		//
 		//Check iVDR,    Improved Versatility of Drive Rev. 1.0
