@@ -860,7 +860,7 @@ namespace NorteVex
                     m_SC_Exec.SRB_HaId = (byte)m_piSCSI.uiBaseAddr;
                     m_SC_Exec.SRB_Target = (byte)m_piSCSI.uiDevCtrlAddr;
 
-                    uiRet = m_aiTest.Excute_ScsiCDB10(m_SC_Exec, bTransferDirection, b_Buff, (uint)((uint)uiBps * iBlock));
+                    uiRet = m_aiTest.Excute_ScsiCDB10(m_SC_Exec, bTransferDirection, b_Buff, (uint)(uiBps * iBlock));
 
                     CopySenseData();
                 }

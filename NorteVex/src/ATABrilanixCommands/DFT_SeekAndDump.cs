@@ -58,7 +58,7 @@ namespace NorteVex.ATABrilanixCommands
 				byte bDH =(byte) 0xA0; //Drive selection
                 // The head is ORed into DH, so valid heads are 0-15. Higher values would alter
                 // 0xA0.
-                bDH |=(byte) uiPhysHead;  
+                bDH |= uiPhysHead;  
 				byte bCMD = (byte)0xFE;
 
                 tfCq_reg = new TaskFileRegStruct();
@@ -93,7 +93,7 @@ namespace NorteVex.ATABrilanixCommands
 				byte bCLEx = (byte)(0xff & (uiPhysCylinder>>16));
 
 				byte bDH = (byte)0xA0; //Drive selection
-				bDH |= (byte)uiPhysHead; 
+				bDH |= uiPhysHead; 
 				byte bEndCmd = (byte)0xFE;	
 
 				tfCq_reg = new TaskFileRegStruct();

@@ -65,8 +65,8 @@ namespace NorteVex.ATABrilanixCommands
             tfIn.FT_Reg					=	(byte)0xFE;
             // SC and SN carry the two retry values straight through with no range check; any byte
             // is sent as given.
-            tfIn.SC_Reg					=	(byte)bSeekRetry;			//SMART Attribute Parameter (SSD Seek Retry, DataRetry Always 00h)
-            tfIn.SN_Reg					=	(byte)bDataRetry;
+            tfIn.SC_Reg					=	bSeekRetry;			//SMART Attribute Parameter (SSD Seek Retry, DataRetry Always 00h)
+            tfIn.SN_Reg					=	bDataRetry;
             // 4Fh in Cylinder Low with C2h in Cylinder High is the fixed signature every SMART
             // command needs; without it the drive aborts the command.
             tfIn.CL_Reg					=	(byte)0x4F;			//Contents of Cylinder Low register shall be 4Fh

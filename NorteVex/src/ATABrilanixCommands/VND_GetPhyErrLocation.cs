@@ -57,7 +57,7 @@ namespace NorteVex.ATABrilanixCommands
             TaskFileRegStruct joInTaskFile = new TaskFileRegStruct();
 			joInTaskFile.Init();
 			// The caller's byte goes into the sector count register as is, with no range check.
-			joInTaskFile.SC_Reg = (byte)bOption;    //Aggressiveness
+			joInTaskFile.SC_Reg = bOption;    //Aggressiveness
 			joInTaskFile.DH_Reg = 0xA0 | (byte)0x00;      //Device Select 
 			joInTaskFile.FT_Reg = (byte)0xAC;             //Features
 			joInTaskFile.CMD_Reg = (byte)0xFA;            //Command(Vendor_Get_Physical_Error_Location)

@@ -69,7 +69,7 @@ namespace NorteVex.ATABrilanixCommands
 			
 			//Mask Upper 4 bits of DH. It is 0xA or 0xE
             chsAddr.btHd		= (byte)(Tmp_Hd & 0x0f);
-			chsAddr.uiSct		= (uint)ReadDATRegister(ref ptAtaIO);
+			chsAddr.uiSct		= ReadDATRegister(ref ptAtaIO);
 		}
 		//For supporting 48bit LBA
 		public int GetCHS48BitAddress(PortInfo ptAtaIO, ref CHSRecord chsAddr, bool isDisableDataReg)
@@ -116,7 +116,7 @@ namespace NorteVex.ATABrilanixCommands
 			}
 			else
 			{
-				chsAddr.uiSct		= (uint)ReadDATRegister(ref ptAtaIO);
+				chsAddr.uiSct		= ReadDATRegister(ref ptAtaIO);
 
 				// Setting the HOB bit in Device Control makes the next CL read return the
 				// high-order byte of the 48-bit register.

@@ -50,7 +50,7 @@ namespace NorteVex.ATABrilanixCommands
             uiBuffer	= new uint[ibuffer];
             for(i = 0; i < ibuffer; i++)
             {
-                uiBuffer[i]= (uint)PatternData;
+                uiBuffer[i]= PatternData;
             }
 
             // Four ECC bytes follow the data; with 1024 bytes of data the drive receives 1028

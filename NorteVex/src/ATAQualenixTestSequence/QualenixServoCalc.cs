@@ -1114,7 +1114,7 @@ namespace NorteVex.ATAQualenixTestSequence
             sbyte[] sbMaxData = new sbyte[4];
             sbyte[] sbMinData = new sbyte[4];
 
-            int iMarginAdd = (int)stAddr;
+            int iMarginAdd = stAddr;
 
             double CurDataW3;
             double CurDataW2;
