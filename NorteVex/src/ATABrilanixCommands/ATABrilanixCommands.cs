@@ -32,7 +32,7 @@ namespace NorteVex.ATABrilanixCommands
             tfCmd.SC_Reg = (byte)chanparam;
             tfCmd.DH_Reg = 0xA0;
             tfCmd.CMD_Reg = 0xFE;
-            tfCmd.VU_DataFlg = 0x10;
+            tfCmd.VU_DataFlg = DataFlag.DF_READ;
 
             iRet = ExecuteCommandwithDataRead(ptAtaIO, tfCmd, chanparam, false);
             return iRet;
@@ -454,7 +454,7 @@ namespace NorteVex.ATABrilanixCommands
             tfCmd.CH_Reg = 0xA9;
             tfCmd.DH_Reg = 0xA0;          
             tfCmd.CMD_Reg = 0x8F;
-            tfCmd.VU_DataFlg = 0x00;
+            tfCmd.VU_DataFlg = DataFlag.DF_NONDATA;
 
             iRet = ExecuteCommand(ptAtaIO, tfCmd);
             // Callers get the status read after the command; ExecuteCommand's own result is
@@ -477,7 +477,7 @@ namespace NorteVex.ATABrilanixCommands
             // The only difference from the one-argument overload is that SATALimit goes into SC.
             tfCmd.SC_Reg = SATALimit;
             tfCmd.CMD_Reg = 0x8F;
-            tfCmd.VU_DataFlg = 0x00;
+            tfCmd.VU_DataFlg = DataFlag.DF_NONDATA;
 
             iRet = ExecuteCommand(ptAtaIO, tfCmd);
             iRet = GetStatus(ref ptAtaIO);
@@ -518,7 +518,7 @@ namespace NorteVex.ATABrilanixCommands
 
             tfCmd.FT_Reg = 0xDC;             //Get Dynamic ERP Parameters            
             tfCmd.CMD_Reg = 0xFC;            //Execute Vendor Function
-            tfCmd.VU_DataFlg = 0x01;
+            tfCmd.VU_DataFlg = DataFlag.DF_NONDATA_IGNORE;
 
             iRet = ExecuteCommand(ptAtaIO, tfCmd);
             if (iRet == PASS)
@@ -664,7 +664,7 @@ namespace NorteVex.ATABrilanixCommands
                 tfCmd.DH_Reg = 0xA0;
 
                 tfCmd.CMD_Reg = 0xFD;        //Execute Vendor Function
-                tfCmd.VU_DataFlg = 0x01;
+                tfCmd.VU_DataFlg = DataFlag.DF_NONDATA_IGNORE;
 
                 iRet = ExecuteCommand(ptAtaIO, tfCmd);                
             }
@@ -717,7 +717,7 @@ namespace NorteVex.ATABrilanixCommands
             tfCmd.SC_Reg = bParam;     
             tfCmd.DH_Reg = 0xA0;
             tfCmd.CMD_Reg = 0xFE;
-            tfCmd.VU_DataFlg = 0x00;
+            tfCmd.VU_DataFlg = DataFlag.DF_NONDATA;
 
             iRet = ExecuteCommand(ptAtaIO, tfCmd);
             // As in VND_SetVendorFeatures, the value returned is the status read, not

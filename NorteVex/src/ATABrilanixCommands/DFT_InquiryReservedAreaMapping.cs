@@ -123,7 +123,7 @@ namespace NorteVex.ATABrilanixCommands
             taskFile.CH_Reg = 0x00;
             taskFile.DH_Reg = 0xA0;
             taskFile.CMD_Reg = 0xFE;
-            taskFile.VU_DataFlg = 0x10;
+            taskFile.VU_DataFlg = DataFlag.DF_READ;
 
             iStatus = ExecuteCommand(ptAtaIO, taskFile);
 
@@ -282,7 +282,7 @@ namespace NorteVex.ATABrilanixCommands
 			taskFile.CH_Reg = 0x00;
 			taskFile.DH_Reg = 0xA0;
 			taskFile.CMD_Reg = 0xFE;
-			taskFile.VU_DataFlg = 0x10;
+			taskFile.VU_DataFlg = DataFlag.DF_READ;
 
 			iStatus = ExecuteCommand(ptAtaIO, taskFile);
 

@@ -77,7 +77,7 @@ namespace NorteVex.ATABrilanixCommands
             stTaskReg.CH_Reg    = 0x00;
             stTaskReg.DH_Reg    = 0xA0;
             stTaskReg.CMD_Reg   = 0xFE;
-            stTaskReg.VU_DataFlg    = 0x10;
+            stTaskReg.VU_DataFlg    = DataFlag.DF_READ;
 
             // コマンド発行実行
             iSts = ExecuteCommand(ptAtaIO, stTaskReg);
@@ -213,7 +213,7 @@ namespace NorteVex.ATABrilanixCommands
             stTaskReg.CH_Reg    = 0x00;
             stTaskReg.DH_Reg    = 0xA0;
             stTaskReg.CMD_Reg   = 0xFE;
-            stTaskReg.VU_DataFlg    = 0x10;
+            stTaskReg.VU_DataFlg    = DataFlag.DF_READ;
 
             // コマンド発行実行
             iSts = ExecuteCommand(ptAtaIO, stTaskReg);

@@ -58,7 +58,7 @@ namespace NorteVex.ATABrilanixCommands
             joInTaskFile.FT_Reg = (byte)0xB0;             //Features
             joInTaskFile.CMD_Reg = (byte)0xFE;            //Command(DIAGNOSTIC)
 
-			joInTaskFile.VU_DataFlg = 0;
+			joInTaskFile.VU_DataFlg = DataFlag.DF_NONDATA;
             
 			iRet = ExecuteCommand(ptAtaIO, joInTaskFile);
 

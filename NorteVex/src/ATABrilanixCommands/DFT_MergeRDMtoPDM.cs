@@ -56,7 +56,7 @@ namespace NorteVex.ATABrilanixCommands
             tfIn.CMD_Reg				=	(byte)0xF7;			// Command Register
             // Zero tells ExecuteCommand to expect no data phase; setting it would make the base
             // class wait for DRQ that this command never raises.
-            tfIn.VU_DataFlg             =	0;					// NonDataTransfer
+            tfIn.VU_DataFlg             =	DataFlag.DF_NONDATA;					// NonDataTransfer
 
             /// Execute Command
             iRetValue	=	ExecuteCommand( ptAtaIO, tfIn);			
@@ -99,7 +99,7 @@ namespace NorteVex.ATABrilanixCommands
             tfIn.FT_Reg					=	(byte)0x22;			// Features Register
             tfIn.CMD_Reg				=	(byte)0xF7;			// Command Register
             // No data phase, as with the merge command.
-            tfIn.VU_DataFlg             =	0;					// NonDataTransfer
+            tfIn.VU_DataFlg             =	DataFlag.DF_NONDATA;					// NonDataTransfer
 
             /// Execute Command
             iRetValue	=	ExecuteCommand( ptAtaIO, tfIn);			
@@ -141,7 +141,7 @@ namespace NorteVex.ATABrilanixCommands
             tfIn.CMD_Reg				=	(byte)0xF7;			// Command Register
             // Sent as a non-data command even though it formats the user area, so the call returns
             // once the drive reports completion status.
-            tfIn.VU_DataFlg             =	0;					// NonDataTransfer
+            tfIn.VU_DataFlg             =	DataFlag.DF_NONDATA;					// NonDataTransfer
 
             /// Execute Command
             iRetValue	=	ExecuteCommand( ptAtaIO, tfIn);			

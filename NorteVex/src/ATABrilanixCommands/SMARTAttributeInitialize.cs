@@ -72,7 +72,7 @@ namespace NorteVex.ATABrilanixCommands
             tfIn.CL_Reg					=	(byte)0x4F;			//Contents of Cylinder Low register shall be 4Fh
             tfIn.CH_Reg					=	(byte)0xC2;			//Contents of Cylinder High register shall be C2h
             tfIn.CMD_Reg				=	(byte)0xB0;					//Non-Data Transfer
-            tfIn.VU_DataFlg             =	0;
+            tfIn.VU_DataFlg             =	DataFlag.DF_NONDATA;
 
             /// Execute Command
             iRetValue	=	ExecuteCommand( ptAtaIO, tfIn);			

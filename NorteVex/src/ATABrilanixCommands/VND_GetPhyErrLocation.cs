@@ -39,7 +39,7 @@ namespace NorteVex.ATABrilanixCommands
 			joInTaskFile.DH_Reg = 0xA0 | (byte)0x00;      //Device Select 
 			joInTaskFile.FT_Reg = (byte)0xAC;             //Features
 			joInTaskFile.CMD_Reg = (byte)0xFA;            //Command(Vendor_Get_Physical_Error_Location)
-			joInTaskFile.VU_DataFlg = 0;
+			joInTaskFile.VU_DataFlg = DataFlag.DF_NONDATA;
 			// The code returned is always the one from GetStatus, read after the command has run.
 			iRet = ExecuteCommand(ptAtaIO, joInTaskFile);
 			iRet = GetStatus(ref ptAtaIO);
@@ -61,7 +61,7 @@ namespace NorteVex.ATABrilanixCommands
 			joInTaskFile.DH_Reg = 0xA0 | (byte)0x00;      //Device Select 
 			joInTaskFile.FT_Reg = (byte)0xAC;             //Features
 			joInTaskFile.CMD_Reg = (byte)0xFA;            //Command(Vendor_Get_Physical_Error_Location)
-			joInTaskFile.VU_DataFlg = 0;
+			joInTaskFile.VU_DataFlg = DataFlag.DF_NONDATA;
 			iRet = ExecuteCommand(ptAtaIO, joInTaskFile);
 			iRet = GetStatus(ref ptAtaIO);
 			return iRet;
