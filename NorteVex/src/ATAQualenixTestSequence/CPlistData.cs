@@ -615,7 +615,7 @@ namespace NorteVex.ATAQualenixTestSequence
             this.pdmData.ulZoneBuff = new ulong[13];
 
             uint uiIndex = 30;
-            int g = 0;
+            int mergedCount = 0;
             PDTrackData pdTrackData1 = (PDTrackData)PDlist[ 0 ];
             PDTrackData pdTrackData2 = (PDTrackData)PDlist[ 0 ];
             i = 0;
@@ -635,14 +635,14 @@ namespace NorteVex.ATAQualenixTestSequence
                     pdTrackData1 = (PDTrackData)PDlist[ l ];
 
                     // This run combines the sector entries of every record that matches
-                    // pdTrackData2. g counts how many records were combined.
+                    // pdTrackData2. mergedCount counts how many records were combined.
                     if ( pdTrackData1.ulCylinder != pdTrackData2.ulCylinder || pdTrackData1.btHead != pdTrackData2.btHead )
                     {
                         break;
                     }
                     else
                     {
-                        g++;
+                        mergedCount++;
                         PDTracklist.AddRange ( pdTrackData1.psTrackSct );
                     }
                 }
@@ -706,9 +706,9 @@ namespace NorteVex.ATAQualenixTestSequence
 
                 PDTracklist.Clear ();
 
-                i = i + g;
+                i = i + mergedCount;
                 pdTrackData2 = pdTrackData1;
-                g = 0;
+                mergedCount = 0;
             }
 
 
@@ -725,14 +725,14 @@ namespace NorteVex.ATAQualenixTestSequence
             usSize /= 2;
 
 
-            uint[] ttmp = new uint[usSize];
+            uint[] uiListImage = new uint[usSize];
 
-            ttmp[ 0 ] = 0x5054;
+            uiListImage[ 0 ] = 0x5054;
 
-            ttmp[ 1 ] = uiIndex;
+            uiListImage[ 1 ] = uiIndex;
 
-            ttmp[ us - 3 ] = 0xFFFF;
-            ttmp[ us - 2 ] = 0xFFFF;
+            uiListImage[ us - 3 ] = 0xFFFF;
+            uiListImage[ us - 2 ] = 0xFFFF;
 
 
             // This is the byte offset of the trailer. Going backwards through the zones, a zone
@@ -751,7 +751,7 @@ namespace NorteVex.ATAQualenixTestSequence
                     ultmp = pdmData.ulZoneBuff[ i ];
                 }
 
-                ttmp[ 2 + i ] = (uint)pdmData.ulZoneBuff[ i ];
+                uiListImage[ 2 + i ] = (uint)pdmData.ulZoneBuff[ i ];
             }
             
 
@@ -761,20 +761,20 @@ namespace NorteVex.ATAQualenixTestSequence
             {
                 if ( pdmData.pdtData[ i ].btCount != 0 )
                 {
-                    ttmp[ s ] = (uint)pdmData.pdtData[ i ].btCount << 8;
-                    ttmp[ s ] += (uint)pdmData.pdtData[ i ].btHead << 4;
-                    ttmp[ s ] += (uint)( ( pdmData.pdtData[ i ].ulCylinder >> 16 ) & 0xF );
+                    uiListImage[ s ] = (uint)pdmData.pdtData[ i ].btCount << 8;
+                    uiListImage[ s ] += (uint)pdmData.pdtData[ i ].btHead << 4;
+                    uiListImage[ s ] += (uint)( ( pdmData.pdtData[ i ].ulCylinder >> 16 ) & 0xF );
                     s++;
 
                     // The second word of each track header holds the low 16 bits of the cylinder.
-                    ttmp[ s ] = (uint)( pdmData.pdtData[ i ].ulCylinder & 0xFFFF );
+                    uiListImage[ s ] = (uint)( pdmData.pdtData[ i ].ulCylinder & 0xFFFF );
                     s++;
 
                     for ( int l = 0; l < pdmData.pdtData[ i ].btCount; l++ )
                     {
-                        ttmp[ s ] = (uint)( pdmData.pdtData[ i ].psTrackSct[ l ].btLCTF & 1 ) << 15;
-                        ttmp[ s ] += (uint)( pdmData.pdtData[ i ].psTrackSct[ l ].btbtSlipF & 1 ) << 14;
-                        ttmp[ s ] += pdmData.pdtData[ i ].psTrackSct[ l ].uiSector & 0xFFF;
+                        uiListImage[ s ] = (uint)( pdmData.pdtData[ i ].psTrackSct[ l ].btLCTF & 1 ) << 15;
+                        uiListImage[ s ] += (uint)( pdmData.pdtData[ i ].psTrackSct[ l ].btbtSlipF & 1 ) << 14;
+                        uiListImage[ s ] += pdmData.pdtData[ i ].psTrackSct[ l ].uiSector & 0xFFF;
                         s++;
                     }
 
@@ -785,13 +785,13 @@ namespace NorteVex.ATAQualenixTestSequence
             // included. Word us-1 is still 0 while the sum is taken, and only the low 16 bits are
             // kept.
             uint chk = 0;
-            for ( int l = 0; l < ( ttmp.Length - 1 ); l++ )
+            for ( int l = 0; l < ( uiListImage.Length - 1 ); l++ )
             {
-                chk += ( ttmp[ l ] >> 8 ) & 0xFF;
-                chk += ( ttmp[ l ] ) & 0xFF;
+                chk += ( uiListImage[ l ] >> 8 ) & 0xFF;
+                chk += ( uiListImage[ l ] ) & 0xFF;
             }
 
-            ttmp[ us - 1 ] = chk & 0xFFFF;
+            uiListImage[ us - 1 ] = chk & 0xFFFF;
 
             
             // The image is written to cylinders 0 and 2 on head 0, and also on head 1 when the
@@ -854,7 +854,7 @@ namespace NorteVex.ATAQualenixTestSequence
                     chsHeadInfo[ 3 ].btHd = 1;
                 }
             }
-            int iLength = ttmp.Length / 256;
+            int iLength = uiListImage.Length / 256;
 
             // Images larger than 32 sectors are not written; 1 is returned instead.
             if ( iLength <= 32 )
@@ -864,7 +864,7 @@ namespace NorteVex.ATAQualenixTestSequence
                 NativeMode             nmQualenixON = new NativeMode( m_diTest, ref m_alCommandLIst );
                 QualenixWriteSectors        wsCmd   = new QualenixWriteSectors( m_diTest, m_Hddinfo, ref m_alCommandLIst );
 
-                wsCmd.uiBuffer               = ttmp;
+                wsCmd.uiBuffer               = uiListImage;
 
                 iStatus = emQualenixON.IssueCommand( m_ptAtaIO, "ON" );
                 if ( iStatus == 0 )
