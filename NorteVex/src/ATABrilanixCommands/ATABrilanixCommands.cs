@@ -248,7 +248,7 @@ namespace NorteVex.ATABrilanixCommands
                     bCLCont = (byte)ReadCLRegister(ref ptAtaIO);
                     bCHCont = (byte)ReadCHRegister(ref ptAtaIO);
 
-                    WriteDevCtrlRegister(ref ptAtaIO, 0x02);
+                    WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);
                 }
             }
             else
@@ -403,7 +403,7 @@ namespace NorteVex.ATABrilanixCommands
                     bCLCont = (byte)ReadCLRegister(ref ptAtaIO);
                     bCHCont = (byte)ReadCHRegister(ref ptAtaIO);
 
-                    WriteDevCtrlRegister(ref ptAtaIO, 0x02);
+                    WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);
                 }
             }
             else
@@ -571,7 +571,7 @@ namespace NorteVex.ATABrilanixCommands
                     TF.CL_RegEx = (byte)ReadCLRegister(ref ptAtaIO);
                     TF.CH_RegEx = (byte)ReadCHRegister(ref ptAtaIO);
 
-                    WriteDevCtrlRegister(ref ptAtaIO, 0x02);
+                    WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);
                 }
                 else
                 {
@@ -645,7 +645,7 @@ namespace NorteVex.ATABrilanixCommands
                     WriteCLRegister(ref ptAtaIO, ERP_TF.CL_RegEx);
                     WriteCHRegister(ref ptAtaIO, ERP_TF.CH_RegEx);
              
-                    WriteDevCtrlRegister(ref ptAtaIO, 0x02);
+                    WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);
                 }
                 // The data register is written outside the model-type test, so every model on this
                 // path gets it. Only the disabled-data-register path skips it.

@@ -150,7 +150,7 @@ namespace NorteVex.ATABrilanixCommands
 				WriteDevCtrlRegister(ref portATA, 0x82);
 				usBlock[2] = (ushort)((ReadSCRegister(ref portATA) & 0xFF) | ((ReadSNRegister(ref portATA) & 0xFF) << 8));
 				usBlock[3] = (ushort)((ReadCLRegister(ref portATA) & 0xFF) | ((ReadCHRegister(ref portATA) & 0xFF) << 8));
-				WriteDevCtrlRegister(ref portATA, 0x02);
+				WriteDevCtrlRegister(ref portATA, DISABLE_IRQ);
 			}
 			return usBlock;
 		}

@@ -156,7 +156,7 @@ namespace NorteVex.ATABrilanixCommands
 
                 // This clears HOB and keeps nIEN, so later register reads return current values
                 // again.
-                WriteDevCtrlRegister(ref ptAtaIO, 0x2);    //Reset Bit Disable
+                WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);    //Reset Bit Disable
 			}
 		}
     }

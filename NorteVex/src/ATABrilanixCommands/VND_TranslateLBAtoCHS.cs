@@ -126,7 +126,7 @@ namespace NorteVex.ATABrilanixCommands
 				// That high byte is cylinder bits 16-23, e.g. 0x01 adds 0x10000.
 				chsAddr.ulCyl += (Tmp_t << 16);
 				
-				WriteDevCtrlRegister(ref ptAtaIO, 0x02);
+				WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);
 			}
 
 			return iRet;

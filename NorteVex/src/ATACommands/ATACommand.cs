@@ -845,7 +845,7 @@ namespace NorteVex.ATACommands
                 tskValue.CL_RegEx = (byte)ReadCLRegister(ref ptAtaIO);
                 tskValue.CH_RegEx = (byte)ReadCHRegister(ref ptAtaIO);
 
-                WriteDevCtrlRegister(ref ptAtaIO, 0x02);
+                WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);
             }
             else
             {
@@ -1484,7 +1484,7 @@ namespace NorteVex.ATACommands
                 ulLBA += ((UInt64)ReadSNRegister(ref ptAtaIO) << (24));
                 ulLBA += ((UInt64)ReadCLRegister(ref ptAtaIO) << (32));
                 ulLBA += ((UInt64)ReadCHRegister(ref ptAtaIO) << (40));
-                WriteDevCtrlRegister(ref ptAtaIO, 0x02);
+                WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);
             }
             else
             {

@@ -48,7 +48,7 @@ namespace NorteVex.ATACommands
 				// reset pulse and leaves interrupts disabled.
 				WriteDevCtrlRegister(ref ptAtaIO, (byte)(0x2 | 0x4));
 				Delay(0x2);
-				WriteDevCtrlRegister(ref ptAtaIO, 0x2);
+				WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);
 				Delay(0x2);
 				WriteDHRegister(ref ptAtaIO, 0xa0);	//0xa0:ALL
 				// Waits for BSY to clear after the reset.
