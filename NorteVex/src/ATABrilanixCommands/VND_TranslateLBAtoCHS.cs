@@ -57,61 +57,61 @@ namespace NorteVex.ATABrilanixCommands
 		public void GetCHSAddress(PortInfo ptAtaIO, ref CHSRecord chsAddr)
 		{
             ulong t;
-			ulong Tmp_t = ReadCLRegister(ref ptAtaIO);
+			ulong ulCL = ReadCLRegister(ref ptAtaIO);
 			
 			t = ReadCHRegister(ref ptAtaIO);
 			
 			// Cylinder = CH<<8 + CL, e.g. CH 0x12 and CL 0x34 give 0x1234.
-			chsAddr.ulCyl = (t << 8) + Tmp_t;
+			chsAddr.ulCyl = (t << 8) + ulCL;
 			
 			
-			byte  Tmp_Hd = (byte)ReadDHRegister(ref ptAtaIO);
+			byte  btDH = (byte)ReadDHRegister(ref ptAtaIO);
 			
 			//Mask Upper 4 bits of DH. It is 0xA or 0xE
-            chsAddr.btHd		= (byte)(Tmp_Hd & 0x0f);
+            chsAddr.btHd		= (byte)(btDH & 0x0f);
 			chsAddr.uiSct		= ReadDATRegister(ref ptAtaIO);
 		}
 		//For supporting 48bit LBA
 		public int GetCHS48BitAddress(PortInfo ptAtaIO, ref CHSRecord chsAddr, bool isDisableDataReg)
 		{
 			ulong t;
-			ulong Tmp_t;
+			ulong ulCL;
             uint S;
             int iRet = (int)NorteVexError.NO_ERROR;
-			byte Tmp_Hd;
+			byte btDH;
 			TaskFileRegStruct tf_reg = new TaskFileRegStruct();
 			tf_reg.Init();
 
-			Tmp_t    = ReadCLRegister(ref ptAtaIO);
+			ulCL    = ReadCLRegister(ref ptAtaIO);
             t = ReadCHRegister(ref ptAtaIO);
-			chsAddr.ulCyl = (t << 8) + Tmp_t;
+			chsAddr.ulCyl = (t << 8) + ulCL;
 			
-			Tmp_Hd = (byte)ReadDHRegister(ref ptAtaIO);
+			btDH = (byte)ReadDHRegister(ref ptAtaIO);
 			
 			//Mask Upper 4 bits of DH. It is 0xA or 0xE.
-			chsAddr.btHd = (byte)(Tmp_Hd & 0x0f);
+			chsAddr.btHd = (byte)(btDH & 0x0f);
 
 			// Without the data register, the upper cylinder byte and the sector come from
 			// VND_GetPreviousParameters. If that fails, ulCyl keeps only its low 16 bits and uiSct
 			// is left unchanged.
 			if (isDisableDataReg)
 			{
-				var iRetInstanse = new VND_GetPreviousParameters(diCmd, ref alRegisterList);
+				var prevParamsCmd = new VND_GetPreviousParameters(diCmd, ref alRegisterList);
 
-				iRet = iRetInstanse.IssueCommand(ptAtaIO);
+				iRet = prevParamsCmd.IssueCommand(ptAtaIO);
 
-				m_bStatus = iRetInstanse.m_bStatus;
+				m_bStatus = prevParamsCmd.m_bStatus;
 				if (iRet == (int)NorteVexError.NO_ERROR) 
 				{
-					t = iRetInstanse.preCylL;
+					t = prevParamsCmd.preCylL;
 				    
 					chsAddr.ulCyl += (t << 16);
                 
-					S = iRetInstanse.preSnum;
+					S = prevParamsCmd.preSnum;
 					S = S << 8;
 					// Sector = preSnum<<8 + preScnt, e.g. 0x01 and 0x20 give 0x120.
 					chsAddr.uiSct = S;
-					chsAddr.uiSct += iRetInstanse.preScnt;
+					chsAddr.uiSct += prevParamsCmd.preScnt;
 				} 
 			}
 			else
@@ -122,9 +122,9 @@ namespace NorteVex.ATABrilanixCommands
 				// high-order byte of the 48-bit register.
 				WriteDevCtrlRegister(ref ptAtaIO, 0x82);
 
-				Tmp_t    = ReadCLRegister(ref ptAtaIO);
+				ulCL    = ReadCLRegister(ref ptAtaIO);
 				// That high byte is cylinder bits 16-23, e.g. 0x01 adds 0x10000.
-				chsAddr.ulCyl += (Tmp_t << 16);
+				chsAddr.ulCyl += (ulCL << 16);
 				
 				WriteDevCtrlRegister(ref ptAtaIO, DISABLE_IRQ);
 			}
