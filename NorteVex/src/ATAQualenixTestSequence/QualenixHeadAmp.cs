@@ -413,8 +413,8 @@ namespace NorteVex.ATAQualenixTestSequence
 			int iVal;	
 			int iSumLen = 0;
 			int iSumCnt = 0;
-			ArrayList array = new ArrayList();
-			array.Clear();
+			ArrayList alGains = new ArrayList();
+			alGains.Clear();
 
 			//Calculate the Maximum Gain per Head
 			for(byte btHd = 0; btHd < maxHd; btHd++)
@@ -422,7 +422,7 @@ namespace NorteVex.ATAQualenixTestSequence
 				iWk = 0;
 				iSumLen = 0;
 				iSumCnt = 0;
-				array.Clear();
+				alGains.Clear();
 				for(byte btPoint = 0; btPoint < numPt; btPoint++)
 				{
 					int iCount = 0;
@@ -430,13 +430,13 @@ namespace NorteVex.ATAQualenixTestSequence
 					{
 						// Zero readings are failed reads and are left out of the average.
 						if(m_iGain[btHd,btPoint,i] != 0)
-							array.Add(m_iGain[btHd,btPoint,i]);
+							alGains.Add(m_iGain[btHd,btPoint,i]);
 					}
 					int iSum = 0;
-					iCount = array.Count;
+					iCount = alGains.Count;
 					if(iCount != 0)
 					{
-						array.Sort();
+						alGains.Sort();
 						// With three or more samples the lowest and highest are dropped before
 						// averaging, e.g. 10,12,13,30 gives (12+13)/2=12. One or two samples use
 						// the lowest value.
@@ -444,15 +444,15 @@ namespace NorteVex.ATAQualenixTestSequence
 						{
 							for(i = 1 ; i < iCount-1; i++)
 							{
-								iSum += (int)(array[i]);
+								iSum += (int)(alGains[i]);
 							}
 							iVal = iSum / (iCount-2);
 							m_iAGCGain[btHd,btPoint] = iVal;   
 						}
 						else
 						{
-							m_iAGCGain[btHd,btPoint] = (int)array[0];   
-							iVal = (int)array[0];
+							m_iAGCGain[btHd,btPoint] = (int)alGains[0];   
+							iVal = (int)alGains[0];
 						}
 					}
 					else
@@ -470,7 +470,7 @@ namespace NorteVex.ATAQualenixTestSequence
 					if(iVal != 0)
 						iSumCnt++;
 
-					array.Clear();
+					alGains.Clear();
 				}
 
 				// Newer models use the mean of non-zero zone values instead of the maximum; with
