@@ -27,7 +27,7 @@ namespace NorteVex.ATABrilanixCommands
 		/// cleared first. m_WaitTime is raised to WaitLongTime for the dump and set back to
 		/// WaitStandTime after the read loop.
 		/// </summary>
-		public int IssueCommand(PortInfo ptAtaIO, byte byNumRev, uint byNumServoSectors, uint uiPhysCylinder, byte uiPhysHead, byte uiSeekCriteria, ref List<byte> bDat, int iProduct)
+		public int IssueCommand(PortInfo ptAtaIO, byte byNumRev, uint uiNumServoSectors, uint uiPhysCylinder, byte byPhysHead, byte bySeekCriteria, ref List<byte> bDat, int iProduct)
 		{
 			int iError                 = (int)NorteVexError.NO_ERROR;
 			TaskFileRegStruct tfCq_reg = new TaskFileRegStruct();
@@ -36,7 +36,7 @@ namespace NorteVex.ATABrilanixCommands
 
 			// For example, byNumRev 2 and 100 servo sectors give (2+3)*100 = 500, so the start is
 			// 500/32 + 1 = 16. Results above 65535 are truncated to ushort.
-			ushort usSector =  (ushort)((byNumRev + 3) * byNumServoSectors);		
+			ushort usSector =  (ushort)((byNumRev + 3) * uiNumServoSectors);		
 			ushort usStartSector = (ushort)((usSector / 32) + 1);
 
 			iError = GetStatus(ref ptAtaIO);
@@ -49,7 +49,7 @@ namespace NorteVex.ATABrilanixCommands
 				// Generation 1 sends only the low byte of the start sector and puts the seek
 				// criteria in the SN high nibble.
 				byte bSC = (byte)(0xff & usStartSector);
-				byte bSN = (byte)((uint)(0x0f & uiSeekCriteria) << 4);
+				byte bSN = (byte)((uint)(0x0f & bySeekCriteria) << 4);
 				byte bCL = (byte)(0xff & uiPhysCylinder);
 				byte bCH = (byte)(0xff & (uiPhysCylinder >> 8));
 				// Cylinder bits 16-23 go in the extended CL register, which is sent because
@@ -58,7 +58,7 @@ namespace NorteVex.ATABrilanixCommands
 				byte bDH =(byte) 0xA0; //Drive selection
                 // The head is ORed into DH, so valid heads are 0-15. Higher values would alter
                 // 0xA0.
-                bDH |= uiPhysHead;  
+                bDH |= byPhysHead;  
 				byte bCMD = (byte)0xFE;
 
                 tfCq_reg = new TaskFileRegStruct();
@@ -87,13 +87,13 @@ namespace NorteVex.ATABrilanixCommands
 				// Other generations also send start sector bits 8-11 in the SN low nibble, e.g.
 				// 0x123 gives SC 0x23 and SN low nibble 1. The byte cast keeps only the criteria
 				// low nibble.
-				byte bSN = (byte)((0x0f & (usStartSector >> 8)) | (uiSeekCriteria << 4));		
+				byte bSN = (byte)((0x0f & (usStartSector >> 8)) | (bySeekCriteria << 4));		
 				byte bCL = (byte)(0xff & uiPhysCylinder);			
 				byte bCH = (byte)(0xff & (uiPhysCylinder>>8));	
 				byte bCLEx = (byte)(0xff & (uiPhysCylinder>>16));
 
 				byte bDH = (byte)0xA0; //Drive selection
-				bDH |= uiPhysHead; 
+				bDH |= byPhysHead; 
 				byte bEndCmd = (byte)0xFE;	
 
 				tfCq_reg = new TaskFileRegStruct();
