@@ -44,11 +44,11 @@ namespace NorteVex.Common
 
             if (numMoji % 3 == 1)
             {
-                valueTemp = (decimal)(Math.Round((decimal)(value), 1));
+                valueTemp = Math.Round((decimal)(value), 1);
             }
             else
             {
-                valueTemp = (decimal)(Math.Round((decimal)(value), 0));
+                valueTemp = Math.Round((decimal)(value), 0);
             }
 
             result = valueTemp.ToString() + result;
@@ -106,11 +106,11 @@ namespace NorteVex.Common
 
             if (numMoji % 3 == 1)
             {
-                valueTemp = (decimal)(Math.Round((decimal)(value), 1));
+                valueTemp = Math.Round((decimal)(value), 1);
             }
             else
             {
-                valueTemp = (decimal)(Math.Round((decimal)(value), 0));
+                valueTemp = Math.Round((decimal)(value), 0);
             }
 
             result = valueTemp.ToString() + result;

@@ -257,7 +257,7 @@ namespace NorteVex.Common
             else
             {
                 m_hddinfo.MaxLBA = (ulong)1;
-                m_hddinfo.ProductType = (int)2; //Revo:iniによらず BroadShee:iniに依存する。
+                m_hddinfo.ProductType = 2; //Revo:iniによらず BroadShee:iniに依存する。
                 m_hddinfo.PartNumber = m_barCode[(int)cBarCodesConstants.ID_PartNumber].ToString();
             }
 
@@ -303,14 +303,14 @@ namespace NorteVex.Common
 			m_stSMCSV.StartStop      = blog.ReadUInt64(fs);
 			m_stSMCSV.LoadUnload     = blog.ReadUInt64(fs);
 			m_stSMCSV.LoadRetruct    = blog.ReadUInt64(fs);
-			m_stSMCSV.PowerOnRetry   = (ushort)blog.ReadUInt16(fs);
-			m_stSMCSV.Emergency      = (ushort)blog.ReadUInt16(fs);
-			m_stSMCSV.TorqueAmp      = (ushort)blog.ReadUInt16(fs);
-			m_stSMCSV.PushOuter      = (ushort)blog.ReadUInt16(fs);
+			m_stSMCSV.PowerOnRetry   = blog.ReadUInt16(fs);
+			m_stSMCSV.Emergency      = blog.ReadUInt16(fs);
+			m_stSMCSV.TorqueAmp      = blog.ReadUInt16(fs);
+			m_stSMCSV.PushOuter      = blog.ReadUInt16(fs);
 			m_stSMCSV.CRCError       = blog.ReadUInt64(fs);
 			m_stSMCSV.GSense         = blog.ReadUInt64(fs);
-			m_stSMCSV.TempHighest    = (ushort)blog.ReadUInt16(fs);
-			m_stSMCSV.TempLowest     = (ushort)blog.ReadUInt16(fs);
+			m_stSMCSV.TempHighest    = blog.ReadUInt16(fs);
+			m_stSMCSV.TempLowest     = blog.ReadUInt16(fs);
 			m_stSMCSV.RRO_C_ERP      = blog.ReadUInt64(fs);
 
 			//REV2-
@@ -429,7 +429,7 @@ namespace NorteVex.Common
                 m_barCode = new BarcodeContsClass();
 
                 //数の読み込み
-                uint uiNum = (uint)blog.ReadUInt32(fs);
+                uint uiNum = blog.ReadUInt32(fs);
                 // Each string is counted as at least 1 byte, which only gives a loose bound on the
                 // count.
                 CheckCount(fs, uiNum, 1);
@@ -509,7 +509,7 @@ namespace NorteVex.Common
 
 			if( 4 <= uiRev )
 			{
-				uint uiCnt = (uint)blog.ReadUInt32(fs);
+				uint uiCnt = blog.ReadUInt32(fs);
 				// Each error code takes 2 bytes.
 				CheckCount(fs, uiCnt, 2);
 				m_rsltData.ErrCodeList = new ArrayList();
@@ -522,16 +522,16 @@ namespace NorteVex.Common
 			// run or m_stSMCSV is null.
 			if( 5 <= uiRev )
 			{
-				m_stSMCSV.ReadCmdCnt = (ulong)blog.ReadUInt64(fs);
-				m_stSMCSV.WriteCmdCnt = (ulong)blog.ReadUInt64(fs);
-				m_stSMCSV.ReadSecCnt = (ulong)blog.ReadUInt64(fs);
-				m_stSMCSV.WriteSecCnt = (ulong)blog.ReadUInt64(fs);
+				m_stSMCSV.ReadCmdCnt = blog.ReadUInt64(fs);
+				m_stSMCSV.WriteCmdCnt = blog.ReadUInt64(fs);
+				m_stSMCSV.ReadSecCnt = blog.ReadUInt64(fs);
+				m_stSMCSV.WriteSecCnt = blog.ReadUInt64(fs);
 				uint uiTempCnt = blog.ReadUInt32(fs);
 				// Each temperature entry takes 2 bytes.
 				CheckCount(fs, uiTempCnt, 2);
 				m_stSMCSV.TempDisTribution= new ushort[uiTempCnt];
 				for( int i=0 ; i < m_stSMCSV.TempDisTribution.Length; ++i )
-					m_stSMCSV.TempDisTribution[i] = (ushort)blog.ReadUInt16(fs);
+					m_stSMCSV.TempDisTribution[i] = blog.ReadUInt16(fs);
 			}
 			if( 8 <= uiRev )
 			{
@@ -691,7 +691,7 @@ namespace NorteVex.Common
 
 					// Pads to 10 heads so the block is always 80 bytes, which is what
 					// LoadBinHeadAmpData skips over when reading.
-					for( int i=(int)m_headamp.m_iHdAmp.Length;i < 10; ++i )
+					for( int i=m_headamp.m_iHdAmp.Length;i < 10; ++i )
 					{
 						blog.WriteUInt32((uint)0,fs);
 						blog.WriteUInt32((uint)0,fs);
@@ -724,7 +724,7 @@ namespace NorteVex.Common
 				// write entries 0, 2, 4 and 6, then 6 zero slots.
 				if( m_hddinfo.ProductType == 1 )
 				{
-					for( int i=0 ; i < (int)m_stServoCalc.Length/2 ; ++i )
+					for( int i=0 ; i < m_stServoCalc.Length/2 ; ++i )
 					{
 						blog.WriteDoubleToUInt64(m_stServoCalc[i*2].m_doRro,8,fs);
 						blog.WriteDoubleToUInt64(m_stServoCalc[i*2].m_doNRro,8,fs);
@@ -733,7 +733,7 @@ namespace NorteVex.Common
 						blog.WriteDoubleToUInt64(m_stServoCalc[i*2].m_FftMagnPeak[0,0],8,fs);
 						blog.WriteDoubleToUInt64(m_stServoCalc[i*2].m_FftMagnPeak[0,1],8,fs);
 					}
-					for(int i = (int)m_stServoCalc.Length/2 ; i < 10 ; ++i )
+					for(int i = m_stServoCalc.Length/2 ; i < 10 ; ++i )
 					{
 						blog.WriteDoubleToUInt64(0,8,fs);
 						blog.WriteDoubleToUInt64(0,8,fs);
@@ -745,7 +745,7 @@ namespace NorteVex.Common
 				}
 				else if( m_hddinfo.ProductType == 2 )
 				{
-					for( int i=0 ; i < (int)m_stServoCalc.Length; ++i )
+					for( int i=0 ; i < m_stServoCalc.Length; ++i )
 					{
 						blog.WriteDoubleToUInt64(m_stServoCalc[i].m_doRro,8,fs);
 						blog.WriteDoubleToUInt64(m_stServoCalc[i].m_doNRro,8,fs);
@@ -754,7 +754,7 @@ namespace NorteVex.Common
 						blog.WriteDoubleToUInt64(m_stServoCalc[i].m_FftMagnPeak[0,0],8,fs);
 						blog.WriteDoubleToUInt64(m_stServoCalc[i].m_FftMagnPeak[0,1],8,fs);
 					}
-					for(int i = (int)m_stServoCalc.Length ; i < 10 ; ++i )
+					for(int i = m_stServoCalc.Length ; i < 10 ; ++i )
 					{
 						blog.WriteDoubleToUInt64(0,8,fs);
 						blog.WriteDoubleToUInt64(0,8,fs);

@@ -2044,7 +2044,7 @@ namespace NorteVex.Common
                     }
                     // Each head contributes 4 hex digits, padded to 10 heads, so each column is 40
                     // hex digits plus "H".
-                    for (i = (int)m_headamp.m_iHdAmp.Length; i < 10; i++)
+                    for (i = m_headamp.m_iHdAmp.Length; i < 10; i++)
                     {
                         strWorkMFG.Append("0000");
                         strWorkIni.Append("0000");
@@ -2158,7 +2158,7 @@ namespace NorteVex.Common
                         strWorkAFMFG.Append(((SByte)m_headamp.sHeadAsymMfg[i]).ToString("X4"));
                         strWorkAF.Append(((SByte)m_headamp.sHeadAsymCurrent[i]).ToString("X4"));
                     }
-                    for (i = (int)m_headamp.sHeadAsymCurrent.Length; i < 10; i++)
+                    for (i = m_headamp.sHeadAsymCurrent.Length; i < 10; i++)
                     {
                         strWorkAFMFG.Append("00");
                         strWorkAF.Append("00");
@@ -2178,7 +2178,7 @@ namespace NorteVex.Common
                     {
                         strWorkBER.Append(((UInt16)m_headamp.sBER[i]).ToString("X4"));
                     }
-                    for (i = (int)m_headamp.sBER.Length; i < 10; i++)
+                    for (i = m_headamp.sBER.Length; i < 10; i++)
                     {
                         strWorkBER.Append("0000");
                     }
@@ -2523,7 +2523,7 @@ namespace NorteVex.Common
                 m_stServoCalc[i].m_FftMagnPeak[0, 0] = blog.ReadUint64ToDouble(8, fs);
                 m_stServoCalc[i].m_FftMagnPeak[0, 1] = blog.ReadUint64ToDouble(8, fs);
             }
-            for (int i = (int)m_stServoCalc.Length; i < 10; i++)
+            for (int i = m_stServoCalc.Length; i < 10; i++)
             {
                 blog.ReadUint64ToDouble(8, fs);
                 blog.ReadUint64ToDouble(8, fs);

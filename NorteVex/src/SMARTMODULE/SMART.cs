@@ -1099,7 +1099,7 @@ namespace NorteVex.SMARTMODULE
 
             // The pointer is 1-based, so the newest entry sits at Pointer-1; values above 21 index
             // past the array and throw.
-            Count = (uint)(stSLH.Pointer - 1);
+            Count = stSLH.Pointer - 1;
 
             // SMART SelfTestLogレポート
             txtLog += " +------------------------------------------------------------------------------+\r\n";

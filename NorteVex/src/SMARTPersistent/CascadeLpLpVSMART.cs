@@ -171,8 +171,8 @@ namespace NorteVex.SMARTPersistent
 			iDy = (int)(CSLRaw.PowerOnHour / 24);
 			iHr = (int)(CSLRaw.PowerOnHour % 24);
 			iSc = (int)CSLRaw.RemainSec / 600;
-			iMs = (int)(CSLRaw.RemainSec % 600) / 10;
-			iScAll = (int)((CSLRaw.RemainSec % 600) % 10);
+			iMs = (CSLRaw.RemainSec % 600) / 10;
+			iScAll = (CSLRaw.RemainSec % 600) % 10;
 
 			// RemainSec/10 drops the tenths, so 1234 shows as 123 sec.
 			Out += "      Power on hours                : " + CSLRaw.PowerOnHour.ToString() +" hours / " + (CSLRaw.RemainSec/10).ToString() + " sec (" + iDy.ToString() + " day(s)," + iHr.ToString() + ":" + iSc.ToString() + "." + iMs.ToString() + ")\r\n";
@@ -181,8 +181,8 @@ namespace NorteVex.SMARTPersistent
 			iDy = (int)(CSLRaw.LoadedHour / 24);
 			iHr = (int)(CSLRaw.LoadedHour % 24);
 			iSc = (int)CSLRaw.RemainldSec / 600;
-			iMs = (int)(CSLRaw.RemainldSec % 600) / 10;
-			iScAll = (int)((CSLRaw.RemainldSec % 600) % 10);
+			iMs = (CSLRaw.RemainldSec % 600) / 10;
+			iScAll = (CSLRaw.RemainldSec % 600) % 10;
 
 			Out += "      Loaded hours                  : " + CSLRaw.LoadedHour.ToString() + " hours / " + (CSLRaw.RemainldSec/10).ToString() + " sec (" + iDy.ToString() + " day(s)," + iHr.ToString() + ":" + iSc.ToString() + "." + iMs.ToString() + ")\r\n";
 			Out += "      Load/unload count             : " + CSLRaw.LoadCnt.ToString() + "\r\n";
@@ -209,8 +209,8 @@ namespace NorteVex.SMARTPersistent
 			iDy = (int)(CSLRaw.SpnHour / 24);
 			iHr = (int)(CSLRaw.SpnHour % 24);
 			iSc = (int)CSLRaw.RemainSpSec / 600;
-			iMs = (int)(CSLRaw.RemainSpSec % 600) / 10;
-			iScAll = (int)((CSLRaw.RemainSpSec % 600) % 10);
+			iMs = (CSLRaw.RemainSpSec % 600) / 10;
+			iScAll = (CSLRaw.RemainSpSec % 600) % 10;
 			Out += "      Spinning hours                : " + CSLRaw.SpnHour.ToString() + " hours / " + (CSLRaw.RemainSpSec/10).ToString() + " sec (" + iDy.ToString() + " day(s)," + iHr.ToString() + ":" + iSc.ToString() + "." + iMs.ToString() + ")\r\n";
 
 			Out += "      \r\n";
@@ -253,8 +253,8 @@ namespace NorteVex.SMARTPersistent
 				iDy = (int)(CSLRaw.stSeekErrLog[iCnt].hour / 24);
 				iHr = (int)(CSLRaw.stSeekErrLog[iCnt].hour % 24);
 				iSc = (int)CSLRaw.stSeekErrLog[iCnt].sec / 600;
-				iMs = (int)(CSLRaw.stSeekErrLog[iCnt].sec % 600) / 10;
-				iScAll = (int)((CSLRaw.stSeekErrLog[iCnt].sec % 600) % 10);
+				iMs = (CSLRaw.stSeekErrLog[iCnt].sec % 600) / 10;
+				iScAll = (CSLRaw.stSeekErrLog[iCnt].sec % 600) % 10;
 				// With D2 padding, hour 26 and sec 1234 print as "    1 02:02 03.4".
 				Out += "                                 " + CSLRaw.stSeekErrLog[iCnt].lba.ToString("X8") + "h" + "  " + String.Format("{0,3:##0}", CSLRaw.stSeekErrLog[iCnt].retry) + " " + String.Format("{0,5:####0}", iDy) + " " + iHr.ToString("D2") + ":" + iSc.ToString("D2") + " " + iMs.ToString("D2") + "." + iScAll + "\r\n";
 			}

@@ -375,9 +375,9 @@ namespace NorteVex.SMARTPersistent
             // minutes and 3 seconds.
             Days = (int)(GMKRaw.PorHrs1 / 24);
             Hour = (int)(GMKRaw.PorHrs1 % 24);
-            Minute = (int)(GMKRaw.PorHrs2 / 600);
-            Sec = (int)(GMKRaw.PorHrs2 % 600) / 10;
-            mSec = (int)(GMKRaw.PorHrs2 % 600) % 10;
+            Minute = GMKRaw.PorHrs2 / 600;
+            Sec = (GMKRaw.PorHrs2 % 600) / 10;
+            mSec = (GMKRaw.PorHrs2 % 600) % 10;
 
             // The seconds figure is PorHrs2 divided by 10 with integer division, so tenths are
             // dropped. For example, 1234 prints as 123 sec.
@@ -406,9 +406,9 @@ namespace NorteVex.SMARTPersistent
             // prints as 02.03.
             Days = (int)(GMKRaw.LoadHr / 24);
             Hour = (int)(GMKRaw.LoadHr % 24);
-            Minute = (int)(GMKRaw.LoadSecnt / 600);
-            Sec = (int)(GMKRaw.LoadSecnt % 600) / 10;
-            mSec = (int)(GMKRaw.LoadSecnt % 600) % 10;
+            Minute = GMKRaw.LoadSecnt / 600;
+            Sec = (GMKRaw.LoadSecnt % 600) / 10;
+            mSec = (GMKRaw.LoadSecnt % 600) % 10;
             strRetval += "      Loaded hours                  : " + GMKRaw.LoadHr.ToString("") + " hours / "
                                                                 + (GMKRaw.LoadSecnt / 10).ToString("") + " sec ("
                                                                 + Days + " day(s),"
@@ -470,9 +470,9 @@ namespace NorteVex.SMARTPersistent
             strRetval += "      rtc_RdScanPeriod              : " + GMKRaw.rtcRdScanPeriod.ToString("") + "\r\n";
             strRetval += "      ODC_RdScanStatus              : " + GMKRaw.ODCRdScanStatus.ToString("X") + "h\r\n";
             strRetval += "      iops_period                   : " + GMKRaw.IopsPeriod.ToString("") + "\r\n";
-            ulong value = GMKRaw.PFADRdBlkSumL + ((ulong)(GMKRaw.PFADRdBlkSumH << 32));
+            ulong value = GMKRaw.PFADRdBlkSumL + (GMKRaw.PFADRdBlkSumH << 32);
              strRetval += "      PFAD_RdBlk_Sum                : " + value.ToString("") + "\r\n";
-             value = GMKRaw.PFADWrBlkSumL + ((ulong)(GMKRaw.PFADWrBlkSumH << 32));
+             value = GMKRaw.PFADWrBlkSumL + (GMKRaw.PFADWrBlkSumH << 32);
              strRetval += "      PFAD_WrBlk_Sum                : " + value.ToString("") + "\r\n";
              strRetval += "      PFAD_Seek_SumL                : " + GMKRaw.PFADSeekSumL.ToString("") + "\r\n";
              strRetval += "      PFAD_Seek_SumH                : " + GMKRaw.PFADSeekSumH.ToString("") + "\r\n";
@@ -568,7 +568,7 @@ namespace NorteVex.SMARTPersistent
         /// </summary>
         public override object GetDecodedData()
         {
-            DecodedData = (GeminiKSMARTRawData) GMKRaw;
+            DecodedData = GMKRaw;
             return DecodedData;
         }
 
@@ -600,9 +600,9 @@ namespace NorteVex.SMARTPersistent
             CSVData[14] = GMKRaw.LowestTemp;
             CSVData[15] = (ulong)0;
 
-            ulong value = GMKRaw.PFADRdBlkSumL + ((ulong)(GMKRaw.PFADRdBlkSumH << 32));
+            ulong value = GMKRaw.PFADRdBlkSumL + (GMKRaw.PFADRdBlkSumH << 32);
             CSVData[16] = value;
-            value = GMKRaw.PFADWrBlkSumL + ((ulong)(GMKRaw.PFADWrBlkSumH << 32));
+            value = GMKRaw.PFADWrBlkSumL + (GMKRaw.PFADWrBlkSumH << 32);
             CSVData[17] = value;
         }
 

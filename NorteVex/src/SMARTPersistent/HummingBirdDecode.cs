@@ -295,17 +295,17 @@ namespace NorteVex.SMARTPersistent
             // sec and "2:2.3"; hsec is computed but not printed here.
             days = (uint)(HMCRaw.PowerOnHour / 24);
             hours = (uint)(HMCRaw.PowerOnHour % 24);
-            sec = (uint)((uint)HMCRaw.RemainSec / 600);
-            rsec = (uint)((uint)HMCRaw.RemainSec % 600) / 10;
-            hsec = (uint)((uint)HMCRaw.RemainSec % 600) % 10;
+            sec = (uint)HMCRaw.RemainSec / 600;
+            rsec = ((uint)HMCRaw.RemainSec % 600) / 10;
+            hsec = ((uint)HMCRaw.RemainSec % 600) % 10;
             strTemp += "      Power on hours                : " + HMCRaw.PowerOnHour.ToString("") + " hours / " + (HMCRaw.RemainSec/10) + " sec ("
                 + days + " day(s)," + hours
                 + ":" + sec.ToString() + "." + rsec + ")\r\n";
             days = (uint)(HMCRaw.LoadedHour / 24);
             hours = (uint)(HMCRaw.LoadedHour % 24);
-            sec = (uint)((uint)HMCRaw.RemainldSec / 600);
-            rsec = (uint)((uint)HMCRaw.RemainldSec % 600) / 10;
-            hsec = (uint)((uint)HMCRaw.RemainldSec % 600) % 10;
+            sec = (uint)HMCRaw.RemainldSec / 600;
+            rsec = ((uint)HMCRaw.RemainldSec % 600) / 10;
+            hsec = ((uint)HMCRaw.RemainldSec % 600) % 10;
             strTemp += "      Loaded hours                  : " + HMCRaw.LoadedHour.ToString("") + " hours / " + (HMCRaw.RemainldSec/10) + " sec ("
                 + days + " day(s)," + hours
                 + ":" + sec.ToString() + "." + rsec + ")\r\n";
@@ -335,9 +335,9 @@ namespace NorteVex.SMARTPersistent
                 + string.Format("{0,4:###0}", (HMCRaw.SmallUnlockCnt[3])) + "\r\n";
             days = (uint)(HMCRaw.SpnHour / 24);
             hours = (uint)(HMCRaw.SpnHour % 24);
-            sec = (uint)((uint)HMCRaw.RemainSpSec / 600);
-            rsec = (uint)((uint)HMCRaw.RemainSpSec % 600) / 10;
-            hsec = (uint)((uint)HMCRaw.RemainSpSec % 600) % 10;
+            sec = (uint)HMCRaw.RemainSpSec / 600;
+            rsec = ((uint)HMCRaw.RemainSpSec % 600) / 10;
+            hsec = ((uint)HMCRaw.RemainSpSec % 600) % 10;
             strTemp += "      Spinning hours                : " + HMCRaw.SpnHour.ToString("") + " hours / " + (HMCRaw.RemainSpSec/10) + " sec ("
                 + days + " day(s)," + hours
                 + ":" + sec.ToString() + "." + rsec + ")\r\n";
@@ -378,11 +378,11 @@ namespace NorteVex.SMARTPersistent
                     strTemp += "                                   --\r\n";
                     break;
                 }
-                days = (uint)(HMCRaw.stSeekErrLog[i].hour / 24);
-                hours = (uint)(HMCRaw.stSeekErrLog[i].hour % 24);
-                sec = (uint)((uint)HMCRaw.stSeekErrLog[i].sec / 600);
-                rsec = (uint)((uint)HMCRaw.stSeekErrLog[i].sec % 600) / 10;
-                hsec = (uint)((uint)HMCRaw.stSeekErrLog[i].sec % 600) % 10;
+                days = HMCRaw.stSeekErrLog[i].hour / 24;
+                hours = HMCRaw.stSeekErrLog[i].hour % 24;
+                sec = (uint)HMCRaw.stSeekErrLog[i].sec / 600;
+                rsec = ((uint)HMCRaw.stSeekErrLog[i].sec % 600) / 10;
+                hsec = ((uint)HMCRaw.stSeekErrLog[i].sec % 600) % 10;
                 // The time stamp prints days, hours, then the minute, second and tenth values from
                 // the same 600-per-unit split used above. For example, sec 1234 gives 00:02 03.4.
                 strTemp += "                                 "

@@ -931,7 +931,7 @@ namespace NorteVex.SMARTPersistent
             // The list holds mixed boxed types: ulong for most entries, ushort at 7 to 9, and the
             // field types at 10 and 13 to 19. Readers must unbox with the matching type.
             CSVData[ 7] = (ushort)this.ARMRaw.PwOffRetractCnt;
-            CSVData[ 8] = (ushort)this.ARMRaw.EmgncyUnloadCnt;
+            CSVData[ 8] = this.ARMRaw.EmgncyUnloadCnt;
             CSVData[ 9] =(ushort)0;
             CSVData[10] = this.ARMRaw.PushOuterLoadCnt;
             CSVData[11] = (ulong)this.ARMRaw.TotalofCRCErr;

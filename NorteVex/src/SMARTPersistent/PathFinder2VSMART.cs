@@ -386,8 +386,8 @@ namespace NorteVex.SMARTPersistent
 			int iWHours = (int)(PFVRaw.PorHrs1 % 24);
 			// PorHrs2 counts tenths of a second. For example, 1234 prints as 123 sec and as 2.3:
 			// 1234 / 600 = 2 and 1234 % 600 / 10 = 3.
-			int iSecond = (int)(PFVRaw.PorHrs2 / 600);
-			int iMSecond = (int)(PFVRaw.PorHrs2 % 600 / 10);
+			int iSecond = PFVRaw.PorHrs2 / 600;
+			int iMSecond = PFVRaw.PorHrs2 % 600 / 10;
 			strret += "      Power on hours                : " + PFVRaw.PorHrs1.ToString("")	+ " hours / " + (PFVRaw.PorHrs2 / 10) + " sec (" + iHours + " day(s)," + iWHours + ":" + iSecond + "." + iMSecond + ")\r\n";
 
 			strret += "      Read Scan Uncorr. Error       : " + PFVRaw.RdScanUncorErrCnt.ToString("") + "\r\n";
@@ -408,7 +408,7 @@ namespace NorteVex.SMARTPersistent
 			iHours = (int)(PFVRaw.LoadHr / 24);
 			iWHours = (int)(PFVRaw.LoadHr % 24);
 			iSecond = PFVRaw.LoadSecnt / 600;
-			iMSecond = (int)(PFVRaw.LoadSecnt % 600 / 10);
+			iMSecond = PFVRaw.LoadSecnt % 600 / 10;
 			strret += "      Loaded hours                  : " + PFVRaw.LoadHr.ToString("")	+ " hours / " + PFVRaw.LoadSecnt / 10 + " sec (" + iHours + " day(s)," + iWHours.ToString("D2") + ":" + iSecond.ToString("D2") + "." + iMSecond.ToString("D2") + ")\r\n";
 
 			strret += "      Load/unload count             : " + PFVRaw.LoadUnloadCnt.ToString("") + "\r\n";
@@ -466,9 +466,9 @@ namespace NorteVex.SMARTPersistent
 			strret += "      ODC_RdScanStatus              : " + PFVRaw.ODCRdScanStatus.ToString("X") + "h\r\n";
 
 			strret += "      iops_period                   : " + PFVRaw.IopsPeriod.ToString("") + "\r\n";
-			ulong lLoginttime = (ulong)(PFVRaw.PFADRdBlkSumL + (PFVRaw.PFADRdBlkSumH <<32));
+			ulong lLoginttime = PFVRaw.PFADRdBlkSumL + (PFVRaw.PFADRdBlkSumH <<32);
 			strret += "      PFAD_RdBlk_Sum                : " + lLoginttime.ToString("") + "\r\n";
-			lLoginttime = (ulong)(PFVRaw.PFADWrBlkSumL + (PFVRaw.PFADWrBlkSumH <<32));
+			lLoginttime = PFVRaw.PFADWrBlkSumL + (PFVRaw.PFADWrBlkSumH <<32);
 			strret += "      PFAD_WrBlk_Sum                : " + lLoginttime.ToString("") + "\r\n";
 			strret += "      PFAD_Seek_SumL                : " + PFVRaw.PFADSeekSumL.ToString("") + "\r\n";
 			strret += "      PFAD_Seek_SumH                : " + PFVRaw.PFADSeekSumH.ToString("") + "\r\n";
@@ -583,8 +583,8 @@ namespace NorteVex.SMARTPersistent
 			CSVData[(int)SMARTCSVData.eUpperTemp] = PFVRaw.HighestTemp;
 			CSVData[(int)SMARTCSVData.eLowerTemp] = PFVRaw.LowestTemp;
 			CSVData[(int)SMARTCSVData.eAltitude] = (ulong)0;
-			CSVData[(int)SMARTCSVData.eReadBlk] = (ulong)(PFVRaw.PFADRdBlkSumL+(PFVRaw.PFADRdBlkSumH<<32));	//read block	
-			CSVData[(int)SMARTCSVData.eWriteBlk] = (ulong)(PFVRaw.PFADWrBlkSumL + (PFVRaw.PFADWrBlkSumH<<32));	//write block
+			CSVData[(int)SMARTCSVData.eReadBlk] = PFVRaw.PFADRdBlkSumL+(PFVRaw.PFADRdBlkSumH<<32);	//read block	
+			CSVData[(int)SMARTCSVData.eWriteBlk] = PFVRaw.PFADWrBlkSumL + (PFVRaw.PFADWrBlkSumH<<32);	//write block
 		}
 
 		/// <summary>

@@ -404,9 +404,9 @@ namespace NorteVex.SMARTPersistent
             // printed as 123 sec.
             days = (int)(V3Raw.PorHrs1 / 24);
             hours = (int)(V3Raw.PorHrs1 % 24);
-            min = (int)(V3Raw.PorHrs2 / 600);
-            sec = (int)((V3Raw.PorHrs2 % 600) / 10);
-            msec = (int)((V3Raw.PorHrs2 % 600) % 10);
+            min = V3Raw.PorHrs2 / 600;
+            sec = (V3Raw.PorHrs2 % 600) / 10;
+            msec = (V3Raw.PorHrs2 % 600) % 10;
             // PorHrs2 / 10 is integer division, so the tenths of a second are dropped from the
             // seconds figure.
             Ret += "      Power on hours                : " + V3Raw.PorHrs1.ToString() + " hours / " + V3Raw.PorHrs2 / 10 + " sec (" + days + " day(s)," + hours.ToString("D2") + ":" + min.ToString("D2") + "." + sec.ToString("D2") + ")\r\n";
@@ -424,9 +424,9 @@ namespace NorteVex.SMARTPersistent
             // second.
             days = (int)(V3Raw.Loadedhours1 / 24);
             hours = (int)(V3Raw.Loadedhours1 % 24);
-            min = (int)(V3Raw.Loadedhours2 / 600);
-            sec = (int)((V3Raw.Loadedhours2 % 600) / 10);
-            msec = (int)((V3Raw.Loadedhours2 % 600) % 10);
+            min = V3Raw.Loadedhours2 / 600;
+            sec = (V3Raw.Loadedhours2 % 600) / 10;
+            msec = (V3Raw.Loadedhours2 % 600) % 10;
             Ret += "      Loaded hours                  : " + V3Raw.Loadedhours1.ToString() + " hours / " + V3Raw.Loadedhours2 / 10 + " sec (" + days + " day(s)," + hours.ToString("D2") + ":" + min.ToString("D2") + "." + sec.ToString("D2") + ")\r\n";
             Ret += "      Load/unload Count             : " + V3Raw.LoadUnloadCnt.ToString() + "\r\n";
             Ret += "      Power-off retract Count       : " + V3Raw.PwOffRet.ToString() + "\r\n";

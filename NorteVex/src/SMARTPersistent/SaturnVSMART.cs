@@ -509,9 +509,9 @@ namespace NorteVex.SMARTPersistent
 			temp_text += "      iops_period                   : " + STNRaw.IopsPeriod.ToString("") + "\r\n";
 			// This joins the low and high 32-bit halves into one 64-bit block count, as low +
 			// (high << 32). For example, low = 5 and high = 1 give 4294967301.
-			ulong llTemp = (ulong)(STNRaw.PFADRdBlkSumL + (STNRaw.PFADRdBlkSumH<<32));
+			ulong llTemp = STNRaw.PFADRdBlkSumL + (STNRaw.PFADRdBlkSumH<<32);
 			temp_text += "      PFAD_RdBlk_Sum                : " + llTemp.ToString("") + "\r\n";
-			ulong qwTemp = (ulong)(STNRaw.PFADWrBlkSumL + (STNRaw.PFADWrBlkSumH<<32));
+			ulong qwTemp = STNRaw.PFADWrBlkSumL + (STNRaw.PFADWrBlkSumH<<32);
 			temp_text += "      PFAD_WrBlk_Sum                : " + qwTemp.ToString("") + "\r\n";
 			temp_text += "      PFAD_Seek_SumL                : " + STNRaw.PFADSeekSumL.ToString("") + "\r\n";
 			temp_text += "      PFAD_Seek_SumH                : " + STNRaw.PFADSeekSumH.ToString("") + "\r\n";
@@ -643,7 +643,7 @@ namespace NorteVex.SMARTPersistent
 			CSVData[8] = STNRaw.ofEmergencyUnload;
 			CSVData[9] = (UInt16)0;
 			CSVData[10] = STNRaw.PushOuterCnt;
-			CSVData[11] = (ulong)STNRaw.TotalofCRCErr;
+			CSVData[11] = STNRaw.TotalofCRCErr;
 			CSVData[12] = (ulong)0;
 			CSVData[13] = STNRaw.HighestTemp;
 			CSVData[14] = STNRaw.LowestTemp;

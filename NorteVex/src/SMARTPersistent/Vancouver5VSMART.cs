@@ -498,8 +498,8 @@ namespace NorteVex.SMARTPersistent
             // bits. For example, L = 5 and H = 1 give 4294967301. The seek sum halves are printed
             // separately without being combined.
             UInt64 rraw, wraw;
-            rraw = ((UInt64)VNFRaw.PFADRdBlkSumL + ((UInt64)VNFRaw.PFADRdBlkSumH << 32));
-            wraw = (VNFRaw.PFADWrBlkSumL + ((UInt64)VNFRaw.PFADWrBlkSumH << 32));
+            rraw = (VNFRaw.PFADRdBlkSumL + (VNFRaw.PFADRdBlkSumH << 32));
+            wraw = (VNFRaw.PFADWrBlkSumL + (VNFRaw.PFADWrBlkSumH << 32));
             strBuf += "      PFAD_RdBlk_Sum                : " + rraw.ToString() + "\r\n";
             strBuf += "      PFAD_WrBlk_Sum                : " + wraw.ToString() + "\r\n";
             strBuf += "      PFAD_Seek_SumL                : " + VNFRaw.PFADSeekSumL.ToString() + "\r\n";
@@ -596,7 +596,7 @@ namespace NorteVex.SMARTPersistent
         {
             // Returns the same object that VNFRaw points to, not a copy, so later changes made
             // through it show up in VNFRaw.
-            DecodedData = (Vancouver5SMARTRawData)VNFRaw;
+            DecodedData = VNFRaw;
             return DecodedData;
         }
 
@@ -631,8 +631,8 @@ namespace NorteVex.SMARTPersistent
             CSVData[14] = VNFRaw.LowestTemp;
             CSVData[15] = (UInt64)(0);                //..No Field
             UInt64 rraw, wraw;
-            rraw = (((UInt64)VNFRaw.PFADRdBlkSumL + ((UInt64)VNFRaw.PFADRdBlkSumH << 32)));
-            wraw = ((UInt64)VNFRaw.PFADWrBlkSumL + ((UInt64)VNFRaw.PFADWrBlkSumH << 32));
+            rraw = ((VNFRaw.PFADRdBlkSumL + (VNFRaw.PFADRdBlkSumH << 32)));
+            wraw = (VNFRaw.PFADWrBlkSumL + (VNFRaw.PFADWrBlkSumH << 32));
             CSVData[16] = rraw;
             CSVData[17] = wraw;
         }
