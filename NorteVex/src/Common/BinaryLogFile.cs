@@ -520,8 +520,7 @@ namespace NorteVex.Common
 			UInt64 a = reader.ReadUInt64();
 
 			//得た符号なし64ビット整数を、小数点以下nまでで分けて、double型の変数に割り当てる。
-			double temp = (double)(a * Math.Pow(10, -n));
-			return temp;
+			return a * Math.Pow(10, -n);
 		}
 		public double ReadInt64ToDouble(int n, Stream stream)
 		{
@@ -534,8 +533,7 @@ namespace NorteVex.Common
 			Int64 a = (Int64)reader.ReadUInt64();
 
 			//得た64ビット整数を、小数点以下nまでで分けて、double型の変数に割り当てる。
-			double temp = (double)(a * Math.Pow(10, -n));
-			return temp;
+			return a * Math.Pow(10, -n);
 		}
 		// float版
 		//
@@ -569,8 +567,7 @@ namespace NorteVex.Common
 			Int32 a = (Int32)reader.ReadUInt32();
 
 			//得た32ビット整数を、小数点以下nまでで分けて、float型の変数に割り当てる。
-			float temp = (float)(a * Math.Pow(10, -n));
-			return temp;
+			return (float)(a * Math.Pow(10, -n));
 		}
 		public float ReadUint32ToFloat(int n, Stream stream)
 		{
@@ -581,8 +578,7 @@ namespace NorteVex.Common
 			UInt32 a = reader.ReadUInt32();
 
 			//得た符号なし32ビット整数を、小数点以下(n+1)までで分けて、float型の変数に割り当てる。
-			float temp = (float)(a * Math.Pow(10, -(n + 1)));
-			return temp;
+			return (float)(a * Math.Pow(10, -(n + 1)));
 		}
 		//
 		// 小数点以下nまでfloat型の変数dataをUInt16型の変数に割り当てて書き込む。

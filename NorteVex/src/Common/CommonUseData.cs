@@ -176,8 +176,7 @@ namespace NorteVex.Common
             // The pattern is not escaped, so characters such as '.', '+', '(' or '[' in a table
             // entry keep their regex meaning. The match is case-sensitive.
             Regex regex = new Regex(pattern);
-            bool flag = regex.IsMatch(sDestination);
-            return flag;
+            return regex.IsMatch(sDestination);
         }
 
         /// <summary>

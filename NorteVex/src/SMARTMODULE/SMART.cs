@@ -1221,8 +1221,7 @@ namespace NorteVex.SMARTMODULE
         public string GetSelfTestCheckPoint(byte ChkPoint)
         {
             // Returns an empty string for every checkpoint.
-            string strMsg = "";
-            return strMsg;
+            return "";
         }
 
         /// <summary>
