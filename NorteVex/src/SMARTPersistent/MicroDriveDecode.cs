@@ -308,16 +308,16 @@ namespace NorteVex.SMARTPersistent
             report = string.Concat(new object[] { report, "      G-sense error count           : ", this.MNCRaw.GsenseErrors[2].ToString(""), "(", this.MNCRaw.WriteBlocks.ToString(""), ") ", this.MNCRaw.GsenseErrors[1].ToString(""), "(", this.ErrPartSize, ") ", this.MNCRaw.GsenseErrors[0].ToString(""), "(", this.ErrPartSize, ") \r\n" });
             report = string.Concat(new object[] { report, "      Seek error count              : ", this.MNCRaw.SeekErrors[2].ToString(""), "(", this.MNCRaw.SeekCnt.ToString(""), ") ", this.MNCRaw.SeekErrors[1].ToString(""), "(", this.SeekPartSize, ") ", this.MNCRaw.SeekErrors[0].ToString(""), "(", this.SeekPartSize, ") \r\n" });
             // Hours split into days and hours, so 50 hours gives 2 days and 2 hours.
-            int days = (int)(this.MNCRaw.PowerOnHour / ((ulong)0x18L));
-            int hours = (int)(this.MNCRaw.PowerOnHour % ((ulong)0x18L));
+            int days = (int)(this.MNCRaw.PowerOnHour / 24);
+            int hours = (int)(this.MNCRaw.PowerOnHour % 24);
             // The remainder is in tenths of a second, with 600 per minute. For example, 1234 gives
             // 2 minutes, 3 seconds and 4 tenths, and the sec field prints 123.
             int minutes = this.MNCRaw.RemainSec / 600;
             int seconds = (this.MNCRaw.RemainSec % 600) / 10;
             int tenths = (this.MNCRaw.RemainSec % 600) % 10;
             report = string.Concat(new object[] { report, "      Power on hours                : ", this.MNCRaw.PowerOnHour.ToString(""), " hours / ", this.MNCRaw.RemainSec / 10, " sec (", days, " day(s),", hours, ":", minutes, ".", seconds, ")\r\n" });
-            days = (int)(this.MNCRaw.LoadedHour / ((ulong)0x18L));
-            hours = (int)(this.MNCRaw.LoadedHour % ((ulong)0x18L));
+            days = (int)(this.MNCRaw.LoadedHour / 24);
+            hours = (int)(this.MNCRaw.LoadedHour % 24);
             minutes = this.MNCRaw.RemainldSec / 600;
             seconds = (this.MNCRaw.RemainldSec % 600) / 10;
             tenths = (this.MNCRaw.RemainldSec % 600) % 10;
@@ -335,8 +335,8 @@ namespace NorteVex.SMARTPersistent
             report = report + "      Read Scan Uncore. Error       : " + this.MNCRaw.ScanUncCnt.ToString("") + "\r\n";
             // Each count is right-aligned in four characters, and zero still prints as 0.
             report = string.Concat(new object[] { report, "      Small Unlock count            : ", string.Format("{0,4:###0}", this.MNCRaw.SmallUnlockCnt[0]), " ", string.Format("{0,4:###0}", this.MNCRaw.SmallUnlockCnt[1]), "\r\n" });
-            days = (int)(this.MNCRaw.SpnHour / ((ulong)0x18L));
-            hours = (int)(this.MNCRaw.SpnHour % ((ulong)0x18L));
+            days = (int)(this.MNCRaw.SpnHour / 24);
+            hours = (int)(this.MNCRaw.SpnHour % 24);
             minutes = this.MNCRaw.RemainSpSec / 600;
             seconds = (this.MNCRaw.RemainSpSec % 600) / 10;
             tenths = (this.MNCRaw.RemainSpSec % 600) % 10;
@@ -376,13 +376,13 @@ namespace NorteVex.SMARTPersistent
             {
                 // An all-ones LBA marks the first unused log slot. Printing stops there, so
                 // entries after it are never shown even if they hold data.
-                if ((this.MNCRaw.stSeekErrLog[i].lba & ((ulong)0xffffffffL)) == ((ulong)0xffffffffL))
+                if ((this.MNCRaw.stSeekErrLog[i].lba & 0xffffffffUL) == 0xffffffffUL)
                 {
                     report = report + "                                   --\r\n";
                     break;
                 }
-                days = (int)(this.MNCRaw.stSeekErrLog[i].hour / ((ulong)0x18L));
-                hours = (int)(this.MNCRaw.stSeekErrLog[i].hour % ((ulong)0x18L));
+                days = (int)(this.MNCRaw.stSeekErrLog[i].hour / 24UL);
+                hours = (int)(this.MNCRaw.stSeekErrLog[i].hour % 24UL);
                 minutes = this.MNCRaw.stSeekErrLog[i].sec / 600;
                 seconds = (this.MNCRaw.stSeekErrLog[i].sec % 600) / 10;
                 tenths = (this.MNCRaw.stSeekErrLog[i].sec % 600) % 10;
