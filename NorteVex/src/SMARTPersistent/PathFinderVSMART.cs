@@ -99,9 +99,9 @@ namespace NorteVex.SMARTPersistent
             }
             this.PFRaw.ofSeekCntinPart0 = this.uiRawDataSet(ref offset, buffer);
             this.PFRaw.WstValforSeekErrate = this.bRawDataSet(ref offset, buffer);
-            for (int num6 = 0; num6 < 3; num6++)
+            for (int crcIndex = 0; crcIndex < 3; crcIndex++)
             {
-                this.PFRaw.CumulCRCErrCnt[num6] = this.usRawDataSet(ref offset, buffer);
+                this.PFRaw.CumulCRCErrCnt[crcIndex] = this.usRawDataSet(ref offset, buffer);
             }
             this.PFRaw.ofBlksUltraDMAinPart0 = this.uiRawDataSet(ref offset, buffer);
             this.PFRaw.WstValforCRCErr = this.bRawDataSet(ref offset, buffer);
@@ -134,16 +134,16 @@ namespace NorteVex.SMARTPersistent
             this.PFRaw.PwOffRetractCnt = this.uiRawDataSet(ref offset, buffer);
             this.PFRaw.ofEmergencyUnload = this.usRawDataSet(ref offset, buffer);
             this.PFRaw.PushOuterCnt = this.usRawDataSet(ref offset, buffer);
-            for (int num7 = 0; num7 < 3; num7++)
+            for (int retryIndex = 0; retryIndex < 3; retryIndex++)
             {
-                this.PFRaw.CumulLoadRetryCnt[num7] = this.usRawDataSet(ref offset, buffer);
+                this.PFRaw.CumulLoadRetryCnt[retryIndex] = this.usRawDataSet(ref offset, buffer);
             }
             this.PFRaw.ofLoadCntinPart0 = this.usRawDataSet(ref offset, buffer);
             this.PFRaw.LastLoadRetryCnt = this.usRawDataSet(ref offset, buffer);
             this.PFRaw.WstValforLoadRetryCnt = this.bRawDataSet(ref offset, buffer);
-            for (int num8 = 0; num8 < 3; num8++)
+            for (int loadIndex = 0; loadIndex < 3; loadIndex++)
             {
-                this.PFRaw.CumulLoadCnt[num8] = this.usRawDataSet(ref offset, buffer);
+                this.PFRaw.CumulLoadCnt[loadIndex] = this.usRawDataSet(ref offset, buffer);
             }
             this.PFRaw.LastLoadintTime = this.usRawDataSet(ref offset, buffer);
             this.PFRaw.WstValforLoadingTime = this.bRawDataSet(ref offset, buffer);
@@ -178,7 +178,7 @@ namespace NorteVex.SMARTPersistent
             this.PFRaw.rtcsaveRndRdST = this.uiRawDataSet(ref offset, buffer);
             // Skips 0xC6 (198) consecutive reader calls and discards their results. This only
             // keeps the offset aligned so the attribute flag block lands where it belongs.
-            for (int num9 = 0; num9 < 0xc6; num9++)
+            for (int skipIndex = 0; skipIndex < 0xc6; skipIndex++)
             {
                 this.bRawDataSet(ref offset, buffer);
             }
@@ -231,148 +231,127 @@ namespace NorteVex.SMARTPersistent
             string[] strArray = new string[] { 
                 "5", "12A05Fh", "50000", "50", "1F40h"
              };
-            string str2 = "" + "  +------------------------------------------------------------------------------+\r\n";
-            string str = str2;
-            str2 = str + "  |                        S.M.A.R.T. persistent raw data                        |\r\n";
-            str = str2;
-            str2 = str + "  +------------------------------------------------------------------------------+\r\n";
-            str = str2;
+            string report = "" + "  +------------------------------------------------------------------------------+\r\n";
+            report = report + "  |                        S.M.A.R.T. persistent raw data                        |\r\n";
+            report = report + "  +------------------------------------------------------------------------------+\r\n";
             // Bit 1 (mask 2) of SmartStatus selects the autosave text. Other bits are not
             // reported.
             if ((this.PFRaw.SmartStatus & 2) == 0)
             {
-                str2 = str + "      Attribute Autosave            : disabled\r\n";
+                report = report + "      Attribute Autosave            : disabled\r\n";
             }
             else
             {
-                str2 = str + "      Attribute Autosave            : enabled\r\n";
+                report = report + "      Attribute Autosave            : enabled\r\n";
             }
-            str2 = str2 + "      Power cycle count             : " + this.PFRaw.PwCycleCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Start/stop count              : " + this.PFRaw.STStopCnt.ToString("") + "\r\n";
+            report = report + "      Power cycle count             : " + this.PFRaw.PwCycleCnt.ToString("") + "\r\n";
+            report = report + "      Start/stop count              : " + this.PFRaw.STStopCnt.ToString("") + "\r\n";
             // Parts print from index 2 down to 0. The middle value in parentheses is a separate
             // field read right after the array.
-            str2 = str2 + "      Total spinup time             : " + this.PFRaw.CumulSpinuprawCnt[2].ToString("") + "(" + this.PFRaw.SpinUpCntinPart0.ToString("X") + "h) " + this.PFRaw.CumulSpinuprawCnt[1].ToString("") + "(" + strArray[0] + ") " + this.PFRaw.CumulSpinuprawCnt[0] + "(" + strArray[0] + ") \r\n";
+            report = report + "      Total spinup time             : " + this.PFRaw.CumulSpinuprawCnt[2].ToString("") + "(" + this.PFRaw.SpinUpCntinPart0.ToString("X") + "h) " + this.PFRaw.CumulSpinuprawCnt[1].ToString("") + "(" + strArray[0] + ") " + this.PFRaw.CumulSpinuprawCnt[0] + "(" + strArray[0] + ") \r\n";
             // Stored in units of 100 ms. Example: a raw 35 prints as 3500 ms.
-            str2 = str2 + "      Last spinup time              : " + (this.PFRaw.LastSpinUpTime * 100) + " ms\r\n";
-            str2 = str2 + "      Spin refernce                 : " + this.PFRaw.SpinUpRefVal.ToString("") + "\r\n";
-            str2 = str2 + "      Total spin retries            : " + this.PFRaw.CumulSpinUpRetrycnt[2].ToString("") + "(" + this.PFRaw.SpinUpCntinPart1.ToString("X") + "h) " + this.PFRaw.CumulSpinUpRetrycnt[1].ToString("") + "(" + strArray[0] + ") " + this.PFRaw.CumulSpinUpRetrycnt[0].ToString("") + "(" + strArray[0] + ") \r\n";
-            str2 = str2 + "      Last spin retry count         : " + this.PFRaw.LastRetryCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Read error count              : " + this.PFRaw.CumulRdErrCnt[2].ToString("") + "(" + this.PFRaw.ofblksRdinPart0.ToString("X") + "h) " + this.PFRaw.CumulRdErrCnt[1].ToString("") + "(" + strArray[1] + ") " + this.PFRaw.CumulRdErrCnt[0].ToString("") + "(" + strArray[1] + ") \r\n";
-            str2 = str2 + "      Seek error count              : " + this.PFRaw.CumulSeekErrCnt[2].ToString("") + "(" + this.PFRaw.ofSeekCntinPart0.ToString("X") + "h) " + this.PFRaw.CumulSeekErrCnt[1].ToString("") + "(" + strArray[2] + ") " + this.PFRaw.CumulSeekErrCnt[0].ToString("") + "(" + strArray[2] + ") \r\n";
-            str2 = str2 + "      CRC error count               : " + this.PFRaw.CumulCRCErrCnt[2].ToString("") + "(" + this.PFRaw.ofBlksUltraDMAinPart0.ToString("X") + "h) " + this.PFRaw.CumulCRCErrCnt[1].ToString("") + "(" + strArray[4] + ") " + this.PFRaw.CumulCRCErrCnt[0].ToString("") + "(" + strArray[4] + ") \r\n";
-            str2 = str2 + "      Total CRC error count         : " + this.PFRaw.TotalofCRCErr.ToString("") + "\r\n";
+            report = report + "      Last spinup time              : " + (this.PFRaw.LastSpinUpTime * 100) + " ms\r\n";
+            report = report + "      Spin refernce                 : " + this.PFRaw.SpinUpRefVal.ToString("") + "\r\n";
+            report = report + "      Total spin retries            : " + this.PFRaw.CumulSpinUpRetrycnt[2].ToString("") + "(" + this.PFRaw.SpinUpCntinPart1.ToString("X") + "h) " + this.PFRaw.CumulSpinUpRetrycnt[1].ToString("") + "(" + strArray[0] + ") " + this.PFRaw.CumulSpinUpRetrycnt[0].ToString("") + "(" + strArray[0] + ") \r\n";
+            report = report + "      Last spin retry count         : " + this.PFRaw.LastRetryCnt.ToString("") + "\r\n";
+            report = report + "      Read error count              : " + this.PFRaw.CumulRdErrCnt[2].ToString("") + "(" + this.PFRaw.ofblksRdinPart0.ToString("X") + "h) " + this.PFRaw.CumulRdErrCnt[1].ToString("") + "(" + strArray[1] + ") " + this.PFRaw.CumulRdErrCnt[0].ToString("") + "(" + strArray[1] + ") \r\n";
+            report = report + "      Seek error count              : " + this.PFRaw.CumulSeekErrCnt[2].ToString("") + "(" + this.PFRaw.ofSeekCntinPart0.ToString("X") + "h) " + this.PFRaw.CumulSeekErrCnt[1].ToString("") + "(" + strArray[2] + ") " + this.PFRaw.CumulSeekErrCnt[0].ToString("") + "(" + strArray[2] + ") \r\n";
+            report = report + "      CRC error count               : " + this.PFRaw.CumulCRCErrCnt[2].ToString("") + "(" + this.PFRaw.ofBlksUltraDMAinPart0.ToString("X") + "h) " + this.PFRaw.CumulCRCErrCnt[1].ToString("") + "(" + strArray[4] + ") " + this.PFRaw.CumulCRCErrCnt[0].ToString("") + "(" + strArray[4] + ") \r\n";
+            report = report + "      Total CRC error count         : " + this.PFRaw.TotalofCRCErr.ToString("") + "\r\n";
             // Only bit 0 of CRCErrFlag is tested.
             if ((this.PFRaw.CRCErrFlag & 1) == 1)
             {
-                str2 = str2 + "      Ultra DMA flag                : ultra was done\r\n";
+                report = report + "      Ultra DMA flag                : ultra was done\r\n";
             }
             else
             {
-                str2 = str2 + "      Ultra DMA flag                : no ultra\r\n";
+                report = report + "      Ultra DMA flag                : no ultra\r\n";
             }
             // Splits whole hours into days and leftover hours, and tenths of a second into minutes
             // and seconds. Example: PorHrs1 = 50 and PorHrs2 = 754 print "50 hours / 75 sec (2
             // day(s),02:01.15)".
-            int num = (int) (this.PFRaw.PorHrs1 / 0x18L);
+            int days = (int) (this.PFRaw.PorHrs1 / 0x18L);
             // The 0x18L literal makes the division happen in 64 bits before the cast back to int.
-            int num2 = (int) (this.PFRaw.PorHrs1 % 0x18L);
-            int num3 = this.PFRaw.PorHrs2 / 600;
-            int num4 = (this.PFRaw.PorHrs2 % 600) / 10;
+            int hours = (int) (this.PFRaw.PorHrs1 % 0x18L);
+            int minutes = this.PFRaw.PorHrs2 / 600;
+            int seconds = (this.PFRaw.PorHrs2 % 600) / 10;
             // The seconds figure is PorHrs2 / 10, truncated. The clock part uses two-digit
             // padding, but the day count is not padded.
-            str2 = str2 + "      Power on hours                : " + this.PFRaw.PorHrs1.ToString("") + " hours / " + (this.PFRaw.PorHrs2 / 10).ToString("") + " sec (" + num.ToString("") + " day(s)," + num2.ToString("D2") + ":" + num3.ToString("D2") + "." + num4.ToString("D2") + ")\r\n";
-            str2 = str2 + "      Read Scan Uncorr. Error       : " + this.PFRaw.RdScanUncorErrCnt.ToString("") + "\r\n";
-            str2 = str2 + "      ODC Status                    : " + this.PFRaw.ODCStatus.ToString("X") + "h\r\n";
-            str2 = str2 + "      ODC Runtime                   : " + this.PFRaw.ODCRunTime.ToString("") + " 1/10s\r\n";
-            str2 = str2 + "      ODC Sequential Seek           : " + this.PFRaw.ODCSeekTime.ToString("") + " 1/10s\r\n";
-            str2 = str2 + "      ScanTimer                     : " + this.PFRaw.ODCRdScanTime.ToString("") + " 1/10s\r\n";
+            report = report + "      Power on hours                : " + this.PFRaw.PorHrs1.ToString("") + " hours / " + (this.PFRaw.PorHrs2 / 10).ToString("") + " sec (" + days.ToString("") + " day(s)," + hours.ToString("D2") + ":" + minutes.ToString("D2") + "." + seconds.ToString("D2") + ")\r\n";
+            report = report + "      Read Scan Uncorr. Error       : " + this.PFRaw.RdScanUncorErrCnt.ToString("") + "\r\n";
+            report = report + "      ODC Status                    : " + this.PFRaw.ODCStatus.ToString("X") + "h\r\n";
+            report = report + "      ODC Runtime                   : " + this.PFRaw.ODCRunTime.ToString("") + " 1/10s\r\n";
+            report = report + "      ODC Sequential Seek           : " + this.PFRaw.ODCSeekTime.ToString("") + " 1/10s\r\n";
+            report = report + "      ScanTimer                     : " + this.PFRaw.ODCRdScanTime.ToString("") + " 1/10s\r\n";
             // X4 pads to four hex digits, so a value of 0x1A shows as 001Ah.
-            str2 = str2 + "      Reference time for ODC Rd Scan: " + this.PFRaw.RefTimeforODCRdScan.ToString("X4") + "h\r\n";
-            str2 = str2 + "      Reference time for Short Self : " + this.PFRaw.RefTimeforShortSelftest.ToString("X4") + "h\r\n";
-            str2 = str2 + "      Reference time for Ext Self   : " + this.PFRaw.RefTimeforExtendSelftest.ToString("X4") + "h\r\n";
-            str2 = str2 + "      POR ECC Status                : " + this.PFRaw.PORECCStatus1.ToString("X") + "h / " + this.PFRaw.PORECCStatus2.ToString("X") + "h\r\n";
-            str2 = str2 + "      POR ECC Power Cycle Count     : " + this.PFRaw.PORECCPwCycleCnt.ToString("") + "\r\n";
-            str2 = str2 + "      POR ECC Count                 : " + this.PFRaw.PORECCCnt.ToString("") + "\r\n";
+            report = report + "      Reference time for ODC Rd Scan: " + this.PFRaw.RefTimeforODCRdScan.ToString("X4") + "h\r\n";
+            report = report + "      Reference time for Short Self : " + this.PFRaw.RefTimeforShortSelftest.ToString("X4") + "h\r\n";
+            report = report + "      Reference time for Ext Self   : " + this.PFRaw.RefTimeforExtendSelftest.ToString("X4") + "h\r\n";
+            report = report + "      POR ECC Status                : " + this.PFRaw.PORECCStatus1.ToString("X") + "h / " + this.PFRaw.PORECCStatus2.ToString("X") + "h\r\n";
+            report = report + "      POR ECC Power Cycle Count     : " + this.PFRaw.PORECCPwCycleCnt.ToString("") + "\r\n";
+            report = report + "      POR ECC Count                 : " + this.PFRaw.PORECCCnt.ToString("") + "\r\n";
             // Same day and clock split as for power-on time, here for load hours and LoadSecnt in
             // tenths of a second.
-            num = (int) (this.PFRaw.LoadHr / 0x18L);
-            num2 = (int) (this.PFRaw.LoadHr % 0x18L);
-            num3 = this.PFRaw.LoadSecnt / 600;
-            num4 = (this.PFRaw.LoadSecnt % 600) / 10;
-            str2 = str2 + "      Loaded hours                  : " + this.PFRaw.LoadHr.ToString("") + " hours / " + (this.PFRaw.LoadSecnt / 10).ToString("") + " sec (" + num.ToString("") + " day(s)," + num2.ToString("D2") + ":" + num3.ToString("D2") + "." + num4.ToString("D2") + ")\r\n";
-            str2 = str2 + "      Load/unload count             : " + this.PFRaw.LoadUnloadCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Power-off retract count       : " + this.PFRaw.PwOffRetractCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Emergency unload count        : " + this.PFRaw.ofEmergencyUnload.ToString("") + "\r\n";
-            str2 = str2 + "      Push outer count              : " + this.PFRaw.PushOuterCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Total load retry count        : " + this.PFRaw.CumulLoadRetryCnt[2].ToString("") + "(" + this.PFRaw.ofLoadCntinPart0.ToString("X") + "h) " + this.PFRaw.CumulLoadRetryCnt[1].ToString("") + "(" + strArray[3] + ") " + this.PFRaw.CumulLoadRetryCnt[0].ToString("") + "(" + strArray[3] + ") \r\n";
-            str2 = str2 + "      Last load retry count         : " + this.PFRaw.LastLoadRetryCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Total load-in time            : " + this.PFRaw.CumulLoadCnt[2].ToString("") + this.PFRaw.CumulLoadCnt[1].ToString("") + this.PFRaw.CumulLoadCnt[0].ToString("") + "\r\n";
-            str2 = str2 + "      Last load-in time             : " + (this.PFRaw.LastLoadintTime * 100) + " ms\r\n";
-            str2 = str2 + "      ODC Capabirity                : " + this.PFRaw.ODCCapabirity.ToString("X4") + "h\r\n";
-            str2 = str2 + "      Gross Seek Error Count        : " + this.PFRaw.GrossSeekErrCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Gross Seek Count              : " + this.PFRaw.GrossSeekCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Gross Load Error Count        : " + this.PFRaw.GrossLoadErrCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Gross Load Count              : " + this.PFRaw.GrossLoadCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Gross SpinUp Erro Count       : " + this.PFRaw.GrossSpinUpErrCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Gross SpinUp Count            : " + this.PFRaw.GrossSpinUpCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Track Error Count             : " + this.PFRaw.TrackErrCnt.ToString("") + "\r\n";
-            str2 = str2 + "      SA Overrun Count              : " + this.PFRaw.SAOverrunCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Polarity Flip Count           : " + this.PFRaw.PolarityFlipCnt.ToString("") + "\r\n";
+            days = (int) (this.PFRaw.LoadHr / 0x18L);
+            hours = (int) (this.PFRaw.LoadHr % 0x18L);
+            minutes = this.PFRaw.LoadSecnt / 600;
+            seconds = (this.PFRaw.LoadSecnt % 600) / 10;
+            report = report + "      Loaded hours                  : " + this.PFRaw.LoadHr.ToString("") + " hours / " + (this.PFRaw.LoadSecnt / 10).ToString("") + " sec (" + days.ToString("") + " day(s)," + hours.ToString("D2") + ":" + minutes.ToString("D2") + "." + seconds.ToString("D2") + ")\r\n";
+            report = report + "      Load/unload count             : " + this.PFRaw.LoadUnloadCnt.ToString("") + "\r\n";
+            report = report + "      Power-off retract count       : " + this.PFRaw.PwOffRetractCnt.ToString("") + "\r\n";
+            report = report + "      Emergency unload count        : " + this.PFRaw.ofEmergencyUnload.ToString("") + "\r\n";
+            report = report + "      Push outer count              : " + this.PFRaw.PushOuterCnt.ToString("") + "\r\n";
+            report = report + "      Total load retry count        : " + this.PFRaw.CumulLoadRetryCnt[2].ToString("") + "(" + this.PFRaw.ofLoadCntinPart0.ToString("X") + "h) " + this.PFRaw.CumulLoadRetryCnt[1].ToString("") + "(" + strArray[3] + ") " + this.PFRaw.CumulLoadRetryCnt[0].ToString("") + "(" + strArray[3] + ") \r\n";
+            report = report + "      Last load retry count         : " + this.PFRaw.LastLoadRetryCnt.ToString("") + "\r\n";
+            report = report + "      Total load-in time            : " + this.PFRaw.CumulLoadCnt[2].ToString("") + this.PFRaw.CumulLoadCnt[1].ToString("") + this.PFRaw.CumulLoadCnt[0].ToString("") + "\r\n";
+            report = report + "      Last load-in time             : " + (this.PFRaw.LastLoadintTime * 100) + " ms\r\n";
+            report = report + "      ODC Capabirity                : " + this.PFRaw.ODCCapabirity.ToString("X4") + "h\r\n";
+            report = report + "      Gross Seek Error Count        : " + this.PFRaw.GrossSeekErrCnt.ToString("") + "\r\n";
+            report = report + "      Gross Seek Count              : " + this.PFRaw.GrossSeekCnt.ToString("") + "\r\n";
+            report = report + "      Gross Load Error Count        : " + this.PFRaw.GrossLoadErrCnt.ToString("") + "\r\n";
+            report = report + "      Gross Load Count              : " + this.PFRaw.GrossLoadCnt.ToString("") + "\r\n";
+            report = report + "      Gross SpinUp Erro Count       : " + this.PFRaw.GrossSpinUpErrCnt.ToString("") + "\r\n";
+            report = report + "      Gross SpinUp Count            : " + this.PFRaw.GrossSpinUpCnt.ToString("") + "\r\n";
+            report = report + "      Track Error Count             : " + this.PFRaw.TrackErrCnt.ToString("") + "\r\n";
+            report = report + "      SA Overrun Count              : " + this.PFRaw.SAOverrunCnt.ToString("") + "\r\n";
+            report = report + "      Polarity Flip Count           : " + this.PFRaw.PolarityFlipCnt.ToString("") + "\r\n";
             // Each pair prints the value ending in 1 before the one ending in 0, matching the
             // left-to-right wording of the label.
-            str2 = str2 + "      lock / Unlock Count           : " + this.PFRaw.CumulUnlockCnt1.ToString("") + " / " + this.PFRaw.CumulUnlockCnt0.ToString("") + "\r\n";
-            str2 = str2 + "      Misread Count                 : " + this.PFRaw.CumulMisRdCnt1.ToString("") + " / " + this.PFRaw.CumulMisRdCnt0.ToString("") + "\r\n";
-            str2 = str2 + "      Revolution Count partition    : " + this.PFRaw.RevolutionCntPart1.ToString("") + " / " + this.PFRaw.RevolutionCntPart0.ToString("") + "\r\n";
-            str2 = str2 + "      System ECC On the Fly CorCount: " + this.PFRaw.SysECCOntheFlyCorectCnt.ToString("") + "\r\n";
-            str2 = str2 + "      System ECC LBA Error Count    : " + this.PFRaw.SysECCLBAErrCnt.ToString("") + "\r\n";
-            str2 = str2 + "      System ECC Uncor. Error Count : " + this.PFRaw.SysECCUncorErrCnt.ToString("") + "\r\n";
-            str2 = str2 + "      VCO Reset Count               : " + this.PFRaw.VCOResetCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Relf Reset Count              : " + this.PFRaw.RelfResetCnt.ToString("") + "\r\n";
-            str2 = str2 + "      Errorlog Ref. Hour for D-DST  : " + this.PFRaw.ErrlogRefHourforDELLDST.ToString("") + "\r\n";
-            str2 = str2 + "      Rndom Rd ref. time for D-DST  : " + this.PFRaw.RndRdrefTimeforDELLDST.ToString("") + "\r\n";
-            str2 = str2 + "      Servo Mark ref. for D-DST     : " + this.PFRaw.ServoMarkrefforDELLDST.ToString("") + "\r\n";
-            str2 = str2 + "      GrayCode ref. for D-DST       : " + this.PFRaw.GrayCoderefforDELLDST.ToString("") + "\r\n";
-            str2 = str2 + "      D-DST_CurSeg                  : " + this.PFRaw.DELLDSTCurSeg.ToString("") + "\r\n";
-            str2 = str2 + "      rtc_save_RndRdST              : " + this.PFRaw.rtcsaveRndRdST.ToString("") + "\r\n";
-            str2 = str2 + "      SMART revision                : " + this.PFRaw.SMARTRevs.ToString("") + "\r\n";
-            // The worst-value section starts here. The running string alternates between str and
-            // str2, so whichever was assigned last is the one to append to.
-            str = str2 + "      \r\n";
-            str2 = str + "         --- Worst Attribute Values ---\r\n";
-            str = str2;
-            str2 = str + "      Highest Temp                  : " + this.PFRaw.HighestTemp.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Lowest Temp                   : " + this.PFRaw.LowestTemp.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Reassign                      : " + this.PFRaw.WstValforReasCnt.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Throughput                    : " + this.PFRaw.WstValforThroughput.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Seek Time                     : " + this.PFRaw.WstValforSeekTime.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Spin Time                     : " + this.PFRaw.WstValforSpinUp.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Spin Retry                    : " + this.PFRaw.WstValforSpinUpRetry.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Read Error                    : " + this.PFRaw.WstValforRdErrRate.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Seek Error                    : " + this.PFRaw.WstValforSeekErrate.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Load Retry                    : " + this.PFRaw.WstValforLoadRetryCnt.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Load In Time                  : " + this.PFRaw.WstValforLoadingTime.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      CRC Error                     : " + this.PFRaw.WstValforCRCErr.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Pending Sector                : " + this.PFRaw.WstforPendingSecorCnt.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Scan Uncorrect.               : " + this.PFRaw.WstforRdScanUncor.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Realloc Evt                   : " + this.PFRaw.WstforRealEvt.ToString("") + "\r\n";
-            str = str2;
-            str2 = str + "      Head Amplitude                : " + this.PFRaw.WstforHeadAMP.ToString("") + "\r\n";
-            str = str2;
-            return (str + "      Temp                          : " + this.PFRaw.WstforTemp.ToString("") + "\r\n");
+            report = report + "      lock / Unlock Count           : " + this.PFRaw.CumulUnlockCnt1.ToString("") + " / " + this.PFRaw.CumulUnlockCnt0.ToString("") + "\r\n";
+            report = report + "      Misread Count                 : " + this.PFRaw.CumulMisRdCnt1.ToString("") + " / " + this.PFRaw.CumulMisRdCnt0.ToString("") + "\r\n";
+            report = report + "      Revolution Count partition    : " + this.PFRaw.RevolutionCntPart1.ToString("") + " / " + this.PFRaw.RevolutionCntPart0.ToString("") + "\r\n";
+            report = report + "      System ECC On the Fly CorCount: " + this.PFRaw.SysECCOntheFlyCorectCnt.ToString("") + "\r\n";
+            report = report + "      System ECC LBA Error Count    : " + this.PFRaw.SysECCLBAErrCnt.ToString("") + "\r\n";
+            report = report + "      System ECC Uncor. Error Count : " + this.PFRaw.SysECCUncorErrCnt.ToString("") + "\r\n";
+            report = report + "      VCO Reset Count               : " + this.PFRaw.VCOResetCnt.ToString("") + "\r\n";
+            report = report + "      Relf Reset Count              : " + this.PFRaw.RelfResetCnt.ToString("") + "\r\n";
+            report = report + "      Errorlog Ref. Hour for D-DST  : " + this.PFRaw.ErrlogRefHourforDELLDST.ToString("") + "\r\n";
+            report = report + "      Rndom Rd ref. time for D-DST  : " + this.PFRaw.RndRdrefTimeforDELLDST.ToString("") + "\r\n";
+            report = report + "      Servo Mark ref. for D-DST     : " + this.PFRaw.ServoMarkrefforDELLDST.ToString("") + "\r\n";
+            report = report + "      GrayCode ref. for D-DST       : " + this.PFRaw.GrayCoderefforDELLDST.ToString("") + "\r\n";
+            report = report + "      D-DST_CurSeg                  : " + this.PFRaw.DELLDSTCurSeg.ToString("") + "\r\n";
+            report = report + "      rtc_save_RndRdST              : " + this.PFRaw.rtcsaveRndRdST.ToString("") + "\r\n";
+            report = report + "      SMART revision                : " + this.PFRaw.SMARTRevs.ToString("") + "\r\n";
+            // The worst-value section starts here.
+            report = report + "      \r\n";
+            report = report + "         --- Worst Attribute Values ---\r\n";
+            report = report + "      Highest Temp                  : " + this.PFRaw.HighestTemp.ToString("") + "\r\n";
+            report = report + "      Lowest Temp                   : " + this.PFRaw.LowestTemp.ToString("") + "\r\n";
+            report = report + "      Reassign                      : " + this.PFRaw.WstValforReasCnt.ToString("") + "\r\n";
+            report = report + "      Throughput                    : " + this.PFRaw.WstValforThroughput.ToString("") + "\r\n";
+            report = report + "      Seek Time                     : " + this.PFRaw.WstValforSeekTime.ToString("") + "\r\n";
+            report = report + "      Spin Time                     : " + this.PFRaw.WstValforSpinUp.ToString("") + "\r\n";
+            report = report + "      Spin Retry                    : " + this.PFRaw.WstValforSpinUpRetry.ToString("") + "\r\n";
+            report = report + "      Read Error                    : " + this.PFRaw.WstValforRdErrRate.ToString("") + "\r\n";
+            report = report + "      Seek Error                    : " + this.PFRaw.WstValforSeekErrate.ToString("") + "\r\n";
+            report = report + "      Load Retry                    : " + this.PFRaw.WstValforLoadRetryCnt.ToString("") + "\r\n";
+            report = report + "      Load In Time                  : " + this.PFRaw.WstValforLoadingTime.ToString("") + "\r\n";
+            report = report + "      CRC Error                     : " + this.PFRaw.WstValforCRCErr.ToString("") + "\r\n";
+            report = report + "      Pending Sector                : " + this.PFRaw.WstforPendingSecorCnt.ToString("") + "\r\n";
+            report = report + "      Scan Uncorrect.               : " + this.PFRaw.WstforRdScanUncor.ToString("") + "\r\n";
+            report = report + "      Realloc Evt                   : " + this.PFRaw.WstforRealEvt.ToString("") + "\r\n";
+            report = report + "      Head Amplitude                : " + this.PFRaw.WstforHeadAMP.ToString("") + "\r\n";
+            return (report + "      Temp                          : " + this.PFRaw.WstforTemp.ToString("") + "\r\n");
         }
 
         /// <summary>
