@@ -35,13 +35,13 @@ namespace NorteVex.Common
         /// </summary>
         public int GetCategoryType(string sHdd_Model)
         {
-            int num = 0xffff;
+            int categoryType = 0xffff;
             int index = this.GetIndex(sHdd_Model);
             if (index != -1)
             {
-                num = this.ConvertNickNameToCategoryType(this.sNickName[index]);
+                categoryType = this.ConvertNickNameToCategoryType(this.sNickName[index]);
             }
-            return num;
+            return categoryType;
         }
 
         /// <summary>
@@ -63,13 +63,13 @@ namespace NorteVex.Common
         /// </summary>
         public byte GetDataFormat(string sHdd_Model)
         {
-            byte num = 0;
+            byte dataFormat = 0;
             int index = this.GetIndex(sHdd_Model);
             if (index != -1)
             {
-                num = this.ConvertNickNameToDataFormat(this.sNickName[index]);
+                dataFormat = this.ConvertNickNameToDataFormat(this.sNickName[index]);
             }
-            return num;
+            return dataFormat;
         }
 
         /// <summary>
@@ -89,19 +89,19 @@ namespace NorteVex.Common
             sHdd_Model = sHdd_Model.TrimStart(new char[0]);
             sHdd_Model = sHdd_Model.TrimEnd(new char[0]);
             int index = 0;
-            bool flag = false;
+            bool found = false;
             // When the table is empty, either before loading or after a failed load, the loop does
             // not run and the result is -1.
             for (int i = 0; i < this.sModelName.Length; i++)
             {
-                flag = this.IsMatch(sHdd_Model, this.sModelName[i]);
-                if (flag)
+                found = this.IsMatch(sHdd_Model, this.sModelName[i]);
+                if (found)
                 {
                     index = i;
                     break;
                 }
             }
-            if (flag)
+            if (found)
             {
                 return index;
             }
@@ -113,13 +113,13 @@ namespace NorteVex.Common
         /// </summary>
         public byte GetMicroGen(string sHdd_Model)
         {
-            byte num = 0;
+            byte microGen = 0;
             int index = this.GetIndex(sHdd_Model);
             if (index != -1)
             {
-                num = this.ConvertNickNameToMicroGen(this.sNickName[index]);
+                microGen = this.ConvertNickNameToMicroGen(this.sNickName[index]);
             }
-            return num;
+            return microGen;
         }
 
         /// <summary>
@@ -127,13 +127,13 @@ namespace NorteVex.Common
         /// </summary>
         public int GetModelType(string sHdd_Model)
         {
-            int num = 0;
+            int modelType = 0;
             int index = this.GetIndex(sHdd_Model);
             if (index != -1)
             {
-                num = this.ConvertNickNameToModelType(this.sNickName[index]);
+                modelType = this.ConvertNickNameToModelType(this.sNickName[index]);
             }
-            return num;
+            return modelType;
         }
 
         /// <summary>
@@ -155,13 +155,13 @@ namespace NorteVex.Common
         /// </summary>
         public int GetProductType(string sHdd_Model)
         {
-            int num = 0xff;
+            int productType = 0xff;
             int index = this.GetIndex(sHdd_Model);
             if (index != -1)
             {
-                num = this.ConvertNickNameToProductType(this.sNickName[index]);
+                productType = this.ConvertNickNameToProductType(this.sNickName[index]);
             }
-            return num;
+            return productType;
         }
 
         public bool IsMatch(string sDestination, string sSource)
@@ -186,7 +186,7 @@ namespace NorteVex.Common
         /// </summary>
         public bool ReadProductInfoFile()
         {
-            bool flag = false;
+            bool loaded = false;
             if (File.Exists(this.sFilePath))
             {
                 string tempFileName = Path.GetTempFileName();
@@ -194,17 +194,17 @@ namespace NorteVex.Common
                 // The packed file is unpacked from a temporary copy, so the file next to the
                 // executable is only read.
                 File.Copy(this.sFilePath, tempFileName, true);
-                NorteVex.GUI.PCICard.GZLibClass class2 = new NorteVex.GUI.PCICard.GZLibClass();
+                NorteVex.GUI.PCICard.GZLibClass gzLib = new NorteVex.GUI.PCICard.GZLibClass();
                 // A non-zero result from UnZipFile is treated as failure. Both temp files are
                 // removed before returning.
-                if (class2.UnZipFile(tempFileName, ref sDest, true) != 0)
+                if (gzLib.UnZipFile(tempFileName, ref sDest, true) != 0)
                 {
-                    class2.MyFileDelete(tempFileName);
-                    class2.MyFileDelete(sDest);
-                    return flag;
+                    gzLib.MyFileDelete(tempFileName);
+                    gzLib.MyFileDelete(sDest);
+                    return loaded;
                 }
-                class2.MyFileDelete(tempFileName);
-                string str2 = "";
+                gzLib.MyFileDelete(tempFileName);
+                string line = "";
                 string[] strArray = new string[0];
                 List<string> list = new List<string>();
                 using (FileStream stream = new FileStream(sDest, FileMode.Open))
@@ -215,16 +215,16 @@ namespace NorteVex.Common
                     {
                         while (!reader.EndOfStream)
                         {
-                            str2 = reader.ReadLine();
+                            line = reader.ReadLine();
                             char[] separator = new char[] { ',' };
-                            strArray = str2.Split(separator);
+                            strArray = line.Split(separator);
                             // This skips the header row, whose first field is "ModelName". It also
                             // skips lines with fewer than four comma fields, because fields 0 to 3
                             // are read below. Fields after the fourth are ignored. Quoted commas
                             // are not handled.
                             if ((strArray[0] != "ModelName") && (strArray.Length >= 4))
                             {
-                                list.Add(str2);
+                                list.Add(line);
                             }
                         }
                     }
@@ -236,8 +236,8 @@ namespace NorteVex.Common
                 this.sCriteria = new string[list.Count];
                 for (int i = 0; i < list.Count; i++)
                 {
-                    char[] chArray2 = new char[] { ',' };
-                    strArray = list[i].Split(chArray2);
+                    char[] separator = new char[] { ',' };
+                    strArray = list[i].Split(separator);
                     this.sModelName[i] = strArray[0];
                     this.sNickName[i] = strArray[1];
                     // The two criteria fields are joined with a tab. For "x,y,a,b" the criteria
@@ -248,11 +248,11 @@ namespace NorteVex.Common
                 // false.
                 if (list.Count > 0)
                 {
-                    flag = true;
+                    loaded = true;
                 }
-                class2.MyFileDelete(sDest);
+                gzLib.MyFileDelete(sDest);
             }
-            return flag;
+            return loaded;
         }
 
         /// <summary>
@@ -261,21 +261,20 @@ namespace NorteVex.Common
         /// </summary>
         private int ConvertNickNameToCategoryType(string sHdd_Nick)
         {
-            int num = 0;
-            string str = sHdd_Nick;
-            switch (str)
+            int categoryType = 0;
+            switch (sHdd_Nick)
             {
                 case "CALAMANDER":
                 case "DOGWOOD":
                 case "EUCALYPTUS-A":
                 case "EUCALYPTUS-B":
-                    num = 1;
+                    categoryType = 1;
                     break;
                 case "FRESNO-A":
                 case "FRESNO-B":
                 case "VEGA-1M":
                 case "FIRECREST":
-                    num = 2;
+                    categoryType = 2;
                     break;
                 case "FIREBOLT-2 J":
                 case "FIREBOLT-2 N":
@@ -283,12 +282,12 @@ namespace NorteVex.Common
                 case "FIREBOLT-3 N":
                     // This group gets 0x80, not the next small value. The values 1, 2, 4, 8, 0x10,
                     // 0x20, 0x40 and 0x80 are single bits, so they can be tested as flags.
-                    num = 0x80;
+                    categoryType = 0x80;
                     break;
                 case "GOLDCREST-CE":
                 case "GOLDCREST-PC":
                 case "GOLDCREST-SLIM":
-                    num = 4;
+                    categoryType = 4;
                     break;
                 case "CASCADE":
                 case "CASCADE-LP":
@@ -324,7 +323,7 @@ namespace NorteVex.Common
                 case "JET-C":
                 case "JAGUAR-1B":
                 case "JAGUAR-1C":
-                    num = 0x10;
+                    categoryType = 0x10;
                     break;
                 case "VANCOUVER-III":
                 case "VANCOUVER-IV":
@@ -346,7 +345,7 @@ namespace NorteVex.Common
                 case "MARINER-C":
                 case "MARS":
                 case "MARS-KC":
-                    num = 0x20;
+                    categoryType = 0x20;
                     break;
                 case "MONICA":
                 case "DANA":
@@ -354,7 +353,7 @@ namespace NorteVex.Common
                 case "MULDER":
                 case "SCULLY":
                 case "HUMMINGBIRD":
-                    num = 8;
+                    categoryType = 8;
                     break;
                 case "PYTHON-A":
                 case "JURA-E":
@@ -365,14 +364,14 @@ namespace NorteVex.Common
                 case "VIPER-C":
                 case "KINGCOBRA":
                 case "COBRA-D":
-                    num = 0x40;
+                    categoryType = 0x40;
                     break;
                 // Any nickname not listed, including null, gives 0xffff.
                 default:
-                    num = 0xffff;
+                    categoryType = 0xffff;
                     break;
             }
-            return num;
+            return categoryType;
         }
 
         /// <summary>
@@ -381,13 +380,12 @@ namespace NorteVex.Common
         /// </summary>
         private byte ConvertNickNameToDataFormat(string sHdd_Nick)
         {
-            byte num = 0;
-            string str = sHdd_Nick;
-            if (str != null)
+            byte dataFormat = 0;
+            if (sHdd_Nick != null)
             {
-                if (((str != "JET-B") && (str != "JET-C")) && (((str != "MARS") && (str != "JAGUAR-1B")) && (str != "JAGUAR-1C")))
+                if (((sHdd_Nick != "JET-B") && (sHdd_Nick != "JET-C")) && (((sHdd_Nick != "MARS") && (sHdd_Nick != "JAGUAR-1B")) && (sHdd_Nick != "JAGUAR-1C")))
                 {
-                    return num;
+                    return dataFormat;
                 }
                 return 1;
             }
@@ -399,9 +397,8 @@ namespace NorteVex.Common
         /// </summary>
         private byte ConvertNickNameToMicroGen(string sHdd_Nick)
         {
-            byte num = 0;
-            string str = sHdd_Nick;
-            switch (str)
+            byte microGen = 0;
+            switch (sHdd_Nick)
             {
                 case "JUPITER-K":
                 case "JUPITER":
@@ -417,7 +414,7 @@ namespace NorteVex.Common
                 case "JAGUAR-1B":
                 case "JAGUAR-1C":
                 case "MARS-KC":
-                    num = 1;
+                    microGen = 1;
                     break;
                 case "PYTHON-A":
                 case "JURA-E":
@@ -428,13 +425,13 @@ namespace NorteVex.Common
                 case "VIPER-C":
                 case "KINGCOBRA":
                 case "COBRA-D":
-                    num = 2;
+                    microGen = 2;
                     break;
                 default:
-                    num = 0;
+                    microGen = 0;
                     break;
             }
-            return num;
+            return microGen;
         }
 
         /// <summary>
@@ -442,9 +439,8 @@ namespace NorteVex.Common
         /// </summary>
         private int ConvertNickNameToProductType(string sHdd_Nick)
         {
-            int num = 0;
-            string str = sHdd_Nick;
-            switch (str)
+            int productType = 0;
+            switch (sHdd_Nick)
             {
                 case "CALAMANDER":
                 case "DOGWOOD":
@@ -461,7 +457,7 @@ namespace NorteVex.Common
                 case "GOLDCREST-CE":
                 case "GOLDCREST-PC":
                 case "GOLDCREST-SLIM":
-                    num = 1;
+                    productType = 1;
                     break;
                 case "CASCADE":
                 case "CASCADE-LP":
@@ -523,11 +519,11 @@ namespace NorteVex.Common
                 case "JAGUAR-1B":
                 case "JAGUAR-1C":
                 case "MARS-KC":
-                    num = 2;
+                    productType = 2;
                     break;
                 case "PYTHON-A":
                 case "JURA-E":
-                    num = 3;
+                    productType = 3;
                     break;
                 case "VIPER-A":
                 case "VIPER-B":
@@ -536,13 +532,13 @@ namespace NorteVex.Common
                 case "VIPER-C":
                 case "KINGCOBRA":
                 case "COBRA-D":
-                    num = 5;
+                    productType = 5;
                     break;
                 default:
-                    num = 0xff;
+                    productType = 0xff;
                     break;
             }
-            return num;
+            return productType;
         }
 
         /// <summary>
@@ -553,7 +549,7 @@ namespace NorteVex.Common
         /// </summary>
         private int ConvertNickNameToModelType(string sHdd_Nick)
         {
-            int num = 0;
+            int modelType = 0;
             string str = sHdd_Nick;
             if (str != null)
             {
@@ -901,7 +897,7 @@ namespace NorteVex.Common
                 }
             }
             // A null or unlisted nickname gives 0.
-            return num;
+            return modelType;
         }
     }
 
