@@ -84,7 +84,7 @@ namespace NorteVex.Common
 		public string GetModelTypeName(HDDInfoStruct hd)
 		{
             string ModelTypeName = "";
-            string temp = hd.ModelName;
+            string savedModelName = hd.ModelName;
 
             // An empty model name returns "" here, before any lookup; a null name skips the
             // trimming below and still goes through the type lookup.
@@ -197,7 +197,7 @@ namespace NorteVex.Common
 
             // Restores the caller's model name, so the prefix trimming above never shows in the
             // headers that print hd.ModelName.
-            hd.ModelName = temp;
+            hd.ModelName = savedModelName;
             return ModelTypeName;
         }
 
@@ -2988,13 +2988,13 @@ namespace NorteVex.Common
 		/// CreateDirectory also creates any missing parent folders, and does nothing if the folder
 		/// already exists.
 		/// </summary>
-		public static void CheckAndCreateDirectory(string temp)
+		public static void CheckAndCreateDirectory(string directoryPath)
 		{
 			// Check exist the directory
-			if(!System.IO.Directory.Exists(temp)) 
+			if(!System.IO.Directory.Exists(directoryPath)) 
 			{
 				// Create folder
-				System.IO.Directory.CreateDirectory(temp);
+				System.IO.Directory.CreateDirectory(directoryPath);
 			}
 		}
 	}

@@ -1437,7 +1437,7 @@ namespace NorteVex.Common
          /// colon equals the name, after both are normalised by Seikika. Returns 0 when nothing
          /// matches or the file is absent. A caller treats 0 as a syntax error.
          /// </summary>
-         private int CheckSyntax(string temp)
+         private int CheckSyntax(string itemName)
         {
             int ret=0;  
             int iCnt=0;
@@ -1446,7 +1446,7 @@ namespace NorteVex.Common
 
             string path = System.Windows.Forms.Application.StartupPath + @"\command.ini";
             StringSeikika m_StrSeikika = new StringSeikika();
-            temp = m_StrSeikika.Seikika(temp);
+            itemName = m_StrSeikika.Seikika(itemName);
 
             if (System.IO.File.Exists(path) == true)
             {
@@ -1467,7 +1467,7 @@ namespace NorteVex.Common
                         if (iniMtxTemp.Substring(0, 1) != "'" && strAry.GetUpperBound(0) >= 1)
                         {
                             iniMtxTemp = m_StrSeikika.Seikika(strAry[1]);
-                            if (temp == iniMtxTemp)
+                            if (itemName == iniMtxTemp)
                             {
                                 ret = iCnt;
                                 break;
