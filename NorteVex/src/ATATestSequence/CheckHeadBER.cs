@@ -35,12 +35,12 @@ namespace NorteVex.ATATestSequence
 
         public override double GetProgress()
         {
-            double num;
+            double progress;
             lock (this)
             {
-                num = this.m_Progress;
+                progress = this.m_Progress;
             }
-            return num;
+            return progress;
         }
 
         public override int RunThread()
@@ -61,7 +61,7 @@ namespace NorteVex.ATATestSequence
 
         public int ExcuteCheckHeadBER()
         {
-            int num = 0;
+            int returnCode = 0;
             this.m_StepResult.ErrorStepCode = 0xF001;
             this.m_StepResult.ErrCodeL10_main = 0;
             // Only the value 1 fails the drive. Any other flag value passes.
@@ -88,7 +88,7 @@ namespace NorteVex.ATATestSequence
             // rslt.
             this.SaveBinaryLog();
             this.m_iRsltCode = this.rslt;
-            return num;
+            return returnCode;
         }
 
         public StringBuilder GetHeadBERErrorLog()
@@ -103,17 +103,17 @@ namespace NorteVex.ATATestSequence
 
         public override void SaveBinaryLog()
         {
-            uint num = 0;
+            uint revision = 0;
             BinaryLogFile file = new BinaryLogFile();
             // The stream position before the header marks where this record starts. All sizes are
             // measured from that point.
             System.IO.FileStream fs = (System.IO.FileStream) file.Open(this.m_Hddinfo, this.m_ptAtaIO.bPortNum, true);
             long position = fs.Position;
-            long num2 = 0L;
-            long num3 = 0x10L;
+            long sizeAll = 0L;
+            long sizeHead = 0x10L;
             // The header is first written with a total size of 0 and a placeholder header size of
             // 0x10. SaveLogHeaderUpDate overwrites it once the real sizes are known.
-            file.SaveLogHeader((uint) num2, 0xF061, num, (uint) num3, fs);
+            file.SaveLogHeader((uint) sizeAll, 0xF061, revision, (uint) sizeHead, fs);
             // The field order here must match DecodeBinFile exactly, because the reader has no
             // tags to locate fields by.
             file.WriteByte(this.m_Status, fs);
@@ -121,21 +121,21 @@ namespace NorteVex.ATATestSequence
             file.WriteDateTime(this.m_StepResult.TestStartTime, fs);
             file.WriteDateTime(this.m_StepResult.TestEndTime, fs);
             file.WriteByte((byte) this.rslt, fs);
-            ushort num4 = Convert.ToUInt16(this.m_StepResult.ErrCodeOption, 0x10);
-            file.WriteUInt16(num4, fs);
+            ushort errCodeOption = Convert.ToUInt16(this.m_StepResult.ErrCodeOption, 0x10);
+            file.WriteUInt16(errCodeOption, fs);
             file.WriteUInt32(this.uiResultStatus, fs);
             file.WriteByte(this.m_HeadBERCheck, fs);
             file.WriteStrToChars(this.m_StepNameDisplay, 30, fs);
             // The fixed part covers everything written before the command list.
-            num3 = fs.Position - position;
+            sizeHead = fs.Position - position;
             file.WriteUInt32((uint) this.m_alCommandLIst.Count, fs);
             for (int i = 0; i < this.m_alCommandLIst.Count; i++)
             {
                 byte[,] res = (byte[,]) this.m_alCommandLIst[i];
                 file.WriteByteOfTwoDimensions(res, fs);
             }
-            num2 = fs.Position - position;
-            file.SaveLogHeaderUpDate((uint) num2, 0xF061, num, (uint) num3, fs);
+            sizeAll = fs.Position - position;
+            file.SaveLogHeaderUpDate((uint) sizeAll, 0xF061, revision, (uint) sizeHead, fs);
             fs.Close();
         }
 
@@ -145,7 +145,7 @@ namespace NorteVex.ATATestSequence
         /// </summary>
         public override uint DecodeBinFile(System.IO.FileStream fs, uint uiSizeAll, uint uiRev, uint uiSizeHead, uint uiOrig)
         {
-            uint num = 0;
+            uint result = 0;
             BinaryLogFile file = new BinaryLogFile();
             if ((fs.Length - fs.Position) >= uiSizeAll)
             {
@@ -154,14 +154,14 @@ namespace NorteVex.ATATestSequence
                 this.m_StepResult.TestStartTime = file.ReadDateTime(fs);
                 this.m_StepResult.TestEndTime = file.ReadDateTime(fs);
                 this.m_iRsltCode = file.ReadByte(fs);
-                ushort num2 = file.ReadUInt16(fs);
+                ushort errCodeOption = file.ReadUInt16(fs);
                 // The code is read back as four hex digits. For example, 0x47E0 becomes "47E0".
-                this.m_StepResult.ErrCodeOption = num2.ToString("X4");
+                this.m_StepResult.ErrCodeOption = errCodeOption.ToString("X4");
                 this.uiResultStatus = file.ReadUInt32(fs);
                 this.m_HeadBERCheck = file.ReadByte(fs);
                 this.m_StepNameDisplay = file.ReadCharsToStr(30, fs);
-                int num3 = (int) file.ReadUInt32(fs);
-                for (int i = 0; i < num3; i++)
+                int commandCount = (int) file.ReadUInt32(fs);
+                for (int i = 0; i < commandCount; i++)
                 {
                     byte[,] item = file.ReadByteOfTwoDimensions(fs);
                     this.m_alCommandLIst.Add(item);
@@ -169,9 +169,9 @@ namespace NorteVex.ATATestSequence
             }
             else
             {
-                num = 1;
+                result = 1;
             }
-            return num;
+            return result;
         }
     }
 }

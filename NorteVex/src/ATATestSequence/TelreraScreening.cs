@@ -40,12 +40,12 @@ namespace NorteVex.ATATestSequence
 
         public override double GetProgress()
         {
-            double num;
+            double progress;
             lock (this)
             {
-                num = this.m_Progress;
+                progress = this.m_Progress;
             }
-            return num;
+            return progress;
         }
 
         public override int RunThread()
@@ -68,7 +68,7 @@ namespace NorteVex.ATATestSequence
 
         public int ExcuteScreening()
         {
-            int num = 0;
+            int returnCode = 0;
             this.m_StepResult.ErrorStepCode = 0xF300;
             this.m_StepResult.ErrCodeL10_main = 0;
             // A missing list file passes the drive but records status 3, so it can be told apart
@@ -102,28 +102,28 @@ namespace NorteVex.ATATestSequence
             this.m_StepResult.TestEndTime = DateTime.Now;
             this.SaveBinaryLog();
             this.m_iRsltCode = this.rslt;
-            return num;
+            return returnCode;
         }
 
         public bool CheckSerialList()
         {
-            bool flag = false;
+            bool found = false;
             // Encoding.Default is the system ANSI code page, so the list is read with that
             // encoding rather than as UTF-8.
             using (StreamReader reader = new StreamReader(this.strListPath, Encoding.Default))
             {
-                string strA = "";
+                string line = "";
                 while (reader.Peek() != -1)
                 {
-                    strA = reader.ReadLine();
+                    line = reader.ReadLine();
                     // The serial is left-padded to 14 characters and characters 6 to 13 are
                     // compared. For example, "AB12345678" becomes "    AB12345678", which gives
                     // "12345678". Serials longer than 14 characters compare characters 6 to 13,
                     // not the last 8. List lines are not trimmed, so only lines of exactly 8
                     // characters can match.
-                    if ((strA.Length == 8) && (strA == this.m_Hddinfo.SerialNo.PadLeft(14, ' ').Substring(6, 8)))
+                    if ((line.Length == 8) && (line == this.m_Hddinfo.SerialNo.PadLeft(14, ' ').Substring(6, 8)))
                     {
-                        flag = true;
+                        found = true;
                         // The first match is enough to fail the drive. Duplicate entries in the
                         // list make no difference.
                         break;
@@ -131,7 +131,7 @@ namespace NorteVex.ATATestSequence
                 }
                 reader.Close();
             }
-            return flag;
+            return found;
         }
 
         public StringBuilder GetTelreraScreeningLog()
@@ -150,43 +150,43 @@ namespace NorteVex.ATATestSequence
 
         public override void SaveBinaryLog()
         {
-            uint num = 0;
+            uint revision = 0;
             BinaryLogFile file = new BinaryLogFile();
             System.IO.FileStream fs = (System.IO.FileStream) file.Open(this.m_Hddinfo, this.m_ptAtaIO.bPortNum, true);
             long position = fs.Position;
-            long num2 = 0L;
+            long sizeAll = 0L;
             // The header is written with placeholder sizes and rewritten by SaveLogHeaderUpDate at
             // the end.
-            long num3 = 0x10L;
-            file.SaveLogHeader((uint) num2, 0xF300, num, (uint) num3, fs);
+            long sizeHead = 0x10L;
+            file.SaveLogHeader((uint) sizeAll, 0xF300, revision, (uint) sizeHead, fs);
             file.WriteByte(this.m_Status, fs);
             file.WriteByte(this.m_StepResult.TestStopFlag, fs);
             file.WriteDateTime(this.m_StepResult.TestStartTime, fs);
             file.WriteDateTime(this.m_StepResult.TestEndTime, fs);
             file.WriteByte((byte) this.rslt, fs);
-            ushort num4 = Convert.ToUInt16(this.m_StepResult.ErrCodeOption, 0x10);
-            file.WriteUInt16(num4, fs);
+            ushort errCodeOption = Convert.ToUInt16(this.m_StepResult.ErrCodeOption, 0x10);
+            file.WriteUInt16(errCodeOption, fs);
             // Unlike CheckHeadBER, this record has no flag byte after the status. It writes two
             // 30-character strings instead, so decoders for the two steps are not interchangeable.
             file.WriteUInt32(this.uiResultStatus, fs);
             file.WriteStrToChars(this.m_StepNameDisplay, 30, fs);
             file.WriteStrToChars(this.strListFileName, 30, fs);
             // The fixed part ends here, before the command list count.
-            num3 = fs.Position - position;
+            sizeHead = fs.Position - position;
             file.WriteUInt32((uint) this.m_alCommandLIst.Count, fs);
             for (int i = 0; i < this.m_alCommandLIst.Count; i++)
             {
                 byte[,] res = (byte[,]) this.m_alCommandLIst[i];
                 file.WriteByteOfTwoDimensions(res, fs);
             }
-            num2 = fs.Position - position;
-            file.SaveLogHeaderUpDate((uint) num2, 0xF300, num, (uint) num3, fs);
+            sizeAll = fs.Position - position;
+            file.SaveLogHeaderUpDate((uint) sizeAll, 0xF300, revision, (uint) sizeHead, fs);
             fs.Close();
         }
 
         public override uint DecodeBinFile(System.IO.FileStream fs, uint uiSizeAll, uint uiRev, uint uiSizeHead, uint uiOrig)
         {
-            uint num = 0;
+            uint result = 0;
             BinaryLogFile file = new BinaryLogFile();
             // If not enough bytes remain, this returns 1 and leaves every field unchanged.
             if ((fs.Length - fs.Position) >= uiSizeAll)
@@ -196,13 +196,13 @@ namespace NorteVex.ATATestSequence
                 this.m_StepResult.TestStartTime = file.ReadDateTime(fs);
                 this.m_StepResult.TestEndTime = file.ReadDateTime(fs);
                 this.m_iRsltCode = file.ReadByte(fs);
-                ushort num2 = file.ReadUInt16(fs);
-                this.m_StepResult.ErrCodeOption = num2.ToString("X4");
+                ushort errCodeOption = file.ReadUInt16(fs);
+                this.m_StepResult.ErrCodeOption = errCodeOption.ToString("X4");
                 this.uiResultStatus = file.ReadUInt32(fs);
                 this.m_StepNameDisplay = file.ReadCharsToStr(30, fs);
                 this.strListFileName = file.ReadCharsToStr(30, fs);
-                int num3 = (int) file.ReadUInt32(fs);
-                for (int i = 0; i < num3; i++)
+                int commandCount = (int) file.ReadUInt32(fs);
+                for (int i = 0; i < commandCount; i++)
                 {
                     byte[,] item = file.ReadByteOfTwoDimensions(fs);
                     this.m_alCommandLIst.Add(item);
@@ -210,9 +210,9 @@ namespace NorteVex.ATATestSequence
             }
             else
             {
-                num = 1;
+                result = 1;
             }
-            return num;
+            return result;
         }
     }
 }
