@@ -82,19 +82,19 @@ namespace NorteVex.ATATestSequence
                     // This appends to the "48" set in the constructor and must stay four hex
                     // digits so SaveBinaryLog can parse it as a UInt16.
                     this.m_StepResult.ErrCodeOption += 0x80.ToString("X2");
-                    this.uiResultStatus = 1;
+                    this.uiResultStatus = SERIAL_MATCH;
                 }
                 else
                 {
                     this.rslt = 1;
-                    this.uiResultStatus = 2;
+                    this.uiResultStatus = SERIAL_UNMATCH;
                     this.m_StepResult.ErrCodeOption = 0.ToString("X4");
                 }
             }
             else
             {
                 this.rslt = 1;
-                this.uiResultStatus = 3;
+                this.uiResultStatus = FILE_NOT_FOUND;
                 this.m_StepResult.ErrCodeOption = 0.ToString("X4");
             }
             this.m_strErrMsg.Append(this.GetTelreraScreeningLog());
@@ -141,7 +141,7 @@ namespace NorteVex.ATATestSequence
             // nothing.
             switch (this.uiResultStatus)
             {
-                case 1:
+                case SERIAL_MATCH:
                     builder.Append("      Serial number found in screening list." + System.Environment.NewLine);
                     break;
             }
