@@ -71,8 +71,7 @@ namespace NorteVex.ATATestSequence
         //executing in the Thread
         public override int RunThread()
         {
-            int iResult = ExcutePrepareTestSequence();
-            return iResult;
+            return ExcutePrepareTestSequence();
         }
 
         //Initial Test parameters

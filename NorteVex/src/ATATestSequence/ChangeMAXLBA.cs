@@ -123,8 +123,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int Rst = ExecuteSetMAXLBAEXE();
-            return Rst;
+            return ExecuteSetMAXLBAEXE();
         } //Fn_RunThread
 
         /// <summary>

@@ -66,8 +66,7 @@ namespace NorteVex.ATATestSequence
 
 		public override int RunThread()
 		{
-			int result = ExcuteSequence();
-			return result;
+			return ExcuteSequence();
 		}
 
 		public override void SetParameters(TestConditionStruct TestCondition)

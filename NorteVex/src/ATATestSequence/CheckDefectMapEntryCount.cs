@@ -34,10 +34,7 @@ namespace NorteVex.ATATestSequence
 		#region ATATests abstract-function
 		public override int RunThread()
 		{
-			// This local hides the field of the same name; only the field is written to the binary
-			// log.
-			int rslt = ExcuteCheckDefectMapEntryCount();
-			return rslt;
+			return ExcuteCheckDefectMapEntryCount();
 		}
 		public override void SetParameters(TestConditionStruct TestCondition)
 		{

@@ -145,8 +145,7 @@ namespace NorteVex.ATATestSequence
         /// <returns></returns>
         public override int RunThread()
         {
-            int iRslt = ExcuteCheckDefectMap();
-            return iRslt;
+            return ExcuteCheckDefectMap();
         }
 
         /// <summary>

@@ -82,8 +82,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int rslt = ExcuteCHECKDINGTEST();
-            return rslt;
+            return ExcuteCHECKDINGTEST();
         }
 
         /// <summary>

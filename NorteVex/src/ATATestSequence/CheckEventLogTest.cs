@@ -252,8 +252,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int re_code = this.ExcuteCheckEventLogTest();
-            return re_code;
+            return this.ExcuteCheckEventLogTest();
         }
 
         public override void SaveBinaryLog()

@@ -70,8 +70,7 @@ namespace NorteVex.ATATestSequence
         /// </summary>
         public override int RunThread()
         {
-            int Rst = ExcuteSequence();
-            return Rst;
+            return ExcuteSequence();
         } //Fn_RunThread
 
         /// <summary>

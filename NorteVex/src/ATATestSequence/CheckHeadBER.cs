@@ -45,8 +45,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int num = this.ExcuteCheckHeadBER();
-            return num;
+            return this.ExcuteCheckHeadBER();
         }
 
         public override void SetParameters(TestConditionStruct TestCondition)

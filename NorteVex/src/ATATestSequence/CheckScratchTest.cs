@@ -46,8 +46,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int iRet = ExcuteCHECKSCRATCHTEST();
-            return iRet;
+            return ExcuteCHECKSCRATCHTEST();
         }
 
         public void SetScratchParameter(UInt32 uiCylRange, UInt32 uiCylBLine, UInt32 uiSecRange, UInt32 uiSecBLine)

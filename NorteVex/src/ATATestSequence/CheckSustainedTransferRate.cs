@@ -147,8 +147,7 @@ namespace NorteVex.ATATestSequence
             // Any statement run before the shared lock, such as this Sleep call, is not serialized
             // across ports.
             Sleep();
-            int i = ExcuteCheckSustainedTransferRate();
-            return i;
+            return ExcuteCheckSustainedTransferRate();
         }
 
         /// <summary>

@@ -36,8 +36,7 @@ namespace NorteVex.ATATestSequence
 		#region ATATests abstract-function
 		public override int RunThread()
 		{
-			int rslt = ExcuteCheckTemperature();
-			return rslt;
+			return ExcuteCheckTemperature();
 		}
 		public override void SetParameters(TestConditionStruct TestCondition)
 		{

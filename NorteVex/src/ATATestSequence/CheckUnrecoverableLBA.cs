@@ -93,8 +93,7 @@ namespace NorteVex.ATATestSequence
         /// <returns>Return the result of execution.</returns>
         public override int RunThread()
         {
-            int iRslt = ExcuteSequence();
-            return iRslt;
+            return ExcuteSequence();
         }
 
         /// <summary>

@@ -74,8 +74,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int iRet = ExcuteSequence();
-            return iRet;
+            return ExcuteSequence();
         }
         /// <summary>
         /// Set the test parameters which pass from MainFrm GUI

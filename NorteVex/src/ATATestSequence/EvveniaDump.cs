@@ -63,8 +63,7 @@ namespace NorteVex.ATATestSequence
         /// </summary>
         public override int RunThread()
         {
-            int rslt = ExcuteEvveniaDump();
-            return rslt;
+            return ExcuteEvveniaDump();
         }//runthread
 
         /// <summary>

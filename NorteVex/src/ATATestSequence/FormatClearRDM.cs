@@ -55,8 +55,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int ret = ExcuteFormatClearRDM();
-            return ret;
+            return ExcuteFormatClearRDM();
         }
         public override void SetParameters(TestConditionStruct TestCondition)
         {

@@ -60,8 +60,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int ret = ExcuteFormatUserArea();
-            return ret;
+            return ExcuteFormatUserArea();
         }
         public override void SetParameters(TestConditionStruct TestCondition)
         {

@@ -108,8 +108,7 @@ namespace NorteVex.ATATestSequence
 		}
 		public override int RunThread()
 		{
-			int iGetPush = ExcuteSequence();
-			return iGetPush;
+			return ExcuteSequence();
 		}
 		public override void SetParameters( TestConditionStruct TestCondition )
 		{

@@ -61,8 +61,7 @@ namespace NorteVex.ATATestSequence
 		/// </summary>
 		public override int RunThread() 
 		{
-			int iRslt = this.ExcuteSMARTAttriLogClear();
-			return iRslt;
+			return this.ExcuteSMARTAttriLogClear();
 		}
 		public override void SetParameters(TestConditionStruct TestCondition)
 		{

@@ -61,8 +61,7 @@ namespace NorteVex.ATATestSequence
 		/// </summary>
 		public override int RunThread() 
 		{
-			int iRslt = ExcuteSMARTLogClear();
-			return iRslt;
+			return ExcuteSMARTLogClear();
 		}
 		public override void SetParameters(TestConditionStruct TestCondition)
 		{

@@ -91,8 +91,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
 		{
-			int rslt = ExcuteSMARTRDERRLOG();
-			return rslt;
+			return ExcuteSMARTRDERRLOG();
 		}		// public int RunThread() { }
 		#endregion
 		

@@ -86,8 +86,7 @@ namespace NorteVex.ATATestSequence
         /// <returns></returns>
         public override int RunThread()
         {
-            int eStat = ExcuteSMARTRDLOGSEC();
-            return eStat;
+            return ExcuteSMARTRDLOGSEC();
         }
 
         /// <summary>

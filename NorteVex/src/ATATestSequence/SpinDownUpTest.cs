@@ -58,8 +58,7 @@ namespace NorteVex.ATATestSequence
         /// </summary>
         public override int RunThread()
         {
-            int rslt = ExcuteSpinDownUpTest();
-            return rslt;
+            return ExcuteSpinDownUpTest();
         }//runthread
 
         /// <summary>

@@ -50,8 +50,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int num = this.ExcuteScreening();
-            return num;
+            return this.ExcuteScreening();
         }
 
         public override void SetParameters(TestConditionStruct TestCondition)

@@ -98,8 +98,7 @@ namespace NorteVex.ATATestSequence
 
         public override int RunThread()
         {
-            int result = this.ExcuteSequence();
-            return result;
+            return this.ExcuteSequence();
         }
 
 
