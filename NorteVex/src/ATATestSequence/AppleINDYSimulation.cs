@@ -41,8 +41,8 @@ namespace NorteVex.ATATestSequence
             this.m_ptAtaIO = ptAtaIO;
             this.m_Hddinfo = Hdd_info;
             this.InitParam();
-            byte num = 0xb7;
-            this.m_StepResult.ErrCodeOption = num.ToString("X2");
+            byte stepNumber = 0xb7;
+            this.m_StepResult.ErrCodeOption = stepNumber.ToString("X2");
         }
 
         public AppleINDYSimulation()
@@ -71,7 +71,7 @@ namespace NorteVex.ATATestSequence
             this.ulResolution = 0x2710L;
             this.ulStartLBA = 0L;
             this.ulEndLBA = this.m_Hddinfo.MaxLBA;
-            bool flag = false;
+            bool fractionalRange = false;
             if (TestCondition.TestOption1 != 0.0)
             {
                 this.uiOneCommandRead = (uint) TestCondition.TestOption1;
@@ -98,12 +98,12 @@ namespace NorteVex.ATATestSequence
             // numbers. Example: 0.5 on a 1000000 LBA drive gives 500000.
             if (TestCondition.TestOption7 == 1.0)
             {
-                flag = true;
+                fractionalRange = true;
             }
             if (TestCondition.TestOption6 != 0.0)
             {
                 this.ulEndLBA = (ulong) TestCondition.TestOption6;
-                if (flag)
+                if (fractionalRange)
                 {
                     this.ulEndLBA = (ulong) (TestCondition.TestOption6 * this.m_Hddinfo.MaxLBA);
                 }
@@ -121,7 +121,7 @@ namespace NorteVex.ATATestSequence
             if (TestCondition.TestOption5 != 0.0)
             {
                 this.ulStartLBA = (ulong) TestCondition.TestOption5;
-                if (flag)
+                if (fractionalRange)
                 {
                     this.ulStartLBA = (ulong) (TestCondition.TestOption5 * this.m_Hddinfo.MaxLBA);
                 }
@@ -141,7 +141,7 @@ namespace NorteVex.ATATestSequence
 
         public int ExcuteAppleINDY()
         {
-            int num = 0;
+            int returnCode = 0;
             this.m_StepResult.ErrorStepCode = 0xf301;
             this.m_StepResult.ErrCodeL10_main = 0;
             this.uiResultStatus = 0;
@@ -232,16 +232,16 @@ namespace NorteVex.ATATestSequence
             // The end time must be set before this, because SaveBinaryLog writes it.
             this.SaveBinaryLog();
             this.m_iRsltCode = this.rslt;
-            return num;
+            return returnCode;
         }
 
         public ulong GetExecuteTime(ulong ulTargetLBA, ref ulong[] GetAveTime)
         {
-            int num = 0;
-            ulong num2 = 0L;
-            ulong num3 = 0L;
-            int num4 = (int) this.uiOneCommandRead;
-            bool flag = false;
+            int cmdResult = 0;
+            ulong errLBA = 0L;
+            ulong cmdLBA = 0L;
+            int sectorCount = (int) this.uiOneCommandRead;
+            bool readFailed = false;
             // One slot per command inside an area. Example: resolution 10000 and 1000 sectors per
             // command gives 10 timed commands. SetParameters keeps the resolution at least one
             // command in size.
@@ -254,8 +254,8 @@ namespace NorteVex.ATATestSequence
             // time is returned. The caller takes that as a failed area.
             if (this.uiResultStatus != 14)
             {
-                num = reset.IssueCommand(this.m_ptAtaIO);
-                if (num == 0)
+                cmdResult = reset.IssueCommand(this.m_ptAtaIO);
+                if (cmdResult == 0)
                 {
                     for (int i = 0; i < GetAveTime.Length; i++)
                     {
@@ -268,23 +268,23 @@ namespace NorteVex.ATATestSequence
                         }
                         // Keeps a full area plus one command below MaxLBA by moving the start back
                         // from the end of the drive.
-                        if (((ulTargetLBA + this.ulResolution) + ((ulong) num4)) >= this.m_Hddinfo.MaxLBA)
+                        if (((ulTargetLBA + this.ulResolution) + ((ulong) sectorCount)) >= this.m_Hddinfo.MaxLBA)
                         {
-                            ulTargetLBA = (this.m_Hddinfo.MaxLBA - this.ulResolution) - ((ulong) num4);
+                            ulTargetLBA = (this.m_Hddinfo.MaxLBA - this.ulResolution) - ((ulong) sectorCount);
                         }
-                        num3 = ulTargetLBA + ((ulong) (num4 * i));
-                        flag = false;
+                        cmdLBA = ulTargetLBA + ((ulong) (sectorCount * i));
+                        readFailed = false;
                         time = DateTime.Now;
-                        num = verify.IssueCommand(this.m_ptAtaIO, num3, num4);
-                        if (num != 0)
+                        cmdResult = verify.IssueCommand(this.m_ptAtaIO, cmdLBA, sectorCount);
+                        if (cmdResult != 0)
                         {
-                            flag = true;
+                            readFailed = true;
                         }
                         time2 = DateTime.Now;
                         span = (TimeSpan) (time2 - time);
                         // A result of 2 is recorded as drive busy and ends the timing of this area
                         // at once.
-                        if (num == 2)
+                        if (cmdResult == 2)
                         {
                             this.uiResultStatus = 2;
                             break;
@@ -294,41 +294,41 @@ namespace NorteVex.ATATestSequence
                         // still counts.
                         if (span.Ticks == 0L)
                         {
-                            bool flag2 = true;
-                            while (flag2)
+                            bool waitForTick = true;
+                            while (waitForTick)
                             {
                                 time = DateTime.Now;
-                                num = verify.IssueCommand(this.m_ptAtaIO, num3, num4);
-                                if (num != 0)
+                                cmdResult = verify.IssueCommand(this.m_ptAtaIO, cmdLBA, sectorCount);
+                                if (cmdResult != 0)
                                 {
-                                    flag = true;
+                                    readFailed = true;
                                 }
                                 time2 = DateTime.Now;
                                 span = (TimeSpan) (time2 - time);
                                 if (span.Ticks != 0L)
                                 {
-                                    flag2 = false;
+                                    waitForTick = false;
                                 }
                             }
                         }
                         GetAveTime[i] = (ulong) span.Ticks;
-                        if (flag)
+                        if (readFailed)
                         {
                             ATACommand command = new ATACommand(this.m_diTest);
                             VND_TranslateLBAtoCHS vnd_tran_lba_chs = new VND_TranslateLBAtoCHS(this.m_diTest, this.m_Hddinfo);
                             CHSRecord HeadCorrectCHS = new CHSRecord();
                             // The failing LBA is read back from the drive and turned into
                             // cylinder, head and sector so the log can show the physical spot.
-                            num2 = (ulong) command.GetErrLBA(this.m_ptAtaIO, this.m_Hddinfo.Over48BitLBAFlag);
-                            vnd_tran_lba_chs.IssueCommand(this.m_ptAtaIO, num2);
+                            errLBA = (ulong) command.GetErrLBA(this.m_ptAtaIO, this.m_Hddinfo.Over48BitLBAFlag);
+                            vnd_tran_lba_chs.IssueCommand(this.m_ptAtaIO, errLBA);
                             vnd_tran_lba_chs.GetCHS48BitAddress(this.m_ptAtaIO, ref HeadCorrectCHS, this.m_Hddinfo.blDisableDataReg);
                             if (this.ReadErrorCount != 0)
                             {
                                 // The same LBA failing again in a row is not counted twice. Only a
                                 // change from the last recorded LBA adds an entry.
-                                if (num2 != this.ulErrLBA[this.ReadErrorCount - 1])
+                                if (errLBA != this.ulErrLBA[this.ReadErrorCount - 1])
                                 {
-                                    this.ulErrLBA[this.ReadErrorCount] = num2;
+                                    this.ulErrLBA[this.ReadErrorCount] = errLBA;
                                     this.uiErrSct[this.ReadErrorCount] = HeadCorrectCHS.uiSct;
                                     this.ulErrCyl[this.ReadErrorCount] = HeadCorrectCHS.ulCyl;
                                     this.bErrHd[this.ReadErrorCount] = HeadCorrectCHS.btHd;
@@ -339,7 +339,7 @@ namespace NorteVex.ATATestSequence
                             }
                             else
                             {
-                                this.ulErrLBA[this.ReadErrorCount] = num2;
+                                this.ulErrLBA[this.ReadErrorCount] = errLBA;
                                 this.uiErrSct[this.ReadErrorCount] = HeadCorrectCHS.uiSct;
                                 this.ulErrCyl[this.ReadErrorCount] = HeadCorrectCHS.ulCyl;
                                 this.bErrHd[this.ReadErrorCount] = HeadCorrectCHS.btHd;
@@ -374,23 +374,23 @@ namespace NorteVex.ATATestSequence
 
         public ulong[] ReadAndCompareTest(ref ulong[] ulReadTimesResolution, ref ulong[] ulErrLBA)
         {
-            int num = 0;
+            int areaFailed = 0;
             if (this.ulEndLBA == 0L)
             {
                 this.ulEndLBA = this.m_Hddinfo.MaxLBA;
             }
             ulong ulTargetLBA = this.ulStartLBA;
-            ulong num3 = 0L;
-            uint num4 = (uint) ((this.ulEndLBA - this.ulStartLBA) / this.ulResolution);
-            byte num5 = 0;
+            ulong meanTime = 0L;
+            uint areaCount = (uint) ((this.ulEndLBA - this.ulStartLBA) / this.ulResolution);
+            byte errorCountBefore = 0;
             this.ReadErrorCount = 0;
-            ulong num6 = 0L;
+            ulong stopArea = 0L;
             // Slot per sampled area: (areas / skip ratio) + 1, plus one spare because the loop
             // below runs to that bound inclusive. Example: 100000 LBAs, resolution 10000, skip 1
             // gives 10 areas and 12 slots.
-            byte[] buffer = new byte[((num4 / this.LBASkipRatio) + 1) + 1];
-            ulong[] numArray = new ulong[((num4 / this.LBASkipRatio) + 1) + 1];
-            ulong[] numArray2 = new ulong[((num4 / this.LBASkipRatio) + 1) + 1];
+            byte[] grades = new byte[((areaCount / this.LBASkipRatio) + 1) + 1];
+            ulong[] commandTimes = new ulong[((areaCount / this.LBASkipRatio) + 1) + 1];
+            ulong[] numArray2 = new ulong[((areaCount / this.LBASkipRatio) + 1) + 1];
             ulReadTimesResolution = numArray2;
             ulErrLBA = new ulong[this.bRHELimit];
             this.ulErrCyl = new ulong[this.bRHELimit];
@@ -398,10 +398,10 @@ namespace NorteVex.ATATestSequence
             this.bErrHd = new byte[this.bRHELimit];
             // An error LBA of all ones (-1 as ulong) marks an empty slot; output_LBA stops listing
             // at the first one, so every slot must start with it.
-            long num7 = -1L;
+            long emptyLBA = -1L;
             for (byte i = 0; i < this.bRHELimit; i = (byte) (i + 1))
             {
-                ulErrLBA[i] = (ulong) num7;
+                ulErrLBA[i] = (ulong) emptyLBA;
             }
             // Drives at or above this LBA count have a Capacity string in "TB", smaller ones in
             // "GB"; the slow limit is half the capacity in GB. Example: "2TB" gives 1000, "500GB"
@@ -422,11 +422,11 @@ namespace NorteVex.ATATestSequence
             read.IssueCommand(this.m_ptAtaIO, ulTargetLBA, 1L);
             // The bound is inclusive, so one more area is visited than the division suggests; the
             // arrays above are sized for this.
-            for (ulong j = 0L; j <= ((num4 / this.LBASkipRatio) + 1); j += 1L)
+            for (ulong j = 0L; j <= ((areaCount / this.LBASkipRatio) + 1); j += 1L)
             {
                 if (((this.uiResultStatus == 0) || (this.uiResultStatus == 13)) || ((this.uiResultStatus != 2) || (this.uiResultStatus != 14)))
                 {
-                    this.m_Progress = (j / ((double) (num4 / this.LBASkipRatio))) * 0.99;
+                    this.m_Progress = (j / ((double) (areaCount / this.LBASkipRatio))) * 0.99;
                     // Once the next area would begin at or past the end LBA, the last area is read
                     // again, one resolution back from the end.
                     if (ulTargetLBA >= this.ulEndLBA)
@@ -438,11 +438,11 @@ namespace NorteVex.ATATestSequence
                     if ((this.uiResultStatus == 13) || (this.uiResultStatus == 0))
                     {
                         this.pblRdHdErr = false;
-                        num5 = this.ReadErrorCount;
-                        ulReadTimesResolution[j] = this.GetExecuteTime(ulTargetLBA, ref numArray);
+                        errorCountBefore = this.ReadErrorCount;
+                        ulReadTimesResolution[j] = this.GetExecuteTime(ulTargetLBA, ref commandTimes);
                         // GetExecuteTime adds to ReadErrorCount when a read fails, so any change
                         // marks this area as a read failure.
-                        if (num5 != this.ReadErrorCount)
+                        if (errorCountBefore != this.ReadErrorCount)
                         {
                             this.pblRdHdErr = true;
                         }
@@ -450,60 +450,60 @@ namespace NorteVex.ATATestSequence
                         // below counts only the areas read up to that point.
                         if (this.ReadErrorCount == this.bRHELimit)
                         {
-                            num6 = j;
+                            stopArea = j;
                         }
                     }
                     // The running mean of every area so far is the yardstick. Each area is graded
                     // against its own mean, so early areas are judged against fewer samples.
-                    num3 = 0L;
+                    meanTime = 0L;
                     for (ulong k = 0L; k <= j; k += 1L)
                     {
-                        num3 += ulReadTimesResolution[k];
+                        meanTime += ulReadTimesResolution[k];
                     }
-                    num3 /= (ulong) (j + 1L);
+                    meanTime /= (ulong) (j + 1L);
                     // A time of all ones comes only from GetExecuteTime when the status was 14 on
                     // entry. It is graded as a read failure.
-                    if (((long) ulReadTimesResolution[j]) == num7)
+                    if (((long) ulReadTimesResolution[j]) == emptyLBA)
                     {
-                        num = 1;
+                        areaFailed = 1;
                     }
                     else
                     {
-                        num = 0;
+                        areaFailed = 0;
                     }
-                    if (num == 0)
+                    if (areaFailed == 0)
                     {
                         if (this.pblRdHdErr)
                         {
-                            buffer[j] = 4;
+                            grades[j] = 4;
                             this.pblRdHdErr = false;
                         }
                         else if (ulReadTimesResolution[j] == 0L)
                         {
                             // A time of zero means nothing was measured and is kept apart as grade
                             // 9.
-                            buffer[j] = 9;
+                            grades[j] = 9;
                         }
-                        else if (ulReadTimesResolution[j] <= (num3 * 2L))
+                        else if (ulReadTimesResolution[j] <= (meanTime * 2L))
                         {
-                            buffer[j] = 0;
+                            grades[j] = 0;
                         }
-                        else if (ulReadTimesResolution[j] <= (num3 * 3L))
+                        else if (ulReadTimesResolution[j] <= (meanTime * 3L))
                         {
-                            buffer[j] = 1;
+                            grades[j] = 1;
                         }
-                        else if (ulReadTimesResolution[j] <= (num3 * 6L))
+                        else if (ulReadTimesResolution[j] <= (meanTime * 6L))
                         {
-                            buffer[j] = 2;
+                            grades[j] = 2;
                         }
                         else
                         {
-                            buffer[j] = 3;
+                            grades[j] = 3;
                         }
                     }
                     else
                     {
-                        buffer[j] = 4;
+                        grades[j] = 4;
                         if ((this.uiResultStatus != 14) && (this.uiResultStatus != 2))
                         {
                             this.uiResultStatus = 13;
@@ -522,20 +522,20 @@ namespace NorteVex.ATATestSequence
             // resolution-sized block.
             this.ulStandardtime = ulReadTimesResolution[0];
             this.uiCategory = new uint[10];
-            byte index = 0;
+            byte grade = 0;
             this.ulAverageTimeofAll = 0L;
             // The summary covers the same inclusive range the loop filled. After a stop on errors
             // it ends one past the area where the limit was hit.
-            ulong num10 = (num4 / this.LBASkipRatio) + 1UL;
+            ulong lastArea = (areaCount / this.LBASkipRatio) + 1UL;
             if (this.uiResultStatus == 14)
             {
-                num10 = num6 + 1L;
+                lastArea = stopArea + 1L;
             }
-            for (ulong m = 0L; m <= num10; m += 1L)
+            for (ulong m = 0L; m <= lastArea; m += 1L)
             {
                 this.ulAverageTimeofAll += ulReadTimesResolution[m];
-                index = buffer[m];
-                switch (index)
+                grade = grades[m];
+                switch (grade)
                 {
                     case 0:
                         this.uiCategory[0] = this.uiCategory[0] + 1;
@@ -566,9 +566,9 @@ namespace NorteVex.ATATestSequence
                         break;
                 }
             }
-            // Divides by num10 while the sum above covers num10 + 1 slots. num10 is never zero
+            // Divides by lastArea while the sum above covers lastArea + 1 slots. lastArea is never zero
             // here, because it is at least 1.
-            this.ulAverageTimeofAll /= num10;
+            this.ulAverageTimeofAll /= lastArea;
             // Too many slow or failed areas fails the step with 15, but only when no read error
             // status was already set, so read errors take priority.
             if (((this.uiCategory[3] + this.uiCategory[4]) >= this.uiSlowLimit) && ((this.uiResultStatus != 13) && (this.uiResultStatus != 14)))
@@ -580,36 +580,36 @@ namespace NorteVex.ATATestSequence
 
         public StringBuilder output_LBA()
         {
-            long num = -1L;
+            long emptyLBA = -1L;
             StringBuilder builder = new StringBuilder();
             if (((this.uiResultStatus == 0) || (this.uiResultStatus == 15)) || ((this.uiResultStatus == 13) || (this.uiResultStatus == 14)))
             {
-                uint num2;
-                uint num3;
-                byte num4 = 10;
-                string str = "         0";
-                string[] strArray = new string[num4];
-                for (byte i = 0; i < num4; i = (byte) (i + 1))
+                uint msec;
+                uint msecFraction;
+                byte rowCount = 10;
+                string countText = "         0";
+                string[] categoryLabels = new string[rowCount];
+                for (byte i = 0; i < rowCount; i = (byte) (i + 1))
                 {
-                    strArray[i] = "";
+                    categoryLabels[i] = "";
                 }
-                strArray[0] = "     0 ( < +100%)    : ";
-                strArray[1] = "     1 ( < +200%)    : ";
-                strArray[2] = "     2 ( < +500%)    : ";
-                strArray[3] = "     3 ( > +1250%)   : ";
-                strArray[4] = "     4 ( ReadFail)   : ";
-                strArray[5] = "Try  5 ( <  +50%)    : ";
-                string[] strArray2 = new string[num4];
-                for (byte j = 0; j < num4; j = (byte) (j + 1))
+                categoryLabels[0] = "     0 ( < +100%)    : ";
+                categoryLabels[1] = "     1 ( < +200%)    : ";
+                categoryLabels[2] = "     2 ( < +500%)    : ";
+                categoryLabels[3] = "     3 ( > +1250%)   : ";
+                categoryLabels[4] = "     4 ( ReadFail)   : ";
+                categoryLabels[5] = "Try  5 ( <  +50%)    : ";
+                string[] limitTexts = new string[rowCount];
+                for (byte j = 0; j < rowCount; j = (byte) (j + 1))
                 {
-                    strArray2[j] = "";
+                    limitTexts[j] = "";
                 }
-                strArray2[0] = "        -----\r\n";
-                strArray2[1] = "        -----\r\n";
-                strArray2[2] = "        -----\r\n";
-                strArray2[3] = "       " + string.Format("{0,6:#}", this.uiSlowLimit) + "\r\n";
-                strArray2[4] = "       " + string.Format("{0,6:#}", this.bRHELimit) + "\r\n";
-                strArray2[5] = "        -----\r\n";
+                limitTexts[0] = "        -----\r\n";
+                limitTexts[1] = "        -----\r\n";
+                limitTexts[2] = "        -----\r\n";
+                limitTexts[3] = "       " + string.Format("{0,6:#}", this.uiSlowLimit) + "\r\n";
+                limitTexts[4] = "       " + string.Format("{0,6:#}", this.bRHELimit) + "\r\n";
+                limitTexts[5] = "        -----\r\n";
                 builder = new StringBuilder();
                 builder.Append("    Read Performance Test Result \r\n");
                 builder.Append("    -------------------------------------------------\r\n");
@@ -619,33 +619,33 @@ namespace NorteVex.ATATestSequence
                 // 10000 gives msec. The remainder is printed without zero padding, so 5 ticks
                 // shows as ".5", not ".0005".
                 this.ulStandardtime *= (ulong) (this.uiOneCommandRead / 0x3e8);
-                num2 = ((uint) this.ulStandardtime) / 0x2710;
-                num3 = ((uint) this.ulStandardtime) % 0x2710;
-                builder.Append(num2 + "." + num3 + " (msec)\r\n");
+                msec = ((uint) this.ulStandardtime) / 0x2710;
+                msecFraction = ((uint) this.ulStandardtime) % 0x2710;
+                builder.Append(msec + "." + msecFraction + " (msec)\r\n");
                 builder.Append("    Sample : " + this.uiOneCommandRead.ToString("X") + "h sector\r\n");
                 builder.Append("\r\n");
                 builder.Append("      Category          Slow Count        Limit\r\n");
                 for (byte k = 0; k < 5; k = (byte) (k + 1))
                 {
-                    str = "          0";
+                    countText = "          0";
                     if (this.uiCategory[k] != 0L)
                     {
-                        str = string.Format("{0,11:#}", this.uiCategory[k]);
+                        countText = string.Format("{0,11:#}", this.uiCategory[k]);
                     }
-                    builder.Append(strArray[k] + str + strArray2[k]);
+                    builder.Append(categoryLabels[k] + countText + limitTexts[k]);
                 }
                 builder.Append("    -------------------------------------------------\r\n");
                 // Category 5 is never filled by the scan but is still added to the total.
                 builder.Append("         Total          " + string.Format("{0,11:#}", ((((this.uiCategory[0] + this.uiCategory[1]) + this.uiCategory[2]) + this.uiCategory[3]) + this.uiCategory[4]) + this.uiCategory[5]) + "\r\n");
                 this.ulAverageTimeofAll *= (ulong) (this.uiOneCommandRead / 0x3e8);
-                num2 = ((uint) this.ulAverageTimeofAll) / 0x2710;
-                num3 = ((uint) this.ulAverageTimeofAll) % 0x2710;
-                builder.Append("      Average Time :  " + num2 + "." + num3 + " (msec)\r\n");
+                msec = ((uint) this.ulAverageTimeofAll) / 0x2710;
+                msecFraction = ((uint) this.ulAverageTimeofAll) % 0x2710;
+                builder.Append("      Average Time :  " + msec + "." + msecFraction + " (msec)\r\n");
                 // Stops at the first all-ones slot. The CHS columns are shown only when the
                 // security level is 5 or more.
                 for (byte m = 0; m < this.bRHELimit; m = (byte) (m + 1))
                 {
-                    if (((long) this.ulErrLBA[m]) == num)
+                    if (((long) this.ulErrLBA[m]) == emptyLBA)
                     {
                         break;
                     }
@@ -730,34 +730,34 @@ namespace NorteVex.ATATestSequence
             string path = Form1.FileFolderNames.TextLogFolder + @"\" + nickName + @"\" + ("Sustain#" + this.m_Hddinfo.SerialNo.Substring(10, 4) + ".dat");
             StringBuilder builder = new StringBuilder();
             StreamWriter writer = new StreamWriter(File.Create(path));
-            double num3 = 1048576.0;
-            double num4 = 512.0;
-            double num5 = 10000.0;
+            double bytesPerMB = 1048576.0;
+            double bytesPerSector = 512.0;
+            double ticksPerMsec = 10000.0;
             double num6 = 10000.0 / ((int) this.uiOneCommandRead);
             int num7 = 0x3e8;
-            double num8 = (int) (this.uiSlowLimit * 2);
+            double twiceSlowLimit = (int) (this.uiSlowLimit * 2);
             // The number of areas averaged into each line comes from the slow limit, the command
             // size and the skip ratio. It is never less than 1.
-            int num9 = ((int) ((num8 * num6) * 100.0)) / ((int) this.LBASkipRatio);
-            num9 /= num7;
-            if (num9 <= 1)
+            int areasPerLine = ((int) ((twiceSlowLimit * num6) * 100.0)) / ((int) this.LBASkipRatio);
+            areasPerLine /= num7;
+            if (areasPerLine <= 1)
             {
-                num9 = 1;
+                areasPerLine = 1;
             }
-            double[] numArray = new double[ulMeasurementReslt.Length + 1];
+            double[] mbps = new double[ulMeasurementReslt.Length + 1];
             for (uint i = 0; i < ulMeasurementReslt.Length; i = (uint) (i + 1))
             {
-                numArray[i] = 0.0;
+                mbps[i] = 0.0;
                 if (ulMeasurementReslt[i] != 0L)
                 {
                     // The MB/s figure is the resolution times 2^20 / 10000 * 512 / ticks / 10. An
                     // area with zero ticks is left as 0 MB/s.
-                    numArray[i] = (double) this.ulResolution;
-                    numArray[i] *= num3;
-                    numArray[i] /= num5;
-                    numArray[i] *= num4;
-                    numArray[i] /= (double) ulMeasurementReslt[i];
-                    numArray[i] /= 10.0;
+                    mbps[i] = (double) this.ulResolution;
+                    mbps[i] *= bytesPerMB;
+                    mbps[i] /= ticksPerMsec;
+                    mbps[i] *= bytesPerSector;
+                    mbps[i] /= (double) ulMeasurementReslt[i];
+                    mbps[i] /= 10.0;
                 }
             }
             builder = new StringBuilder();
@@ -769,31 +769,31 @@ namespace NorteVex.ATATestSequence
             builder.Append(string.Concat(new object[] { "Max LBA   : ", this.m_Hddinfo.MaxLBA, " (", this.m_Hddinfo.MaxLBA.ToString("X"), "h)   \r\n" }));
             builder.Append("===================================================================\r\n");
             builder.Append("Start(h),Stop(h),MB/s(Ave),MB/s(Wst),Block(h),mode\r\n");
-            double num10 = 0.0;
-            double num11 = numArray[0];
-            ulong num12 = 0L;
-            ulong num13 = 0L;
+            double mbpsSum = 0.0;
+            double worstMBps = mbps[0];
+            ulong stopLBA = 0L;
+            ulong startLBA = 0L;
             for (uint j = 0; j < ulMeasurementReslt.Length; j = (uint) (j + 1))
             {
-                num10 += numArray[j];
-                if (numArray[j] < num11)
+                mbpsSum += mbps[j];
+                if (mbps[j] < worstMBps)
                 {
-                    num11 = numArray[j];
+                    worstMBps = mbps[j];
                 }
-                if ((j % num9) == (num9 - 1))
+                if ((j % areasPerLine) == (areasPerLine - 1))
                 {
                     // The stop LBA is worked out from the slot index, the resolution and the skip
                     // ratio. It assumes sampling started at LBA 0 and ignores ulStartLBA.
-                    num12 = (j * this.ulResolution) * this.LBASkipRatio;
-                    num10 /= num9;
-                    builder.Append(num13.ToString("X") + "h," + (num12 + (this.ulResolution - 1L)).ToString("X") + "h,");
-                    builder.Append(num10.ToString("F") + ",");
-                    builder.Append(num11.ToString("F") + ",");
-                    num10 = 0.0;
-                    // Reads one past j. This is within range, because numArray is one longer than
+                    stopLBA = (j * this.ulResolution) * this.LBASkipRatio;
+                    mbpsSum /= areasPerLine;
+                    builder.Append(startLBA.ToString("X") + "h," + (stopLBA + (this.ulResolution - 1L)).ToString("X") + "h,");
+                    builder.Append(mbpsSum.ToString("F") + ",");
+                    builder.Append(worstMBps.ToString("F") + ",");
+                    mbpsSum = 0.0;
+                    // Reads one past j. This is within range, because mbps is one longer than
                     // the measurements.
-                    num11 = numArray[j + 1];
-                    num13 = num12 + this.ulResolution;
+                    worstMBps = mbps[j + 1];
+                    startLBA = stopLBA + this.ulResolution;
                     builder.Append(this.uiOneCommandRead.ToString("X") + "h,");
                     if (this.bmode == 0)
                     {
@@ -819,8 +819,8 @@ namespace NorteVex.ATATestSequence
             byte bPortNum = this.m_ptAtaIO.bPortNum;
             FileStream stream = (FileStream) file.Open(this.m_Hddinfo, this.m_ptAtaIO.bPortNum, true);
             long position = stream.Position;
-            long num5 = 0x10L;
-            long num6 = 0L;
+            long sizeHead = 0x10L;
+            long sizeAll = 0L;
             // A header is written first with placeholder sizes. After the body is written, it is
             // rewritten with the real byte count.
             file.SaveLogHeader((state + ratio), 0xf301, iOpParam, state, stream);
@@ -858,14 +858,14 @@ namespace NorteVex.ATATestSequence
                 file.WriteByte(this.bErrHd[j], stream);
                 file.WriteUInt32(this.uiErrSct[j], stream);
             }
-            num6 = stream.Position - position;
-            file.SaveLogHeaderUpDate((uint) num6, 0xf301, iOpParam, (uint) num5, stream);
+            sizeAll = stream.Position - position;
+            file.SaveLogHeaderUpDate((uint) sizeAll, 0xf301, iOpParam, (uint) sizeHead, stream);
             stream.Close();
         }
 
         public override uint DecodeBinFile(FileStream fs, uint uiSizeAll, uint uiRev, uint uiSizeHead, uint uiOrig)
         {
-            uint num = 0;
+            uint result = 0;
             BinaryLogFile file = new BinaryLogFile();
             // Nothing is read unless the stream still holds at least uiSizeAll bytes; otherwise 1
             // is returned and the fields are left unchanged.
@@ -910,9 +910,9 @@ namespace NorteVex.ATATestSequence
             }
             else
             {
-                num = 1;
+                result = 1;
             }
-            return num;
+            return result;
         }
     }
 }
