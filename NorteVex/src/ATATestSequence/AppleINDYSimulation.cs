@@ -281,7 +281,7 @@ namespace NorteVex.ATATestSequence
                             readFailed = true;
                         }
                         time2 = DateTime.Now;
-                        span = (TimeSpan) (time2 - time);
+                        span = time2 - time;
                         // A result of 2 is recorded as drive busy and ends the timing of this area
                         // at once.
                         if (cmdResult == 2)
@@ -304,7 +304,7 @@ namespace NorteVex.ATATestSequence
                                     readFailed = true;
                                 }
                                 time2 = DateTime.Now;
-                                span = (TimeSpan) (time2 - time);
+                                span = time2 - time;
                                 if (span.Ticks != 0L)
                                 {
                                     waitForTick = false;
@@ -390,8 +390,7 @@ namespace NorteVex.ATATestSequence
             // gives 10 areas and 12 slots.
             byte[] grades = new byte[((areaCount / this.LBASkipRatio) + 1) + 1];
             ulong[] commandTimes = new ulong[((areaCount / this.LBASkipRatio) + 1) + 1];
-            ulong[] numArray2 = new ulong[((areaCount / this.LBASkipRatio) + 1) + 1];
-            ulReadTimesResolution = numArray2;
+            ulReadTimesResolution = new ulong[((areaCount / this.LBASkipRatio) + 1) + 1];
             ulErrLBA = new ulong[this.bRHELimit];
             this.ulErrCyl = new ulong[this.bRHELimit];
             this.uiErrSct = new uint[this.bRHELimit];
