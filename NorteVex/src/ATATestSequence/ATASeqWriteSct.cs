@@ -51,9 +51,9 @@ namespace NorteVex.ATATestSequence
                 // Guard keeps the division from running before the scan passes the start LBA.
                 if (this.m_ulEndLBA > 0 && this.m_ulLBA > this.m_ulStartLBA)
                 {
-                    double num = (double)this.m_ulLBA - (double)this.m_ulStartLBA;
-                    double num2 = this.m_ulEndLBA - this.m_ulStartLBA;
-                    progress = num / num2;
+                    double lbasDone = (double)this.m_ulLBA - (double)this.m_ulStartLBA;
+                    double lbaRange = this.m_ulEndLBA - this.m_ulStartLBA;
+                    progress = lbasDone / lbaRange;
                 }
             }
 

@@ -82,18 +82,18 @@ namespace NorteVex.ATATestSequence
         /// </summary>
         public override double GetProgress()
         {
-            double num2;
+            double progress;
             double uiProgress = this.m_Progress;
             Monitor.Enter(this);
             try
             {
-                num2 = uiProgress;
+                progress = uiProgress;
             }
             finally
             {
                 Monitor.Exit(this);
             }
-            return num2;
+            return progress;
         }
 
         public override int RunThread()
