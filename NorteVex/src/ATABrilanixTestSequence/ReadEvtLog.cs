@@ -291,7 +291,7 @@ namespace NorteVex.ATABrilanixTestSequence
 						case 0x8001:				/* Event to record soft error */
 						case 0x8002:				/* Write verify RHE */
 							/* 初期化処理 */
-							string	num                  = "";
+							string	statusBits           = "";
 							string	bit00                = "";
 							string	bit16                = "";
 							string	bit32                = "";
@@ -338,8 +338,8 @@ namespace NorteVex.ATABrilanixTestSequence
 
 
 							// bit00, bit16 and bit32 are three stacked label rows printed above
-							// the bit values in num. Each layout lists a different set of bits, so
-							// the labels and the bits chosen for num must change together.
+							// the bit values in statusBits. Each layout lists a different set of bits, so
+							// the labels and the bits chosen for statusBits must change together.
 							if(m_Hddinfo.FirmwareGeneration == 1){
 								bit00 = "CHAOPRWTASRWSTNE";
 								bit16 = "A TNPE  DR    XX";
@@ -347,58 +347,58 @@ namespace NorteVex.ATABrilanixTestSequence
 
 								// FirmwareGeneration 1 prints all 16 bits, from bit 15 down to bit
 								// 0, with no separators.
-								num = "";
-								num += StatusBit[15];num += StatusBit[14];num += StatusBit[13];num += StatusBit[12];
-								num += StatusBit[11];num += StatusBit[10];num += StatusBit[09];num += StatusBit[08];
-								num += StatusBit[07];num += StatusBit[06];num += StatusBit[05];num += StatusBit[04];
-								num += StatusBit[03];num += StatusBit[02];num += StatusBit[01];num += StatusBit[00];
+								statusBits = "";
+								statusBits += StatusBit[15];statusBits += StatusBit[14];statusBits += StatusBit[13];statusBits += StatusBit[12];
+								statusBits += StatusBit[11];statusBits += StatusBit[10];statusBits += StatusBit[09];statusBits += StatusBit[08];
+								statusBits += StatusBit[07];statusBits += StatusBit[06];statusBits += StatusBit[05];statusBits += StatusBit[04];
+								statusBits += StatusBit[03];statusBits += StatusBit[02];statusBits += StatusBit[01];statusBits += StatusBit[00];
 							}else{
 								if(m_Hddinfo.Category==0x10){
 									if(m_Hddinfo.ModelType>=0x27){
 										bit00 = "A H S S P R W T A S R W S W";
 										bit16 = "T   R I P E     D R       L";
 										bit32 = "I E V G C A C A R W D R K P";
-										num = "";
-										num += StatusBit[15] + " "; num += StatusBit[14] + " "; num += StatusBit[13] + " ";
-										num += StatusBit[12] + " "; num += StatusBit[11] + " ";
-										num += StatusBit[10] + " "; num += StatusBit[09] + " "; num += StatusBit[08] + " ";
-										num += StatusBit[07] + " ";
-										num += StatusBit[06] + " "; num += StatusBit[05] + " "; num += StatusBit[04] + " ";
-										num += StatusBit[03] + " "; num += StatusBit[02] + " ";
+										statusBits = "";
+										statusBits += StatusBit[15] + " "; statusBits += StatusBit[14] + " "; statusBits += StatusBit[13] + " ";
+										statusBits += StatusBit[12] + " "; statusBits += StatusBit[11] + " ";
+										statusBits += StatusBit[10] + " "; statusBits += StatusBit[09] + " "; statusBits += StatusBit[08] + " ";
+										statusBits += StatusBit[07] + " ";
+										statusBits += StatusBit[06] + " "; statusBits += StatusBit[05] + " "; statusBits += StatusBit[04] + " ";
+										statusBits += StatusBit[03] + " "; statusBits += StatusBit[02] + " ";
 									}else{
 										bit00 = "H S S P R W T A S R W W";
 										bit16 = "  R I P E     D R     L";
 										bit32 = "E V G C A C A R W D R P";
-										num = "";
-										num += StatusBit[14] + " "; num += StatusBit[13] + " "; num += StatusBit[12] + " ";
-										num += StatusBit[11] + " ";
-										num += StatusBit[10] + " "; num += StatusBit[09] + " "; num += StatusBit[08] + " ";
-										num += StatusBit[07] + " ";
-										num += StatusBit[06] + " "; num += StatusBit[05] + " "; num += StatusBit[04] + " ";
-										num += StatusBit[02] + " ";
+										statusBits = "";
+										statusBits += StatusBit[14] + " "; statusBits += StatusBit[13] + " "; statusBits += StatusBit[12] + " ";
+										statusBits += StatusBit[11] + " ";
+										statusBits += StatusBit[10] + " "; statusBits += StatusBit[09] + " "; statusBits += StatusBit[08] + " ";
+										statusBits += StatusBit[07] + " ";
+										statusBits += StatusBit[06] + " "; statusBits += StatusBit[05] + " "; statusBits += StatusBit[04] + " ";
+										statusBits += StatusBit[02] + " ";
 									}
 								}else if(m_Hddinfo.ModelType==0x24){
 									bit00 = "C H A S P R W T A S R W S W";
 									bit16 = "A   T I P E     D R       L";
 									bit32 = "N E I G C A C A R W D R K P";
-									num = "";
-									num += StatusBit[15] + " "; num += StatusBit[14] + " "; num += StatusBit[13] + " ";
-									num += StatusBit[12] + " "; num += StatusBit[11] + " ";
-									num += StatusBit[10] + " "; num += StatusBit[09] + " "; num += StatusBit[08] + " ";
-									num += StatusBit[07] + " ";
-									num += StatusBit[06] + " "; num += StatusBit[05] + " "; num += StatusBit[04] + " ";
-									num += StatusBit[03] + " "; num += StatusBit[02] + " ";
+									statusBits = "";
+									statusBits += StatusBit[15] + " "; statusBits += StatusBit[14] + " "; statusBits += StatusBit[13] + " ";
+									statusBits += StatusBit[12] + " "; statusBits += StatusBit[11] + " ";
+									statusBits += StatusBit[10] + " "; statusBits += StatusBit[09] + " "; statusBits += StatusBit[08] + " ";
+									statusBits += StatusBit[07] + " ";
+									statusBits += StatusBit[06] + " "; statusBits += StatusBit[05] + " "; statusBits += StatusBit[04] + " ";
+									statusBits += StatusBit[03] + " "; statusBits += StatusBit[02] + " ";
 								}else{
 									bit00 = "H S S P R W T A S R W W";
 									bit16 = "  R I P E     D R     L";
 									bit32 = "E V G C A C A R W D R P";
-									num = "";
-									num += StatusBit[14] + " "; num += StatusBit[13] + " "; num += StatusBit[12] + " ";
-									num += StatusBit[11] + " ";
-									num += StatusBit[10] + " "; num += StatusBit[09] + " "; num += StatusBit[08] + " ";
-									num += StatusBit[07] + " ";
-									num += StatusBit[06] + " "; num += StatusBit[05] + " "; num += StatusBit[04] + " ";
-									num += StatusBit[02] + " ";
+									statusBits = "";
+									statusBits += StatusBit[14] + " "; statusBits += StatusBit[13] + " "; statusBits += StatusBit[12] + " ";
+									statusBits += StatusBit[11] + " ";
+									statusBits += StatusBit[10] + " "; statusBits += StatusBit[09] + " "; statusBits += StatusBit[08] + " ";
+									statusBits += StatusBit[07] + " ";
+									statusBits += StatusBit[06] + " "; statusBits += StatusBit[05] + " "; statusBits += StatusBit[04] + " ";
+									statusBits += StatusBit[02] + " ";
 								}
 							}
 							// Same test as CheckHiddenEvent, written here with StatusBit[12] for
@@ -569,7 +569,7 @@ namespace NorteVex.ATABrilanixTestSequence
 									+ string.Format("{0,2:#0}",iTimeStamp_VV) + "."
 									+ iTimeStamp_X + "  ");
 							}
-							strLine.Append(num);
+							strLine.Append(statusBits);
 							strLine.Append("\r\n");
 							break;
 						// Write TAR and CAN errors. LBA, CHS and temperature come from

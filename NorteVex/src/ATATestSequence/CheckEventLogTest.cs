@@ -42,13 +42,13 @@ namespace NorteVex.ATATestSequence
         public override double GetProgress()
         {
             double progress = base.m_Progress;
-            double num;
+            double lockedProgress;
             // The lock gives a consistent read against the worker thread that updates m_Progress.
             lock (this)
             {
-                num = progress;
+                lockedProgress = progress;
             }
-            return num;
+            return lockedProgress;
         }
 
         public virtual int ExcuteCheckEventLogTest()

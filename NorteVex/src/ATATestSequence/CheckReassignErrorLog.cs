@@ -79,10 +79,10 @@ namespace NorteVex.ATATestSequence
 
             // Issue a soft reset only when the status read reports a nonzero value, so a drive
             // that is already idle gets no reset.
-            SoftReset reset3 = new SoftReset(this.m_diTest);
-            if (reset3.GetStatus(ref this.m_ptAtaIO) != 0)
+            SoftReset reset = new SoftReset(this.m_diTest);
+            if (reset.GetStatus(ref this.m_ptAtaIO) != 0)
             {
-                reset3.IssueCommand(this.m_ptAtaIO);
+                reset.IssueCommand(this.m_ptAtaIO);
             }
             this.m_iRsltCode = this.rslt;
             return retVal;

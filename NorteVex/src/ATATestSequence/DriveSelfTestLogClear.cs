@@ -149,12 +149,12 @@ namespace NorteVex.ATATestSequence
             // cases, where no drive command was sent.
             if (retVal != 0)
             {
-                var reset3 = new ATACommands.SoftReset(this.m_diTest);
-                reset3.GetStatus(ref this.m_ptAtaIO);
+                var reset = new ATACommands.SoftReset(this.m_diTest);
+                reset.GetStatus(ref this.m_ptAtaIO);
                 if (retVal != 0)
                 {
-                    reset3.IssueCommand(this.m_ptAtaIO);
-                    reset3.GetStatus(ref this.m_ptAtaIO);
+                    reset.IssueCommand(this.m_ptAtaIO);
+                    reset.GetStatus(ref this.m_ptAtaIO);
                 }
             }
             this.m_strErrMsg.Append(strLog);

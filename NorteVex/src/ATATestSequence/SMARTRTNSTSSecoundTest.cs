@@ -25,16 +25,16 @@ namespace NorteVex.ATATestSequence
 
 		public override int ExcuteSMARTRTNSTS()
 		{
-			int num = 0;
+			int iCmdRslt = 0;
 			string empty = "";
 			this.m_Progress = 0.0;
 			this.m_StepResult.ErrorStepCode = 61474U;
 			this.m_StepResult.ErrCodeList = new System.Collections.ArrayList();
 			this.uiResultStatus = 0U;
-			num = this.DeviceInit();
+			iCmdRslt = this.DeviceInit();
 			// A DeviceInit result of 2 skips the drive entirely, status 7, which maps to RsltCode
 			// 2.
-			if (num != 2)
+			if (iCmdRslt != 2)
 			{
 				SMARTTest SMARTTest_TestSequence = new SMARTTest(this.m_diTest, this.m_ptAtaIO, this.m_Hddinfo);
 				SMARTTest_TestSequence.SecurityLevel = this.SecurityLevel;
@@ -42,10 +42,10 @@ namespace NorteVex.ATATestSequence
 				{
 					// The status read happens only while unlocked; the lock is attempted whatever
 					// the read returned.
-					num = this.ReadReturnStatus(ref this.bRegData);
+					iCmdRslt = this.ReadReturnStatus(ref this.bRegData);
 					// A lock failure sets status 6 only when the read succeeded, so a read error
 					// is not overwritten.
-					if (SMARTTest_TestSequence.SMARTLock(ref empty) != 0 && num == 0)
+					if (SMARTTest_TestSequence.SMARTLock(ref empty) != 0 && iCmdRslt == 0)
 					{
 						this.uiResultStatus = 6U;
 						this.uiSMARTLockStatus = SMARTTest_TestSequence.uiResultStatus;
@@ -141,7 +141,7 @@ namespace NorteVex.ATATestSequence
 			this.m_StepResult.ErrCodeL10_main = 0;
 			this.m_StepResult.ErrCodeList = new System.Collections.ArrayList();
 			this.m_iRsltCode = RsltCode;
-			return num;
+			return iCmdRslt;
 		}
 
 		public override void SetCSVDataRef(ref NorteVex.Common.LogCSVFile logCSV)
