@@ -206,7 +206,7 @@ namespace NorteVex.ATABrilanixTestSequence
                             if (iBlockIndex <= 4)
                             {
                                 UInt16 iExtStat = Convert.ToUInt16(sExtStat.Substring(0, iBlockIndex), 16);
-                                if (iExtStat == (UInt16)ExtCode)
+                                if (iExtStat == ExtCode)
                                 {
                                     ExtendedMsg = items[2].Trim();
                                     ret = true;

@@ -823,7 +823,7 @@ namespace NorteVex.ATABrilanixTestSequence
         public void SetMesurmentPosition(byte byHead, uint uiCylinder)
         {
             m_byHead = byHead;
-            m_StartHead = (byte)byHead;
+            m_StartHead = byHead;
             // One head is measured, since the head loop runs from start up to but not including
             // last.
             m_LastHead = (byte)(byHead + 0x01);
@@ -1113,7 +1113,7 @@ namespace NorteVex.ATABrilanixTestSequence
 
                         // The filtered retry result goes into the Filter array at the same index
                         // as the failed unfiltered result.
-                        m_bPeakFilter = (byte)FILTER_ON;
+                        m_bPeakFilter = FILTER_ON;
                         SetCriteria(FILTER_ON, m_bHeadPosition);
                         ResultInitialize();
                         wk_bDat.Clear();
@@ -1135,7 +1135,7 @@ namespace NorteVex.ATABrilanixTestSequence
                             // next head starts from the unfiltered state again.
                             ChangePeakFilterSPC(FILTER_OFF);
                         }
-                        m_bPeakFilter = (byte)FILTER_OFF;
+                        m_bPeakFilter = FILTER_OFF;
                         SetCriteria(FILTER_OFF, m_bHeadPosition);
                     }
                 }
@@ -1311,7 +1311,7 @@ namespace NorteVex.ATABrilanixTestSequence
                                     cmdOb.IssueCommand(m_ptAtaIO);
                                 }
 
-                                m_bPeakFilter = (byte)FILTER_ON;
+                                m_bPeakFilter = FILTER_ON;
                                 SetCriteria(FILTER_ON, m_bHeadPosition);
                                 ResultInitialize();
                                 wk_bDat.Clear();
@@ -1331,7 +1331,7 @@ namespace NorteVex.ATABrilanixTestSequence
                                     SpecialModeON();
                                     ChangePeakFilterSPC(FILTER_OFF);
                                 }
-                                m_bPeakFilter = (byte)FILTER_OFF;
+                                m_bPeakFilter = FILTER_OFF;
                                 SetCriteria(FILTER_OFF, m_bHeadPosition);
                             }
                         }

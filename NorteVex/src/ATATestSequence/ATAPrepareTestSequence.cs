@@ -434,7 +434,7 @@ namespace NorteVex.ATATestSequence
             long lResultSize = 0;
 
             //base data
-            pBinFile.SaveLogHeader(uiSizeAll + (uint)uiSizeHead, 61450u, uiSizeOneSect, uiRev, fs);
+            pBinFile.SaveLogHeader(uiSizeAll + uiSizeHead, 61450u, uiSizeOneSect, uiRev, fs);
 
             //save EEPROM dump
             pBinFile.WriteUInt32((UInt32)bEEPROMDump.Length, fs);

@@ -1767,7 +1767,7 @@ namespace NorteVex.ATATestSequence
 			BLog.WriteUInt32((UInt32)m_iBlock, fs);
 
 			//-----Save Last LBA access when having error
-			BLog.WriteUInt64((UInt64)ulLastLBA, fs);
+			BLog.WriteUInt64(ulLastLBA, fs);
 			BLog.WriteUInt32((UInt32)iLastBlock, fs);
 
 			// ログ情報格納位置ﾌｧｲﾙ位置を取得

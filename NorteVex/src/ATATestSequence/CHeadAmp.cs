@@ -1274,10 +1274,10 @@ namespace NorteVex.ATATestSequence
 
 
             //HeadAsym使用エリアステータス（det1）
-            binLogFile.WriteUInt32((uint)uiAsymStatus, fsBinLog);
+            binLogFile.WriteUInt32(uiAsymStatus, fsBinLog);
 
             //BER使用エリアステータス（det2）
-            binLogFile.WriteUInt32((uint)uiBERStatus, fsBinLog);
+            binLogFile.WriteUInt32(uiBERStatus, fsBinLog);
 
             //Soft Reset繰り返しによるValue改善確認の為の処理
             binLogFile.WriteUInt32((uint)iMeasurementPassCount, fsBinLog);

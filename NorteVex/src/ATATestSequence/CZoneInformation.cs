@@ -129,7 +129,7 @@ namespace NorteVex.ATATestSequence
                 acBinLog.WriteUInt16((UInt16)m_ziData.uiSkewDeg, fs);
                 //Table of sub header
                 ltSizeHeader = fs.Position - TopOfs;
-                acBinLog.WriteUInt32((UInt32)uiSizeAll, fs);
+                acBinLog.WriteUInt32(uiSizeAll, fs);
                 //Table 3
                 for (iLoopCnt = 0; iLoopCnt < m_ziData.uiNumZone; iLoopCnt++)
                 {

@@ -602,7 +602,7 @@ public override void SaveBinaryLog()
     // ErrCodeOption is parsed as hex into 16 bits. The step prefix "4D" plus a two-digit code
     // fits, and the PASS case writes "0000".
     ushort usErrorCode = System.Convert.ToUInt16(this.m_StepResult.ErrCodeOption, 16);
-    fileLog.WriteUInt16((ushort)usErrorCode, fs);	//test result error code
+    fileLog.WriteUInt16(usErrorCode, fs);	//test result error code
     fileLog.WriteUInt32(this.uiTestResultStatus, fs);             //test result index code
     fileLog.WriteUInt64(this.ulReportLatestErrorLBA, fs);
     fileLog.WriteUInt64(this.ulTotalErrorCount, fs);

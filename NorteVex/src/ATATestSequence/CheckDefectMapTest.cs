@@ -3441,9 +3441,9 @@ namespace NorteVex.ATATestSequence
                 if (uiRev == 2)
                 {
                     int iBufferCnt = (int)binLog.ReadUInt32(fs);
-                    byte[] bufferRdLong = (byte[])binLog.ReadBytes(iBufferCnt, fs);
+                    byte[] bufferRdLong = binLog.ReadBytes(iBufferCnt, fs);
                     iBufferCnt = (int)binLog.ReadUInt32(fs);
-                    byte[] bufferECCRdLong = (byte[])binLog.ReadBytes(iBufferCnt, fs);
+                    byte[] bufferECCRdLong = binLog.ReadBytes(iBufferCnt, fs);
 
                     m_alBufferRdLong.Add(bufferRdLong);
                     m_alECCRdLong.Add(bufferECCRdLong);
@@ -3453,19 +3453,19 @@ namespace NorteVex.ATATestSequence
                     int iBufferCnt = (int)binLog.ReadUInt32(fs);
                     for (int iCnt = 0; iCnt < iBufferCnt; iCnt++)
                     {
-                        m_alBufferRdLong.Add((byte[])binLog.ReadBytes(512, fs));
+                        m_alBufferRdLong.Add(binLog.ReadBytes(512, fs));
                     }
                     int iECCCnt = (int)binLog.ReadUInt32(fs);
                     for (int iCnt = 0; iCnt < iECCCnt; iCnt++)
                     {
-                        m_alECCRdLong.Add((byte[])binLog.ReadBytes(512, fs));
+                        m_alECCRdLong.Add(binLog.ReadBytes(512, fs));
                     }
                     if (uiRev >= 9)
                     {
                         int iRsltCnt = (int)binLog.ReadUInt32(fs);
                         for (int iCnt = 0; iCnt < iRsltCnt; iCnt++)
                         {
-                            m_alRdLongRslt.Add((bool)binLog.ReadBool(fs));
+                            m_alRdLongRslt.Add(binLog.ReadBool(fs));
                         }
                     }
                     else
@@ -3525,7 +3525,7 @@ namespace NorteVex.ATATestSequence
                         // Defect half.
                         if (iCnt < m_DefectList.Count)
                         {
-                            rdmSet.Defect = (CHSRecord)m_DefectList[(int)iCnt];
+                            rdmSet.Defect = (CHSRecord)m_DefectList[iCnt];
                         }
                         rdmSet.Spare.ulLBA = binLog.ReadUInt64(fs);
                         rdmSet.Spare.ulCyl = binLog.ReadUInt64(fs);
@@ -3545,7 +3545,7 @@ namespace NorteVex.ATATestSequence
                     {
                         RDM_Entry rdmSet = new RDM_Entry();
                         rdmSet.Reset();
-                        rdmSet.Defect = (CHSRecord)m_DefectList[(int)iCnt];
+                        rdmSet.Defect = (CHSRecord)m_DefectList[iCnt];
                         this.m_GListEntry.Add(rdmSet);
                     }
                 }
@@ -3651,7 +3651,7 @@ namespace NorteVex.ATATestSequence
             uiDataLength += (uint)(m_ReaErrLog.Count * 58);
             uiDataLength += (uint)(0x04 + (m_alCommandLIst.Count * 24));
 
-            binLog.WriteUInt32((uint)uiDataLength, fs);
+            binLog.WriteUInt32(uiDataLength, fs);
 
             // Every defect is written, P-list entries included, but the P and G totals go into the
             // header as separate counts. The reader rebuilds the list from their sum.
@@ -3747,7 +3747,7 @@ namespace NorteVex.ATATestSequence
             binLog.WriteUInt16(this.usRdRsvAreaStatus, fs);
             binLog.WriteUInt32((uint)this.iGETERPStatus, fs);
             binLog.WriteUInt32((uint)this.iSETERPStatus, fs);
-            binLog.WriteByte((byte)this.bScriptType, fs);
+            binLog.WriteByte(this.bScriptType, fs);
 
             //Template Structure
             binLog.WriteUInt32((uint)this.m_alCommandLIst.Count, fs);

@@ -1024,7 +1024,7 @@ namespace NorteVex.ATATestSequence
             // example, "151F" becomes 0x151F.
             ushort ErrOp = Convert.ToUInt16(m_StepResult.ErrCodeOption, 16);
             BinFile.WriteUInt16(ErrOp, fs);
-            BinFile.WriteUInt32((UInt32)uiResultStatus, fs);
+            BinFile.WriteUInt32(uiResultStatus, fs);
             BinFile.WriteStrToChars(m_StepNameDisplay, 30, fs);
 
             // The header size is taken from the bytes actually written, replacing the initial 16.

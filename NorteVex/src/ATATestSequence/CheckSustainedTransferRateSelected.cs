@@ -845,7 +845,7 @@ namespace NorteVex.ATATestSequence
             pBinaryLogFile.WriteDateTime(m_StepResult.TestEndTime, stream);
             pBinaryLogFile.WriteByte((byte)rslt, stream);
             pBinaryLogFile.WriteUInt16(Convert.ToUInt16(m_StepResult.ErrCodeOption, 16), stream);
-            pBinaryLogFile.WriteUInt32((uint)uiResultStatus, stream);
+            pBinaryLogFile.WriteUInt32(uiResultStatus, stream);
             pBinaryLogFile.WriteStrToChars(m_StepNameDisplay, 30, stream);
 
             // The header size covers everything from lBgPos through the fixed step fields, so it

@@ -409,7 +409,7 @@ namespace NorteVex.ATATestSequence
             //==============================================Header Part============================
             opCode = 0xF046;
             stepNameTmp = m_StepNameDisplay;
-            signiture = (uint)uiTestResultStatus;
+            signiture = uiTestResultStatus;
             uint thisSectionDataSize, thisSectionWithSameStepData;
             thisSectionDataSize = thisSectionWithSameStepData = 0;
             long notSameStepDataPosition = 0;
@@ -423,9 +423,9 @@ namespace NorteVex.ATATestSequence
             //Module status
             binlogfile.WriteByte((byte)m_StepResult.TestStopFlag, fs);
             //Module start time
-            binlogfile.WriteDateTime((DateTime)m_StepResult.TestStartTime, fs);
+            binlogfile.WriteDateTime(m_StepResult.TestStartTime, fs);
             //Module end time
-            binlogfile.WriteDateTime((DateTime)m_StepResult.TestEndTime, fs);
+            binlogfile.WriteDateTime(m_StepResult.TestEndTime, fs);
             //Module error code option
             ushort ErrCodeOption = Convert.ToUInt16(m_StepResult.ErrCodeOption, 16);
             binlogfile.WriteUInt16(ErrCodeOption, fs);

@@ -136,7 +136,7 @@ namespace NorteVex.ATATestSequence
                     rdBlock = 1;
                     uij = 0;
                     // Read Sectors command
-                    iCommandStatus = ReadSector.IssueCommand(m_ptAtaIO, ulLBA, (int)rdBlock);
+                    iCommandStatus = ReadSector.IssueCommand(m_ptAtaIO, ulLBA, rdBlock);
 
 
                     if (iCommandStatus == HDD_FUNCTION_SUCCESS)

@@ -308,10 +308,10 @@ namespace NorteVex.ATATestSequence
                 {
                     if (iSecurityEraseTime > 0)
                     {
-                        strResult += (string)"      Time limit of " +
-                                     (string)m_StepNameDisplay +
-                                     (string)" : " +
-                                     (string)iSecurityEraseTime.ToString("") + (string)" sec\r\n";
+                        strResult += "      Time limit of " +
+                                     m_StepNameDisplay +
+                                     " : " +
+                                     iSecurityEraseTime.ToString("") + " sec\r\n";
                     }
 
                     strResult += (string)"      Since the time limit was exceeded, this test was stopped.\r\n";

@@ -984,7 +984,7 @@ namespace NorteVex.ATATestSequence
 			NorteVex.Common.BinaryLogFile bl = new NorteVex.Common.BinaryLogFile();
 			int lp = m_ptAtaIO.bPortNum;
 
-			FileStream f = (FileStream)bl.Open(m_Hddinfo, (int)lp, true);
+			FileStream f = (FileStream)bl.Open(m_Hddinfo, lp, true);
 			
 			long Old_Pos = f.Position;
 			long Old_ErrLogPos = 0x00;
@@ -1242,8 +1242,8 @@ namespace NorteVex.ATATestSequence
                 // The ATIL buffer stays null when its read failed or never ran, so it is replaced
                 // with an empty array to write a zero length.
                 if (this.Buf_bATIL == null) { this.Buf_bATIL = new byte[0]; }
-                bl.WriteUInt16((ushort)myXferUnit, f); // "0" Buf_ATIL XferUnit AS I2BYTE
-                bl.WriteUInt16((ushort)mySectSize, f); // "0" Buf_ATIL SectorSize AS I2BYTE
+                bl.WriteUInt16(myXferUnit, f); // "0" Buf_ATIL XferUnit AS I2BYTE
+                bl.WriteUInt16(mySectSize, f); // "0" Buf_ATIL SectorSize AS I2BYTE
                 bl.WriteUInt32((uint)this.iATILRdSector, f); // "0" Buf_ATIL ReadSector AS I4BYTE
                 bl.WriteUInt32((uint)this.Buf_bATIL.Length, f); // "0" Buf_ATIL AS I1BYTE
                 // Only three characters are written, so every tag must be exactly this long to

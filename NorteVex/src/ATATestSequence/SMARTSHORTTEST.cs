@@ -640,7 +640,7 @@ namespace NorteVex.ATATestSequence
 			byte[,] bSeRn;
 			// Decodes only when the stream still holds at least uiSizeAll bytes; otherwise nothing
 			// is read and OK is still returned.
-			if ((fs.Length - fs.Position) >= (uint)uiSizeAll
+			if ((fs.Length - fs.Position) >= uiSizeAll
 				)
 			{
 				//リストのコストラクタ

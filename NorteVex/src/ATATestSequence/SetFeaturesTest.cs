@@ -446,7 +446,7 @@ namespace NorteVex.ATATestSequence
                 m_bSubCom = LogFiles.ReadByte(fs);
                 m_bParam = LogFiles.ReadByte(fs);
                 Int32 buffName = (Int32)LogFiles.ReadUInt32(fs);
-                m_bIdentify = LogFiles.ReadBytes((int)buffName, fs);
+                m_bIdentify = LogFiles.ReadBytes(buffName, fs);
                 //command history
                 byte[,] Cmddata;
                 Int32 count = (Int32)LogFiles.ReadUInt32(fs);
