@@ -1343,12 +1343,12 @@ namespace NorteVex.ATABrilanixTestSequence
             if (this.m_Hddinfo.FirmwareGeneration == 1)
             {
                 this.uiRDMTableEntryCnt = 0;
-                for (int j1 = 0; j1 < 4; j1++)
+                for (int iByte = 0; iByte < 4; iByte++)
                 {
                     // First-generation drives keep a 4-byte little-endian entry count at the
                     // EntryCount offset, which is 12 for the 3.5-inch layout. For example, bytes
                     // 05 01 00 00 give 261.
-                    this.uiRDMTableEntryCnt += ((uint)this.btBuffer[m_GListEntry.EntryCount + j1] << (j1 * 8));
+                    this.uiRDMTableEntryCnt += ((uint)this.btBuffer[m_GListEntry.EntryCount + iByte] << (iByte * 8));
                 }
                 ReaTabCnt = this.uiRDMTableEntryCnt;
             }
@@ -1432,13 +1432,13 @@ namespace NorteVex.ATABrilanixTestSequence
                 // AV drives hold 16 log records of 32 bytes and other categories hold 8 of 16
                 // bytes. Only the first 16 bytes of each record are decoded, and the zero check
                 // covers the full record size.
-                for (int i20 = 0; i20 < iMaxErrLogCount; i20++)
+                for (int iErrLog = 0; iErrLog < iMaxErrLogCount; iErrLog++)
                 {
                     lErrLogCheck = 0;
                     for (int iDetail = 0; iDetail < iErrLogSize; iDetail++)
                     {
                         lErrLogCheck += btBuffer[uiErrLogStartLBA
-                                            + (i20 * iErrLogSize)
+                                            + (iErrLog * iErrLogSize)
                                             + iDetail];
                     }
                     // Bytes are never negative, so a zero sum means the record is entirely zero,
@@ -1452,65 +1452,65 @@ namespace NorteVex.ATABrilanixTestSequence
                         // seconds in 10 and 11, and hours in 12 to 15. All fields are
                         // little-endian.
                         m_RdmLog.ulErrLba = btBuffer[uiErrLogStartLBA
-                                                    + i20 * iErrLogSize];
+                                                    + iErrLog * iErrLogSize];
                         m_RdmLog.ulErrLba += (((ulong)btBuffer[uiErrLogStartLBA
-                                                    + (i20 * iErrLogSize)
+                                                    + (iErrLog * iErrLogSize)
                                                     + 1])
                                                     << 8);
                         m_RdmLog.ulErrLba += (((ulong)btBuffer[uiErrLogStartLBA
-                                                    + (i20 * iErrLogSize)
+                                                    + (iErrLog * iErrLogSize)
                                                     + 2])
                                                     << 16);
                         m_RdmLog.ulErrLba += (((ulong)btBuffer[uiErrLogStartLBA
-                                                    + (i20 * iErrLogSize)
+                                                    + (iErrLog * iErrLogSize)
                                                     + 3]) << 24);
                         // An LBA of 0xFFFFFFFF marks a record that is not used even though some of
                         // its bytes are nonzero. Such a record is not added to the log.
                         if ((m_RdmLog.ulErrLba & 0xFFFFFFFF) != 0xFFFFFFFF)
                         {
                             m_RdmLog.usScode = btBuffer[uiErrLogStartLBA
-                                                    + (i20 * iErrLogSize)
+                                                    + (iErrLog * iErrLogSize)
                                                     + 4];
                             m_RdmLog.usScode += (ushort)(btBuffer[uiErrLogStartLBA
-                                                        + (i20 * iErrLogSize)
+                                                        + (iErrLog * iErrLogSize)
                                                         + 5]
                                                         << 8);
                             // The S-code text depends on the drive model, so the drive info is
                             // passed along with the code.
                             m_RdmLog.ScodeMsg = SCodeDecode.GetDescription(m_Hddinfo, m_RdmLog.usScode);
                             m_RdmLog.usStatus = btBuffer[uiErrLogStartLBA
-                                                    + (i20 * iErrLogSize)
+                                                    + (iErrLog * iErrLogSize)
                                                     + 6];
                             m_RdmLog.usStatus += (ushort)(btBuffer[uiErrLogStartLBA
-                                                        + (i20 * iErrLogSize)
+                                                        + (iErrLog * iErrLogSize)
                                                         + 7]
                                                         << 8);
                             m_RdmLog.bRetry = btBuffer[uiErrLogStartLBA
-                                                    + (i20 * iErrLogSize)
+                                                    + (iErrLog * iErrLogSize)
                                                     + 8];
                             m_RdmLog.bRro = btBuffer[uiErrLogStartLBA
-                                                    + (i20 * iErrLogSize)
+                                                    + (iErrLog * iErrLogSize)
                                                     + 9];
                             m_RdmLog.usTempSec = btBuffer[uiErrLogStartLBA
-                                                    + (i20 * iErrLogSize)
+                                                    + (iErrLog * iErrLogSize)
                                                     + 10];
                             m_RdmLog.usTempSec += (ushort)(btBuffer[uiErrLogStartLBA
-                                                         + (i20 * iErrLogSize)
+                                                         + (iErrLog * iErrLogSize)
                                                          + 11]
                                                          << 8);
                             m_RdmLog.ulTempHour = btBuffer[uiErrLogStartLBA
-                                                         + (i20 * iErrLogSize)
+                                                         + (iErrLog * iErrLogSize)
                                                          + 12];
                             m_RdmLog.ulTempHour += ((ulong)btBuffer[uiErrLogStartLBA
-                                                        + (i20 * iErrLogSize)
+                                                        + (iErrLog * iErrLogSize)
                                                         + 13]
                                                         << 8);
                             m_RdmLog.ulTempHour += ((ulong)btBuffer[uiErrLogStartLBA
-                                                        + (i20 * iErrLogSize)
+                                                        + (iErrLog * iErrLogSize)
                                                         + 14]
                                                         << 16);
                             m_RdmLog.ulTempHour += ((ulong)btBuffer[uiErrLogStartLBA
-                                                        + (i20 * iErrLogSize)
+                                                        + (iErrLog * iErrLogSize)
                                                         + 15]
                                                         << 24);
                             m_alRDMErrLog.Add(m_RdmLog);

@@ -35,13 +35,13 @@ namespace NorteVex.ATABrilanixTestSequence
 					// Each zone entry is 6 words starting at word 80; a zone ends one cylinder
 					// before the next zone begins.
 					int index = 80 + i * 6;
-					int index1 = 80 + (i + 1) * 6;
+					int nextIndex = 80 + (i + 1) * 6;
 					m_ziData.uiBegPhyCyl[i] = uiBuf[index + 4];
 					m_ziData.uiNumPhySct[i] = uiBuf[index + 5];
 					
 					if(i != m_ziData.uiNumZone - 1)
 					{
-						m_ziData.uiEndPhyCyl[i] = uiBuf[index1 + 4] - 1;
+						m_ziData.uiEndPhyCyl[i] = uiBuf[nextIndex + 4] - 1;
 					}
 					else
 					{
@@ -57,7 +57,7 @@ namespace NorteVex.ATABrilanixTestSequence
 				for(int i = 0; i < m_ziData.uiNumZone; i++)
 				{
 					int index = 80 + i * 6;
-					int index1 = 80 + (i + 1) * 6;
+					int nextIndex = 80 + (i + 1) * 6;
 					m_ziData.uiBegPhyCyl[i] = uiBuf[index + 2];
 					// In 48-bit mode the cylinder is split into two 16-bit words, low word first.
 					m_ziData.uiBegPhyCyl[i] += uiBuf[index + 3] << 16;
@@ -65,8 +65,8 @@ namespace NorteVex.ATABrilanixTestSequence
 					
 					if(i != m_ziData.uiNumZone - 1)
 					{
-						m_ziData.uiEndPhyCyl[i] = uiBuf[index1 + 2] - 1;
-						m_ziData.uiEndPhyCyl[i] += uiBuf[index1 + 3] << 16;
+						m_ziData.uiEndPhyCyl[i] = uiBuf[nextIndex + 2] - 1;
+						m_ziData.uiEndPhyCyl[i] += uiBuf[nextIndex + 3] << 16;
 				
 					}
 					else
