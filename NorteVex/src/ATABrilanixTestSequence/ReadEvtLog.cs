@@ -2354,7 +2354,7 @@ namespace NorteVex.ATABrilanixTestSequence
 							}
 							// The drive is asked to translate only in-range LBAs. Out-of-range
 							// ones are added with only ulLBA set.
-							if(CHSAdd.ulLBA < (ulong)m_Hddinfo.MaxLBA)
+							if(CHSAdd.ulLBA < m_Hddinfo.MaxLBA)
 							{
 								err = translateCHS.IssueCommand( m_ptAtaIO, CHSAdd.ulLBA);
 								if(err == 0)

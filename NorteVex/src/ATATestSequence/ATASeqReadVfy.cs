@@ -60,7 +60,7 @@ namespace NorteVex.ATATestSequence
                 {
                     // Percent of the disk at the outer end: start is MaxLBA times (100 - percent)
                     // / 100, e.g. MaxLBA 1000000 and 10 percent give 900000..1000000.
-                    TestCondition.Start_LBA = ((ulong)m_Hddinfo.MaxLBA * (ulong)(100 - TestCondition.TestLBAPercent)) / 100;
+                    TestCondition.Start_LBA = (m_Hddinfo.MaxLBA * (ulong)(100 - TestCondition.TestLBAPercent)) / 100;
                     TestCondition.End_LBA = m_Hddinfo.MaxLBA;
                 }
                 else if( TestCondition.TestLBAPercentIn0Mid1Out2 == 1)

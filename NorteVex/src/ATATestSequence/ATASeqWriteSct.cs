@@ -112,7 +112,7 @@ namespace NorteVex.ATATestSequence
             {
                 if (TestCondition.TestLBAPercentIn0Mid1Out2 == 0)
                 {
-                    TestCondition.Start_LBA = ((ulong)m_Hddinfo.MaxLBA * (ulong)(100 - TestCondition.TestLBAPercent)) / 100;
+                    TestCondition.Start_LBA = (m_Hddinfo.MaxLBA * (ulong)(100 - TestCondition.TestLBAPercent)) / 100;
                     TestCondition.End_LBA = m_Hddinfo.MaxLBA;
                 }
                 else if (TestCondition.TestLBAPercentIn0Mid1Out2 == 1)

@@ -1183,7 +1183,7 @@ namespace NorteVex.ATATestSequence
 
             //Step stop result header
             binLogFile.WriteUInt16((ushort)m_StepResult.ErrCode, fsBinLog);
-            binLogFile.WriteByte((byte)m_StepResult.TestStopFlag, fsBinLog);
+            binLogFile.WriteByte(m_StepResult.TestStopFlag, fsBinLog);
             binLogFile.WriteDateTime(m_StepResult.TestStartTime, fsBinLog);
             binLogFile.WriteDateTime(m_StepResult.TestEndTime, fsBinLog);
 

@@ -421,7 +421,7 @@ namespace NorteVex.ATATestSequence
 
             //Start write module data
             //Module status
-            binlogfile.WriteByte((byte)m_StepResult.TestStopFlag, fs);
+            binlogfile.WriteByte(m_StepResult.TestStopFlag, fs);
             //Module start time
             binlogfile.WriteDateTime(m_StepResult.TestStartTime, fs);
             //Module end time

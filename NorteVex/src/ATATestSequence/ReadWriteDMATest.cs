@@ -159,7 +159,7 @@ namespace NorteVex.ATATestSequence
 				{
 					// Inner band, counting back from MaxLBA. For example, MaxLBA 1,000,000 at 10
 					// percent gives a range of 900,000 to 1,000,000.
-					STARTLBA = ((ulong)m_Hddinfo.MaxLBA * (ulong)(100 - TestCondition.TestLBAPercent)) / 100;
+					STARTLBA = (m_Hddinfo.MaxLBA * (ulong)(100 - TestCondition.TestLBAPercent)) / 100;
 					ENDLBA = m_Hddinfo.MaxLBA;
 				}
 				else if(TestCondition.TestLBAPercentIn0Mid1Out2 == 1)

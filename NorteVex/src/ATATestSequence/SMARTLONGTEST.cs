@@ -458,7 +458,7 @@ namespace NorteVex.ATATestSequence
             uiSizeAll = uiStepData + uiSizeHead;
 
             // header
-            binLog.SaveLogHeader( uiSizeAll , (uint)m_StepResult.ErrorStepCode, uiDataContents, uiStepData, (System.IO.FileStream)fs);
+            binLog.SaveLogHeader( uiSizeAll , m_StepResult.ErrorStepCode, uiDataContents, uiStepData, (System.IO.FileStream)fs);
 
             // part A fiel set
             binLog.WriteByte(m_Status, (System.IO.FileStream)fs);
@@ -530,7 +530,7 @@ namespace NorteVex.ATATestSequence
             //Data Leng UP
             uiSizeAll = (uint)lSizePlus;
             // total length is plused.
-            binLog.SaveLogHeaderUpDate(uiSizeAll, (uint)m_StepResult.ErrorStepCode, uiDataContents, (uint)lSizeHead, (System.IO.FileStream)fs);
+            binLog.SaveLogHeaderUpDate(uiSizeAll, m_StepResult.ErrorStepCode, uiDataContents, (uint)lSizeHead, (System.IO.FileStream)fs);
 
             fs.Close();
         }

@@ -1012,7 +1012,7 @@ namespace NorteVex.ATATestSequence
 				bl.WriteUInt16((ushort)this.stSEL.Length, f); // "0" ErrorlogNoDetailEach AS INTEGER	' エラーログの中の詳細バイト
 
                 // 試験結果ステータス
-				bl.WriteByte((byte)this.m_StepResult.TestStopFlag, f); // "0" TestResult AS I1BYTE			' 試験結果
+				bl.WriteByte(this.m_StepResult.TestStopFlag, f); // "0" TestResult AS I1BYTE			' 試験結果
 				bl.WriteDateTime(this.m_StepResult.TestStartTime, f); // "0" TestStartTime AS STRING * 23	' 試験開始時刻
 				bl.WriteDateTime(this.m_StepResult.TestEndTime, f); // "0" TestEndTime AS STRING * 23		' 試験終了時刻
 
@@ -1122,7 +1122,7 @@ namespace NorteVex.ATATestSequence
                 bl.WriteUInt32(cb, f); // "0" ErrorlogNoDetailEach AS INTEGER	' エラーログの中の詳細バイト
 
                 // 試験結果ステータス
-				bl.WriteByte((byte)this.m_StepResult.TestStopFlag, f); // "0" TestResult AS I1BYTE			' 試験結果
+				bl.WriteByte(this.m_StepResult.TestStopFlag, f); // "0" TestResult AS I1BYTE			' 試験結果
 				bl.WriteDateTime(this.m_StepResult.TestStartTime, f); // "0" TestStartTime AS STRING * 23	' 試験開始時刻
 				bl.WriteDateTime(this.m_StepResult.TestEndTime, f); // "0" TestEndTime AS STRING * 23		' 試験終了時刻
 
