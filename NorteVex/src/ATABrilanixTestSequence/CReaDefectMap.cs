@@ -1322,15 +1322,15 @@ namespace NorteVex.ATABrilanixTestSequence
 
             // The size chosen here is capped at twice the uiBuffer word count. The buffer is then
             // replaced by the result of bCastSwapBuffer on the next line.
-            if (m_GListEntry.Total <= (int)uiBuffer.Length * 2)
+            if (m_GListEntry.Total <= uiBuffer.Length * 2)
             {
                 this.btBuffer = new byte[(int)m_GListEntry.Total];
                 int uiHalfCount = (int)m_GListEntry.Total / 2;
             }
             else
             {
-                this.btBuffer = new byte[(int)uiBuffer.Length * 2];
-                int uiHalfCount = (int)uiBuffer.Length;
+                this.btBuffer = new byte[uiBuffer.Length * 2];
+                int uiHalfCount = uiBuffer.Length;
             }
 
             // Every offset below indexes this byte view of uiBuffer as produced by

@@ -56,7 +56,7 @@ namespace NorteVex.ATATestSequence
                     {
                         // The count check comes first; when the list has reached the limit the
                         // stop flag is 0x0010, even if JudgeRDMType also reported an error.
-                        if ((int)m_GList.Count >= SpecList)
+                        if (m_GList.Count >= SpecList)
                         {
                             m_StepResult.TestStopFlag = (byte)0x0010;
                             m_StepResult.ErrCode = (ushort)0x0074;
