@@ -732,12 +732,12 @@ namespace NorteVex.ATATestSequence
             double bytesPerMB = 1048576.0;
             double bytesPerSector = 512.0;
             double ticksPerMsec = 10000.0;
-            double num6 = 10000.0 / ((int) this.uiOneCommandRead);
+            double commandsPer10000Sectors = 10000.0 / ((int) this.uiOneCommandRead);
             int num7 = 0x3e8;
             double twiceSlowLimit = (int) (this.uiSlowLimit * 2);
             // The number of areas averaged into each line comes from the slow limit, the command
             // size and the skip ratio. It is never less than 1.
-            int areasPerLine = ((int) ((twiceSlowLimit * num6) * 100.0)) / ((int) this.LBASkipRatio);
+            int areasPerLine = ((int) ((twiceSlowLimit * commandsPer10000Sectors) * 100.0)) / ((int) this.LBASkipRatio);
             areasPerLine /= num7;
             if (areasPerLine <= 1)
             {
