@@ -49,31 +49,31 @@ namespace NorteVex.HDDTestSequence
 		public static void autoPowerSpectrum(ref double[] a, int n)
 		{
 			Fft.rdft(n, Math.Cos(3.141592653589793 / (double)n), Math.Sin(3.141592653589793 / (double)n), ref a);
-			double num = (double)n * (double)n;
-			int num2 = 0;
-			int num3 = 0;
-			a[num3] = (a[num2] * a[num2]) / (double)num;
-			num2 = 2;
-			num3 = 1;
-			while (num2 < n)
+			double norm = (double)n * (double)n;
+			int pair = 0;
+			int bin = 0;
+			a[bin] = (a[pair] * a[pair]) / norm;
+			pair = 2;
+			bin = 1;
+			while (pair < n)
 			{
-				a[num3] = 2.0 * (a[num2] * a[num2] + a[num2 + 1] * a[num2 + 1]) / (double)num;
-				num2 += 2;
-				num3++;
+				a[bin] = 2.0 * (a[pair] * a[pair] + a[pair + 1] * a[pair + 1]) / norm;
+				pair += 2;
+				bin++;
 			}
 		}
 
 		public static void spectrum(ref double[] a, int n)
 		{
 			Fft.rdft(n, Math.Cos(3.141592653589793 / (double)n), Math.Sin(3.141592653589793 / (double)n), ref a);
-			double num = (double)n * (double)n;
-			int num2 = 0;
-			int num3 = 0;
-			while (num2 < n)
+			double norm = (double)n * (double)n;
+			int pair = 0;
+			int bin = 0;
+			while (pair < n)
 			{
-				a[num3] = (a[num2] * a[num2] + (num2 == 0 ? 0.0 : a[num2 + 1] * a[num2 + 1])) / (double)num;
-				num2 += 2;
-				num3++;
+				a[bin] = (a[pair] * a[pair] + (pair == 0 ? 0.0 : a[pair + 1] * a[pair + 1])) / norm;
+				pair += 2;
+				bin++;
 			}
 		}
 
@@ -115,46 +115,46 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		private static void bitrv2(int n, ref double[] a)
 		{
-			int num = n >> 2;
-			int num2 = num << 1;
-			int num3 = n - 2;
-			int num4 = 0;
-			for (int i = 0; i <= num2 - 4; i += 4)
+			int quarter = n >> 2;
+			int half = quarter << 1;
+			int last = n - 2;
+			int reversed = 0;
+			for (int i = 0; i <= half - 4; i += 4)
 			{
-				if (i < num4)
+				if (i < reversed)
 				{
-					double num5 = a[i];
-					double num6 = a[i + 1];
-					a[i] = a[num4];
-					a[i + 1] = a[num4 + 1];
-					a[num4] = num5;
-					a[num4 + 1] = num6;
+					double xr = a[i];
+					double xi = a[i + 1];
+					a[i] = a[reversed];
+					a[i + 1] = a[reversed + 1];
+					a[reversed] = xr;
+					a[reversed + 1] = xi;
 				}
-				else if (i > num4)
+				else if (i > reversed)
 				{
-					int num7 = num3 - i;
-					int num8 = num3 - num4;
-					double num5 = a[num7];
-					double num6 = a[num7 + 1];
-					a[num7] = a[num8];
-					a[num7 + 1] = a[num8 + 1];
-					a[num8] = num5;
-					a[num8 + 1] = num6;
+					int mirror = last - i;
+					int mirrorReversed = last - reversed;
+					double xr = a[mirror];
+					double xi = a[mirror + 1];
+					a[mirror] = a[mirrorReversed];
+					a[mirror + 1] = a[mirrorReversed + 1];
+					a[mirrorReversed] = xr;
+					a[mirrorReversed + 1] = xi;
 				}
-				int num9 = num2 + num4;
-				double num5_ = a[i + 2];
-				double num6_ = a[i + 3];
-				a[i + 2] = a[num9];
-				a[i + 3] = a[num9 + 1];
-				a[num9] = num5_;
-				a[num9 + 1] = num6_;
-				int num10 = num;
-				while (num4 >= num10)
+				int partner = half + reversed;
+				double xr1 = a[i + 2];
+				double xi1 = a[i + 3];
+				a[i + 2] = a[partner];
+				a[i + 3] = a[partner + 1];
+				a[partner] = xr1;
+				a[partner + 1] = xi1;
+				int bit = quarter;
+				while (reversed >= bit)
 				{
-					num4 -= num10;
-					num10 >>= 1;
+					reversed -= bit;
+					bit >>= 1;
 				}
-				num4 += num10;
+				reversed += bit;
 			}
 		}
 
@@ -164,68 +164,68 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		private static void cdft(int n, double wr, double wi, ref double[] a)
 		{
-			int num = n;
-			while (num > 4)
+			int span = n;
+			while (span > 4)
 			{
-				int num2 = num >> 1;
-				double num3 = 1.0;
-				double num4 = 0.0;
-				double num5 = 1.0 - 2.0 * wi * wi;
-				double num6 = 2.0 * wi * wr;
-				double num7 = 2.0 * num6;
-				wr = num5;
-				wi = num6;
-				for (int i = 0; i <= n - num; i += num)
+				int half = span >> 1;
+				double wkr = 1.0;
+				double wki = 0.0;
+				double wdr = 1.0 - 2.0 * wi * wi;
+				double wdi = 2.0 * wi * wr;
+				double ss = 2.0 * wdi;
+				wr = wdr;
+				wi = wdi;
+				for (int i = 0; i <= n - span; i += span)
 				{
-					int num8 = i + num2;
-					double num9 = a[i] - a[num8];
-					double num10 = a[i + 1] - a[num8 + 1];
-					a[i] += a[num8];
-					a[i + 1] += a[num8 + 1];
-					a[num8] = num9;
-					a[num8 + 1] = num10;
-					num9 = a[i + 2] - a[num8 + 2];
-					num10 = a[i + 3] - a[num8 + 3];
-					a[i + 2] += a[num8 + 2];
-					a[i + 3] += a[num8 + 3];
-					a[num8 + 2] = num5 * num9 - num6 * num10;
-					a[num8 + 3] = num5 * num10 + num6 * num9;
+					int partner = i + half;
+					double xr = a[i] - a[partner];
+					double xi = a[i + 1] - a[partner + 1];
+					a[i] += a[partner];
+					a[i + 1] += a[partner + 1];
+					a[partner] = xr;
+					a[partner + 1] = xi;
+					xr = a[i + 2] - a[partner + 2];
+					xi = a[i + 3] - a[partner + 3];
+					a[i + 2] += a[partner + 2];
+					a[i + 3] += a[partner + 3];
+					a[partner + 2] = wdr * xr - wdi * xi;
+					a[partner + 3] = wdr * xi + wdi * xr;
 				}
-				for (int j = 4; j <= num2 - 4; j += 4)
+				for (int j = 4; j <= half - 4; j += 4)
 				{
-					num3 -= num7 * num6;
-					num4 += num7 * num5;
-					num5 -= num7 * num4;
-					num6 += num7 * num3;
-					for (int i = j; i <= n - num + j; i += num)
+					wkr -= ss * wdi;
+					wki += ss * wdr;
+					wdr -= ss * wki;
+					wdi += ss * wkr;
+					for (int i = j; i <= n - span + j; i += span)
 					{
-						int num8 = i + num2;
-						double num9 = a[i] - a[num8];
-						double num10 = a[i + 1] - a[num8 + 1];
-						a[i] += a[num8];
-						a[i + 1] += a[num8 + 1];
-						a[num8] = num3 * num9 - num4 * num10;
-						a[num8 + 1] = num3 * num10 + num4 * num9;
-						num9 = a[i + 2] - a[num8 + 2];
-						num10 = a[i + 3] - a[num8 + 3];
-						a[i + 2] += a[num8 + 2];
-						a[i + 3] += a[num8 + 3];
-						a[num8 + 2] = num5 * num9 - num6 * num10;
-						a[num8 + 3] = num5 * num10 + num6 * num9;
+						int partner = i + half;
+						double xr = a[i] - a[partner];
+						double xi = a[i + 1] - a[partner + 1];
+						a[i] += a[partner];
+						a[i + 1] += a[partner + 1];
+						a[partner] = wkr * xr - wki * xi;
+						a[partner + 1] = wkr * xi + wki * xr;
+						xr = a[i + 2] - a[partner + 2];
+						xi = a[i + 3] - a[partner + 3];
+						a[i + 2] += a[partner + 2];
+						a[i + 3] += a[partner + 3];
+						a[partner + 2] = wdr * xr - wdi * xi;
+						a[partner + 3] = wdr * xi + wdi * xr;
 					}
 				}
-				num = num2;
+				span = half;
 			}
-			if (num > 2)
+			if (span > 2)
 			{
 				for (int i = 0; i <= n - 4; i += 4)
 				{
-					double num9 = a[i] - a[i + 2];
-					double num10 = a[i + 1] - a[i + 3];
+					double xr = a[i] - a[i + 2];
+					double xi = a[i + 1] - a[i + 3];
 					a[i] += a[i + 2];
 					a[i + 1] += a[i + 3];
-					a[i + 2] = num9;
-					a[i + 3] = num10;
+					a[i + 2] = xr;
+					a[i + 3] = xi;
 				}
 			}
 			if (n > 4)
@@ -243,54 +243,54 @@ namespace NorteVex.HDDTestSequence
 		{
 			if (n > 4)
 			{
-				double num = 0.0;
-				double num2 = 0.0;
-				double num3 = wi * wi;
-				double num4 = wi * wr;
-				double num5 = 4.0 * num4;
-				double num6;
-				wr = 1.0 - 2.0 * num3;
-				wi = 2.0 * num4;
+				double wkr = 0.0;
+				double wki = 0.0;
+				double wdr = wi * wi;
+				double wdi = wi * wr;
+				double ss = 4.0 * wdi;
+				double xi;
+				wr = 1.0 - 2.0 * wdr;
+				wi = 2.0 * wdi;
 				if (wi >= 0.0)
 				{
 					Fft.cdft(n, wr, wi, ref a);
-					num6 = a[0] - a[1];
+					xi = a[0] - a[1];
 					a[0] += a[1];
-					a[1] = num6;
+					a[1] = xi;
 				}
 				for (int i = (n >> 1) - 4; i >= 4; i -= 4)
 				{
-					int num7 = n - i;
-					double num8 = a[i + 2] - a[num7 - 2];
-					num6 = a[i + 3] + a[num7 - 1];
-					double num9 = num3 * num8 - num4 * num6;
-					double num10 = num3 * num6 + num4 * num8;
-					a[i + 2] -= num9;
-					a[i + 3] -= num10;
-					a[num7 - 2] += num9;
-					a[num7 - 1] -= num10;
-					num += num5 * num4;
-					num2 += num5 * (0.5 - num3);
-					num8 = a[i] - a[num7];
-					num6 = a[i + 1] + a[num7 + 1];
-					num9 = num * num8 - num2 * num6;
-					num10 = num * num6 + num2 * num8;
-					a[i] -= num9;
-					a[i + 1] -= num10;
-					a[num7] += num9;
-					a[num7 + 1] -= num10;
-					num3 += num5 * num2;
-					num4 += num5 * (0.5 - num);
+					int mirror = n - i;
+					double xr = a[i + 2] - a[mirror - 2];
+					xi = a[i + 3] + a[mirror - 1];
+					double yr = wdr * xr - wdi * xi;
+					double yi = wdr * xi + wdi * xr;
+					a[i + 2] -= yr;
+					a[i + 3] -= yi;
+					a[mirror - 2] += yr;
+					a[mirror - 1] -= yi;
+					wkr += ss * wdi;
+					wki += ss * (0.5 - wdr);
+					xr = a[i] - a[mirror];
+					xi = a[i + 1] + a[mirror + 1];
+					yr = wkr * xr - wki * xi;
+					yi = wkr * xi + wki * xr;
+					a[i] -= yr;
+					a[i + 1] -= yi;
+					a[mirror] += yr;
+					a[mirror + 1] -= yi;
+					wdr += ss * wki;
+					wdi += ss * (0.5 - wkr);
 				}
-				int num11 = n - 2;
-				double num12 = a[2] - a[num11];
-				num6 = a[3] + a[num11 + 1];
-				double num13 = num3 * num12 - num4 * num6;
-				double num14 = num3 * num6 + num4 * num12;
-				a[2] -= num13;
-				a[3] -= num14;
-				a[num11] += num13;
-				a[num11 + 1] -= num14;
+				int last = n - 2;
+				double lastXr = a[2] - a[last];
+				xi = a[3] + a[last + 1];
+				double lastYr = wdr * lastXr - wdi * xi;
+				double lastYi = wdr * xi + wdi * lastXr;
+				a[2] -= lastYr;
+				a[3] -= lastYi;
+				a[last] += lastYr;
+				a[last + 1] -= lastYi;
 				if (wi < 0.0)
 				{
 					a[1] = 0.5 * (a[0] - a[1]);
@@ -308,18 +308,18 @@ namespace NorteVex.HDDTestSequence
 				}
 				if (n > 2)
 				{
-					double num12 = a[0] - a[2];
-					double num13 = a[1] - a[3];
+					double xr = a[0] - a[2];
+					double xi = a[1] - a[3];
 					a[0] += a[2];
 					a[1] += a[3];
-					a[2] = num12;
-					a[3] = num13;
+					a[2] = xr;
+					a[3] = xi;
 				}
 				if (wi >= 0.0)
 				{
-					double num6 = a[0] - a[1];
+					double xi = a[0] - a[1];
 					a[0] += a[1];
-					a[1] = num6;
+					a[1] = xi;
 				}
 			}
 		}

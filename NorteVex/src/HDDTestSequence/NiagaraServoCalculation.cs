@@ -26,22 +26,22 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public sealed override void RRO_Calculatioin(ref double[] doSumOfPES, ref double[] doGapOfTrk)
 		{
-			double num = 0.0;
-			double num2 = 0.0;
-			double num3 = 0.0;
+			double sectorMean = 0.0;
+			double sum = 0.0;
+			double mean = 0.0;
 			for (int i = 0; i < this.iNumOfServoSector; i++)
 			{
-				num = (double)(doSumOfPES[i] / (uint)this.byCycle);
-				doGapOfTrk[i] = num / 4096.0;
-				num2 += doGapOfTrk[i];
+				sectorMean = doSumOfPES[i] / (uint)this.byCycle;
+				doGapOfTrk[i] = sectorMean / 4096.0;
+				sum += doGapOfTrk[i];
 			}
-			num3 = num2 / (double)this.iNumOfServoSector;
-			double num4 = 0.0;
+			mean = sum / (double)this.iNumOfServoSector;
+			double sumOfSquares = 0.0;
 			for (int j = 0; j < this.iNumOfServoSector; j++)
 			{
-				num4 += Math.Pow(doGapOfTrk[j] - num3, 2.0);
+				sumOfSquares += Math.Pow(doGapOfTrk[j] - mean, 2.0);
 			}
-			this.doRro = 100.0 * Math.Sqrt(num4 / (double)this.iNumOfServoSector);
+			this.doRro = 100.0 * Math.Sqrt(sumOfSquares / (double)this.iNumOfServoSector);
 		}
 
 		/// <summary>
@@ -50,14 +50,14 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public sealed override void NRRO_Calculatioin(ushort usStartSector, ref double[] do_rro_GapOfTrack, ref int[] doPESVal)
 		{
-			double num = 0.0;
-			double num2 = 0.0;
+			double sumOfSquares = 0.0;
+			double residual = 0.0;
 			for (int i = 0; i < this.iNumOfSampling; i++)
 			{
-				num2 = Convert.ToDouble(doPESVal[i]) / 4096.0 - do_rro_GapOfTrack[(i + (int)usStartSector) % this.iNumOfServoSector];
-				num += num2 * num2;
+				residual = Convert.ToDouble(doPESVal[i]) / 4096.0 - do_rro_GapOfTrack[(i + (int)usStartSector) % this.iNumOfServoSector];
+				sumOfSquares += residual * residual;
 			}
-			this.doNrro = Math.Sqrt(num / (double)this.iNumOfSampling) * 100.0;
+			this.doNrro = Math.Sqrt(sumOfSquares / (double)this.iNumOfSampling) * 100.0;
 		}
 
 		/// <summary>
@@ -65,19 +65,19 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public sealed override void Stability_Calculatioin(ref int[] doPESVal)
 		{
-			double num = 0.0;
-			double value = 0.0;
-			double num2 = 0.0;
+			double sum = 0.0;
+			double sumOfSquares = 0.0;
+			double mean = 0.0;
 			for (int i = 0; i < this.iNumOfSampling; i++)
 			{
-				num += Convert.ToDouble(doPESVal[i]) / 4096.0;
+				sum += Convert.ToDouble(doPESVal[i]) / 4096.0;
 			}
-			num2 = num / (double)this.iNumOfSampling;
+			mean = sum / (double)this.iNumOfSampling;
 			for (int j = 0; j < this.iNumOfSampling; j++)
 			{
-				value += Math.Pow((double)Convert.ToDouble(doPESVal[j]) / 4096.0 - num2, 2.0);
+				sumOfSquares += Math.Pow(Convert.ToDouble(doPESVal[j]) / 4096.0 - mean, 2.0);
 			}
-			this.doStability = Math.Sqrt(value / ((double)this.iNumOfSampling - 1.0)) * 100.0;
+			this.doStability = Math.Sqrt(sumOfSquares / ((double)this.iNumOfSampling - 1.0)) * 100.0;
 		}
 
 		/// <summary>
@@ -85,12 +85,12 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public sealed override void DiskShift_Calculatioin(int iIdx, int iRange, ref double[] doWaveData)
 		{
-			double num = 0.0;
+			double max = 0.0;
 			for (byte b = 0; b < iRange * 2 + 1; b = (byte)(b + 1))
 			{
-				num = ((doWaveData[iIdx - iRange + (int)b] > num) ? doWaveData[iIdx - iRange + (int)b] : num);
+				max = ((doWaveData[iIdx - iRange + (int)b] > max) ? doWaveData[iIdx - iRange + (int)b] : max);
 			}
-			this.doDiskshift = num / 4096.0 * 100.0;
+			this.doDiskshift = max / 4096.0 * 100.0;
 		}
 	}
 }

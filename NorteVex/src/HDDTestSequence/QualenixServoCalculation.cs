@@ -29,20 +29,20 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public sealed override void RRO_Calculatioin(ref double[] doWaveData)
 		{
-			double num = -65535.0;
-			double num2 = 65535.0;
+			double max = -65535.0;
+			double min = 65535.0;
 			for (int i = 0; i < this.iNumOfServoSector; i++)
 			{
-				if (num < doWaveData[i])
+				if (max < doWaveData[i])
 				{
-					num = doWaveData[i];
+					max = doWaveData[i];
 				}
-				if (num2 > doWaveData[i])
+				if (min > doWaveData[i])
 				{
-					num2 = doWaveData[i];
+					min = doWaveData[i];
 				}
 			}
-			this.doRro = num - num2;
+			this.doRro = max - min;
 		}
 
 		/// <summary>
@@ -52,23 +52,23 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public sealed override void NRRO_Calculatioin(ref double[] doAverageData, ref double[] doWaveData)
 		{
-			double[] array = new double[this.iNumOfServoSector];
-			double num = 0.0;
+			double[] sectorDeviations = new double[this.iNumOfServoSector];
+			double sumOfSquares = 0.0;
 			for (int i = 0; i < this.iNumOfServoSector; i++)
 			{
-				num = 0.0;
+				sumOfSquares = 0.0;
 				for (byte b = 0; b < this.byCycle; b = (byte)(b + 1))
 				{
-					num += Math.Pow(doWaveData[i * (int)this.byCycle + (int)b] - doAverageData[i], 2.0);
+					sumOfSquares += Math.Pow(doWaveData[i * (int)this.byCycle + (int)b] - doAverageData[i], 2.0);
 				}
-				array[i] = Math.Sqrt(num / (double)((float)this.byCycle));
+				sectorDeviations[i] = Math.Sqrt(sumOfSquares / (double)((float)this.byCycle));
 			}
-			double num2 = 0.0;
+			double sum = 0.0;
 			for (int j = 0; j < this.iNumOfServoSector; j++)
 			{
-				num2 += array[j];
+				sum += sectorDeviations[j];
 			}
-			this.doNrro = (num2 / (double)this.iNumOfServoSector) * 6.0;
+			this.doNrro = (sum / (double)this.iNumOfServoSector) * 6.0;
 		}
 
 		/// <summary>
@@ -77,34 +77,34 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public sealed override void MeasurementServo(ref double[] doPESRaw, ref double[] doSortedPES)
 		{
-			double[] array = new double[this.iNumOfServoSector];
-			this.AvaOfSector_Calculation(ref doSortedPES, ref array);
-			this.NRRO_Calculatioin(ref array, ref doSortedPES);
+			double[] sectorAverages = new double[this.iNumOfServoSector];
+			this.AvaOfSector_Calculation(ref doSortedPES, ref sectorAverages);
+			this.NRRO_Calculatioin(ref sectorAverages, ref doSortedPES);
 			this.Stability_Calculatioin(ref doPESRaw);
-			this.RRO_Calculatioin(ref array);
-			double num = 60.0 / (double)(this.iRpm * this.iNumOfServoSector);
-			double doScale = 1.0 / ((double)this.iFFT_NumOfSampling * num) * 1.0;
-			int num4 = doPESRaw.Length - this.iFFT_NumOfSampling;
-			double[] array2 = new double[this.iFFT_NumOfSampling];
+			this.RRO_Calculatioin(ref sectorAverages);
+			double secondsPerSector = 60.0 / (double)(this.iRpm * this.iNumOfServoSector);
+			double doScale = 1.0 / ((double)this.iFFT_NumOfSampling * secondsPerSector) * 1.0;
+			int firstSample = doPESRaw.Length - this.iFFT_NumOfSampling;
+			double[] rawSpectrum = new double[this.iFFT_NumOfSampling];
 			for (int i = 0; i < this.iFFT_NumOfSampling; i++)
 			{
-				array2[i] = doPESRaw[i + num4];
+				rawSpectrum[i] = doPESRaw[i + firstSample];
 			}
-			this.FFT_Calculatioin(0, ref array2);
-			int num5 = this.iFFT_NumOfSampling;
+			this.FFT_Calculatioin(0, ref rawSpectrum);
+			int savedFftNumOfSampling = this.iFFT_NumOfSampling;
 			this.iFFT_NumOfSampling = 2048;
-			double[] array3 = new double[this.iFFT_NumOfSampling];
+			double[] averageSpectrum = new double[this.iFFT_NumOfSampling];
 			for (int j = 0; j < this.iFFT_NumOfSampling; j++)
 			{
-				array3[j] = array[j % this.iNumOfServoSector];
+				averageSpectrum[j] = sectorAverages[j % this.iNumOfServoSector];
 			}
-			this.FFT_Calculatioin(0, ref array3);
-			int iIdx = (int)((double)this.iRpm / 60.0 * num * (double)this.iFFT_NumOfSampling);
+			this.FFT_Calculatioin(0, ref averageSpectrum);
+			int iIdx = (int)((double)this.iRpm / 60.0 * secondsPerSector * (double)this.iFFT_NumOfSampling);
 			int iRange = 1;
-			this.DiskShift_Calculatioin(iIdx, iRange, ref array3);
-			this.GetFFT_AverageTop5_Values(doScale, ref array3, ref this.FftMagnPeak);
-			this.GetFFT_SingleTop5_Values(doScale, ref array2, ref array3, ref this.FftMagnPeak);
-			this.iFFT_NumOfSampling = num5;
+			this.DiskShift_Calculatioin(iIdx, iRange, ref averageSpectrum);
+			this.GetFFT_AverageTop5_Values(doScale, ref averageSpectrum, ref this.FftMagnPeak);
+			this.GetFFT_SingleTop5_Values(doScale, ref rawSpectrum, ref averageSpectrum, ref this.FftMagnPeak);
+			this.iFFT_NumOfSampling = savedFftNumOfSampling;
 		}
 	}
 }

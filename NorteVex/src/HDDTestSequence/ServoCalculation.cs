@@ -179,28 +179,28 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public virtual void NRRO_Calculatioin(ref double[] doWaveData)
 		{
-			double num = 0.0;
-			double value = 0.0;
-			double num2 = 0.0;
-			double num3 = 0.0;
+			double sum = 0.0;
+			double sumOfSquares = 0.0;
+			double sumOfDeviations = 0.0;
+			double variance = 0.0;
 			for (int i = 0; i < this.iNumOfServoSector; i++)
 			{
-				num = 0.0;
-				value = 0.0;
+				sum = 0.0;
+				sumOfSquares = 0.0;
 				for (byte b = 0; b < this.byCycle; b = (byte)(b + 1))
 				{
-					num += doWaveData[i + (int)b * this.iNumOfServoSector];
+					sum += doWaveData[i + (int)b * this.iNumOfServoSector];
 				}
 				for (byte b2 = 0; b2 < this.byCycle; b2 = (byte)(b2 + 1))
 				{
-					value += Math.Pow(doWaveData[i + (int)b2 * this.iNumOfServoSector], 2.0);
+					sumOfSquares += Math.Pow(doWaveData[i + (int)b2 * this.iNumOfServoSector], 2.0);
 				}
-				num3 = Math.Pow(num, 2.0) / (double)((float)this.byCycle);
-				num3 = value - num3;
-				num3 /= (double)(this.byCycle - 1);
-				num2 += Math.Sqrt(num3);
+				variance = Math.Pow(sum, 2.0) / (double)((float)this.byCycle);
+				variance = sumOfSquares - variance;
+				variance /= (double)(this.byCycle - 1);
+				sumOfDeviations += Math.Sqrt(variance);
 			}
-			this.doNrro = num2 / (double)this.iNumOfServoSector;
+			this.doNrro = sumOfDeviations / (double)this.iNumOfServoSector;
 		}
 
 		public virtual void NRRO_Calculatioin(ref double[] doAverageData, ref double[] doWaveData)
@@ -217,20 +217,19 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public virtual void Stability_Calculatioin(ref double[] doWaveData)
 		{
-			double[] array = doWaveData;
-			double num = 0.0;
-			double value = 0.0;
-			double num2 = 0.0;
+			double sum = 0.0;
+			double sumOfSquares = 0.0;
+			double mean = 0.0;
 			for (int i = 0; i < this.iNumOfSampling; i++)
 			{
-				num += (double)array[i];
+				sum += doWaveData[i];
 			}
-			num2 = num / (double)this.iNumOfSampling;
+			mean = sum / (double)this.iNumOfSampling;
 			for (int j = 0; j < this.iNumOfSampling; j++)
 			{
-				value += Math.Pow(array[j] - num2, 2.0);
+				sumOfSquares += Math.Pow(doWaveData[j] - mean, 2.0);
 			}
-			this.doStability = Math.Sqrt(value / ((double)this.iNumOfSampling - 1.0));
+			this.doStability = Math.Sqrt(sumOfSquares / ((double)this.iNumOfSampling - 1.0));
 		}
 
 		public virtual void Stability_Calculatioin(ref int[] iWaveData)
@@ -243,12 +242,12 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public virtual void DiskShift_Calculatioin(int iIdx, int iRange, ref double[] doWaveData)
 		{
-			double num = 0.0;
+			double max = 0.0;
 			for (byte b = 0; b < iRange * 2 + 1; b = (byte)(b + 1))
 			{
-				num = ((doWaveData[iIdx - iRange + (int)b] > num) ? doWaveData[iIdx - iRange + (int)b] : num);
+				max = ((doWaveData[iIdx - iRange + (int)b] > max) ? doWaveData[iIdx - iRange + (int)b] : max);
 			}
-			this.doDiskshift = num;
+			this.doDiskshift = max;
 		}
 
 		/// <summary>
@@ -258,12 +257,12 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public virtual void FFT_Calculatioin(byte bWindowMode, ref double[] doWaveData)
 		{
-			double num = 1.0;
+			double gain = 1.0;
 			switch (bWindowMode)
 			{
 			case 0:
 				Fft.blkHarrisWin(ref doWaveData, this.iFFT_NumOfSampling);
-				num = 2.362781463903421;
+				gain = 2.362781463903421;
 				break;
 			case 1:
 				Fft.flatTopWin(ref doWaveData, this.iFFT_NumOfSampling);
@@ -276,11 +275,11 @@ namespace NorteVex.HDDTestSequence
 				break;
 			}
 			Fft.reFft(ref doWaveData, this.iFFT_NumOfSampling);
-			if (num != 1.0)
+			if (gain != 1.0)
 			{
 				for (int i = 0; i < this.iFFT_NumOfSampling; i++)
 				{
-					doWaveData[i] *= num * this.doUnit;
+					doWaveData[i] *= gain * this.doUnit;
 				}
 			}
 		}
@@ -304,24 +303,24 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public virtual void AvaOfSector_Calculation(ref double[] doWaveData, ref double[] doAverageData)
 		{
-			double num = 0.0;
-			double num2 = (double)((float)this.byCycle);
+			double groupSum = 0.0;
+			double cycleCount = (double)((float)this.byCycle);
 			double num3 = doWaveData[0];
 			double num4 = doWaveData[0];
-			double num5 = 0.0;
+			double totalSum = 0.0;
 			for (int i = 0; i < this.iNumOfSampling + 1; i++)
 			{
 				if (i % (int)this.byCycle == 0 && i > 0)
 				{
-					doAverageData[i / (int)this.byCycle - 1] = num / num2;
-					num5 += num;
+					doAverageData[i / (int)this.byCycle - 1] = groupSum / cycleCount;
+					totalSum += groupSum;
 					if (i == this.iNumOfSampling)
 					{
 						break;
 					}
-					num = 0.0;
+					groupSum = 0.0;
 				}
-				num += doWaveData[i];
+				groupSum += doWaveData[i];
 				if (this.sMaxPES < doWaveData[i])
 				{
 					this.sMaxPES = (short)doWaveData[i];
@@ -331,7 +330,7 @@ namespace NorteVex.HDDTestSequence
 					this.sMinPES = (short)doWaveData[i];
 				}
 			}
-			this.doAvgPES = num5 / (double)this.iNumOfSampling;
+			this.doAvgPES = totalSum / (double)this.iNumOfSampling;
 		}
 
 		/// <summary>
@@ -340,36 +339,36 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public virtual void CalcPesWinData(ref double[] doSortedPES, ref double[] doAverageData, ref SecInfDat[] stSecInf)
 		{
-			int num = 0;
-			double num2 = 0.0;
-			double num3 = (double)((float)this.byCycle);
-			double num4 = doSortedPES[0];
-			double num5 = doSortedPES[0];
+			int sector = 0;
+			double groupSum = 0.0;
+			double cycleCount = (double)((float)this.byCycle);
+			double max = doSortedPES[0];
+			double min = doSortedPES[0];
 			for (int i = 0; i < this.iNumOfSampling + 1; i++)
 			{
 				if (i % (int)this.byCycle == 0 && i > 0)
 				{
-					num = i / (int)this.byCycle - 1;
-					doAverageData[num] = num2 / num3;
-					stSecInf[num].m_doAvgPosDat = doAverageData[num];
-					stSecInf[num].m_doMaxPosDat = num4;
-					stSecInf[num].m_doMinPosDat = num5;
+					sector = i / (int)this.byCycle - 1;
+					doAverageData[sector] = groupSum / cycleCount;
+					stSecInf[sector].m_doAvgPosDat = doAverageData[sector];
+					stSecInf[sector].m_doMaxPosDat = max;
+					stSecInf[sector].m_doMinPosDat = min;
 					if (i == this.iNumOfSampling)
 					{
 						break;
 					}
-					num2 = 0.0;
-					num4 = doSortedPES[i];
-					num5 = doSortedPES[i];
+					groupSum = 0.0;
+					max = doSortedPES[i];
+					min = doSortedPES[i];
 				}
-				num2 += doSortedPES[i];
-				if (num4 < doSortedPES[i])
+				groupSum += doSortedPES[i];
+				if (max < doSortedPES[i])
 				{
-					num4 = doSortedPES[i];
+					max = doSortedPES[i];
 				}
-				if (num5 > doSortedPES[i])
+				if (min > doSortedPES[i])
 				{
-					num5 = doSortedPES[i];
+					min = doSortedPES[i];
 				}
 			}
 		}
@@ -381,141 +380,141 @@ namespace NorteVex.HDDTestSequence
 		/// </summary>
 		public virtual void GetFFT_AverageTop5_Values(double doScale, ref double[] doWaveData, ref double[,] FftMagnPeek)
 		{
-			int num = this.iFFT_NumOfSampling / 2;
-			double[] array = new double[num];
-			double[] array2 = new double[num];
-			int num2 = 0;
-			for (int i = 3; i < num - 1; i++)
+			int binCount = this.iFFT_NumOfSampling / 2;
+			double[] peakFreqs = new double[binCount];
+			double[] peakMagnitudes = new double[binCount];
+			int peakCount = 0;
+			for (int i = 3; i < binCount - 1; i++)
 			{
 				if (doWaveData[i] > doWaveData[i - 1] && doWaveData[i] > doWaveData[i + 1])
 				{
-					array2[num2] = doWaveData[i];
-					array[num2] = (double)i * doScale;
-					num2++;
+					peakMagnitudes[peakCount] = doWaveData[i];
+					peakFreqs[peakCount] = (double)i * doScale;
+					peakCount++;
 				}
 			}
-			Array.Sort<double, double>(array2, array);
-			int num3 = 0;
-			for (int j = num; j > num - 5; j--)
+			Array.Sort<double, double>(peakMagnitudes, peakFreqs);
+			int row = 0;
+			for (int j = binCount; j > binCount - 5; j--)
 			{
-				FftMagnPeek[num3, 0] = array[j - 1];
-				FftMagnPeek[num3, 1] = array2[j - 1];
-				num3++;
+				FftMagnPeek[row, 0] = peakFreqs[j - 1];
+				FftMagnPeek[row, 1] = peakMagnitudes[j - 1];
+				row++;
 			}
-			Array.Clear(array, 0, array.Length);
-			Array.Clear(array2, 0, array2.Length);
-			array = null;
-			array2 = null;
+			Array.Clear(peakFreqs, 0, peakFreqs.Length);
+			Array.Clear(peakMagnitudes, 0, peakMagnitudes.Length);
+			peakFreqs = null;
+			peakMagnitudes = null;
 			Application.DoEvents();
 			GC.Collect();
 		}
 
 		/// <summary>
-		/// Walks peaks from the largest down and rejects any peak within ±num10 of a multiple of
+		/// Walks peaks from the largest down and rejects any peak within ±tolerance of a multiple of
 		/// the rotation frequency. Accepted peaks go into rows 5-9. Example: 7200 rpm, 200 sectors
 		/// and 4096 samples give 120 Hz and ±5.86 Hz, which is one bin width.
 		/// </summary>
 		public virtual void GetFFT_SingleTop5_Values(double doScale, ref double[] doSingleData, ref double[] doAvgData, ref double[,] FftMagnPeek)
 		{
-			int num = this.iFFT_NumOfSampling / 2;
-			double[] array = new double[num];
-			double[] array2 = new double[num];
-			double[] array3 = new double[num];
-			int num2 = 0;
-			for (int i = 0; i < num; i++)
+			int binCount = this.iFFT_NumOfSampling / 2;
+			double[] peakFreqs = new double[binCount];
+			double[] peakMagnitudes = new double[binCount];
+			double[] spectrum = new double[binCount];
+			int peakCount = 0;
+			for (int i = 0; i < binCount; i++)
 			{
-				array3[i] = doSingleData[i];
+				spectrum[i] = doSingleData[i];
 			}
-			num2 = 0;
-			for (int j = 3; j < num - 1; j++)
+			peakCount = 0;
+			for (int j = 3; j < binCount - 1; j++)
 			{
-				if (array3[j] > array3[j - 1] && array3[j] > array3[j + 1])
+				if (spectrum[j] > spectrum[j - 1] && spectrum[j] > spectrum[j + 1])
 				{
-					array[num2] = (double)j * doScale;
-					array2[num2] = array3[j];
-					num2++;
+					peakFreqs[peakCount] = (double)j * doScale;
+					peakMagnitudes[peakCount] = spectrum[j];
+					peakCount++;
 				}
 			}
-			Array.Sort<double, double>(array2, array);
-			bool flag = true;
-			int num4 = 5;
-			int num5 = num;
-			int num6 = this.iRpm / 60;
-			double num7 = (double)((long)num6 * (long)this.iNumOfServoSector) / (double)this.iFFT_NumOfSampling / (double)num6;
-			double num8 = 0.0;
-			double num9 = 0.0;
-			double num10 = (double)num6 * num7;
+			Array.Sort<double, double>(peakMagnitudes, peakFreqs);
+			bool isAccepted = true;
+			int row = 5;
+			int peakIndex = binCount;
+			int rotationHz = this.iRpm / 60;
+			double sectorsPerSample = (double)((long)rotationHz * (long)this.iNumOfServoSector) / (double)this.iFFT_NumOfSampling / (double)rotationHz;
+			double peakFreq = 0.0;
+			double peakMagnitude = 0.0;
+			double tolerance = (double)rotationHz * sectorsPerSample;
 			do
 			{
-				num8 = array[num5 - 1];
-				num9 = array2[num5 - 1];
-				flag = true;
+				peakFreq = peakFreqs[peakIndex - 1];
+				peakMagnitude = peakMagnitudes[peakIndex - 1];
+				isAccepted = true;
 				for (int k = 1; k < this.iNumOfServoSector; k++)
 				{
-					if (num8 >= (double)((long)num6 * (long)k) - num10 && num8 <= (double)((long)num6 * (long)k) + num10)
+					if (peakFreq >= (double)((long)rotationHz * (long)k) - tolerance && peakFreq <= (double)((long)rotationHz * (long)k) + tolerance)
 					{
-						flag = false;
+						isAccepted = false;
 					}
 				}
-				if (flag)
+				if (isAccepted)
 				{
-					FftMagnPeek[num4, 0] = num8;
-					FftMagnPeek[num4, 1] = num9;
-					num4++;
+					FftMagnPeek[row, 0] = peakFreq;
+					FftMagnPeek[row, 1] = peakMagnitude;
+					row++;
 				}
-				num5--;
+				peakIndex--;
 			}
-			while (num4 <= FftMagnPeek.GetUpperBound(0) && num5 != 0);
-			Array.Clear(array, 0, array.Length);
-			Array.Clear(array2, 0, array2.Length);
-			array = null;
-			array2 = null;
+			while (row <= FftMagnPeek.GetUpperBound(0) && peakIndex != 0);
+			Array.Clear(peakFreqs, 0, peakFreqs.Length);
+			Array.Clear(peakMagnitudes, 0, peakMagnitudes.Length);
+			peakFreqs = null;
+			peakMagnitudes = null;
 			Application.DoEvents();
 			GC.Collect();
 		}
 
 		/// <summary>
-		/// NRRO and stability must run before RRO, which uses them. num is seconds per servo sector
+		/// NRRO and stability must run before RRO, which uses them. secondsPerSector is the time of one servo sector
 		/// and doScale is Hz per bin. Example: 7200 rpm, 200 sectors and 4096 samples give 5.86 Hz
 		/// per bin.
 		/// </summary>
 		public virtual void MeasurementServo(ref double[] doPESRaw, ref double[] doSortedPES)
 		{
-			double[] array = new double[this.iNumOfServoSector];
-			this.AvaOfSector_Calculation(ref doSortedPES, ref array);
+			double[] sectorAverages = new double[this.iNumOfServoSector];
+			this.AvaOfSector_Calculation(ref doSortedPES, ref sectorAverages);
 			this.NRRO_Calculatioin(ref doPESRaw);
 			this.Stability_Calculatioin(ref doPESRaw);
-			this.RRO_Calculatioin(ref array);
-			double num = 60.0 / (double)(this.iRpm * this.iNumOfServoSector);
-			double doScale = 1.0 / ((double)this.iFFT_NumOfSampling * num) * 1.0;
+			this.RRO_Calculatioin(ref sectorAverages);
+			double secondsPerSector = 60.0 / (double)(this.iRpm * this.iNumOfServoSector);
+			double doScale = 1.0 / ((double)this.iFFT_NumOfSampling * secondsPerSector) * 1.0;
 			// Uses the last iFFT_NumOfSampling raw samples, so doPESRaw must hold at least that
 			// many.
-			int num3 = doPESRaw.Length - this.iFFT_NumOfSampling;
-			double[] array2 = new double[this.iFFT_NumOfSampling];
+			int firstSample = doPESRaw.Length - this.iFFT_NumOfSampling;
+			double[] rawSpectrum = new double[this.iFFT_NumOfSampling];
 			for (int i = 0; i < this.iFFT_NumOfSampling; i++)
 			{
-				array2[i] = doPESRaw[i + num3];
+				rawSpectrum[i] = doPESRaw[i + firstSample];
 			}
-			this.FFT_Calculatioin(0, ref array2);
+			this.FFT_Calculatioin(0, ref rawSpectrum);
 			// The FFT routines read the length from the field, so it is swapped to 2048 for the
 			// repeated sector averages and restored at the end. doScale keeps the original length.
-			int num4 = this.iFFT_NumOfSampling;
+			int savedFftNumOfSampling = this.iFFT_NumOfSampling;
 			this.iFFT_NumOfSampling = 2048;
-			double[] array3 = new double[this.iFFT_NumOfSampling];
+			double[] averageSpectrum = new double[this.iFFT_NumOfSampling];
 			for (int j = 0; j < this.iFFT_NumOfSampling; j++)
 			{
-				array3[j] = array[j % this.iNumOfServoSector];
+				averageSpectrum[j] = sectorAverages[j % this.iNumOfServoSector];
 			}
-			this.FFT_Calculatioin(0, ref array3);
+			this.FFT_Calculatioin(0, ref averageSpectrum);
 			// Bin of one rotation, 2048/sectors. Example: 200 sectors gives 10.24, truncated to
 			// 10, so the window covers bins 9-11.
-			int iIdx = (int)((double)(this.iRpm / 60) * num * (double)this.iFFT_NumOfSampling);
+			int iIdx = (int)((double)(this.iRpm / 60) * secondsPerSector * (double)this.iFFT_NumOfSampling);
 			int iRange = 1;
-			this.DiskShift_Calculatioin(iIdx, iRange, ref array3);
+			this.DiskShift_Calculatioin(iIdx, iRange, ref averageSpectrum);
 			// Must run before GetFFT_SingleTop5_Values, which fills the rows after these.
-			this.GetFFT_AverageTop5_Values(doScale, ref array3, ref this.FftMagnPeak);
-			this.GetFFT_SingleTop5_Values(doScale, ref array2, ref array3, ref this.FftMagnPeak);
-			this.iFFT_NumOfSampling = num4;
+			this.GetFFT_AverageTop5_Values(doScale, ref averageSpectrum, ref this.FftMagnPeak);
+			this.GetFFT_SingleTop5_Values(doScale, ref rawSpectrum, ref averageSpectrum, ref this.FftMagnPeak);
+			this.iFFT_NumOfSampling = savedFftNumOfSampling;
 			Application.DoEvents();
 			GC.Collect();
 		}
