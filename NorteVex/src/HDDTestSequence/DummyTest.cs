@@ -18,8 +18,7 @@ namespace NorteVex.HDDTestSequence
 
 		public override int RunThread()
 		{
-			int result = this.ExcuteDummyTest();
-			return result;
+			return this.ExcuteDummyTest();
 		}
 
 		public int ExcuteDummyTest()
@@ -28,8 +27,7 @@ namespace NorteVex.HDDTestSequence
 			Application.DoEvents();
 			// Blocks the calling thread for the full time.
 			Thread.Sleep(this.m_SleepMSec);
-			int result = 0;
-			return result;
+			return 0;
 		}
 	}
 }
