@@ -79,7 +79,7 @@ namespace NorteVex.HardDiskOperations
                     pHDD.InitDevice();
                 }
                 else
-                    ret = 91;
+                    ret = HardDiskDrive.DEVICE_NOT_SUPPORTED;
             }
 
             return ret;
