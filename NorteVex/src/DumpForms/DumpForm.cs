@@ -377,13 +377,13 @@ namespace NorteVex.DumpForms
 			for (i = 0; i <= iMax; i++)
 			{
 				uint tmp;
-				ulong one;
+				ulong rowOffset;
 				if (i % 16 == 0)
 				{
 					// Row label is the byte offset row*16 as six hex digits, e.g. row 2 gives
 					// "000020h : ".
-					one = ((ulong)iRows<<4);
-					sBufferStr += one.ToString("X6");
+					rowOffset = ((ulong)iRows<<4);
+					sBufferStr += rowOffset.ToString("X6");
 					sBufferStr += "h : ";
 					iRows++;
 				}
@@ -428,11 +428,11 @@ namespace NorteVex.DumpForms
 			for (i = 0; i <= iMax; i++)
 			{
 				uint tmp;
-				ulong one;
+				ulong rowOffset;
 				if (i % 16 == 0)
 				{
-					one = ((ulong)iRows<<4);
-					sBufferStr += one.ToString("X6");
+					rowOffset = ((ulong)iRows<<4);
+					sBufferStr += rowOffset.ToString("X6");
 					sBufferStr += "h : ";
 					iRows++;
 				}
@@ -457,7 +457,7 @@ namespace NorteVex.DumpForms
 			string sBufferStr = "";
 
 			uint tmp;
-			ulong one;
+			ulong rowOffset;
 			string curpath = System.Windows.Forms.Application.StartupPath;
 			curpath = curpath + @"\" + strFileNm;
 			// The file is created under the application startup folder, and any existing file is
@@ -478,8 +478,8 @@ namespace NorteVex.DumpForms
 			{
 				if (i % 16 == 0)
 				{
-					one = ((ulong)iRows<<4);
-					sBufferStr += one.ToString("X6");
+					rowOffset = ((ulong)iRows<<4);
+					sBufferStr += rowOffset.ToString("X6");
 					sBufferStr += "h : ";
 					iRows++;
 				}
@@ -504,7 +504,7 @@ namespace NorteVex.DumpForms
 			string sBufferStr = "";
 
 			uint tmp;
-			ulong one;
+			ulong rowOffset;
 			string curpath = System.Windows.Forms.Application.StartupPath;
 			curpath = curpath + @"\" + strFileNm;
 			// The file is created under the application startup folder, and any existing file is
@@ -525,8 +525,8 @@ namespace NorteVex.DumpForms
 			{
 				if (i % 16 == 0)
 				{
-					one = ((ulong)iRows<<4);
-					sBufferStr += one.ToString("X6");
+					rowOffset = ((ulong)iRows<<4);
+					sBufferStr += rowOffset.ToString("X6");
 					sBufferStr += "h : ";
 					iRows++;
 				}
@@ -557,8 +557,8 @@ namespace NorteVex.DumpForms
 				uint tmp;
 				if (i % 16 == 0)
 				{
-					ulong one = ((ulong)iRows<<4);
-					sBufferStr += one.ToString("X6");
+					ulong rowOffset = ((ulong)iRows<<4);
+					sBufferStr += rowOffset.ToString("X6");
 					sBufferStr += "h : ";
 					iRows++;
 				}
@@ -625,14 +625,14 @@ namespace NorteVex.DumpForms
 			for (i = 0; i <= iMax; i++)
 			{
 				uint tmp;
-				ulong one;
+				ulong rowOffset;
 
 				if (i % 16 == 0)
 				{
 					// Each row label is preceded by iIndent spaces.
 					for (int iCount=0; iCount<iIndent; iCount++)	{	sBufferStr += " ";	}
-					one = ((ulong)iRows<<4);
-					sBufferStr += one.ToString("X6");
+					rowOffset = ((ulong)iRows<<4);
+					sBufferStr += rowOffset.ToString("X6");
 					sBufferStr += "h : ";
 					iRows++;
 				}
@@ -671,11 +671,11 @@ namespace NorteVex.DumpForms
 			for (i = 0; i <= iMax; i++)
 			{
 				uint tmp;
-				ulong one;
+				ulong rowOffset;
 				if (i % 16 == 0)
 				{
-					one = ((ulong)iRows<<4);
-					sBufferStr += one.ToString("X6");
+					rowOffset = ((ulong)iRows<<4);
+					sBufferStr += rowOffset.ToString("X6");
 					sBufferStr += "h : ";
 					iRows++;
 				}
@@ -713,8 +713,8 @@ namespace NorteVex.DumpForms
 					for (int iCount=0; iCount<iIndent; iCount++)
 						tmp.Append(" ");
 
-					ulong one = ((ulong)iRows<<4);
-					tmp.Append(one.ToString("X6"));
+					ulong rowOffset = ((ulong)iRows<<4);
+					tmp.Append(rowOffset.ToString("X6"));
 					tmp.Append("h : ");
 					iRows++;
 				}
@@ -823,8 +823,8 @@ namespace NorteVex.DumpForms
 				if (i % 16 == 0)
 				{	
 					// Unlike GetDump, labels here are absolute: row offset plus uistart.
-					ulong one = ((ulong)(iRows<<4)+uistart);
-					sBufferStr += one.ToString("X6");
+					ulong rowOffset = ((ulong)(iRows<<4)+uistart);
+					sBufferStr += rowOffset.ToString("X6");
 					sBufferStr += "h : ";
 					iRows++;
 				}
@@ -867,8 +867,8 @@ namespace NorteVex.DumpForms
 				{	
 					for (int iCount=0; iCount<iIndent; iCount++)
 						sBufferStr += " ";
-					ulong one = ((ulong)(iRows<<4)+uistart);
-					sBufferStr += one.ToString("X6");
+					ulong rowOffset = ((ulong)(iRows<<4)+uistart);
+					sBufferStr += rowOffset.ToString("X6");
 					sBufferStr += "h : ";
 					iRows++;
 				}
@@ -901,7 +901,7 @@ namespace NorteVex.DumpForms
 			int iRows =0;
 			string sTmp="";
 			UInt32 uiTmp;
-			ulong one;
+			ulong rowOffset;
 			string buf = "";
 
 			uiTmp = (UInt32)btBuffer.GetUpperBound(0);
@@ -925,8 +925,8 @@ namespace NorteVex.DumpForms
 				{	
 					// Row labels count from 0 relative to uiStart, not from the absolute buffer
 					// offset.
-					one = ((ulong)iRows<<4);
-					sTmp += one.ToString("X6");
+					rowOffset = ((ulong)iRows<<4);
+					sTmp += rowOffset.ToString("X6");
 					sTmp += "h : ";
 					iRows++;
 				}
@@ -1007,11 +1007,11 @@ namespace NorteVex.DumpForms
 			for (i = 0; i <= iMax; i ++)
 			{
 				uint tmp;
-				ulong one;
+				ulong rowOffset;
 				if (i % 16 == 0)
 				{
-					one = ((ulong)iRows<<4);
-					tmpStringBuilder.Append(one.ToString("X6"));
+					rowOffset = ((ulong)iRows<<4);
+					tmpStringBuilder.Append(rowOffset.ToString("X6"));
 					tmpStringBuilder.Append("h : ");
 					iRows++;
 				}
