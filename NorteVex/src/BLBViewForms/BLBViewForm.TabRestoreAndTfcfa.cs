@@ -46,7 +46,7 @@ namespace NorteVex.BLBViewForms
                 // File.Exists check below then skips all work.
                 str_Filename = openFileDialog1.FileName;
             }
-            GZLibClass obj = new GZLibClass();
+            GZLibClass gzlib = new GZLibClass();
 
             if (System.IO.File.Exists(str_Filename))
             {
@@ -63,7 +63,7 @@ namespace NorteVex.BLBViewForms
                 // A non-zero return from UnZipFile means the archive could not be decoded. Both
                 // temp files are removed so a failed open leaves nothing behind in the temp
                 // folder.
-                if (obj.UnZipFile(str_TmpFilename, ref str_DecodeFilename, true) != 0)
+                if (gzlib.UnZipFile(str_TmpFilename, ref str_DecodeFilename, true) != 0)
                 {
                     System.IO.File.Delete(str_TmpFilename);
                     System.IO.File.Delete(str_DecodeFilename);

@@ -882,8 +882,8 @@ namespace NorteVex.BitFlipForms
 							if(m_ARMSpecialCommand.GetOneWordIssue(MAX_ECC_ADDR)==0)
 							{
                                 usSettingECC = (ushort)(m_ARMSpecialCommand.GetSecCntReg() + (ushort)(m_ARMSpecialCommand.GetSecNumReg() << 8));
-								ushort num = (ushort)(usSettingECC | 16);
-								m_ARMSpecialCommand.SetOneWordIssue(MAX_ECC_ADDR, num);
+								ushort newEccSetting = (ushort)(usSettingECC | 16);
+								m_ARMSpecialCommand.SetOneWordIssue(MAX_ECC_ADDR, newEccSetting);
 							}
 						}
 					}
@@ -901,8 +901,8 @@ namespace NorteVex.BitFlipForms
 						if(m_ARMSpecialCommand.GetOneWordIssue(MAX_ECC_ADDR)==0)
 						{
                             usSettingECC = (ushort)(m_ARMSpecialCommand.GetSecCntReg() + (ushort)(m_ARMSpecialCommand.GetSecNumReg() << 8));
-                            ushort num = 4128;
-							m_ARMSpecialCommand.SetOneWordIssue(MAX_ECC_ADDR, num);
+                            ushort newEccSetting = 4128;
+							m_ARMSpecialCommand.SetOneWordIssue(MAX_ECC_ADDR, newEccSetting);
 						}
 					}
 					else if(m_Hddinfo.ModelType == (int)NorteVex.Common.HDDInfoStruct.EModelType.FLEX_M2X_MANYANYPRI ||
@@ -919,8 +919,8 @@ namespace NorteVex.BitFlipForms
 						{
 							ushort[] us_InformationBlock = m_ARMSpecialCommand.GetInformationBlock();
 							usSettingECC = us_InformationBlock[0];	
-							ushort num = (ushort)(usSettingECC | 32);
-							m_ARMSpecialCommand.SetDataIssue(MAX_ECC_ADDR, num);
+							ushort newEccSetting = (ushort)(usSettingECC | 32);
+							m_ARMSpecialCommand.SetDataIssue(MAX_ECC_ADDR, newEccSetting);
 						}
 					}
 					else if(m_Hddinfo.ModelType >= (int)NorteVex.Common.HDDInfoStruct.EModelType.FLEX_M2Y &&
@@ -939,8 +939,8 @@ namespace NorteVex.BitFlipForms
 						{
 							ushort[] us_InformationBlock = m_ARMSpecialCommand.GetInformationBlock();
 							usSettingECC = us_InformationBlock[0];	
-							ushort num = (ushort)(usSettingECC | 32);
-							m_ARMSpecialCommand.SetDataIssue(MAX_ECC_ADDR, num);
+							ushort newEccSetting = (ushort)(usSettingECC | 32);
+							m_ARMSpecialCommand.SetDataIssue(MAX_ECC_ADDR, newEccSetting);
 						}
 					}
 				}
