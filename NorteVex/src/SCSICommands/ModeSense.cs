@@ -36,7 +36,7 @@ namespace NorteVex.SCSICommands
             m_SC_Exec.CDBByte[3] = 0;
             // A 6-byte CDB holds one length byte; an iBlock of 256 sends 0 while the buffer is
             // still 256 bytes.
-            m_SC_Exec.CDBByte[4] = Convert.ToByte((byte)((iBlock >> 0) & 0xFF));
+            m_SC_Exec.CDBByte[4] = (byte)((iBlock >> 0) & 0xFF);
             m_SC_Exec.CDBByte[5] = 0;
 
             //byte型ID変数に変換

@@ -378,7 +378,7 @@ namespace NorteVex.SCSICommands
             m_SC_Exec.CDBByte[9] = 0x01;
 
             // The head goes in byte 10 and the cylinder goes big-endian into bytes 12-15.
-            m_SC_Exec.CDBByte[10] = (byte)(byHead);
+            m_SC_Exec.CDBByte[10] = byHead;
             m_SC_Exec.CDBByte[11] = 0x80;
 
             byAddr0 = (byte)((ulCyl >> 24) & 0xff);

@@ -219,11 +219,11 @@ namespace NorteVex.SCSITestSequence
 				// Power-on hours are stored big-endian, so byte 6 is the high byte.
 				selfRec.ulTime = (UInt64)MAKEWORD(byBuff[idx + 7], byBuff[idx + 6]);/* Get Power-on Hour */
 
-				selfRec.ulLBA = (UInt64)MAKELONG64(byBuff, idx + 8);					/* Get LBA */
+				selfRec.ulLBA = MAKELONG64(byBuff, idx + 8);					/* Get LBA */
 
-				selfRec.bySenKey = (byte)(byBuff[idx + 16]);							/* Get Key */
-				selfRec.bySenCode = (byte)(byBuff[idx + 17]);							/* Get Code */
-				selfRec.bySenQual = (byte)(byBuff[idx + 18]);							/* Get Qualifier */
+				selfRec.bySenKey = byBuff[idx + 16];							/* Get Key */
+				selfRec.bySenCode = byBuff[idx + 17];							/* Get Code */
+				selfRec.bySenQual = byBuff[idx + 18];							/* Get Qualifier */
 			}
 			else
 			{
@@ -321,7 +321,7 @@ namespace NorteVex.SCSITestSequence
 				strLogs.Append("      Check Log Sense Command Failure.\r\n");
 			}
 
-			return ((string)(strLogs.ToString()));
+			return strLogs.ToString();
 		}
 
 
@@ -379,14 +379,14 @@ namespace NorteVex.SCSITestSequence
 			int i;
 			byte bPortNum = m_piSCSI.bPortNum;
 			uint wMsgBodyLength = (uint)BinLogLayout.BIN_LOG_SELF_TEST_Result;
-			uint wHeadSize = (uint)wMsgBodyLength;
+			uint wHeadSize = wMsgBodyLength;
 			// Each entry is written as 17 bytes: three sense bytes, an 8-byte time, a 4-byte
 			// number and two result bytes.
 			uint wItemSize = (uint)(17 * m_SelfTestLogEntrys.Count);
 
 			BinaryLogFile binLogFile = new BinaryLogFile();
 			FileStream fsBinLog = (FileStream)binLogFile.Open(m_Hddinfo, m_piSCSI.bPortNum, true);
-			binLogFile.SaveLogHeader((uint)wMsgBodyLength + wItemSize , (ushort)LogCodeL1L10Def.LA_SELF_TEST_LOG_STEP_NORRATIX, (ushort)0, wHeadSize, fsBinLog);
+			binLogFile.SaveLogHeader(wMsgBodyLength + wItemSize , (ushort)LogCodeL1L10Def.LA_SELF_TEST_LOG_STEP_NORRATIX, (ushort)0, wHeadSize, fsBinLog);
 			binLogFile.WriteUInt16((UInt16)m_StepResult.ErrCode, fsBinLog);
 			binLogFile.WriteByte(m_Status, fsBinLog);
 			binLogFile.WriteByte(m_StepResult.TestStopFlag, fsBinLog);

@@ -305,7 +305,7 @@ namespace NorteVex.SCSITestSequence
             {
                 if (byBuffer.Length > 0)
                 {
-                    uLength = (uint)MAKEWORD(byBuffer[3], byBuffer[2]);
+                    uLength = MAKEWORD(byBuffer[3], byBuffer[2]);
 
                     if (uLength > 0)
                     {
@@ -414,7 +414,7 @@ namespace NorteVex.SCSITestSequence
                     strOut.Append("      Number of G-List : " + m_GListCount); strOut.Append("\r\n");
 
                     LogFile logF = new LogFile();
-                    iDef = (int)logF.DefectLimit;
+                    iDef = logF.DefectLimit;
                 }
                 else if (m_GorPList == 2) //P-LIST
                 {
@@ -511,7 +511,7 @@ namespace NorteVex.SCSITestSequence
             long startPos = fs.Position;
             long stSize = 0;
             long seccSize = 0;
-            binLog.SaveLogHeader((uint)(secSz + secOfDefectCnt), (uint)TestStepCode.H010X_DEFECT, Revs, (uint)secSz, fs);
+            binLog.SaveLogHeader(secSz + secOfDefectCnt, (uint)TestStepCode.H010X_DEFECT, Revs, secSz, fs);
             binLog.WriteByte(m_Status, fs);
 
             binLog.WriteByte(m_StepResult.TestStopFlag, fs);

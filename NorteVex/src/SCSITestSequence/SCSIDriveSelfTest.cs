@@ -600,7 +600,7 @@ namespace NorteVex.SCSITestSequence
 			{
 				BinaryLogFile LogFileSave = new BinaryLogFile();
 				m_StepResult.ErrCode = LogFileSave.ReadUInt16(fs);
-				m_Status = (byte)LogFileSave.ReadByte(fs);
+				m_Status = LogFileSave.ReadByte(fs);
 				this.m_StepResult.TestStopFlag = LogFileSave.ReadByte(fs);
 				this.m_StepResult.TestStartTime = LogFileSave.ReadDateTime(fs);
 				this.m_StepResult.TestEndTime = LogFileSave.ReadDateTime(fs);

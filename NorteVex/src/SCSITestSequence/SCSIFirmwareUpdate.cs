@@ -547,9 +547,9 @@ namespace NorteVex.SCSITestSequence
 				// writes the same size back.
 				if(this.bps == 0)
 				{
-					this.bps = (uint)before_blocklen;
+					this.bps = before_blocklen;
 				}
-				after_blocklen= (uint)this.bps;
+				after_blocklen= this.bps;
 
 				nLen = (int)ms.m_byBuff[13];	//nLen = DataLength 
 
@@ -889,7 +889,7 @@ namespace NorteVex.SCSITestSequence
 			BinLog.WriteDateTime(m_StepResult.TestEndTime,fs);
 			// ErrCodeOption is parsed as hex, so it must hold only hex digits; with step 19 and a
 			// MODE SELECT failure it is "13" + "0B" = "130B", written as 0x130B.
-			ushort usErrCode =  (ushort) (Convert.ToUInt16(m_StepResult.ErrCodeOption, 16));
+			ushort usErrCode =  Convert.ToUInt16(m_StepResult.ErrCodeOption, 16);
 
 			BinLog.WriteUInt16(usErrCode,fs);
 			BinLog.WriteUInt32(this.uiResultStatus, fs);

@@ -603,7 +603,7 @@ namespace NorteVex.SCSITestSequence
 
             // シーケンスヘッダをセーブ
             bl.SaveLogHeader(
-                    (uint)(ExcuteTimeSize + HeadAmpLogSize),  // 第3引数のサイズ
+                    ExcuteTimeSize + HeadAmpLogSize,  // 第3引数のサイズ
                     62080u,                                   // ERRCODE
                     BinaryLogHeader,
                     ExcuteTimeSize,

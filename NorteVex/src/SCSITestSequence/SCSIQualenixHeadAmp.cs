@@ -92,7 +92,7 @@ namespace NorteVex.SCSITestSequence
                 sdCmnd.SetWriteSeek(ref byOut, (byte)iCnt, uiCyl);
                 if ((rtn = sdCmnd.IssueCommand(1, 6, ref byOut)) == 0)
                 {
-                    if ((rtn = rdCmnd.IssueCommand((int)0xFF)) != 0)
+                    if ((rtn = rdCmnd.IssueCommand(0xFF)) != 0)
                     {
                         rdCmnd.CopySenseData(ref m_SenseArea, ref m_CDBByte);
                     }

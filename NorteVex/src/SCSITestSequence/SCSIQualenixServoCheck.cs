@@ -157,8 +157,8 @@ namespace NorteVex.SCSITestSequence
             ID = GetASCIIStr(byBuffer, st, st + 3);
             if (ID == "PESH")
             {
-                pesEntry.m_CurrentTime = MAKELONG((uint)MAKEWORD(byBuffer[st + 11], byBuffer[st + 10]),
-                                                  (uint)MAKEWORD(byBuffer[st + 9], byBuffer[st + 8]));
+                pesEntry.m_CurrentTime = MAKELONG(MAKEWORD(byBuffer[st + 11], byBuffer[st + 10]),
+                                                  MAKEWORD(byBuffer[st + 9], byBuffer[st + 8]));
 
                 nEor = SearchEOR(ref byBuffer, st);
                 nIndex = nEor;

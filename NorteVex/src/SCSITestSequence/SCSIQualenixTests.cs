@@ -334,7 +334,7 @@ namespace NorteVex.SCSITestSequence
 			for (; i < nRetry; i++)
 			{
 				iIndx = (int)offset1 + (4 * i);
-				uiEntry[i] = (uint)MAKEDWORD(m_bBuffer, iIndx);
+				uiEntry[i] = MAKEDWORD(m_bBuffer, iIndx);
 			}
 			
 			return rtValue;
@@ -540,7 +540,7 @@ namespace NorteVex.SCSITestSequence
 				// SenseData
 				Array.Copy(byBuff, idx + 32, ssbRec.bySenseArea, 0, 32);
 				// Sense Key-Qualifier : Decoding bit에 의해
-				ssbRec.bySenKey = (byte)byBuff[idx + 34];
+				ssbRec.bySenKey = byBuff[idx + 34];
 				// bit 7 valid bit
 				if ((byBuff[idx + 32] & 0x80) == 0x80)
 				{
@@ -556,8 +556,8 @@ namespace NorteVex.SCSITestSequence
 						MAKEWORD(byBuff[idx + 19], byBuff[idx + 18])
 						);
 				}
-				ssbRec.bySenCode = (byte)byBuff[idx + 44];
-				ssbRec.bySenQual = (byte)byBuff[idx + 45];
+				ssbRec.bySenCode = byBuff[idx + 44];
+				ssbRec.bySenQual = byBuff[idx + 45];
 
 			}
 			else

@@ -774,7 +774,7 @@ namespace NorteVex.SCSITestSequence
             iBlock = this.m_iBlock;
             while ((iTEnd = this.CheckTestEnd(3)) == 0)
             {
-                ulSaveLBA = (ulong)(ulSaveLBA + ulAccSeek);
+                ulSaveLBA = ulSaveLBA + ulAccSeek;
                 if ((ulong)((long)ulSaveLBA + iBlock - 1L) > this.m_ulEndLBA)
                 {
                     iBlock = (int)(this.m_ulEndLBA - ulSaveLBA);

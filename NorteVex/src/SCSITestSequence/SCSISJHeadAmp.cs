@@ -151,7 +151,7 @@ namespace NorteVex.SCSITestSequence
                 m_Progress = .50;
 
                 // The cast to byte keeps only the low 8 bits of each averaged reading.
-                iRet = MeasureHeadGain_SP(ref m_Progress, ref m_bAGCGain, (uint)m_uiPosCyl, 0x01, 5);
+                iRet = MeasureHeadGain_SP(ref m_Progress, ref m_bAGCGain, m_uiPosCyl, 0x01, 5);
 
                 m_Progress = .70;
                 if (m_Hddinfo.ModelType == 301)
@@ -580,7 +580,7 @@ namespace NorteVex.SCSITestSequence
                     //Get Position Cyl value for individual head
                     for (bHd = 0; bHd < m_iNumHeads; bHd++)
                     {
-                        int iPerCyl_offset = (int)0 + (hdrLen * (int)(0 + bHd)) + buffOfst;
+                        int iPerCyl_offset = 0 + (hdrLen * (0 + bHd)) + buffOfst;
                         // This entry holds a 32-bit big-endian cylinder. A zero value keeps the
                         // cylinder from the model table.
                         uint tempCyl = (uint)(rb.m_byBuff[iPerCyl_offset] << 24) + (uint)(rb.m_byBuff[iPerCyl_offset + 1] << 16) + (uint)(rb.m_byBuff[iPerCyl_offset + 2] << 8) + rb.m_byBuff[iPerCyl_offset + 3];

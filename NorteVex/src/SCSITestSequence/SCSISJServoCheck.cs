@@ -185,7 +185,7 @@ namespace NorteVex.SCSITestSequence
                 iRet = SetSeekAndDumpParameter();
                 if (iRet == Constants.eGlobal_No_Error)
                 {
-                    iRet = SeekAndDump(bHd, (uint)uiCyl);
+                    iRet = SeekAndDump(bHd, uiCyl);
                     if (iRet == Constants.eGlobal_No_Error)
                     {
                         iRet = GetSeekAndDumpData(ref SecNoData, ref PesData);
@@ -233,7 +233,7 @@ namespace NorteVex.SCSITestSequence
                     byte newValue = (byte)(modesense10.m_byBuff[bBytePosLBAidx] & (~0x80));
                     modesense10.m_byBuff[bBytePosLBAidx] = newValue;
                     NorteVex.SCSICommands.ModeSelect10 modeselect10 = new NorteVex.SCSICommands.ModeSelect10(this.m_aiTest, this.m_piSCSI);
-                    iRet = modeselect10.IssueCommand(0, (int)len, ref modesense10.m_byBuff);
+                    iRet = modeselect10.IssueCommand(0, len, ref modesense10.m_byBuff);
 
                 }
             }
@@ -484,7 +484,7 @@ namespace NorteVex.SCSITestSequence
                                 // That is i·4, the byte offset of record i within the chunk just
                                 // read.
                                 ures = (uint)(i + i * 3);
-                                if ((ures > rm.m_byBuff.Length - 5) || ((UInt32)iSmpIdx > (UInt32)(m_uiNumOfSmp - 1)))
+                                if ((ures > rm.m_byBuff.Length - 5) || ((UInt32)iSmpIdx > (m_uiNumOfSmp - 1)))
                                     break;
 
                                 SecNoData[iSmpIdx] = usLittleEndian(rm.m_byBuff, (int)ures);

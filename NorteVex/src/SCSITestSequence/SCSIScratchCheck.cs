@@ -481,7 +481,7 @@ namespace NorteVex.SCSITestSequence
 			BinaryLogFile binLogFile = new BinaryLogFile();
 			byte bPortNum = m_piSCSI.bPortNum;
 			uint wMsgBodyLength = (uint)BinLogLayout.BIN_LOG_SSTF_Scratch;
-			uint wHeadSize = (uint)wMsgBodyLength;
+			uint wHeadSize = wMsgBodyLength;
 			// Extra body bytes written after the header: five UInt32 values make 20.
 			uint wItemSize = 20;
 

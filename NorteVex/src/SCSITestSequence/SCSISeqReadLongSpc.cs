@@ -350,7 +350,7 @@ namespace NorteVex.SCSITestSequence
             //save error code                                    
             blog.WriteUInt16((ushort)(m_StepResult.ErrCode), fs);
             //save stop flag
-            blog.WriteByte((byte)m_StepResult.TestStopFlag, fs);
+            blog.WriteByte(m_StepResult.TestStopFlag, fs);
             //save start time
             blog.WriteDateTime(m_StepResult.TestStartTime, fs);
             //save end time

@@ -230,7 +230,7 @@ namespace NorteVex.SCSITestSequence
 			if((fs.Length-fs.Position)>=uiSizeAll) 
 			{
 				BinaryLogFile LogFileSave = new BinaryLogFile();
-				this.m_Status = (byte)LogFileSave.ReadByte(fs);
+				this.m_Status = LogFileSave.ReadByte(fs);
 				this.m_StepResult.TestStopFlag = LogFileSave.ReadByte(fs);
 				this.m_StepResult.TestStartTime = LogFileSave.ReadDateTime(fs);
 				this.m_StepResult.TestEndTime = LogFileSave.ReadDateTime(fs);

@@ -201,7 +201,7 @@ namespace NorteVex.SCSITestSequence
       
       // The hundreds digit of the device number is the interface group. For example, 301 gives 3
       // and 105 gives 1.
-      wk_iIFType = (int)(wk_iDevice/100);
+      wk_iIFType = wk_iDevice/100;
       // The model prefix takes priority over the device group. DK3, DK5 and DKR give a fixed
       // product, and HUS and IC use the group. Any other model with group 2 or an unknown group is
       // "other", and the method then returns false.
@@ -430,7 +430,7 @@ namespace NorteVex.SCSITestSequence
       if (byHaCount>0) {
         // 90 progress points are split evenly among the adapters. For example, 4 adapters give 22
         // points each, 88 in total.
-        ilPrgCount = (int)((90/byHaCount));
+        ilPrgCount = 90/byHaCount;
       }
       for  ( iq.SRB_HaId = 0; iq.SRB_HaId < byHaCount; iq.SRB_HaId++ ) {
         // Adapters that are disabled or have no entry in HBA_info are skipped.
