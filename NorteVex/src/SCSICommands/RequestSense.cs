@@ -63,9 +63,7 @@ namespace NorteVex.SCSICommands
             // The sense key is the low 4 bits of byte 2 in fixed-format sense data. These getters
             // read m_byBuff, so IssueCommand must have run first, or m_byBuff may be null or too
             // short.
-            byte byKey = (byte)(m_byBuff[2] & 0x0F);
-
-            return byKey;
+            return (byte)(m_byBuff[2] & 0x0F);
         }
         //====================================================================
         // 目的　：リクエストセンスで取得した最新のセンスキーコードを返す。
@@ -80,9 +78,7 @@ namespace NorteVex.SCSICommands
         public override byte GetSenseCode()
         {
             // Byte 12 is the additional sense code.
-            byte byCode = m_byBuff[12];
-
-            return byCode;
+            return m_byBuff[12];
         }
         //====================================================================
         // 目的　：リクエストセンスで取得した最新のセンスキー値修飾子を返す。
@@ -97,8 +93,7 @@ namespace NorteVex.SCSICommands
         public override byte GetSenseQualifier()
         {
             // Byte 13 is the additional sense code qualifier.
-            byte byQualifier = m_byBuff[13];
-            return byQualifier;
+            return m_byBuff[13];
         }
     }
 }

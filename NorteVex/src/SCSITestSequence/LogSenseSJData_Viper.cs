@@ -48,9 +48,7 @@ namespace NorteVex.SCSITestSequence
         /// </summary>
         public override int GetRowDataSize()
         {
-            int i_Result;
-            i_Result = 512 * m_bDefaultPages.Length;
-            return i_Result;
+            return 512 * m_bDefaultPages.Length;
         }
 
         /// <summary>

@@ -35,8 +35,7 @@ namespace NorteVex.SCSITestSequence
         public override int RunThread()
         {
             this.cmd = new ReadVerify(this.m_aiTest, this.m_piSCSI);
-            int num = this.ExecuteButterflyTest();
-            return num;
+            return this.ExecuteButterflyTest();
         }
 
         public override void SetParameters(NorteVex.Common.TestConditionStruct TestCondition)

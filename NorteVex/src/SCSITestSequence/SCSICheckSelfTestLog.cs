@@ -74,11 +74,7 @@ namespace NorteVex.SCSITestSequence
 
 		public override int RunThread()
 		{
-			int iResult = (int)IF_ERR2.ITN_RESULT_OK;
-
-			iResult = ExcuteCheckSelfTetLog();
-
-			return iResult;
+			return ExcuteCheckSelfTetLog();
 		}
 		
 		public virtual int ExcuteCheckSelfTetLog()

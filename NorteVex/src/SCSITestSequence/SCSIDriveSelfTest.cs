@@ -76,10 +76,8 @@ namespace NorteVex.SCSITestSequence
 		//! Drive Self Test(DST)를 수행합니다.
 		public override int RunThread()
 		{
-			int iResult = 0;
 			//아래 매개변수의 Default값을 결정하는 부분
-			iResult = this.ExcuteDriveSelfTest(TEST_FORWORD_SHORT);
-			return iResult;
+			return this.ExcuteDriveSelfTest(TEST_FORWORD_SHORT);
 		}
 
 		/// <summary>

@@ -354,9 +354,7 @@ namespace NorteVex.SCSITestSequence
 
 		public override int RunThread()
 		{
-			int iRet=0;
-			iRet = ExcuteSCSIReassignErrorLog();
-			return iRet;
+			return ExcuteSCSIReassignErrorLog();
 		}
 
 		public int ExcuteSCSIReassignErrorLog()
@@ -495,9 +493,7 @@ namespace NorteVex.SCSITestSequence
 		}
 		public override int RunThread()
 		{
-			int iRet=0;
-			iRet = ExcuteSCSIFormatUnit();
-			return iRet;
+			return ExcuteSCSIFormatUnit();
 		}
 		public override void SetParameters(TestConditionStruct TestCondition)
 		{

@@ -35,8 +35,7 @@ namespace NorteVex.SCSITestSequence
         public override int RunThread()
         {
             this.cmd = new ReadVerify(this.m_aiTest, this.m_piSCSI);
-            int num = this.ExecuteFullStrokeTest();
-            return num;
+            return this.ExecuteFullStrokeTest();
         }
 
         public override void SetParameters(NorteVex.Common.TestConditionStruct TestCondition)

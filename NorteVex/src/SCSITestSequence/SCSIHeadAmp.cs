@@ -81,10 +81,7 @@ namespace NorteVex.SCSITestSequence
 
         public override int RunThread()
         {
-            int iRslt;
-
-            iRslt = this.ExcuteHeadAmpTest();
-            return iRslt;
+            return this.ExcuteHeadAmpTest();
         }
 
         /// <summary>

@@ -60,9 +60,7 @@ namespace NorteVex.SCSITestSequence
         {
             Console.WriteLine(m_Hddinfo.SerialNo + "_Thread Start : SCSIPrepareTestSequence");
 
-            int lRetVal = ExcutePrepareTestSequence();
-
-            return lRetVal;
+            return ExcutePrepareTestSequence();
         }
 
         public int ExcutePrepareTestSequence()

@@ -42,9 +42,7 @@ namespace NorteVex.SCSITestSequence
         {
             cmd = new ReadSectors(m_aiTest, m_piSCSI);
             // Mode 1 selects random addresses.
-            int rt = ExecuteReadWriteTest(1);
-
-            return rt;
+            return ExecuteReadWriteTest(1);
         }
     }
 }

@@ -43,9 +43,7 @@ namespace NorteVex.SCSITestSequence
         {
             cmd = new ReadVerify(m_aiTest, m_piSCSI);
             // Mode 1 selects random addresses in the shared loop.
-            int rt = ExecuteReadWriteTest(1);
-
-            return rt;
+            return ExecuteReadWriteTest(1);
         }
     }
 }

@@ -39,8 +39,7 @@ namespace NorteVex.SCSITestSequence
             this.CompCmd = new ReadSectors(this.m_aiTest, this.m_piSCSI);
             this.cmd = new WriteSectors(this.m_aiTest, this.m_piSCSI);
             // Sectors are written with cmd and read back through CompCmd for comparison.
-            int num = this.ExecuteReadWriteCompTest(1, 0);
-            return num;
+            return this.ExecuteReadWriteCompTest(1, 0);
         }
 
         public override void SetParameters(NorteVex.Common.TestConditionStruct TestCondition)

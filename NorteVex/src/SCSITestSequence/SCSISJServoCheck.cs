@@ -162,11 +162,7 @@ namespace NorteVex.SCSITestSequence
         }
         public int GetServoData(byte bMeasureHead, uint uiMeasureCylindar, ref ushort[] SecNoData, ref int[] PesData)
         {
-            int iRet = Constants.eGlobal_No_Error;
-
-            iRet = GetPESData(bMeasureHead, uiMeasureCylindar, ref SecNoData, ref PesData);
-
-            return iRet;
+            return GetPESData(bMeasureHead, uiMeasureCylindar, ref SecNoData, ref PesData);
         }
 
         /// <summary>

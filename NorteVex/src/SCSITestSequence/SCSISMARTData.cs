@@ -109,11 +109,7 @@ namespace NorteVex.SCSITestSequence
 
         public  override int RunThread()
         {
-            int iRet = 0;
-
-            iRet = ExcuteCheckSMARTAttr();
-
-            return iRet;
+            return ExcuteCheckSMARTAttr();
         }
 
         public override void SetParameters(TestConditionStruct TestCondition)

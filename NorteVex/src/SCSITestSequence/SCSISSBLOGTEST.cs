@@ -64,11 +64,7 @@ namespace NorteVex.SCSITestSequence
         /// </summary>
         public override int RunThread()
         {
-            int nCot = 0;
-
-			nCot = ExcuteSSBLogTest();
-
-            return nCot;
+            return ExcuteSSBLogTest();
         }
         /// <summary>
         /// Reads the log through the per-product helper, judges the counts into an L1 main code and

@@ -58,9 +58,7 @@ namespace NorteVex.SCSITestSequence
 		}
 		public override int RunThread()
 		{
-			int ret;
-			ret = ExcuteScratchCheck();
-			return ret;
+			return ExcuteScratchCheck();
 		}
 		public override void SetParameters(TestConditionStruct TestCondition)
 		{

@@ -65,8 +65,7 @@ namespace NorteVex.SCSITestSequence
         // ***********************************************
         public override int RunThread()
         {
-            int rtn = ExecuteReadLongSpc();
-            return rtn;
+            return ExecuteReadLongSpc();
         }
 
         #region "Core Function"

@@ -41,9 +41,7 @@ namespace NorteVex.SCSITestSequence
         {
             cmd = new ReadSectors(m_aiTest, m_piSCSI);
             // Sequential mode (0) with ReadSectors.
-            int rt = ExecuteReadWriteTest(0);
-
-            return rt;
+            return ExecuteReadWriteTest(0);
         }
     }
 }

@@ -35,9 +35,7 @@ namespace NorteVex.SCSITestSequence
         {
             cmd = new ReadVerify(m_aiTest, m_piSCSI);
             // Mode 0 selects the sequential walk; the random classes pass 1.
-            int rt = ExecuteReadWriteTest(0);
-
-            return rt;
+            return ExecuteReadWriteTest(0);
         }
     }
 }

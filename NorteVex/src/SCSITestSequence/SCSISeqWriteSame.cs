@@ -35,9 +35,7 @@ namespace NorteVex.SCSITestSequence
             // WriteSame sends one block of data that the drive repeats across the range, so the
             // buffer holds a single block.
             cmd.SetDataBuffer(0, 1);
-            int rt = ExecuteReadWriteTest(0);
-
-            return rt;
+            return ExecuteReadWriteTest(0);
         }
     }
 }

@@ -43,9 +43,7 @@ namespace NorteVex.SCSITestSequence
             // The write buffer must be set before the loop starts, because every WriteSectors
             // command sends it; its size is m_iBlock.
             cmd.SetDataBuffer(0, m_iBlock);
-            int rt = ExecuteReadWriteTest(0);
-
-            return rt;
+            return ExecuteReadWriteTest(0);
         }
     }
 }

@@ -61,8 +61,7 @@ namespace NorteVex.SCSITestSequence
 		*/
 		public override int RunThread()
 		{
-			int iResult = ExcuteSpinDownUpTest();
-			return iResult;
+			return ExcuteSpinDownUpTest();
 		}
 
 		//! 설정값을 읽어온다.

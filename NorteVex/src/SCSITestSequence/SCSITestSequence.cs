@@ -96,9 +96,7 @@ namespace NorteVex.SCSITestSequence
 
         public override int RunThread()
         {
-            int retSts = 0;
-            retSts = this.ExcuteFunctionTest();
-            return retSts;
+            return this.ExcuteFunctionTest();
         }
         public override void SetParameters(TestConditionStruct TestCondition)
         {
@@ -433,9 +431,7 @@ namespace NorteVex.SCSITestSequence
 
         public override int RunThread()
         {
-            int retSts = 0;
-            retSts = this.ExcuteLogSenseTest();
-            return retSts;
+            return this.ExcuteLogSenseTest();
         }
 
         /// <summary>

@@ -44,11 +44,7 @@ namespace NorteVex.SCSITestSequence
 
         public override int RunThread()
         {
-            int nCot = 0;
-
-            nCot = ExcuteWriteAbortCheck();
-
-            return nCot;
+            return ExcuteWriteAbortCheck();
         }
 
 		/// <summary>

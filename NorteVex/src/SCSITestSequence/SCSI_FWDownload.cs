@@ -17,11 +17,9 @@ namespace NorteVex.SCSITestSequence
 
 		public override int RunThread()
 		{
-			int iResult = 0;
 			// Each subclass only fixes the self-test kind; everything else comes from the base
 			// class.
-			iResult = this.ExcuteDriveSelfTest(TEST_FORWORD_SHORT);
-			return iResult;
+			return this.ExcuteDriveSelfTest(TEST_FORWORD_SHORT);
 		}
 	}
 
@@ -34,9 +32,7 @@ namespace NorteVex.SCSITestSequence
 
 		public override int RunThread()
 		{
-			int iResult = 0;
-			iResult = this.ExcuteDriveSelfTest(TEST_FORWORD_EXT);
-			return iResult;
+			return this.ExcuteDriveSelfTest(TEST_FORWORD_EXT);
 		}
 	}
 
@@ -49,9 +45,7 @@ namespace NorteVex.SCSITestSequence
 
 		public override int RunThread()
 		{
-			int iResult = 0;
-			iResult = this.ExcuteDriveSelfTest(TEST_BACKGRND_SHORT);
-			return iResult;
+			return this.ExcuteDriveSelfTest(TEST_BACKGRND_SHORT);
 		}
 	}
 
@@ -64,9 +58,7 @@ namespace NorteVex.SCSITestSequence
 
 		public override int RunThread()
 		{
-			int iResult = 0;
-			iResult = this.ExcuteDriveSelfTest(TEST_BACKGRND_EXT);
-			return iResult;
+			return this.ExcuteDriveSelfTest(TEST_BACKGRND_EXT);
 		}
 	}
 
@@ -117,11 +109,8 @@ namespace NorteVex.SCSITestSequence
 		//! Data Erase를 수행합니다.
 		public override int RunThread()
 		{
-			int iResult = 0;
-
 			//아래 매개변수의 Default값을 결정하는 부분
-			iResult = this.ExcuteDataErase(0);
-			return iResult;
+			return this.ExcuteDataErase(0);
 		}
 
 		//! Data Erase(Format Unit)를 수행합니다.
