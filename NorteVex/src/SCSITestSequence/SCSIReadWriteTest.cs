@@ -209,7 +209,7 @@ namespace NorteVex.SCSITestSequence
             ulong ulSaveLBA = 0; 
             ulong ulErrNum = 0;
             int iBlock;
-            int iBufLen = 0;
+            int iCmdStatus = 0;
             int iTEnd = 0;  
             uint uiBlockLen;
             ModeSense modeSense;
@@ -252,12 +252,12 @@ namespace NorteVex.SCSITestSequence
                     }
                 }
 
-                iBufLen = this.cmd.IssueCommand(this.m_ulLBA, iBlock, uiBlockLen);
+                iCmdStatus = this.cmd.IssueCommand(this.m_ulLBA, iBlock, uiBlockLen);
                 ulLastLBA = this.m_ulLBA;
                 iLastBlock = iBlock;
-                if (iBufLen != (int)CmdStatus.Good)
+                if (iCmdStatus != (int)CmdStatus.Good)
                 {
-                    if (iBufLen == (int)CmdStatus.Error)
+                    if (iCmdStatus == (int)CmdStatus.Error)
                     {
                         ulSaveLBA = ErrorCheck(ulErrNum, "");
                         ulErrNum++;
@@ -269,7 +269,7 @@ namespace NorteVex.SCSITestSequence
                             break;
                         }
                     }
-                    else if (iBufLen == (int)CmdStatus.Busy)
+                    else if (iCmdStatus == (int)CmdStatus.Busy)
                     {
                         this.uiResultStatus = (uint)CmdRWResult.Busy;
                         break;
@@ -286,8 +286,8 @@ namespace NorteVex.SCSITestSequence
                     // The random start is spread over [start, end) by scaling the span with a
                     // double from the generator. The double keeps only 53 bits of precision, so on
                     // very large drives low LBAs cannot all be reached.
-                    ulong rd = (ulong)((double)(base.m_ulEndLBA - base.m_ulStartLBA) * (double)RndG.GetDoubleRndNum());
-                    this.m_ulLBA = base.m_ulStartLBA + rd;
+                    ulong ulRndOffset = (ulong)((double)(base.m_ulEndLBA - base.m_ulStartLBA) * (double)RndG.GetDoubleRndNum());
+                    this.m_ulLBA = base.m_ulStartLBA + ulRndOffset;
                     // A clipped block size from the previous pass must not carry over to a random
                     // position, so the block count is reset to the configured value each time.
                     iBlock = base.m_iBlock;
@@ -296,7 +296,7 @@ namespace NorteVex.SCSITestSequence
                     // end.
                     base.currentCycle++;
                 }
-                else if (iBufLen != (int)CmdStatus.Good)
+                else if (iCmdStatus != (int)CmdStatus.Good)
                 {
                     // After an error in sequential mode, the scan resumes at the LBA after the one
                     // the drive reported in its sense data, not after the whole block. This stays
@@ -327,12 +327,12 @@ namespace NorteVex.SCSITestSequence
                     // The optional code is appended to what ErrCodeOption already holds, so
                     // several steps can build one string. Only the default case replaces it with
                     // "0000".
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     break;
                 case (uint)CmdRWResult.Busy:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      Busy Time Out.\r\n");
                     this.m_strErrMsg.Append("      LBA = " + this.m_ulLBA.ToString("") + "  / Number of read block = " + iBlock.ToString("") + "\r\n");
                     break;
@@ -360,7 +360,7 @@ namespace NorteVex.SCSITestSequence
                 case (uint)CmdRWResult.Others:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      UNKNOWN ERROR.\r\n");
                     this.m_strErrMsg.Append(this.GetCommandHistory((int)MsgFormat.MsgAll) + "\r\n");
                     break;
@@ -376,7 +376,7 @@ namespace NorteVex.SCSITestSequence
                 this.SaveBinaryLog();
             }
             this.m_iRsltCode = this.rslt;
-            return iBufLen; 
+            return iCmdStatus; 
         }
 
         public int ExecuteReadWriteCompTest(int seekMode,int CompMode)
@@ -384,7 +384,7 @@ namespace NorteVex.SCSITestSequence
             ulong ulSaveLBA = 0;
             ulong ulErrNum = 0;
             ulong ulErrLBA = 0;
-            int rd = 0;
+            int iCmdStatus = 0;
             int iTEnd = 0;    
             uint uiBlockLen;
             byte[] abyReadBuff = new byte[0];
@@ -439,8 +439,8 @@ namespace NorteVex.SCSITestSequence
                 if (CompMode == 1)
                 {
 
-                    rd = this.CompCmd.IssueCommand(this.m_ulLBA, iBlock, uiBlockLen);
-                    if(this.JudgeCommandResult(rd,ref ulErrNum, "",ref ulSaveLBA) != 0)
+                    iCmdStatus = this.CompCmd.IssueCommand(this.m_ulLBA, iBlock, uiBlockLen);
+                    if(this.JudgeCommandResult(iCmdStatus,ref ulErrNum, "",ref ulSaveLBA) != 0)
                     {
                         break;
                     }
@@ -453,23 +453,23 @@ namespace NorteVex.SCSITestSequence
                 {
                     cmd.SetDataBuffer(0xFF, iBlock); 
                 }
-                // rd stays 0 after the fill branch, so the write step runs. This relies on
-                // CmdStatus.Good being 0, which matches the iBufLen == 0 test in the full-stroke
+                // iCmdStatus stays 0 after the fill branch, so the write step runs. This relies on
+                // CmdStatus.Good being 0, which matches the iCmdStatus == 0 test in the full-stroke
                 // test.
-                if (rd == (int)CmdStatus.Good)
+                if (iCmdStatus == (int)CmdStatus.Good)
                 {
                     abyReadBuff = cmd.m_byBuff;
-                    rd = this.cmd.IssueCommand(this.m_ulLBA, iBlock, uiBlockLen);
-                    if (this.JudgeCommandResult(rd, ref ulErrNum, "", ref ulSaveLBA) != 0)
+                    iCmdStatus = this.cmd.IssueCommand(this.m_ulLBA, iBlock, uiBlockLen);
+                    if (this.JudgeCommandResult(iCmdStatus, ref ulErrNum, "", ref ulSaveLBA) != 0)
                     {                    
                         break;
                     }
                 }
-                if (rd == (int)CmdStatus.Good)
+                if (iCmdStatus == (int)CmdStatus.Good)
                 {
 
-                    rd = CompCmd.IssueCommand(this.m_ulLBA, iBlock, uiBlockLen);
-                    if (this.JudgeCommandResult(rd, ref ulErrNum, "", ref ulSaveLBA) != 0)
+                    iCmdStatus = CompCmd.IssueCommand(this.m_ulLBA, iBlock, uiBlockLen);
+                    if (this.JudgeCommandResult(iCmdStatus, ref ulErrNum, "", ref ulSaveLBA) != 0)
                     {
                         // When the verify read fails, cmd is switched to CompCmd. The optional
                         // error code and sense history then describe the command that actually
@@ -478,7 +478,7 @@ namespace NorteVex.SCSITestSequence
                         break;
                     }
                 }
-                if (rd == (int)CmdStatus.Good)
+                if (iCmdStatus == (int)CmdStatus.Good)
                 {
                     bool bCompRslt = true;
                     abyCompBuff = CompCmd.m_byBuff;
@@ -525,7 +525,7 @@ namespace NorteVex.SCSITestSequence
                 // In compare mode, every mode except sequential moves to a random position.
                 if (seekMode == SEQUENTIAL_SEEK)
                 {
-                    if (rd == (int)CmdStatus.Good)
+                    if (iCmdStatus == (int)CmdStatus.Good)
                     {
                         this.m_ulLBA = this.m_ulLBA + (ulong)iBlock;
                     }
@@ -536,8 +536,8 @@ namespace NorteVex.SCSITestSequence
                 }
                 else
                 {
-                    ulong rdd = (ulong)((double)(base.m_ulEndLBA - base.m_ulStartLBA) * (double)RndG.GetDoubleRndNum());
-                    this.m_ulLBA = base.m_ulStartLBA + rdd;
+                    ulong ulRndOffset = (ulong)((double)(base.m_ulEndLBA - base.m_ulStartLBA) * (double)RndG.GetDoubleRndNum());
+                    this.m_ulLBA = base.m_ulStartLBA + ulRndOffset;
                     iBlock = base.m_iBlock;
                     base.currentCycle++;
                 }
@@ -554,13 +554,13 @@ namespace NorteVex.SCSITestSequence
                 case (uint)CmdRWResult.CommandError:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, rd)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     break;
 
                 case (uint)CmdRWResult.Busy:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, rd)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      Busy Time Out.\r\n");
                     this.m_strErrMsg.Append("      LBA = " + this.ulLastLBA.ToString("") + "  / Number of read block = " + this.iLastBlock.ToString("") + "\r\n");
                     break;
@@ -576,7 +576,7 @@ namespace NorteVex.SCSITestSequence
                 case (uint)CmdRWResult.Others:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, rd)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      UNKNOWN ERROR.\r\n");
                     this.m_strErrMsg.Append(this.GetCommandHistory((int)MsgFormat.MsgAll) + "\r\n");
                     break;
@@ -618,13 +618,13 @@ namespace NorteVex.SCSITestSequence
                 this.SaveBinaryLog();
             }
             this.m_iRsltCode = this.rslt;
-            return rd;            
+            return iCmdStatus;            
         }
         public int ExecuteFullStrokeTest()
         {
             ulong ulErrNum = 0;
             int iTEnd = 0;
-            int iBufLen = 0;
+            int iCmdStatus = 0;
             base.m_StepResult.ErrorStepCode = 61968;
             base.m_StepResult.ErrCodeL10_main = 0;
             base.m_strErrMsg = new StringBuilder();
@@ -637,13 +637,13 @@ namespace NorteVex.SCSITestSequence
                 {
                     this.m_iBlock = 1;
                 }
-                iBufLen = this.cmd.IssueCommand(this.m_ulStartLBA, this.m_iBlock);
+                iCmdStatus = this.cmd.IssueCommand(this.m_ulStartLBA, this.m_iBlock);
                 // This records the end LBA even though the command just issued went to the start.
                 // On a busy or timeout after the first command, the report therefore shows the end
                 // LBA.
                 this.ulLastLBA = this.m_ulEndLBA;
                 this.iLastBlock = this.m_iBlock;
-                if (iBufLen == 0)
+                if (iCmdStatus == 0)
                 {
                     // Any block size above 1 would pass the end LBA here, so the end-side command
                     // always uses 1 block. That size also stays in m_iBlock for later cycles.
@@ -651,14 +651,14 @@ namespace NorteVex.SCSITestSequence
                     {
                         this.m_iBlock = 1;
                     }
-                    iBufLen = this.cmd.IssueCommand(this.m_ulEndLBA, this.m_iBlock);
+                    iCmdStatus = this.cmd.IssueCommand(this.m_ulEndLBA, this.m_iBlock);
                     this.ulLastLBA = this.m_ulEndLBA;
                     this.iLastBlock = this.m_iBlock;
                 }
 
-                if (iBufLen != (int)CmdStatus.Good)
+                if (iCmdStatus != (int)CmdStatus.Good)
                 {
-                    if (iBufLen == (int)CmdStatus.Error)
+                    if (iCmdStatus == (int)CmdStatus.Error)
                     {
                         ErrorCheck(ulErrNum, "");
                         ulErrNum++;
@@ -670,7 +670,7 @@ namespace NorteVex.SCSITestSequence
                             break;
                         }                        
                     }
-                    else if (iBufLen == (int)CmdStatus.Busy)
+                    else if (iCmdStatus == (int)CmdStatus.Busy)
                     {
                         this.uiResultStatus = (uint)CmdRWResult.Busy;
                         break;
@@ -693,13 +693,13 @@ namespace NorteVex.SCSITestSequence
                 case (uint)CmdRWResult.CommandError:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     break;
 
                 case (uint)CmdRWResult.Busy:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      Busy Time Out.\r\n");
                     this.m_strErrMsg.Append("      LBA = " + this.ulLastLBA.ToString("") + "  / Number of read block = " + this.iLastBlock.ToString("") + "\r\n");
                     break;
@@ -727,7 +727,7 @@ namespace NorteVex.SCSITestSequence
                 case (uint)CmdRWResult.Others:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      UNKNOWN ERROR.\r\n");
                     this.m_strErrMsg.Append(this.GetCommandHistory((int)MsgFormat.MsgAll) + "\r\n");
                     break;
@@ -745,7 +745,7 @@ namespace NorteVex.SCSITestSequence
             }
             this.m_iRsltCode = this.rslt;
            
-            return iBufLen;
+            return iCmdStatus;
         }
        
 
@@ -757,7 +757,7 @@ namespace NorteVex.SCSITestSequence
             ulong ulAccSeek = 0;
             ulong ulErrNum = 0;
             int iBlock;
-            int iBufLen = 0;
+            int iCmdStatus = 0;
             int iTEnd = 0;
             base.m_StepResult.ErrorStepCode = 61968;
             base.m_StepResult.ErrCodeL10_main = 0;
@@ -790,10 +790,10 @@ namespace NorteVex.SCSITestSequence
                 }
                 // Each cycle issues the outer (high) LBA first, then the inner (low) one,
                 // alternating the seek across the middle.
-                iBufLen = cmd.IssueCommand(ulSaveLBA, iBlock);
+                iCmdStatus = cmd.IssueCommand(ulSaveLBA, iBlock);
                 this.ulLastLBA = ulSaveLBA;
                 this.iLastBlock = iBlock;
-                if (iBufLen == (int)CmdStatus.Good)
+                if (iCmdStatus == (int)CmdStatus.Good)
                 {
                     // ulong subtraction wraps instead of going negative. Reading the result as
                     // long catches the underflow when the step is larger than the current low
@@ -810,14 +810,14 @@ namespace NorteVex.SCSITestSequence
                     {
                         ulSaveMiddle = this.m_ulStartLBA;
                     }
-                    iBufLen = cmd.IssueCommand(ulSaveMiddle, iBlock);
+                    iCmdStatus = cmd.IssueCommand(ulSaveMiddle, iBlock);
                     this.ulLastLBA = ulSaveMiddle;
                     this.iLastBlock = iBlock;
                 }
-                if (iBufLen != (int)CmdStatus.Good)
+                if (iCmdStatus != (int)CmdStatus.Good)
                 {
                     cmd.m_WaitTime = this.cmd.WaitStandTime;
-                    if (iBufLen == (int)CmdStatus.Error)
+                    if (iCmdStatus == (int)CmdStatus.Error)
                     {
                         ErrorCheck(ulErrNum, "");
                         ulErrNum++;
@@ -829,7 +829,7 @@ namespace NorteVex.SCSITestSequence
                             break;
                         }
                     }
-                    else if (iBufLen == (int)CmdStatus.Busy)
+                    else if (iCmdStatus == (int)CmdStatus.Busy)
                     {
                         this.uiResultStatus = (uint)CmdRWResult.Busy;
                         break;
@@ -853,13 +853,13 @@ namespace NorteVex.SCSITestSequence
                 case (uint)CmdRWResult.CommandError:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     break;
 
                 case (uint)CmdRWResult.Busy:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      Busy Time Out.\r\n");
                     this.m_strErrMsg.Append("      LBA = " + this.ulLastLBA.ToString("") + "  / Number of read block = " + this.iLastBlock.ToString("") + "\r\n");
                     break;
@@ -867,7 +867,7 @@ namespace NorteVex.SCSITestSequence
                 case (uint)CmdRWResult.Others:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      UNKNOWN ERROR.\r\n");
                     this.m_strErrMsg.Append(this.GetCommandHistory((int)MsgFormat.MsgAll) + "\r\n");
                     break;
@@ -905,7 +905,7 @@ namespace NorteVex.SCSITestSequence
             }
             this.m_iRsltCode = this.rslt;
            
-            return iBufLen;
+            return iCmdStatus;
         }
 
         public int ExecuteCrescendoTest()
@@ -913,7 +913,7 @@ namespace NorteVex.SCSITestSequence
             ulong ulSaveFullStroke = 0;
             ulong ulErrNum = 0;
             int iBlock;
-            int iBufLen = 0;
+            int iCmdStatus = 0;
             int iTEnd = 0;
             base.m_StepResult.ErrorStepCode = 61968;
             base.m_StepResult.ErrCodeL10_main = 0;
@@ -928,10 +928,10 @@ namespace NorteVex.SCSITestSequence
             while ((iTEnd = this.CheckTestEnd(4)) == 0)
             {
                 // Each cycle first reads at the start LBA, then at the growing far LBA.
-                iBufLen = cmd.IssueCommand(this.m_ulStartLBA, iBlock);
+                iCmdStatus = cmd.IssueCommand(this.m_ulStartLBA, iBlock);
                 this.ulLastLBA = this.m_ulStartLBA;
                 this.iLastBlock = iBlock;
-                if (iBufLen == (int)CmdStatus.Good)
+                if (iCmdStatus == (int)CmdStatus.Good)
                 {
                     this.m_ulLBA += ulSaveFullStroke;
                     if ((ulong)((long)this.m_ulLBA + iBlock - 1L) > this.m_ulEndLBA)
@@ -949,14 +949,14 @@ namespace NorteVex.SCSITestSequence
                             iBlock = 1;
                         }
                     }
-                    iBufLen = cmd.IssueCommand(this.m_ulLBA, iBlock);
+                    iCmdStatus = cmd.IssueCommand(this.m_ulLBA, iBlock);
                     this.ulLastLBA = this.m_ulLBA;
                     this.iLastBlock = iBlock;
                 }
-                if (iBufLen != (int)CmdStatus.Good)
+                if (iCmdStatus != (int)CmdStatus.Good)
                 {
                     cmd.m_WaitTime = this.cmd.WaitStandTime;
-                    if (iBufLen == (int)CmdStatus.Error)
+                    if (iCmdStatus == (int)CmdStatus.Error)
                     {
                         ErrorCheck(ulErrNum, "");
                         ulErrNum++;
@@ -968,7 +968,7 @@ namespace NorteVex.SCSITestSequence
                             break;
                         }
                     }
-                    else if (iBufLen == (int)CmdStatus.Busy)
+                    else if (iCmdStatus == (int)CmdStatus.Busy)
                     {
                         this.uiResultStatus = (uint)CmdRWResult.Busy;
                         break;
@@ -991,13 +991,13 @@ namespace NorteVex.SCSITestSequence
                 case (uint)CmdRWResult.CommandError:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     break;
 
                 case (uint)CmdRWResult.Busy:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      Busy Time Out.\r\n");
                     this.m_strErrMsg.Append("      LBA = " + this.ulLastLBA.ToString("") + "  / Number of read block = " + this.iLastBlock.ToString("") + "\r\n");
                     break;
@@ -1005,7 +1005,7 @@ namespace NorteVex.SCSITestSequence
                 case (uint)CmdRWResult.Others:
                     rslt = (int)EStatus.NG;
                     base.m_StepResult.TestStopFlag = 17;
-                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iBufLen)).ToString("X2");
+                    base.m_StepResult.ErrCodeOption = base.m_StepResult.ErrCodeOption + (this.GetRWCommandOptErrCode(this.cmd, iCmdStatus)).ToString("X2");
                     this.m_strErrMsg.Append("      UNKNOWN ERROR.\r\n");
                     this.m_strErrMsg.Append(this.GetCommandHistory((int)MsgFormat.MsgAll) + "\r\n");
                     break;
@@ -1049,7 +1049,7 @@ namespace NorteVex.SCSITestSequence
                 this.SaveBinaryLog();
             }
             this.m_iRsltCode = this.rslt;
-            return iBufLen;
+            return iCmdStatus;
         }
 
 
