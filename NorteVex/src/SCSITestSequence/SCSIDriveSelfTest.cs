@@ -451,8 +451,8 @@ namespace NorteVex.SCSITestSequence
 				{
 					switch(m_Hddinfo.ProductType)
 					{
-						case 3:
-						case 5:
+						case DevInfoDef.NORRATIX_DT_QUALENIX:
+						case DevInfoDef.NORRATIX_DT_SJ:
 							sb.Append("\r\n     Drive Self Test Result \r\n");
 							sb.Append("    -------------------------------------------------------------\r\n");
 							sb.Append("       NO   CD   RC   SK-SCSQ     Self Test Result\r\n");
