@@ -116,8 +116,6 @@ namespace NorteVex.SCSITestSequence
         /// </summary>
         public void SetSMARTCSVData(ref ArrayList alCSVData)
         {
-            ushort[] temp = new ushort[10];
-            ushort[] tempCsv = temp;
             alCSVData[0] = m_smtLog.m_PowerOnHours; // POH
             alCSVData[1] = 0ul; //- PFA Count   
             alCSVData[2] = 0ul; // LA Count
@@ -139,7 +137,7 @@ namespace NorteVex.SCSITestSequence
             alCSVData[18] = ((SMARTSJLogData_Viper)m_smtLog).m_TotalRdCmds; // R_Cmd
             alCSVData[19] = ((SMARTSJLogData_Viper)m_smtLog).m_TotalWtCmds; // W_Cmd
             // A ten-element array of zeros goes in this slot.
-            alCSVData[20] = tempCsv;
+            alCSVData[20] = new ushort[10];
             alCSVData[21] = ((SMARTSJLogData_Viper)m_smtLog).m_RecoverableRDCnt;
             alCSVData[22] = ((SMARTSJLogData_Viper)m_smtLog).m_UnRecoverableRDCnt;
             alCSVData[23] = ((SMARTSJLogData_Viper)m_smtLog).m_RecoverableWTCnt;
