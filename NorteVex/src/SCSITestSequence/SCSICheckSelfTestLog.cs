@@ -268,13 +268,13 @@ namespace NorteVex.SCSITestSequence
 							strLogs.Append("       NO   CD   RC   SK-SCSQ     Self Test Result\r\n");
 							strLogs.Append("    -------------------------------------------------------------\r\n");
 							SelfTestRsltRecord record;
-							int num = 0;
+							int iPrintedEntries = 0;
 							for (i = 0; i < m_SelfTestLogEntrys.Count; i++)
 							{
 								record = (SelfTestRsltRecord)(m_SelfTestLogEntrys[i]);
 								if (record.bySelfTestCD != 0 || record.bySelfTestRslt != 0 || record.bySenKey != 0)
 								{
-									num++;
+									iPrintedEntries++;
 									strLogs.Append("       ");
 									// The printed NO is the entry's index in the list, not the
 									// test number from the log.
@@ -295,7 +295,7 @@ namespace NorteVex.SCSITestSequence
 
 							}
 
-							if (num == 0)
+							if (iPrintedEntries == 0)
 							{
 								strLogs.Append("       No Self-Test Log\r\n");
 							}
