@@ -19,16 +19,16 @@ namespace NorteVex.SCSITestSequence
 
         public override double GetProgress()
         {
-            double iProg = 0;
+            double dProgress = 0;
             if (this.maxCycle > 0)
             {
                 // Fraction from 0 to 1, e.g. cycle 1 of 4 gives 0.25; stays 0 when no cycle count
                 // is set.
-                iProg = (double)this.currentCycle / (double)this.maxCycle;
+                dProgress = (double)this.currentCycle / (double)this.maxCycle;
             }
             lock (this)
             {
-                return iProg;
+                return dProgress;
             }
         }
 

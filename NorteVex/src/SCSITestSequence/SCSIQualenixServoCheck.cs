@@ -296,7 +296,7 @@ namespace NorteVex.SCSITestSequence
             string exepath;
             string DumpData = "";
             string RtnString = "";
-            string dHeader = "";
+            string strHeader = "";
             uint uiPes, uiStatus;
             int i, j;
 
@@ -311,13 +311,13 @@ namespace NorteVex.SCSITestSequence
             sw = new StreamWriter(exepath, false);
 
             DumpData = GetDump512(byBuffer);
-            dHeader = dHeader + "MAX Entrys : " + m_LogHeder.m_maxEntry + "\r\n";
-            dHeader = dHeader + "Now Entrys : " + m_LogHeder.m_nowEntry + "\r\n";
-            dHeader = dHeader + "1st Index  : " + m_LogHeder.m_1stIndex + "\r\n";
-            dHeader = dHeader + "Next Index : " + m_LogHeder.m_nxtIndex + "\r\n";
-            dHeader = dHeader + "Entry Size : " + m_LogHeder.m_sizeEntry + "\r\n";
-            dHeader = dHeader + "Directory  : " + m_LogHeder.m_numDirectroy + "\r\n";
-            dHeader = dHeader + "Lap Flag   : " + m_LogHeder.m_flgLap + "\r\n";
+            strHeader = strHeader + "MAX Entrys : " + m_LogHeder.m_maxEntry + "\r\n";
+            strHeader = strHeader + "Now Entrys : " + m_LogHeder.m_nowEntry + "\r\n";
+            strHeader = strHeader + "1st Index  : " + m_LogHeder.m_1stIndex + "\r\n";
+            strHeader = strHeader + "Next Index : " + m_LogHeder.m_nxtIndex + "\r\n";
+            strHeader = strHeader + "Entry Size : " + m_LogHeder.m_sizeEntry + "\r\n";
+            strHeader = strHeader + "Directory  : " + m_LogHeder.m_numDirectroy + "\r\n";
+            strHeader = strHeader + "Lap Flag   : " + m_LogHeder.m_flgLap + "\r\n";
             for (i = 0; i < m_PESLogEntrys.Count; i++)
             {
                 ent = (PESLogEntry)m_PESLogEntrys[i];
@@ -346,7 +346,7 @@ namespace NorteVex.SCSITestSequence
             sw.WriteLine("-- PES Log Dump --------------");
             sw.WriteLine(DumpData);
             sw.WriteLine("-- PES Log Header ------------");
-            sw.WriteLine(dHeader);
+            sw.WriteLine(strHeader);
             sw.WriteLine("-- PES Log Entry -------------");
             sw.WriteLine(sbPesEntry.ToString());
             sw.Close();
