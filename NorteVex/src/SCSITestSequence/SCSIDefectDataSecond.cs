@@ -107,7 +107,7 @@ namespace NorteVex.SCSITestSequence
             if (m_StepResult.ErrCode != 0 || m_StepResult.ErrCodeL10_main != 0)
             {
                 m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2") + ((byte)(TestCodeStep.H010X_DEFECT)).ToString("X2");
-                m_StepResult.TestStopFlag = 17;
+                m_StepResult.TestStopFlag = (byte)Enum_TestStopFlag.JustLog;
             }
             else
             {

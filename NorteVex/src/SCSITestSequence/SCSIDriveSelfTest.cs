@@ -142,7 +142,7 @@ namespace NorteVex.SCSITestSequence
 			// error code was set.
 			if(iResult == 4 || m_StepResult.ErrCodeL10_main != 0)
 			{
-				m_StepResult.TestStopFlag = 17;
+				m_StepResult.TestStopFlag = (byte)Enum_TestStopFlag.JustLog;
 			}
 			m_strErrMsg.Append(GetDSTResultText(iRslt));
 		
