@@ -177,31 +177,31 @@ namespace NorteVex.SCSITestSequence
             switch (m_Hddinfo.ProductType)
             {
                 case HDDInfoStruct.SAS_OD_H627:
-                    SCSIQualenixSSBLogTest clsObj1 = new SCSIQualenixSSBLogTest(m_aiTest,
+                    SCSIQualenixSSBLogTest clsQualenixSSBLog = new SCSIQualenixSSBLogTest(m_aiTest,
                                                 m_piSCSI, m_Hddinfo );
-                    RtnCot = clsObj1.GetSSBLogData(ref m_SSBEntrys);
-                    m_lngRDMTotal = clsObj1.m_lngRDMTotal;
-                    m_lngRHETotal = clsObj1.m_lngRHETotal;
-                    m_lngWHETotal = clsObj1.m_lngWHETotal;
-                    m_lngRRETotal = clsObj1.m_lngRRETotal;
-                    m_lngSKETotal = clsObj1.m_lngSKETotal;
+                    RtnCot = clsQualenixSSBLog.GetSSBLogData(ref m_SSBEntrys);
+                    m_lngRDMTotal = clsQualenixSSBLog.m_lngRDMTotal;
+                    m_lngRHETotal = clsQualenixSSBLog.m_lngRHETotal;
+                    m_lngWHETotal = clsQualenixSSBLog.m_lngWHETotal;
+                    m_lngRRETotal = clsQualenixSSBLog.m_lngRRETotal;
+                    m_lngSKETotal = clsQualenixSSBLog.m_lngSKETotal;
                     break;
                 case HDDInfoStruct.SATA_JASPER:
-                    SCSISJSSBLogTest clsObj2 = new SCSISJSSBLogTest(m_aiTest,
+                    SCSISJSSBLogTest clsSJSSBLog = new SCSISJSSBLogTest(m_aiTest,
                                                 m_piSCSI, m_Hddinfo );
                     // The helper is given the save path before the read, since it may write files
                     // during GetSSBLogData.
-                    clsObj2.SaveFilePath = this.SaveFilePath;
-                    RtnCot = clsObj2.GetSSBLogData(ref m_SSBEntrys);
-                    m_lngRDMTotal = clsObj2.m_lngRDMTotal;
-                    m_lngRHETotal = clsObj2.m_lngRHETotal;
-                    m_lngWHETotal = clsObj2.m_lngWHETotal;
-                    m_lngRRETotal = clsObj2.m_lngRRETotal;
-                    m_lngHWETotal = clsObj2.m_lngHWETotal;
-                    m_lngSHETotal = clsObj2.m_lngSHETotal;
-                    m_lngSRETotal = clsObj2.m_lngSRETotal;
-                    m_lngWRETotal = clsObj2.m_lngWRETotal;
-                    bIsFoundSnapShot = clsObj2.bIsFoundSnapShot;
+                    clsSJSSBLog.SaveFilePath = this.SaveFilePath;
+                    RtnCot = clsSJSSBLog.GetSSBLogData(ref m_SSBEntrys);
+                    m_lngRDMTotal = clsSJSSBLog.m_lngRDMTotal;
+                    m_lngRHETotal = clsSJSSBLog.m_lngRHETotal;
+                    m_lngWHETotal = clsSJSSBLog.m_lngWHETotal;
+                    m_lngRRETotal = clsSJSSBLog.m_lngRRETotal;
+                    m_lngHWETotal = clsSJSSBLog.m_lngHWETotal;
+                    m_lngSHETotal = clsSJSSBLog.m_lngSHETotal;
+                    m_lngSRETotal = clsSJSSBLog.m_lngSRETotal;
+                    m_lngWRETotal = clsSJSSBLog.m_lngWRETotal;
+                    bIsFoundSnapShot = clsSJSSBLog.bIsFoundSnapShot;
                     break;
                 case HDDInfoStruct.SCSI_CAVIAR:	
                 default:
@@ -656,16 +656,16 @@ namespace NorteVex.SCSITestSequence
             switch (m_Hddinfo.ProductType)
             {
                 case HDDInfoStruct.SAS_OD_H627:
-                    SCSIQualenixSSBLogTest clsObj1 = new SCSIQualenixSSBLogTest(m_aiTest,
+                    SCSIQualenixSSBLogTest clsQualenixSSBLog = new SCSIQualenixSSBLogTest(m_aiTest,
                                                                       m_piSCSI,
                                                                       m_Hddinfo );
-                    clsObj1.GetSSBLogText((uint)sts, ref m_SSBEntrys, ref rtnMsg);
+                    clsQualenixSSBLog.GetSSBLogText((uint)sts, ref m_SSBEntrys, ref rtnMsg);
                     break;
                 case HDDInfoStruct.SATA_JASPER:
-                    SCSISJSSBLogTest clsObj2 = new SCSISJSSBLogTest(m_aiTest,
+                    SCSISJSSBLogTest clsSJSSBLog = new SCSISJSSBLogTest(m_aiTest,
                                                                    m_piSCSI,
                                                                    m_Hddinfo );
-                    clsObj2.GetSSBLogText((uint)sts, ref m_SSBEntrys, m_alBufferRdLong, ref rtnMsg, bIsFoundSnapShot);
+                    clsSJSSBLog.GetSSBLogText((uint)sts, ref m_SSBEntrys, m_alBufferRdLong, ref rtnMsg, bIsFoundSnapShot);
                     break;
                 case HDDInfoStruct.SCSI_CAVIAR:		//SAS CV (Previous)
                 default:
@@ -684,10 +684,10 @@ namespace NorteVex.SCSITestSequence
             switch (m_Hddinfo.ProductType)
             {
                 case HDDInfoStruct.SATA_JASPER:
-                    SCSISJSSBLogTest clsObj2 = new SCSISJSSBLogTest(m_aiTest,
+                    SCSISJSSBLogTest clsSJSSBLog = new SCSISJSSBLogTest(m_aiTest,
                                                                    m_piSCSI,
                                                                    m_Hddinfo);
-                    clsObj2.ConvertEventList(ref m_SSBEntrys, ref csvDatList, ref m_lastestRHELog);
+                    clsSJSSBLog.ConvertEventList(ref m_SSBEntrys, ref csvDatList, ref m_lastestRHELog);
                     break;
                 default:
                     break;
@@ -705,14 +705,14 @@ namespace NorteVex.SCSITestSequence
             switch (m_Hddinfo.ProductType)
             {
                 case HDDInfoStruct.SAS_OD_H627:
-                    SCSIQualenixSSBLogTest clsObj1 = new SCSIQualenixSSBLogTest(m_aiTest,
+                    SCSIQualenixSSBLogTest clsQualenixSSBLog = new SCSIQualenixSSBLogTest(m_aiTest,
                                                 m_piSCSI, m_Hddinfo );
-                    clsObj1.SaveBinaryLog(ref m_SSBEntrys, ref m_StepResult);
+                    clsQualenixSSBLog.SaveBinaryLog(ref m_SSBEntrys, ref m_StepResult);
                     break;
                 case HDDInfoStruct.SATA_JASPER:
-                    SCSISJSSBLogTest clsObj2 = new SCSISJSSBLogTest(m_aiTest,
+                    SCSISJSSBLogTest clsSJSSBLog = new SCSISJSSBLogTest(m_aiTest,
                                                 m_piSCSI, m_Hddinfo );
-                    clsObj2.SaveBinaryLog(ref m_SSBEntrys, ref m_StepResult, m_alBufferRdLong, bIsFoundSnapShot);
+                    clsSJSSBLog.SaveBinaryLog(ref m_SSBEntrys, ref m_StepResult, m_alBufferRdLong, bIsFoundSnapShot);
                     break;
             }
         }
@@ -733,16 +733,16 @@ namespace NorteVex.SCSITestSequence
                 switch (m_Hddinfo.ProductType)
                 {
                     case HDDInfoStruct.SAS_OD_H627:
-                        SCSIQualenixSSBLogTest clsObj1 = new SCSIQualenixSSBLogTest(m_aiTest,
+                        SCSIQualenixSSBLogTest clsQualenixSSBLog = new SCSIQualenixSSBLogTest(m_aiTest,
                                                     m_piSCSI, m_Hddinfo );
-                        clsObj1.DecodeBinFile(ref m_SSBEntrys, ref m_StepResult, fs, 
+                        clsQualenixSSBLog.DecodeBinFile(ref m_SSBEntrys, ref m_StepResult, fs, 
                                             uiSizeAll, uiRev, uiSizeHead, uiOrig);
                         break;
                     case HDDInfoStruct.SATA_JASPER:
                         // Decoding needs no port or IO objects, so the helper is built from the
                         // drive info alone.
-                        SCSISJSSBLogTest clsObj2 = new SCSISJSSBLogTest(m_Hddinfo);
-                        clsObj2.DecodeBinFile(ref m_SSBEntrys, ref m_StepResult, fs, 
+                        SCSISJSSBLogTest clsSJSSBLog = new SCSISJSSBLogTest(m_Hddinfo);
+                        clsSJSSBLog.DecodeBinFile(ref m_SSBEntrys, ref m_StepResult, fs, 
                                             uiSizeAll, uiRev, uiSizeHead, uiOrig,
                                             m_alBufferRdLong, ref bIsFoundSnapShot);
                         break;
