@@ -831,8 +831,8 @@ namespace NorteVex.SCSITestSequence
 
             StreamWriter sw;
             string spath;
-            string rslt = "";
-            string rslt2 = "";
+            string strAGCGainDump = "";
+            string strIniGainDump = "";
 
             spath = Application.StartupPath;
             System.IO.Directory.CreateDirectory(spath + "\\Log_HdAmp");
@@ -840,10 +840,10 @@ namespace NorteVex.SCSITestSequence
             sw = new StreamWriter(spath, false);
             // The gain arrays are never filled in this class, so the dump shows whatever they were
             // initialised to.
-            rslt = GetDump512(m_bAGCGain);
-            rslt2 = GetDump512(m_bIniGain);
-            sw.WriteLine(rslt);
-            sw.WriteLine(rslt2);
+            strAGCGainDump = GetDump512(m_bAGCGain);
+            strIniGainDump = GetDump512(m_bIniGain);
+            sw.WriteLine(strAGCGainDump);
+            sw.WriteLine(strIniGainDump);
             sw.Close();
         }
     }

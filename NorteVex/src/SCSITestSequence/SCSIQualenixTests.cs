@@ -191,8 +191,8 @@ namespace NorteVex.SCSITestSequence
 			int rtValue = 0;
 			int i;
 			int iIndx;
-			ulong ulTime1;
-			uint uiTime2, uiTime3;
+			ulong ulLogItem;
+			uint uiSectorOffset, uiErrCountOffset;
 			
 			for (i = 0; i < m_strSMARTLogTable.Length; i++)
 			{
@@ -202,14 +202,14 @@ namespace NorteVex.SCSITestSequence
                 // Only the last item is read as a 4-byte value.
                 if (i == (m_strSMARTLogTable.Length-1))
                 {
-                    ulTime1 = (ulong)MAKEDWORD(bBuffer, iIndx);
+                    ulLogItem = (ulong)MAKEDWORD(bBuffer, iIndx);
                 }
                 else
                 {
-                    ulTime1 = MAKELONG64(bBuffer, iIndx);
+                    ulLogItem = MAKELONG64(bBuffer, iIndx);
                 }
 
-				m_ulSMARTLogList.Add(ulTime1);
+				m_ulSMARTLogList.Add(ulLogItem);
 			}
 			
 			// Error Count & Rec Count 
@@ -219,9 +219,9 @@ namespace NorteVex.SCSITestSequence
 
                 // Per-head sector counts start at 192 * i, and error counts start at 768 + 384 *
                 // i. For i = 1 these are 192 and 1152.
-                uiTime2 = (uint)(192 * i);
-                uiTime3 = (uint)(768 + 384 * i);
-				DecodeErrorCNT(ref smtEntry, m_NumHeads, m_Entrys, uiTime2, uiTime3);
+                uiSectorOffset = (uint)(192 * i);
+                uiErrCountOffset = (uint)(768 + 384 * i);
+				DecodeErrorCNT(ref smtEntry, m_NumHeads, m_Entrys, uiSectorOffset, uiErrCountOffset);
 
 				m_alSMARTErrCntList.Add(smtEntry);
 
@@ -284,7 +284,7 @@ namespace NorteVex.SCSITestSequence
 		}
 
 		public int DecodeErrorCNT(ref SMARTLogSctCntEntry smtEntry, int nHeads,
-			int nEntry, uint offset1, uint offset2)
+			int nEntry, uint uiSectorOffset, uint uiErrCountOffset)
 		{
 			int rtValue = 0;
 			int iIndx;
@@ -294,7 +294,7 @@ namespace NorteVex.SCSITestSequence
 			i=0;
 			for (; i < nHeads; i++)
 			{
-				iIndx = (int)offset1 + (8 * i);
+				iIndx = (int)uiSectorOffset + (8 * i);
 				smtEntry.m_ulSectors[i] = MAKELONG64(m_bBuffer, iIndx);
 								
 			}
@@ -306,8 +306,8 @@ namespace NorteVex.SCSITestSequence
 				for (; i < nHeads; i++)
 				{
 					// Each head takes 16 bytes, with one 4-byte count per entry. With 10 heads and
-					// 4 entries the block spans 160 bytes from offset2.
-					iIndx = (int)offset2 + (16 * i) + (4 * j); 
+					// 4 entries the block spans 160 bytes from uiErrCountOffset.
+					iIndx = (int)uiErrCountOffset + (16 * i) + (4 * j); 
 					smtEntry.m_uiErrCount[i,j] = MAKEDWORD(m_bBuffer, iIndx);
 
 				}
@@ -322,9 +322,9 @@ namespace NorteVex.SCSITestSequence
 		/// </summary>
 		/// <param name="uiEntry"></param>
 		/// <param name="nRetry"></param>
-		/// <param name="offset1"></param>
+		/// <param name="uiOffset"></param>
 		/// <returns></returns>
-		public int DecodeRecoveryCNT(ref uint [] uiEntry, int nRetry, uint offset1)
+		public int DecodeRecoveryCNT(ref uint [] uiEntry, int nRetry, uint uiOffset)
 		{
 			int rtValue = 0;
 			int iIndx;
@@ -333,7 +333,7 @@ namespace NorteVex.SCSITestSequence
 			i=0;
 			for (; i < nRetry; i++)
 			{
-				iIndx = (int)offset1 + (4 * i);
+				iIndx = (int)uiOffset + (4 * i);
 				uiEntry[i] = MAKEDWORD(m_bBuffer, iIndx);
 			}
 			

@@ -160,21 +160,21 @@ namespace NorteVex.SCSITestSequence
 
             m_StepResult.ErrCodeList = new ArrayList();
 
-            int iRet2 = CheckSMARTReadAttribute(); 
+            int iReadStatus = CheckSMARTReadAttribute(); 
 
             // 0 is success, 5 is an unsupported drive, and any other value is a command failure.
-            if (iRet2 == 0)
+            if (iReadStatus == 0)
             {
                 m_StepResult.ErrCode = 0;
                 m_StepResult.TestStopFlag = 0;
                 iRet = 1;                                   // normal termination.
-				m_strErrMsg.Append(GetSMARTLogText(iRet2));
+				m_strErrMsg.Append(GetSMARTLogText(iReadStatus));
             }
-            else if(iRet2 == 5)
+            else if(iReadStatus == 5)
             {
                 m_StepResult.ErrCode = 0;
                 m_StepResult.TestStopFlag = 0;
-				m_strErrMsg.Append(GetSMARTLogText(iRet2));
+				m_strErrMsg.Append(GetSMARTLogText(iReadStatus));
                 // An unsupported drive is not counted as an error code but gets result code 4 so
                 // it can be told apart from a normal end.
                 iRet = 4;
@@ -183,7 +183,7 @@ namespace NorteVex.SCSITestSequence
             {
                 m_StepResult.TestStopFlag = 0;
                 m_StepResult.ErrCode = 3;
-				m_strErrMsg.Append(GetSMARTLogText(iRet2));
+				m_strErrMsg.Append(GetSMARTLogText(iReadStatus));
                 iRet = 1;
             }
 
@@ -195,7 +195,7 @@ namespace NorteVex.SCSITestSequence
             
 
             // Returns the raw check result, not the result code stored in m_iRsltCode.
-            return iRet2;
+            return iReadStatus;
         }
 
 
