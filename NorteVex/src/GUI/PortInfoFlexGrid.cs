@@ -69,17 +69,17 @@ namespace NorteVex.GUI
         /// </summary>
         private int CheckStepNumMax(NorteVex.Common.TestConditionStruct[,] TestCond)
         {
-            int num2;
-            int num = 0;
+            int portSteps;
+            int maxSteps = 0;
             for (int i = 1; i <= Form1.pMaxPortNumber; i++)
             {
-                num2 = this.CheckStepNum(TestCond, i);
-                if (num < num2)
+                portSteps = this.CheckStepNum(TestCond, i);
+                if (maxSteps < portSteps)
                 {
-                    num = num2;
+                    maxSteps = portSteps;
                 }
             }
-            return num;
+            return maxSteps;
         }
 
         /// <summary>

@@ -1130,13 +1130,13 @@ namespace NorteVex.GUI
 			iniFile.WriteIniFileWithAPI(section, key, value);
 			// Fallback for log folders whose entry is empty or cannot be created. The fallback
 			// folder itself is not created here.
-			string text = Application.StartupPath + "\\log";
+			string defaultLogFolder = Application.StartupPath + "\\log";
 			section = "Folder";
 			key = "Text Log Folder";
 			value = txtTextLogFolder.Text;
 			if (CheckandCreateFolder(value) == 1)
 			{
-				value = text;
+				value = defaultLogFolder;
 			}
 			iniFile.WriteIniFileWithAPI(section, key, value);
 			section = "Folder";
@@ -1164,7 +1164,7 @@ namespace NorteVex.GUI
 			value = txtSummaryLogFolder.Text;
 			if (CheckandCreateFolder(value) == 1)
 			{
-				value = text;
+				value = defaultLogFolder;
 			}
 			iniFile.WriteIniFileWithAPI(section, key, value);
 			section = "Folder";
@@ -1172,7 +1172,7 @@ namespace NorteVex.GUI
 			value = txtDBFolder.Text;
 			if (CheckandCreateFolder(value) == 1)
 			{
-				value = text;
+				value = defaultLogFolder;
 			}
 			iniFile.WriteIniFileWithAPI(section, key, value);
 			section = "Folder";
@@ -1180,7 +1180,7 @@ namespace NorteVex.GUI
 			value = txtRomChkLogFolder.Text;
 			if (CheckandCreateFolder(value) == 1)
 			{
-				value = text;
+				value = defaultLogFolder;
 			}
 			iniFile.WriteIniFileWithAPI(section, key, value);
 			section = "Folder";
@@ -1256,17 +1256,17 @@ namespace NorteVex.GUI
 		private void LoadIniFile()
 		{
 			IniFile iniFile = new IniFile();
-			string text = "ModelType";
-			string text2 = "SerialNo";
-			string text3 = "False";
-			string text4 = Application.StartupPath;
-			string text5 = Application.StartupPath + "\\log";
+			string defaultFolderComposition = "ModelType";
+			string defaultFileComposition = "SerialNo";
+			string defaultPortNo = "False";
+			string defaultScriptFolder = Application.StartupPath;
+			string defaultLogFolder = Application.StartupPath + "\\log";
 			string section = "Folder";
 			string key = "Test Script Folder";
-			txtTestScriptFolder.Text = iniFile.ReadIniFileWithAPI(section, key, text4);
+			txtTestScriptFolder.Text = iniFile.ReadIniFileWithAPI(section, key, defaultScriptFolder);
 			section = "Folder";
 			key = "Text Log Folder";
-			txtTextLogFolder.Text = iniFile.ReadIniFileWithAPI(section, key, text5);
+			txtTextLogFolder.Text = iniFile.ReadIniFileWithAPI(section, key, defaultLogFolder);
 			section = "Folder";
 			key = "Text Log Folder DefaultSetting";
 			string defValue = "True";
@@ -1294,12 +1294,12 @@ namespace NorteVex.GUI
 			}
 			section = "Folder";
 			key = "Text Log Folder SubDivision";
-			defValue = text;
+			defValue = defaultFolderComposition;
 			txtFoldarComposition.Text = iniFile.ReadIniFileWithAPI(section, key, defValue);
 			// Copy the text before selecting list items. Each selection fires CreateExample, which
 			// rewrites txtFoldarComposition.
-			string text6 = txtFoldarComposition.Text;
-			string[] array2;
+			string composition = txtFoldarComposition.Text;
+			string[] folderParts;
 			string[] array;
 			// The separator follows the partition checkbox, matching CreateExample. For example,
 			// "ModelType\SerialNo" fills listfolder1 and listfolder2. Parts beyond the third are
@@ -1310,7 +1310,7 @@ namespace NorteVex.GUI
 				{
 					'\\'
 				};
-				array = (array2 = text6.Split(separator));
+				array = (folderParts = composition.Split(separator));
 			}
 			else
 			{
@@ -1318,26 +1318,26 @@ namespace NorteVex.GUI
 				{
 					'+'
 				};
-				array = (array2 = text6.Split(separator));
+				array = (folderParts = composition.Split(separator));
 			}
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < folderParts.Length; i++)
 			{
 				switch (i)
 				{
 				case 0:
-					listfolder1.SelectedItem = array2[i];
+					listfolder1.SelectedItem = folderParts[i];
 					break;
 				case 1:
-					listfolder2.SelectedItem = array2[i];
+					listfolder2.SelectedItem = folderParts[i];
 					break;
 				case 2:
-					listfolder3.SelectedItem = array2[i];
+					listfolder3.SelectedItem = folderParts[i];
 					break;
 				}
 			}
 			section = "Folder";
 			key = "Text Log Folder PortNo";
-			defValue = text3;
+			defValue = defaultPortNo;
 			if (iniFile.ReadIniFileWithAPI(section, key, defValue) == "True")
 			{
 				chkPortadd.Checked = true;
@@ -1348,35 +1348,35 @@ namespace NorteVex.GUI
 			}
 			section = "Folder";
 			key = "Text Log filename";
-			defValue = text2;
+			defValue = defaultFileComposition;
 			txtFileComposition.Text = iniFile.ReadIniFileWithAPI(section, key, defValue);
-			text6 = txtFileComposition.Text;
+			composition = txtFileComposition.Text;
 			char[] separator2 = new char[1]
 			{
 				'_'
 			};
-			string[] array3 = text6.Split(separator2);
-			for (int j = 0; j < array3.Length; j++)
+			string[] fileParts = composition.Split(separator2);
+			for (int j = 0; j < fileParts.Length; j++)
 			{
 				switch (j)
 				{
 				case 0:
-					listfile1.SelectedItem = array3[j];
+					listfile1.SelectedItem = fileParts[j];
 					break;
 				case 1:
-					listfile2.SelectedItem = array3[j];
+					listfile2.SelectedItem = fileParts[j];
 					break;
 				case 2:
-					listfile3.SelectedItem = array3[j];
+					listfile3.SelectedItem = fileParts[j];
 					break;
 				}
 			}
 			section = "Folder";
 			key = "Summary Log Folder";
-			txtSummaryLogFolder.Text = iniFile.ReadIniFileWithAPI(section, key, text5);
+			txtSummaryLogFolder.Text = iniFile.ReadIniFileWithAPI(section, key, defaultLogFolder);
 			section = "Folder";
 			key = "DB Folder";
-			txtDBFolder.Text = iniFile.ReadIniFileWithAPI(section, key, text5);
+			txtDBFolder.Text = iniFile.ReadIniFileWithAPI(section, key, defaultLogFolder);
 			section = "Folder";
 			key = "Rom Check Log Folder";
 			txtRomChkLogFolder.Text = iniFile.ReadIniFileWithAPI(section, key, Application.StartupPath + "\\RomChk");
@@ -1386,11 +1386,11 @@ namespace NorteVex.GUI
 			section = "LimitOfDisplay";
 			key = "Event Log";
 			// Any value other than "FALSE" in any case counts as checked.
-			string text7 = iniFile.ReadIniFileWithAPI(section, key, "TRUE");
-			if (text7 != null)
+			string value = iniFile.ReadIniFileWithAPI(section, key, "TRUE");
+			if (value != null)
 			{
-				text7 = text7.ToUpper();
-				if (text7 == "FALSE")
+				value = value.ToUpper();
+				if (value == "FALSE")
 				{
 					chkLimitEvent.Checked = false;
 				}
@@ -1400,11 +1400,11 @@ namespace NorteVex.GUI
 				}
 			}
 			key = "Defect Map";
-			text7 = iniFile.ReadIniFileWithAPI(section, key, "TRUE");
-			if (text7 != null)
+			value = iniFile.ReadIniFileWithAPI(section, key, "TRUE");
+			if (value != null)
 			{
-				text7 = text7.ToUpper();
-				if (text7 == "FALSE")
+				value = value.ToUpper();
+				if (value == "FALSE")
 				{
 					chkLimitDefect.Checked = false;
 				}
@@ -1415,18 +1415,18 @@ namespace NorteVex.GUI
 			}
 			section = "LimitofPOH";
 			key = "POH VALUE";
-			text7 = iniFile.ReadIniFileWithAPI(section, key, "0");
+			value = iniFile.ReadIniFileWithAPI(section, key, "0");
 			// The stored value must parse as a decimal within the control's range of 0 to 10000.
-			numericUpDown1.Value = Convert.ToDecimal(text7);
+			numericUpDown1.Value = Convert.ToDecimal(value);
 			section = "DisplayOfDetailErrorCode";
 			key = "DetailErrorCode";
 			// The INI default of FALSE overrides the designer's Checked = true when the key is
 			// missing.
-			text7 = iniFile.ReadIniFileWithAPI(section, key, "FALSE");
-			if (text7 != null)
+			value = iniFile.ReadIniFileWithAPI(section, key, "FALSE");
+			if (value != null)
 			{
-				text7 = text7.ToUpper();
-				if (text7 == "FALSE")
+				value = value.ToUpper();
+				if (value == "FALSE")
 				{
 					chkDisplayOfDetailErrCd.Checked = false;
 				}
@@ -1443,13 +1443,13 @@ namespace NorteVex.GUI
 			// The setting is parsed as decimal digits, and any non-digit makes the mode 1. For
 			// example, "3" gives 3 and "3a" gives 1. The byte cast wraps, so "300" gives 44. This
 			// dialog reads the key but never writes it.
-			text7 = iniFile.ReadIniFileWithAPI(section, key, "1");
-			if (text7 != null)
+			value = iniFile.ReadIniFileWithAPI(section, key, "1");
+			if (value != null)
 			{
 				int num = 0;
-				for (int j = 0; j < text7.ToCharArray().Length; j++)
+				for (int j = 0; j < value.ToCharArray().Length; j++)
 				{
-					char c = text7.ToCharArray()[j];
+					char c = value.ToCharArray()[j];
 					if (c >= '0' && c <= '9')
 					{
 						byte b = Convert.ToByte(c.ToString(), 10);
@@ -1471,11 +1471,11 @@ namespace NorteVex.GUI
 			}
 			section = "Script Setting";
 			key = "Script Lock";
-			text7 = iniFile.ReadIniFileWithAPI(section, key, "FALSE");
-			if (text7 != null)
+			value = iniFile.ReadIniFileWithAPI(section, key, "FALSE");
+			if (value != null)
 			{
-				text7 = text7.ToUpper();
-				if (text7 == "FALSE")
+				value = value.ToUpper();
+				if (value == "FALSE")
 				{
 					chkScriptLock.Checked = false;
 				}
@@ -1486,11 +1486,11 @@ namespace NorteVex.GUI
 			}
 			section = "Script Setting";
 			key = "Show External Sequence Only";
-			text7 = iniFile.ReadIniFileWithAPI(section, key, "FALSE");
-			if (text7 != null)
+			value = iniFile.ReadIniFileWithAPI(section, key, "FALSE");
+			if (value != null)
 			{
-				text7 = text7.ToUpper();
-				if (text7 == "FALSE")
+				value = value.ToUpper();
+				if (value == "FALSE")
 				{
 					chkShowStdSeq.Checked = false;
 				}
@@ -1581,7 +1581,7 @@ namespace NorteVex.GUI
 
 		private bool SelectScriptFile()
 		{
-            string text = System.Windows.Forms.Application.StartupPath + "\\TestCond.inf";
+            string testCondFile = System.Windows.Forms.Application.StartupPath + "\\TestCond.inf";
 			FileWriteRead fileWriteRead = new FileWriteRead();
 			frmSetTestCond.RunningFlag = true;
 			frmSetTestCond setTestCondForm = new frmSetTestCond();
@@ -1593,7 +1593,7 @@ namespace NorteVex.GUI
 			{
 				LoadIniFile();
 				// The file must hold a List<TestConditionStruct[]>.
-				localCond = (List<TestConditionStruct[]>)fileWriteRead.FileLoad(text);
+				localCond = (List<TestConditionStruct[]>)fileWriteRead.FileLoad(testCondFile);
 			}
 			return true;
 		}
@@ -1614,38 +1614,38 @@ namespace NorteVex.GUI
 		{
 			// Only the first dropped path is used, and DragEnter accepts any file drop, so the
 			// path may be a file.
-			string[] array = (string[])e.Data.GetData(DataFormats.FileDrop, false);
-			txtTestScriptFolder.Text = array[0];
+			string[] droppedPaths = (string[])e.Data.GetData(DataFormats.FileDrop, false);
+			txtTestScriptFolder.Text = droppedPaths[0];
 		}
 
 		private void txtTextLogFolder_DragDrop(object sender, DragEventArgs e)
 		{
-			string[] array = (string[])e.Data.GetData(DataFormats.FileDrop, false);
-			txtTextLogFolder.Text = array[0];
+			string[] droppedPaths = (string[])e.Data.GetData(DataFormats.FileDrop, false);
+			txtTextLogFolder.Text = droppedPaths[0];
 		}
 
 		private void txtSummaryLogFolder_DragDrop(object sender, DragEventArgs e)
 		{
-			string[] array = (string[])e.Data.GetData(DataFormats.FileDrop, false);
-			txtSummaryLogFolder.Text = array[0];
+			string[] droppedPaths = (string[])e.Data.GetData(DataFormats.FileDrop, false);
+			txtSummaryLogFolder.Text = droppedPaths[0];
 		}
 
 		private void txtDBFolder_DragDrop(object sender, DragEventArgs e)
 		{
-			string[] array = (string[])e.Data.GetData(DataFormats.FileDrop, false);
-			txtDBFolder.Text = array[0];
+			string[] droppedPaths = (string[])e.Data.GetData(DataFormats.FileDrop, false);
+			txtDBFolder.Text = droppedPaths[0];
 		}
 
 		private void txtRomChkLogFolder_DragDrop(object sender, DragEventArgs e)
 		{
-			string[] array = (string[])e.Data.GetData(DataFormats.FileDrop, false);
-			txtRomChkLogFolder.Text = array[0];
+			string[] droppedPaths = (string[])e.Data.GetData(DataFormats.FileDrop, false);
+			txtRomChkLogFolder.Text = droppedPaths[0];
 		}
 
 		private void txtUserInfoFolder_DragDrop(object sender, DragEventArgs e)
 		{
-			string[] array = (string[])e.Data.GetData(DataFormats.FileDrop, false);
-			txtUserInfoFolder.Text = array[0];
+			string[] droppedPaths = (string[])e.Data.GetData(DataFormats.FileDrop, false);
+			txtUserInfoFolder.Text = droppedPaths[0];
 		}
 
 		/// <summary>
@@ -1656,60 +1656,60 @@ namespace NorteVex.GUI
 		/// </summary>
 		private void CreateExample()
 		{
-			string text = "";
-			string text2 = "";
-			string text3 = "";
+			string folderComposition = "";
+			string separator = "";
+			string fileComposition = "";
 			if (!chkDefultComposition.Checked)
 			{
 				if (chkFolderdivid.Checked)
 				{
-					text2 = "\\";
+					separator = "\\";
 				}
 				else
 				{
-					text2 = "+";
+					separator = "+";
 				}
 				if (listfolder1.Text != "None" && listfolder1.Text != "")
 				{
-					text = text + listfolder1.Text + text2;
+					folderComposition = folderComposition + listfolder1.Text + separator;
 				}
 				if (listfolder2.Text != "None" && listfolder2.Text != "")
 				{
-					text = text + listfolder2.Text + text2;
+					folderComposition = folderComposition + listfolder2.Text + separator;
 				}
 				if (listfolder3.Text != "None" && listfolder3.Text != "")
 				{
-					text = text + listfolder3.Text + text2;
+					folderComposition = folderComposition + listfolder3.Text + separator;
 				}
 				// Drop the trailing separator left by the last appended part.
-				if (text.Length > 0)
+				if (folderComposition.Length > 0)
 				{
-					text = text.Remove(text.Length - 1, 1);
+					folderComposition = folderComposition.Remove(folderComposition.Length - 1, 1);
 				}
-				txtFoldarComposition.Text = text;
+				txtFoldarComposition.Text = folderComposition;
 				if (listfile1.Text != "None" && listfile1.Text != "")
 				{
-					text3 = text3 + listfile1.Text + "_";
+					fileComposition = fileComposition + listfile1.Text + "_";
 				}
 				if (listfile2.Text != "None" && listfile2.Text != "")
 				{
-					text3 = text3 + listfile2.Text + "_";
+					fileComposition = fileComposition + listfile2.Text + "_";
 				}
 				if (listfile3.Text != "None" && listfile3.Text != "")
 				{
-					text3 = text3 + listfile3.Text + "_";
+					fileComposition = fileComposition + listfile3.Text + "_";
 				}
 				// With the port number on, the last "_" stays as the separator before "portNo".
 				// With no parts selected, the file name is just "portNo".
 				if (chkPortadd.Checked)
 				{
-					text3 += "portNo";
+					fileComposition += "portNo";
 				}
-				else if (text3.Length > 0)
+				else if (fileComposition.Length > 0)
 				{
-					text3 = text3.Remove(text3.Length - 1, 1);
+					fileComposition = fileComposition.Remove(fileComposition.Length - 1, 1);
 				}
-				txtFileComposition.Text = text3;
+				txtFileComposition.Text = fileComposition;
 			}
 			else
 			{
@@ -1799,23 +1799,23 @@ namespace NorteVex.GUI
 		{
 			if (chkShowStdSeq.Checked)
 			{
-				bool flag = false;
-				string text = Application.StartupPath + "\\sct\\";
-				if (!System.IO.Directory.Exists(text))
+				bool found = false;
+				string sctFolder = Application.StartupPath + "\\sct\\";
+				if (!System.IO.Directory.Exists(sctFolder))
 				{
-					System.IO.Directory.CreateDirectory(text);
+					System.IO.Directory.CreateDirectory(sctFolder);
 				}
-				string[] files = System.IO.Directory.GetFiles(text, "*.sct");
+				string[] files = System.IO.Directory.GetFiles(sctFolder, "*.sct");
 				FileWriteRead fileWriteRead = new FileWriteRead();
 				string[] array = files;
 				foreach (string fname in array)
 				{
 					try
 					{
-						TestConditionStruct[] array2 = (TestConditionStruct[])fileWriteRead.FileLoad(fname);
-						if (!(array2[0].ItemNameForDisplay == "Firmware Update") && !(array2[0].ItemNameForDisplay == "STD SEQ + WRITE ABORT DETECTION"))
+						TestConditionStruct[] conditions = (TestConditionStruct[])fileWriteRead.FileLoad(fname);
+						if (!(conditions[0].ItemNameForDisplay == "Firmware Update") && !(conditions[0].ItemNameForDisplay == "STD SEQ + WRITE ABORT DETECTION"))
 						{
-							flag = true;
+							found = true;
 							break;
 						}
 					}
@@ -1826,7 +1826,7 @@ namespace NorteVex.GUI
 					{
 					}
 				}
-				if (!flag)
+				if (!found)
 				{
 					MessageBox.Show("External sequence file not found.");
 					// Unchecking fires this handler again with Checked false, which does nothing.

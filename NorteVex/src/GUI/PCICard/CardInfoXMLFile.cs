@@ -34,9 +34,9 @@ namespace NorteVex.GUI.PCICard
 					new XmlSerializer(typeof(CardInfoStruct[]));
 				FileStream fs = 
 					new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-				object obj = serializer.Deserialize(fs);
+				object cardInfo = serializer.Deserialize(fs);
 				fs.Close();
-				return (CardInfoStruct[])obj;
+				return (CardInfoStruct[])cardInfo;
 			}
 			else
 			{

@@ -1014,9 +1014,9 @@ namespace NorteVex.GUI.PCICard
             n = 0;
             ArrayList allcard = new ArrayList();
             AspiIO aspi = new AspiIO();
-            int flag = aspi.LoadAspi();
+            int aspiLoadResult = aspi.LoadAspi();
 
-            if (flag != 0)
+            if (aspiLoadResult != 0)
             {
                 uint r = aspi.GetAPSI32Support();
                 // The packed support word is split as follows: bits 8-15 are the status byte and
@@ -1879,9 +1879,9 @@ namespace NorteVex.GUI.PCICard
         {
             DirectIO di = new DirectIO();
             di.io_init();
-            uint num = di.PCI_CountCards();
+            uint cardCount = di.PCI_CountCards();
             // Two entries per card: vendor id then device id.
-            uint[] pBuf = new uint[num * 2];
+            uint[] pBuf = new uint[cardCount * 2];
 
             // The buffer is pinned so the native call can fill it; a zero card count gives an
             // empty array.
@@ -1895,7 +1895,7 @@ namespace NorteVex.GUI.PCICard
             di.io_end();
 
             String str = "";
-            for (int i = 0; i < (int)num; i++)
+            for (int i = 0; i < (int)cardCount; i++)
             {
                 // pBuf holds vendor/device pairs. Each is shown as "vendor,device" in hex without
                 // a prefix, which the selection handler splits back on the comma.
