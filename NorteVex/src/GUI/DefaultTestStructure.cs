@@ -320,8 +320,7 @@ namespace NorteVex.GUI
             switch (iIndex)
             {                
                 case 0:
-                    TestConditionStruct[] tc0 = (TestConditionStruct[])tc.SetDefaultCondition((byte)PinfoSTDTestMode.UDRead);                    
-                    return tc0;
+                    return (TestConditionStruct[])tc.SetDefaultCondition((byte)PinfoSTDTestMode.UDRead);
                 case 1:
                     return (TestConditionStruct[])tc.SetDefaultConditionWithSeqRdVerify((byte)PinfoSTDTestMode.SeqRead);
                 case 2:

@@ -974,8 +974,7 @@ namespace NorteVex.GUI
 		public override int StartUnit()
 		{
 			StartUnit starttyp = new StartUnit(m_aiTest, m_piSCSI);
-			int status = starttyp.IssueCommand();
-			return status;
+			return starttyp.IssueCommand();
 		}
 
 		/// <summary>
@@ -985,8 +984,7 @@ namespace NorteVex.GUI
 		public override int StopUnit()
 		{
 			StopUnit stoptyp = new StopUnit(m_aiTest, m_piSCSI);
-			int status = stoptyp.IssueCommand();
-			return status;
+			return stoptyp.IssueCommand();
 		}
 
 		public override string GetRsvAreaMaping()

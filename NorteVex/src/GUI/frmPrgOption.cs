@@ -1300,7 +1300,6 @@ namespace NorteVex.GUI
 			// rewrites txtFoldarComposition.
 			string composition = txtFoldarComposition.Text;
 			string[] folderParts;
-			string[] array;
 			// The separator follows the partition checkbox, matching CreateExample. For example,
 			// "ModelType\SerialNo" fills listfolder1 and listfolder2. Parts beyond the third are
 			// ignored, and missing parts leave the SettingINI defaults.
@@ -1310,7 +1309,7 @@ namespace NorteVex.GUI
 				{
 					'\\'
 				};
-				array = (folderParts = composition.Split(separator));
+				folderParts = composition.Split(separator);
 			}
 			else
 			{
@@ -1318,7 +1317,7 @@ namespace NorteVex.GUI
 				{
 					'+'
 				};
-				array = (folderParts = composition.Split(separator));
+				folderParts = composition.Split(separator);
 			}
 			for (int i = 0; i < folderParts.Length; i++)
 			{
@@ -1504,8 +1503,7 @@ namespace NorteVex.GUI
 		private string GetDirNameWithOpenFileDialog(string defaultDir)
 		{
 			BrowseFolder browseFolder = new BrowseFolder();
-			string result = browseFolder.BrowseDialog("Folder Select", this);
-			return result;
+			return browseFolder.BrowseDialog("Folder Select", this);
 		}
 
 		private void butTSFolder_Click(object sender, EventArgs e)
@@ -1717,8 +1715,7 @@ namespace NorteVex.GUI
 				txtFileComposition.Text = "SerialNo";
 			}
 			labelExample.Text = "For Example.\r\n";
-			Label label = labelExample;
-			label.Text = label.Text + "      " + txtFoldarComposition.Text + "\\" + txtFileComposition.Text + ".log";
+			labelExample.Text = labelExample.Text + "      " + txtFoldarComposition.Text + "\\" + txtFileComposition.Text + ".log";
 		}
 
 		private void listfolder1_SelectedValueChanged(object sender, EventArgs e)
@@ -1807,8 +1804,7 @@ namespace NorteVex.GUI
 				}
 				string[] files = System.IO.Directory.GetFiles(sctFolder, "*.sct");
 				FileWriteRead fileWriteRead = new FileWriteRead();
-				string[] array = files;
-				foreach (string fname in array)
+				foreach (string fname in files)
 				{
 					try
 					{
