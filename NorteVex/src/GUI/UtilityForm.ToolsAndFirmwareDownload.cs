@@ -390,20 +390,20 @@ namespace NorteVex.GUI
 
 		private void btnWriteLong_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton( (int)HDDUtilityControl.BUTION_UPDATE_START );
+			UpdateButton( HDDUtilityControl.BUTION_UPDATE_START );
 
 			Cursor.Current = Cursors.WaitCursor;
 			textBox1.Text = m_Utility.IssueWriteLong(txtSetLBA.Text);
 			SetStatus(m_Utility.m_status);
 
-			UpdateButton( (int)HDDUtilityControl.BUTTON_UPDATE_END );
+			UpdateButton( HDDUtilityControl.BUTTON_UPDATE_END );
 			Cursor.Current = Cursors.Default;		
 		}
 
 		private void btnModeDump_Click(object sender, System.EventArgs e)
 		{
 			byte byPageControl=0;
-			UpdateButton( (int)HDDUtilityControl.BUTION_UPDATE_START );
+			UpdateButton( HDDUtilityControl.BUTION_UPDATE_START );
 
 			Cursor.Current = Cursors.WaitCursor;
 			switch(cmbMdCtrl.Text)
@@ -432,7 +432,7 @@ namespace NorteVex.GUI
 				textBox1.Text = m_Utility.GetModePageDump(Convert.ToByte(txtPage.Text,16),byPageControl,chkDumpNewWindow2.Checked);
 			else
 				MessageBox.Show("Please selcet the Control value.");
-			UpdateButton( (int)HDDUtilityControl.BUTTON_UPDATE_END );
+			UpdateButton( HDDUtilityControl.BUTTON_UPDATE_END );
 			Cursor.Current = Cursors.Default;
 		}
 
@@ -462,14 +462,14 @@ namespace NorteVex.GUI
 
 		private void btnServoCheck_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton( (int)HDDUtilityControl.BUTION_UPDATE_START );
+			UpdateButton( HDDUtilityControl.BUTION_UPDATE_START );
 
 			Cursor.Current = Cursors.WaitCursor;
 			// Cylinder and head are parsed as hex. Empty or out-of-range text stops the check.
 			if( !IsHexValue(TextCyl.Text, UInt16.MaxValue) || !IsHexValue(TextHead.Text, Byte.MaxValue) )
 			{
 				MessageBox.Show("Please input the Cylinder and Head values.");
-				UpdateButton( (int)HDDUtilityControl.BUTTON_UPDATE_END );
+				UpdateButton( HDDUtilityControl.BUTTON_UPDATE_END );
 				Cursor.Current = Cursors.Default;
 				return;
 			}
@@ -495,7 +495,7 @@ namespace NorteVex.GUI
 			textBox1.Text = m_Utility.ServoCheckLog(iCyl ,byHead ,iPower);
 			SetStatus(m_Utility.m_status);
 
-			UpdateButton( (int)HDDUtilityControl.BUTTON_UPDATE_END );
+			UpdateButton( HDDUtilityControl.BUTTON_UPDATE_END );
 			Cursor.Current = Cursors.Default;
 		}
 
@@ -529,7 +529,7 @@ namespace NorteVex.GUI
 		private void btnSetMaxAddress_Click(object sender, System.EventArgs e)
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			UpdateButton( (int)HDDUtilityControl.BUTION_UPDATE_START );
+			UpdateButton( HDDUtilityControl.BUTION_UPDATE_START );
 
 			UInt64 iClipCapa=0 ;
 			// && binds tighter than ||, so this runs when the max box is ticked, or when the text
@@ -557,7 +557,7 @@ namespace NorteVex.GUI
 				}
 			}
 
-			UpdateButton( (int)HDDUtilityControl.BUTTON_UPDATE_END );
+			UpdateButton( HDDUtilityControl.BUTTON_UPDATE_END );
 			Cursor.Current = Cursors.Default;
 		}
 
@@ -583,11 +583,11 @@ namespace NorteVex.GUI
 		private void btnBitFlip_Click(object sender, System.EventArgs e)
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			UpdateButton( (int)HDDUtilityControl.BUTION_UPDATE_START );
+			UpdateButton( HDDUtilityControl.BUTION_UPDATE_START );
 
 			m_Utility.ShowBitFlip(this , m_iRestrict);
 
-			UpdateButton( (int)HDDUtilityControl.BUTTON_UPDATE_END );
+			UpdateButton( HDDUtilityControl.BUTTON_UPDATE_END );
 			Cursor.Current = Cursors.Default;
 		}
 
@@ -673,7 +673,7 @@ namespace NorteVex.GUI
 				// Lets the warning paint before the download blocks the UI thread.
 				Application.DoEvents();
 			
-				UpdateButton( (int)HDDUtilityControl.BUTION_UPDATE_START );
+				UpdateButton( HDDUtilityControl.BUTION_UPDATE_START );
 
 				Cursor.Current = Cursors.WaitCursor;
 				textBox1.Text += m_Utility.FirmwareDownload(fileName);
@@ -686,7 +686,7 @@ namespace NorteVex.GUI
 
 				ClearFWFileSelectList();
 			
-				UpdateButton( (int)HDDUtilityControl.BUTTON_UPDATE_END );
+				UpdateButton( HDDUtilityControl.BUTTON_UPDATE_END );
 	
 				Cursor.Current = Cursors.Default;		
 			}

@@ -14,7 +14,7 @@ namespace NorteVex.GUI.PCICard
         // Item count number of info struct
         private const int DUMY_PORTINFO_NUMBER = 20;
         private string filename;
-        private HBAInfo[] pi = new HBAInfo[(int)DUMY_PORTINFO_NUMBER + 1];
+        private HBAInfo[] pi = new HBAInfo[DUMY_PORTINFO_NUMBER + 1];
 
         public HBAInfoClass() : base()
         {

@@ -18,7 +18,7 @@ namespace NorteVex.GUI.PCICard
         /// <summary>
         /// 21 entries, indices 0..20. Index 20 is reserved for NA ports and cleared after loading.
         /// </summary>
-        private PortInfo[] pi = new PortInfo[(int)DUMY_PORTINFO_NUMBER + 1];
+        private PortInfo[] pi = new PortInfo[DUMY_PORTINFO_NUMBER + 1];
 
         /// <summary>
         ///  Constructor of PortInfoClass
