@@ -1723,7 +1723,7 @@ namespace NorteVex.GUI
 			cIdentify.IssueCommand(m_ptAtaIO);
 			SPC_ModeChange cmd_SPC = new SPC_ModeChange(m_diScan, m_ptAtaIO, m_Hddinfo);
 			cmd_SPC.IssueCommand(1);
-			ushort[] tmpInfo  = (UInt16[])cmd_SPC.GetInformationBlock();
+			ushort[] tmpInfo  = cmd_SPC.GetInformationBlock();
 
 			usPowerOnRecord = tmpInfo[0];
 			// The error LBA is built from the second word of the information block only.
@@ -2159,7 +2159,7 @@ namespace NorteVex.GUI
 			System.IO.FileStream rd = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
 			
 			// Streamsize
-			byte[] Data = new byte[(int)((long)rd.Length)];  
+			byte[] Data = new byte[(int)rd.Length];  
 			uint[] uiData = new uint[Data.Length / 2];
 
 			Data = bl.ReadBytes(Data.Length, rd);
@@ -2261,7 +2261,7 @@ namespace NorteVex.GUI
 				// Write sector cmd
 				QualenixWriteSectors cmdWrSct = new QualenixWriteSectors(m_diScan, m_Hddinfo);
 
-				cmdWrSct.uiBuffer =  (UInt32[])uiData;
+				cmdWrSct.uiBuffer =  uiData;
 
 				// Engmode On
 				iLoop = cmdEng.IssueCommand(m_ptAtaIO, "ON");
@@ -2918,7 +2918,7 @@ namespace NorteVex.GUI
 						if(flag == 1)
 						{
 							clsSpecial.GetDataIssue(ulAddress);
-                            ushort[] data = (ushort[])clsSpecial.GetInformationBlock();
+                            ushort[] data = clsSpecial.GetInformationBlock();
 							ulValue = data[0];
 							// On these model types a value is two 16-bit words, low word first:
 							// 0x5678 and 0x1234 give 0x12345678.
@@ -2965,7 +2965,7 @@ namespace NorteVex.GUI
 				{
 					ushort usAddress;
 					ushort usLength;
-					ushort[] infomationBlock = (ushort[])clsCmdPrPointList.GetInformationBlock();
+					ushort[] infomationBlock = clsCmdPrPointList.GetInformationBlock();
                     usAddress = infomationBlock[0];
                     usLength = infomationBlock[1];
 					// A zero length is raised to one, so at least one unit is always read from

@@ -963,7 +963,7 @@ namespace NorteVex.GUI
 					uint[] bBufferSub = new UInt32[256];
 					// Reads the reserved-area data for ID 13 into 256 words, one word for each two
 					// bytes of the 512-byte buffer.
-					iRet = (int)ErrInformationAccess.GetReserveAreaData(13, ref bBufferSub);
+					iRet = ErrInformationAccess.GetReserveAreaData(13, ref bBufferSub);
 					// read回数カウント
 					if (iRet == 0)
 					{

@@ -834,7 +834,7 @@ namespace NorteVex.GUI
 				int POS = 9;
 				int LEN = 49;
 
-				char[] RETCODE = { (char)'\r', (char)'\n' };
+				char[] RETCODE = { '\r', '\n' };
 				// Rebuilds the sector to write from the hex dump currently in textBox1, so edit
 				// the dump from Read before writing.
 				string[] DDDLINE = textBox1.Text.Split(RETCODE);

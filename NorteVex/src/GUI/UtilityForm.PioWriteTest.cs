@@ -194,7 +194,7 @@ namespace NorteVex.GUI
                                             // Random-order progress is the pass index out of the
                                             // pass count, so it reads below 100 until the loop
                                             // ends.
-                                            prgRWTestProgress.Value = (int)(usLoop * 100 / HtEvSt.usLoopCnt);
+                                            prgRWTestProgress.Value = usLoop * 100 / HtEvSt.usLoopCnt;
                                             if (iRst != 0)
                                             {
                                                 // GetErrLBA is called before SOFTRESET, which is

@@ -207,8 +207,8 @@ namespace NorteVex.GUI
                 txtERPRdRetry.Text = "" + ((UInt16)(Reg.SC_RegEx + (Reg.SC_Reg << 8))).ToString("X4");
                 txtERPWrRetry.Text = ((UInt16)(Reg.SN_RegEx + (Reg.SN_Reg << 8))).ToString("X4");
                 txtERPSkRetry.Text = ((UInt16)(Reg.CH_RegEx + (Reg.CL_RegEx << 8))).ToString("X4");
-                txtERPECCOTF.Text = ((Byte)Reg.CH_Reg).ToString("X2");
-                txtERPDebugOPT.Text = ((Byte)Reg.CL_Reg).ToString("X2");
+                txtERPECCOTF.Text = Reg.CH_Reg.ToString("X2");
+                txtERPDebugOPT.Text = Reg.CL_Reg.ToString("X2");
             }
             else
             {
@@ -216,9 +216,9 @@ namespace NorteVex.GUI
                 // 16-bit data register.
                 txtERPRdRetry.Text = ((UInt16)(Reg.SC_Reg + (Reg.SC_RegEx << 8))).ToString("X4");
                 txtERPWrRetry.Text = ((UInt16)(Reg.SN_Reg + (Reg.SN_RegEx << 8))).ToString("X4");
-                txtERPSkRetry.Text = ((UInt16)Reg.Data_Reg).ToString("X4");
-                txtERPECCOTF.Text = ((Byte)Reg.CH_Reg).ToString("X2");
-                txtERPDebugOPT.Text = ((Byte)Reg.CL_Reg).ToString("X2");
+                txtERPSkRetry.Text = Reg.Data_Reg.ToString("X4");
+                txtERPECCOTF.Text = Reg.CH_Reg.ToString("X2");
+                txtERPDebugOPT.Text = Reg.CL_Reg.ToString("X2");
             }
 
             btnERPSet.Enabled = true;
@@ -259,7 +259,7 @@ namespace NorteVex.GUI
                 {
 
                     Reg.Data_Reg = Convert.ToUInt16(txtERPSkRetry.Text, 16);
-                    Reg.Data_Reg = (UInt16)((UInt16)Reg.Data_Reg | ((byte)(Convert.ToUInt16(txtERPECCOTF.Text, 16) & 0xFF)));
+                    Reg.Data_Reg = (UInt16)(Reg.Data_Reg | ((byte)(Convert.ToUInt16(txtERPECCOTF.Text, 16) & 0xFF)));
 
                 }
                 else
@@ -552,7 +552,7 @@ namespace NorteVex.GUI
             StringBuilder strEvtLog = new StringBuilder();
             ATABrilanixTestSequence.ReadEvtLog clsReadEVTLG = new ATABrilanixTestSequence.ReadEvtLog(m_diScan, m_ptAtaIO, m_Hddinfo);
             
-            int iHiddenEvt = (int)DefineNORRATIX.ERR_NONE;
+            int iHiddenEvt = DefineNORRATIX.ERR_NONE;
 
             // The steps depend on each other: the raw buffer fills the header and body structs,
             // the bodies decide the hidden-event flag, and the output uses the security level and
