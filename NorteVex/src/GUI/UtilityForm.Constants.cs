@@ -47,7 +47,7 @@ namespace NorteVex.GUI
 			public const byte SCSI_SENSE_DATA_004 = 4;
 			public const byte SCSI_SENSE_DATA_005 = 5;
 			/// <summary>Security level given to the debug dump, so its File menu is shown.</summary>
-			public const int COMMANDLENGTH_READSECTOREXT = 16;
+			public const int DEBUG_DUMP_SECURITY_LEVEL = 16;
 
 			/// <summary>Positions in cmbRunTestClass (SMARTATTRI is not listed there).</summary>
 			public enum TESTCLASS

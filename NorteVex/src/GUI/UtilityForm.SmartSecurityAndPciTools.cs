@@ -160,8 +160,8 @@ namespace NorteVex.GUI
         {
             ArrayList arHistory = new ArrayList();
 
-            // The dump length uses the READ SECTOR EXT command length constant.
-            DumpForm Dump = new DumpForm(0, 0, DefineNORRATIX.COMMANDLENGTH_READSECTOREXT);
+            // The dump window gets a security level high enough to show its File menu.
+            DumpForm Dump = new DumpForm(0, 0, DefineNORRATIX.DEBUG_DUMP_SECURITY_LEVEL);
 
             DeviceConfigurationIdentify devConfigIdentify = new DeviceConfigurationIdentify(m_diScan, m_Hddinfo, ref arHistory);
 
