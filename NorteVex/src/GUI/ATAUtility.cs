@@ -2890,7 +2890,7 @@ namespace NorteVex.GUI
 		#endregion
 
 		#region SetGetOneWord
-		public override int SetGetOneWord(ulong ulAddress, ref ulong ulValue, byte flag)
+		public override int SetGetOneWord(ulong ulAddress, ref ulong ulValue, byte bRead)
 		{
 			int iRet;
 			alDmy = new ArrayList();
@@ -2915,7 +2915,7 @@ namespace NorteVex.GUI
 					case 51:
 					case 52:
 					{
-						if(flag == 1)
+						if(bRead == 1)
 						{
 							clsSpecial.GetDataIssue(ulAddress);
                             ushort[] data = clsSpecial.GetInformationBlock();
@@ -2930,7 +2930,7 @@ namespace NorteVex.GUI
 					}
 					default:
 					{
-						if(flag == 1)
+						if(bRead == 1)
                         {
 							iRet = clsSpecial.GetOneWordIssue(ulAddress);
                             // On other model types one word is returned through the registers, the

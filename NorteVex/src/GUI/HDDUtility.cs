@@ -101,12 +101,12 @@ namespace NorteVex.GUI
         public virtual string ShowBitFlip( IWin32Window form, int m_iRestrict ) { return ""; } // For Bit Flip Util
         public virtual string GetReadSctData ( string strLBA, bool chkDumpNewWindow, int SecurityLevel, bool HEX ) { return ""; } // For Read Util
         public virtual string SetWriteSctData( string strLBA, int idx, int len, string strBuffer, int SecurityLevel, bool HEX, bool ID, ref ArrayList List ) { return ""; } // For Write Util
-        public virtual string RHERegistration ( ulong ulLBA, bool flag, ref ArrayList list ) { return ""; } // For RHE Util
+        public virtual string RHERegistration ( ulong ulLBA, bool SPC, ref ArrayList list ) { return ""; } // For RHE Util
         /// <summary>
         /// Overload adding a PARAM byte; overriding one RHERegistration does not override the
         /// other.
         /// </summary>
-        public virtual string RHERegistration ( ulong ulLBA, bool flag, byte PARAM, ref ArrayList list ) { return ""; } // For RHE Util
+        public virtual string RHERegistration ( ulong ulLBA, bool SPC, byte PARAM, ref ArrayList list ) { return ""; } // For RHE Util
         public virtual string ClearSelfTestLog( ) { return ""; } // For ClearSelfTest Util
         public virtual string GetModePageDump( byte byMdPage, byte byMdCtrl, bool chkDumpNewWindow ) { return ""; } // from Mode Page View Util
         public virtual string GetReadStreamSctData( string strLBA, string stBlock, string stFTReg, bool chkDumpNewWindow, int SecurityLevel ) { return ""; } // from Read Stream Util
@@ -116,7 +116,7 @@ namespace NorteVex.GUI
         /// <summary>
         /// -1 is the default result, which callers can read as not supported.
         /// </summary>
-        public virtual int ModeChange( byte flag ) { return -1; } // A-Mode, B-Mode 설정하는 Function
+        public virtual int ModeChange( byte mode ) { return -1; } // A-Mode, B-Mode 설정하는 Function
 
         public virtual int TranslateSkew( byte bflag, ref CHSRecord chs ) { return -1; }
         // Time Monitor CHS단위 성능보기 Function
@@ -209,7 +209,7 @@ namespace NorteVex.GUI
         /// <summary>
         /// bflag is passed through to overrides; the default ignores it and returns -1.
         /// </summary>
-        public virtual int SetGetOneWord( ulong ulAddress, ref ulong ulValue, byte bflag ) { return -1; }
+        public virtual int SetGetOneWord( ulong ulAddress, ref ulong ulValue, byte bRead ) { return -1; }
         
         /// <summary>
         /// For BenchUtility : Prepare Pointer List

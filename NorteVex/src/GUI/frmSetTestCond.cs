@@ -3102,12 +3102,12 @@ namespace NorteVex.GUI
                 return;
             }
             DispTestOptions(ListTestCondLocal, portNo, selectedItemNo);
-            bool flag;
+            bool wasExecuted;
             if (chkTestItem.GetItemChecked(chkTestItem.SelectedIndex))
             {
-                flag = ListTestCondLocal[portNo][selectedItemNo].ExecuFlag; //サブ項目チェック初期化
+                wasExecuted = ListTestCondLocal[portNo][selectedItemNo].ExecuFlag; //サブ項目チェック初期化
                 ListTestCondLocal[portNo][selectedItemNo].ExecuFlag = true;
-                if (flag == false)
+                if (wasExecuted == false)
                 {
                     SubItemCheckInit(portNo, selectedItemNo, true);                    
                 }
@@ -3121,9 +3121,9 @@ namespace NorteVex.GUI
             }
             else
             {
-                flag = ListTestCondLocal[portNo][selectedItemNo].ExecuFlag; //サブ項目チェック初期化
+                wasExecuted = ListTestCondLocal[portNo][selectedItemNo].ExecuFlag; //サブ項目チェック初期化
                 ListTestCondLocal[portNo][selectedItemNo].ExecuFlag = false;
-                if (flag == true)
+                if (wasExecuted == true)
                 {
                     SubItemCheckInit(portNo, selectedItemNo, false);           
                 }
