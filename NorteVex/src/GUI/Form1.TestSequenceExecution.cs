@@ -30,7 +30,7 @@ namespace NorteVex.GUI
         /// </summary>
         private int SetTestCondition(string SeqFilePath, out string strout)
         {
-            int num = -1;
+            int result = -1;
             strout = "";
 
             // The array has a fixed size. A file with more than 0x33 items, or exactly 0x33 with
@@ -42,8 +42,8 @@ namespace NorteVex.GUI
             string str = "";
 
             int idx = -1;
-            int num3 = 0;
-            int num4 = 0;
+            int itemNumber = 0;
+            int paramLineCount = 0;
             // Skips everything before the first "[" line, so str already holds the first item
             // header when the main loop starts.
             while (ReadFp.Peek() != -1)
@@ -65,26 +65,26 @@ namespace NorteVex.GUI
                 if (str.Substring(0, 1) == "[")
                 {
                     idx++;
-                    num3++;
-                    num4 = 0;
-                    testConditionStructArray[idx].Number = num3;
-                    int num2 = str.IndexOf("]") + 1;
+                    itemNumber++;
+                    paramLineCount = 0;
+                    testConditionStructArray[idx].Number = itemNumber;
+                    int nameStart = str.IndexOf("]") + 1;
                     //remove comment
-                    int num5;
+                    int nameEnd;
                     // A "'" starts a comment. Stopping one character before it also drops the
                     // space expected in front of the quote.
                     if (str.IndexOf("'") > 0)
                     {
-                        num5 = str.IndexOf("'") - 1;
+                        nameEnd = str.IndexOf("'") - 1;
                     }
                     else
                     {
-                        num5 = str.Length;
+                        nameEnd = str.Length;
                     }
-                    int length = num5 - num2;
+                    int length = nameEnd - nameStart;
                     // Example: in "[3] Read Scan 'x" the text after "]" is " Read Scan". TrimStart
                     // then gives "Read Scan".
-                    testConditionStructArray[idx].ItemName = str.Substring(num2, length).TrimStart(new char[0]);
+                    testConditionStructArray[idx].ItemName = str.Substring(nameStart, length).TrimStart(new char[0]);
                     testConditionStructArray[idx].ItemNameForDisplay = testConditionStructArray[idx].ItemName;
                     testConditionStructArray[idx].ExecuFlag = true;
                     testConditionStructArray[idx].NumberForDisplay = testConditionStructArray[idx].Number;
@@ -96,7 +96,7 @@ namespace NorteVex.GUI
                 }
                 else
                 {
-                    num4++;
+                    paramLineCount++;
 
                     String[] Substring;
                     if (str.IndexOf("/") > 0)
@@ -122,46 +122,46 @@ namespace NorteVex.GUI
                         {
                             name = "";
                         }
-                        string str4 = name.TrimStart(new char[0]).ToUpper();
-                        switch (str4)
+                        string paramName = name.TrimStart(new char[0]).ToUpper();
+                        switch (paramName)
                         {
                             // Expected form is "LBA:start-end", both parts unsigned 32-bit
                             // decimal. Example: "LBA:0-1000" gives Start_LBA 0 and End_LBA 1000.
                             case "LBA":
                                 {
-                                    int num7 = Substring[index].IndexOf(":") + 1;
+                                    int valueStart = Substring[index].IndexOf(":") + 1;
                                     key = Substring[index].IndexOf("-");
-                                    int count = key - num7;
-                                    string s = Substring[index].Substring(num7, count);
+                                    int count = key - valueStart;
+                                    string s = Substring[index].Substring(valueStart, count);
                                     testConditionStructArray[idx].Start_LBA = Convert.ToUInt32(s.ToString());
-                                    num7 = Substring[index].IndexOf("-") + 1;
-                                    count = Substring[index].Length - num7;
-                                    s = Substring[index].Substring(num7, count);
+                                    valueStart = Substring[index].IndexOf("-") + 1;
+                                    count = Substring[index].Length - valueStart;
+                                    s = Substring[index].Substring(valueStart, count);
                                     testConditionStructArray[idx].End_LBA = Convert.ToUInt32(s.ToString());
                                     continue;
                                 }
                             case "SC":
                                 {
-                                    int num8 = Substring[index].IndexOf(":") + 1;
-                                    int num9 = Substring[index].Length - num8;
-                                    string str6 = Substring[index].Substring(num8, num9);
-                                    testConditionStructArray[idx].SectorCount = Convert.ToInt16(str6.ToString());
+                                    int valueStart = Substring[index].IndexOf(":") + 1;
+                                    int valueLength = Substring[index].Length - valueStart;
+                                    string valueText = Substring[index].Substring(valueStart, valueLength);
+                                    testConditionStructArray[idx].SectorCount = Convert.ToInt16(valueText.ToString());
                                     continue;
                                 }
                             case "TC":
                                 {
-                                    int num10 = Substring[index].IndexOf(":") + 1;
-                                    int num11 = Substring[index].Length - num10;
-                                    string str7 = Substring[index].Substring(num10, num11);
-                                    testConditionStructArray[idx].TestCycle = Convert.ToUInt32(str7.ToString());
+                                    int valueStart = Substring[index].IndexOf(":") + 1;
+                                    int valueLength = Substring[index].Length - valueStart;
+                                    string valueText = Substring[index].Substring(valueStart, valueLength);
+                                    testConditionStructArray[idx].TestCycle = Convert.ToUInt32(valueText.ToString());
                                     continue;
                                 }
                             case "AMPSPEC":
                                 {
-                                    int num12 = Substring[index].IndexOf(":") + 1;
-                                    int num13 = Substring[index].Length - num12;
-                                    string str8 = Substring[index].Substring(num12, num13);
-                                    testConditionStructArray[idx].Spec1 = Convert.ToDouble(str8.ToString());
+                                    int valueStart = Substring[index].IndexOf(":") + 1;
+                                    int valueLength = Substring[index].Length - valueStart;
+                                    string valueText = Substring[index].Substring(valueStart, valueLength);
+                                    testConditionStructArray[idx].Spec1 = Convert.ToDouble(valueText.ToString());
                                     continue;
                                 }
                             // Expected form is "SPEC:text,number". The text, such as Standard or
@@ -170,10 +170,10 @@ namespace NorteVex.GUI
                             case "SPEC":
                                 {
                                     string[] strArray;
-                                    int num14 = Substring[index].IndexOf(":") + 1;
-                                    string str9 = Substring[index].Substring(num14);
+                                    int valueStart = Substring[index].IndexOf(":") + 1;
+                                    string valueText = Substring[index].Substring(valueStart);
                                     char[] separator = new char[] { ',' };
-                                    strArray = str9.Split(separator);
+                                    strArray = valueText.Split(separator);
                                     testConditionStructArray[idx].Spec1 = Convert.ToDouble(strArray[1].ToString());
                                     testConditionStructArray[idx].SpecString1 = strArray[0].ToString(); //StandardとMinなどの文字列入り
                                     testConditionStructArray[idx].SpecDef1 = 1;
@@ -181,37 +181,37 @@ namespace NorteVex.GUI
                                 }
                             case "DEFECTTYPE":
                                 {
-                                    int num15 = Substring[index].IndexOf(":") + 1;
-                                    int num16 = Substring[index].Length - num15;
-                                    string str10 = Substring[index].Substring(num15, num16);
-                                    testConditionStructArray[idx].TestOption1 = Convert.ToDouble(str10.ToString());
+                                    int valueStart = Substring[index].IndexOf(":") + 1;
+                                    int valueLength = Substring[index].Length - valueStart;
+                                    string valueText = Substring[index].Substring(valueStart, valueLength);
+                                    testConditionStructArray[idx].TestOption1 = Convert.ToDouble(valueText.ToString());
                                     continue;
                                 }
                             // SpecDef1 3 marks a defect-limit spec, and it replaces the 1 set by
                             // SPEC if both appear on the item.
                             case "DEFECTLIMIT":
                                 {
-                                    int num17 = Substring[index].IndexOf(":") + 1;
-                                    int num18 = Substring[index].Length - num17;
-                                    string str11 = Substring[index].Substring(num17, num18);
-                                    testConditionStructArray[idx].TestOption2 = Convert.ToDouble(str11.ToString());
+                                    int valueStart = Substring[index].IndexOf(":") + 1;
+                                    int valueLength = Substring[index].Length - valueStart;
+                                    string valueText = Substring[index].Substring(valueStart, valueLength);
+                                    testConditionStructArray[idx].TestOption2 = Convert.ToDouble(valueText.ToString());
                                     testConditionStructArray[idx].SpecDef1 = 3;
                                     continue;
                                 }
                             case "PRINTDEFECT":
                                 {
-                                    int num19 = Substring[index].IndexOf(":") + 1;
-                                    int num20 = Substring[index].Length - num19;
-                                    string str12 = Substring[index].Substring(num19, num20);
-                                    testConditionStructArray[idx].TestOption3 = Convert.ToDouble(str12.ToString());
+                                    int valueStart = Substring[index].IndexOf(":") + 1;
+                                    int valueLength = Substring[index].Length - valueStart;
+                                    string valueText = Substring[index].Substring(valueStart, valueLength);
+                                    testConditionStructArray[idx].TestOption3 = Convert.ToDouble(valueText.ToString());
                                     continue;
                                 }
                             case "SERVOMODE":
                                 {
-                                    int num21 = Substring[index].IndexOf(":") + 1;
-                                    int num22 = Substring[index].Length - num21;
-                                    string str13 = Substring[index].Substring(num21, num22);
-                                    testConditionStructArray[idx].TestOption1 = Convert.ToByte(str13.ToString());
+                                    int valueStart = Substring[index].IndexOf(":") + 1;
+                                    int valueLength = Substring[index].Length - valueStart;
+                                    string valueText = Substring[index].Substring(valueStart, valueLength);
+                                    testConditionStructArray[idx].TestOption1 = Convert.ToByte(valueText.ToString());
                                     continue;
                                 }
                         }
@@ -241,20 +241,20 @@ namespace NorteVex.GUI
                 testConditionStructArray[idx + 1].ItemName = "END";
             }
             ReadFp.Close();
-            num = condition.TestSeqSyntaxCheck(testConditionStructArray, out strout);
-            if (num == -1)
+            result = condition.TestSeqSyntaxCheck(testConditionStructArray, out strout);
+            if (result == -1)
             {
                 this.InitTestCondition(testConditionStructArray);
             }
 
-            return num;
+            return result;
         }
 
         private string GetTextParam(string[] strSeqArray, int idx)
         {
-            int num = strSeqArray[idx].IndexOf(":") + 1;
-            int length = strSeqArray[idx].Length - num;
-            string str = strSeqArray[idx].Substring(num, length);
+            int valueStart = strSeqArray[idx].IndexOf(":") + 1;
+            int length = strSeqArray[idx].Length - valueStart;
+            string str = strSeqArray[idx].Substring(valueStart, length);
             return str;
         }
 
@@ -269,26 +269,26 @@ namespace NorteVex.GUI
         /// </summary>
         private int GetItemNoFromLabelNo(int LabelNo, int portNo)
         {
-            int num;
-            int num2 = 0;
+            int item;
+            int labelItem = 0;
             // The loop bound is the number of items for this port.
-            for (num = 1; num < this.ListTestCondition[portNo].Length; num++)
+            for (item = 1; item < this.ListTestCondition[portNo].Length; item++)
             {
-                if (this.ListTestCondition[portNo][num].ItemName.ToUpper() == "LABEL")
+                if (this.ListTestCondition[portNo][item].ItemName.ToUpper() == "LABEL")
                 {
-                    if (this.ListTestCondition[portNo][num].Spec1 == LabelNo)
+                    if (this.ListTestCondition[portNo][item].Spec1 == LabelNo)
                     {
-                        num2 = num;
+                        labelItem = item;
                         break;
                     }
                     continue;
                 }
-                if (this.ListTestCondition[portNo][num].ItemName.ToUpper() == "END")
+                if (this.ListTestCondition[portNo][item].ItemName.ToUpper() == "END")
                 {
                     break;
                 }
             }
-            return num2;
+            return labelItem;
         }
 
         /// <summary>
@@ -297,7 +297,7 @@ namespace NorteVex.GUI
         /// </summary>
         private bool CheckEnablePort(PortStatusStruct port_sts)
         {
-            bool flag = false;
+            bool enabled = false;
             switch (port_sts.pSts)
             {
                 case 0:
@@ -306,10 +306,10 @@ namespace NorteVex.GUI
                 case 6:
                 case 8:
                 case 9:
-                    flag = true;
+                    enabled = true;
                     break;
             }
-            return flag;
+            return enabled;
         }
 
         /// <summary>
@@ -319,10 +319,10 @@ namespace NorteVex.GUI
         /// </summary>
         private int ExecuteTestSequence(ref HDDTests hddTest, ref HDDInfoStruct hddInfo, ref AxMSFlexGridLib.AxMSFlexGrid flexGrid, ref PortStatusStruct port_sts, ref Thread thrd, ref LogCSVFile logCSV, PortInfo portInfo, int iType, int portNo, int StartTestNo)
         {
-            int num3;
-            int num4;
+            int testNo;
+            int stepCode;
             StringSeikika seikika;
-            string str;
+            string itemName;
             GC.Collect();
             int index = portNo - 1;
             if (portNo > 10)
@@ -338,38 +338,38 @@ namespace NorteVex.GUI
                 string testItemName = "";
                 bool isCommandPrvTimeLogDOS = false;
                 // The loop stops at the last item when no step returns first.
-                for (num3 = StartTestNo; num3 < this.ListTestCondition[index].Length; num3++)
+                for (testNo = StartTestNo; testNo < this.ListTestCondition[index].Length; testNo++)
                 {
                     seikika = new StringSeikika();
-                    if (this.ListTestCondition[index][num3].ItemName != null)
+                    if (this.ListTestCondition[index][testNo].ItemName != null)
                     {
-                        str = this.ListTestCondition[index][num3].ItemName.ToUpper();
-                        str = seikika.Seikika(str);
+                        itemName = this.ListTestCondition[index][testNo].ItemName.ToUpper();
+                        itemName = seikika.Seikika(itemName);
                     }
                     else
                     {
-                        str = "";
+                        itemName = "";
                     }
-                    if (!this.ListTestCondition[index][num3].ExecuFlag)
+                    if (!this.ListTestCondition[index][testNo].ExecuFlag)
                     {
                         continue;
                     }
                     if (iType == 1)
                     {
-                        num4 = this.SetATATestSequence(ref hddTest, ref isCommandPrvTimeLogDOS, portNo, str, ref num3);
+                        stepCode = this.SetATATestSequence(ref hddTest, ref isCommandPrvTimeLogDOS, portNo, itemName, ref testNo);
                     }
                     else
                     {
-                        num4 = this.SetSCSITestSequence(ref hddTest, ref isCommandPrvTimeLogDOS, portNo, str, ref num3);
+                        stepCode = this.SetSCSITestSequence(ref hddTest, ref isCommandPrvTimeLogDOS, portNo, itemName, ref testNo);
                     }
                     // 0x3e7 ends the sequence. 0x378 also ends it, but first saves the result
                     // logs, except for the pre-screening sequence. 0x29a logs the step and moves
                     // on to the next one.
-                    if (num4 == 0x3e7)
+                    if (stepCode == 0x3e7)
                     {
                         return 0x3e7;
                     }
-                    if (num4 == 0x378)
+                    if (stepCode == 0x378)
                     {
                         if (this.ListTestCondition[index][0].ItemName != "RaldeRa Pre-Screaning Test")
                         {
@@ -382,17 +382,17 @@ namespace NorteVex.GUI
                         }
                         return 0x3e7;
                     }
-                    if (num4 == 0x29a)
+                    if (stepCode == 0x29a)
                     {
-                        this.SaveTextLogStepInfo(hddInfo, portNo, num3, isCommandPrvTimeLogDOS, iType, hddTest.m_iEndTimeSec, num4, true, ref this.ListTestCondition[index][num3], ref port_sts);
+                        this.SaveTextLogStepInfo(hddInfo, portNo, testNo, isCommandPrvTimeLogDOS, iType, hddTest.m_iEndTimeSec, stepCode, true, ref this.ListTestCondition[index][testNo], ref port_sts);
                         continue;
                     }
                     // 0x22b (GOTO_NEXT_STEP, a flow-control item) goes on to the step after
-                    // num3 without starting a thread.
-                    if (num4 != 0x22b)
+                    // testNo without starting a thread.
+                    if (stepCode != 0x22b)
                     {
                         testItemName = "";
-                        string itemNameForDisplay = this.ListTestCondition[index][num3].ItemNameForDisplay;
+                        string itemNameForDisplay = this.ListTestCondition[index][testNo].ItemNameForDisplay;
                         char[] chArray2 = new char[1];
                         chArray2[0] = '@';
                         // A display name of the form "ATA@SCSI" picks its first part for ATA
@@ -411,22 +411,22 @@ namespace NorteVex.GUI
                         }
                         else
                         {
-                            testItemName = this.ListTestCondition[index][num3].ItemNameForDisplay;
+                            testItemName = this.ListTestCondition[index][testNo].ItemNameForDisplay;
                         }
 
                         hddTest.SaveFilePath = port_sts.SaveFilePath;
-                        hddTest.m_StepName = this.ListTestCondition[index][num3].ItemName;
+                        hddTest.m_StepName = this.ListTestCondition[index][testNo].ItemName;
                         hddTest.m_StepNameDisplay = testItemName;
                         TestConditionStruct testCondition = new TestConditionStruct();
-                        testCondition.MemberOverride(this.ListTestCondition[index][num3]);
+                        testCondition.MemberOverride(this.ListTestCondition[index][testNo]);
                         testCondition = hddTest.CalcPara(testCondition);
                         hddTest.SetParameters(testCondition);
                         hddTest.SetTestStartTime(DateTime.Now);
                         hddTest.SecurityLevel = SecurityLevel;
                         this.progBar[index].Visible = true;
                         this.ShowProgressForm();
-                        this.DispFlexGrid(ref flexGrid, portNo, num3);
-                        this.frmPrgrs.SetProgressItems(index, testItemName, num3, this.CheckTestItemNo(index), hddInfo);
+                        this.DispFlexGrid(ref flexGrid, portNo, testNo);
+                        this.frmPrgrs.SetProgressItems(index, testItemName, testNo, this.CheckTestItemNo(index), hddInfo);
                         // The step counter goes up before the header is written, so the header
                         // always carries the number of this step.
                         port_sts.CurrentTestNo_ExceptForLabel++;
@@ -435,10 +435,10 @@ namespace NorteVex.GUI
                         // The previous step's thread must finish before a new one starts. A dummy
                         // wait thread then gives the drive idle time: 2000 ms after "Servo Check",
                         // or 1000 ms when the model starts with ST2000NM0011.
-                        if ((thrd != null) && (num3 > 1))
+                        if ((thrd != null) && (testNo > 1))
                         {
-                            this.WaitThreadEnd(ref thrd, 0x2710, hddInfo.SerialNo, this.ListTestCondition[index][num3 - 1].ItemName, 3);
-                            if (this.ListTestCondition[index][num3 - 1].ItemName == "Servo Check")
+                            this.WaitThreadEnd(ref thrd, 0x2710, hddInfo.SerialNo, this.ListTestCondition[index][testNo - 1].ItemName, 3);
+                            if (this.ListTestCondition[index][testNo - 1].ItemName == "Servo Check")
                             {
                                 if (hddInfo.ModelName.StartsWith("ST2000NM0011"))
                                 {
@@ -461,7 +461,7 @@ namespace NorteVex.GUI
                         // pSts 5 is one of the states CheckEnablePort accepts, so the next call
                         // can continue this port.
                         port_sts.pSts = 5;
-                        return num3;
+                        return testNo;
                     }
                 }
             }
@@ -607,60 +607,60 @@ namespace NorteVex.GUI
         /// </summary>
         private int RetryMakeThread(ref Thread thrd, ref HDDTests hddTest, uint uiTimeOutMSec, string SerialNo, string testItem, int rtyMax)
         {
-            int num = 0;
-            uint num2 = 0;
+            int attempt = 0;
+            uint waitedMSec = 0;
             do
             {
-                num++;
-                if (num > rtyMax)
+                attempt++;
+                if (attempt > rtyMax)
                 {
-                    Console.WriteLine(SerialNo + "_Thread Restart Fail [" + testItem + "] : " + num2 + "msec : " + thrd.ThreadState.ToString());
+                    Console.WriteLine(SerialNo + "_Thread Restart Fail [" + testItem + "] : " + waitedMSec + "msec : " + thrd.ThreadState.ToString());
                     break;
                 }
-                Console.WriteLine(SerialNo + "_Make Thread Retry " + num.ToString() + " [" + testItem + "] : " + thrd.ThreadState.ToString());
+                Console.WriteLine(SerialNo + "_Make Thread Retry " + attempt.ToString() + " [" + testItem + "] : " + thrd.ThreadState.ToString());
                 thrd.Abort();
                 thrd.Join((int)uiTimeOutMSec);
                 thrd = null;
                 thrd = hddTest.MakeThread();
                 thrd.Start();
-                num2 = this.WaitThreadStart(ref thrd, uiTimeOutMSec);
-                Console.WriteLine(SerialNo + "_Wait Thread ReStart " + num.ToString() + " [" + testItem + "] : " + num2 + "msec : " + thrd.ThreadState.ToString());
+                waitedMSec = this.WaitThreadStart(ref thrd, uiTimeOutMSec);
+                Console.WriteLine(SerialNo + "_Wait Thread ReStart " + attempt.ToString() + " [" + testItem + "] : " + waitedMSec + "msec : " + thrd.ThreadState.ToString());
             }
-            while (num2 > uiTimeOutMSec);
-            return num;
+            while (waitedMSec > uiTimeOutMSec);
+            return attempt;
         }
 
         private int GetThreadArrayCount()
         {
-            string str = "";
+            string threadStates = "";
             for (int i = 0; i < this.m_thrd_ATATest.Length; i++)
             {
                 if (this.m_thrd_ATATest[i] != null)
                 {
-                    object obj2 = str;
-                    str = string.Concat(new object[] { obj2, "[", i, "] ", this.m_thrd_ATATest[i].ThreadState, " " });
+                    object obj2 = threadStates;
+                    threadStates = string.Concat(new object[] { obj2, "[", i, "] ", this.m_thrd_ATATest[i].ThreadState, " " });
                 }
                 else
                 {
-                    str = str + "[" + i + "] null ";
+                    threadStates = threadStates + "[" + i + "] null ";
                 }
             }
-            Console.WriteLine("ATA Thread : " + str);
-            str = "";
+            Console.WriteLine("ATA Thread : " + threadStates);
+            threadStates = "";
             for (int j = 0; j < this.m_thrd_SCSITest.Length; j++)
             {
                 if (this.m_thrd_SCSITest[j] != null)
                 {
-                    object obj3 = str;
-                    str = string.Concat(new object[] { obj3, "[", j, "] ", this.m_thrd_SCSITest[j].ThreadState, " " });
+                    object obj3 = threadStates;
+                    threadStates = string.Concat(new object[] { obj3, "[", j, "] ", this.m_thrd_SCSITest[j].ThreadState, " " });
                 }
                 else
                 {
-                    str = str + "[" + j + "] null ";
+                    threadStates = threadStates + "[" + j + "] null ";
                 }
             }
-            Console.WriteLine("SCSI Thread : " + str);
-            str = "";
+            Console.WriteLine("SCSI Thread : " + threadStates);
+            threadStates = "";
             return 0;
         }
 
@@ -709,27 +709,27 @@ namespace NorteVex.GUI
         /// </summary>
         private int WaitThreadEnd(ref Thread thrd, int iTimeOutMSec, string SerialNo, string testItem, int iRetry)
         {
-            int num = 0;
-            bool flag = thrd.Join(iTimeOutMSec);
-            while (!flag)
+            int retry = 0;
+            bool ended = thrd.Join(iTimeOutMSec);
+            while (!ended)
             {
-                num++;
-                if (num > iRetry)
+                retry++;
+                if (retry > iRetry)
                 {
                     Console.WriteLine(SerialNo + "_The last Thread Abort Retry Fail : [" + testItem + "] " + thrd.ThreadState.ToString());
                     return 0;
                 }
                 Console.WriteLine(SerialNo + "_The last Thread was not completed : [" + testItem + "] " + thrd.ThreadState.ToString());
-                flag = thrd.Join(iTimeOutMSec);
-                if (flag)
+                ended = thrd.Join(iTimeOutMSec);
+                if (ended)
                 {
-                    Console.WriteLine(SerialNo + "_The last Thread ended, when waiting " + num.ToString() + " : " + thrd.ThreadState.ToString());
+                    Console.WriteLine(SerialNo + "_The last Thread ended, when waiting " + retry.ToString() + " : " + thrd.ThreadState.ToString());
                     break;
                 }
-                Console.WriteLine(SerialNo + "_The last Thread didn't finish, when waiting " + num.ToString() + " : " + thrd.ThreadState.ToString());
+                Console.WriteLine(SerialNo + "_The last Thread didn't finish, when waiting " + retry.ToString() + " : " + thrd.ThreadState.ToString());
                 thrd.Abort();
             }
-            return num;
+            return retry;
         }
 
         /// <summary>
@@ -764,9 +764,9 @@ namespace NorteVex.GUI
         {
             DateTime time = DateTime.Now;
             TimeSpan span = time.Subtract(tmStart);
-            uint num = (uint)span.Milliseconds;
-            num += (uint)(span.Seconds * 0x3e8);
-            return (num + ((uint)(span.Minutes * 60000)));
+            uint msec = (uint)span.Milliseconds;
+            msec += (uint)(span.Seconds * 0x3e8);
+            return (msec + ((uint)(span.Minutes * 60000)));
         }
 
         /// <summary>
@@ -778,7 +778,7 @@ namespace NorteVex.GUI
         {
             int num = 0;
             int num2 = 0;
-            int num3 = 0;
+            int result = 0;
             switch (iJudgeType)
             {
                 case 0:
@@ -790,7 +790,7 @@ namespace NorteVex.GUI
                                 return 1;
                             }
                         }
-                        return num3;
+                        return result;
                     }
                 case 1:
                     {
@@ -801,7 +801,7 @@ namespace NorteVex.GUI
                                 return 1;
                             }
                         }
-                        return num3;
+                        return result;
                     }
                 // Only drives of Category 0x20 can pass here. For them any code of 0x100 or more
                 // fails except 0x660. If iLastStep is 0, every drive passes.
@@ -819,15 +819,15 @@ namespace NorteVex.GUI
                             }
                             return 1;
                         }
-                        return num3;
+                        return result;
                     }
                 case 3:
                     {
-                        for (int num7 = 0; num7 < iLastStep; num7++)
+                        for (int step = 0; step < iLastStep; step++)
                         {
                             if (this.m_ATAHdd_info[iPortIndex].Category == 0x20)
                             {
-                                if ((StepResult[iPortIndex, num7].ErrCodeL10_main >= 0x100) && (StepResult[iPortIndex, num7].ErrCodeL10_main != 0x72d))
+                                if ((StepResult[iPortIndex, step].ErrCodeL10_main >= 0x100) && (StepResult[iPortIndex, step].ErrCodeL10_main != 0x72d))
                                 {
                                     return 1;
                                 }
@@ -835,15 +835,15 @@ namespace NorteVex.GUI
                             }
                             return 1;
                         }
-                        return num3;
+                        return result;
                     }
                 case 4:
                     {
-                        for (int num8 = 0; num8 < iLastStep; num8++)
+                        for (int step = 0; step < iLastStep; step++)
                         {
                             if (this.m_ATAHdd_info[iPortIndex].Category == 0x20)
                             {
-                                if (((StepResult[iPortIndex, num8].ErrCodeL10_main >= 0x100) && (StepResult[iPortIndex, num8].ErrCodeL10_main != 0x660)) && (StepResult[iPortIndex, num8].ErrCodeL10_main != 0x72d))
+                                if (((StepResult[iPortIndex, step].ErrCodeL10_main >= 0x100) && (StepResult[iPortIndex, step].ErrCodeL10_main != 0x660)) && (StepResult[iPortIndex, step].ErrCodeL10_main != 0x72d))
                                 {
                                     return 1;
                                 }
@@ -851,20 +851,20 @@ namespace NorteVex.GUI
                             }
                             return 1;
                         }
-                        return num3;
+                        return result;
                     }
                 // A step passes only when its code is 0 or 1 and the drive reports at most 2
                 // power-on hours. The ATA info is checked for ProductType 2 first, and otherwise
                 // the SCSI info must show ProductType 5.
                 case 7:
                     {
-                        for (int num9 = 0; num9 < iLastStep; num9++)
+                        for (int step = 0; step < iLastStep; step++)
                         {
                             if (this.m_ATAHdd_info[iPortIndex].ProductType == 2)
                             {
                                 if (this.m_ATAHdd_info[iPortIndex].PowerOnHours <= 2L)
                                 {
-                                    if ((StepResult[iPortIndex, num9].ErrCodeL10_main != 0) && (StepResult[iPortIndex, num9].ErrCodeL10_main != 1))
+                                    if ((StepResult[iPortIndex, step].ErrCodeL10_main != 0) && (StepResult[iPortIndex, step].ErrCodeL10_main != 1))
                                     {
                                         return 1;
                                     }
@@ -880,22 +880,22 @@ namespace NorteVex.GUI
                             {
                                 return 1;
                             }
-                            if ((StepResult[iPortIndex, num9].ErrCodeL10_main != 0) && (StepResult[iPortIndex, num9].ErrCodeL10_main != 1))
+                            if ((StepResult[iPortIndex, step].ErrCodeL10_main != 0) && (StepResult[iPortIndex, step].ErrCodeL10_main != 1))
                             {
                                 return 1;
                             }
                         }
-                        return num3;
+                        return result;
                     }
                 // A code in 0x100-0x639 or 0x661-0x999 fails the drive at once. If no such code
                 // appears, the drive still fails unless some step logged 0x640, 0x650 or 0x660.
                 case 8:
                     {
-                        for (int num10 = 0; num10 < iLastStep; num10++)
+                        for (int step = 0; step < iLastStep; step++)
                         {
-                            foreach (ushort num13 in StepResult[iPortIndex, num10].ErrCodeList)
+                            foreach (ushort errCode in StepResult[iPortIndex, step].ErrCodeList)
                             {
-                                switch (num13)
+                                switch (errCode)
                                 {
                                     case 0x640:
                                     case 0x650:
@@ -903,7 +903,7 @@ namespace NorteVex.GUI
                                         num2 = 1;
                                         break;
                                 }
-                                if (((num13 >= 0x100) && (num13 <= 0x639)) || ((num13 >= 0x661) && (num13 <= 0x999)))
+                                if (((errCode >= 0x100) && (errCode <= 0x639)) || ((errCode >= 0x661) && (errCode <= 0x999)))
                                 {
                                     num = 1;
                                 }
@@ -918,26 +918,26 @@ namespace NorteVex.GUI
                         // it is set. Only the num2 check can decide the result.
                         if (num == 1)
                         {
-                            num3 = 1;
-                            return num3;
+                            result = 1;
+                            return result;
                         }
                         if (num2 == 0)
                         {
-                            num3 = 1;
+                            result = 1;
                         }
-                        return num3;
+                        return result;
                     }
                 // JudgeOpt holds hex codes or "low-high" ranges joined by '@'. Example:
                 // "640@700-7FF" fails the drive on 0x640 or on anything from 0x700 to 0x7FF. A
                 // non-hex entry makes Convert throw.
                 case 5:
                     {
-                        for (int num14 = 0; num14 < iLastStep; num14++)
+                        for (int step = 0; step < iLastStep; step++)
                         {
-                            foreach (ushort num20 in StepResult[iPortIndex, num14].ErrCodeList)
+                            foreach (ushort errCode in StepResult[iPortIndex, step].ErrCodeList)
                             {
-                                ushort num16 = 0;
-                                ushort num17 = 0;
+                                ushort low = 0;
+                                ushort high = 0;
                                 char[] chArray2 = new char[1];
                                 chArray2[0] = '@';
                                 string[] strArray = JudgeOpt.Split(chArray2);
@@ -951,14 +951,14 @@ namespace NorteVex.GUI
                                         string[] strArray3 = strArray[i].Split(chArray3);
                                         if (strArray3.Length == 1)
                                         {
-                                            num16 = Convert.ToUInt16(strArray3[0].Trim(), 0x10);
-                                            if (num20 != num16)
+                                            low = Convert.ToUInt16(strArray3[0].Trim(), 0x10);
+                                            if (errCode != low)
                                             {
                                                 continue;
                                             }
                                             return 1;
                                         }
-                                        if ((strArray3.Length > 1) && ((num20 >= (num16 = Convert.ToUInt16(strArray3[0].Trim(), 0x10))) && (num20 <= (num17 = Convert.ToUInt16(strArray3[1].Trim(), 0x10)))))
+                                        if ((strArray3.Length > 1) && ((errCode >= (low = Convert.ToUInt16(strArray3[0].Trim(), 0x10))) && (errCode <= (high = Convert.ToUInt16(strArray3[1].Trim(), 0x10)))))
                                         {
                                             return 1;
                                         }
@@ -967,19 +967,19 @@ namespace NorteVex.GUI
                                 }
                             }
                         }
-                        return num3;
+                        return result;
                     }
                 // JudgeOpt lists codes or ranges separated by '@'. The result is 1 when any
                 // nonzero code misses every entry, or when no code hit any entry. A code that
                 // matches any one entry counts as a hit, even when it misses the others.
                 case 6:
                     {
-                        for (int num21 = 0; num21 < iLastStep; num21++)
+                        for (int step = 0; step < iLastStep; step++)
                         {
-                            foreach (ushort num28 in StepResult[iPortIndex, num21].ErrCodeList)
+                            foreach (ushort errCode in StepResult[iPortIndex, step].ErrCodeList)
                             {
-                                ushort num23 = 0;
-                                ushort num24 = 0;
+                                ushort low = 0;
+                                ushort high = 0;
                                 char[] chArray4 = new char[1];
                                 chArray4[0] = '@';
                                 string[] strArray4 = JudgeOpt.Split(chArray4);
@@ -994,25 +994,25 @@ namespace NorteVex.GUI
                                         string[] strArray6 = strArray4[j].Split(chArray5);
                                         if (strArray6.Length == 1)
                                         {
-                                            num23 = Convert.ToUInt16(strArray6[0].Trim(), 0x10);
-                                            if (num28 == num23)
+                                            low = Convert.ToUInt16(strArray6[0].Trim(), 0x10);
+                                            if (errCode == low)
                                             {
                                                 num = 1;
                                             }
-                                            else if (num28 != 0)
+                                            else if (errCode != 0)
                                             {
                                                 iMiss++;
                                             }
                                         }
                                         else if (strArray6.Length > 1)
                                         {
-                                            num23 = Convert.ToUInt16(strArray6[0].Trim(), 0x10);
-                                            num24 = Convert.ToUInt16(strArray6[1].Trim(), 0x10);
-                                            if ((num28 >= num23) && (num28 <= num24))
+                                            low = Convert.ToUInt16(strArray6[0].Trim(), 0x10);
+                                            high = Convert.ToUInt16(strArray6[1].Trim(), 0x10);
+                                            if ((errCode >= low) && (errCode <= high))
                                             {
                                                 num = 1;
                                             }
-                                            else if (num28 != 0)
+                                            else if (errCode != 0)
                                             {
                                                 iMiss++;
                                             }
@@ -1027,14 +1027,14 @@ namespace NorteVex.GUI
                         }
                         if (num2 == 1)
                         {
-                            num3 = 1;
-                            return num3;
+                            result = 1;
+                            return result;
                         }
                         if (num == 0)
                         {
-                            num3 = 1;
+                            result = 1;
                         }
-                        return num3;
+                        return result;
                     }
                 // JudgeOpt is a list of conditions separated by ';', each in the form
                 // "codes=step". The first condition that holds sets iLastStep to its step. If no
@@ -1042,9 +1042,9 @@ namespace NorteVex.GUI
                 case 9:
                     {
                         ArrayList alErrCode = new ArrayList();
-                        for (int num29 = 0; num29 < iLastStep; num29++)
+                        for (int step = 0; step < iLastStep; step++)
                         {
-                            alErrCode.AddRange(StepResult[iPortIndex, num29].ErrCodeList);
+                            alErrCode.AddRange(StepResult[iPortIndex, step].ErrCodeList);
                         }
                         // All zero codes are dropped, but when nothing else is left a single zero
                         // is put back. That lets a condition written on code 0 match a drive that
@@ -1060,7 +1060,7 @@ namespace NorteVex.GUI
                         {
                             alErrCode.Add(key);
                         }
-                        int num31 = -1;
+                        int nextStep = -1;
                         bool blIf = false;
                         char[] chArray6 = new char[1];
                         chArray6[0] = ';';
@@ -1088,27 +1088,27 @@ namespace NorteVex.GUI
                                     }
                                     // Example: for "640&!700=12", when the AND test holds,
                                     // iLastStep becomes 12.
-                                    num31 = Convert.ToInt32(strArray8[1]);
+                                    nextStep = Convert.ToInt32(strArray8[1]);
                                     break;
                                 }
                             }
                         }
-                        if (num31 == -1)
+                        if (nextStep == -1)
                         {
                             blIf = false;
                         }
                         else
                         {
-                            iLastStep = num31;
+                            iLastStep = nextStep;
                         }
                         if (!blIf)
                         {
-                            num3 = 1;
+                            result = 1;
                         }
-                        return num3;
+                        return result;
                     }
             }
-            return num3;
+            return result;
         }
 
         /// <summary>
@@ -1118,8 +1118,8 @@ namespace NorteVex.GUI
         /// </summary>
         private bool Judge_GoNoGo_Condition_AND(string Condition, ArrayList alErrCode)
         {
-            bool flag = false;
-            bool flag2 = false;
+            bool termHolds = false;
+            bool negate = false;
             char[] separator = new char[1];
             separator[0] = '=';
             string[] strArray = Condition.Split(separator);
@@ -1128,8 +1128,8 @@ namespace NorteVex.GUI
             string[] strArray2 = strArray[0].Split(chArray2);
             foreach (string str in strArray2)
             {
-                flag = false;
-                flag2 = false;
+                termHolds = false;
+                negate = false;
                 char[] chArray3 = new char[1];
                 chArray3[0] = '-';
                 strArray = str.Split(chArray3);
@@ -1137,43 +1137,43 @@ namespace NorteVex.GUI
                 // low bound of a range such as "!600-6FF".
                 if (strArray[0].Contains("!"))
                 {
-                    flag2 = true;
+                    negate = true;
                     strArray[0] = strArray[0].Remove(0, 1);
                 }
                 if (strArray.Length == 1)
                 {
                     // The list holds boxed ushort values, so the parsed code must be a ushort for
                     // Contains to match; an int would never equal any entry.
-                    flag = alErrCode.Contains(Convert.ToUInt16(strArray[0], 0x10));
+                    termHolds = alErrCode.Contains(Convert.ToUInt16(strArray[0], 0x10));
                 }
                 else
                 {
-                    foreach (ushort num in alErrCode)
+                    foreach (ushort errCode in alErrCode)
                     {
-                        if ((num >= Convert.ToUInt16(strArray[0].Trim(), 0x10)) && (num <= Convert.ToUInt16(strArray[1].Trim(), 0x10)))
+                        if ((errCode >= Convert.ToUInt16(strArray[0].Trim(), 0x10)) && (errCode <= Convert.ToUInt16(strArray[1].Trim(), 0x10)))
                         {
-                            flag = true;
+                            termHolds = true;
                             break;
                         }
                     }
                 }
-                if (flag2)
+                if (negate)
                 {
-                    if (flag)
+                    if (termHolds)
                     {
-                        flag = false;
+                        termHolds = false;
                     }
                     else
                     {
-                        flag = true;
+                        termHolds = true;
                     }
                 }
-                if (!flag)
+                if (!termHolds)
                 {
                     break;
                 }
             }
-            return flag;
+            return termHolds;
         }
     }
 }

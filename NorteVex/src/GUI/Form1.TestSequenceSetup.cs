@@ -120,33 +120,33 @@ namespace NorteVex.GUI
         int SetLoopCounter(int portNo)
         {
             int i;
-            int label_no = portNo - 1;
+            int portIndex = portNo - 1;
 
             // Step indices start at 1 and the loop stops at the last slot of the array when no
             // END step is found first.
-            for (i = 1; i < ListTestCondition[label_no].Length; i++)
+            for (i = 1; i < ListTestCondition[portIndex].Length; i++)
             {
-                if (ListTestCondition[label_no][i].ItemName.ToUpper() == "LOOP" || ListTestCondition[label_no][i].ItemName.ToUpper() == "GOTO")
+                if (ListTestCondition[portIndex][i].ItemName.ToUpper() == "LOOP" || ListTestCondition[portIndex][i].ItemName.ToUpper() == "GOTO")
                 {
-                    if (ListTestCondition[label_no][i].ItemName.ToUpper() == "LOOP")
+                    if (ListTestCondition[portIndex][i].ItemName.ToUpper() == "LOOP")
                     {
                         // The remaining-repeat counter is reloaded from the configured count every
                         // time this runs, so calling it again re-arms every loop.
-                        ListTestCondition[label_no][i].Spec2 = ListTestCondition[label_no][i].TestOption1;
+                        ListTestCondition[portIndex][i].Spec2 = ListTestCondition[portIndex][i].TestOption1;
                     }
 
-                    int temp = GetItemNoFromLabelNo((int)ListTestCondition[label_no][i].Spec1, portNo);
+                    int labelItem = GetItemNoFromLabelNo((int)ListTestCondition[portIndex][i].Spec1, portNo);
                     // Spec3 of 0 means "no target". The LOOP and GOTO handlers only jump when
                     // Spec3 > 0, so a label that cannot be resolved turns the step into a no-op.
-                    ListTestCondition[label_no][i].Spec3 = 0;
+                    ListTestCondition[portIndex][i].Spec3 = 0;
                     // A target index that is not below the sequence length is rejected, and Spec3
                     // stays 0.
-                    if (temp < ListTestCondition[label_no].Length)
+                    if (labelItem < ListTestCondition[portIndex].Length)
                     {
-                        ListTestCondition[label_no][i].Spec3 = temp;
+                        ListTestCondition[portIndex][i].Spec3 = labelItem;
                     }
                 }
-                else if (ListTestCondition[label_no][i].ItemName.ToUpper() == "END")
+                else if (ListTestCondition[portIndex][i].ItemName.ToUpper() == "END")
                 {
                     break;
                 }
