@@ -1100,8 +1100,7 @@ namespace NorteVex.GUI
         private int CheckBaseTestResult(HDDInfoStruct hddInfo, ref string stPath)
         {
             LogCSVFile lCSV = new LogCSVFile();
-            int iFlg = lCSV.CheckBaseTestResult(hddInfo, ref stPath);
-            return iFlg;
+            return lCSV.CheckBaseTestResult(hddInfo, ref stPath);
         }
 
         private void LoadTABtoBarcode(int iIndex, string TABPath, ref ArrayList alBarcode)

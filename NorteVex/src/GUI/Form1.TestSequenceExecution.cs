@@ -254,8 +254,7 @@ namespace NorteVex.GUI
         {
             int valueStart = strSeqArray[idx].IndexOf(":") + 1;
             int length = strSeqArray[idx].Length - valueStart;
-            string str = strSeqArray[idx].Substring(valueStart, length);
-            return str;
+            return strSeqArray[idx].Substring(valueStart, length);
         }
 
         private int CheckTestItemNoForLoopDist()
@@ -637,8 +636,7 @@ namespace NorteVex.GUI
             {
                 if (this.m_thrd_ATATest[i] != null)
                 {
-                    object obj2 = threadStates;
-                    threadStates = string.Concat(new object[] { obj2, "[", i, "] ", this.m_thrd_ATATest[i].ThreadState, " " });
+                    threadStates = string.Concat(new object[] { threadStates, "[", i, "] ", this.m_thrd_ATATest[i].ThreadState, " " });
                 }
                 else
                 {
@@ -651,8 +649,7 @@ namespace NorteVex.GUI
             {
                 if (this.m_thrd_SCSITest[j] != null)
                 {
-                    object obj3 = threadStates;
-                    threadStates = string.Concat(new object[] { obj3, "[", j, "] ", this.m_thrd_SCSITest[j].ThreadState, " " });
+                    threadStates = string.Concat(new object[] { threadStates, "[", j, "] ", this.m_thrd_SCSITest[j].ThreadState, " " });
                 }
                 else
                 {

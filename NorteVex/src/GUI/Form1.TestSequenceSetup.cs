@@ -193,10 +193,9 @@ namespace NorteVex.GUI
 
                         ListTestCondition[n][nTest].Spec2--;
 
-                        int temp = (int)ListTestCondition[n][nTest].Spec3;
                         // nTest is set to the label's own index. The caller is expected to move on
                         // from there with GOTO_NEXT_STEP, so the step after the label runs next.
-                        nTest = temp;
+                        nTest = (int)ListTestCondition[n][nTest].Spec3;
                     }
                     return GOTO_NEXT_STEP;
                 case "GOTO":
@@ -208,8 +207,7 @@ namespace NorteVex.GUI
                         sb.Append(" ==============================================================================================\r\n");
                         LogFile.SaveLog(ref m_ATAPort_sts[n].SaveFilePath, ref sb);
 
-                        int temp = (int)ListTestCondition[n][nTest].Spec3;
-                        nTest = temp;
+                        nTest = (int)ListTestCondition[n][nTest].Spec3;
                     }
                     return GOTO_NEXT_STEP;
                 case "LABEL":
@@ -515,8 +513,7 @@ namespace NorteVex.GUI
 
                         ListTestCondition[n][nTest].Spec2--;
 
-                        int temp = (int)ListTestCondition[n][nTest].Spec3;
-                        nTest = temp;
+                        nTest = (int)ListTestCondition[n][nTest].Spec3;
                     }
 
                     return GOTO_NEXT_STEP;
@@ -527,8 +524,7 @@ namespace NorteVex.GUI
                         sb.Append(" ==============================================================================\r\n");
                         LogFile.SaveLog(ref m_SCSIPort_sts[n].SaveFilePath, ref sb);
 
-                        int temp = (int)ListTestCondition[n][nTest].Spec3;
-                        nTest = temp;
+                        nTest = (int)ListTestCondition[n][nTest].Spec3;
                     }
                     return GOTO_NEXT_STEP;
                 case "LABEL":
