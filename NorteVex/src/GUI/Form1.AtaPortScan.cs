@@ -1019,7 +1019,7 @@ namespace NorteVex.GUI
             {
                 flxPort.Rows += 1;
                 flxPort.set_RowHeight(iPortIndex + 1, iRowH);
-                flxPort.set_TextMatrix(iPortIndex + 1, 1, (iPortIndex + 1).ToString());
+                flxPort.set_TextMatrix(iPortIndex + 1, FLEX_PORT, (iPortIndex + 1).ToString());
             }
 
             this.Update();
@@ -1056,13 +1056,13 @@ namespace NorteVex.GUI
                 {
                     if (port_sts[i].pSts == ATASTS_TEST_READY)
                     {
-                        flxPort.set_TextMatrix(i + 1, 0, NORTEVEXUI_PORTPANEL_STRING_START);
-                        flxPort.set_TextMatrix(i + 1, 9, "");
+                        flxPort.set_TextMatrix(i + 1, FLEX_START, NORTEVEXUI_PORTPANEL_STRING_START);
+                        flxPort.set_TextMatrix(i + 1, FLEX_PER, "");
                     }
                     else
                     {
-                        flxPort.set_TextMatrix(i + 1, 0, NORTEVEXUI_PORTPANEL_STRING_NULL);
-                        flxPort.set_TextMatrix(i + 1, 9, "");
+                        flxPort.set_TextMatrix(i + 1, FLEX_START, NORTEVEXUI_PORTPANEL_STRING_NULL);
+                        flxPort.set_TextMatrix(i + 1, FLEX_PER, "");
                     }
 
                     for (j = 0; j < iColNum; j++)

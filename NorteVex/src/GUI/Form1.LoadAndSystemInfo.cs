@@ -31,10 +31,10 @@ namespace NorteVex.GUI
             butSetTestCond.Enabled = false;
 
             // The grid set up before LoadFormMainConfig and SetTestCondition run.
-            InitPortInfoGrid(ref flexATAPortInfo, ref m_ATAPortDrives, (byte) 1);
+            InitPortInfoGrid(ref flexATAPortInfo, ref m_ATAPortDrives, ATADEVINFO_TYPE_ATA);
             m_ATAHdd_info = new HDDInfoStruct[BAR_LOGIN];
             
-            InitPortInfoGrid(ref flexSCSIPortInfo, ref m_SCSIPortDrives, (byte) 2);
+            InitPortInfoGrid(ref flexSCSIPortInfo, ref m_SCSIPortDrives, ATADEVINFO_TYPE_SCSI);
             m_SCSIHdd_info = new HDDInfoStruct[BAR_LOGIN];
 
             LoadFormMainConfig();

@@ -48,14 +48,14 @@ namespace NorteVex.GUI
 				LogFile logFile = new LogFile ();
 				switch (iSetResult)	
 				{
-					// 666 marks a step that does not support the drive and writes the full
-					// condition block; 888 marks a step skipped because its conditions did not
+					// NOT_SUPPORTED marks a step that does not support the drive and writes the full
+					// condition block; TEST_STOP marks a step skipped because its conditions did not
 					// match. Other values add only the separator line.
-					case 666:
+					case NOT_SUPPORTED:
 						strLog.Append (LogFile.Condition (iPortNum, TCS, idx, isReadWrite, iType, iTimeLimit, DateTime.Now, hdd_info, Form1.SecurityLevel));
 						strLog.Append ("      This step does not support the target drive.\r\n");
 						break;
-					case 888:
+					case TEST_STOP:
 						strLog.Append ("      The next step was not performed by the mismatch of the specified conditions.\r\n");
 						break;
 				}

@@ -451,7 +451,7 @@ namespace NorteVex.GUI
                 {
                     // Column 8 holds the script name, which is the header entry of that port's
                     // conditions.
-                    flxPort.set_TextMatrix(j, 8, ListTestCondition[iIdx][0].ItemNameForDisplay);
+                    flxPort.set_TextMatrix(j, FLEX_TESTNM, ListTestCondition[iIdx][0].ItemNameForDisplay);
                     flxPort.Row = j;
                     flxPort.Col = 1;
                     // The colours of column 1 are captured before the step text is written, then
@@ -541,7 +541,7 @@ namespace NorteVex.GUI
 
             // Unlike the bulk overload, this does not check STS_NODRIVE, so the row's port must
             // already have a condition array.
-            flxPort.set_TextMatrix(j, 8, ListTestCondition[iIdx][0].ItemNameForDisplay);
+            flxPort.set_TextMatrix(j, FLEX_TESTNM, ListTestCondition[iIdx][0].ItemNameForDisplay);
             flxPort.Row = j;
             flxPort.Col = 1;
             cgForeColor = flxPort.CellForeColor;

@@ -48,11 +48,11 @@ namespace NorteVex.GUI
 						progress *= 100;
                         if (progress >= 100)
                         {
-                            flxPort.set_TextMatrix(idx, 9, progress.ToString("0"));
+                            flxPort.set_TextMatrix(idx, FLEX_PER, progress.ToString("0"));
                         }
                         else
                         {
-                            flxPort.set_TextMatrix(idx, 9, progress.ToString("0.0"));
+                            flxPort.set_TextMatrix(idx, FLEX_PER, progress.ToString("0.0"));
                         }
 
 						// Values outside 0..100 still reach the grid text but are kept off the
@@ -233,7 +233,7 @@ namespace NorteVex.GUI
 										}
 									}
                                     UpdateTestResultGrid(ref flxPort, idx, rslt, ref tmpRslt);
-                                    flxPort.set_TextMatrix(idx, 8, tmpRslt.Test_Result);
+                                    flxPort.set_TextMatrix(idx, FLEX_TESTNM, tmpRslt.Test_Result);
                                     port_sts[i].pSts = (short)PORTSTS.TEST_END;
 									UpdateTestResultLED(i, tmpRslt.Test_Result_Color);
 								}

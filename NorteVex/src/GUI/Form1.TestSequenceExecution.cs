@@ -292,7 +292,7 @@ namespace NorteVex.GUI
 
         /// <summary>
         /// Ports in these pSts states may start or continue a sequence. Any other state makes
-        /// ExecuteTestSequence return 0x3e7.
+        /// ExecuteTestSequence return TEST_END.
         /// </summary>
         private bool CheckEnablePort(PortStatusStruct port_sts)
         {
@@ -313,7 +313,7 @@ namespace NorteVex.GUI
 
         /// <summary>
         /// Starts at most one step per call and returns that step number, so the caller can call
-        /// again with the next number. Returns 0x3e7 to stop the port. StartTestNo 0 runs the
+        /// again with the next number. Returns TEST_END to stop the port. StartTestNo 0 runs the
         /// prepare stage instead of a step.
         /// </summary>
         private int ExecuteTestSequence(ref HDDTests hddTest, ref HDDInfoStruct hddInfo, ref AxMSFlexGridLib.AxMSFlexGrid flexGrid, ref PortStatusStruct port_sts, ref Thread thrd, ref LogCSVFile logCSV, PortInfo portInfo, int iType, int portNo, int StartTestNo)
@@ -324,9 +324,9 @@ namespace NorteVex.GUI
             string itemName;
             GC.Collect();
             int index = portNo - 1;
-            if (portNo > 10)
+            if (portNo > MAXPORTNUMBER)
             {
-                return 0x3e7;
+                return TEST_END;
             }
             if (this.CheckEnablePort(port_sts))
             {
@@ -361,14 +361,14 @@ namespace NorteVex.GUI
                     {
                         stepCode = this.SetSCSITestSequence(ref hddTest, ref isCommandPrvTimeLogDOS, portNo, itemName, ref testNo);
                     }
-                    // 0x3e7 ends the sequence. 0x378 also ends it, but first saves the result
-                    // logs, except for the pre-screening sequence. 0x29a logs the step and moves
+                    // TEST_END ends the sequence. TEST_STOP also ends it, but first saves the result
+                    // logs, except for the pre-screening sequence. NOT_SUPPORTED logs the step and moves
                     // on to the next one.
-                    if (stepCode == 0x3e7)
+                    if (stepCode == TEST_END)
                     {
-                        return 0x3e7;
+                        return TEST_END;
                     }
-                    if (stepCode == 0x378)
+                    if (stepCode == TEST_STOP)
                     {
                         if (this.ListTestCondition[index][0].ItemName != "RaldeRa Pre-Screaning Test")
                         {
@@ -379,16 +379,16 @@ namespace NorteVex.GUI
                             }
                             check.SaveBinaryLog();
                         }
-                        return 0x3e7;
+                        return TEST_END;
                     }
-                    if (stepCode == 0x29a)
+                    if (stepCode == NOT_SUPPORTED)
                     {
                         this.SaveTextLogStepInfo(hddInfo, portNo, testNo, isCommandPrvTimeLogDOS, iType, hddTest.m_iEndTimeSec, stepCode, true, ref this.ListTestCondition[index][testNo], ref port_sts);
                         continue;
                     }
-                    // 0x22b (GOTO_NEXT_STEP, a flow-control item) goes on to the step after
+                    // GOTO_NEXT_STEP (a flow-control item) goes on to the step after
                     // testNo without starting a thread.
-                    if (stepCode != 0x22b)
+                    if (stepCode != GOTO_NEXT_STEP)
                     {
                         testItemName = "";
                         string itemNameForDisplay = this.ListTestCondition[index][testNo].ItemNameForDisplay;
@@ -430,7 +430,7 @@ namespace NorteVex.GUI
                         // always carries the number of this step.
                         port_sts.CurrentTestNo_ExceptForLabel++;
                         this.SaveTextStepHeader(hddInfo, portNo, isCommandPrvTimeLogDOS, iType, port_sts.CurrentTestNo_ExceptForLabel, ref hddTest, ref testCondition, ref port_sts);
-                        flexGrid.set_TextMatrix(portNo, 8, testItemName);
+                        flexGrid.set_TextMatrix(portNo, FLEX_TESTNM, testItemName);
                         // The previous step's thread must finish before a new one starts. A dummy
                         // wait thread then gives the drive idle time: 2000 ms after "Servo Check",
                         // or 1000 ms when the model starts with ST2000NM0011.
@@ -459,18 +459,18 @@ namespace NorteVex.GUI
                         this.WaitThreadStart(ref thrd, timeOutMSec);
                         // pSts 5 is one of the states CheckEnablePort accepts, so the next call
                         // can continue this port.
-                        port_sts.pSts = 5;
+                        port_sts.pSts = (int)PORTSTS.TESTING;
                         return testNo;
                     }
                 }
             }
-            return 0x3e7;
+            return TEST_END;
         }
 
         /// <summary>
         /// Checks the file and firmware selections first, then opens the logs and starts the
         /// prepare thread for the port. If InitializeSaveFile fails it returns 0 without starting
-        /// anything, and it returns 0x3e7 when a required selection or list file is missing.
+        /// anything, and it returns TEST_END when a required selection or list file is missing.
         /// </summary>
         private int ExecuteTestSequencePrepare(int portNo, ref HDDTests hddTest, ref HDDInfoStruct hddInfo, ref AxMSFlexGridLib.AxMSFlexGrid flexGrid, ref PortStatusStruct port_sts, ref Thread thrd, int iType)
         {
@@ -490,12 +490,12 @@ namespace NorteVex.GUI
                         // the port stops.
                         if (Form1.gFirmwareSelected != 0)
                         {
-                            return 0x3e7;
+                            return TEST_END;
                         }
                         break;
 
                     case 2:
-                        return 0x3e7;
+                        return TEST_END;
                 }
             }
             if (this.ListTestCondition[index][0].ItemName == "Telrera Screening")
@@ -508,12 +508,12 @@ namespace NorteVex.GUI
                     if (!File.Exists(sTelreraScreeningPath))
                     {
                         MessageBox.Show("scrlist.txt file not found.");
-                        return 0x3e7;
+                        return TEST_END;
                     }
                 }
                 if (!File.Exists(sTelreraScreeningPath))
                 {
-                    return 0x3e7;
+                    return TEST_END;
                 }
             }
             if (this.ListTestCondition[index][0].ItemName == "Std Seq + WriteBinayData")
@@ -531,16 +531,16 @@ namespace NorteVex.GUI
                         {
                             break;
                         }
-                        return 0x3e7;
+                        return TEST_END;
 
                     case 2:
-                        return 0x3e7;
+                        return TEST_END;
 
                     default:
                         break;
                 }
             }
-            flexGrid.set_TextMatrix(portNo, 0, "STOP");
+            flexGrid.set_TextMatrix(portNo, FLEX_START, "STOP");
             hddTest = new HDDTests();
             if (!this.InitializeSaveFile(index, ref hddInfo, ref port_sts))
             {
@@ -553,7 +553,7 @@ namespace NorteVex.GUI
             this.SaveBinaryLogBarcode(portNo, ref hddInfo);
             this.SaveBinaryLogHddinfo(portNo, ref hddInfo);
             this.SaveBinaryLogIssueComList(portNo, ref hddInfo);
-            port_sts.pSts = 5;
+            port_sts.pSts = (int)PORTSTS.TESTING;
             if (iType != 1)
             {
                 SCSIPrepareTestSequence sequence2 = new SCSIPrepareTestSequence(this.m_aiTest, this.m_SCSIPortInfoData[index], ref hddInfo);

@@ -107,8 +107,8 @@ public partial class Form1 : System.Windows.Forms.Form
 
         // Column 7 holds the result text. Column 0 goes back to "START" because StartSinglePort
         // reads that cell to decide whether a click starts or stops the port.
-        flxPort.set_TextMatrix(iRow, 7, strResult);
-        flxPort.set_TextMatrix(iRow, 0, "START");
+        flxPort.set_TextMatrix(iRow, FLEX_RESULT, strResult);
+        flxPort.set_TextMatrix(iRow, FLEX_START, "START");
 
         SetGridRowColor(ref flxPort, iRow, colorCellTextColor, colorCellBackGround);
         SetProgressLabelColor(iRow, colorCellTextColor, colorCellBackGround);
@@ -605,8 +605,8 @@ public partial class Form1 : System.Windows.Forms.Form
                     port_sts.pSts = 8;
                     hddTest.SetResultCode(255);
                     
-                    flxPort.set_TextMatrix(iPort, 0, "START");
-                    flxPort.set_TextMatrix(iPort, 7, "Abort");
+                    flxPort.set_TextMatrix(iPort, FLEX_START, "START");
+                    flxPort.set_TextMatrix(iPort, FLEX_RESULT, "Abort");
 
                     UpdateTestResultGrid(ref flxPort, iPort, 255, ref tmpRslt);
 
@@ -758,8 +758,8 @@ public partial class Form1 : System.Windows.Forms.Form
                         port_sts[iPort - 1].pSts = 8;
                         hddTest[iPort - 1].SetResultCode(255);
 
-                        flxPort.set_TextMatrix(iPort, 0, "START");
-                        flxPort.set_TextMatrix(iPort, 7, "Abort");
+                        flxPort.set_TextMatrix(iPort, FLEX_START, "START");
+                        flxPort.set_TextMatrix(iPort, FLEX_RESULT, "Abort");
                         UpdateTestResultGrid(ref flxPort, iPort, 255, ref tmpRslt);
 
                         SetTestStepGrid(ref flxPort, iPort, port_sts[iPort - 1].CurrentTestNo, 255);
