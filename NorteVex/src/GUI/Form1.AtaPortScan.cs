@@ -421,12 +421,12 @@ namespace NorteVex.GUI
             SoftReset sScan = new NorteVex.ATACommands.SoftReset(diScan);
             BrilanixReadEEPROM cScan2;
 
-            int[] result = new int[BAR_LOGIN];
+            int[] result = new int[MAXPORTNUMBER];
             byte uiSTS = 0;
 
-            // BAR_LOGIN is used here as the port count; result and stSerialNoList each get one
+            // MAXPORTNUMBER is used here as the port count; result and stSerialNoList each get one
             // entry per port.
-            for (int iPortIndex = 0; iPortIndex < BAR_LOGIN; iPortIndex++)
+            for (int iPortIndex = 0; iPortIndex < MAXPORTNUMBER; iPortIndex++)
             {
                 stSerialNo = new string[2]; // Bug855
 
@@ -490,10 +490,10 @@ namespace NorteVex.GUI
             SoftReset sScan = new NorteVex.ATACommands.SoftReset(diScan);
             BrilanixReadEEPROM cScan2;
 
-            int[] result = new int[BAR_LOGIN];
+            int[] result = new int[MAXPORTNUMBER];
             byte uiSTS = 0;
 
-            for (int iPortIndex = 0; iPortIndex < BAR_LOGIN; iPortIndex++)
+            for (int iPortIndex = 0; iPortIndex < MAXPORTNUMBER; iPortIndex++)
             {
                 result[iPortIndex] = ATAS_ERR;
 
@@ -967,7 +967,7 @@ namespace NorteVex.GUI
         {
             // strPort is reallocated, so any previous port data is lost. It has one row per port
             // and one column per header.
-            strPort = new string[BAR_LOGIN, m_strColHeads.GetLength(0)];
+            strPort = new string[MAXPORTNUMBER, m_strColHeads.GetLength(0)];
 
             flxPort.Row = 0;
             flxPort.Col = 0;
@@ -1015,7 +1015,7 @@ namespace NorteVex.GUI
             flxPort.set_RowHeight(0, iRowH);
 
             // Row 0 is the header, so port n is shown on row n+1.
-            for (int iPortIndex = 0; iPortIndex < BAR_LOGIN; iPortIndex++)
+            for (int iPortIndex = 0; iPortIndex < MAXPORTNUMBER; iPortIndex++)
             {
                 flxPort.Rows += 1;
                 flxPort.set_RowHeight(iPortIndex + 1, iRowH);
@@ -1049,7 +1049,7 @@ namespace NorteVex.GUI
 
             iColNum = iColCnt - 1;
 
-            for (i = 0; i < BAR_LOGIN; i++)
+            for (i = 0; i < MAXPORTNUMBER; i++)
             {
                 flxPort.Row = i + 1;
                 if (port_sts[i].pSts != ATASTS_TEST_FAIL_OR_SKIP)

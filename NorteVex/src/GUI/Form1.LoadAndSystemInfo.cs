@@ -32,10 +32,10 @@ namespace NorteVex.GUI
 
             // The grid set up before LoadFormMainConfig and SetTestCondition run.
             InitPortInfoGrid(ref flexATAPortInfo, ref m_ATAPortDrives, ATADEVINFO_TYPE_ATA);
-            m_ATAHdd_info = new HDDInfoStruct[BAR_LOGIN];
+            m_ATAHdd_info = new HDDInfoStruct[MAXPORTNUMBER];
             
             InitPortInfoGrid(ref flexSCSIPortInfo, ref m_SCSIPortDrives, ATADEVINFO_TYPE_SCSI);
-            m_SCSIHdd_info = new HDDInfoStruct[BAR_LOGIN];
+            m_SCSIHdd_info = new HDDInfoStruct[MAXPORTNUMBER];
 
             LoadFormMainConfig();
             textTestFile.Text = Path.GetFileName(ScriptFilePath);
@@ -48,7 +48,7 @@ namespace NorteVex.GUI
             }
             SetTestCondition();
 
-            for (int i = 0; i < BAR_LOGIN; i++)
+            for (int i = 0; i < MAXPORTNUMBER; i++)
             {
                 progBar[i] = new System.Windows.Forms.ProgressBar();
 

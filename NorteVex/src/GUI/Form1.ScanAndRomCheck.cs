@@ -89,8 +89,8 @@ namespace NorteVex.GUI
                 if (m_diScan.Is_Open() == 0)
                 {
                     // Every port's card info must be registered before io_init, which opens all
-                    // BAR_LOGIN ports in one call.
-                    for (int ii = 0; ii < BAR_LOGIN; ii++)
+                    // MAXPORTNUMBER ports in one call.
+                    for (int ii = 0; ii < MAXPORTNUMBER; ii++)
                     {
                         int nBoardNo = ii;            //ポート番号
                         byte bPortType = m_ATAPortInfoData[ii].bPortType;         //ボード種別
@@ -123,7 +123,7 @@ namespace NorteVex.GUI
                         List<string> list_SendDiskSerialno = new List<string>();
                         // One serial per port is added, including empty ones, so list index ii
                         // always matches port ii in the loop below.
-                        for (int ii = 0; ii < BAR_LOGIN; ii++)
+                        for (int ii = 0; ii < MAXPORTNUMBER; ii++)
                         {
                             // デバイス検索
                             ScanATAPort(ref m_ATAPortDrives, ref m_ATAHdd_info[ii], ref m_ATAPort_sts[ii], ii, diScan);
@@ -144,7 +144,7 @@ namespace NorteVex.GUI
                             condition[0].bAutoDisable = true;    // 自動無効化
                             condition[1].Init();
                             condition[1].bAutoDisable = false;    // 無効化しない
-                            for (int ii = 0; ii < BAR_LOGIN; ii++)
+                            for (int ii = 0; ii < MAXPORTNUMBER; ii++)
                             {
                                 // 製品Serial Noがある？
                                 if (string.Empty != list_SendDiskSerialno[ii])
@@ -383,7 +383,7 @@ namespace NorteVex.GUI
                 //WinDriver起動
                 if (m_diScan.Is_Open() == 0)
                 {
-                    for (int ii = 0; ii < BAR_LOGIN; ii++)
+                    for (int ii = 0; ii < MAXPORTNUMBER; ii++)
                     {
                         int nBoardNo = ii;            //ポート番号
                         byte bPortType = m_ATAPortInfoData[ii].bPortType;         //ボード種別
@@ -407,7 +407,7 @@ namespace NorteVex.GUI
                 if (ret)    //WinDriver起動成功
                 {
                     // 高覇科CardはPortを「無効の方向で」再設置する必要があり
-                    for (int ii = 0; ii < BAR_LOGIN; ii++)
+                    for (int ii = 0; ii < MAXPORTNUMBER; ii++)
                     {
                         // Each port is reconfigured and its LEDs cleared before the drives are
                         // checked, so no earlier verdict colour stays lit.
@@ -421,7 +421,7 @@ namespace NorteVex.GUI
                     byte bData = 0;			// 汎用変数
                     ATACommand ataCmd = new ATACommand(diScan);
                     SoftReset ataReset = new SoftReset(diScan);
-                    for (int ii = 0; ii < BAR_LOGIN; ii++)
+                    for (int ii = 0; ii < MAXPORTNUMBER; ii++)
                     {
                         // A zero base address marks an unused port. Such ports are never read or
                         // written in this handler.
@@ -463,7 +463,7 @@ namespace NorteVex.GUI
                         Application.DoEvents();
                         DispFlag = false;
 
-                        for (int ii = 0; ii < BAR_LOGIN; ii++)
+                        for (int ii = 0; ii < MAXPORTNUMBER; ii++)
                         {
                             if (m_ATAPortInfoData[ii].uiBaseAddr != 0)
                             // 080115_2 : Opsが12になっていので、working portのみ
@@ -566,7 +566,7 @@ namespace NorteVex.GUI
                     Color Color_Fore = Color.White;
                     Color Color_Back = Color.Gray;
 
-                    for (int ii = 0; ii < BAR_LOGIN; ii++)
+                    for (int ii = 0; ii < MAXPORTNUMBER; ii++)
                     {
                         LabelSerialNo = "";
                         DriveSerialNo = "";

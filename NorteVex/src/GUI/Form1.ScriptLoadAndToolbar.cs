@@ -168,7 +168,7 @@ namespace NorteVex.GUI
                             #region [Get Test Condition]
                             // Ports with pSts 5, 9 or 6 keep their current conditions, so loading
                             // a script does not replace the conditions of a port in those states.
-                            for (int i = 0; i < BAR_LOGIN; i++)
+                            for (int i = 0; i < MAXPORTNUMBER; i++)
                             {
                                 if (m_ATAPort_sts[i].pSts != 5 &&
                                     m_ATAPort_sts[i].pSts != 9 &&
@@ -367,7 +367,7 @@ namespace NorteVex.GUI
             if (frmPrgrs == null || frmPrgrs.IsDisposed == true)
             {
                 frmPrgrs = new frmProgress();
-                frmPrgrs.MaxProgressItemNo = BAR_LOGIN; // ポートの数を変更する場合は変える！！ 特に68ピンの時は注意
+                frmPrgrs.MaxProgressItemNo = MAXPORTNUMBER; // ポートの数を変更する場合は変える！！ 特に68ピンの時は注意
                 frmPrgrs.Show();
                 btnProgress.Visible = true;
             }
@@ -443,8 +443,8 @@ namespace NorteVex.GUI
             System.Drawing.Color cgBackColor;
             string[] strWkItemTmp;
             // Grid rows are port numbers from 1, so row j shows port j-1. Both port_sts and
-            // ListTestCondition must hold at least BAR_LOGIN entries.
-            for (j = 1; j <= BAR_LOGIN; j++)
+            // ListTestCondition must hold at least MAXPORTNUMBER entries.
+            for (j = 1; j <= MAXPORTNUMBER; j++)
             {
                 iIdx = j - 1;
                 if (port_sts[iIdx].pSts != NorteVex.Common.PortStatusStruct.STS_NODRIVE)

@@ -34,7 +34,7 @@ namespace NorteVex.GUI
 
 			LogSummaryFile logSummary = new LogSummaryFile();
 			new LogCSVFile();
-			for(i=0; i<BAR_LOGIN; i++)
+			for(i=0; i<MAXPORTNUMBER; i++)
 			{
 				idx = i+1;
 				if(port_sts[i].pSts == (short)PORTSTS.TESTING)
@@ -271,14 +271,14 @@ namespace NorteVex.GUI
 			            existTest = false;
 		            }
 		        }
-			}// END for(i=0; i<BAR_LOGIN; i++)
+			}// END for(i=0; i<MAXPORTNUMBER; i++)
 			if(existTest == true)
 			{
 				btnScan.Enabled = false;
 				toolBar1.Buttons[2].Enabled = false;
 				menuPCICard.Enabled = false;
 				menuOption.Enabled = false;
-				for(i=0; i<BAR_LOGIN; i++)
+				for(i=0; i<MAXPORTNUMBER; i++)
 				{
 					if(port_sts[i].pSts == (short)PORTSTS.TESTING
 						&& thrds[i] != null ) 

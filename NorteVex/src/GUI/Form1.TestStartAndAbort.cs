@@ -263,7 +263,7 @@ public partial class Form1 : System.Windows.Forms.Form
         Console.WriteLine("Closed");
         int iPort;
 
-        for (iPort = 0; iPort < BAR_LOGIN; iPort++)
+        for (iPort = 0; iPort < MAXPORTNUMBER; iPort++)
         {
             if (thrd[iPort] != null && thrd[iPort].IsAlive)
             {
@@ -271,7 +271,7 @@ public partial class Form1 : System.Windows.Forms.Form
             }
         }
 
-        for (iPort = 0; iPort < BAR_LOGIN; iPort++)
+        for (iPort = 0; iPort < MAXPORTNUMBER; iPort++)
         {
             if (thrd[iPort] != null && thrd[iPort].IsAlive && thrd[iPort].ThreadState != ThreadState.Stopped)
             {
@@ -334,7 +334,7 @@ public partial class Form1 : System.Windows.Forms.Form
         if (m_iTestDriveType == 1 || m_iTestDriveType == 2)
         {
             // MemoryIO initialization
-            for (int i = 0; i < BAR_LOGIN; i++)
+            for (int i = 0; i < MAXPORTNUMBER; i++)
             {
                 m_diScan.set_cardInfo(i, m_ATAPortInfoData[i].uiBaseAddr_ForMemIO, m_ATAPortInfoData[i].bPortType, (UInt32)m_ATAPortInfoData[i].usVendorID, (UInt32)m_ATAPortInfoData[i].usDeviceID, m_ATAPortInfoData[i].bSlotID, m_ATAPortInfoData[i].bAddSpace, m_ATAPortInfoData[i].uiBaseAddr);
             }
@@ -432,7 +432,7 @@ public partial class Form1 : System.Windows.Forms.Form
                         byte bTmpSlotID;
                         byte bTmpAddSpace;
 
-                        for (i = 0; i < BAR_LOGIN; i++)
+                        for (i = 0; i < MAXPORTNUMBER; i++)
                         {
                             bTmpPortType = m_ATAPortInfoData[i].bPortType;
                             uiTmpBaseAddr_ForMemIO = m_ATAPortInfoData[i].uiBaseAddr_ForMemIO;
@@ -684,7 +684,7 @@ public partial class Form1 : System.Windows.Forms.Form
     }
     
     /// <summary>
-    /// This is the all-ports form of WaitSingleAbortTestSequence. It checks ports 1 to BAR_LOGIN on
+    /// This is the all-ports form of WaitSingleAbortTestSequence. It checks ports 1 to MAXPORTNUMBER on
     /// every pass. It also records which ports timed out, so that one message can list their serial
     /// numbers.
     /// </summary>
@@ -713,8 +713,8 @@ public partial class Form1 : System.Windows.Forms.Form
         Boolean blHeadAmpTimeOut = false;
         Boolean blOtherTimeOut = false;
 
-        Boolean[] blHeadAmpOut = new Boolean[BAR_LOGIN];
-        Boolean[] blOtherOut = new Boolean[BAR_LOGIN];
+        Boolean[] blHeadAmpOut = new Boolean[MAXPORTNUMBER];
+        Boolean[] blOtherOut = new Boolean[MAXPORTNUMBER];
 
         int iPort;
 
@@ -730,7 +730,7 @@ public partial class Form1 : System.Windows.Forms.Form
                 blTimeEnd = true;
             }
             // port status check
-            for (iPort = 1; iPort <= BAR_LOGIN; iPort++)
+            for (iPort = 1; iPort <= MAXPORTNUMBER; iPort++)
             {
                 if (port_sts[iPort - 1].pSts == 5 &&
                     thrd[iPort - 1] != null)
@@ -799,7 +799,7 @@ public partial class Form1 : System.Windows.Forms.Form
         //error message
         if (blHeadAmpTimeOut)
         {
-            for (int i = 0; i < BAR_LOGIN; i++)
+            for (int i = 0; i < MAXPORTNUMBER; i++)
             {
                 if (blHeadAmpOut[i])
                 {
@@ -809,7 +809,7 @@ public partial class Form1 : System.Windows.Forms.Form
         }
         if (blOtherTimeOut)
         {
-            for (int i = 0; i < BAR_LOGIN; i++)
+            for (int i = 0; i < MAXPORTNUMBER; i++)
             {
                 if (blOtherOut[i])
                 {
@@ -829,7 +829,7 @@ public partial class Form1 : System.Windows.Forms.Form
         while (true)
         {
             iEndCount = 0;
-            for (int i = 0; i < BAR_LOGIN; i++)
+            for (int i = 0; i < MAXPORTNUMBER; i++)
             {
                 if (m_thrd_ATAAbort[i] != null)
                 {
@@ -845,7 +845,7 @@ public partial class Form1 : System.Windows.Forms.Form
                     iEndCount++;
                 }
             }
-            if (iEndCount >= BAR_LOGIN)
+            if (iEndCount >= MAXPORTNUMBER)
             {
                 break;
             }
@@ -932,7 +932,7 @@ public partial class Form1 : System.Windows.Forms.Form
     /// </summary>
     private void InitTestCondition(NorteVex.Common.TestConditionStruct[] tcond)
     {
-        for (int port = 0; port < BAR_LOGIN; port++)
+        for (int port = 0; port < MAXPORTNUMBER; port++)
         {
             if (m_ATAPort_sts[port].pSts != 5 &&
                 m_ATAPort_sts[port].pSts != 9 &&
