@@ -75,7 +75,6 @@ namespace NorteVex.GUI
 
             if (m_ATAPortInfoData[iPortIndex].uiBaseAddr != 0)
             {
-                // Bug9842
                 ForHighPointCardDisable(ref diScan, ref m_ATAPortInfoData[iPortIndex], iPortIndex);
 
 
@@ -145,7 +144,6 @@ namespace NorteVex.GUI
 
                     }
 
-                    // Bug2157 Start
                     chs = System.Convert.ToByte(this.ListTestCondition[iPortIndex][0].TestOption1);
                     if ((chs != 0) &&
                         ((byte)Hdd_info.Category & chs) == 0)
@@ -159,9 +157,8 @@ namespace NorteVex.GUI
 
                         return;
                     }
-                    // Bug2157 End
 
-                    // Bug1086 (防止措置)
+                    // (防止措置)
                     // Google Test、STダイアグ シーケンスの対象外HDDの場合
                     if ((this.ListTestCondition[iPortIndex][0].ItemName.ToUpper() == "STD SEQ + SUSTAINED TRANSFER RATE" ||
                         this.ListTestCondition[iPortIndex][0].ItemName.ToUpper() == "MEASURE SUSTAINED TRANSFER RATE" ||
@@ -197,7 +194,7 @@ namespace NorteVex.GUI
                         PortDrives[iPortIndex, PORTGRID_INDEX_HDD_STS] = "Frozen";
                     }
 
-                    #region Bug58 レベル5以下（ユーザーログイン情報登録モード）じゃなかったら
+                    #region レベル5以下（ユーザーログイン情報登録モード）じゃなかったら
                     // The drive must match a login record at security level 5 or above, or when
                     // HiUtilreg.cfg is present. Otherwise a blank record is built from the user
                     // info.
@@ -208,7 +205,7 @@ namespace NorteVex.GUI
                         // Check HDDInfo against DriveLog
                         int iCnt = CompareBarCode(ref m_alBarCodeData, Hdd_info);
 
-                        // Bug2148 ログイン情報が登録されていない時
+                        // ログイン情報が登録されていない時
                         if (iCnt == -1)
                         {
                             string strTab = "";
@@ -342,12 +339,10 @@ namespace NorteVex.GUI
                     PortDrives[iPortIndex, PORTGRID_INDEX_CAPACITY] = Hdd_info.Capacity;
                 }
 
-                // Bug2779 Start
                 m_IssueComList[iPortIndex].alCommandList.AddRange(cScan.m_alCommandLIst);
                 // The error status column shows register byte 7 as two hex digits.
                 // UpdatePortInfoGrid compares it with "50", so the format must stay X2.
                 PortDrives[iPortIndex, PORTGRID_INDEX_ERROR_STS] = Hdd_info.btTskFileVal[7].ToString("X2");
-                // Bug2779 End
             }
             else
             {
@@ -416,7 +411,7 @@ namespace NorteVex.GUI
         #region ATA E2PROM CheckScan(ROM用)
         private int[] ScanATAPortE2PRomCheck(ref List<string[]> stSerialNoList, NorteVexDirectIO.DirectIO diScan)
         {
-            string[] stSerialNo = new string[2]; // Bug855 ドライブシリアルNo格納用
+            string[] stSerialNo = new string[2]; // ドライブシリアルNo格納用
             ATAIdentifyPacket cScan = new NorteVex.ATACommands.ATAIdentifyPacket(diScan);
             SoftReset sScan = new NorteVex.ATACommands.SoftReset(diScan);
             BrilanixReadEEPROM cScan2;
@@ -428,7 +423,7 @@ namespace NorteVex.GUI
             // entry per port.
             for (int iPortIndex = 0; iPortIndex < MAXPORTNUMBER; iPortIndex++)
             {
-                stSerialNo = new string[2]; // Bug855
+                stSerialNo = new string[2];
 
                 // A null entry is added first so that the list index always equals the port index,
                 // even for ports that fail.
@@ -457,7 +452,6 @@ namespace NorteVex.GUI
                         }
                         if (result[iPortIndex] == ATAS_OK)
                         {
-                            //Bug855
                             stSerialNo[0] = cScan2.stSerialNo[0];
                             stSerialNo[1] = cScan2.stSerialNo[1];
                             stSerialNoList[iPortIndex] = stSerialNo;
@@ -519,7 +513,6 @@ namespace NorteVex.GUI
                     }
                     if (result[iPortIndex] == ATAS_OK)
                     {
-                        //Bug855
                         stSerialNo[0] = cScan2.stSerialNo[0];
                         stSerialNo[1] = cScan2.stSerialNo[1];
                         //
@@ -1097,7 +1090,7 @@ namespace NorteVex.GUI
                             flxPort.CellForeColor = System.Drawing.Color.White;
                             flxPort.CellBackColor = System.Drawing.Color.Orange;
                         }
-                        else if (strPort[i, 1] != null && strPort[i, 1].Length < 8) //Bug47692対策 PA500-2タイプのドライブ認識時
+                        else if (strPort[i, 1] != null && strPort[i, 1].Length < 8) //PA500-2タイプのドライブ認識時
                         {
                             flxPort.CellForeColor = System.Drawing.Color.White;
                             flxPort.CellBackColor = System.Drawing.Color.Gray;
@@ -1107,13 +1100,13 @@ namespace NorteVex.GUI
                             flxPort.CellForeColor = System.Drawing.Color.White;
                             flxPort.CellBackColor = System.Drawing.Color.Gray;
 
-                            // Bug14424 NORTEVEX_UI_ERR_DRAVIRIA_MODEL (FBI)
+                            // NORTEVEX_UI_ERR_DRAVIRIA_MODEL (FBI)
                             if (strPort[i, 5] == "50" && //PORT STATUS[5] : ERROR STATUS
                                 strPort[i, 1].ToString().Substring(0, 7).ToUpper() == ("Draviria").ToUpper() //PORT STATUS[1] : MODEL NAME
                             )
                                 bErrorFlg = true;
 
-                            // Bug13751 GRAY BOX WARNING SHOULD INCLUDE "NOT SUPPORT MODEL"
+                            // GRAY BOX WARNING SHOULD INCLUDE "NOT SUPPORT MODEL"
                             if (strPort[i, 5] == "50" && //PORT STATUS[5] : ERROR STATUS
                                 strPort[i, 1].ToString().Substring(0, 1) != "H" //PORT STATUS[1] : MODEL NAME
                             )
