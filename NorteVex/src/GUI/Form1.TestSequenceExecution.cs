@@ -689,8 +689,8 @@ namespace NorteVex.GUI
                     Console.WriteLine(instanceName + "は登録されていないインスタンスです。");
                     return 0L;
                 }
-                PerformanceCounter category = new PerformanceCounter(categoryName, counterName, instanceName, machineName);
-                rawValue = category.RawValue;
+                PerformanceCounter counter = new PerformanceCounter(categoryName, counterName, instanceName, machineName);
+                rawValue = counter.RawValue;
             }
             catch
             {
