@@ -606,16 +606,16 @@ namespace NorteVex.GUI
             //GridにStepの結果表示
             switch (iPortSts)
             {
-                case (int)NorteVex.Common.PortStatusStruct.STS_RUN:
+                case NorteVex.Common.PortStatusStruct.STS_RUN:
                     strRetStr = "RUNNING";
                     break;
-                case (int)NorteVex.Common.PortStatusStruct.STS_NOTSUPPORT:
+                case NorteVex.Common.PortStatusStruct.STS_NOTSUPPORT:
                     strRetStr = "SKIPPED";
                     break;
-                case (int)NorteVex.Common.PortStatusStruct.STS_ABORT:
+                case NorteVex.Common.PortStatusStruct.STS_ABORT:
                     strRetStr = "ABORT";
                     break;
-                case (int)NorteVex.Common.PortStatusStruct.STS_OK:
+                case NorteVex.Common.PortStatusStruct.STS_OK:
                 // Any status not listed, STS_OK included, is shown as COMPLETED.
                 default:
                     strRetStr = "COMPLETED";

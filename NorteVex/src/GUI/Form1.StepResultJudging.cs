@@ -492,127 +492,127 @@ namespace NorteVex.GUI
 
             switch (iErrCode)
             {
-                case (int)ErrorCode.NO_ERROR:
+                case ErrorCode.NO_ERROR:
                     priority = (int)ErrorPriority.NO_ERR;
                     break;
 
-                case (int)ErrorCode.INTERFACE_ERR:
+                case ErrorCode.INTERFACE_ERR:
 			    priority = (int)ErrorPriority.INTERFACE_ERR;
 			            break;
-                case (int)ErrorCode.TEST_ABORT:
+                case ErrorCode.TEST_ABORT:
 			    priority = (int)ErrorPriority.TEST_ABORT;
 			            break;
-                case (int)ErrorCode.POWER_ON_HOURS_INVALID:
+                case ErrorCode.POWER_ON_HOURS_INVALID:
 			    priority = (int)ErrorPriority.POWER_ON_HOURS_INVALID;
 			            break;
-			    case (int)ErrorCode.TIME_OUT_FOR_IDENT:
+			    case ErrorCode.TIME_OUT_FOR_IDENT:
 			    priority = (int)ErrorPriority.TIME_OUT_FOR_IDENT;
 			            break;
-			    case (int)ErrorCode.PART_NUM_ERR:
+			    case ErrorCode.PART_NUM_ERR:
 			    priority = (int)ErrorPriority.PART_NUM_ERR;
 			            break;
-			    case (int)ErrorCode.MICROCODE_ERR:
+			    case ErrorCode.MICROCODE_ERR:
 			    priority = (int)ErrorPriority.MICROCODE_ERR;
 			            break;
-                case (int)ErrorCode.SMART_DATA_ERROR:
+                case ErrorCode.SMART_DATA_ERROR:
 			    priority = (int)ErrorPriority.SMART_DATA_ERROR;
 			            break;
-                case (int)ErrorCode.DIAGNOSTIC_CMD_ERR:
+                case ErrorCode.DIAGNOSTIC_CMD_ERR:
 			    priority = (int)ErrorPriority.DIAGNOSTIC_CMD_ERR;
 			            break;
-                case (int)ErrorCode.DIAGNOSTIC_CMD_TIMEOUT:
+                case ErrorCode.DIAGNOSTIC_CMD_TIMEOUT:
 			    priority = (int)ErrorPriority.DIAGNOSTIC_CMD_ERR;
 			            break;
-                case (int)ErrorCode.SATA_LINK_ERR:
+                case ErrorCode.SATA_LINK_ERR:
 			    priority = (int)ErrorPriority.SATA_SPEED_ERR;
 			            break;
-                case (int)ErrorCode.IDD_DATA_ERR:
+                case ErrorCode.IDD_DATA_ERR:
 			            priority = (int)ErrorPriority.IDD_DATA_ERR;
 			            break;
-                case (int)ErrorCode.IDT_DATA_ERR:
+                case ErrorCode.IDT_DATA_ERR:
 			    priority = (int)ErrorPriority.IDT_DATA_ERR;
 			            break;
 
-                case (int)ErrorCode.UNDEFINED_ID:
+                case ErrorCode.UNDEFINED_ID:
 			            priority = (int)ErrorPriority.UNDEFINED_ID_ERR;
 			            break;
-                case (int)ErrorCode.LBN0_1_SSCHECK_ERR:
+                case ErrorCode.LBN0_1_SSCHECK_ERR:
                     priority = (int)ErrorPriority.LBN0_1_SSCHECK_ERR; break;
-                case (int)ErrorCode.LOG_COMP_ERR:
+                case ErrorCode.LOG_COMP_ERR:
                     priority = (int)ErrorPriority.LOG_COMP_ERR; break;
 
-                case (int)ErrorCode.MEMO_NFF_ERR:
+                case ErrorCode.MEMO_NFF_ERR:
 			    priority = (int)ErrorPriority.MEMO_NFF_ERR;
 			            break;
 
-                case (int)ErrorCode.SMART_ERR:
+                case ErrorCode.SMART_ERR:
 			    priority = (int)ErrorPriority.SMART_ERR;
 			            break;
-                case (int)ErrorCode.USER_BIT_ERR:
+                case ErrorCode.USER_BIT_ERR:
 			    priority = (int)ErrorPriority.USER_BIT_ERR;
 			            break;
-                case (int)ErrorCode.IDENT_DATA_ERR:
+                case ErrorCode.IDENT_DATA_ERR:
 			    priority = (int)ErrorPriority.IDENT_DATA_ERR;
 			            break;
-                case (int)ErrorCode.SFWDW_ERR:
+                case ErrorCode.SFWDW_ERR:
 			    priority = (int)ErrorPriority.SFWDW_ERR;
 			            break;
-                case (int)ErrorCode.SMARTEND_TIMEOUT:
+                case ErrorCode.SMARTEND_TIMEOUT:
 			    priority = (int)ErrorPriority.SMARTEND_TIMEOUT;
 			            break;
-                case (int)ErrorCode.SMARTEXE_ERR:
+                case ErrorCode.SMARTEXE_ERR:
 			    priority = (int)ErrorPriority.SMARTEXE_ERR;
 			            break;
-                case (int)ErrorCode.PRELOAD_HDLR_ABORT:
+                case ErrorCode.PRELOAD_HDLR_ABORT:
 			    priority = (int)ErrorPriority.PRELOAD_HDLR_ABORT;
 			            break;
-                case (int)ErrorCode.IDLE_STATUS_ERR:
+                case ErrorCode.IDLE_STATUS_ERR:
 			    priority = (int)ErrorPriority.IDLE_STATUS_ERR;
 			    break;
-                case (int)ErrorCode.STANDBY_STATUS_ERR:
+                case ErrorCode.STANDBY_STATUS_ERR:
 			    priority = (int)ErrorPriority.STANDBY_STATUS_ERR;
 			    break;
-                case (int)ErrorCode.SLEEP_STATUS_ERR:
+                case ErrorCode.SLEEP_STATUS_ERR:
 			    priority = (int)ErrorPriority.STANDBY_STATUS_ERR;
 			    break;
 
-                case (int)ErrorCode.WR_LOOP_ERR:
+                case ErrorCode.WR_LOOP_ERR:
 			            priority = (int)ErrorPriority.WR_LOOP_ERR;
 			            break;
-                case (int)ErrorCode.CID_ERR:
+                case ErrorCode.CID_ERR:
 			    priority = (int)ErrorPriority.CID_ERR;
 			            break;
-                case (int)ErrorCode.ESA_DATA_ERR:
+                case ErrorCode.ESA_DATA_ERR:
 			    priority = (int)ErrorPriority.ESA_DATA_ERR;
 			            break;
-                case (int)ErrorCode.OPTION_2_ERR:
+                case ErrorCode.OPTION_2_ERR:
 			    priority = (int)ErrorPriority.OPTION_2_ERR;
 			            break;
-                case (int)ErrorCode.OPTION_1_ERR:
+                case ErrorCode.OPTION_1_ERR:
 			    priority = (int)ErrorPriority.OPTION_1_ERR;
 			            break;
-                case (int)ErrorCode.INCONPARTNO:
+                case ErrorCode.INCONPARTNO:
                     priority = (int)ErrorPriority.INCONPARTNO;
                     break;
-                case (int)ErrorCode.ENVIORONMENT_DETECT_ERROR:
+                case ErrorCode.ENVIORONMENT_DETECT_ERROR:
                             priority = (int)ErrorPriority.ENVIORONMENT_DETECT_ERROR;
                             break;
-                        case (int)ErrorCode.READ_ERR:
+                        case ErrorCode.READ_ERR:
                             priority = (int)ErrorPriority.READ_ERR;
                             break;
-                        case (int)ErrorCode.OPERATIONAL_ERR:
+                        case ErrorCode.OPERATIONAL_ERR:
                             priority = (int)ErrorPriority.OPERATIONAL_ERR;
                             break;
-                        case (int)ErrorCode.SPIN_UP_ERR:
+                        case ErrorCode.SPIN_UP_ERR:
                             priority = (int)ErrorPriority.SPIN_UP_ERR;
                             break;
-                        case (int)ErrorCode.ALREADY_CHANGE_SPEED:
+                        case ErrorCode.ALREADY_CHANGE_SPEED:
                             priority = (int)ErrorPriority.ALREADY_CHANGE_SPEED;
                             break;
-                        case (int)ErrorCode.SATA_SPEED:
+                        case ErrorCode.SATA_SPEED:
                             priority = (int)ErrorPriority.SATA_SPEED_ERR;
                             break;
-                        case (int)ErrorCode.SATA_SSC:
+                        case ErrorCode.SATA_SSC:
                             priority = (int)ErrorPriority.SATA_SPEED_ERR;
                             break;
                         default:
