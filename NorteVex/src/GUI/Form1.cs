@@ -92,10 +92,9 @@ namespace NorteVex.GUI
         private const byte iSCSIDrive   = 2;
 
         /// <summary>
-        /// Returns 10 directly rather than MAXPORTNUMBER. The per-port arrays below are also sized
-        /// with a literal 10, so all of these must change together.
+        /// The port count, MAXPORTNUMBER, which also sizes the per-port arrays below.
         /// </summary>
-        public static byte pMaxPortNumber      {get{return 10;}}
+        public static byte pMaxPortNumber      {get{return MAXPORTNUMBER;}}
         public static byte pMaxTestItem        {get{            return MAXTESTITEM;}}
         public static float pProgramREV         {get{            return ProgramREV;}}
 
@@ -482,17 +481,17 @@ namespace NorteVex.GUI
 
         // for Key Use
         //--- ATA ---
-        private PortInfo[] m_ATAPortInfoData = new PortInfo[10];             // Port Info for Test
+        private PortInfo[] m_ATAPortInfoData = new PortInfo[MAXPORTNUMBER];             // Port Info for Test
 
         private List<TestConditionStruct[]> ListTestCondition = new List<TestConditionStruct[]>(); //만든 Test 조건 part
 
-        private HDDInfoStruct[] m_ATAHdd_info = new HDDInfoStruct[10];       // HDD info from IDENTIFY-DEVICE
-        private PortStatusStruct[] m_ATAPort_sts = new PortStatusStruct[10];  // Port Status for each ports
-        private HDDTestSequence.HDDTests[] m_ATARWTest = new HDDTestSequence.HDDTests[10];
-        private Thread[] m_thrd_ATATest = new Thread[10];                  // Thread for ATA Test
-        private Thread[] m_thrd_ATAAbort = new Thread[10];                  // Thread for ATA Abort
+        private HDDInfoStruct[] m_ATAHdd_info = new HDDInfoStruct[MAXPORTNUMBER];       // HDD info from IDENTIFY-DEVICE
+        private PortStatusStruct[] m_ATAPort_sts = new PortStatusStruct[MAXPORTNUMBER];  // Port Status for each ports
+        private HDDTestSequence.HDDTests[] m_ATARWTest = new HDDTestSequence.HDDTests[MAXPORTNUMBER];
+        private Thread[] m_thrd_ATATest = new Thread[MAXPORTNUMBER];                  // Thread for ATA Test
+        private Thread[] m_thrd_ATAAbort = new Thread[MAXPORTNUMBER];                  // Thread for ATA Abort
         private NorteVexDirectIO.DirectIO m_diScan = new NorteVexDirectIO.DirectIO();
-        private LogCSVFile[] m_logCSV_ATA = new LogCSVFile[10];            // Test log file Objects
+        private LogCSVFile[] m_logCSV_ATA = new LogCSVFile[MAXPORTNUMBER];            // Test log file Objects
         /// <summary>
         /// One entry per port and test step, for 10 x 50 = 500 results. The first index must stay
         /// below MAXPORTNUMBER and the second below MAXTESTITEM.
@@ -505,20 +504,20 @@ namespace NorteVex.GUI
         // for SCSI
         private SelviNor.AspiIO m_aiTest = new SelviNor.AspiIO();
 
-        private PortInfo[] m_SCSIPortInfoData = new PortInfo[10];            // Port Info for Test
+        private PortInfo[] m_SCSIPortInfoData = new PortInfo[MAXPORTNUMBER];            // Port Info for Test
         private HBAInfo[] m_SCSIHBAInfoData = new HBAInfo[10];               // HBA Info for Test
-        private HDDInfoStruct[] m_SCSIHdd_info = new HDDInfoStruct[10];      // HDD info from IDENTIFY-DEVICE
-        private PortStatusStruct[] m_SCSIPort_sts = new PortStatusStruct[10]; // Port Status for each ports
-        private HDDTestSequence.HDDTests[] m_SCSIRWTest = new HDDTestSequence.HDDTests[10];
+        private HDDInfoStruct[] m_SCSIHdd_info = new HDDInfoStruct[MAXPORTNUMBER];      // HDD info from IDENTIFY-DEVICE
+        private PortStatusStruct[] m_SCSIPort_sts = new PortStatusStruct[MAXPORTNUMBER]; // Port Status for each ports
+        private HDDTestSequence.HDDTests[] m_SCSIRWTest = new HDDTestSequence.HDDTests[MAXPORTNUMBER];
 
-        private Thread[] m_thrd_SCSITest = new Thread[10];                 // Thread for SCSI Test
-        private Thread[] m_thrd_SCSIAbort = new Thread[10];                 // Thread for SCSI Abort
+        private Thread[] m_thrd_SCSITest = new Thread[MAXPORTNUMBER];                 // Thread for SCSI Test
+        private Thread[] m_thrd_SCSIAbort = new Thread[MAXPORTNUMBER];                 // Thread for SCSI Abort
 
-        private LogCSVFile[] m_logCSV_SCSI = new LogCSVFile[10];           // Test log file Objects
+        private LogCSVFile[] m_logCSV_SCSI = new LogCSVFile[MAXPORTNUMBER];           // Test log file Objects
         private StepResultStruct[,] m_SCSIStepResult = new StepResultStruct[MAXPORTNUMBER, MAXTESTITEM];
                                                                              // Each Test-Result information for GDP-Report
-        public WrRdCompareBuf[] m_CompBufInfo = new WrRdCompareBuf[10];
-        public IssueComList[] m_IssueComList = new IssueComList[10];
+        public WrRdCompareBuf[] m_CompBufInfo = new WrRdCompareBuf[MAXPORTNUMBER];
+        public IssueComList[] m_IssueComList = new IssueComList[MAXPORTNUMBER];
 
         // Backup connected barcode information.
         private string Backup_strLabelPN="";
@@ -533,7 +532,7 @@ namespace NorteVex.GUI
         private Splash sp = new Splash();
         #endregion
 
-        private ProgressBar[] progBar = new ProgressBar[10];
+        private ProgressBar[] progBar = new ProgressBar[MAXPORTNUMBER];
 
         //----------Constructer--------------------------------
         #region
