@@ -2017,7 +2017,7 @@ namespace NorteVex.GUI
 		public override int ModeChange(byte mode)
 		{
 			int iRet = -1;
-			//Read Twice Bug #17591
+			//Read Twice
 			SPC_ModeChange cmdModeChange = new SPC_ModeChange(m_diScan, m_ptAtaIO, m_Hddinfo);
 			// The mode change is tried up to twice, stopping at the first success.
 			for (int i=0;i<2;i++)
