@@ -280,7 +280,7 @@ namespace NorteVex.Common
         NOERROR = 0,
     }
 
-    /// <summary>ResultStruct.Test_Result_Color: 0 pass, 1 fail, 2 locked, 3 judge error (Form1.7).</summary>
+    /// <summary>ResultStruct.Test_Result_Color: 0 pass, 1 fail, 2 locked, 3 judge error (Form1.OptionJudgingAndResultSaving).</summary>
     public enum TEST_COLOR
     {
         TEST_COLOR_BLUE = 0,
