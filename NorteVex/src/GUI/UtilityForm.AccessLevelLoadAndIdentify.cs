@@ -75,9 +75,9 @@ namespace NorteVex.GUI
 				return;
 			}
 			Cursor.Current = Cursors.WaitCursor;
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			string strId = m_Utility.GetIdentify(chkDumpNewWindow.Checked);
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			SetStatus(m_Utility.m_status);
 			if (strId != "")
 			{

@@ -717,7 +717,7 @@ namespace NorteVex.GUI
 			ArrayList alPhyAdr = new ArrayList();
 
 			Cursor.Current = Cursors.WaitCursor;
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 
 			if (chkEnaPList.Checked == true) {
 				bReadMode = 0x03;
@@ -736,7 +736,7 @@ namespace NorteVex.GUI
 					MessageBox.Show("Cannot get ZONE info.");
 					// The tab control is unlocked on this early return too; otherwise the window
 					// would stay disabled.
-					UpdateButton(7);
+					UpdateButton(MainStatus);
 					Cursor.Current = Cursors.Default;
 					return;
 				}
@@ -757,42 +757,42 @@ namespace NorteVex.GUI
 				MessageBox.Show("Not Supported with this drive.");
 			}
 
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			Cursor.Current = Cursors.Default;
 		}
 
 		private void btnShowServo_Click(object sender, System.EventArgs e)
 		{
 			Cursor.Current = Cursors.WaitCursor;
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 
 			m_Utility.ShowServo(this, m_SecurityLevel);
 
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			Cursor.Current = Cursors.Default;
 		}
 
 		private void btnReadRaw_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			Cursor.Current = Cursors.WaitCursor;
 
 			textBox1.Text = m_Utility.SmartReadAttribute();
 			SetStatus(m_Utility.m_status);
 
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			Cursor.Current = Cursors.Default;
 		}
 
 		private void btnLongTest_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			Cursor.Current = Cursors.WaitCursor;
 
 			textBox1.Text	= m_Utility.SmartExtenedTestCMD();
 			SetStatus(m_Utility.m_status);
 
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			Cursor.Current = Cursors.Default;
 		}
 
@@ -834,26 +834,26 @@ namespace NorteVex.GUI
 
 		private void btnHeadAmp_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			Cursor.Current = Cursors.WaitCursor;
 
 			textBox1.Text = m_Utility.GetHeadAmpLog();
 			SetStatus(m_Utility.m_status);
 
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			Cursor.Current = Cursors.Default;
 			btnHeadAmp.Focus();
 		}
 
 		private void btnZoneInfo_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			Cursor.Current = Cursors.WaitCursor;
 
 			textBox1.Text = m_Utility.GetZoneInfo();
 			SetStatus(m_Utility.m_status);
 
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			Cursor.Current = Cursors.Default;
 		}
 
@@ -867,25 +867,25 @@ namespace NorteVex.GUI
 
 		private void btnGList_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			Cursor.Current = Cursors.WaitCursor;
 
 			textBox1.Text = m_Utility.GetDefectMapLog(1, txtDefLimit.Text);
 			SetStatus(m_Utility.m_status);
 
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			Cursor.Current = Cursors.Default;
 		}
 
 		private void btnPList_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			Cursor.Current = Cursors.WaitCursor;
 
 			textBox1.Text = m_Utility.GetDefectMapLog(2, txtDefLimit.Text);
 			SetStatus(m_Utility.m_status);
 
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			Cursor.Current = Cursors.Default;
 		}
 

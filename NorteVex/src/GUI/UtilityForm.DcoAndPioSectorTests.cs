@@ -129,9 +129,9 @@ namespace NorteVex.GUI {
 		}
 
 		private void btnSetVndFT_Click(object sender, System.EventArgs e) {
-			// UpdateButton(6) and UpdateButton(7) bracket this command; the read/write tests
+			// UpdateButton(SOTP_Utility) and UpdateButton(MainStatus) bracket this command; the read/write tests
 			// finish with UpdateButton(9).
-			this.UpdateButton(6);
+			this.UpdateButton(SOTP_Utility);
 			VND_SetVendorFeatures diVndSVndFt = new VND_SetVendorFeatures(this.m_diScan);
 			ATAIdentify diIdentity = new ATAIdentify(this.m_diScan);
 			RecordVelviBexEventLog diEventWrite = new RecordVelviBexEventLog(this.m_diScan,this.m_ptAtaIO,this.m_Hddinfo);
@@ -159,7 +159,7 @@ namespace NorteVex.GUI {
 									this.textBox1.Text = "Set SATA Feature Fail\r\n";
 									this.m_Utility.SpinDown();
 									this.SOFTRESET();
-									this.UpdateButton(7);
+									this.UpdateButton(MainStatus);
 									return;
 								}
 							}
@@ -188,7 +188,7 @@ namespace NorteVex.GUI {
 								this.textBox1.Text = "Set SATA Feature Fail\r\n";
 								this.m_Utility.SpinDown();
 								this.SOFTRESET();
-								this.UpdateButton(7);
+								this.UpdateButton(MainStatus);
 								return;
 							}
 						}
@@ -214,7 +214,7 @@ namespace NorteVex.GUI {
 							this.textBox1.Text += "Set SATA SSC Feature Fail\r\n";
 							this.m_Utility.SpinDown();
 							this.SOFTRESET();
-							this.UpdateButton(7);
+							this.UpdateButton(MainStatus);
 							return;
 						}
 						// The drive only applies these settings after a power cycle, so the user
@@ -237,7 +237,7 @@ namespace NorteVex.GUI {
 			// vendor command failure paths do the same before they return early.
 			this.m_Utility.SpinDown();
 			this.SOFTRESET();
-			this.UpdateButton(7);
+			this.UpdateButton(MainStatus);
 		}
 
 		private void btnReadSectors_Click(object sender, System.EventArgs e) {

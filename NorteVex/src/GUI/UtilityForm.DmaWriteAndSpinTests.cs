@@ -607,7 +607,7 @@ namespace NorteVex.GUI
 		/// <param name="e"></param>
 		private void btnSMARTEnable_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			int status = 0;
 			status = this.m_Utility.SmartEnable();
 			if (status == (int)Utility.STATUS.Success)
@@ -629,12 +629,12 @@ namespace NorteVex.GUI
 				textBox1.Text = "SMART Command Fail.\r\n";
 				textBox1.Text += "Counld not Enable SMART Auto Save.";
 			}
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 		}
 
 		private void btnSMARTDiable_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			int status = 0;
 			status = this.m_Utility.SmartDisable();
 			if (status == (int)Utility.STATUS.Success)
@@ -656,7 +656,7 @@ namespace NorteVex.GUI
 				textBox1.Text = "SMART Command Fail.\r\n";
 				textBox1.Text += "Counld not Disable SMART Auto Save.";
 			}
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 		}
 
 		private void btnTestAbort_Click(object sender, System.EventArgs e)
@@ -669,14 +669,14 @@ namespace NorteVex.GUI
 
 		private void btnReset_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			SOFTRESET();
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 		}
 
 		private void btnSMARTErrLog_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
 			textBox1.Text = this.m_Utility.ReadErrorLog().ToString();
@@ -686,7 +686,7 @@ namespace NorteVex.GUI
 				textBox1.Text = "No SMART Error Log.";
 			}
 			SetStatus(this.m_Utility.m_status);
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 			System.Windows.Forms.Cursor.Current = Cursors.Default;
 		}
 
@@ -856,7 +856,7 @@ namespace NorteVex.GUI
 
 		private void btnMeasAsym_Click(object sender, System.EventArgs e)
 		{
-			UpdateButton(6);
+			UpdateButton(SOTP_Utility);
 			byte[] bBuffer = new byte[512];
 			double dProgress = 0.0;
 			Application.DoEvents();
@@ -911,7 +911,7 @@ namespace NorteVex.GUI
 			}
 
 			textBox1.Text = sHeadAsym;
-			UpdateButton(7);
+			UpdateButton(MainStatus);
 		}
 		/// <summary>
 		/// GetHeadAsymmetry(ref byte[] bBuffer, ref double dProgress)
