@@ -19,7 +19,7 @@ namespace NorteVex
 				InitParam();
 				// The step number, formatted as two hex digits, is stored as the error code
 				// option, e.g. 26 gives "1A".
-				m_StepResult.StepNumber = (int)26;
+				m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumber.RandomWriteReadCompareTest;
 				m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 			}
 
@@ -130,7 +130,7 @@ namespace NorteVex
 				m_ptAtaIO = ptAtaIO;
 				m_Hddinfo = Hdd_info;
 				InitParam();
-				m_StepResult.StepNumber = (int)29;
+				m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumber.FullStrokeSeekTest;
 				m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 			}
 
@@ -206,7 +206,7 @@ namespace NorteVex
 				m_ptAtaIO = ptAtaIO;
 				m_Hddinfo = Hdd_info;
 				InitParam();
-				m_StepResult.StepNumber = (int)27;
+				m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumber.ButterflySeekTest;
 				m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 			}
 
@@ -276,7 +276,7 @@ namespace NorteVex
 				m_ptAtaIO = ptAtaIO;
 				m_Hddinfo = Hdd_info;
 				InitParam();
-				m_StepResult.StepNumber = (int)28;
+				m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumber.CrescendoSeekTest;
 				m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 			}
 

@@ -22,7 +22,7 @@ namespace NorteVex.ATATestSequence
             m_Hddinfo = Hdd_info;
             this.InitParam();
             // Step number 0x18 also seeds the error code option.
-            m_StepResult.StepNumber = 0x18;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.RandomReadTest;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
         #endregion

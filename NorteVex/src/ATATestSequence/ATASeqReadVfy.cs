@@ -22,7 +22,7 @@ namespace NorteVex.ATATestSequence
             m_Hddinfo = Hdd_info;
             this.InitParam();
             // Step number 0x10 also becomes the first two hex digits of the error code option.
-            m_StepResult.StepNumber = 0x10;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.SequentialReadVerifyTest;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
         #endregion

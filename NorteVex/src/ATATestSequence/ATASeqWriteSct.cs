@@ -31,7 +31,7 @@ namespace NorteVex.ATATestSequence
             m_ptAtaIO = ptAtaIO;
             m_Hddinfo = Hdd_info;
             this.InitParam();
-            m_StepResult.StepNumber = 0x11;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.SequentialWriteTest;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
         #endregion
@@ -158,7 +158,7 @@ namespace NorteVex.ATATestSequence
             {
                 this.m_iEndTimeSec = 180;
                 m_bTransferMode = PIO_NO_TRANS;
-                this.m_StepResult.StepNumber = 0x12;
+                this.m_StepResult.StepNumber = (byte)OptionStepNumber.MBRErase;
                 this.SetBlock(256);
                 m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
             }

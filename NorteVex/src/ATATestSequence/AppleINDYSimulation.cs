@@ -41,7 +41,7 @@ namespace NorteVex.ATATestSequence
             this.m_ptAtaIO = ptAtaIO;
             this.m_Hddinfo = Hdd_info;
             this.InitParam();
-            byte stepNumber = 0xb7;
+            byte stepNumber = (byte)OptionStepNumber.AppleINDYSimulation;
             this.m_StepResult.ErrCodeOption = stepNumber.ToString("X2");
         }
 

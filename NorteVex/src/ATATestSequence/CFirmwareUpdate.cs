@@ -44,7 +44,7 @@ namespace NorteVex.ATATestSequence
 
             // ErrCodeOption starts as the step number in two hex digits, "80", so failure codes
             // appended later give four-digit codes such as "801F".
-            m_StepResult.StepNumber = 0x80;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.FirmwareUpdate;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 
         }

@@ -20,7 +20,7 @@ namespace NorteVex.ATATestSequence
             m_Hddinfo = Hdd_info;
             InitParam();
             //Set Item Number
-            m_StepResult.StepNumber = 0xA0;		//Head Amp Second
+            m_StepResult.StepNumber = (byte)OptionStepNumber.HeadAmp2nd;		//Head Amp Second
             // The two-digit hex step number is the prefix of the option code; the end of
             // ExcuteHeadAmpTest either appends "D0" to it or replaces it with "0000".
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");

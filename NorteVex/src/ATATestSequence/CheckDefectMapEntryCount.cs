@@ -27,7 +27,7 @@ namespace NorteVex.ATATestSequence
 			InitParam();
 			// The step number must be set before ErrCodeOption, which takes its two-digit hex form
 			// (68 -> "44") as the high byte of the error code.
-			this.m_StepResult.StepNumber = 68;
+			this.m_StepResult.StepNumber = (byte)OptionStepNumber.CheckDefectMapentrycount;
 			this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
 		}
 		

@@ -12,7 +12,7 @@ namespace NorteVex.ATATestSequence
             m_ptAtaIO = ptAtaIO;
             m_Hddinfo = Hdd_info;
             InitParam();
-            m_StepResult.StepNumber = 166;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.DefectMapCheck2nd;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 

@@ -54,7 +54,7 @@ namespace NorteVex.ATATestSequence
 			this.InitParam();
 			// Step 20 gives the "14" prefix for ErrCodeOption, to which the run appends a
 			// two-digit fail code.
-			this.m_StepResult.StepNumber = 20;
+			this.m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumber.MergeRDMtoPDM;
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
 		}
 

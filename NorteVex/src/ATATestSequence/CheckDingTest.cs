@@ -35,7 +35,7 @@ namespace NorteVex.ATATestSequence
             m_uiSecRange = 0;
             m_uiSecBoundary = 15;
             InitParam();
-            m_StepResult.StepNumber = 0x0045;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.CheckDing;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 
@@ -51,7 +51,7 @@ namespace NorteVex.ATATestSequence
             m_uiSecRange = 0;
             m_uiSecBoundary = 15;
             InitParam();
-            m_StepResult.StepNumber = 0x0045;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.CheckDing;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 
@@ -68,7 +68,7 @@ namespace NorteVex.ATATestSequence
             m_uiSecRange = 0;
             m_uiSecBoundary = 15;
             InitParam();
-            m_StepResult.StepNumber = 0x0045;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.CheckDing;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 

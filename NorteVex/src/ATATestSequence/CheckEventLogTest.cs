@@ -35,7 +35,7 @@ namespace NorteVex.ATATestSequence
             base.InitParam();
             // Step number 0x42 becomes the first two hex digits of ErrCodeOption, and failure
             // cases append two more.
-            this.m_StepResult.StepNumber = 0x42;
+            this.m_StepResult.StepNumber = (byte)Common.OptionStepNumber.WriteAbortCheckInEventLog;
             this.m_StepResult.ErrCodeOption = base.m_StepResult.StepNumber.ToString("X2");
         }
 

@@ -46,7 +46,7 @@ namespace NorteVex.ATATestSequence
             m_ptAtaIO = ptAtaIO;
             m_Hddinfo = Hdd_info;
             InitParam();
-            m_StepResult.StepNumber = 75;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.SUNSpecialSequence;
             // The step number in two hex digits, "4B", starts the error code.
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }

@@ -56,7 +56,7 @@ namespace NorteVex.ATATestSequence
             this.m_Hddinfo = Hdd_info;
 
             // 定义该Step通用部分
-            m_StepResult.StepNumber = 76;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.CheckMinMaxLBA;
             // StepNumber 76 formats as "4C". Every failure status appends two more hex digits, so
             // MINLBAREADFAIL gives "4C01", which SaveBinaryLog parses back as the UInt16 0x4C01.
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");

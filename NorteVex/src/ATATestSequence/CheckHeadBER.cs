@@ -29,7 +29,7 @@ namespace NorteVex.ATATestSequence
             this.InitParam();
             // The step number also forms the high byte of the error code. For example, 0x47 gives
             // "47", and a failure later appends "E0" to make "47E0".
-            this.m_StepResult.StepNumber = 0x47;
+            this.m_StepResult.StepNumber = (byte)OptionStepNumber.OptionCheckHeadBER;
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
         }
 

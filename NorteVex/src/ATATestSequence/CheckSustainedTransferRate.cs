@@ -99,7 +99,7 @@ namespace NorteVex.ATATestSequence
             m_Hddinfo = Hdd_info;
             InitParam();
             // Result
-            m_StepResult.StepNumber = 21; // 0x15
+            m_StepResult.StepNumber = (byte)OptionStepNumber.SustainedTransferRate; // 0x15
             // The step number as two hex digits, "15". A failure later appends two more hex digits
             // to give a four-digit code.
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");

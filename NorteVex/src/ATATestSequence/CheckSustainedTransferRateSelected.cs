@@ -75,7 +75,7 @@ namespace NorteVex.ATATestSequence
 
             InitParam();
 
-            this.m_StepResult.StepNumber = 21;
+            this.m_StepResult.StepNumber = (byte)OptionStepNumber.SustainedTransferRate;
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
         }
 

@@ -28,7 +28,7 @@ namespace NorteVex.ATATestSequence
 			m_Hddinfo = Hdd_info;
 
 			InitParam();
-			this.m_StepResult.StepNumber = 74;
+			this.m_StepResult.StepNumber = (byte)OptionStepNumber.TemperatureCheck;
 			// The step number in hex (74 -> "4A") becomes the high byte of any failure error code.
 			this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
 		}

@@ -65,7 +65,7 @@ namespace NorteVex.ATATestSequence
             InitParam();
             // The step number also forms the first two hex digits of ErrCodeOption. The failure
             // code is appended to it later.
-            this.m_StepResult.StepNumber = 0x4D;
+            this.m_StepResult.StepNumber = (byte)OptionStepNumber.OWCheckingTargetLBA;
             this.m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");            
         }
 

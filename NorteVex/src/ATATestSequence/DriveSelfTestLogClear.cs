@@ -20,7 +20,7 @@ namespace NorteVex.ATATestSequence
             this.m_ptAtaIO = ptAtaIO;
             this.m_Hddinfo = Hdd_info;
             this.InitParam();
-            this.m_StepResult.StepNumber = 0x70;
+            this.m_StepResult.StepNumber = (byte)OptionStepNumber.DriveSelfTestLogClear;
             // ErrCodeOption starts as the step number in two hex digits ("70"), and the failure
             // cases append a two-digit code to it, e.g. "70" + "1F" = "701F".
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");

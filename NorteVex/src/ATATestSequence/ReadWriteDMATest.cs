@@ -202,33 +202,33 @@ namespace NorteVex.ATATestSequence
 			{
 				if( SeqRndOperaion == SEQUENTIAL_ACCESS )
 				{
-					m_StepResult.StepNumber = 0x25;
+					m_StepResult.StepNumber = (byte)OptionStepNumber.SequentialDMADATA_CompareTest;
 				}
 				else
 				{
-					m_StepResult.StepNumber = 0x26;
+					m_StepResult.StepNumber = (byte)OptionStepNumber.RandomDMADATACompareTest;
 				}
 			}
 			else if( RdWrOperation == READ_DMA )
 			{
 				if( SeqRndOperaion == SEQUENTIAL_ACCESS )
 				{
-					m_StepResult.StepNumber = 0x20;
+					m_StepResult.StepNumber = (byte)OptionStepNumber.SequentialReadDMATest;
 				}
 				else
 				{
-					m_StepResult.StepNumber = 0x22;
+					m_StepResult.StepNumber = (byte)OptionStepNumber.RandomReadDMATest;
 				}
 			}
 			else
 			{
 				if( SeqRndOperaion == SEQUENTIAL_ACCESS )
 				{
-					m_StepResult.StepNumber = 0x21;
+					m_StepResult.StepNumber = (byte)OptionStepNumber.SequentialWriteDMATest;
 				}
 				else
 				{
-					m_StepResult.StepNumber = 0x23;
+					m_StepResult.StepNumber = (byte)OptionStepNumber.RandomWriteDMATest;
 				}
 			}
 			// The step number becomes the first two hex digits of the error code. ExcuteSequence

@@ -34,7 +34,7 @@ namespace NorteVex.ATATestSequence
 
 			InitParam();
 			
-			m_StepResult.StepNumber	= 113;
+			m_StepResult.StepNumber	= (byte)OptionStepNumber.SMARTAttributeLogClear;
 			m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 		}
 		/// <summary>

@@ -49,7 +49,7 @@ namespace NorteVex.ATATestSequence
 
             InitParam();
 
-            m_StepResult.StepNumber = 22;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.DriveSelfTestExtended;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 
         }

@@ -38,7 +38,7 @@ namespace NorteVex.ATATestSequence
 			m_Hddinfo		= Hdd_info;
 
 			InitParam();
-			m_StepResult.StepNumber				= 114;
+			m_StepResult.StepNumber				= (byte)OptionStepNumber.SMARTLogClear;
 			m_StepResult.ErrCodeOption	= m_StepResult.StepNumber.ToString("X2");
 		}
 		public SMARTLogClear(ref HDDInfoStruct Hdd_info)

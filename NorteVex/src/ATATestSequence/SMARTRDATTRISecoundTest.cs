@@ -29,7 +29,7 @@ namespace NorteVex.ATATestSequence
 
 			// 0xA2 marks this as the second SMART attribute read; its two-digit hex form seeds
 			// ErrCodeOption, to which a failure code is later appended.
-			m_StepResult.StepNumber = 0xA2;
+			m_StepResult.StepNumber = (byte)OptionStepNumber.SMARTAttribute2nd;
 			m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 		}
 

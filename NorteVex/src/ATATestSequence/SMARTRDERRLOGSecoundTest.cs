@@ -27,7 +27,7 @@ namespace NorteVex.ATATestSequence
 
             // The step number is written as two hex digits, so it starts ErrCodeOption as "A3"; a
             // failure appends a second byte to it.
-            m_StepResult.StepNumber = 0xA3;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.SMARTErrLogandEventLog2nd;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 

@@ -21,7 +21,7 @@ namespace NorteVex.ATATestSequence
 
             // ErrCodeOption starts as "A4". On failure ExecuteSMARTRDLOGSEC appends a two-digit
             // hex code to it.
-            m_StepResult.StepNumber = 0xa4;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.SMARTSelfTestLog2nd;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
         public SMARTRDLOGSECSecoundTest()

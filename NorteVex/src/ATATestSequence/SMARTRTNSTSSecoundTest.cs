@@ -13,7 +13,7 @@ namespace NorteVex.ATATestSequence
 			m_ptAtaIO = ptAtaIO;
 			m_Hddinfo = Hdd_info;
 			this.InitParam();
-			this.m_StepResult.StepNumber = 161;
+			this.m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumber.SMARTReturnStatus2nd;
 			// Step number as two hex digits, so 161 becomes "A1"; a failed run appends "D1" in
 			// ExcuteSMARTRTNSTS.
 			this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");

@@ -70,7 +70,7 @@ namespace NorteVex.ATATestSequence
 			m_ptAtaIO = ptAtaIO;
 			m_Hddinfo = Hdd_info;
 			InitParam();
-			m_StepResult.StepNumber = 0x17;
+			m_StepResult.StepNumber = (byte)OptionStepNumber.DriveSelfTestShort;
 			m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 		}
 
@@ -88,7 +88,7 @@ namespace NorteVex.ATATestSequence
 			m_Hddinfo = Hdd_info;
 			m_UserInfo = UserInfo;
 			InitParam();
-			m_StepResult.StepNumber = 0x17;
+			m_StepResult.StepNumber = (byte)OptionStepNumber.DriveSelfTestShort;
 			m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 		}
 

@@ -64,7 +64,7 @@ namespace NorteVex.ATATestSequence
 
             // 0x4F is this step's number. Its two hex digits form the prefix of every failure
             // error code.
-            m_StepResult.StepNumber = 0x4F;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.SMARTValueScreening;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 

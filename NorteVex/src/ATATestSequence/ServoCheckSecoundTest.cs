@@ -18,7 +18,7 @@ namespace NorteVex.ATATestSequence
             m_Hddinfo = Hddinfo;
 
             InitParam();
-            m_StepResult.StepNumber = 165;//エラーコードのStepNoを設定
+            m_StepResult.StepNumber = (byte)OptionStepNumber.ServoCheck2nd;//エラーコードのStepNoを設定
             // ErrCodeOption starts as the step number in two hex digits, so 165 gives "A5".
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");//オペコード拡張仕様
         }

@@ -34,7 +34,7 @@ namespace NorteVex.ATATestSequence
             this.InitParam();
             // The step number 0x48 gives "48". A match appends "80", making the error option
             // 0x4880.
-            this.m_StepResult.StepNumber = 0x48;
+            this.m_StepResult.StepNumber = (byte)OptionStepNumber.TelreraScreening;
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
         }
 

@@ -58,7 +58,7 @@ namespace NorteVex.ATATestSequence
             this.InitParam();
             // 176 in two-digit hex gives the "B0" prefix. ExcuteSequence appends a second hex
             // byte, and SaveBinaryLog parses the four-digit result as a ushort.
-            m_StepResult.StepNumber = 176;
+            m_StepResult.StepNumber = (byte)OptionStepNumber.WriteBinayFile;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 
