@@ -13,7 +13,7 @@ namespace NorteVex.SCSITestSequence
             this.InitParam();
             // The step number is written as two hex digits into the error code option, so 27
             // becomes "1B".
-            this.m_StepResult.StepNumber = 27;
+            this.m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumberForSrv.ButterflySeekTest;
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
         }
 

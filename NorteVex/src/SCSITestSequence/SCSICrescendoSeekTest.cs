@@ -13,7 +13,7 @@ namespace NorteVex.SCSITestSequence
             this.InitParam();
             // The step number is written as two hex digits into the error code option, so 28
             // becomes "1C".
-            this.m_StepResult.StepNumber = 28;
+            this.m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumberForSrv.CrescendoSeekTest;
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
         }
 

@@ -46,7 +46,7 @@ namespace NorteVex.SCSITestSequence
 			InitParam();
 			// Step number 23 becomes "17" in hex and is the prefix that the outcome cases append
 			// to in ExcuteDriveSelfTest.
-			m_StepResult.StepNumber = 23;
+			m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.DST_Quick;
 			m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 		}
 

@@ -34,7 +34,7 @@ namespace NorteVex.SCSITestSequence
 			m_flxPort = flxPort;
 			
 			InitParam();
-			m_StepResult.StepNumber = 128;
+			m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.FirmwareUpdate;
 			m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 		}
 		public SCSIFirmwareUpdate()
@@ -1016,7 +1016,7 @@ namespace NorteVex.SCSITestSequence
 			this.bps = 0;
 			this.format_mode = 1;
 
-			m_StepResult.StepNumber = 21;
+			m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.FMT_MERGE_RDMtoPDM;
 			m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 		}
 

@@ -13,7 +13,7 @@ namespace NorteVex.SCSITestSequence
             this.InitParam();
             // The step number is written as two hex digits into the error code option, so 29
             // becomes "1D".
-            this.m_StepResult.StepNumber = 29;
+            this.m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumberForSrv.FullStrokeSeekTest;
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
         }
 

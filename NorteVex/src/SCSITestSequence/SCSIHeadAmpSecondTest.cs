@@ -23,7 +23,7 @@ namespace NorteVex.SCSITestSequence
             this.InitParam();
 
             // Qualenix232
-            m_StepResult.StepNumber = 0xa0;
+            m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.HeadAmp2nd;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 

@@ -16,7 +16,7 @@ namespace NorteVex.SCSITestSequence
             m_piSCSI = piSCSI;
             m_Hddinfo = Hdd_info;
 
-            m_StepResult.StepNumber = 24; //0x18
+            m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.RandomReadTest; //0x18
             
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }

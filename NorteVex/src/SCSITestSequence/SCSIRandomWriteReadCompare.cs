@@ -15,7 +15,7 @@ namespace NorteVex.SCSITestSequence
             this.m_piSCSI = piSCSI;
             this.m_Hddinfo = Hddinfo;
             this.InitParam();
-            this.m_StepResult.StepNumber = 26;
+            this.m_StepResult.StepNumber = (byte)NorteVex.Common.OptionStepNumberForSrv.RandomWriteReadCompareTest;
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");
         }
 

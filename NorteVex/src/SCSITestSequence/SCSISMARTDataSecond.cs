@@ -42,7 +42,7 @@ namespace NorteVex.SCSITestSequence
             #region Common Initialize
             // Step 162 replaces the step number set by InitParam, so this must run after InitParam
             // or the base value would win.
-            this.m_StepResult.StepNumber = 162;//Set step number for 2nd S.M.A.R.T. data test Fail infomation offset.
+            this.m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.SMARTLog2nd;//Set step number for 2nd S.M.A.R.T. data test Fail infomation offset.
             // ErrCodeOption starts as the two hex digits of the step number, e.g. 162 gives "A2";
             // a failure later appends a second byte to it.
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");//Key.

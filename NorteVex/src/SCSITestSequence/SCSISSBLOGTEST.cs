@@ -770,7 +770,7 @@ namespace NorteVex.SCSITestSequence
             m_Hddinfo = Hdd_info;
             InitParam();
 
-            m_StepResult.StepNumber = 163;
+            m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.EventLog_SSBLog2nd;
             // ErrCodeOption starts as the step number in two hex digits. Example: 163 gives "A3",
             // and a failure code is appended to that.
             m_StepResult.ErrCodeOption = (m_StepResult.StepNumber).ToString("X2");

@@ -17,7 +17,7 @@ namespace NorteVex.SCSITestSequence
             m_piSCSI = piSCSI;
             m_Hddinfo = Hdd_info;
             // The error code option is the step number as two hex digits, so 16 becomes "10".
-            m_StepResult.StepNumber = 16; //0x10
+            m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.SequentialReadVerifyTest; //0x10
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
         // ***********************************************

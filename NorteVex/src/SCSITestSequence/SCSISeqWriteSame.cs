@@ -15,7 +15,7 @@ namespace NorteVex.SCSITestSequence
             m_aiTest = aiTest;
             m_piSCSI = piSCSI;
             m_Hddinfo = Hdd_info;
-            m_StepResult.StepNumber = 18; //0x12
+            m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.SequentialWriteTest_Same; //0x12
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
         // ***********************************************

@@ -15,7 +15,7 @@ namespace NorteVex.SCSITestSequence
             m_aiTest = aiTest;
             m_piSCSI = piSCSI;
             m_Hddinfo = Hdd_info;
-            m_StepResult.StepNumber = 17; //0x11
+            m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.SequentialWriteTest_Wr10; //0x11
             
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }

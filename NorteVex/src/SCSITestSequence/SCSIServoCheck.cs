@@ -930,7 +930,7 @@ namespace NorteVex.SCSITestSequence
             InitParam();
 
             // Step 165 is recorded in hex, "A5", as the start of the error code option.
-            m_StepResult.StepNumber = 165;
+            m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.ServoCheck2nd;
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
 

@@ -38,7 +38,7 @@ namespace NorteVex.SCSITestSequence
 			m_piSCSI = piSCSI;
 			m_Hddinfo = Hddinfo;
 			InitParam();
-			m_StepResult.StepNumber = 30;
+			m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.SpinDownUpTest;
 			m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
 		}
 

@@ -729,7 +729,7 @@ namespace NorteVex.SCSITestSequence
             this.InitParam();
 
             // Step 161 overrides the InitParam value, so it must follow InitParam.
-            this.m_StepResult.StepNumber = 161;//Set step number for 2nd S.M.A.R.T. data test Fail infomation offset.
+            this.m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.LogPageDump2nd;//Set step number for 2nd S.M.A.R.T. data test Fail infomation offset.
             this.m_StepResult.ErrCodeOption = this.m_StepResult.StepNumber.ToString("X2");//Key.
         }
 

@@ -23,7 +23,7 @@ namespace NorteVex.SCSITestSequence
 			InitParam();
 
 			// Example: 0x40 is 64, which is written as "40" in ErrCodeOption.
-			m_StepResult.StepNumber				= 0x40;			// 0x40:64(StepNo for WriteAbortCheck)
+			m_StepResult.StepNumber				= (byte)OptionStepNumberForSrv.WriteAbortCheck;			// 0x40:64(StepNo for WriteAbortCheck)
             m_StepResult.ErrCodeOption = (m_StepResult.StepNumber).ToString("X2");
 		}
 
