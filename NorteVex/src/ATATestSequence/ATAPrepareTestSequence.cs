@@ -434,7 +434,7 @@ namespace NorteVex.ATATestSequence
             long lResultSize = 0;
 
             //base data
-            pBinFile.SaveLogHeader(uiSizeAll + uiSizeHead, 61450u, uiSizeOneSect, uiRev, fs);
+            pBinFile.SaveLogHeader(uiSizeAll + uiSizeHead, (uint)OriginaterCode.PrepareTestSeq, uiSizeOneSect, uiRev, fs);
 
             //save EEPROM dump
             pBinFile.WriteUInt32((UInt32)bEEPROMDump.Length, fs);
@@ -451,7 +451,7 @@ namespace NorteVex.ATATestSequence
             lResultSize = fs.Position - lOldPos;
 
             //update header  
-            pBinFile.SaveLogHeaderUpDate((UInt32)(lResultSize), 61450u, uiSizeOneSect, (UInt32)lHeadAdd, fs);
+            pBinFile.SaveLogHeaderUpDate((UInt32)(lResultSize), (uint)OriginaterCode.PrepareTestSeq, uiSizeOneSect, (UInt32)lHeadAdd, fs);
 
             fs.Close();
         }

@@ -473,7 +473,7 @@ namespace NorteVex.ATATestSequence
 
 			// This step code is written directly instead of through ErrorStepCodeDef, and
 			// SaveBinaryLog uses the same number in the header.
-			m_StepResult.ErrorStepCode = 61456U;
+			m_StepResult.ErrorStepCode = (uint)NorteVex.Common.StepResultStruct.ErrorStepCodeDef.ReadWriteTest;
 			m_StepResult.ErrCodeL10_main = 0;
 			uiResultStatus = (uint)NorteVex.Common.StepResultStruct.StatusCode.normal;
  
@@ -1717,7 +1717,7 @@ namespace NorteVex.ATATestSequence
 			Int64 i64FileSkipPos = 16; //Signature(16Bytes)
 
 			//output step name
-			BLog.SaveLogHeader(uiSizeHead + uiSizeAll, 61456U, uiRev, uiSizeHead, fs);
+			BLog.SaveLogHeader(uiSizeHead + uiSizeAll, (uint)OriginaterCode.ReadWritetTest, uiRev, uiSizeHead, fs);
 
 			//output test result code
 			BLog.WriteUInt16((UInt16)m_StepResult.ErrCode, fs);
@@ -1833,7 +1833,7 @@ namespace NorteVex.ATATestSequence
 			// ファイルサイズ情報を更新
 			BLog.SaveLogHeaderUpDate(
 				(uint)i64SaveStart,
-				61456U,
+				(uint)OriginaterCode.ReadWritetTest,
 				uiRev,
 				(uint)i64FileSkipPos,
 				fs

@@ -34,7 +34,7 @@ namespace NorteVex.ATATestSequence
 
             int UseBlockNum;
 
-            m_StepResult.ErrorStepCode = 0xf010;
+            m_StepResult.ErrorStepCode = (uint)StepResultStruct.ErrorStepCodeDef.ReadWriteTest;
             uiResultStatus = 0;
 
             RndG = new RandomGenerater();

@@ -176,7 +176,7 @@ namespace NorteVex.ATATestSequence
             UInt64 NumOfBlock = 0;
 
             m_startTime = m_StepResult.TestStartTime;
-            m_StepResult.ErrorStepCode = 0xf010;
+            m_StepResult.ErrorStepCode = (uint)StepResultStruct.ErrorStepCodeDef.ReadWriteTest;
             m_StepResult.ErrCodeL10_main = 0;
             uiResultStatus = 0;
 

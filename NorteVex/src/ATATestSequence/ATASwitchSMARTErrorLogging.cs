@@ -169,7 +169,7 @@ namespace NorteVex.ATATestSequence
             long length_head = 0x10L;
             // The header is written with size 0 and then patched in place once the command list
             // has been written.
-            csvlog.SaveLogHeader((uint) remember_position, 0xf0f5, revision, (uint) length_head, bs);
+            csvlog.SaveLogHeader((uint) remember_position, (uint)OriginaterCode.DCOCommand, revision, (uint) length_head, bs);
             csvlog.WriteByte(base.m_Hddinfo.bDisableErrLog, bs);
             length_head = bs.Position - fs_pos_hd;
             csvlog.WriteUInt32((uint) base.m_alCommandLIst.Count, bs);
@@ -179,7 +179,7 @@ namespace NorteVex.ATATestSequence
                 csvlog.WriteByteOfTwoDimensions(temp_bytes, bs);
             }
             remember_position = bs.Position - fs_pos_hd;
-            csvlog.SaveLogHeaderUpDate((uint) remember_position, 0xf0f5, revision, (uint) length_head, bs);
+            csvlog.SaveLogHeaderUpDate((uint) remember_position, (uint)OriginaterCode.DCOCommand, revision, (uint) length_head, bs);
             bs.Close();
         }
 

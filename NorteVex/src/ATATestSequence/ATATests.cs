@@ -515,7 +515,7 @@ namespace NorteVex.ATATestSequence
             long lSizeHead = 16;
             blf.SaveLogHeader(/* ------------- Write Header Log -------------*/
                               (uint)lSizeAll,
-                              0xF0F4,
+                              (uint)OriginaterCode.ExtendHDDInfo,
                               uiRev,
                               (uint)lSizeHead,
                               fs
@@ -547,7 +547,7 @@ namespace NorteVex.ATATestSequence
 
             blf.SaveLogHeaderUpDate(/* ------------ Update Header Size Log ------------*/
                               (uint)lSizeAll,
-                              0xF0F4,
+                              (uint)OriginaterCode.ExtendHDDInfo,
                               uiRev,
                               (uint)lSizeHead,
                               fs

@@ -142,7 +142,7 @@ namespace NorteVex.ATATestSequence
         public int ExcuteAppleINDY()
         {
             int returnCode = 0;
-            this.m_StepResult.ErrorStepCode = 0xf301;
+            this.m_StepResult.ErrorStepCode = (uint)OriginaterCode.AppleINDYSimulation;
             this.m_StepResult.ErrCodeL10_main = 0;
             this.uiResultStatus = 0;
             this.ReadAndCompareTest(ref this.ulpReadTimeResults, ref this.ulErrLBA);
@@ -822,7 +822,7 @@ namespace NorteVex.ATATestSequence
             long sizeAll = 0L;
             // A header is written first with placeholder sizes. After the body is written, it is
             // rewritten with the real byte count.
-            file.SaveLogHeader((state + ratio), 0xf301, iOpParam, state, stream);
+            file.SaveLogHeader((state + ratio), (uint)OriginaterCode.AppleINDYSimulation, iOpParam, state, stream);
             file.WriteByte(this.m_Status, stream);
             file.WriteByte(this.m_StepResult.TestStopFlag, stream);
             file.WriteDateTime(this.m_StepResult.TestStartTime, stream);
@@ -858,7 +858,7 @@ namespace NorteVex.ATATestSequence
                 file.WriteUInt32(this.uiErrSct[j], stream);
             }
             sizeAll = stream.Position - position;
-            file.SaveLogHeaderUpDate((uint) sizeAll, 0xf301, iOpParam, (uint) sizeHead, stream);
+            file.SaveLogHeaderUpDate((uint) sizeAll, (uint)OriginaterCode.AppleINDYSimulation, iOpParam, (uint) sizeHead, stream);
             stream.Close();
         }
 

@@ -34,7 +34,7 @@ namespace NorteVex.ATATestSequence
         {
             m_StepResult.ErrCodeL10_main = 0;
             m_StepResult.ErrCodeList = new System.Collections.ArrayList();
-            m_StepResult.ErrorStepCode = 0xF060;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.CheckHeadAmp;
             int Num, i;
             // A return of 2 from DeviceInit means the drive is busy, and then no head amp command
             // is issued.

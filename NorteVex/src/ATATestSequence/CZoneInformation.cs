@@ -112,7 +112,7 @@ namespace NorteVex.ATATestSequence
             }
 
             //Header
-            acBinLog.SaveLogHeader(uiThisLogSize, 0xF004, uiBIN_REVISION, uiSizeSub, fs);
+            acBinLog.SaveLogHeader(uiThisLogSize, (uint)OriginaterCode.Zone_Data, uiBIN_REVISION, uiSizeSub, fs);
 
             //Status
             acBinLog.WriteByte(m_Status, fs);
@@ -157,7 +157,7 @@ namespace NorteVex.ATATestSequence
             strlenfs = fs.Position - TopOfs;
 
             //Final process
-            acBinLog.SaveLogHeaderUpDate((uint)strlenfs, 0xF004, uiBIN_REVISION, (UInt32)ltSizeHeader, fs);
+            acBinLog.SaveLogHeaderUpDate((uint)strlenfs, (uint)OriginaterCode.Zone_Data, uiBIN_REVISION, (UInt32)ltSizeHeader, fs);
             fs.Close();
             return;
         }

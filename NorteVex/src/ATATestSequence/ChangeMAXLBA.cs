@@ -134,7 +134,7 @@ namespace NorteVex.ATATestSequence
         {
             int Rst = 0;
             
-            m_StepResult.ErrorStepCode = 61601;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.ChangeMAXLBA;
             m_StepResult.ErrCodeL10_main = 0;
 		    uiResultStatus = 0;
 
@@ -374,7 +374,7 @@ namespace NorteVex.ATATestSequence
             long SizeAllSt = 0x00;
             
             //(3)SavePublicLogHeader
-            BinFile.SaveLogHeader(uiOrigSize + uiReserved, 0xF0A1, uiCheckSum, uiOrigSize, fs);
+            BinFile.SaveLogHeader(uiOrigSize + uiReserved, (uint)OriginaterCode.ChangeMAXLBA, uiCheckSum, uiOrigSize, fs);
             BinFile.WriteByte(m_Status, fs);
             //(4)Save StepResultStruct
             BinFile.WriteByte(m_StepResult.TestStopFlag, fs);
@@ -393,7 +393,7 @@ namespace NorteVex.ATATestSequence
 
             //(6)save 
             SizeAllSt = fs.Position - fsPos;
-            BinFile.SaveLogHeaderUpDate((uint)SizeAllSt, 0xF0A1, uiCheckSum, (uint)SizeHeadSt, fs);
+            BinFile.SaveLogHeaderUpDate((uint)SizeAllSt, (uint)OriginaterCode.ChangeMAXLBA, uiCheckSum, (uint)SizeHeadSt, fs);
             fs.Close();
 
         }

@@ -592,7 +592,7 @@ public override void SaveBinaryLog()
     uint uiRev = 1;
 
     //file header
-    fileLog.SaveLogHeader(0u, 0xF047u, uiRev, 0u, fs);
+    fileLog.SaveLogHeader(0u, (uint)OriginaterCode.CompareWrittenData, uiRev, 0u, fs);
 
     //Data
     fileLog.WriteStrToChars(this.m_StepNameDisplay, 30, fs); // write step name
@@ -622,7 +622,7 @@ public override void SaveBinaryLog()
     lTotal = fs.Position - lStart;
     // The header is rewritten after the data so it can hold the final total length measured from
     // lStart.
-    fileLog.SaveLogHeaderUpDate((uint)lTotal, 0xF047u, uiRev, (uint)lStepLen, fs);
+    fileLog.SaveLogHeaderUpDate((uint)lTotal, (uint)OriginaterCode.CompareWrittenData, uiRev, (uint)lStepLen, fs);
     fs.Close();
 }
 

@@ -63,7 +63,7 @@ namespace NorteVex.ATATestSequence
 		{
 			int iRslt = 0; 
 			this.m_StepResult.ErrCodeList	= new System.Collections.ArrayList();
-			this.m_StepResult.ErrorStepCode	= 0xF006;
+			this.m_StepResult.ErrorStepCode	= (uint)OriginaterCode.BusCheck_Data;
 			// This compares the stored mismatch buffers, which DataBusCheck fills, so DataBusCheck
 			// has to run first; with two empty buffers the result is a match.
 			this.BufferCompare(ref m_CompareBuffer1, ref m_CompareBuffer2);

@@ -134,7 +134,7 @@ namespace NorteVex.ATATestSequence
 
 			// The header is written with a record size of 0, then rewritten by SaveLogHeaderUpDate
 			// once the real sizes are known.
-			BinLogFile.SaveLogHeader((uint)lOffset, 61686u, uiStepTestTime, (uint)lTotBlockLength, binFwriteFile);
+			BinLogFile.SaveLogHeader((uint)lOffset, (uint)OriginaterCode.ChkRDMEntryCnt, uiStepTestTime, (uint)lTotBlockLength, binFwriteFile);
 
 			BinLogFile.WriteByte(this.m_Status, binFwriteFile);								// 1 Byte
 			BinLogFile.WriteByte(this.m_StepResult.TestStopFlag, binFwriteFile);			// 1 Byte
@@ -160,7 +160,7 @@ namespace NorteVex.ATATestSequence
 			lOffset = binFwriteFile.Position - lOffsetCur;
 			// The final size counts everything from the record start through the two 8-byte
 			// counts.
-			BinLogFile.SaveLogHeaderUpDate((uint)lOffset, 61686u, uiStepTestTime, (uint)lTotBlockLength, binFwriteFile);
+			BinLogFile.SaveLogHeaderUpDate((uint)lOffset, (uint)OriginaterCode.ChkRDMEntryCnt, uiStepTestTime, (uint)lTotBlockLength, binFwriteFile);
 
 			binFwriteFile.Close();
 		}

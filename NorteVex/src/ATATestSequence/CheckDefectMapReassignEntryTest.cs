@@ -37,7 +37,7 @@ namespace NorteVex.ATATestSequence
         {
             int ret_code = 0;
             int ret_init = 0;
-            this.m_StepResult.ErrorStepCode = 0xf043;
+            this.m_StepResult.ErrorStepCode = (uint)OriginaterCode.CheckDefectReasCnt;
             base.uiResultStatus = 0;
             ret_init = base.DeviceInit();
             // Only a DeviceInit result of 2 means the drive is busy. Any other result still goes
@@ -190,7 +190,7 @@ namespace NorteVex.ATATestSequence
             long remember_position = 0L;
             long length_head = 0x10L;
             uint revision = 1;
-            csvlog.SaveLogHeader(0, 0xf043, revision, 0, bs);
+            csvlog.SaveLogHeader(0, (uint)OriginaterCode.CheckDefectReasCnt, revision, 0, bs);
             csvlog.WriteStrToChars(this.m_StepNameDisplay, 30, bs);
             csvlog.WriteByte(this.m_StepResult.TestStopFlag, bs);
             csvlog.WriteDateTime(this.m_StepResult.TestStartTime, bs);
@@ -233,7 +233,7 @@ namespace NorteVex.ATATestSequence
                 csvlog.WriteByteOfTwoDimensions(temp_bytes, bs);
             }
             remember_position = bs.Position - fs_pos_hd;
-            csvlog.SaveLogHeaderUpDate((uint) remember_position, 0xf043, revision, (uint) length_head, bs);
+            csvlog.SaveLogHeaderUpDate((uint) remember_position, (uint)OriginaterCode.CheckDefectReasCnt, revision, (uint) length_head, bs);
             bs.Close();
         }
 

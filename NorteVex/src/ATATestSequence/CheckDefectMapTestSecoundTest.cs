@@ -31,7 +31,7 @@ namespace NorteVex.ATATestSequence
             int iTmpSTatus = 0;
             m_Progress += 0.01;
             m_StepResult.ErrCodeL10_main = (int)0;
-            m_StepResult.ErrorStepCode = 0xF040;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.CheckDefect;
             m_StepResult.ErrCodeList = new ArrayList();
             m_Progress += 0.01;
             double SpecList = Convert.ToDouble(m_SpecList[0]);

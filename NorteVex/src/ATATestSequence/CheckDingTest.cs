@@ -168,7 +168,7 @@ namespace NorteVex.ATATestSequence
             m_DingList = new List<CHSRecord[]>();
 
             m_JudgeResult = false;
-            m_StepResult.ErrorStepCode = 0xF0F8;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.ChkDingTest;
             m_StepResult.ErrCodeL10_main = 0;
 
             iRet = DeviceInit();
@@ -738,7 +738,7 @@ namespace NorteVex.ATATestSequence
             long SizeAll = 0;
             long SizeHead = 16;
             binaryLog.SaveLogHeader((UInt32)SizeAll,
-                        0xf0f8,
+                        (uint)OriginaterCode.ChkDingTest,
                         TestItem,
                         (UInt32)SizeHead,
                         fs);
@@ -878,7 +878,7 @@ namespace NorteVex.ATATestSequence
 
             // write length into header
             binaryLog.SaveLogHeaderUpDate((UInt32)SizeAll,
-                        0xf0f8,
+                        (uint)OriginaterCode.ChkDingTest,
                         TestItem,
                         (UInt32)SizeHead,
                         fs);

@@ -266,7 +266,7 @@ namespace NorteVex.ATATestSequence
             uint revision = 2;
             // A placeholder header is written first and rewritten at the end, once the total and
             // head sizes are known.
-            csvlog.SaveLogHeader(0, 0xf032, revision, 0, bs);
+            csvlog.SaveLogHeader(0, (uint)Common.OriginaterCode.CheckEventLog, revision, 0, bs);
             csvlog.WriteStrToChars(this.m_StepNameDisplay, 30, bs);
             csvlog.WriteByte(this.m_StepResult.TestStopFlag, bs);
             csvlog.WriteDateTime(this.m_StepResult.TestStartTime, bs);
@@ -306,7 +306,7 @@ namespace NorteVex.ATATestSequence
                 csvlog.WriteByteOfTwoDimensions(temp_bytes, bs);
             }
             remember_position = bs.Position - fs_pos_hd;
-            csvlog.SaveLogHeaderUpDate((uint) remember_position, 0xf032, revision, (uint) length_head, bs);
+            csvlog.SaveLogHeaderUpDate((uint) remember_position, (uint)Common.OriginaterCode.CheckEventLog, revision, (uint) length_head, bs);
             bs.Close();
         }
 

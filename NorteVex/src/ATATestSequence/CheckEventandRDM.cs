@@ -507,7 +507,7 @@ namespace NorteVex.ATATestSequence
             long SizeAllSt = 0x00;
 
             //(3)SavePublicLogHeader
-            BinFile.SaveLogHeader(uiOrigSize + uiReserved, 0xF044, uiCheckSum, uiOrigSize, fs);
+            BinFile.SaveLogHeader(uiOrigSize + uiReserved, (uint)OriginaterCode.CheckEventAndRDM, uiCheckSum, uiOrigSize, fs);
             //(4)Save other Variables
             BinFile.WriteStrToChars(m_StepNameDisplay, 30, fs);
 
@@ -555,7 +555,7 @@ namespace NorteVex.ATATestSequence
 
 
             SizeAllSt = fs.Position - fsPos;
-            BinFile.SaveLogHeaderUpDate((uint)SizeAllSt, 0xF044, uiCheckSum, (uint)SizeHeadSt, fs);
+            BinFile.SaveLogHeaderUpDate((uint)SizeAllSt, (uint)OriginaterCode.CheckEventAndRDM, uiCheckSum, (uint)SizeHeadSt, fs);
             fs.Close();
 
         }

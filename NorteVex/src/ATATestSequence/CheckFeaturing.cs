@@ -567,7 +567,7 @@ namespace NorteVex.ATATestSequence
             // DecodeBinFile reads those fields only when uiRev >= 1.
             UInt32 uiInc = 1; // 版本号
             // Save LOG header
-            cBinaryLogFile.SaveLogHeader(0, (ushort)0xF0FD, uiInc, 0, fsFile);
+            cBinaryLogFile.SaveLogHeader(0, (uint)OriginaterCode.CheckMinMAXLBA, uiInc, 0, fsFile);
 
             // 将Step名字固定存储为30位
             cBinaryLogFile.WriteStrToChars(m_StepNameDisplay, 30, fsFile);
@@ -616,7 +616,7 @@ namespace NorteVex.ATATestSequence
             // without decoding it.
             lSizeAll = fsFile.Position - lStart;
             // 写数据头
-            cBinaryLogFile.SaveLogHeaderUpDate((uint)lSizeAll, (ushort)0xF0FD, uiInc, (uint)lSizeHead, fsFile);
+            cBinaryLogFile.SaveLogHeaderUpDate((uint)lSizeAll, (uint)OriginaterCode.CheckMinMAXLBA, uiInc, (uint)lSizeHead, fsFile);
 
             fsFile.Close();
         }

@@ -112,7 +112,7 @@ namespace NorteVex.ATATestSequence
             long sizeHead = 0x10L;
             // The header is first written with a total size of 0 and a placeholder header size of
             // 0x10. SaveLogHeaderUpDate overwrites it once the real sizes are known.
-            file.SaveLogHeader((uint) sizeAll, 0xF061, revision, (uint) sizeHead, fs);
+            file.SaveLogHeader((uint) sizeAll, (uint)OriginaterCode.CheckHeadBER, revision, (uint) sizeHead, fs);
             // The field order here must match DecodeBinFile exactly, because the reader has no
             // tags to locate fields by.
             file.WriteByte(this.m_Status, fs);
@@ -134,7 +134,7 @@ namespace NorteVex.ATATestSequence
                 file.WriteByteOfTwoDimensions(res, fs);
             }
             sizeAll = fs.Position - position;
-            file.SaveLogHeaderUpDate((uint) sizeAll, 0xF061, revision, (uint) sizeHead, fs);
+            file.SaveLogHeaderUpDate((uint) sizeAll, (uint)OriginaterCode.CheckHeadBER, revision, (uint) sizeHead, fs);
             fs.Close();
         }
 

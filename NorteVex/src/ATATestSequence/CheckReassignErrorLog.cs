@@ -67,7 +67,7 @@ namespace NorteVex.ATATestSequence
         public int ExcuteCheckReassignErrorLog()
         {
             int retVal = -1;
-            this.m_StepResult.ErrorStepCode = 0xf0b0;
+            this.m_StepResult.ErrorStepCode = (uint)OriginaterCode.ReassignErrLog;
             this.m_StepResult.ErrCodeL10_main = 0;
             retVal = this.GetReassignErrorLog();
             // rslt is 1 for success, 2 for not supported or an unknown code, and 3 for a command
@@ -180,7 +180,7 @@ namespace NorteVex.ATATestSequence
             var fs = binLogFile.Open(this.m_Hddinfo, (int)this.m_ptAtaIO.bPortNum, true);
 
             var corpus = 4u;
-            var stepid = 0xf0b0u;
+            var stepid = (uint)OriginaterCode.ReassignErrLog;
             var uilenHead = (uint)(0);
             // Each entry is given as 58 bytes here, but the loop below writes
             // 8+2+30+2+1+1+2+8+2*7+8 = 76 bytes per entry. The header is rewritten with the

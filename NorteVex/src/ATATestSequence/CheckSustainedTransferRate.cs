@@ -162,7 +162,7 @@ namespace NorteVex.ATATestSequence
 
             // The same step code is passed as the record id to both header writes in
             // SaveBinaryLog.
-            m_StepResult.ErrorStepCode = 61689;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.ChkSustain;
             m_StepResult.ErrCodeL10_main = 0;
             uiResultStatus = (uint)STEP_STATUS_CODE.NO_ERROR;
 
@@ -1012,7 +1012,7 @@ namespace NorteVex.ATATestSequence
             long pLength = 0;
             long pHeader = 16;
 
-            BinFile.SaveLogHeader((uint)pLength, 61689, Head, (uint)pHeader, fs);
+            BinFile.SaveLogHeader((uint)pLength, (uint)OriginaterCode.ChkSustain, Head, (uint)pHeader, fs);
 
             /* Header 16 bytes */
             BinFile.WriteByte(m_Status, fs);
@@ -1074,7 +1074,7 @@ namespace NorteVex.ATATestSequence
 
             pLength = fs.Position - pTemp;
             // Rewrites the header with the final length and header size now that both are known.
-            BinFile.SaveLogHeaderUpDate((uint)pLength, 61689, Head, (uint)pHeader, fs);
+            BinFile.SaveLogHeaderUpDate((uint)pLength, (uint)OriginaterCode.ChkSustain, Head, (uint)pHeader, fs);
 
             fs.Close();
         }

@@ -134,7 +134,7 @@ namespace NorteVex.ATATestSequence
         public int ExcuteCheckSustainedTransferRate()
         {
 			int ret = 0;
-            m_StepResult.ErrorStepCode = 0xF0F9;
+            m_StepResult.ErrorStepCode = (uint)NorteVexStepInfo.STEP_CHECK_SUSTAINED_TRANSFER_RATE_SELECTED;
             m_StepResult.ErrCodeL10_main = 0;
             uiResultStatus = 0;
             // lockobj is static, so one instance at a time runs the whole step, from device init

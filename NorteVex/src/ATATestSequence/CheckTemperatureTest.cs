@@ -156,7 +156,7 @@ namespace NorteVex.ATATestSequence
 
 			// The header is written with size 0 and rewritten at the end by SaveLogHeaderUpDate
 			// with the measured sizes.
-			BinLogFile.SaveLogHeader((uint)lOffset, 61687u, uiStepTestTime, (uint)lTotBlockLength, binFwriteFile);
+			BinLogFile.SaveLogHeader((uint)lOffset, (uint)OriginaterCode.ChkTemperature, uiStepTestTime, (uint)lTotBlockLength, binFwriteFile);
 
 			BinLogFile.WriteByte(this.m_Status, binFwriteFile);								// 1 Byte
 			BinLogFile.WriteByte(this.m_StepResult.TestStopFlag, binFwriteFile);			// 1 Byte
@@ -184,7 +184,7 @@ namespace NorteVex.ATATestSequence
 			//////////////////////////////////////////////////////////////////////////
 			// Test Block Size Update
 			lOffset = binFwriteFile.Position - lOffsetCur;
-			BinLogFile.SaveLogHeaderUpDate((uint)lOffset, 61687u, uiStepTestTime, (uint)lTotBlockLength, binFwriteFile);
+			BinLogFile.SaveLogHeaderUpDate((uint)lOffset, (uint)OriginaterCode.ChkTemperature, uiStepTestTime, (uint)lTotBlockLength, binFwriteFile);
 
 			binFwriteFile.Close();
 		}

@@ -407,7 +407,7 @@ namespace NorteVex.ATATestSequence
             ushort opCode;
 
             //==============================================Header Part============================
-            opCode = 0xF046;
+            opCode = (ushort)OriginaterCode.ClearTragetSector;
             stepNameTmp = m_StepNameDisplay;
             signiture = uiTestResultStatus;
             uint thisSectionDataSize, thisSectionWithSameStepData;

@@ -55,7 +55,7 @@ namespace NorteVex.ATATestSequence
             string strLog = "";
 
             this.m_Progress = 0.0;
-            this.m_StepResult.ErrorStepCode = 0xf027;
+            this.m_StepResult.ErrorStepCode = (uint)OriginaterCode.DSTLogClear;
             this.m_StepResult.ErrCodeL10_main = 0;
             this.uiResultStatus = 0;
             if (this.m_Hddinfo.ProductType == HDDInfoStruct.HDDTYPE_QUALENIX)
@@ -212,7 +212,7 @@ namespace NorteVex.ATATestSequence
             // CommandHistory
             loop1 = 0 * 1 + 4 * 1;  // number of command list
 
-            binLogFile.SaveLogHeader(uilength + loop1, 0xf027u, corpus, uilength, fs);
+            binLogFile.SaveLogHeader(uilength + loop1, (uint)OriginaterCode.DSTLogClear, corpus, uilength, fs);
 
             // Data部
             binLogFile.WriteByte(m_Status, fs);

@@ -63,7 +63,7 @@ namespace NorteVex.ATATestSequence
         {
             int iRet = 0;
 
-            m_StepResult.ErrorStepCode = 0xF0FB;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.Dump_NFF;
             m_StepResult.ErrCodeL10_main = 0;
 
          
@@ -255,7 +255,7 @@ namespace NorteVex.ATATestSequence
             long head = 0x10;
             long Longtmp = 0;
             ulong ul = 0;
-            BinLog.SaveLogHeader(uiSizeMDL + uiSizeSum, 0xF0FB, uiRev, uiSizeMDL, fs);
+            BinLog.SaveLogHeader(uiSizeMDL + uiSizeSum, (uint)OriginaterCode.Dump_NFF, uiRev, uiSizeMDL, fs);
 
             BinLog.WriteByte(m_Status, fs);
 
@@ -286,7 +286,7 @@ namespace NorteVex.ATATestSequence
             // header once all 3 x 512 sector bytes are out.
             Longtmp = fs.Position - HeadPosition;
             
-            BinLog.SaveLogHeaderUpDate((uint)Longtmp, 0xF0FB, uiRev, (uint)head, fs);
+            BinLog.SaveLogHeaderUpDate((uint)Longtmp, (uint)OriginaterCode.Dump_NFF, uiRev, (uint)head, fs);
             
             fs.Close();
         }

@@ -86,7 +86,7 @@ namespace NorteVex.ATATestSequence
         {
             int iCmdResult = 0;
 
-            m_StepResult.ErrorStepCode = 0xF0F1;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.EVVENIADUMP;
             m_StepResult.ErrCodeL10_main = 0;
             uiResultStatus = 0x00;
 
@@ -400,7 +400,7 @@ namespace NorteVex.ATATestSequence
 
             //Write header
             blogfile.SaveLogHeader(BodyStartTentative,
-                                    0xF0F1,
+                                    (uint)OriginaterCode.EVVENIADUMP,
                                     uiOrgSize,
                                     BodyReserved,
                                     binFile
@@ -460,7 +460,7 @@ namespace NorteVex.ATATestSequence
             //In order to make BodyStart, backward 8 byte positon.
             //SetLength
             blogfile.SaveLogHeaderUpDate((uint)BodyStart,
-                                    0xF0F1,
+                                    (uint)OriginaterCode.EVVENIADUMP,
                                     uiOrgSize,
                                     BodyReserved,
                                     binFile

@@ -70,7 +70,7 @@ namespace NorteVex.ATATestSequence
             int iRet = -1;
             double MaxCnt = 3;
 
-            m_StepResult.ErrorStepCode = 0xF0FC;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.FFSenalbe;
             m_StepResult.ErrCodeL10_main = 0;
 
             uiResultStatus = HDD_FUNCTION_SUCCESS;

@@ -83,7 +83,7 @@ namespace NorteVex.ATATestSequence
             string strErrMsg = "";
 
             m_Progress = 0.0;
-            m_StepResult.ErrorStepCode = 0xF081;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.FormatUserArea;
             m_StepResult.ErrCodeL10_main = 0;
 
             // Cleared on every run so a status left over from an earlier run cannot fail this one.
@@ -356,7 +356,7 @@ namespace NorteVex.ATATestSequence
                          sizeof(uint); 	// Number of commands
 
             //Save common header
-            cBinary.SaveLogHeader(uiSizeAll + uiSizeBody, 0xF081, uiRev, uiSizeAll, sw);
+            cBinary.SaveLogHeader(uiSizeAll + uiSizeBody, (uint)OriginaterCode.FormatUserArea, uiRev, uiSizeAll, sw);
 
             //Save Body--------------------------------------------------------------------
 

@@ -1310,7 +1310,7 @@ namespace NorteVex.ATATestSequence
 			uint uiSectorSize = 0;
 
 			// A provisional header, rewritten at the end once the sizes are known.
-			ba.SaveLogHeader( 0, 0x0000F048, uiSectorSize, 0, stream );
+			ba.SaveLogHeader( 0, (uint)OriginaterCode.ReadWriteDMATest, uiSectorSize, 0, stream );
 
 			ba.WriteStrToChars( this.m_StepNameDisplay, 30, stream );
 			ba.WriteByte( this.m_StepResult.TestStopFlag, stream );
@@ -1354,7 +1354,7 @@ namespace NorteVex.ATATestSequence
 			//	11.23
 			lSize2 = stream.Position - lBeginPos;
 			
-			ba.SaveLogHeaderUpDate( (uint)lSize2, 0x0000F048, uiSectorSize, (uint)lSize, stream );
+			ba.SaveLogHeaderUpDate( (uint)lSize2, (uint)OriginaterCode.ReadWriteDMATest, uiSectorSize, (uint)lSize, stream );
 			stream.Close();
 		}
 		/// <summary>

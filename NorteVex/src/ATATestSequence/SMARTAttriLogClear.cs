@@ -267,7 +267,7 @@ namespace NorteVex.ATATestSequence
 			long			posHeaderStart	= fs.Position;
 
 			long	lDataSize_Head		= 0, lDataSize_All		= 16;
-			blf.SaveLogHeader((uint)lDataSize_Head, 0xF0D0, uiVer, (uint)lDataSize_All, fs);
+			blf.SaveLogHeader((uint)lDataSize_Head, (uint)OriginaterCode.SMARTAttriLogClear, uiVer, (uint)lDataSize_All, fs);
 
 			// Content Head
 			// Item 1		byte		Operational status
@@ -305,7 +305,7 @@ namespace NorteVex.ATATestSequence
 
 			// Data Size 업데이트
 			lDataSize_Head = fs.Position - posHeaderStart;
-			blf.SaveLogHeaderUpDate((uint)lDataSize_Head, 0xF0D0, uiVer, (uint)lDataSize_All, fs);
+			blf.SaveLogHeaderUpDate((uint)lDataSize_Head, (uint)OriginaterCode.SMARTAttriLogClear, uiVer, (uint)lDataSize_All, fs);
 
 			fs.Close();
 		}

@@ -127,7 +127,7 @@ namespace NorteVex.ATATestSequence
             string strStsKey = "";
 
             m_Progress = 0;
-            m_StepResult.ErrorStepCode = 0xF028;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.SelfTestResultEX;
             m_StepResult.ErrCodeL10_main = 0;
 
             uiResultStatus = 0;

@@ -247,7 +247,7 @@ namespace NorteVex.ATATestSequence
 			long	lDataSize_Head		= 0, lDataSize_All		= 16;
 			// The 0xF0E0 category keeps this step's logs apart from those of SMARTAttriLogClear,
 			// whose layout is otherwise the same.
-			blf.SaveLogHeader((uint)lDataSize_Head, 0xF0E0, uiVer, (uint)lDataSize_All, fs);
+			blf.SaveLogHeader((uint)lDataSize_Head, (uint)OriginaterCode.SMARTLogClear, uiVer, (uint)lDataSize_All, fs);
 
 			// Content Head
 			// Item 1		byte		Operational status
@@ -282,7 +282,7 @@ namespace NorteVex.ATATestSequence
 
 			// Data Size 업데이트
 			lDataSize_Head = fs.Position - posHeaderStart;
-			blf.SaveLogHeaderUpDate((uint)lDataSize_Head, 0xF0E0, uiVer, (uint)lDataSize_All, fs);
+			blf.SaveLogHeaderUpDate((uint)lDataSize_Head, (uint)OriginaterCode.SMARTLogClear, uiVer, (uint)lDataSize_All, fs);
 
 			fs.Close();
 		}

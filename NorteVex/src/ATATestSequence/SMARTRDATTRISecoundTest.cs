@@ -52,7 +52,7 @@ namespace NorteVex.ATATestSequence
 
 			// フロー表の異常時設定コードの更新
 			// 正常時コードの設定は、デバイス初期化で実施
-			m_StepResult.ErrorStepCode = 0xF020;
+			m_StepResult.ErrorStepCode = (uint)OriginaterCode.SMARTAttri;
 
 			//コマンド履歴作成
 			m_StepResult.ErrCodeList = new ArrayList();

@@ -130,7 +130,7 @@ namespace NorteVex.ATATestSequence
 			int rslt = 0;
 			string strErrMsg = "";
 			m_Progress = 0;
-			m_StepResult.ErrorStepCode = 0xF024;
+			m_StepResult.ErrorStepCode = (uint)OriginaterCode.SMARTErrLog;
 			// ErrorCode Add
 			m_StepResult.ErrCodeList = new ArrayList();
 
@@ -1000,7 +1000,7 @@ namespace NorteVex.ATATestSequence
 				siz2 += (uint)(4 + m_alCommandLIst.Count * 24);
 			
 				// バイナリヘッダー作成
-				bl.SaveLogHeader((uint)(iSizeHead + siz2), 0xF024, 0x6, iSizeHead, f);
+				bl.SaveLogHeader((uint)(iSizeHead + siz2), (uint)OriginaterCode.SMARTErrLog, 0x6, iSizeHead, f);
 
                 // 最終判定 (system use)
 				bl.WriteByte(this.m_Status, f);
@@ -1086,7 +1086,7 @@ namespace NorteVex.ATATestSequence
                 // The header written at the start holds only an estimated length. Once everything
                 // is written, the true total and the offset of the size field are patched in.
                 WriteTotalLen = f.Position - Old_Pos;
-				bl.SaveLogHeaderUpDate((uint)WriteTotalLen, 0xF024, 0x06,(uint)Old_ErrLogPos, f); // "0" iloglen_all AS INTEGER		' ログ長（byte）
+				bl.SaveLogHeaderUpDate((uint)WriteTotalLen, (uint)OriginaterCode.SMARTErrLog, 0x06,(uint)Old_ErrLogPos, f); // "0" iloglen_all AS INTEGER		' ログ長（byte）
 
 			}
 			else if (m_Hddinfo.ProductType == NorteVex.Common.ProductType.ES2)
@@ -1112,7 +1112,7 @@ namespace NorteVex.ATATestSequence
                 uint siz2 = 4 + cb * siz;
 				siz2 += (uint)(4 + m_alCommandLIst.Count * 24);
 				// バイナリヘッダー作成
-				bl.SaveLogHeader((uint)(iSizeHead + siz2), 0xF025, 0x11, iSizeHead, f);
+				bl.SaveLogHeader((uint)(iSizeHead + siz2), (uint)OriginaterCode.EventLog, 0x11, iSizeHead, f);
 
 				// Revision = "0"
 				bl.WriteByte(this.m_Status, f); // "0" TestResult AS I1BYTE			' 試験結果
@@ -1350,7 +1350,7 @@ namespace NorteVex.ATATestSequence
                 // The header is rewritten with the real byte count because the dump buffers vary
                 // in length and are not part of siz2.
                 WriteTotalLen = f.Position - Old_Pos;
-				bl.SaveLogHeaderUpDate((uint)WriteTotalLen, 0xF025, 0x11, (uint)Old_ErrLogPos, f); // "0" iloglen_all AS INTEGER		' ログ長（byte
+				bl.SaveLogHeaderUpDate((uint)WriteTotalLen, (uint)OriginaterCode.EventLog, 0x11, (uint)Old_ErrLogPos, f); // "0" iloglen_all AS INTEGER		' ログ長（byte
 
 			}
 			f.Close();

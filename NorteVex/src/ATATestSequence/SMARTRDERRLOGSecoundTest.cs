@@ -47,7 +47,7 @@ namespace NorteVex.ATATestSequence
             SMARTTest m_SMARTTest;
 
             m_Progress = 0;
-            m_StepResult.ErrorStepCode = 0xF024;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.SMARTErrLog;
             m_StepResult.ErrCodeList = new ArrayList();
 
             // Initialize device

@@ -454,7 +454,7 @@ namespace NorteVex.ATATestSequence
             uiSizeOneLog = 105;
             uiSizeBody = (uint)(sizeof(UInt32) + stSRLS.Length * uiSizeOneLog);
             uiSizeBody = (uint)(uiSizeBody + sizeof(UInt32) + m_alCommandLIst.Count * 24);
-            BinFile.SaveLogHeader(uiSizeHead + uiSizeBody, 0xF021, uiRev, uiSizeHead, fs);
+            BinFile.SaveLogHeader(uiSizeHead + uiSizeBody, (uint)OriginaterCode.SelfTestLog, uiRev, uiSizeHead, fs);
 
             //ボディデータ保存
             BinFile.WriteByte(m_Status, fs);
@@ -510,7 +510,7 @@ namespace NorteVex.ATATestSequence
 
             // The body length is measured from the stream start recorded before writing, so it
             // includes the head fields.
-            BinFile.SaveLogHeaderUpDate((uint)iBodyLength, 0xF021, uiRev
+            BinFile.SaveLogHeaderUpDate((uint)iBodyLength, (uint)OriginaterCode.SelfTestLog, uiRev
                 , (uint)iHeadLength, fs);
 
             fs.Close();

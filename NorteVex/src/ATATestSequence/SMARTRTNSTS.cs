@@ -66,7 +66,7 @@ namespace NorteVex.ATATestSequence
 			string txtLog = "";
 			m_Progress = 0;
 
-			m_StepResult.ErrorStepCode = 0xF022;
+			m_StepResult.ErrorStepCode = (uint)OriginaterCode.SMARTStatus;
 			m_StepResult.ErrCodeList = new ArrayList();
 
 			uint preset = CheckDeviceHead( m_diTest, m_ptAtaIO );
@@ -306,7 +306,7 @@ namespace NorteVex.ATATestSequence
 
 			long lSizeHead	= 0 , lSizeAll	= 16;
 			
-			cBinFle.SaveLogHeader( (uint)lSizeHead, 0xF022, uiDataVer, (uint)lSizeAll, fs );
+			cBinFle.SaveLogHeader( (uint)lSizeHead, (uint)OriginaterCode.SMARTStatus, uiDataVer, (uint)lSizeAll, fs );
 			
 			//save mandatory part here
 			cBinFle.WriteByte( m_Status, fs );
@@ -352,7 +352,7 @@ namespace NorteVex.ATATestSequence
 
 			lSizeHead = fs.Position - lBinReverse;
 
-			cBinFle.SaveLogHeaderUpDate( (uint)lSizeHead, 0xF022, uiDataVer, (uint)lSizeAll, fs );
+			cBinFle.SaveLogHeaderUpDate( (uint)lSizeHead, (uint)OriginaterCode.SMARTStatus, uiDataVer, (uint)lSizeAll, fs );
 
 			fs.Close();
 		}

@@ -28,7 +28,7 @@ namespace NorteVex.ATATestSequence
 			int iCmdRslt = 0;
 			string empty = "";
 			this.m_Progress = 0.0;
-			this.m_StepResult.ErrorStepCode = 61474U;
+			this.m_StepResult.ErrorStepCode = (uint)NorteVex.Common.OriginaterCode.SMARTStatus;
 			this.m_StepResult.ErrCodeList = new System.Collections.ArrayList();
 			this.uiResultStatus = 0U;
 			iCmdRslt = this.DeviceInit();

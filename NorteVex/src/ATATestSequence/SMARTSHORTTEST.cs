@@ -170,7 +170,7 @@ namespace NorteVex.ATATestSequence
 
 			// フロー表の異常時設定コードの更新
 			// 正常時コードの設定は、デバイス初期化で実施
-			m_StepResult.ErrorStepCode = 0xF026;
+			m_StepResult.ErrorStepCode = (uint)OriginaterCode.SelfTestResultSH;
 			//エラーコードクリア
 			m_StepResult.ErrCodeL10_main = 0;
 			//結果クリア
@@ -540,7 +540,7 @@ namespace NorteVex.ATATestSequence
 
 			//-------
 			//Size,Revision,Originの書き込み
-			binLog.SaveLogHeader((uint)lLenOffSet, 0xF026, uiRev, (uint)lLenSize, fs);
+			binLog.SaveLogHeader((uint)lLenOffSet, (uint)OriginaterCode.SelfTestResultSH, uiRev, (uint)lLenSize, fs);
 
 			binLog.WriteByte(m_Status, fs);
 			binLog.WriteUInt32(stSLH.ErrorCount, fs);
@@ -611,7 +611,7 @@ namespace NorteVex.ATATestSequence
 			//DatLen&Sizeの書き込み
 			lLenOffSet = fs.Position - pos;
 			//Size,Revision,Originの書き込み
-			binLog.SaveLogHeaderUpDate((uint)lLenOffSet, 0xF026, uiRev, (uint)lLenSize, fs);
+			binLog.SaveLogHeaderUpDate((uint)lLenOffSet, (uint)OriginaterCode.SelfTestResultSH, uiRev, (uint)lLenSize, fs);
 
 			if (fs != null)
 			{

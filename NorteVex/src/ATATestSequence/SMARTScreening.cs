@@ -548,7 +548,7 @@ namespace NorteVex.ATATestSequence
             uint compensationValue = 0;
 
             // Log Data Write
-            binFile.SaveLogHeader((uint)(0), (uint)(0xF302), compensationValue, 0, fs);
+            binFile.SaveLogHeader((uint)(0), (uint)OriginaterCode.SMARTScreening, compensationValue, 0, fs);
             // The field order and widths from here on must match DecodeBinFile exactly. The name
             // takes 30 chars, then the stop flag, start time, end time, error code and status,
             // then seven slots of criteria, value and item.
@@ -589,7 +589,7 @@ namespace NorteVex.ATATestSequence
             // size2 is the whole record from the start position, including the command list, and
             // is written back into the header reserved by SaveLogHeader above.
             size2 = fs.Position - size1;
-            binFile.SaveLogHeaderUpDate((uint)size2, (uint)(0xF302), compensationValue, (uint)size3, fs);
+            binFile.SaveLogHeaderUpDate((uint)size2, (uint)OriginaterCode.SMARTScreening, compensationValue, (uint)size3, fs);
 
             fs.Close();
 

@@ -35,7 +35,7 @@ namespace NorteVex.ATATestSequence
 
             m_Progress = 0;
             //エラーステップコードを設定
-            m_StepResult.ErrorStepCode = 0xF050;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.ServoTest;
 
             //エラーコードリストを初期化
             m_StepResult.ErrCodeList = new ArrayList();

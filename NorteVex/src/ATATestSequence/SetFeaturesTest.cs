@@ -137,7 +137,7 @@ namespace NorteVex.ATATestSequence
             int err = 0;
 
             // The step code 0xF0F2 is also the block id written by SaveBinaryLog.
-            m_StepResult.ErrorStepCode = 0xF0F2;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.SETFEATURES;
             m_StepResult.ErrCodeL10_main = 0x00;
             {
 
@@ -381,7 +381,7 @@ namespace NorteVex.ATATestSequence
 
             // The header is written first with placeholder sizes. After the body is written,
             // SaveLogHeaderUpDate rewrites it with the real sizes.
-            LogFiles.SaveLogHeader((UInt32)lBlockStartpos, 0xF0F2, uiIdx, (UInt32)lBlockLen, fs);
+            LogFiles.SaveLogHeader((UInt32)lBlockStartpos, (uint)OriginaterCode.SETFEATURES, uiIdx, (UInt32)lBlockLen, fs);
             LogFiles.WriteByte(m_Status, fs);                                                                       // pass, fail
             LogFiles.WriteByte(m_StepResult.TestStopFlag, fs);                                                      // test stop flag
             LogFiles.WriteDateTime(m_StepResult.TestStartTime, fs);                                                 // test start time
@@ -414,7 +414,7 @@ namespace NorteVex.ATATestSequence
 
             lBlockStartpos = fs.Position - lBlockEndpos;
             // The total size of the block from its start, measured after the command history.
-            LogFiles.SaveLogHeaderUpDate((UInt32)lBlockStartpos, 0xF0F2, uiIdx, (UInt32)lBlockLen, fs);
+            LogFiles.SaveLogHeaderUpDate((UInt32)lBlockStartpos, (uint)OriginaterCode.SETFEATURES, uiIdx, (UInt32)lBlockLen, fs);
             fs.Close();
 
         }

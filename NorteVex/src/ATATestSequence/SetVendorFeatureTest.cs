@@ -137,7 +137,7 @@ namespace NorteVex.ATATestSequence
             int err = 0;
 
             // The step code 0xF0F3 is also the block id in the binary log.
-            m_StepResult.ErrorStepCode = 0xF0F3;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.SetVendorFeatures;
             m_StepResult.ErrCodeL10_main = 0x00;
             {
 
@@ -372,7 +372,7 @@ namespace NorteVex.ATATestSequence
 
             // The header is written first with placeholder sizes and rewritten at the end by
             // SaveLogHeaderUpDate.
-            LogFiles.SaveLogHeader((UInt32)lBlockStartpos, 0xF0F3, uiIdx, (UInt32)lBlockLen, fs);
+            LogFiles.SaveLogHeader((UInt32)lBlockStartpos, (uint)OriginaterCode.SetVendorFeatures, uiIdx, (UInt32)lBlockLen, fs);
             LogFiles.WriteByte(m_Status, fs);                                                                       // pass, fail
             LogFiles.WriteByte(m_StepResult.TestStopFlag, fs);                                                      // test stop flag
             LogFiles.WriteDateTime(m_StepResult.TestStartTime, fs);                                                 // test start time
@@ -398,7 +398,7 @@ namespace NorteVex.ATATestSequence
             }
 
             lBlockStartpos = fs.Position - lBlockEndpos;
-            LogFiles.SaveLogHeaderUpDate((UInt32)lBlockStartpos, 0xF0F3, uiIdx, (UInt32)lBlockLen, fs);
+            LogFiles.SaveLogHeaderUpDate((UInt32)lBlockStartpos, (uint)OriginaterCode.SetVendorFeatures, uiIdx, (UInt32)lBlockLen, fs);
             fs.Close();
 
         }

@@ -80,7 +80,7 @@ namespace NorteVex.ATATestSequence
             NorteVex.ATACommands.IdleImmediate cmdIdlImm = new NorteVex.ATACommands.IdleImmediate(m_diTest, ref m_alCommandLIst);
 
 
-            m_StepResult.ErrorStepCode = 0xF0F0;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.SPINDOWNUP;
             m_StepResult.ErrCodeL10_main = 0;
             uiResultStatus = 0x00;
 
@@ -259,7 +259,7 @@ namespace NorteVex.ATATestSequence
 
             //Write header
             blogfile.SaveLogHeader(BodyStartTentative,
-                                    0xF0F0,
+                                    (uint)OriginaterCode.SPINDOWNUP,
                                     uiOrgSize,
                                     BodyReserved,
                                     binFile
@@ -310,7 +310,7 @@ namespace NorteVex.ATATestSequence
             //In order to make BodyStart, backward 8 byte positon.
             //SetLength
             blogfile.SaveLogHeaderUpDate((uint)BodyStart,
-                                    0xF0F0,
+                                    (uint)OriginaterCode.SPINDOWNUP,
                                     uiOrgSize,
                                     BodyReserved,
                                     binFile

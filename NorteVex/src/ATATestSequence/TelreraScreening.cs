@@ -68,7 +68,7 @@ namespace NorteVex.ATATestSequence
         public int ExcuteScreening()
         {
             int returnCode = 0;
-            this.m_StepResult.ErrorStepCode = 0xF300;
+            this.m_StepResult.ErrorStepCode = (uint)OriginaterCode.TelreraScreening;
             this.m_StepResult.ErrCodeL10_main = 0;
             // A missing list file passes the drive but records status 3, so it can be told apart
             // from a genuine no-match.
@@ -157,7 +157,7 @@ namespace NorteVex.ATATestSequence
             // The header is written with placeholder sizes and rewritten by SaveLogHeaderUpDate at
             // the end.
             long sizeHead = 0x10L;
-            file.SaveLogHeader((uint) sizeAll, 0xF300, revision, (uint) sizeHead, fs);
+            file.SaveLogHeader((uint) sizeAll, (uint)OriginaterCode.TelreraScreening, revision, (uint) sizeHead, fs);
             file.WriteByte(this.m_Status, fs);
             file.WriteByte(this.m_StepResult.TestStopFlag, fs);
             file.WriteDateTime(this.m_StepResult.TestStartTime, fs);
@@ -179,7 +179,7 @@ namespace NorteVex.ATATestSequence
                 file.WriteByteOfTwoDimensions(res, fs);
             }
             sizeAll = fs.Position - position;
-            file.SaveLogHeaderUpDate((uint) sizeAll, 0xF300, revision, (uint) sizeHead, fs);
+            file.SaveLogHeaderUpDate((uint) sizeAll, (uint)OriginaterCode.TelreraScreening, revision, (uint) sizeHead, fs);
             fs.Close();
         }
 

@@ -475,7 +475,7 @@ namespace NorteVex.ATATestSequence
             // A header with size 0 is written first as a placeholder. SaveLogHeaderUpDate
             // overwrites it with the real sizes once the body is written. 61602 identifies this
             // step type.
-            BinaryFile.SaveLogHeader(0x00, 61602u, rev, 0x00, fsFile);
+            BinaryFile.SaveLogHeader(0x00, (uint)OriginaterCode.WriteBinaryData, rev, 0x00, fsFile);
 
             BinaryFile.WriteStrToChars(m_StepNameDisplay, 30, fsFile);
             BinaryFile.WriteByte(m_StepResult.TestStopFlag, fsFile);
@@ -514,7 +514,7 @@ namespace NorteVex.ATATestSequence
             // The total size is measured from the record start, so the header written at the start
             // is included.
             iSizeAll = fsFile.Position - iBgnPosi1;
-            BinaryFile.SaveLogHeaderUpDate((uint)iSizeAll, 61602u, rev, (uint)iSizeHead, fsFile);
+            BinaryFile.SaveLogHeaderUpDate((uint)iSizeAll, (uint)OriginaterCode.WriteBinaryData, rev, (uint)iSizeHead, fsFile);
 
 
             fsFile.Close();
