@@ -218,7 +218,7 @@ namespace NorteVex.SCSITestSequence
 			long    lLengthIndex = 16;
 
 			// Logging(Block Head)
-			SwfBinaryFile.SaveLogHeader((uint)lBlockLen, 0xF201, uiVer, (uint)lLengthIndex, file);
+			SwfBinaryFile.SaveLogHeader((uint)lBlockLen, (uint)OriginaterCode.SCSI_Inquiry, uiVer, (uint)lLengthIndex, file);
 
 			SwfBinaryFile.WriteByte(m_bStatus, file);				// status byte ;
 			SwfBinaryFile.WriteByte(m_bErrorReg, file);		// read error register ;
@@ -239,7 +239,7 @@ namespace NorteVex.SCSITestSequence
 			lBlockLen = file.Position - lCurPos;
 			// This must come after the body is written, because lBlockLen is measured from the
 			// file position.
-			SwfBinaryFile.SaveLogHeaderUpDate((uint)lBlockLen, 0xF201, uiVer, (uint)lLengthIndex, file);
+			SwfBinaryFile.SaveLogHeaderUpDate((uint)lBlockLen, (uint)OriginaterCode.SCSI_Inquiry, uiVer, (uint)lLengthIndex, file);
 
 			file.Close();
 		}

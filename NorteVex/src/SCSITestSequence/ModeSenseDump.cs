@@ -73,7 +73,7 @@ namespace NorteVex.SCSITestSequence
 			FileStream file = (FileStream)SwfBinaryFile.Open(m_Hddinfo, m_piSCSI.bPortNum, true);
 
 			// BINARY TEST HEADER
-			SwfBinaryFile.SaveLogHeader(1042, 0xF202, uiVer, 20, file);
+			SwfBinaryFile.SaveLogHeader(1042, (uint)OriginaterCode.SCSI_ModeSense, uiVer, 20, file);
 			SwfBinaryFile.WriteByte(m_bStatus, file);				// status byte ;
 			SwfBinaryFile.WriteByte(m_bErrorReg, file);		// read error register ;
 

@@ -215,7 +215,7 @@ namespace NorteVex.SCSITestSequence
             ModeSense modeSense;
 
             base.m_iRsltCode = 0;
-            base.m_StepResult.ErrorStepCode = 61968;
+            base.m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_RWTest;
             base.m_StepResult.ErrCodeL10_main = 0;
 
             RndG = new RandomGenerater();
@@ -395,7 +395,7 @@ namespace NorteVex.SCSITestSequence
             RndG = new RandomGenerater();
             RndG.initRandomValue((ulong)DateTime.Now.Ticks);
 
-            base.m_StepResult.ErrorStepCode = 61968;
+            base.m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_RWTest;
             base.m_StepResult.ErrCodeL10_main = 0;
             base.m_strErrMsg = new StringBuilder();
 
@@ -625,7 +625,7 @@ namespace NorteVex.SCSITestSequence
             ulong ulErrNum = 0;
             int iTEnd = 0;
             int iCmdStatus = 0;
-            base.m_StepResult.ErrorStepCode = 61968;
+            base.m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_RWTest;
             base.m_StepResult.ErrCodeL10_main = 0;
             base.m_strErrMsg = new StringBuilder();
             base.m_startTime = base.m_StepResult.TestStartTime;
@@ -759,7 +759,7 @@ namespace NorteVex.SCSITestSequence
             int iBlock;
             int iCmdStatus = 0;
             int iTEnd = 0;
-            base.m_StepResult.ErrorStepCode = 61968;
+            base.m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_RWTest;
             base.m_StepResult.ErrCodeL10_main = 0;
             base.m_strErrMsg = new StringBuilder();
             base.m_startTime = base.m_StepResult.TestStartTime;
@@ -915,7 +915,7 @@ namespace NorteVex.SCSITestSequence
             int iBlock;
             int iCmdStatus = 0;
             int iTEnd = 0;
-            base.m_StepResult.ErrorStepCode = 61968;
+            base.m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_RWTest;
             base.m_StepResult.ErrCodeL10_main = 0;
             base.m_strErrMsg = new StringBuilder();
             base.m_startTime = base.m_StepResult.TestStartTime;
@@ -1318,7 +1318,7 @@ namespace NorteVex.SCSITestSequence
             uint uiSizeRev = 1;
             // The header is first written with estimated sizes. Once the real size is known from
             // the stream position, it is rewritten through SaveLogHeaderUpDate.
-            binLog.SaveLogHeader(uiDispSizeOne + uiErrDispSize, 61968, uiSizeRev, uiDispSizeOne, output);
+            binLog.SaveLogHeader(uiDispSizeOne + uiErrDispSize, (uint)OriginaterCode.SCSI_RWTest, uiSizeRev, uiDispSizeOne, output);
             binLog.WriteUInt16((ushort)this.m_StepResult.ErrCode, output);
             binLog.WriteUInt32((uint)(base.m_ulErrNum), output);
             binLog.WriteUInt32(0, output);
@@ -1370,7 +1370,7 @@ namespace NorteVex.SCSITestSequence
                 binLog.WriteUInt32(base.m_ErrInfo[icnt].phySector, output);
             }
             lDispAllSize = output.Position - lHeadPos;
-            binLog.SaveLogHeaderUpDate((uint)lDispAllSize, 61968, uiSizeRev, (uint)lBoditoSizeWrite, output);
+            binLog.SaveLogHeaderUpDate((uint)lDispAllSize, (uint)OriginaterCode.SCSI_RWTest, uiSizeRev, (uint)lBoditoSizeWrite, output);
             output.Close();
         }
         /// <summary>

@@ -63,7 +63,7 @@ namespace NorteVex.SCSITestSequence
             this.m_StepResult.ErrCodeL10_main = 0;
             // Error step code written for this step; it is a fixed value and not derived from the
             // step number.
-            this.m_StepResult.ErrorStepCode = 61984;
+            this.m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_SMART;
             // A fresh list keeps error codes from an earlier run of this object out of this step
             // record.
             this.m_StepResult.ErrCodeList = new ArrayList();
