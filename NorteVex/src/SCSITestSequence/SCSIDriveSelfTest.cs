@@ -89,7 +89,7 @@ namespace NorteVex.SCSITestSequence
 		{
 			int iResult = 0;
 			m_StepResult.ErrCodeL10_main = 0;
-			m_StepResult.ErrorStepCode = 62001;
+			m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_DSTResult;
 			m_StepResult.ErrCodeList = new ArrayList();
 			m_StepResult.TestStartTime = DateTime.Now;
 
@@ -562,7 +562,7 @@ namespace NorteVex.SCSITestSequence
 			// The header occupies 16 bytes and is passed as the header size in the update.
 			long lPoint = (long)16; // HEADER SAVE SIZE
 
-			LogFileSave.SaveLogHeader(uiSizeHead + uiMinSize, 62001, uiRev, uiSizeHead, fs);
+			LogFileSave.SaveLogHeader(uiSizeHead + uiMinSize, (uint)OriginaterCode.SCSI_DSTResult, uiRev, uiSizeHead, fs);
 
 			LogFileSave.WriteUInt16((ushort)this.m_StepResult.ErrCode, fs);
 			LogFileSave.WriteByte(this.m_Status, fs);
@@ -585,7 +585,7 @@ namespace NorteVex.SCSITestSequence
 		
 			/***************************************/
 			lAfterPoint = fs.Position - lStartPoint;
-			LogFileSave.SaveLogHeaderUpDate((uint)lAfterPoint, 62001, uiRev, (uint)lPoint, fs);
+			LogFileSave.SaveLogHeaderUpDate((uint)lAfterPoint, (uint)OriginaterCode.SCSI_DSTResult, uiRev, (uint)lPoint, fs);
 			fs.Close();
 		}
 

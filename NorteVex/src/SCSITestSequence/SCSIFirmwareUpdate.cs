@@ -78,7 +78,7 @@ namespace NorteVex.SCSITestSequence
 			string sFirmwareFile = GUI.Form1.gFirmwareFileName;
 			string sCommandHistory = "";
 			m_StepResult.ErrCodeL10_main = 0;
-			m_StepResult.ErrorStepCode = 0xF2B0;
+			m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_FirmwareUpdate;
 			m_StepResult.ErrCodeList = new System.Collections.ArrayList();
 			// An empty name and a missing file give the same NOT_FIND_FILE status.
 			if	(sFirmwareFile!="")
@@ -251,7 +251,7 @@ namespace NorteVex.SCSITestSequence
 
 			// Header size 70 must match the payload: 30 name chars, result, error code, stop flag,
 			// two times and a 4-byte status.
-			BinLog.SaveLogHeader(70, 0xF2B0, 0, 70, fs);
+			BinLog.SaveLogHeader(70, (uint)OriginaterCode.SCSI_FirmwareUpdate, 0, 70, fs);
 			BinLog.WriteStrToChars(this.m_StepNameDisplay, 30, fs);			//StepDisplayName
 			BinLog.WriteByte((byte)m_iRsltCode, fs);			//Rslt_Code
 			BinLog.WriteUInt16((ushort)m_StepResult.ErrCode, fs);	//errorcode
@@ -363,7 +363,7 @@ namespace NorteVex.SCSITestSequence
 			
 
 			m_StepResult.ErrCodeL10_main = 0;
-			m_StepResult.ErrorStepCode = 0xF2C0;
+			m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_ReassingErrLog;
 			m_StepResult.ErrCodeList = new System.Collections.ArrayList();
 			m_strErrMsg.Append("      This step does not support this drive.\r\n");
 
@@ -526,7 +526,7 @@ namespace NorteVex.SCSITestSequence
 
 			m_Progress = 0.0;
 
-			m_StepResult.ErrorStepCode = 0xF2A0;
+			m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_FormatUnit;
 			m_StepResult.ErrCodeL10_main = 0;
 
 
@@ -876,7 +876,7 @@ namespace NorteVex.SCSITestSequence
 			
 			uint uiOriginalCode = 1;
 
-			BinLog.SaveLogHeader(68, 0xF2A0, uiOriginalCode, 68, fs);	//2010.03.17
+			BinLog.SaveLogHeader(68, (uint)OriginaterCode.SCSI_FormatUnit, uiOriginalCode, 68, fs);	//2010.03.17
 			BinLog.WriteStrToChars(this.m_StepNameDisplay, 30, fs);			//StepDisplayName
 			BinLog.WriteByte((byte)m_iRsltCode, fs);			//Rslt_Code
 			BinLog.WriteUInt16((ushort)m_StepResult.ErrCode, fs);	//errorcode
@@ -893,7 +893,7 @@ namespace NorteVex.SCSITestSequence
 			lSizeAll = fs.Position - lOriPos;
 			// The header is rewritten with the byte count actually written since lOriPos, so the
 			// size given up front in SaveLogHeader need not be exact.
-			BinLog.SaveLogHeaderUpDate((uint)lSizeAll, 0xF2A0, uiOriginalCode,  (uint)lSizeHead , fs);
+			BinLog.SaveLogHeaderUpDate((uint)lSizeAll, (uint)OriginaterCode.SCSI_FormatUnit, uiOriginalCode,  (uint)lSizeHead , fs);
 			
 
 			fs.Close(); 

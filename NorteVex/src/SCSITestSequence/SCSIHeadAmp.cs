@@ -148,7 +148,7 @@ namespace NorteVex.SCSITestSequence
             m_StepResult.TestStartTime = DateTime.Now;
             m_StepResult.ErrCodeL10_main = 0;
             m_StepResult.ErrCodeList = new ArrayList();
-            m_StepResult.ErrorStepCode = 62080u;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_HeadAmp;
 
             // GetHeadAmp sets m_iNumHeads, the arrays and m_dHdAmpPer, so it must run before any
             // per-head judging or logging.
@@ -601,7 +601,7 @@ namespace NorteVex.SCSITestSequence
             // シーケンスヘッダをセーブ
             bl.SaveLogHeader(
                     ExcuteTimeSize + HeadAmpLogSize,  // 第3引数のサイズ
-                    62080u,                                   // ERRCODE
+                    (uint)OriginaterCode.SCSI_HeadAmp,                                   // ERRCODE
                     BinaryLogHeader,
                     ExcuteTimeSize,
                     fs);
@@ -679,7 +679,7 @@ namespace NorteVex.SCSITestSequence
 
             // Rewrites the header with the real record length now that the variable part is known.
             bl.SaveLogHeaderUpDate((uint)(TrailPos),
-                   62080u,
+                   (uint)OriginaterCode.SCSI_HeadAmp,
                    BinaryLogHeader,
                    (uint)sizePos,
                    fs);

@@ -42,7 +42,7 @@ namespace NorteVex.SCSITestSequence
             m_StepResult.TestStartTime = DateTime.Now;
             m_StepResult.ErrCodeL10_main = 0;
             m_StepResult.ErrCodeList = new ArrayList();
-            m_StepResult.ErrorStepCode = 62080u;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_HeadAmp;
 
             iRslt = GetHeadAmp();
             if (iRslt == SCSIAttribute.RETURN_NOT_SUPPORT)

@@ -758,7 +758,7 @@ namespace NorteVex.SCSITestSequence
 			else
 				nItm = 0;
 
-			blFile.SaveLogHeader(nCmn + nItm, 62034, 0, nCmn, fileStream);
+			blFile.SaveLogHeader(nCmn + nItm, (uint)MassProdErrCode.SSBLOG, 0, nCmn, fileStream);
 			blFile.WriteUInt16((ushort)srResult.ErrCode, fileStream);
 			blFile.WriteByte(srResult.TestStopFlag, fileStream);
 			blFile.WriteDateTime(srResult.TestStartTime, fileStream);

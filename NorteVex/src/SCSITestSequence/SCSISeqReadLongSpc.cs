@@ -85,7 +85,7 @@ namespace NorteVex.SCSITestSequence
             m_iRsltCode = 0;
             m_Progress = 0;
 
-            m_StepResult.ErrorStepCode = 0xF2D0;
+            m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_TorritixPuncture;
             m_StepResult.TestStopFlag = 0; //normal
             //非SJ2040產品
             if (m_Hddinfo.ProductType != 5)
@@ -340,7 +340,7 @@ namespace NorteVex.SCSITestSequence
                 blkszadata = (uint)(buff.GetLength(0));
             }
             // Both the total size and the type 0xF2D0 must match what DecodeBinFile reads back.
-            blog.SaveLogHeader(fheadsz + blkszaprev, 0xf2d0, blkrev, fheadsz, fs);
+            blog.SaveLogHeader(fheadsz + blkszaprev, (uint)OriginaterCode.SCSI_TorritixPuncture, blkrev, fheadsz, fs);
             //====================
             //=====header=========
             //====================

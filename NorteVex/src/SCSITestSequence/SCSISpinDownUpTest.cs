@@ -79,7 +79,7 @@ namespace NorteVex.SCSITestSequence
 			StartUnit su = new StartUnit(m_aiTest, m_piSCSI);
 			StopUnit stu = new StopUnit(m_aiTest, m_piSCSI);
 			
-			m_StepResult.ErrorStepCode = 62176;
+			m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_SPINDOWNUP;
 			m_StepResult.ErrCodeL10_main = 0;
 
 			// Each cycle stops the spindle, waits 30 seconds, then starts it; the loop ends at the
@@ -198,7 +198,7 @@ namespace NorteVex.SCSITestSequence
 			uint uisizeRest = 71;
 			uint uisizeDesc = 0; 
 			
-			LogFileSave.SaveLogHeader(uisizeRest+uisizeDesc, 62176, uiRev, (uint)lPoint, fs);
+			LogFileSave.SaveLogHeader(uisizeRest+uisizeDesc, (uint)OriginaterCode.SCSI_SPINDOWNUP, uiRev, (uint)lPoint, fs);
 
 			LogFileSave.WriteByte(this.m_Status, fs);
 			LogFileSave.WriteByte(this.m_StepResult.TestStopFlag, fs);
@@ -219,7 +219,7 @@ namespace NorteVex.SCSITestSequence
 			LogFileSave.WriteUInt32(zero, fs);
 
 			lAfterPoint = fs.Position - lStartPoint;
-			LogFileSave.SaveLogHeaderUpDate((uint)lAfterPoint, 62176, uiRev, (uint)lPoint, fs);
+			LogFileSave.SaveLogHeaderUpDate((uint)lAfterPoint, (uint)OriginaterCode.SCSI_SPINDOWNUP, uiRev, (uint)lPoint, fs);
 			fs.Close();
 		}
 

@@ -445,7 +445,7 @@ namespace NorteVex.SCSITestSequence
             this.m_StepResult.TestStartTime = System.DateTime.Now;
             this.m_StepResult.ErrCodeL10_main = 0;
             // The same code 62016 is written as the test-item code in the binary log header.
-            this.m_StepResult.ErrorStepCode = 62016;
+            this.m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_LogSense;
             this.m_StepResult.ErrCodeList = new ArrayList();
 
             retSts = this.GetLogSenseTestData();
@@ -595,7 +595,7 @@ namespace NorteVex.SCSITestSequence
 
             fs = (FileStream)BinLog.Open(this.m_Hddinfo, this.m_piSCSI.bPortNum, true);
             BinLog.SaveLogHeader(uiSizeTail + uiSizeRecord, //Test items LogSense images length
-                                 62016,//Test item Code
+                                 (uint)OriginaterCode.SCSI_LogSense,//Test item Code
                                  0,//FileType
                                  uiSizeTail,//HeadSize
                                  fs);
@@ -746,7 +746,7 @@ namespace NorteVex.SCSITestSequence
 
             this.m_StepResult.TestStartTime = System.DateTime.Now;
             this.m_StepResult.ErrCodeL10_main = 0;
-            this.m_StepResult.ErrorStepCode = 62016;
+            this.m_StepResult.ErrorStepCode = (uint)OriginaterCode.SCSI_LogSense;
             this.m_StepResult.ErrCodeList = new ArrayList();
 
             retSts = this.GetLogSenseTestData();
