@@ -38,7 +38,7 @@ namespace NorteVex.SCSITestSequence
             //Always get a new uec to sense convert table
             SetSenseTable(ref m_sns_table, "UECtoSense.txt");
 
-            m_StepResult.StepNumber = 65;
+            m_StepResult.StepNumber = (byte)OptionStepNumberForSrv.Detect_TORRITIX_Puncture;
 
             m_StepResult.ErrCodeOption = m_StepResult.StepNumber.ToString("X2");
         }
