@@ -426,7 +426,7 @@ namespace NorteVex.Common
                 ulDataLength = ulSizeOfData;
 
                 // ヘッダーを書く
-                blog.SaveLogHeader(ulHeaderSize + ulDataLength, 0xF110 /** Constant Value **/, ulHeaderBlock, ulHeaderSize, fs);
+                blog.SaveLogHeader(ulHeaderSize + ulDataLength, (uint)OriginaterCode.VelviBexCSV, ulHeaderBlock, ulHeaderSize, fs);
 
                 // バーコードコンテンツ
                 SaveBinBarCodeConts01(fs);
@@ -486,7 +486,7 @@ namespace NorteVex.Common
                 lFileSize = fs.Position - lGetPosition;
 
                 // ファイルデータサイズを書く
-                blog.SaveLogHeaderUpDate((uint)lFileSize, 0xF110 /** Constant Value **/, ulHeaderBlock, (uint)lDataHead, fs);
+                blog.SaveLogHeaderUpDate((uint)lFileSize, (uint)OriginaterCode.VelviBexCSV, ulHeaderBlock, (uint)lDataHead, fs);
 
                 // ファイルをクローズ
                 fs.Close();

@@ -278,7 +278,7 @@ namespace NorteVex.GUI
 			{
 				// Writes a placeholder header with size 0, then rewrites it below once the block
 				// length is known from the stream position.
-				logFile.SaveLogHeader((UInt32)save_blockSize, 0xF120u, Ver050, (UInt32)save_blockSize, fs);
+				logFile.SaveLogHeader((UInt32)save_blockSize, (uint)OriginaterCode.BarCode, Ver050, (UInt32)save_blockSize, fs);
 
 				logFile.WriteStrToChars (barCode[26].ToString(),		  8, fs);
 				logFile.WriteStrToChars (barCode[31].ToString(),		  8, fs);
@@ -326,7 +326,7 @@ namespace NorteVex.GUI
 
 				//-----------  Uodate Header  ----------
 				save_blockSize = fs.Position - save_StartPos;	// Getting block size
-				logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, 0xF120u, Ver050, (UInt32)save_blockSize, fs);
+				logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, (uint)OriginaterCode.BarCode, Ver050, (UInt32)save_blockSize, fs);
 			}
 			fs.Close();
 			return;
@@ -352,7 +352,7 @@ namespace NorteVex.GUI
 			long save_blockSize =0;		// ブロックの大きさ
 
 			//-----------  HDD-info  ----------
-			logFile.SaveLogHeader((UInt32)save_blockSize, 0xF005u, Ver120, (UInt32)save_blockSize, fs);
+			logFile.SaveLogHeader((UInt32)save_blockSize, (uint)OriginaterCode.Hddinfo_Data, Ver120, (UInt32)save_blockSize, fs);
 
 			logFile.WriteByte((byte)hddInfo.ProductType, fs);
 			logFile.WriteStrToChars(hddInfo.ModelName, 40, fs);
@@ -400,7 +400,7 @@ namespace NorteVex.GUI
 
 			//-----------  Uodate Header  ----------
 			save_blockSize = fs.Position - save_StartPos;	// Getting block size
-			logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, 0xF005u, Ver120, (UInt32)save_blockSize, fs);
+			logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, (uint)OriginaterCode.Hddinfo_Data, Ver120, (UInt32)save_blockSize, fs);
 			fs.Close();
 			return;
 		}//SaveBinaryLogHddinfo
@@ -429,7 +429,7 @@ namespace NorteVex.GUI
 			long save_blockSize = 0;			// ブロックの大きさ
 
 			//-----------  IssueaComList  ----------
-			logFile.SaveLogHeader ((UInt32)save_blockSize, 0xF007u, Ver_010, (UInt32)save_blockSize, fs);
+			logFile.SaveLogHeader ((UInt32)save_blockSize, (uint)OriginaterCode.CommandList, Ver_010, (UInt32)save_blockSize, fs);
 
 			// The command count is written before the arrays so a reader knows how many follow.
 			logFile.WriteUInt32 ((UInt32)m_IssueComList[port_cnt].alCommandList.Count, fs);
@@ -443,7 +443,7 @@ namespace NorteVex.GUI
 
 			//-----------  Uodate Header  ----------
 			save_blockSize = fs.Position - save_StartPos;	// Getting block size
-			logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, 0xF007u, Ver_010, (UInt32)save_blockSize, fs);
+			logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, (uint)OriginaterCode.CommandList, Ver_010, (UInt32)save_blockSize, fs);
 			fs.Close();
 
 			// The per-port command list is cleared only after it has been written, so commands are
@@ -487,7 +487,7 @@ namespace NorteVex.GUI
 			long save_blockSize = 0;		// ブロックの大きさ
 			long save_LogSize = 16;
 
-			logFile.SaveLogHeader((UInt32)save_blockSize, 0xF000u, Ver100, (UInt32)save_blockSize, fs);
+			logFile.SaveLogHeader((UInt32)save_blockSize, (uint)OriginaterCode.Header, Ver100, (UInt32)save_blockSize, fs);
 			logFile.WriteDateTime (DateTime.Now, fs);
 			logFile.WriteByte ((byte)iPortNum, fs);
 			logFile.WriteByte (Form1.bMode, fs);
@@ -526,7 +526,7 @@ namespace NorteVex.GUI
 
 			//-----------  Uodate Header  ----------
 			save_blockSize = fs.Position - save_StartPos;	// Getting block size
-			logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, 0xF000u, Ver100, (UInt32)save_LogSize, fs);
+			logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, (uint)OriginaterCode.Header, Ver100, (UInt32)save_LogSize, fs);
 			fs.Close();
 			return;
 		}//SaveBinaryLogHeader
@@ -553,7 +553,7 @@ namespace NorteVex.GUI
 			long save_blockSize = 0;		// ブロックの大きさ
 			long save_LogSize = 16;
 
-			logFile.SaveLogHeader((UInt32)save_blockSize, 0xF001u, Ver040, (UInt32)save_blockSize, fs);
+			logFile.SaveLogHeader((UInt32)save_blockSize, (uint)OriginaterCode.TotalResult, Ver040, (UInt32)save_blockSize, fs);
 			logFile.WriteByte((byte)rslt.ErrCode, fs);
 			logFile.WriteUInt32((UInt32)rslt.ErrCodeL10_main, fs);
 			logFile.WriteStrToChars(rslt.ErrCodeL10_sub, 10, fs);
@@ -595,7 +595,7 @@ namespace NorteVex.GUI
 			//-----------  Uodate Header  ----------
 			save_LogSize = fs.Position - save_StartPos;
 			save_blockSize = fs.Position - save_StartPos;	// Getting block size
-			logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, 0xF001u, Ver040, (UInt32)save_LogSize, fs);
+			logFile.SaveLogHeaderUpDate((UInt32)save_blockSize, (uint)OriginaterCode.TotalResult, Ver040, (UInt32)save_LogSize, fs);
 			fs.Close();
 			return;
 		}//SaveBinaryLogTotalResult

@@ -62,27 +62,27 @@ namespace NorteVex.HDDTestSequence
             BinaryLogFile blog = new BinaryLogFile();
             switch (uiOrig)
             {
-                case 0xF000:
+                case (uint)OriginaterCode.Header:
                     DecodeHeader(blog, fs);
                     break;
-                case 0xF001:
+                case (uint)OriginaterCode.TotalResult:
                     DecodeTotalResult(blog, fs);
                     break;
-                case 0xF005:
+                case (uint)OriginaterCode.Hddinfo_Data:
                     DecodeHddinfo(blog, fs);
                     break;
-                case 0xF007:
+                case (uint)OriginaterCode.CommandList:
                     uint uiCount = blog.ReadUInt32(fs);
                     for (uint i = 0; i < uiCount; i++)
                     {
                         m_alCommandLIst.Add(blog.ReadByteOfTwoDimensions(fs));
                     }
                     break;
-                case 0xF120:
+                case (uint)OriginaterCode.BarCode:
                     DecodeBarCode(blog, fs);
                     break;
-                case 0xF100:
-                case 0xF101:
+                case (uint)OriginaterCode.HiUtildata:
+                case (uint)OriginaterCode.HiUtilCSV:
                     LogCSVFile csv = new LogCSVFile();
                     csv.DecodeBinFile(fs, uiSizeAll, uiRev, uiSizeHead, uiOrig);
                     csv.GetDecodedInfo(ref m_Result, ref m_UserInfo, ref m_Hddinfo, ref m_BarCode);
