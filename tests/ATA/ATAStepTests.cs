@@ -256,6 +256,21 @@ namespace Tests.ATA
             Assert.Equal(4, raw.HeadFlipCnt[3]);
         }
 
+        // 7200 rpm and 200 servo sectors sample at 24 kHz; with 4096 FFT samples a bin is
+        // 5.86 Hz. A tone in bin 1500 (8789 Hz, not a multiple of the 120 Hz rotation) is the
+        // raw spectrum's top peak, in the base and the variant calculation alike.
+        [Fact]
+        public void ServoRawSpectrumPeakIsFoundAcrossA4096SampleFFT()
+        {
+            double[] raw = new double[4096], sorted = new double[4000];
+            for (int i = 0; i < raw.Length; i++) raw[i] = 100 * Math.Sin(2 * Math.PI * 1500 * i / 4096.0);
+            foreach (ServoCalculation calc in new ServoCalculation[] { new ServoCalculation(200, 20, 7200, 4000, 4096), new QualenixServoCalculation(200, 20, 7200, 4000, 4096) })
+            {
+                calc.MeasurementServo(ref raw, ref sorted);
+                Assert.Equal(1500 * 24000 / 4096.0, calc.GetFFTTopValues()[5, 0], 6);
+            }
+        }
+
         // Check Head BER fails the drive that Head AMP flagged on its port; its record carries the
         // step's own code, by which the BLB viewer picks its decoder, and decodes to the failure.
         [Fact]

@@ -103,8 +103,8 @@ namespace NorteVex.HDDTestSequence
 			int iRange = 1;
 			this.DiskShift_Calculatioin(iIdx, iRange, ref averageSpectrum);
 			this.GetFFT_AverageTop5_Values(doScale, ref averageSpectrum, ref this.FftMagnPeak);
-			this.GetFFT_SingleTop5_Values(doScale, ref rawSpectrum, ref averageSpectrum, ref this.FftMagnPeak);
 			this.iFFT_NumOfSampling = savedFftNumOfSampling;
+			this.GetFFT_SingleTop5_Values(doScale, ref rawSpectrum, ref averageSpectrum, ref this.FftMagnPeak);
 		}
 	}
 }

@@ -497,7 +497,8 @@ namespace NorteVex.HDDTestSequence
 			}
 			this.FFT_Calculatioin(0, ref rawSpectrum);
 			// The FFT routines read the length from the field, so it is swapped to 2048 for the
-			// repeated sector averages and restored at the end. doScale keeps the original length.
+			// repeated sector averages and restored before the raw spectrum's peak search. doScale
+			// keeps the original length.
 			int savedFftNumOfSampling = this.iFFT_NumOfSampling;
 			this.iFFT_NumOfSampling = 2048;
 			double[] averageSpectrum = new double[this.iFFT_NumOfSampling];
@@ -513,8 +514,8 @@ namespace NorteVex.HDDTestSequence
 			this.DiskShift_Calculatioin(iIdx, iRange, ref averageSpectrum);
 			// Must run before GetFFT_SingleTop5_Values, which fills the rows after these.
 			this.GetFFT_AverageTop5_Values(doScale, ref averageSpectrum, ref this.FftMagnPeak);
-			this.GetFFT_SingleTop5_Values(doScale, ref rawSpectrum, ref averageSpectrum, ref this.FftMagnPeak);
 			this.iFFT_NumOfSampling = savedFftNumOfSampling;
+			this.GetFFT_SingleTop5_Values(doScale, ref rawSpectrum, ref averageSpectrum, ref this.FftMagnPeak);
 			Application.DoEvents();
 			GC.Collect();
 		}
