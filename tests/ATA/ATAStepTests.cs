@@ -256,6 +256,19 @@ namespace Tests.ATA
             Assert.Equal(4, raw.HeadFlipCnt[3]);
         }
 
+        // A CSV row of 21 columns has room for the temperature distribution (column 20) but not
+        // for the columns after it.
+        [Fact]
+        public void MoragaCSVFillsARowOfTwentyOneColumns()
+        {
+            hdd.ModelType = 40;
+            var dec = new MoragaVSMART(hdd);
+            dec.SMARTReadRawDataSet(new uint[256]);
+            var csv = new ArrayList(new object[21]);
+            dec.GetCSVData(ref csv);
+            Assert.Same(((MoragaSMARTRawData)dec.GetDecodedData()).TempDisTribution, csv[20]);
+        }
+
         // 7200 rpm and 200 servo sectors sample at 24 kHz; with 4096 FFT samples a bin is
         // 5.86 Hz. A tone in bin 1500 (8789 Hz, not a multiple of the 120 Hz rotation) is the
         // raw spectrum's top peak, in the base and the variant calculation alike.

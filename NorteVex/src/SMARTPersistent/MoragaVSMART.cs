@@ -1166,7 +1166,7 @@ namespace NorteVex.SMARTPersistent
                 m_Hddinfo.ModelType != (int)PCBAType.MarneSATAPWD &&
                 m_Hddinfo.ModelType != (int)PCBAType.IribasharSATAPWD &&
                 m_Hddinfo.ModelType != (int)PCBAType.UbidoUSBTH &&
-                CSVData.Count >= 20)
+                CSVData.Count > 20)
             {
                 CSVData[16] = MRRaw.ReadSectCnt;
                 CSVData[17] = MRRaw.WriteSectCnt;
@@ -1175,11 +1175,11 @@ namespace NorteVex.SMARTPersistent
                 // Column 20 holds the temperature array object itself rather than a single number.
                 CSVData[20] = MRRaw.TempDisTribution;
 
-                if (CSVData.Count >= 21)
+                if (CSVData.Count > 21)
                 {
                     CSVData[21] = (UInt64)MRRaw.FFSWorkCount;
                 }
-                if (CSVData.Count >= 22)
+                if (CSVData.Count > 22)
                 {
                     CSVData[22] = (UInt64)MRRaw.LifeAvgTemperature;
                 }
