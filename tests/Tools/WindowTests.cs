@@ -284,6 +284,26 @@ namespace Tests.Tools
             Assert.Contains("Root Path=" + run, File.ReadAllText(F("VelviBex.ini")));
         }
 
+        // Cancelling File > Open (or the output path's dialog) keeps the log shown and the folders.
+        [Fact]
+        public void BLBViewerKeepsItsLogAndFoldersWhenADialogIsCancelled()
+        {
+            var f = new BLBViewForm(10);
+            form = f;
+            Drop(C<TextBox>(f, "txtLogViewer"), DBBlb());
+            string log = C<TextBox>(f, "txtLogViewer").Text, csv = C<string>(f, "m_CSVRootPath");
+            using (var cancel = new Timer { Interval = 100 })
+            {
+                cancel.Tick += delegate { foreach (Form d in new ArrayList(Application.OpenForms)) if (d.Visible) d.Close(); };
+                cancel.Start();
+                On(f, "menuOpenBLB_Click");
+                On(f, "btnOpenTabOutputPath_Click");
+            }
+            Assert.Equal(log, C<TextBox>(f, "txtLogViewer").Text);
+            Assert.Contains("Root Path=" + run, File.ReadAllText(F("VelviBex.ini")));
+            Assert.Equal(csv, C<string>(f, "m_CSVRootPath"));
+        }
+
         internal static void Drop(Control c, params string[] files)
         {
             var e = new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);

@@ -295,9 +295,12 @@ namespace NorteVex.BLBViewForms
 				{
 					myStream.Close();
 				}
-				// If the dialog is cancelled, inputFilePath stays at the last root folder and is
-				// still passed to DecodeBLBFile, which does nothing when no such file exists.
 				inputFilePath = openFileDialog1.FileName;
+			}
+			else
+			{
+				// A cancelled dialog leaves the viewer and the root folder as they are.
+				return;
 			}
 
 			DecodeBLBFile(inputFilePath);
@@ -319,8 +322,6 @@ namespace NorteVex.BLBViewForms
 
 		private void btnOpenTabOutputPath_Click(object sender, System.EventArgs e)
 		{
-			// Used only when the dialog is cancelled, so m_CSVRootPath then becomes the directory
-			// of "c:\".
 			string OutputFilePath = "c:\\";
 
 			OpenFileDialog saveFileDialog1 = new OpenFileDialog();
@@ -341,6 +342,11 @@ namespace NorteVex.BLBViewForms
 			{
 				OutputFilePath = saveFileDialog1.FileName;
 				txtTabOutputPath.Text = OutputFilePath;
+			}
+			else
+			{
+				// A cancelled dialog leaves the output path and m_CSVRootPath as they are.
+				return;
 			}
 
 			//Save Root Dir
