@@ -284,6 +284,28 @@ namespace Tests.Tools
             Assert.Contains("Root Path=" + run, File.ReadAllText(F("VelviBex.ini")));
         }
 
+        // A log stamped by a version below 1.27 is refused, and its warning stays shown.
+        [Fact]
+        public void BLBViewerShowsTheWarningForALogOfAnOldVersion()
+        {
+            var blog = new BinaryLogFile();
+            var body = new MemoryStream();
+            blog.WriteDateTime(DateTime.Now, body);
+            body.Write(new byte[37], 0, 37);            // port, mode, mode and script names
+            blog.WriteStrToChars("1.20", 7, body);
+            body.Write(new byte[300], 0, 300);
+            string blb = F("old.blb");
+            using (var gz = new GZipStream(File.Create(blb), CompressionMode.Compress))
+            {
+                blog.SaveLogHeader((uint)body.Length + 16, (uint)OriginaterCode.Header, 3, (uint)body.Length + 16, gz);
+                body.WriteTo(gz);
+            }
+            var f = new BLBViewForm(10);
+            form = f;
+            Drop(C<TextBox>(f, "txtLogViewer"), blb);
+            Assert.Contains("THIS FILE IS OLD VERSION IN BLB FORMAT", C<TextBox>(f, "txtLogViewer").Text);
+        }
+
         // Cancelling File > Open (or the output path's dialog) keeps the log shown and the folders.
         [Fact]
         public void BLBViewerKeepsItsLogAndFoldersWhenADialogIsCancelled()

@@ -564,6 +564,8 @@ namespace NorteVex.BLBViewForms
 							txtLogViewer.Text += "     *******************************************************\r\n";
 							txtLogViewer.Text += "     ***     THIS FILE IS OLD VERSION IN BLB FORMAT      ***\r\n";
 							txtLogViewer.Text += "     *******************************************************\r\n";
+							// The callers show txtLog after the decode, so the warning goes there too.
+							txtLog.Append(txtLogViewer.Text);
 							// Mantis 0015826/0016873				
 							File.Delete(tmpBLB);
 							return false;
