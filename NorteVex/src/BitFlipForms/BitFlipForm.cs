@@ -3423,7 +3423,9 @@ namespace NorteVex.BitFlipForms
 					else if(m_Hddinfo.ModelType == (int)NorteVex.Common.HDDInfoStruct.EModelType.FLEX_M2X_MANYANYPRI ||
 					        m_Hddinfo.ModelType == (int)NorteVex.Common.HDDInfoStruct.EModelType.FLEX_M2X ||
 					        m_Hddinfo.ModelType == (int)NorteVex.Common.HDDInfoStruct.EModelType.FLEX_M2G ||
-					        m_Hddinfo.ModelType == (int)NorteVex.Common.HDDInfoStruct.EModelType.FLEX_M2Y)
+					        m_Hddinfo.ModelType == (int)NorteVex.Common.HDDInfoStruct.EModelType.FLEX_M2Y ||
+					        (m_Hddinfo.ModelType >= (int)NorteVex.Common.HDDInfoStruct.EModelType.FLEX_M2Y &&
+					         m_Hddinfo.ModelType <= (int)NorteVex.Common.HDDInfoStruct.EModelType.FLEX_M2SS_DAPETO))
 				    {
 						SPC04.SetDataIssue(MAX_ECC_ADDR, usSettingECC);
 				    }
