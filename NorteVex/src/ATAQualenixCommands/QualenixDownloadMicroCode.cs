@@ -17,9 +17,9 @@ namespace NorteVex.ATAQualenixCommands
         }
 
         /// <summary>
-        /// Sends vendor command 0xF0 with feature 0x60, a non-data command (VU_DataFlg 0x10 as in
-        /// the other 0xF0 commands here), to put the drive into boot loader state before microcode
-        /// blocks are sent.
+        /// Sends vendor command 0xF0 with feature 0x60, a non-data command (VU_DataFlg 0x00 as in
+        /// the other non-data 0xF0 commands here), to put the drive into boot loader state before
+        /// microcode blocks are sent.
         /// </summary>
         public int BootLoaderStart(PortInfo ptAtaIO)
         {
@@ -29,7 +29,7 @@ namespace NorteVex.ATAQualenixCommands
             trTask.FT_Reg = 0x60;
             trTask.DH_Reg = 0xA0;
             trTask.CMD_Reg = 0xF0;
-            trTask.VU_DataFlg = 0x10;
+            trTask.VU_DataFlg = 0x00;
             nStatus = this.ExecuteCommand(ptAtaIO, trTask);
 
             return nStatus;
