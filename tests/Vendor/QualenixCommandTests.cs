@@ -67,6 +67,24 @@ namespace Tests.Vendor
             Assert.Equal(info.phySector, chs.uiSct);
         }
 
+        // With the mode change the physical address read turns the modes off in the reverse order
+        // it turned them on: native (15h) before engineering (01h).
+        [Fact]
+        public void PhysicalAddressWithModeChangeLeavesNativeModeBeforeEngineeringMode()
+        {
+            Use("phymode");
+            var rpa = new ReadPhysicalAddress(dio, ref log);
+            Assert.Equal(0, rpa.IssueCommand(port, 150000UL));
+            var chs = new CHSRecord();
+            int from = log.Count;
+
+            Assert.Equal(0, rpa.GetPhyAddressNew(port, ref chs, true));
+            var features = new System.Collections.Generic.List<byte>();
+            for (int i = from; i < log.Count; i++)
+                if (((byte[,])log[i])[11, 0] != 0) features.Add(((byte[,])log[i])[0, 0]);   // issued commands
+            Assert.Equal(new byte[] { 0x02, 0x10, 0x4B, 0x4B, 0x15, 0x01 }, features);
+        }
+
         [Fact]
         public void DefectMapStepListsTheReallocatedSector()
         {

@@ -114,8 +114,8 @@ namespace NorteVex.ATAQualenixCommands
 
 		/// <summary>
 		/// With bChgMode false, the caller must already have engineering and native mode on. Mode
-		/// command results are overwritten and sensing goes ahead regardless. Here modes are
-		/// reverted engineering first, then native.
+		/// command results are overwritten and sensing goes ahead regardless. Modes are reverted
+		/// native first, then engineering, the reverse of the order they were turned on.
 		/// </summary>
 		public int GetPhyAddressNew(PortInfo  ptAtaIO, ref CHSRecord pAddr, bool bChgMode)
 		{
@@ -159,8 +159,8 @@ namespace NorteVex.ATAQualenixCommands
             // Revert Mode
             if(bChgMode == true)
             {
-                ret = EMode.IssueCommand(ptAtaIO, "OFF");
                 ret = NMode.IssueCommand(ptAtaIO, "OFF");
+                ret = EMode.IssueCommand(ptAtaIO, "OFF");
             }
             
             return ret;
