@@ -159,6 +159,21 @@ namespace Tests.Vendor
             Assert.Equal((int)ATAStatus.STATUS_IDLE, r.IssueCommand(port, 5000UL, 1));
         }
 
+        // Each ranged write takes its share of the time limit the caller set, not of the share a
+        // range before it left.
+        [Fact]
+        public void RangedNoTransferWritesKeepTheTimeLimitTheyWereGiven()
+        {
+            Use("range");
+            double progress = 0;
+            var w = new QualenixNoTransferWrite(dio, port, hdd, ref log);
+            w.TimeOutValueProperty = 16000;
+
+            Assert.Equal(0, w.IssueWrite(0, 1000, ref progress));
+            Assert.Equal(0, w.IssueWrite(1000, 1000, ref progress));
+            Assert.Equal(16000UL, w.TimeOutValueProperty);
+        }
+
         [Fact]
         public void ReadStreamDumpsTheSectorAndReportsWhereItFails()
         {

@@ -121,14 +121,14 @@ namespace NorteVex.ATAQualenixTestSequence
         {
             int iRet = ErrorCode.NOERROR;
             RunningTime = 0;
-            // This overwrites TimeOutValue, so each call rescales the value left by the previous
-            // call.
-            TimeOutValue = (TimeOutValue / m_Hddinfo.MaxLBA) * ulNumOfSector;
-            if (TimeOutValue <= 0)
+            // The range's share is kept apart from TimeOutValue, so each call scales the value
+            // the caller set.
+            double dRangeTimeOut = (TimeOutValue / m_Hddinfo.MaxLBA) * ulNumOfSector;
+            if (dRangeTimeOut <= 0)
             {
                 // A zero result, for example from a 0 sector count or a 0 starting value, falls
                 // back to 16000 seconds.
-                TimeOutValue = 16000;
+                dRangeTimeOut = 16000;
             }
 
             if (iRet == ErrorCode.NOERROR)
@@ -148,7 +148,7 @@ namespace NorteVex.ATAQualenixTestSequence
 
                 ulong ulSctCntDown = 0;
                 StartTime = System.DateTime.Now;
-                while (RunningTime <= TimeOutValue)
+                while (RunningTime <= dRangeTimeOut)
                 {
                     m_Progress = (double)ulSctCntDown / ulNumOfSector;
                     //* Set LAB & SctCount.
@@ -217,7 +217,7 @@ namespace NorteVex.ATAQualenixTestSequence
 
                 // The error LBA becomes the start of the last chunk written. A task-file error
                 // replaces it with the LBA the drive reports.
-                if (RunningTime >= TimeOutValue)//Timeout
+                if (RunningTime >= dRangeTimeOut)//Timeout
                 {
                     iRet = ErrorCode.TIMEOUT;
                     ulErrorLBA = ulTrueSetLBA;
