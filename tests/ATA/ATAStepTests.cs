@@ -385,6 +385,21 @@ namespace Tests.ATA
             Assert.True(step.m_doID_WR_Throughput[1] > 0);
         }
 
+        // The read-time simulation on a drive of about 100 GB, whose capacity text is in GB, takes
+        // its slow limit from that text and times the areas of its range.
+        [Fact]
+        public void IndySimulationOfAHundredGBDriveTimesItsAreas()
+        {
+            TestRack.Use("indy", TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\nSectors=200000000\nImage=i.img\n");
+            hdd.MaxLBA = 199999999;
+            hdd.Capacity = new CapacityCalc().LBAtoCapacity(hdd.MaxLBA + 1);      // "102GB"
+            hdd.SerialNo = "ATA00001      IN01";                                // its speed file takes characters 10-13
+            var step = new AppleINDYSimulation(di, port, hdd, 0);
+            step.SetParameters(new TestConditionStruct { TestOption6 = 20000 });
+            step.RunThread();
+            Assert.Equal(1, step.GetResultCode());
+        }
+
         // Change MAX LBA on a drive of the 28-bit commands (product type 1): READ NATIVE MAX, then
         // SET MAX to the sequence's LBA; the drive then reports that size.
         [Fact]

@@ -402,11 +402,11 @@ namespace NorteVex.ATATestSequence
             {
                 ulErrLBA[i] = (ulong) emptyLBA;
             }
-            // Drives at or above this LBA count have a Capacity string in "TB", smaller ones in
-            // "GB"; the slow limit is half the capacity in GB. Example: "2TB" gives 1000, "500GB"
+            // The Capacity string is in "TB" for drives of a terabyte or more and in "GB" below;
+            // the slow limit is half the capacity in GB. Example: "2TB" gives 1000, "500GB"
             // gives 250. Convert throws if the string has another form, and ToUInt16 caps the GB
             // branch at 65535.
-            if (this.m_Hddinfo.MaxLBA >= 0x74706ffL)
+            if (this.m_Hddinfo.Capacity.EndsWith("TB"))
             {
                 this.uiSlowLimit = (uint) ((Convert.ToDouble(this.m_Hddinfo.Capacity.Replace("TB", "")) * 1000.0) / 2.0);
             }
