@@ -107,6 +107,22 @@ namespace Tests.Vendor
         }
 
         [Fact]
+        public void SeekAndDumpOfAGenerationOneDriveLeavesTheStartSectorHighBitsOutOfSn()
+        {
+            var log = new ArrayList();
+            HDDInfoStruct gen1 = hdd;
+            gen1.FirmwareGeneration = 1;
+            var dump = new System.Collections.Generic.List<byte>();
+
+            // 100 revolutions of 80 servo sectors start at sector 258 (102h)
+            new DFT_SeekAndDump(dio, gen1, ref log).IssueCommand(port, 100, 80, 1000, 0, 1, ref dump, 0);
+            byte[,] tf = Last(log);
+            Assert.Equal(0xA6, tf[0, 0]);                   // FT: seek and dump
+            Assert.Equal(0x02, tf[4, 0]);                   // SC: the start sector's low byte
+            Assert.Equal(0x10, tf[2, 0]);                   // SN: the seek criteria alone
+        }
+
+        [Fact]
         public void EepromReadInSpecialModeGivesTheDriveSerial()
         {
             var log = new ArrayList();

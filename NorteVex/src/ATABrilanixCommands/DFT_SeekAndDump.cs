@@ -13,11 +13,13 @@ namespace NorteVex.ATABrilanixCommands
 	///======================================================================
 	public sealed class DFT_SeekAndDump : ATABrilanixCommand
 	{
-		public	DFT_SeekAndDump(NorteVexDirectIO.DirectIO diOrg, ref ArrayList alComRegisterList)
+		public	DFT_SeekAndDump(NorteVexDirectIO.DirectIO diOrg, HDDInfoStruct Hddinfo, ref ArrayList alComRegisterList)
 		{
 			this.diCmd = diOrg;
 			//copy alComRegisterList -> m_alComRegisterList
 			this.alRegisterList = alComRegisterList as ArrayList;
+
+			this.m_Hddinfo = Hddinfo;
 		}
 		~DFT_SeekAndDump()
 		{

@@ -1167,7 +1167,7 @@ namespace NorteVex.ATABrilanixTestSequence
 
             ATASeek ATASeek_cmd = new ATASeek(m_diTest, ref m_alCommandLIst);
             SoftReset SoftReset_cmd = new SoftReset(m_diTest);
-            DFT_SeekAndDump DFTSeekAndDump = new DFT_SeekAndDump(m_diTest, ref m_alCommandLIst);
+            DFT_SeekAndDump DFTSeekAndDump = new DFT_SeekAndDump(m_diTest, m_Hddinfo, ref m_alCommandLIst);
 
             Progress = 0.1;
             m_iNumOfSmp = (ushort)(m_uiSecCount * m_byNumRev);
@@ -1604,7 +1604,7 @@ namespace NorteVex.ATABrilanixTestSequence
             ushort usTrnsSectors = (ushort)(m_uiSecCount * ucNumOfResult);
             int iProduct = m_Hddinfo.ModelType;
             List<byte> wk_bDat = new List<byte>();
-            DFT_SeekAndDump DFTSeekAndDump_Cmd = new DFT_SeekAndDump(m_diTest, ref m_alCommandLIst);
+            DFT_SeekAndDump DFTSeekAndDump_Cmd = new DFT_SeekAndDump(m_diTest, m_Hddinfo, ref m_alCommandLIst);
             // A one-sector dump at the target position comes first to settle the head; its status
             // is overwritten by the loop.
             sts = DFTSeekAndDump_Cmd.IssueCommand(m_ptAtaIO, 0x01, 0x01, m_uiCylinder, m_byHead, m_bSeekCriteria, ref wk_bDat, iProduct);
@@ -1768,7 +1768,7 @@ namespace NorteVex.ATABrilanixTestSequence
             uint iErrCnt = 3;
             ushort OneLoopSmp = (ushort)(m_uiSecCount * m_byNumRev2048);
             List<byte> wk_bDat = new List<byte>();
-            DFT_SeekAndDump DFTSeekAndDump_Cmd = new DFT_SeekAndDump(m_diTest, ref m_alCommandLIst);
+            DFT_SeekAndDump DFTSeekAndDump_Cmd = new DFT_SeekAndDump(m_diTest, m_Hddinfo, ref m_alCommandLIst);
             sts = DFTSeekAndDump_Cmd.IssueCommand(m_ptAtaIO, 0x01, 0x01, m_uiCylinder, m_byHead, m_bSeekCriteria, ref wk_bDat, iProduct);
 
             for (int j = 0; j < iErrCnt; j++)
