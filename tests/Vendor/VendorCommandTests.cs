@@ -166,6 +166,15 @@ namespace Tests.Vendor
         }
 
         [Fact]
+        public void RmwPpUecDecodesToAStatusCodeOfItsOwnClass()
+        {
+            var uec = new UECDecode(hdd, 0, 0x000F0001UL);
+
+            Assert.Equal(0xEF01, uec.ConvertUECtoScode());
+            Assert.Equal("RMW_PP ", uec.UEC_CLASS);
+        }
+
+        [Fact]
         public void NoTransferWriteWritesTheBufferPatternOverTheRange()
         {
             var log = new ArrayList();

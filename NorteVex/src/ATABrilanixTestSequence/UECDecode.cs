@@ -2766,19 +2766,19 @@ namespace NorteVex.ATABrilanixTestSequence
                             stUEC_comment = "UNKNOWN_ERR";
                             break;
                     }
-                    // These values match the SMART table above. Of the RMW_PP codes, only 0x01 is
-                    // named here, so 0x70 and 0x78 return a status code with the description
-                    // UNKNOWN_ERR.
+                    // These values follow the e + class pattern, 0xef for RMW_PP. Of the RMW_PP
+                    // codes, only 0x01 is named here, so 0x70 and 0x78 return a status code with
+                    // the description UNKNOWN_ERR.
                     switch (dwUecCode)
                     {
                         case 0x01:
-                            usCode = 0xea01;
+                            usCode = 0xef01;
                             break;
                         case 0x70:
-                            usCode = 0xea70;
+                            usCode = 0xef70;
                             break;
                         case 0x78:
-                            usCode = 0xea78;
+                            usCode = 0xef78;
                             break;
 
                         default:
