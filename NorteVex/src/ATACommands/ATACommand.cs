@@ -257,7 +257,7 @@ namespace NorteVex.ATACommands
             //UnlockVendorCommand
             UnlockVSCmdClass UnlockVSCmd = new UnlockVSCmdClass(diCmd);
 
-            if (ptAtaIO.usVendorID == 0x1095 && ptAtaIO.usVendorID == 0x3112 && TF.VU_DataFlg != 0xFF)
+            if (ptAtaIO.usVendorID == 0x1095 && ptAtaIO.usDeviceID == 0x3112 && TF.VU_DataFlg != 0xFF)
             {
                 UnlockVSCmd.EnableVendorCmd(ptAtaIO, TF);
             }
@@ -332,7 +332,7 @@ namespace NorteVex.ATACommands
             }  //switch
             
             //LockVendorCommand
-            if (ptAtaIO.usVendorID == 0x1095 && ptAtaIO.usVendorID == 0x3112 && TF.VU_DataFlg != 0xFF)
+            if (ptAtaIO.usVendorID == 0x1095 && ptAtaIO.usDeviceID == 0x3112 && TF.VU_DataFlg != 0xFF)
             {
                 UnlockVSCmd.DisableVendorCmd(ptAtaIO);
             }
