@@ -239,6 +239,19 @@ namespace Tests.Vendor
         }
 
         [Fact]
+        public void ReservedReadOfSeveralChunksStopsAtTheChunkThatFails()
+        {
+            var log = new ArrayList();
+            var map = new DFT_InquiryReservedAreaMapping(dio, ref log);
+            Assert.Equal((int)ATAStatus.STATUS_IDLE, map.IssueCommand(port));
+            uint[] sectors = new uint[256];
+
+            // 300 sectors from the 16-sector DIAG area: the first 256-sector chunk runs past the end
+            Assert.NotEqual((int)ATAStatus.STATUS_IDLE, new DFT_ReadReservedArea(dio, ref log).IssueCommand(port, map.GetLBA("DIAG"), 300, ref sectors));
+            Assert.Equal(0, Last(log)[4, 0]);               // SC: the failed chunk is the last command, no remainder follows
+        }
+
+        [Fact]
         public void EventRecordTakesOverADiagAreaThatHoldsAnotherSignature()
         {
             TestRack.Use("evlog", TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=EMU-ATA EV\nSerial=EV01\nFirmware=EM100A01\nSectors=2048\nReserved=DIAG:16,AMPM:1\nImage=e.img\n");

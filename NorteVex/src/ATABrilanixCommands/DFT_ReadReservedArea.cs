@@ -108,7 +108,8 @@ namespace NorteVex.ATABrilanixCommands
 		}
 		/// <summary>
 		/// Reads usNum sectors as chunks of 256 followed by the remainder. For example, usNum 600
-		/// gives 256 at ulLBA, 256 at ulLBA+256, then 88 at ulLBA+512. i counts the sectors placed
+		/// gives 256 at ulLBA, 256 at ulLBA+256, then 88 at ulLBA+512. The first chunk that does
+		/// not end with PASS ends the read and gives the result. i counts the sectors placed
 		/// in uiRBuffer. On return the caller's uiBuffer reference is replaced by a new array of
 		/// usNum*256 words.
 		/// </summary>
@@ -132,7 +133,7 @@ namespace NorteVex.ATABrilanixCommands
 			/*
 			Execute command if the data length to be sent is 256/65536 sectors or less.
 			*/
-			for(int idx=0; idx < usNum/256; idx++) 
+			for(int idx=0; idx < usNum/256 && iRet == NO_ERROR; idx++) 
 			{
 				tf_reg.Init();
 				tf_reg = this.LBA_to_TFAddressReg(ptAtaIO, ulLBA + (ulong)(idx*256), m_Hddinfo.Over48BitLBAFlag, m_Hddinfo.blDisableDataReg);
@@ -183,7 +184,7 @@ namespace NorteVex.ATABrilanixCommands
 			}
 
 			//Execute command.
-			if(usNum%256 != 0) 
+			if(usNum%256 != 0 && iRet == NO_ERROR) 
 			{
 				// This is the remainder after the full chunks, e.g. 600 % 256 = 88.
 				numsectors = (byte)(usNum % 256);	// Sector Count: remaining sectors
