@@ -462,6 +462,26 @@ namespace Tests.VelviBexGUI
             }
         }
 
+        // A condition file is read as the conditions it holds: a script loads, a file that holds
+        // another type is refused as not a script (the editor and the main window then drop it).
+        [Fact]
+        public void AConditionFileHoldingAnotherTypeIsNotLoaded()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                var fwr = new FileWriteRead();
+                fwr.FileSave(file, new TestConditionStruct[] { new TestConditionStruct { ItemName = "END" } });
+                Assert.Equal("END", ((TestConditionStruct[])fwr.FileLoad(file))[0].ItemName);
+                fwr.FileSave(file, new System.Collections.ArrayList { "END" });
+                Assert.Throws<System.Runtime.Serialization.SerializationException>(() => fwr.FileLoad(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
         // TestOption: a sequence that writes the drive is confirmed first; No to the warning keeps
         // the test mode as it was, so the next scan and run do not write.
         [Fact]

@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Globalization;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace NorteVex.Common
@@ -33,6 +36,7 @@ namespace NorteVex.Common
                 {
                     BinaryFormatter bf = new BinaryFormatter();
                     bf.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
+                    bf.Binder = new TestConditionBinder();
                     data = bf.Deserialize(stream);
                 }
                 finally
@@ -78,6 +82,24 @@ namespace NorteVex.Common
 			}
  
 			return (strb);
+		}
+
+		/// <summary>
+		/// FileLoad reads only the types FileSave is given: a script (TestConditionStruct[]) and
+		/// the ports' conditions (a List of them). Any other type in the file throws a
+		/// SerializationException, as a file that is not a script does.
+		/// </summary>
+		private sealed class TestConditionBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + assemblyName);
+				if (type != typeof(TestConditionStruct) && type != typeof(TestConditionStruct[]) && type != typeof(List<TestConditionStruct[]>))
+				{
+					throw new SerializationException("Type not allowed in a test condition file: " + typeName);
+				}
+				return type;
+			}
 		}
 
 	}
