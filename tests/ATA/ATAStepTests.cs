@@ -474,6 +474,41 @@ namespace Tests.ATA
             Assert.Contains("VelviBex Level 1.0 ErrCode    : 01F00000 h", text);
         }
 
+        // A drive record whose VelviBex version has no "-build" part (HiUtil leaves it empty
+        // without VelviBex.ini) decodes as well, with a blank build.
+        [Fact]
+        public void HiUtilDriveRecordWithoutABuildNumberDecodes()
+        {
+            string dbFolder = HiUtilityMainForm1.sdbfolder;
+            HiUtilityMainForm1.sdbfolder = Dir;
+            Directory.CreateDirectory(Path.Combine(Dir, "PN2"));
+            try
+            {
+                new Blbtool().save_serial_blb(new DrvData
+                {
+                    sPrev = "1.85", sModel = "TEST ATA DISK", sLsn = "HIU00002", sPN = "PN2", sLogsn = "HIU00002",
+                    sL1ErrCode = "1F", sL1ErrDcrp = "FAIL", sDatetime = "01/15/2024 13:05:09",
+                });
+            }
+            finally
+            {
+                HiUtilityMainForm1.sdbfolder = dbFolder;
+            }
+            string blb = Path.GetTempFileName();
+            Assert.Equal(0, new NorteVex.GUI.PCICard.GZLibClass().UnZipFile(Path.Combine(Dir, "PN2", "HIU00002.blb"), ref blb, true));
+
+            var decode = new BinaryDecode();
+            using (FileStream fs = new FileStream(blb, FileMode.Open))
+            {
+                uint size = 0, orig = 0, rev = 0, head = 0;
+                new BinaryLogFile().ReadLogHeader(ref size, ref orig, ref rev, ref head, fs);
+                decode.DecodeBinFile(fs, size - 16, rev, head, orig);
+            }
+            File.Delete(blb);
+            Assert.Equal("HIU00002", decode.GetHddinfo().SerialNo);
+            Assert.Equal(" ", decode.GetUserInfo().VelviBex_Build);
+        }
+
         /// <summary>n words as a drive returns them, holding each 16-bit value at its byte offset
         /// (offset, value, ...) low byte first, the order the SMART decoders read.</summary>
         static uint[] Words(int n, params int[] at)

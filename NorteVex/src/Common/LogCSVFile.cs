@@ -1196,9 +1196,10 @@ namespace NorteVex.Common
                         strTemp = blog.ReadStr(fs).Trim();									// HiUtility Version
 
                         // The utility version is padded to at least 8 characters before splitting
-                        // on "-". When no "-" is present, sUtil has a single element.
+                        // on "-". A "-" is appended first, so a version without one still gives
+                        // an empty build part.
                         strTemp = strTemp.PadRight(8, ' ');
-                        sUtil = strTemp.Split('-');
+                        sUtil = (strTemp + "-").Split('-');
                     }
                 }
                 else
