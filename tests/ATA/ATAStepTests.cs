@@ -421,6 +421,15 @@ namespace Tests.ATA
             Assert.Equal(1, back.GetResultCode());
         }
 
+        // The 1024-based capacity: 512 MiB and 1 TiB of sectors come out as 512 MB and 1 TB.
+        [Fact]
+        public void CapacityIn1024UnitsDividesByPowersOf1024()
+        {
+            var cap = new CapacityCalc();
+            Assert.Equal("512 MB", cap.LBAtoCapacity(1048576ul, 0));
+            Assert.Equal("1 TB", cap.LBAtoCapacity(2147483648ul, 0));
+        }
+
         // WRITE LOG EXT sends its sectors to the drive (data out) and leaves it ready for the next
         // command, as the utility's Clear SMART Error Log Sector needs.
         [Fact]

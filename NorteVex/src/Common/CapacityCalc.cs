@@ -97,11 +97,11 @@ namespace NorteVex.Common
             {
                 case 1: result = "B"; break;
                 case 2: value = value / 1024; result = " KB"; break;
-                case 3: value = value / 1.024e6; result = " MB"; break;
-                case 4: value = value / 1.024e9; result = " GB"; break;
-                case 5: value = value / 1.024e12; result = " TB"; break;
-                case 6: value = value / 1.024e15; result = " PB"; break;
-                case 7: value = value / 1.024e18; result = " EB"; break;
+                case 3: value = value / 1048576; result = " MB"; break;
+                case 4: value = value / 1073741824; result = " GB"; break;
+                case 5: value = value / 1099511627776; result = " TB"; break;
+                case 6: value = value / 1125899906842624; result = " PB"; break;
+                case 7: value = value / 1152921504606846976; result = " EB"; break;
             }
 
             if (numMoji % 3 == 1)
