@@ -447,33 +447,7 @@ namespace Tests.ATA
         [Fact]
         public void HiUtilDriveRecordDecodesIntoTheTextLogHead()
         {
-            string dbFolder = HiUtilityMainForm1.sdbfolder;
-            HiUtilityMainForm1.sdbfolder = Dir;
-            Directory.CreateDirectory(Path.Combine(Dir, "PN1"));
-            try
-            {
-                new Blbtool().save_serial_blb(new DrvData
-                {
-                    sPrev = "1.85", sModel = "TEST ATA DISK", sLsn = "HIU00001", sPN = "PN1", sLogsn = "HIU00001",
-                    sL1ErrCode = "1F", sL1ErrDcrp = "FAIL", sDatetime = "01/15/2024 13:05:09", sVelviBexVer = "1.85E-01",
-                });
-            }
-            finally
-            {
-                HiUtilityMainForm1.sdbfolder = dbFolder;
-            }
-            string blb = Path.GetTempFileName();
-            Assert.Equal(0, new NorteVex.GUI.PCICard.GZLibClass().UnZipFile(Path.Combine(Dir, "PN1", "HIU00001.blb"), ref blb, true));
-
-            var decode = new BinaryDecode();
-            using (FileStream fs = new FileStream(blb, FileMode.Open))
-            {
-                uint size = 0, orig = 0, rev = 0, head = 0;
-                new BinaryLogFile().ReadLogHeader(ref size, ref orig, ref rev, ref head, fs);
-                Assert.Equal((uint)OriginaterCode.HiUtildata, orig);
-                decode.DecodeBinFile(fs, size - 16, rev, head, orig);
-            }
-            File.Delete(blb);
+            BinaryDecode decode = DecodeHiUtilRecord("PN1", "HIU00001", "1.85E-01");
             ResultStruct result = decode.GetResultInfo();
             Assert.Equal(new DateTime(2024, 1, 15, 13, 5, 9), result.TestStartTime);
             Assert.Equal("1.85", decode.GetUserInfo().VelviBex_Ver);
@@ -488,15 +462,24 @@ namespace Tests.ATA
         [Fact]
         public void HiUtilDriveRecordWithoutABuildNumberDecodes()
         {
+            BinaryDecode decode = DecodeHiUtilRecord("PN2", "HIU00002", "");
+            Assert.Equal("HIU00002", decode.GetHddinfo().SerialNo);
+            Assert.Equal(" ", decode.GetUserInfo().VelviBex_Build);
+        }
+
+        /// <summary>Saves a failed drive's record as HiUtil does (VelviBex version velviBexVer)
+        /// under the DB folder's pn folder, and decodes it as the BLB viewer does.</summary>
+        BinaryDecode DecodeHiUtilRecord(string pn, string serial, string velviBexVer)
+        {
             string dbFolder = HiUtilityMainForm1.sdbfolder;
             HiUtilityMainForm1.sdbfolder = Dir;
-            Directory.CreateDirectory(Path.Combine(Dir, "PN2"));
+            Directory.CreateDirectory(Path.Combine(Dir, pn));
             try
             {
                 new Blbtool().save_serial_blb(new DrvData
                 {
-                    sPrev = "1.85", sModel = "TEST ATA DISK", sLsn = "HIU00002", sPN = "PN2", sLogsn = "HIU00002",
-                    sL1ErrCode = "1F", sL1ErrDcrp = "FAIL", sDatetime = "01/15/2024 13:05:09",
+                    sPrev = "1.85", sModel = "TEST ATA DISK", sLsn = serial, sPN = pn, sLogsn = serial,
+                    sL1ErrCode = "1F", sL1ErrDcrp = "FAIL", sDatetime = "01/15/2024 13:05:09", sVelviBexVer = velviBexVer,
                 });
             }
             finally
@@ -504,18 +487,18 @@ namespace Tests.ATA
                 HiUtilityMainForm1.sdbfolder = dbFolder;
             }
             string blb = Path.GetTempFileName();
-            Assert.Equal(0, new NorteVex.GUI.PCICard.GZLibClass().UnZipFile(Path.Combine(Dir, "PN2", "HIU00002.blb"), ref blb, true));
+            Assert.Equal(0, new NorteVex.GUI.PCICard.GZLibClass().UnZipFile(Path.Combine(Dir, pn, serial + ".blb"), ref blb, true));
 
             var decode = new BinaryDecode();
             using (FileStream fs = new FileStream(blb, FileMode.Open))
             {
                 uint size = 0, orig = 0, rev = 0, head = 0;
                 new BinaryLogFile().ReadLogHeader(ref size, ref orig, ref rev, ref head, fs);
+                Assert.Equal((uint)OriginaterCode.HiUtildata, orig);
                 decode.DecodeBinFile(fs, size - 16, rev, head, orig);
             }
             File.Delete(blb);
-            Assert.Equal("HIU00002", decode.GetHddinfo().SerialNo);
-            Assert.Equal(" ", decode.GetUserInfo().VelviBex_Build);
+            return decode;
         }
 
         /// <summary>n words as a drive returns them, holding each 16-bit value at its byte offset
