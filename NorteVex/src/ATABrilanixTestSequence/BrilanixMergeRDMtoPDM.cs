@@ -198,9 +198,11 @@ namespace NorteVex.ATABrilanixTestSequence
                                 System.Windows.Forms.MessageBox.Show("Clear OK");
                             }
                         }
-                        // The format runs whether or not the clear succeeded, because iResult is
-                        // overwritten here.
-                        iResult = m_SecurityErasePrepare.IssueCommand(m_ptAtaIO);
+                        // The format runs only after the clear and its prepare succeeded.
+                        if (iResult == 0)
+                        {
+                            iResult = m_SecurityErasePrepare.IssueCommand(m_ptAtaIO);
+                        }
                         if (iResult == 0)
                         {
                             ATABrilanixCommands.DFT_FormatUserArea m_DFT_FormatUserArea = new ATABrilanixCommands.DFT_FormatUserArea(m_diTest, ref m_alCommandLIst);
