@@ -86,6 +86,17 @@ namespace Tests.ATA
             Assert.Equal(new[] { 1, 2, 1, 1, 2, 1, 2, 2 }, results);
         }
 
+        // The FA lab request reads nothing from a drive outside its product family and fails; the
+        // prepare step that ran it reports that failure.
+        [Fact]
+        public void PrepareStepReportsAFailedFALabRequest()
+        {
+            var step = new ATAPrepareTestSequence(ref di, ref port, ref hdd) { SecurityLevel = 5 };
+            step.SetParameters(new TestConditionStruct { ItemName = "FALABRequest", ItemNameForDisplay = "FALABRequest" });
+            step.RunThread();
+            Assert.Equal(3, step.GetResultCode());
+        }
+
         [Fact]
         public void IdentifyCheckStopsTheTestWhenTheDriveIsNotTheScannedOne()
         {

@@ -251,8 +251,12 @@ namespace NorteVex.ATATestSequence
                             }
 
                             objFALABRequest.SetStepResult(objATATest.GetStepResultStruct());
-                            objFALABRequest.SetTestStopFlag(0);
-                            objFALABRequest.SetResultCode(1);
+                            // A failed request keeps the result code ExcuteFALABRequest gave it.
+                            if (iResultCode == 0)
+                            {
+                                objFALABRequest.SetTestStopFlag(0);
+                                objFALABRequest.SetResultCode(1);
+                            }
                             objTest = objFALABRequest;
 
                             m_Progress = 0.8;
