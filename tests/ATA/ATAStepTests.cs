@@ -453,6 +453,21 @@ namespace Tests.ATA
             Assert.Equal(256, read.uiBuffer.Length);
         }
 
+        // A drive judged without a Level10 message (no code and no power-on hours) still gets its
+        // row in the Google log, whose result column takes up to three characters of it.
+        [Fact]
+        public void GoogleLogRowIsWrittenForAnEmptyResultMessage()
+        {
+            Form1.FileFolderNames.DBLogFolder = Dir;
+            var result = new ResultStruct();
+            result.Init();
+            var csv = new LogCSVFile();
+            csv.AddStepResult(hdd);
+            csv.AddStepResult(result);
+            csv.SaveGoogleCSVLog(1);
+            Assert.StartsWith("ATA00001,", File.ReadAllText(Directory.GetFiles(Dir, "*ForGoogle.tab")[0]));
+        }
+
         // The drive record that HiUtil saves (0xF100): the BLB viewer's decoder reads it through
         // LogCSVFile, and the head of the text log shows its drive and result.
         [Fact]

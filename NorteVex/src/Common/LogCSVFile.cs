@@ -661,9 +661,9 @@ namespace NorteVex.Common
             sb.Append(strMfgDate + ",");
 
             sb.Append(m_rsltData.ErrCodeL10_Std + ",");
-            // Only the first 3 characters of the result message are written, so a message shorter
-            // than 3 characters throws here.
-            sb.Append(m_rsltData.ErrCodeL10_Message.Substring(0, 3) + ",");
+            // Only the first 3 characters of the result message are written; a shorter message is
+            // written whole.
+            sb.Append(new PartialString().ExtendSubString(m_rsltData.ErrCodeL10_Message, 0, 3) + ",");
             sb.Append(m_rsltData.TestName + ",");
 
             string strStartTime = "";
