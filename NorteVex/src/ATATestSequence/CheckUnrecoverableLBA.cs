@@ -233,6 +233,9 @@ namespace NorteVex.ATATestSequence
                 case (uint)OverWriteAndChecking.PACKAGESCANFAIL:
                     m_StepResult.ErrCodeOption += ((byte)NorteVexErrList.STEP_CheckUnRecoverableLBA_PACKAGESCANFAIL).ToString("X2"); //代表Package Scan Fail
                     break;
+                case (uint)OverWriteAndChecking.LOWPERFORMANCE:
+                    m_StepResult.ErrCodeOption += ((byte)NorteVexErrList.STEP_CheckUnRecoverableLBA_LOWPERFORMANCE).ToString("X2");
+                    break;
 
             }
             // A result of PASS resets the code to "0000" and does not stop the test. NOT_START and
@@ -979,6 +982,7 @@ namespace NorteVex.ATATestSequence
             STEP_CheckUnRecoverableLBA_WRITE_FAIL = 0x03,
             STEP_CheckUnRecoverableLBA_LIMITE_TIMEOUT = 0x07,
             STEP_CheckUnRecoverableLBA_PACKAGESCANFAIL = 0x8A,
+            STEP_CheckUnRecoverableLBA_LOWPERFORMANCE = 0xE1,
         }
 
         private enum IS_STEP
