@@ -206,6 +206,19 @@ namespace Tests.SCSI
             }
         }
 
+        // A scratch search whose zone information can't be read (no drive answers) returns the
+        // read's failure as a negative value, which the step does not count as scratches.
+        [Fact]
+        public void ScratchSearchReturnsAFailedZoneReadAsNoScratchCount()
+        {
+            hdd.ProductType = 5;
+            hdd.Capacity = "2GB";
+            var step = new SCSIScratchCheck(aspi, new PortInfo { uiBaseAddr = 0, uiDevCtrlAddr = 9, bPortNum = 1 }, hdd);
+            var result = new ArrayList();
+            int type = 0;
+            Assert.True(step.GetScratchList(new ArrayList { new CHSRecord() }, ref result, ref type) < 0);
+        }
+
         // On an SJ drive whose event log holds no read hard error, the puncture check ends as "no
         // marker found" and reports it. A disk of its own, so that no other test's errors are in
         // its log.

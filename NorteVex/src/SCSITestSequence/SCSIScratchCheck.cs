@@ -162,6 +162,15 @@ namespace NorteVex.SCSITestSequence
 				m_StepResult.TestStopFlag = 1;
 				m_iRsltCode = (int)IF_ERR2.ITN_RESULT_FAIL;
 			}
+			else if (ScratchCount < 0)
+			{
+				m_strErrMsg.Append("       Zone Information Read Fail");
+				m_strErrMsg.Append("\r\n");
+				uiRslt = (int)IF_ERR2.ITN_RESULT_CTL_CMD_FAIL;
+				m_StepResult.TestStopFlag = 0;
+				m_StepResult.ErrCode = 3;
+				m_iRsltCode = (int)IF_ERR2.ITN_RESULT_CTL_CMD_FAIL;
+			}
 			else
 			{
 				m_strErrMsg.Append("       Scratch Not Found");
@@ -188,7 +197,8 @@ namespace NorteVex.SCSITestSequence
 
 			CZoneInformation zi = new CZoneInformation(m_aiTest, m_piSCSI, m_Hddinfo);
 			uiRslt = zi.GetZoneInformation(ref ziData);
-			if(uiRslt != 0) return uiRslt;
+			// A failed zone read is returned negated, so that it is not taken for a scratch count.
+			if(uiRslt != 0) return -uiRslt;
 				
 			CHSRecComparer clCHS = new CHSRecComparer();
 
