@@ -178,7 +178,7 @@ namespace NorteVex.SCSITestSequence
                     }
 
                 }
-                else if ((m_Hddinfo.ModelType == 305) || (m_Hddinfo.ModelType == 307) || (m_Hddinfo.ModelType == 306))
+                else if ((m_Hddinfo.ModelType == 304) || (m_Hddinfo.ModelType == 305) || (m_Hddinfo.ModelType == 307) || (m_Hddinfo.ModelType == 306))
                 {
                     for (int i = 0; i < m_iNumHeads; i++) { iHdAmp[i] = m_bAGCGain[i]; }
                 }
