@@ -237,5 +237,29 @@ namespace Tests.SCSI
             Assert.Equal(1.0, step.GetProgress());
             Assert.Contains("Not Detect TORRITIX Puncture Pattern", step.GetPunctureData().ToString());
         }
+
+        // The defect log is decoded by the records it holds, not by its stored list counts (here
+        // 0, as for a record beyond what the drive's counts cover).
+        [Fact]
+        public void DefectLogDecodesEveryRecordItHoldsWhateverItsCounts()
+        {
+            string dir = OwnDisk("defect");
+            NorteVex.GUI.Form1.FileFolderNames.TextLogFolder = dir;
+            NorteVex.GUI.Form1.FileFolderNames.TextLogFolderDetail = "";
+            var step = new SCSIDefectData(aspi, port, hdd);
+            step.SetParameters(new TestConditionStruct { TestOption1 = 1 });
+            step.m_DefectList.Add(new CHSRecord { ulCyl = 12, btHd = 1, uiSct = 34 });
+            step.RunThread();
+
+            using (var fs = new FileStream(Directory.GetFiles(dir, "port1.blb", SearchOption.AllDirectories)[0], FileMode.Open))
+            {
+                uint size = 0, orig = 0, rev = 0, head = 0;
+                new BinaryLogFile().ReadLogHeader(ref size, ref orig, ref rev, ref head, fs);
+                var decoded = new SCSIDefectData();
+                Assert.Equal(0u, decoded.DecodeBinFile(fs, size - 16, rev, head, orig));
+                Assert.Equal(12ul, ((CHSRecord)decoded.m_DefectList[0]).ulCyl);
+                Assert.Equal(fs.Length, fs.Position);
+            }
+        }
     }
 }

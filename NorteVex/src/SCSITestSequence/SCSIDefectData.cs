@@ -589,9 +589,10 @@ namespace NorteVex.SCSITestSequence
 
 
                 m_DefectList = new ArrayList();
-                // The entry count comes from the stored P and G counts. These can differ from the
-                // number of records actually written.
-                for (i = 0; i < m_ListCount; i++)
+                // The records fill the rest of the record: 22 bytes each after the fields that
+                // uiSizeHead counts with the 16-byte header. The stored P and G counts can differ
+                // from the number of records written.
+                for (i = 0; i < (uiSizeAll + 16 - uiSizeHead) / 22; i++)
                 {
                     tmpsrv = new CHSRecord();
                     tmpsrv.btFlg = binLog.ReadByte(fs);
