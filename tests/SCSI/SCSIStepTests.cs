@@ -261,5 +261,17 @@ namespace Tests.SCSI
                 Assert.Equal(fs.Length, fs.Position);
             }
         }
+
+        // After the self test the function test dumps the result areas it reads back, here with
+        // none of its parameter files beside the program.
+        [Fact]
+        public void FunctionTestDumpsTheResultAreasItReadsBack()
+        {
+            var step = new SCSIFunctionTest(aspi, port, hdd);
+            step.RunThread();
+            string log = step.GetErrorLog().ToString();
+            Assert.Contains("Read File Fail -- FJXEP00B.BIN", log);
+            Assert.Contains("000000h : 00 00 ", log);
+        }
     }
 }

@@ -253,23 +253,21 @@ namespace NorteVex.SCSITestSequence
                                               (byte)Enum_SCSICommandDataModifier._BUFFERID,
                                               (uint)Enum_SCSICommands_0x3B.BUFFER_OFFSET_SMART_FAILLBA,
                                               20);
-                // The read result is not copied into m_bBuffer here, so this dump shows whatever
-                // that buffer last held.
-                strDump.Append(this.GetDump512(this.m_bBuffer));
+                strDump.Append(this.GetDump512(cmdScsiReadSectors.m_byBuff));
                 //Log Sense for Failing LBA(0x10).
                 cmdScsiReadSectors.IssueCommand((uint)Enum_SCSICommands_0x3B.BUFFER_ID_SMART_TIMEOUT_CB,
                                               (byte)Enum_SCSICommandDataModifier._BUFFERID,
                                               (uint)Enum_SCSICommands_0x3B.BUFFER_OFFSET_SMART_SCSIINFO,
                                               10);
                 strDump.Append("\r\n");
-                strDump.Append(this.GetDump512(this.m_bBuffer));
+                strDump.Append(this.GetDump512(cmdScsiReadSectors.m_byBuff));
                 //Log Sense for Self Test(0x10).//(FJXAA15.SAS)
                 cmdScsiReadSectors.IssueCommand(69,
                                               (byte)Enum_SCSICommandDataModifier._BUFFERID,
                                               (uint)Enum_SCSICommands_0x3B.BUFFER_OFFSET_SMART_SELFTEST,
                                               190);
                 strDump.Append("\r\n");
-                strDump.Append(this.GetDump512(this.m_bBuffer));
+                strDump.Append(this.GetDump512(cmdScsiReadSectors.m_byBuff));
             }
             //Time out
             else if (retSts != 0)
