@@ -248,6 +248,22 @@ namespace Tests.Tools
             Assert.Matches(@"\[ ECC \] : [0-9A-F]{8}", Text());
         }
 
+        // With the CMD tab's Dump Form checked, the data register read fills the dump window with
+        // the sector and its ECC: the buffer a data register write takes.
+        [Fact]
+        public void ReadLongIntoTheDumpFormShowsTheSectorAndItsECCThere()
+        {
+            Open(0, 10);
+            PutSector(0, 30, 0x3C);
+            C<CheckBox>(form, "chkUseDumpForm").Checked = true;
+            Set("txtSetLBA", "30");
+            On(form, "btnReadLong_Click");
+            var dump = C<NorteVex.DumpForms.DumpForm>(form, "frmDump");
+            Assert.Equal(512 + 4, dump.ADATA.Count);
+            Assert.Contains("000000h : 3C 3C 3C 3C", C<Control>(dump, "textBox1").Text);
+            dump.Dispose();
+        }
+
         [Fact]
         public void SMARTSwitchesAndAttributesShowTheDrivesTable()
         {

@@ -144,6 +144,8 @@ namespace NorteVex.GUI
 					{
 						alist.AddRange(cAlist);
 					}
+					this.frmDump.ADATA = alist;
+					this.frmDump.SetTextBox(df.GetDumpFast512((byte[])alist.ToArray(typeof(byte))).ToString());
 					this.frmDump.Text = "Data buffer for Write / Read";
 				}
 				if(txtDataLength.Text == "L")
