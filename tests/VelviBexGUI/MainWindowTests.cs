@@ -267,6 +267,27 @@ namespace Tests.VelviBexGUI
             }
         }
 
+        // A click that stops SCSI port 1 alone does not wait on ATA port 1's drive, here busy
+        // (held in reset): the row is aborted at once, without the call to power a drive off.
+        [Fact]
+        public void StoppingAScsiPortDoesNotWaitOnTheAtaDriveOfItsNumber()
+        {
+            using (Station st = new Station(BigDrives.Replace("Blocks=39062500", "Blocks=2000000000"), VerifyFirst.Replace("Type=2", "Type=1")))
+            {
+                Form1 f = Scanned(st);
+                AxMSFlexGrid scsi = Grid(f, true);
+                Click(scsi, 1, 0);
+                Assert.True(Station.Pump(() => Verifying(f, 1, true), 60000));
+                Stubs.Rack.PortWrite(0xc012, 1, 4);
+                Click(scsi, 1, 0);
+                Stubs.Rack.PortWrite(0xc012, 1, 0);
+
+                Assert.Equal("Abort", scsi.get_TextMatrix(1, RESULT));
+                Assert.DoesNotContain(st.Messages, m => m.StartsWith("Drive status cannot recovered!"));
+                f.Close();
+            }
+        }
+
         // After a test, a double click on a port's number shows its test log; one on its drive's
         // model opens the drive's utility window.
         [Fact]

@@ -543,9 +543,9 @@ public partial class Form1 : System.Windows.Forms.Form
     }
     
     /// <summary>
-    /// Waits until the drive on one port stops reporting status 2, or until WaitStandTime seconds
-    /// have passed. The row is then marked as aborted and the code waits for the abort thread to
-    /// finish.
+    /// Waits until the drive on one ATA port stops reporting status 2, or until WaitStandTime
+    /// seconds have passed; a SCSI port, which has no such status, is not waited on. The row is
+    /// then marked as aborted and the code waits for the abort thread to finish.
     /// </summary>
     private void WaitSingleAbortTestSequence(ref HDDTestSequence.HDDTests hddTest,
                                               ref AxMSFlexGrid flxPort,
@@ -587,7 +587,8 @@ public partial class Form1 : System.Windows.Forms.Form
             if (port_sts.pSts == 5 &&
               thrd != null)
             {
-                iStsTmp = ataCmd.GetStatus(ref m_ATAPortInfoData[iPort - 1]);
+                // A SCSI row's index is not an ATA port's: its status reads as not busy.
+                iStsTmp = flxPort == flexATAPortInfo ? ataCmd.GetStatus(ref m_ATAPortInfoData[iPort - 1]) : 0;
 
                 // Power OFF
                 if ((iStsTmp != 2) || blTimeEnd)
