@@ -211,6 +211,17 @@ namespace Tests.ATA
             Assert.EndsWith("F0", step.GetStepResultStruct().ErrCodeOption);
         }
 
+        // The scratch search of a drive that gives no zone information (of no known product)
+        // returns the failed read negated, which the read/write test takes as an abnormal end
+        // and the scratch step as no scratch count.
+        [Fact]
+        public void ScratchSearchReturnsAFailedZoneReadAsNoScratchCount()
+        {
+            var result = new ArrayList();
+            int type = 0;
+            Assert.True(new CheckScratchTest(di, port, hdd).GetScratchList(new ArrayList { new CHSRecord() }, ref result, ref type) < 0);
+        }
+
         [Fact]
         public void SaturnSMARTBlockDecodesWithinThreeSectors()
         {

@@ -119,8 +119,8 @@ namespace NorteVex.ATATestSequence
                     SetScratchParameter((UInt32)5, 10, 5, 10);
                     iScratchCnt += GetScratchList(m_GList, ref alScratch, ref iScratchType);
                 }
-                // Any scratch found sets iRet to 1, and the result mapping below then reports the
-                // step as Fail.
+                // Any scratch found, or a failed zone read, sets iRet to 1, and the result mapping
+                // below then reports the step as Fail.
                 if (iScratchCnt > 0)
                 {
                     strLog += "       ScratchCount : " + iScratchCnt.ToString("") + "\r\n";
@@ -133,6 +133,11 @@ namespace NorteVex.ATATestSequence
                     {
                         rslt = (int)UIMessage.FullSummary;
                     }
+                }
+                else if (iScratchCnt < 0)
+                {
+                    strLog += "       Zone Information Read Fail\r\n";
+                    iRet = 1;
                 }
                 else
                 {
@@ -211,7 +216,7 @@ namespace NorteVex.ATATestSequence
 
             CZoneInformation acZoneInfo = new CZoneInformation(m_diTest, m_ptAtaIO, m_Hddinfo);
             // Without zone data the sector wrap-around cannot be worked out, so the zone read's
-            // error code is returned as the count.
+            // error code is returned negated, where it is not taken for a count.
             iRet = acZoneInfo.GetZoneInformation(ref ziData);
             if (iRet == (int)RETSTS.PASS)
             {
@@ -219,7 +224,7 @@ namespace NorteVex.ATATestSequence
             }
             else
             {
-                return iRet;
+                return -iRet;
             }
             CHSRecComparer CompTrack;
             CompTrack = new CHSRecComparer();
