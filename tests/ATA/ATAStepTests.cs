@@ -422,6 +422,40 @@ namespace Tests.ATA
             Assert.Equal(1, step.GetResultCode());
         }
 
+        // The simulation stopped by its error limit (3) in the last area, read again at the end:
+        // two uncorrectable LBAs there fail it twice. The summary counts the five areas read.
+        [Fact]
+        public void IndySimulationStoppedInItsLastAreaCountsTheAreasItRead()
+        {
+            TestRack.Use("indyend", TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\nSectors=32768\nUncorrectable=30000,31000\nImage=e.img\n");
+            hdd.Capacity = "1GB";
+            hdd.SerialNo = "ATA00001      IN01";
+            var step = new AppleINDYSimulation(di, port, hdd, 0);
+            step.SetParameters(new TestConditionStruct { TestOption4 = 3 });
+            step.RunThread();
+            Assert.Equal(3, step.GetResultCode());
+            Assert.Matches(@"Total +5\r\n", step.GetErrorLog().ToString());
+        }
+
+        // With 2000 or 500 sectors a command, both logs of the simulation show the same times,
+        // scaled by the size over 1000 and not to nothing.
+        [Fact]
+        public void IndySimulationShowsTheSameTimesInBothLogs()
+        {
+            TestRack.Use("indytime", TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\nSectors=32768\nImage=t.img\n");
+            hdd.Capacity = "1GB";
+            hdd.SerialNo = "ATA00001      IN01";
+            foreach (int size in new[] { 2000, 500 })
+            {
+                var step = new AppleINDYSimulation(di, port, hdd, 0);
+                step.SetParameters(new TestConditionStruct { TestOption1 = size });
+                step.RunThread();
+                string log = step.GetErrorLog().ToString();
+                Assert.Equal(log, step.GetStdErrorLog().ToString());
+                Assert.DoesNotContain(" 0.0 (msec)", log);
+            }
+        }
+
         // Change MAX LBA on a drive of the 28-bit commands (product type 1): READ NATIVE MAX, then
         // SET MAX to the sequence's LBA; the drive then reports that size.
         [Fact]

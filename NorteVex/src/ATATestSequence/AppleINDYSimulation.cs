@@ -147,9 +147,7 @@ namespace NorteVex.ATATestSequence
             this.uiResultStatus = 0;
             this.ReadAndCompareTest(ref this.ulpReadTimeResults, ref this.ulErrLBA);
             this.MakeSustainFile(this.ulpReadTimeResults);
-            // Built twice, because output_LBA scales ulStandardtime and ulAverageTimeofAll in
-            // place. With 1000 sectors per command the factor is 1, so the second call shows the
-            // same figures.
+            // Built twice, once for each log; output_LBA leaves the times as measured.
             this.m_strErrMsg.Append(this.output_LBA());
             this.m_strErrMsg_STD.Append(this.output_LBA());
             switch (this.uiResultStatus)
@@ -524,11 +522,11 @@ namespace NorteVex.ATATestSequence
             byte grade = 0;
             this.ulAverageTimeofAll = 0L;
             // The summary covers the same inclusive range the loop filled. After a stop on errors
-            // it ends one past the area where the limit was hit.
+            // it ends at the area where the limit was hit, the last one read.
             ulong lastArea = (areaCount / this.LBASkipRatio) + 1UL;
             if (this.uiResultStatus == 14)
             {
-                lastArea = stopArea + 1L;
+                lastArea = stopArea;
             }
             for (ulong m = 0L; m <= lastArea; m += 1L)
             {
@@ -565,9 +563,9 @@ namespace NorteVex.ATATestSequence
                         break;
                 }
             }
-            // Divides by lastArea while the sum above covers lastArea + 1 slots. lastArea is never zero
-            // here, because it is at least 1.
-            this.ulAverageTimeofAll /= lastArea;
+            // Divides by lastArea while the sum above covers lastArea + 1 slots. lastArea is zero
+            // only after a stop in the first area, which divides by 1.
+            this.ulAverageTimeofAll /= Math.Max(lastArea, 1UL);
             // Too many slow or failed areas fails the step with 15, but only when no read error
             // status was already set, so read errors take priority.
             if (((this.uiCategory[3] + this.uiCategory[4]) >= this.uiSlowLimit) && ((this.uiResultStatus != 13) && (this.uiResultStatus != 14)))
@@ -613,13 +611,13 @@ namespace NorteVex.ATATestSequence
                 builder.Append("    Read Performance Test Result \r\n");
                 builder.Append("    -------------------------------------------------\r\n");
                 builder.Append("    Base Time (LBA: " + this.ulStartLBA.ToString("X") + "-" + (this.ulStartLBA + this.ulResolution).ToString("X") + "h) : ");
-                // Scales for commands larger than 1000 sectors. Integer division makes any size
-                // under 1000 give a factor of 0. The value is ticks of 100 ns, so dividing by
-                // 10000 gives msec. The remainder is printed without zero padding, so 5 ticks
-                // shows as ".5", not ".0005".
-                this.ulStandardtime *= (ulong) (this.uiOneCommandRead / 0x3e8);
-                msec = ((uint) this.ulStandardtime) / 0x2710;
-                msecFraction = ((uint) this.ulStandardtime) % 0x2710;
+                // Scales by the command size over 1000 sectors, into a local so that every call
+                // and the saved log see the measured times. The value is ticks of 100 ns, so
+                // dividing by 10000 gives msec. The remainder is printed without zero padding, so
+                // 5 ticks shows as ".5", not ".0005".
+                ulong scaledTime = (this.ulStandardtime * this.uiOneCommandRead) / 0x3e8;
+                msec = ((uint) scaledTime) / 0x2710;
+                msecFraction = ((uint) scaledTime) % 0x2710;
                 builder.Append(msec + "." + msecFraction + " (msec)\r\n");
                 builder.Append("    Sample : " + this.uiOneCommandRead.ToString("X") + "h sector\r\n");
                 builder.Append("\r\n");
@@ -636,9 +634,9 @@ namespace NorteVex.ATATestSequence
                 builder.Append("    -------------------------------------------------\r\n");
                 // Category 5 is never filled by the scan but is still added to the total.
                 builder.Append("         Total          " + string.Format("{0,11:#}", ((((this.uiCategory[0] + this.uiCategory[1]) + this.uiCategory[2]) + this.uiCategory[3]) + this.uiCategory[4]) + this.uiCategory[5]) + "\r\n");
-                this.ulAverageTimeofAll *= (ulong) (this.uiOneCommandRead / 0x3e8);
-                msec = ((uint) this.ulAverageTimeofAll) / 0x2710;
-                msecFraction = ((uint) this.ulAverageTimeofAll) % 0x2710;
+                scaledTime = (this.ulAverageTimeofAll * this.uiOneCommandRead) / 0x3e8;
+                msec = ((uint) scaledTime) / 0x2710;
+                msecFraction = ((uint) scaledTime) % 0x2710;
                 builder.Append("      Average Time :  " + msec + "." + msecFraction + " (msec)\r\n");
                 // Stops at the first all-ones slot. The CHS columns are shown only when the
                 // security level is 5 or more.
