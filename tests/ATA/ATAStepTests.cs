@@ -412,13 +412,9 @@ namespace Tests.ATA
         [Fact]
         public void IndySimulationOfAHundredGBDriveTimesItsAreas()
         {
-            TestRack.Use("indy", TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\nSectors=200000000\nImage=i.img\n");
             hdd.MaxLBA = 199999999;
             hdd.Capacity = new CapacityCalc().LBAtoCapacity(hdd.MaxLBA + 1);      // "102GB"
-            hdd.SerialNo = "ATA00001      IN01";                                // its speed file takes characters 10-13
-            var step = new AppleINDYSimulation(di, port, hdd, 0);
-            step.SetParameters(new TestConditionStruct { TestOption6 = 20000 });
-            step.RunThread();
+            var step = RunIndy("indy", "Sectors=200000000\nImage=i.img\n", new TestConditionStruct { TestOption6 = 20000 });
             Assert.Equal(1, step.GetResultCode());
         }
 
@@ -427,12 +423,8 @@ namespace Tests.ATA
         [Fact]
         public void IndySimulationStoppedInItsLastAreaCountsTheAreasItRead()
         {
-            TestRack.Use("indyend", TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\nSectors=32768\nUncorrectable=30000,31000\nImage=e.img\n");
             hdd.Capacity = "1GB";
-            hdd.SerialNo = "ATA00001      IN01";
-            var step = new AppleINDYSimulation(di, port, hdd, 0);
-            step.SetParameters(new TestConditionStruct { TestOption4 = 3 });
-            step.RunThread();
+            var step = RunIndy("indyend", "Sectors=32768\nUncorrectable=30000,31000\nImage=e.img\n", new TestConditionStruct { TestOption4 = 3 });
             Assert.Equal(3, step.GetResultCode());
             Assert.Matches(@"Total +5\r\n", step.GetErrorLog().ToString());
         }
@@ -442,18 +434,26 @@ namespace Tests.ATA
         [Fact]
         public void IndySimulationShowsTheSameTimesInBothLogs()
         {
-            TestRack.Use("indytime", TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\nSectors=32768\nImage=t.img\n");
             hdd.Capacity = "1GB";
-            hdd.SerialNo = "ATA00001      IN01";
             foreach (int size in new[] { 2000, 500 })
             {
-                var step = new AppleINDYSimulation(di, port, hdd, 0);
-                step.SetParameters(new TestConditionStruct { TestOption1 = size });
-                step.RunThread();
+                var step = RunIndy("indytime", "Sectors=32768\nImage=t.img\n", new TestConditionStruct { TestOption1 = size });
                 string log = step.GetErrorLog().ToString();
                 Assert.Equal(log, step.GetStdErrorLog().ToString());
                 Assert.DoesNotContain(" 0.0 (msec)", log);
             }
+        }
+
+        /// <summary>Runs the read-time simulation with the conditions given, on the drive of a rack
+        /// of its own (its Sectors, Uncorrectable and Image lines).</summary>
+        AppleINDYSimulation RunIndy(string rack, string drive, TestConditionStruct cond)
+        {
+            TestRack.Use(rack, TestRack.IdeCard + "[ATA0]\nCard=0\nChannel=0\nDevice=0\nModel=TEST ATA DISK\nSerial=ATA00001\nFirmware=TA01\n" + drive);
+            hdd.SerialNo = "ATA00001      IN01";                                // its speed file takes characters 10-13
+            var step = new AppleINDYSimulation(di, port, hdd, 0);
+            step.SetParameters(cond);
+            step.RunThread();
+            return step;
         }
 
         // Change MAX LBA on a drive of the 28-bit commands (product type 1): READ NATIVE MAX, then
